@@ -1,0 +1,2079 @@
+using System;
+using System.Data;
+using System.Collections;
+using System.IO.Ports;
+using Localization;
+using Protocol2;
+using Sessions2;
+using EcuDiagnostics.Support;
+using App.Diagnostics2;
+using Preferences;
+using Scanning;
+using System.Threading;
+using Core;
+using System.Collections.Generic;
+using af;
+using Resources2;
+
+namespace App.Device
+{
+    /// <summary>
+    /// One diagnostic session on a serial line: slow address wake-up, identification check, then
+    /// live polling, keep-alive, fault reading and clearing, and actuator tests. When
+    /// TraceLogger.IsReady, no port is used and fixed replies stand in.
+    /// </summary>
+    public sealed class DeviceSession : SessionBase
+    {
+        private int auxTimeout;
+
+        private int auxDelay;
+
+        /// <summary>
+        /// Timeout for the first reply byte after the address has been clocked out.
+        /// </summary>
+        private int initReadTimeout;
+
+        /// <summary>
+        /// Minimum gap in ms between written bytes.
+        /// </summary>
+        private int byteInterval;
+
+        private int simulationDelay;
+
+        /// <summary>
+        /// Minimum quiet time in ms before a request starts.
+        /// </summary>
+        private int requestInterval;
+
+        /// <summary>
+        /// Silence in ms before a keep-alive is sent. The read timeout is kept 20 ms below it.
+        /// </summary>
+        private int keepAliveInterval;
+
+        private byte[] keepAliveCommand;
+
+        private byte[] frameResponse;
+
+        private byte[] digitalResponse;
+
+        private byte[] extendedResponse;
+
+        private byte[] switchResponse;
+
+        private byte[] bitResponse;
+
+        private byte[] tripleResponse;
+
+        private byte[] readFaultsCommand;
+
+        private byte[] clearFaultsCommand;
+
+        /// <summary>
+        /// When set, reply checksums leave out the last payload byte.
+        /// </summary>
+        private bool skipLastChecksumByte;
+
+        /// <summary>
+        /// Counts re-initialisations; past 5 they are refused.
+        /// </summary>
+        private int reconnectAttempts;
+
+        private string[] faultTypeNames;
+
+        private byte[] bitMasks;
+
+        private int[] firstOffsets;
+
+        private int[] secondOffsets;
+
+        private int[] thirdOffsets;
+
+        private string sendLogPrefix;
+
+        private string sendLogSeparator;
+
+        private string spareText;
+
+        private string echoLogSeparator;
+
+        private string echoErrorMessage;
+
+        private string receiveLogPrefix;
+
+        public override void Run()
+        {
+            try
+            {
+                this.ErrorCount = 0;
+                // Live data starts after a 0.5 s pause. The pause is polled every 100 ms, so
+                // TraceLogger.IsDirty can abort it.
+                if (this.State == ConnectionState.LiveData)
+                {
+                    for (int i = 0; i < 5; i++)
+                    {
+                        if (TraceLogger.IsDirty)
+                        {
+                            throw new Exception(FeatureFlags.GetString2(144));
+                        }
+                        Thread.Sleep(100);
+                    }
+                }
+                // No port is opened on this path. Startup values come from the fixed reply table
+                // or from the identifier set just below.
+                if (TraceLogger.IsReady)
+                {
+                    byte[][] array2 = new byte[][]
+                    {
+                        new byte[]
+                        {
+                            26,
+                            246,
+                            95,
+                            68,
+                            53,
+                            104,
+                            95,
+                            95,
+                            65,
+                            56,
+                            95,
+                            95,
+                            65,
+                            48,
+                            52,
+                            54,
+                            52,
+                            55,
+                            51,
+                            57,
+                            56,
+                            52,
+                            51,
+                            50,
+                            57,
+                            54
+                        },
+                        new byte[]
+                        {
+                            26,
+                            246,
+                            95,
+                            68,
+                            53,
+                            109,
+                            95,
+                            95,
+                            65,
+                            68,
+                            95,
+                            95,
+                            66,
+                            48,
+                            52,
+                            54,
+                            53,
+                            51,
+                            52,
+                            55,
+                            48,
+                            52,
+                            51,
+                            57,
+                            57,
+                            55,
+                            69
+                        },
+                        new byte[]
+                        {
+                            14,
+                            246,
+                            20,
+                            7,
+                            3,
+                            22,
+                            16,
+                            16,
+                            6,
+                            0,
+                            81,
+                            113,
+                            24,
+                            22,
+                            78
+                        }
+                    };
+                    for (int j = 0; j < 20; j++)
+                    {
+                        if (TraceLogger.IsDirty)
+                        {
+                            throw new Exception(FeatureFlags.GetString2(144));
+                        }
+                        Thread.Sleep(100);
+                    }
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(148), 1);
+                    this.EcuIdentifier = FeatureFlags.GetString2(4184);
+                    for (int k = 0; k < this.StartupItems.Count; k++)
+                    {
+                        CommandEntry entry = this.StartupItems[k];
+                        // A first command byte of 0 marks an entry filled from the identifier
+                        // instead of from a request.
+                        if (entry.Commands[0][0] == 0)
+                        {
+                            entry.SetValue(this.FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + this.EcuIdentifier), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                        }
+                        else if (this.ProtocolName == FeatureFlags.GetString2(2548))
+                        {
+                            entry.SetValue(this.FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2552)), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                        }
+                        else
+                        {
+                            entry.SetValue(this.FormatValue(array2[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                        }
+                    }
+                    this.IsStopping = false;
+                    this.IsActive = true;
+                    new Thread(new ThreadStart(this.PollLoop))
+                    {
+                        Priority = ThreadPriority.Highest
+                    }.Start();
+                    this.OnConnected();
+                    throw new Exception(FeatureFlags.GetString2(164));
+                }
+                // Modes 4 and 5 run a separate handshake before the port opens. Mode 5 adds
+                // cancellable waits of 2.5 s before it and 3.5 s after it.
+                if (AppSettings.Mode() == 4 || AppSettings.Mode() == 5)
+                {
+                    if (AppSettings.Mode() == 5)
+                    {
+                        for (int l = 0; l < 25; l++)
+                        {
+                            if (TraceLogger.IsDirty)
+                            {
+                                throw new Exception(FeatureFlags.GetString2(144));
+                            }
+                            Thread.Sleep(100);
+                        }
+                    }
+                    DeviceLink2.RunSerialHandshake();
+                    Thread.Sleep(500);
+                    if (AppSettings.Mode() == 5)
+                    {
+                        for (int m = 0; m < 35; m++)
+                        {
+                            if (TraceLogger.IsDirty)
+                            {
+                                throw new Exception(FeatureFlags.GetString2(144));
+                            }
+                            Thread.Sleep(100);
+                        }
+                    }
+                }
+                try
+                {
+                    // Two protocols run at 9600 baud and all others at 4800, always 8N1 with no
+                    // flow control.
+                    if (this.ProtocolName == FeatureFlags.GetString2(4188) || this.ProtocolName == FeatureFlags.GetString2(4192))
+                    {
+                        this.Port = new SerialPort(AppSettings.RawCode(), 9600, Parity.None, 8, StopBits.One);
+                    }
+                    else
+                    {
+                        this.Port = new SerialPort(AppSettings.RawCode(), 4800, Parity.None, 8, StopBits.One);
+                    }
+                    this.Port.WriteBufferSize = 2;
+                    this.Port.WriteTimeout = 5000;
+                    // A threshold of 1000 means DataReceived events are effectively never raised;
+                    // all input is read by polling.
+                    this.Port.ReceivedBytesThreshold = 1000;
+                    this.Port.Handshake = System.IO.Ports.Handshake.None;
+                    this.Port.Open();
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(172), 1);
+                }
+                catch (Exception ex)
+                {
+                    this.LastError = ex.Message;
+                    TraceLogger.AppendLog(ex.Message, 1);
+                    throw new Exception(FeatureFlags.GetString2(268));
+                }
+                if (TraceLogger.IsDirty)
+                {
+                    throw new Exception(FeatureFlags.GetString2(144));
+                }
+                // Timing is set per protocol after the port opens. A field not set here keeps the
+                // value it already had.
+                if (this.ProtocolName == FeatureFlags.GetString2(2560))
+                {
+                    this.initReadTimeout = 2050;
+                    this.keepAliveInterval = 150;
+                }
+                else if (this.ProtocolName == FeatureFlags.GetString2(4196))
+                {
+                    this.byteInterval = 5;
+                    this.keepAliveInterval = 180;
+                }
+                else if (this.ProtocolName == FeatureFlags.GetString2(4188))
+                {
+                    this.byteInterval = 10;
+                    this.keepAliveInterval = 320;
+                    this.requestInterval = 10;
+                }
+                else if (this.ProtocolName == FeatureFlags.GetString2(4192))
+                {
+                    this.byteInterval = 10;
+                    this.keepAliveInterval = 320;
+                    this.requestInterval = 80;
+                }
+                int num = 6;
+                int num2 = 130;
+                int num3 = 200;
+                while (num > 0)
+                {
+                    try
+                    {
+                        BitArray bitArray = new BitArray(new byte[]
+                        {
+                            this.InitAddress
+                        });
+                        this.LastActivity = TraceLogger.ElapsedMillis();
+                        this.Port.ReadTimeout = 1;
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(this.InitAddress) + FeatureFlags.GetString2(852), 1);
+                        // Bit-bangs InitAddress onto the line at a slow fixed rate. Pass -1 holds
+                        // break for the start bit, then BitArray yields the address least
+                        // significant bit first; a 0 bit is sent as break. With the first-try
+                        // period of 200 ms, the nine steps take about 9 × 200 = 1800 ms.
+                        for (int n = -1; n < bitArray.Length; n++)
+                        {
+                            if (n == -1)
+                            {
+                                this.Port.RtsEnable = true;
+                                this.Port.BreakState = true;
+                            }
+                            else
+                            {
+                                this.Port.RtsEnable = !bitArray[n];
+                                this.Port.BreakState = !bitArray[n];
+                            }
+                            // Sleeps coarsely up to 130 ms into the bit, then spins until the full
+                            // period so the edge lands close to the target. Sleep alone could
+                            // overshoot by a scheduler tick.
+                            while (this.LastActivity + num2 > TraceLogger.ElapsedMillis())
+                            {
+                                Thread.Sleep(10);
+                            }
+                            while (this.LastActivity + num3 > TraceLogger.ElapsedMillis())
+                            {
+                            }
+                            // Each bit's start is taken from when the previous wait ended, so
+                            // lateness carries forward instead of being corrected.
+                            this.LastActivity = TraceLogger.ElapsedMillis();
+                        }
+                        this.Port.RtsEnable = false;
+                        this.Port.BreakState = false;
+                        try
+                        {
+                            // Drops whatever the line picked up while the address was being
+                            // clocked out, so the next read starts at the unit's first reply byte.
+                            this.Port.ReadExisting();
+                        }
+                        catch (Exception)
+                        {
+                        }
+                        this.Port.ReadTimeout = this.initReadTimeout;
+                        this.LastActivity = TraceLogger.ElapsedMillis();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(856), 1);
+                        byte b = 0;
+                        // Reply order is a lead byte, four identification bytes, then a check
+                        // byte. Any ReadByte timeout lands in the retry catch below.
+                        byte b2 = (byte)this.Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4200) + EcuScanUtilities.ByteToHex(b2), 0);
+                        b += b2;
+                        // The lead byte must be 85; any other value fails this attempt.
+                        if (b2 != 85)
+                        {
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(860), 1);
+                            throw new Exception(FeatureFlags.GetString2(864));
+                        }
+                        byte b3 = (byte)this.Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4204) + EcuScanUtilities.ByteToHex(b3), 0);
+                        b += b3;
+                        byte b4 = (byte)this.Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4208) + EcuScanUtilities.ByteToHex(b4), 0);
+                        b += b4;
+                        byte b5 = (byte)this.Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4212) + EcuScanUtilities.ByteToHex(b5), 0);
+                        b += b5;
+                        byte b6 = (byte)this.Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4216) + EcuScanUtilities.ByteToHex(b6), 0);
+                        b += b6;
+                        byte b7 = (byte)this.Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4220) + EcuScanUtilities.ByteToHex(b7), 0);
+                        // The raw check byte is kept because the identifier stores it unmasked,
+                        // while only its low seven bits are compared.
+                        byte b8 = b7;
+                        b7 &= 127;
+                        // The check is the 8-bit sum of the lead byte and the four identification
+                        // bytes, low seven bits only. Example: 85+1+2+3+4 = 95, and a check byte
+                        // of 223 also gives 223 & 127 = 95, so it passes.
+                        b &= 127;
+                        if (b7 != b)
+                        {
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(868), 1);
+                            throw new Exception(FeatureFlags.GetString2(872));
+                        }
+                        this.EcuIdentifier = EcuScanUtilities.BytesToHex(new byte[]
+                        {
+                            b3,
+                            b4,
+                            b5,
+                            b6,
+                            b8
+                        });
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(276) + this.EcuIdentifier, 0);
+                        byte b9 = b4;
+                        // The complement of the second identification byte is written back to the
+                        // unit. Example: 0x8F becomes 0x70.
+                        b9 ^= byte.MaxValue;
+                        this.LastActivity = TraceLogger.ElapsedMillis();
+                        if (this.ProtocolName == FeatureFlags.GetString2(4196))
+                        {
+                            this.byteInterval = 20;
+                        }
+                        // On the last try (num == 1) the complement is not sent. The protocol
+                        // named by string 2560 never sends it.
+                        if (this.ProtocolName != FeatureFlags.GetString2(2560) && num > 1)
+                        {
+                            TraceLogger.AppendLog(this.WriteEchoedByte(b9), 0);
+                        }
+                        if (this.ProtocolName == FeatureFlags.GetString2(4196))
+                        {
+                            this.byteInterval = 5;
+                        }
+                        if (this.ProtocolName != FeatureFlags.GetString2(2560) && num > 0)
+                        {
+                            // How the first reply after the complement is read depends on which
+                            // attempt this is. Attempt 3 reads one raw byte. Attempts 2 and 1 use
+                            // shorter timeouts of 180 and 60 ms. Earlier attempts keep
+                            // initReadTimeout. A failure here is only logged and does not cost an
+                            // attempt.
+                            if (num == 3)
+                            {
+                                byte b10 = (byte)this.Port.ReadByte();
+                                TraceLogger.AppendLog(FeatureFlags.GetString2(500) + EcuScanUtilities.ByteToHex(b10), 0);
+                            }
+                            else
+                            {
+                                if (num == 2)
+                                {
+                                    this.Port.ReadTimeout = 180;
+                                }
+                                else if (num == 1)
+                                {
+                                    this.Port.ReadTimeout = 60;
+                                }
+                                try
+                                {
+                                    this.ReadResponse();
+                                }
+                                catch (Exception)
+                                {
+                                    TraceLogger.AppendLog(FeatureFlags.GetString2(4224), 0);
+                                }
+                            }
+                        }
+                        // From here on a reply must arrive within the keep-alive period minus 20
+                        // ms. Example: 320 gives 300 ms, 150 gives 130 ms.
+                        this.Port.ReadTimeout = this.keepAliveInterval - 20;
+                        num = 0;
+                    }
+                    catch (Exception)
+                    {
+                        this.Port.BreakState = false;
+                        // Only live-data sessions retry the wake-up. Fault reading and clearing
+                        // force num to 1, so the decrement reaches 0 and the first failure ends
+                        // Run.
+                        if (this.State != ConnectionState.LiveData)
+                        {
+                            num = 1;
+                        }
+                        num--;
+                        if (num == 0)
+                        {
+                            throw new Exception(FeatureFlags.GetString2(164));
+                        }
+                        if (TraceLogger.IsDirty)
+                        {
+                            throw new Exception(FeatureFlags.GetString2(144));
+                        }
+                        for (int num4 = 0; num4 < 25; num4++)
+                        {
+                            if (TraceLogger.IsDirty)
+                            {
+                                throw new Exception(FeatureFlags.GetString2(144));
+                            }
+                            Thread.Sleep(100);
+                        }
+                        // Each live-data retry waits 2.5 s and then uses a slightly different bit
+                        // period: 198, 196, 202, 198, then 199 ms. Counting the first try, that
+                        // gives six attempts in all.
+                        if (num == 5)
+                        {
+                            num3 = 198;
+                        }
+                        else if (num == 4)
+                        {
+                            num3 = 196;
+                        }
+                        else if (num == 3)
+                        {
+                            num3 = 202;
+                        }
+                        else if (num == 2)
+                        {
+                            num3 = 198;
+                        }
+                        else if (num == 1)
+                        {
+                            num2 = 130;
+                            num3 = 199;
+                        }
+                    }
+                }
+                TraceLogger.AppendLog(FeatureFlags.GetString2(272), 1);
+                // These two protocols take their keep-alive, fault-read and clear commands from
+                // strings. They skip the last payload byte in reply checksums and get two setup
+                // requests right after the wake-up.
+                if (this.ProtocolName == FeatureFlags.GetString2(2548) || this.ProtocolName == FeatureFlags.GetString2(2560))
+                {
+                    this.keepAliveCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2564));
+                    this.readFaultsCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2568));
+                    this.clearFaultsCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2572));
+                    this.skipLastChecksumByte = true;
+                    this.SendRequest(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(4228)));
+                    this.SendRequest(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(4232)));
+                }
+                if (this.ProtocolName == FeatureFlags.GetString2(2576))
+                {
+                    this.readFaultsCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2580));
+                    this.clearFaultsCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2584));
+                    // This changes only the keep-alive period. The read timeout was already
+                    // derived from the earlier value.
+                    this.keepAliveInterval = 100;
+                }
+                if (this.State == ConnectionState.ReadFaults)
+                {
+                    Thread.Sleep(200);
+                    // Waits 200 ms after the wake-up before the first fault read.
+                    this.FaultList = this.ReadRecords();
+                }
+                if (this.State == ConnectionState.ClearFaults)
+                {
+                    Thread.Sleep(100);
+                    // Clears, then reads again so that FaultList shows what remains afterwards.
+                    this.Handshake();
+                    Thread.Sleep(100);
+                    this.FaultList = this.ReadRecords();
+                }
+                // Fault sessions end here. Only live data keeps the port and starts the worker
+                // threads.
+                if (this.State != ConnectionState.LiveData)
+                {
+                    this.Finish(false);
+                }
+                else
+                {
+                    if (TraceLogger.IsDirty)
+                    {
+                        throw new Exception(FeatureFlags.GetString2(144));
+                    }
+                    Thread thread = new Thread(new ThreadStart(this.KeepAliveLoop));
+                    thread.Priority = ThreadPriority.Highest;
+                    // IsStopping must be false before either loop starts, or both would exit on
+                    // their first pass.
+                    this.IsStopping = false;
+                    thread.Start();
+                    new Thread(new ThreadStart(this.PollLoop))
+                    {
+                        Priority = ThreadPriority.Highest
+                    }.Start();
+                    // These reads go through Exchange, so they wait their turn against the
+                    // keep-alive and poll threads that are already running.
+                    for (int num5 = 0; num5 < this.StartupItems.Count; num5++)
+                    {
+                        CommandEntry entry2 = this.StartupItems[num5];
+                        if (entry2.Commands[0][0] == 0)
+                        {
+                            entry2.SetValue(this.FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + this.EcuIdentifier), entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
+                        }
+                        else
+                        {
+                            entry2.SetValue(this.ReadItemValue(entry2.Commands[0], entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
+                        }
+                    }
+                    this.IsActive = true;
+                    this.OnConnected();
+                }
+            }
+            catch (Exception ex2)
+            {
+                // Failures are told apart only by message text. String 144 is a cancellation, 164
+                // a failed wake-up and 268 a port that would not open; none of these three reaches
+                // Disconnect flagged as an error.
+                if (ex2.Message == FeatureFlags.GetString2(144))
+                {
+                    this.LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+                }
+                if (ex2.Message == FeatureFlags.GetString2(164))
+                {
+                    this.LastError = FeatureFlags.GetString2(876);
+                }
+                TraceLogger.AppendLog(ex2.Message, 2);
+                TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
+                this.Disconnect(ex2.Message != FeatureFlags.GetString2(164) && ex2.Message != FeatureFlags.GetString2(268) && ex2.Message != FeatureFlags.GetString2(144), ex2.Message == FeatureFlags.GetString2(144));
+            }
+        }
+
+        private bool TryReconnect()
+        {
+            return this.Reinitialize();
+        }
+
+        /// <summary>
+        /// Re-runs the wake-up on an open port. It gives up after five attempts in total, since
+        /// nothing in this class resets the counter, or if IsStopping is set during the 1.8 s wait.
+        /// </summary>
+        private bool Reinitialize()
+        {
+            this.reconnectAttempts++;
+            if (this.reconnectAttempts > 5)
+            {
+                return false;
+            }
+            for (int i = 0; i < 18; i++)
+            {
+                if (this.IsStopping)
+                {
+                    return false;
+                }
+                Thread.Sleep(100);
+            }
+            // From the second re-initialisation on, these protocols keep alive every 160 ms
+            // instead of 320 ms.
+            if (this.ProtocolName == FeatureFlags.GetString2(4188) && this.reconnectAttempts > 1)
+            {
+                this.byteInterval = 10;
+                this.keepAliveInterval = 160;
+                this.requestInterval = 10;
+            }
+            if (this.ProtocolName == FeatureFlags.GetString2(4192) && this.reconnectAttempts > 1)
+            {
+                this.byteInterval = 10;
+                this.keepAliveInterval = 160;
+                this.requestInterval = 50;
+            }
+            try
+            {
+                BitArray bitArray = new BitArray(new byte[]
+                {
+                    this.InitAddress
+                });
+                this.LastActivity = TraceLogger.ElapsedMillis();
+                this.Port.ReadTimeout = 1;
+                TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(this.InitAddress) + FeatureFlags.GetString2(852), 1);
+                for (int j = -1; j < bitArray.Length; j++)
+                {
+                    if (j == -1)
+                    {
+                        this.Port.RtsEnable = true;
+                        this.Port.BreakState = true;
+                    }
+                    else
+                    {
+                        this.Port.RtsEnable = !bitArray[j];
+                        this.Port.BreakState = !bitArray[j];
+                    }
+                    // Unlike Run, re-initialisation always uses the 200 ms bit period.
+                    while (this.LastActivity + 130 > TraceLogger.ElapsedMillis())
+                    {
+                        Thread.Sleep(10);
+                    }
+                    while (this.LastActivity + 200 > TraceLogger.ElapsedMillis())
+                    {
+                    }
+                    this.LastActivity = TraceLogger.ElapsedMillis();
+                }
+                this.Port.RtsEnable = false;
+                this.Port.BreakState = false;
+                try
+                {
+                    this.Port.ReadExisting();
+                }
+                catch (Exception)
+                {
+                }
+                this.Port.ReadTimeout = this.initReadTimeout;
+                this.LastActivity = TraceLogger.ElapsedMillis();
+                TraceLogger.AppendLog(FeatureFlags.GetString2(856), 1);
+                byte b = 0;
+                byte b2 = (byte)this.Port.ReadByte();
+                b += b2;
+                if (b2 != 85)
+                {
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(860), 1);
+                    throw new Exception(FeatureFlags.GetString2(864));
+                }
+                byte b3 = (byte)this.Port.ReadByte();
+                b += b3;
+                byte b4 = (byte)this.Port.ReadByte();
+                b += b4;
+                byte b5 = (byte)this.Port.ReadByte();
+                b += b5;
+                byte b6 = (byte)this.Port.ReadByte();
+                b += b6;
+                byte checksumByte = (byte)this.Port.ReadByte();
+                byte b7 = (byte)(checksumByte & 127);
+                b &= 127;
+                if (b7 != b)
+                {
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(868), 1);
+                    throw new Exception(FeatureFlags.GetString2(872));
+                }
+                this.EcuIdentifier = EcuScanUtilities.BytesToHex(new byte[]
+                {
+                    b3,
+                    b4,
+                    b5,
+                    b6,
+                    checksumByte
+                });
+                TraceLogger.AppendLog(FeatureFlags.GetString2(276) + this.EcuIdentifier, 0);
+                byte b8 = b4;
+                b8 ^= byte.MaxValue;
+                this.LastActivity = TraceLogger.ElapsedMillis();
+                if (this.ProtocolName == FeatureFlags.GetString2(4196))
+                {
+                    this.byteInterval = 20;
+                }
+                // The complement is always sent here except for protocol 2560. The reply read
+                // after it is also skipped for 2548.
+                if (this.ProtocolName != FeatureFlags.GetString2(2560))
+                {
+                    TraceLogger.AppendLog(this.WriteEchoedByte(b8), 0);
+                }
+                if (this.ProtocolName == FeatureFlags.GetString2(4196))
+                {
+                    this.byteInterval = 5;
+                }
+                if (this.ProtocolName != FeatureFlags.GetString2(2560) && this.ProtocolName != FeatureFlags.GetString2(2548))
+                {
+                    this.Port.ReadTimeout = 185;
+                    try
+                    {
+                        this.ReadResponse();
+                    }
+                    catch (Exception)
+                    {
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4224), 0);
+                    }
+                }
+                this.Port.ReadTimeout = this.keepAliveInterval - 20;
+            }
+            catch (Exception)
+            {
+                try
+                {
+                    this.Port.BreakState = false;
+                }
+                catch (Exception)
+                {
+                }
+                return false;
+            }
+            if (this.ProtocolName == FeatureFlags.GetString2(2548) || this.ProtocolName == FeatureFlags.GetString2(2560))
+            {
+                this.keepAliveCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2564));
+                this.readFaultsCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2568));
+                this.clearFaultsCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2572));
+                this.skipLastChecksumByte = true;
+                this.SendRequest(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(4228)));
+                this.SendRequest(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(4232)));
+            }
+            // The first two re-initialisations pause 300 ms before traffic resumes.
+            if (this.ProtocolName == FeatureFlags.GetString2(4188) && this.reconnectAttempts < 3)
+            {
+                Thread.Sleep(300);
+            }
+            if (this.ProtocolName == FeatureFlags.GetString2(4192) && this.reconnectAttempts < 3)
+            {
+                Thread.Sleep(300);
+            }
+            return true;
+        }
+
+        public override void Disconnect(bool error, bool cancelled)
+        {
+            // Does nothing once stopping. In the simulated mode it acts only on a cancel.
+            if (!this.IsStopping)
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(288) + (error ? FeatureFlags.GetString2(292) : ""), 1);
+                if (!TraceLogger.IsReady || cancelled)
+                {
+                    // IsStopping goes up first so the worker loops, which check it every 20 and 60
+                    // ms, can leave within the 500 ms pause before the port closes.
+                    this.IsStopping = true;
+                    this.IsActive = false;
+                    Thread.Sleep(500);
+                    if (this.Port != null && this.Port.IsOpen)
+                    {
+                        try
+                        {
+                            this.Port.Close();
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
+                        }
+                        catch (Exception ex)
+                        {
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(132) + ex.Message, 1);
+                        }
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(136), 1);
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(44), 1);
+                    }
+                    this.OnDisconnected(cancelled);
+                }
+            }
+        }
+
+        public List<Reading> ReadDigitalInputs()
+        {
+            List<Reading> list = new List<Reading>();
+            byte[] array;
+            if (TraceLogger.IsReady)
+            {
+                array = this.digitalResponse;
+            }
+            else
+            {
+                array = this.Exchange(this.readFaultsCommand);
+            }
+            // The reply must be at least 18 bytes with 252 as its second byte. Bytes 2–9 and 10–17
+            // are two 64-bit maps, and a bit in either map yields a reading.
+            if (array.Length < 18 || array[1] != 252)
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+                return null;
+            }
+            for (int i = 0; i < 8; i++)
+            {
+                for (int j = 0; j < 8; j++)
+                {
+                    if ((array[2 + i] & this.bitMasks[j]) != 0 || (array[10 + i] & this.bitMasks[j]) != 0)
+                    {
+                        try
+                        {
+                            Reading reading = new Reading();
+                            // Codes run from 1 to 64. Example: i = 1, j = 2 gives 11, shown as
+                            // hex.
+                            byte b = (byte)(i * 8 + (j + 1));
+                            reading.Code = EcuScanUtilities.ByteToHex(b);
+                            // Status is 1 for the second map only, 10 for the first map only, and
+                            // 11 for both; the texts below key on these three values.
+                            reading.Status = (byte)(((array[10 + i] & this.bitMasks[j]) != 0) ? 1 : 0);
+                            reading.Status += (byte)(((array[2 + i] & this.bitMasks[j]) != 0) ? 10 : 0);
+                            reading.Count = 32;
+                            reading.Category = "";
+                            reading.StatusText = "";
+                            reading.CountText = "";
+                            reading.DisplayCode = "";
+                            string text = "";
+                            if (reading.Status == 1)
+                            {
+                                text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                            }
+                            else if (reading.Status == 10)
+                            {
+                                text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
+                            }
+                            else if (reading.Status == 11)
+                            {
+                                text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) + FeatureFlags.GetString2(32) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
+                            }
+                            string text2 = "";
+                            if (reading.Status == 1)
+                            {
+                                text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320));
+                            }
+                            else if (reading.Status == 10)
+                            {
+                                text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
+                            }
+                            else if (reading.Status == 11)
+                            {
+                                text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
+                            }
+                            reading.StatusText = text;
+                            reading.Details = reading.Details + text2 + FeatureFlags.GetString2(772);
+                            list.Add(reading);
+                        }
+                        catch (Exception)
+                        {
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+                        }
+                    }
+                }
+            }
+            return list;
+        }
+
+        public List<Reading> ReadSwitchStates()
+        {
+            List<Reading> list = new List<Reading>();
+            byte[] array;
+            if (TraceLogger.IsReady)
+            {
+                array = this.switchResponse;
+            }
+            else
+            {
+                array = this.Exchange(this.readFaultsCommand);
+            }
+            if (array.Length < 2)
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+                return null;
+            }
+            // Every nonzero byte from index 2 on becomes a reading, with code i - 1. Codes below
+            // 10 get the string 268 prefix.
+            for (int i = 2; i < array.Length; i++)
+            {
+                if (array[i] != 0)
+                {
+                    try
+                    {
+                        Reading reading = new Reading();
+                        reading.Code = ((i - 1 < 10) ? FeatureFlags.GetString2(268) : "") + (i - 1).ToString();
+                        reading.Status = array[i];
+                        reading.Count = 32;
+                        reading.Category = "";
+                        reading.StatusText = "";
+                        reading.CountText = "";
+                        reading.DisplayCode = "";
+                        string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                        if (reading.Status == 1)
+                        {
+                            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
+                        }
+                        reading.StatusText = text;
+                        list.Add(reading);
+                    }
+                    catch (Exception)
+                    {
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+                    }
+                }
+            }
+            return list;
+        }
+
+        public List<Reading> ReadBitChannels()
+        {
+            List<Reading> list = new List<Reading>();
+            byte[] array;
+            if (TraceLogger.IsReady)
+            {
+                array = this.bitResponse;
+            }
+            else
+            {
+                array = this.Exchange(this.readFaultsCommand);
+            }
+            // The reply must be at least 20 bytes with 175 as its second byte. Each channel is
+            // only read if the reply reaches the last entry of thirdOffsets.
+            if (array.Length < 20 || array[1] != 175)
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+                return null;
+            }
+            for (int i = 0; i < this.secondOffsets.Length; i++)
+            {
+                if (array.Length >= this.thirdOffsets[this.thirdOffsets.Length - 1])
+                {
+                    for (int j = 0; j < 8; j++)
+                    {
+                        // A channel is listed only when its second or third table bit is set. A
+                        // first-table bit alone does not list it.
+                        if ((array[2 + this.secondOffsets[i]] & this.bitMasks[j]) != 0 || (array[2 + this.thirdOffsets[i]] & this.bitMasks[j]) != 0)
+                        {
+                            try
+                            {
+                                Reading reading = new Reading();
+                                // The code joins the channel index and the bit number. Example: i
+                                // = 2, j = 4 gives "25".
+                                reading.Code = i.ToString() + (j + 1).ToString();
+                                // Status bits 1, 2 and 4 come from the first, second and third
+                                // tables. For the texts, bit 1 outranks 4, and 4 outranks 2.
+                                reading.Status = (byte)(((array[2 + this.firstOffsets[i]] & this.bitMasks[j]) != 0) ? 1 : 0);
+                                reading.Status += (byte)(((array[2 + this.secondOffsets[i]] & this.bitMasks[j]) != 0) ? 2 : 0);
+                                reading.Status += (byte)(((array[2 + this.thirdOffsets[i]] & this.bitMasks[j]) != 0) ? 4 : 0);
+                                reading.Count = 32;
+                                reading.Category = "";
+                                reading.StatusText = "";
+                                reading.CountText = "";
+                                reading.DisplayCode = "";
+                                string text = "";
+                                if ((reading.Status & 1) == 1)
+                                {
+                                    text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                                }
+                                else if ((reading.Status & 4) == 4)
+                                {
+                                    text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
+                                }
+                                else if ((reading.Status & 2) == 2)
+                                {
+                                    text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
+                                }
+                                string text2 = "";
+                                if ((reading.Status & 1) == 1)
+                                {
+                                    text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
+                                }
+                                else if ((reading.Status & 4) == 4)
+                                {
+                                    text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
+                                }
+                                else if ((reading.Status & 2) == 2)
+                                {
+                                    text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(628));
+                                }
+                                reading.StatusText = text;
+                                reading.Details = reading.Details + text2 + FeatureFlags.GetString2(772);
+                                list.Add(reading);
+                            }
+                            catch (Exception)
+                            {
+                                TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+                            }
+                        }
+                    }
+                }
+            }
+            return list;
+        }
+
+        public List<Reading> ReadFrameItems()
+        {
+            List<Reading> list = new List<Reading>();
+            byte[] array = this.frameResponse;
+            int num = 10;
+            // Reads up to 10 times while the last reply is longer than 3 bytes. Only an empty
+            // first reply returns null.
+            while (array.Length > 3 && num > 0)
+            {
+                if (TraceLogger.IsReady)
+                {
+                    array = this.frameResponse;
+                }
+                else
+                {
+                    array = this.Exchange(this.readFaultsCommand);
+                }
+                if (array.Length < 2)
+                {
+                    if (num == 10)
+                    {
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+                        return null;
+                    }
+                }
+                else
+                {
+                    // Records are 5 bytes: code, status, two unused bytes, then count. A code
+                    // already listed is skipped.
+                    for (int i = 2; i < array.Length - 5; i += 5)
+                    {
+                        try
+                        {
+                            Reading reading = new Reading();
+                            reading.Code = EcuScanUtilities.BytesToHex(new byte[]
+                            {
+                                array[i]
+                            }).Replace(FeatureFlags.GetString2(44), "");
+                            reading.Status = array[i + 1];
+                            reading.Count = array[i + 4];
+                            reading.Category = "";
+                            reading.StatusText = "";
+                            reading.CountText = "";
+                            reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[]
+                            {
+                                array[i]
+                            }).Replace(FeatureFlags.GetString2(44), "");
+                            string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
+                            // The low five status bits index faultTypeNames, with text 764 as the
+                            // fallback. Bits 128, 64 and 32 each add a text. Example: status 163
+                            // is type 3 with bits 128 and 32.
+                            if ((int)(reading.Status & 31) < this.faultTypeNames.Length)
+                            {
+                                text = this.faultTypeNames[(int)(reading.Status & 31)];
+                            }
+                            reading.Category = text;
+                            Reading reading2 = reading;
+                            reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
+                            string text2 = "";
+                            if ((reading.Status & 128) != 0)
+                            {
+                                text2 += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
+                            }
+                            if ((reading.Status & 64) != 0)
+                            {
+                                text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
+                            }
+                            if ((reading.Status & 32) != 0)
+                            {
+                                text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                            }
+                            reading.StatusText = text2;
+                            reading2 = reading;
+                            reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
+                            reading2 = reading;
+                            reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                            reading.CountText = (reading.Count.ToString() ?? "");
+                            bool flag = false;
+                            foreach (Reading existing in list)
+                            {
+                                if (existing.Code == reading.Code)
+                                {
+                                    flag = true;
+                                    break;
+                                }
+                            }
+                            if (!flag)
+                            {
+                                list.Add(reading);
+                            }
+                        }
+                        catch (Exception)
+                        {
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+                        }
+                    }
+                }
+                num--;
+            }
+            return list;
+        }
+
+        public List<Reading> ReadTripleItems()
+        {
+            List<Reading> list = new List<Reading>();
+            byte[] array;
+            if (TraceLogger.IsReady)
+            {
+                array = this.tripleResponse;
+            }
+            else
+            {
+                array = this.Exchange(this.readFaultsCommand);
+            }
+            if (array.Length < 2 || array[1] != 252)
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+                return null;
+            }
+            // Records here are 3 bytes: code, status, count.
+            for (int i = 2; i < array.Length - 2; i += 3)
+            {
+                try
+                {
+                    Reading reading = new Reading();
+                    reading.Code = EcuScanUtilities.BytesToHex(new byte[]
+                    {
+                        array[i]
+                    }).Replace(FeatureFlags.GetString2(44), "");
+                    reading.Status = array[i + 1];
+                    reading.Count = array[i + 2];
+                    reading.Category = "";
+                    reading.StatusText = "";
+                    reading.CountText = "";
+                    reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[]
+                    {
+                        array[i]
+                    }).Replace(FeatureFlags.GetString2(44), "");
+                    string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
+                    if ((int)(reading.Status & 31) < this.faultTypeNames.Length)
+                    {
+                        text = this.faultTypeNames[(int)(reading.Status & 31)];
+                    }
+                    reading.Category = text;
+                    Reading reading2 = reading;
+                    reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
+                    string text2 = "";
+                    if ((reading.Status & 128) != 0)
+                    {
+                        text2 += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
+                    }
+                    if ((reading.Status & 64) != 0)
+                    {
+                        text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
+                    }
+                    if ((reading.Status & 32) != 0)
+                    {
+                        text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                    }
+                    reading.StatusText = text2;
+                    reading2 = reading;
+                    reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
+                    reading2 = reading;
+                    reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                    reading.CountText = (reading.Count.ToString() ?? "");
+                    list.Add(reading);
+                }
+                catch (Exception)
+                {
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Protocols with their own record layout are dispatched first. Everything else uses the
+        /// generic layout below.
+        /// </summary>
+        public override List<Reading> ReadRecords()
+        {
+            if (this.ProtocolName == FeatureFlags.GetString2(884))
+            {
+                return this.ReadDigitalInputs();
+            }
+            if (this.ProtocolName == FeatureFlags.GetString2(888))
+            {
+                return this.ReadFrameItems();
+            }
+            if (this.ProtocolName == FeatureFlags.GetString2(2548))
+            {
+                return this.ReadSwitchStates();
+            }
+            if (this.ProtocolName == FeatureFlags.GetString2(2560))
+            {
+                return this.ReadBitChannels();
+            }
+            if (this.ProtocolName == FeatureFlags.GetString2(4188))
+            {
+                return this.ReadTripleItems();
+            }
+            if (this.ProtocolName == FeatureFlags.GetString2(4192))
+            {
+                return this.ReadTripleItems();
+            }
+            List<Reading> list = new List<Reading>();
+            byte[] array;
+            if (TraceLogger.IsReady && this.ProtocolName == FeatureFlags.GetString2(892))
+            {
+                array = this.extendedResponse;
+            }
+            else if (TraceLogger.IsReady)
+            {
+                array = this.frameResponse;
+            }
+            else
+            {
+                array = this.Exchange(this.readFaultsCommand);
+            }
+            if (array.Length < 2 || array[1] != 252)
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+                return null;
+            }
+            for (int i = 2; i < array.Length - 4;)
+            {
+                try
+                {
+                    Reading reading = new Reading();
+                    reading.Code = EcuScanUtilities.BytesToHex(new byte[]
+                    {
+                        array[i]
+                    }).Replace(FeatureFlags.GetString2(44), "");
+                    reading.Status = array[i + 1];
+                    reading.Count = array[i + 4];
+                    reading.Category = "";
+                    reading.StatusText = "";
+                    reading.CountText = "";
+                    reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[]
+                    {
+                        array[i]
+                    }).Replace(FeatureFlags.GetString2(44), "");
+                    string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
+                    if ((int)(reading.Status & 31) < this.faultTypeNames.Length)
+                    {
+                        text = this.faultTypeNames[(int)(reading.Status & 31)];
+                    }
+                    reading.Category = text;
+                    Reading reading2 = reading;
+                    reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
+                    string text2 = "";
+                    if ((reading.Status & 128) != 0)
+                    {
+                        text2 += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
+                    }
+                    if ((reading.Status & 64) != 0)
+                    {
+                        text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
+                    }
+                    if ((reading.Status & 32) != 0)
+                    {
+                        text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                    }
+                    reading.StatusText = text2;
+                    reading2 = reading;
+                    reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
+                    reading2 = reading;
+                    reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                    reading.CountText = (reading.Count.ToString() ?? "");
+                    list.Add(reading);
+                }
+                catch (Exception)
+                {
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+                }
+                // Generic records are 5 bytes apart, or 6 for protocol 892. Example: records at 2,
+                // 8, 14.
+                i += 5;
+                if (this.ProtocolName == FeatureFlags.GetString2(892))
+                {
+                    i++;
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The highest set bit among 8, 4, 2 and 1 decides the text; none set gives an empty
+        /// string.
+        /// </summary>
+        private string DescribeSeverity(byte flags)
+        {
+            string result = "";
+            if ((flags & 8) != 0)
+            {
+                result = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(636));
+            }
+            else if ((flags & 4) != 0)
+            {
+                result = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(640));
+            }
+            else if ((flags & 2) != 0)
+            {
+                result = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(644));
+            }
+            else if ((flags & 1) != 0)
+            {
+                result = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(648));
+            }
+            return result;
+        }
+
+        public override void Handshake()
+        {
+            if (TraceLogger.IsReady)
+            {
+                // A 2-byte reply with no records, so simulated reads after a clear come back
+                // empty.
+                this.frameResponse = new byte[]
+                {
+                    2,
+                    252
+                };
+            }
+            else
+            {
+                byte[] array = this.Exchange(this.clearFaultsCommand);
+                // The clear is acknowledged by 9 as the second byte. Any other reply is only
+                // logged.
+                if (array.Length < 2 || array[1] != 9)
+                {
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(372), 1);
+                }
+            }
+        }
+
+        protected override void ProcessItem(CommandEntry entry)
+        {
+            if (TraceLogger.IsReady)
+            {
+                // Simulated tests wait 3 s unless the format contains string 1068. The outcome
+                // follows whether the format contains string 376.
+                if (!entry.Format.Contains(FeatureFlags.GetString2(1068)))
+                {
+                    Thread.Sleep(3000);
+                }
+                if (entry.Format.Contains(FeatureFlags.GetString2(376)))
+                {
+                    this.ReportResult(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
+                }
+                else
+                {
+                    this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+                }
+            }
+            else
+            {
+                this.ExecuteCommand(entry);
+            }
+        }
+
+        private void ExecuteCommand(CommandEntry entry)
+        {
+            byte[] array = this.Exchange(entry.Commands[0]);
+            bool flag = false;
+            // An empty reply fails the test, and so does a second byte other than 9 or 13. The
+            // listed exact replies count as success.
+            if (array.Length == 0)
+            {
+                flag = true;
+            }
+            else if (this.ProtocolName == FeatureFlags.GetString2(4188) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(4236))
+            {
+                flag = false;
+            }
+            else if (this.ProtocolName == FeatureFlags.GetString2(4188) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(4240))
+            {
+                flag = false;
+            }
+            else if (array.Length > 1 && array[1] != 9 && array[1] != 13)
+            {
+                flag = true;
+            }
+            if (EcuScanUtilities.BytesToHex(entry.Commands[0]) == FeatureFlags.GetString2(2592) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(2596))
+            {
+                flag = false;
+            }
+            if (flag)
+            {
+                this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), "");
+                for (int i = 0; i < 18; i++)
+                {
+                    // The waits below sleep only while TraceLogger.IsDirty is false, so a cancel
+                    // collapses them.
+                    if (!TraceLogger.IsDirty)
+                    {
+                        Thread.Sleep(100);
+                    }
+                }
+                return;
+            }
+            // With more than two commands, each follow-up is sent after 2 s. With exactly two, the
+            // second is sent after 8 s. A single command is held for 10 s.
+            if (entry.Commands.Length > 2)
+            {
+                for (int j = 1; j < entry.Commands.Length; j++)
+                {
+                    for (int k = 0; k < 20; k++)
+                    {
+                        if (!TraceLogger.IsDirty)
+                        {
+                            Thread.Sleep(100);
+                        }
+                    }
+                    this.Exchange(entry.Commands[j]);
+                }
+            }
+            else if (entry.Commands.Length == 2)
+            {
+                for (int l = 1; l < entry.Commands.Length; l++)
+                {
+                    for (int m = 0; m < 80; m++)
+                    {
+                        if (!TraceLogger.IsDirty)
+                        {
+                            Thread.Sleep(100);
+                        }
+                    }
+                    this.Exchange(entry.Commands[l]);
+                }
+            }
+            else
+            {
+                for (int n = 0; n < 100; n++)
+                {
+                    if (!TraceLogger.IsDirty)
+                    {
+                        Thread.Sleep(100);
+                    }
+                }
+            }
+            this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+        }
+
+        public override string ReadItemValue(byte[] command, string format, int offset, int length, string[] labels, string unit)
+        {
+            byte[] array = this.Exchange(command);
+            // One retry on an empty reply. Format 1104 returns the raw reply as hex.
+            if (array.Length == 0)
+            {
+                array = this.Exchange(command);
+            }
+            if (format == FeatureFlags.GetString2(1104))
+            {
+                return EcuScanUtilities.BytesToHex(array);
+            }
+            return this.FormatValue(array, format, offset, length, labels, unit);
+        }
+
+        private byte[] Exchange(byte[] request)
+        {
+            List<byte> list = new List<byte>();
+            byte[] result;
+            try
+            {
+                // IsBusy is the only gate between the poll thread, the keep-alive thread and
+                // startup reads, so that their requests do not interleave on the port.
+                while (this.IsBusy)
+                {
+                    Thread.Sleep(1);
+                }
+                this.IsBusy = true;
+                byte[] array = this.SendRequest(request);
+                int num = array.Length;
+                // For protocol 2560 the last byte of each block is dropped before it is collected.
+                if (this.ProtocolName == FeatureFlags.GetString2(2560))
+                {
+                    num--;
+                }
+                for (int i = 0; i < num; i++)
+                {
+                    list.Add(array[i]);
+                }
+                int num3 = 10;
+                if (this.ProtocolName == FeatureFlags.GetString2(2548))
+                {
+                    num3 = 0;
+                }
+                // A reply whose second byte is not 9 is treated as one block of a longer answer.
+                // The keep-alive request fetches the next block, up to 10 more, or none for
+                // protocol 2548. The first block is kept whole; later blocks lose their first two
+                // bytes. Example: [5,252,a,b,c] then [4,252,d,e] then [2,9] returns
+                // 5,252,a,b,c,d,e.
+                while (array.Length != 0 && array[1] != 9 && num3 > 0)
+                {
+                    array = this.SendRequest(this.keepAliveCommand);
+                    num = array.Length;
+                    if (this.ProtocolName == FeatureFlags.GetString2(2560))
+                    {
+                        num--;
+                    }
+                    if (num > 2)
+                    {
+                        for (int j = 2; j < num; j++)
+                        {
+                            list.Add(array[j]);
+                        }
+                    }
+                    num3--;
+                }
+                // An empty final reply discards everything gathered so far, so callers see an
+                // empty array. The extra keep-alive is sent first.
+                if (array.Length == 0)
+                {
+                    array = this.SendRequest(this.keepAliveCommand);
+                    list.Clear();
+                }
+            }
+            finally
+            {
+                this.IsBusy = false;
+            }
+            result = list.ToArray();
+            return result;
+        }
+
+        private byte[] SendRequest(byte[] request)
+        {
+            string text = "";
+            byte[] result;
+            try
+            {
+                byte b = 0;
+                // Holds each request until requestInterval ms after the last byte seen on the
+                // line. Example: 80 ms for protocol 4192 against 10 ms for 4188.
+                while (TraceLogger.ElapsedMillis() < this.LastActivity + this.requestInterval)
+                {
+                    Thread.Sleep(1);
+                }
+                // Clears stale input so the echo and reply reads line up with this request.
+                this.Port.ReadExisting();
+                byte b2 = request[0];
+                text = this.WriteRequestByte(b2);
+                b += b2;
+                byte[] array = new byte[request.Length + 1];
+                array[0] = request[0];
+                for (int i = 1; i < request.Length; i++)
+                {
+                    text += this.WriteRequestByte(request[i]);
+                    b += request[i];
+                    array[i] = request[i];
+                }
+                // Every protocol except 2548 and 2560 appends an 8-bit sum of the request bytes.
+                // Example: bytes 200 and 100 add 44.
+                if (this.ProtocolName != FeatureFlags.GetString2(2548) && this.ProtocolName != FeatureFlags.GetString2(2560))
+                {
+                    text += this.WriteRequestByte(b);
+                    array[request.Length] = b;
+                }
+                TraceLogger.AppendLog(text, 0);
+                text = "";
+                this.VerifyEcho(array);
+                byte[] array2 = this.ReadResponse();
+                this.ErrorCount = 0;
+                result = array2;
+            }
+            catch (Exception ex)
+            {
+                if (!this.IsStopping)
+                {
+                    if (text != "")
+                    {
+                        TraceLogger.AppendLog(text, 0);
+                    }
+                    TraceLogger.AppendLog(ex.Message + FeatureFlags.GetString2(472), 1);
+                    // The first two consecutive failures (ErrorCount 0 and 1) only drain up to 20
+                    // stray bytes and set a 350 ms timeout. The third triggers a full
+                    // re-initialisation. After a successful one, ErrorCount is pinned at 2, so the
+                    // very next failure re-initialises again.
+                    if (this.ErrorCount > 1)
+                    {
+                        if (!this.TryReconnect())
+                        {
+                            // IsBusy is cleared here as well so that Finish does not find the port
+                            // still claimed.
+                            this.IsBusy = false;
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
+                            this.Finish(true);
+                        }
+                        else
+                        {
+                            this.ErrorCount = 2;
+                        }
+                    }
+                    else
+                    {
+                        this.ErrorCount++;
+                        try
+                        {
+                            this.Port.ReadTimeout = 100;
+                            for (int j = 0; j < 20; j++)
+                            {
+                                this.Port.ReadByte();
+                            }
+                        }
+                        catch (Exception)
+                        {
+                        }
+                        try
+                        {
+                            this.Port.ReadTimeout = 350;
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                }
+                // Every failure, recovered or not, reaches callers as an empty array.
+                result = new byte[0];
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The 8-bit sum of all bytes, wrapping modulo 256. Example: {200, 100} gives 44.
+        /// </summary>
+        private byte Checksum(byte[] data)
+        {
+            byte b = 0;
+            for (int i = 0; i < data.Length; i++)
+            {
+                b += data[i];
+            }
+            return b;
+        }
+
+        public override string FormatValue(byte[] response, string format, int offset, int length, string[] labels, string unit)
+        {
+            string text = "";
+            // Byte 0 of a response is its length, so offset counts from byte 1. Example: a 6-byte
+            // response with offset 2 and length 2 converts bytes 3 and 4. Too short a response
+            // gives an empty string; a length past the end is clipped.
+            offset++;
+            if (response.Length <= offset)
+            {
+                return text;
+            }
+            int num = response.Length - offset;
+            if (length < num)
+            {
+                num = length;
+            }
+            byte[] array = new byte[num];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = response[i + offset];
+            }
+            string result = this.ConvertValue(array, format, labels, unit);
+            return result;
+        }
+
+        private string WriteEchoedByte(byte value)
+        {
+            string text = "";
+            // Busy-waits, not sleeps, so bytes leave at least byteInterval ms apart with
+            // millisecond precision.
+            while (TraceLogger.ElapsedMillis() < this.LastActivity + (long)this.byteInterval)
+            {
+            }
+            this.Port.Write(new byte[]
+            {
+                value
+            }, 0, 1);
+            this.LastActivity = TraceLogger.ElapsedMillis();
+            text = this.sendLogPrefix + this.LastActivity.ToString() + this.sendLogSeparator + EcuScanUtilities.ByteToHex(value);
+            // The written byte is expected to come back on the read side. A missing echo surfaces
+            // as a ReadByte timeout.
+            byte b = (byte)this.Port.ReadByte();
+            int num = (int)(TraceLogger.ElapsedMillis() - this.LastActivity);
+            // Only a third of the echo round trip is counted as elapsed line time. Example: an
+            // echo after 12 ms moves LastActivity forward by 4. A round trip over 15 ms sets
+            // LatencyPadding to 25.
+            this.LastActivity += (long)(num / 3);
+            if (num > 15)
+            {
+                this.LatencyPadding = 25;
+            }
+            if (value != b)
+            {
+                text = string.Concat(new string[]
+                {
+                    text,
+                    this.sendLogPrefix,
+                    this.LastActivity.ToString(),
+                    this.echoLogSeparator,
+                    EcuScanUtilities.ByteToHex(b)
+                });
+                throw new Exception(this.echoErrorMessage);
+            }
+            return text;
+        }
+
+        private string WriteRequestByte(byte value)
+        {
+            // When AppSettings.IsConnected() is true, bytes go out without a per-byte echo read,
+            // and VerifyEcho collects all the echoes after the whole request.
+            if (!AppSettings.IsConnected())
+            {
+                return this.WriteEchoedByte(value);
+            }
+            while (TraceLogger.ElapsedMillis() < this.LastActivity + (long)this.byteInterval)
+            {
+            }
+            this.Port.Write(new byte[]
+            {
+                value
+            }, 0, 1);
+            // The extra millisecond pushes the next byte's earliest send time back by one.
+            this.LastActivity = TraceLogger.ElapsedMillis() + 1L;
+            return this.sendLogPrefix + this.LastActivity.ToString() + this.sendLogSeparator + EcuScanUtilities.ByteToHex(value);
+        }
+
+        private void VerifyEcho(byte[] sent)
+        {
+            if (AppSettings.IsConnected())
+            {
+                bool flag = true;
+                // Reads one echo per element of sent, including its last slot. It keeps reading
+                // after a mismatch so that no echo bytes are left in the buffer, and throws only
+                // at the end.
+                for (int i = 0; i < sent.Length; i++)
+                {
+                    byte b = (byte)this.Port.ReadByte();
+                    if (sent[i] != b)
+                    {
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(896) + EcuScanUtilities.ByteToHex(sent[i]) + FeatureFlags.GetString2(900) + EcuScanUtilities.ByteToHex(b), 0);
+                        flag = false;
+                    }
+                }
+                // More than 25 ms since the last write means the echoes came back late; this sets
+                // LatencyPadding the same way WriteEchoedByte does.
+                if (this.LastActivity + 25L < TraceLogger.ElapsedMillis())
+                {
+                    this.LatencyPadding = 25;
+                }
+                if (!flag)
+                {
+                    throw new Exception(FeatureFlags.GetString2(840));
+                }
+            }
+        }
+
+        private byte[] ReadResponse()
+        {
+            byte b = 0;
+            byte b2 = (byte)this.Port.ReadByte();
+            b += b2;
+            // The first byte is a length that counts itself but not the trailing check byte.
+            // Example: length 4 means three more bytes plus one check byte, five bytes on the wire
+            // in all. A length of 1 returns at once and reads no check byte.
+            byte[] array = new byte[(int)b2];
+            array[0] = b2;
+            b2 -= 1;
+            if (b2 == 0)
+            {
+                return array;
+            }
+            for (int i = 0; i < (int)b2; i++)
+            {
+                array[i + 1] = (byte)this.Port.ReadByte();
+                // With skipLastChecksumByte set, the final payload byte is left out of the 8-bit
+                // sum.
+                if (!this.skipLastChecksumByte || i < (int)(b2 - 1))
+                {
+                    b += array[i + 1];
+                }
+            }
+            byte b3 = (byte)this.Port.ReadByte();
+            this.LastActivity = TraceLogger.ElapsedMillis();
+            TraceLogger.AppendLog(this.receiveLogPrefix + EcuScanUtilities.BytesToHex(array), 0);
+            // A check-byte mismatch is only logged; the block is still returned as valid.
+            if (b != b3)
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(904) + EcuScanUtilities.ByteToHex(b3) + FeatureFlags.GetString2(908), 0);
+            }
+            return array;
+        }
+
+        private void PollLoop()
+        {
+            TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
+            TraceLogger.Retries = 0;
+            int num = 0;
+            while (!this.IsStopping)
+            {
+                Thread.Sleep(60);
+                if ((this.Port == null || !this.Port.IsOpen) && !TraceLogger.IsReady)
+                {
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
+                    return;
+                }
+                // A cycle starts no sooner than Threshold ms after the previous cycle's start,
+                // which is stored in Retries.
+                if (TraceLogger.ElapsedMillis() > TraceLogger.Retries + TraceLogger.Threshold)
+                {
+                    if (!this.IsBusy)
+                    {
+                        TraceLogger.Retries = TraceLogger.ElapsedMillis();
+                        num++;
+                        if (!TraceLogger.IsRunning)
+                        {
+                            num = 0;
+                            Thread.Sleep(100);
+                        }
+                        else
+                        {
+                            for (int i = 0; i < this.PollItems.Count; i++)
+                            {
+                                CommandEntry entry = this.PollItems[i];
+                                if (entry.Enabled)
+                                {
+                                    // While TraceLogger.IsEnabled, an item is read only on cycles
+                                    // where num is a multiple of its Interval. Otherwise every
+                                    // enabled item is read each cycle.
+                                    if (!TraceLogger.IsEnabled || num % entry.Interval == 0)
+                                    {
+                                        if (TraceLogger.IsReady)
+                                        {
+                                            byte[][] array = new byte[][]
+                                            {
+                                                new byte[]
+                                                {
+                                                    4,
+                                                    251,
+                                                    0,
+                                                    145
+                                                },
+                                                new byte[]
+                                                {
+                                                    4,
+                                                    251,
+                                                    0,
+                                                    198
+                                                },
+                                                new byte[]
+                                                {
+                                                    4,
+                                                    251,
+                                                    0,
+                                                    15
+                                                },
+                                                new byte[]
+                                                {
+                                                    4,
+                                                    251,
+                                                    0,
+                                                    92
+                                                },
+                                                new byte[]
+                                                {
+                                                    4,
+                                                    251,
+                                                    0,
+                                                    229
+                                                },
+                                                new byte[]
+                                                {
+                                                    4,
+                                                    251,
+                                                    0,
+                                                    128
+                                                },
+                                                new byte[]
+                                                {
+                                                    6,
+                                                    90,
+                                                    153,
+                                                    32,
+                                                    3,
+                                                    7,
+                                                    19
+                                                }
+                                            };
+                                            entry.SetValue(this.Rng.Next(0, 100).ToString() ?? "");
+                                            // The third command byte picks one of the fixed
+                                            // replies, 1 through 6. Any other value reuses the
+                                            // sixth. Other entries keep the random value set just
+                                            // above unless their format starts with string 800.
+                                            if (entry.Commands[0].Length == 3)
+                                            {
+                                                if (entry.Commands[0][2] == 1)
+                                                {
+                                                    entry.SetValue(this.FormatValue(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                }
+                                                else if (entry.Commands[0][2] == 2)
+                                                {
+                                                    entry.SetValue(this.FormatValue(array[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                }
+                                                else if (entry.Commands[0][2] == 3)
+                                                {
+                                                    entry.SetValue(this.FormatValue(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                }
+                                                else if (entry.Commands[0][2] == 4)
+                                                {
+                                                    entry.SetValue(this.FormatValue(array[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                }
+                                                else if (entry.Commands[0][2] == 5)
+                                                {
+                                                    entry.SetValue(this.FormatValue(array[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                }
+                                                else if (entry.Commands[0][2] == 6)
+                                                {
+                                                    entry.SetValue(this.FormatValue(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                }
+                                                else
+                                                {
+                                                    entry.SetValue(this.FormatValue(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                }
+                                            }
+                                            else if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
+                                            {
+                                                entry.SetValue(this.FormatValue(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                            }
+                                            Thread.Sleep(this.simulationDelay);
+                                        }
+                                        else
+                                        {
+                                            entry.SetValue(this.ReadItemValue(entry.Commands[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                            if (this.IsStopping)
+                                            {
+                                                TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
+                                                return;
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            if (TraceLogger.IsLocked)
+                            {
+                                List<Reading> list = this.ReadRecords();
+                                if (list != null)
+                                {
+                                    string text = "";
+                                    for (int j = 0; j < list.Count; j++)
+                                    {
+                                        text = text + list[j].ToLogString() + FeatureFlags.GetString2(44);
+                                    }
+                                    this.RecordText = text;
+                                }
+                            }
+                            else
+                            {
+                                this.RecordText = "";
+                            }
+                            if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
+                            {
+                                TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, this.RecordText);
+                            }
+                            this.HasData = true;
+                            // Mode only grows while TraceLogger.IsEnabled. Otherwise it follows
+                            // the latest cycle time and becomes the next Threshold. Example: a 180
+                            // ms cycle spaces the next start at least 180 ms out.
+                            long num2 = TraceLogger.ElapsedMillis() - TraceLogger.Retries;
+                            if (num2 > TraceLogger.Mode)
+                            {
+                                TraceLogger.Mode = num2;
+                            }
+                            if (!TraceLogger.IsEnabled)
+                            {
+                                if (num2 < TraceLogger.Mode)
+                                {
+                                    TraceLogger.Mode = num2;
+                                }
+                                TraceLogger.Threshold = TraceLogger.Mode;
+                            }
+                        }
+                    }
+                }
+            }
+            TraceLogger.AppendLog(FeatureFlags.GetString2(524), 1);
+        }
+
+        private void KeepAliveLoop()
+        {
+            TraceLogger.AppendLog(FeatureFlags.GetString2(528), 1);
+            while (!this.IsStopping)
+            {
+                Thread.Sleep(20);
+                if (this.Port == null || !this.Port.IsOpen)
+                {
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(532), 1);
+                    return;
+                }
+                // Sends a keep-alive only after keepAliveInterval ms of line silence, and never
+                // while another exchange holds the port.
+                if (TraceLogger.ElapsedMillis() > this.LastActivity + (long)this.keepAliveInterval && !this.IsBusy)
+                {
+                    byte[] array = this.Exchange(this.keepAliveCommand);
+                    // The reply must have second byte 9. One immediate retry follows. The session
+                    // ends only if that retry is also empty and ErrorCount exceeds 2.
+                    if (array.Length < 2 || array[1] != 9)
+                    {
+                        array = this.Exchange(this.keepAliveCommand);
+                        if (array.Length < 2 || array[1] != 9)
+                        {
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(536), 1);
+                            if (array.Length == 0 && this.ErrorCount > 2)
+                            {
+                                TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
+                                this.Finish(true);
+                            }
+                        }
+                    }
+                }
+            }
+            TraceLogger.AppendLog(FeatureFlags.GetString2(544), 1);
+        }
+    }
+}

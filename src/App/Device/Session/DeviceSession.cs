@@ -1,0 +1,964 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Core;
+using af;
+using Protocol2;
+using Sessions2;
+using Preferences;
+using EcuDiagnostics.Support;
+using App.Diagnostics2;
+using Localization;
+using Resources2;
+
+namespace App.Device.Session
+{
+	public abstract class DeviceSession : SessionBase
+	{
+		protected abstract void InitializeSession();
+
+		protected void RunHandshake()
+		{
+			if (FeatureFlags.IsEnabled(912)) { }
+			else if (TraceLogger.IsReady)
+			{
+				byte[][] array = new byte[][]
+				{
+					new byte[]
+					{
+						1,
+						2,
+						151,
+						50,
+						48,
+						9,
+						37,
+						0,
+						96,
+						101,
+						103,
+						103
+					},
+					new byte[]
+					{
+						11,
+						244,
+						170,
+						80
+					},
+					new byte[]
+					{
+						11,
+						244,
+						255,
+						0
+					}
+				};
+				// The demo handshake waits 20 × 100 ms and aborts as soon as IsDirty is set.
+				for (int i = 0; i < 20; i++)
+				{
+					if (TraceLogger.IsDirty)
+					{
+						throw new Exception(FeatureFlags.GetString2(144));
+					}
+					Thread.Sleep(100);
+				}
+				TraceLogger.AppendLog(FeatureFlags.GetString2(148), 1);
+				this.IdentificationText = FeatureFlags.GetString2(2600);
+				for (int j = 0; j < this.InfoCommands.Count; j++)
+				{
+					CommandEntry entry = this.InfoCommands[j];
+					if (entry.Commands[0][0] == 0)
+					{
+						entry.SetValue(this.IdentificationText);
+					}
+					else
+					{
+						// Demo identification values are cut from the first canned reply in the
+						// table above.
+						entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+					}
+				}
+				this.StopRequested = false;
+				this.IsConnected = true;
+				new Thread(new ThreadStart(this.PollLoop))
+				{
+					Priority = ThreadPriority.Highest
+				}.Start();
+				this.OnConnected();
+				// Message 164 ends Execute through its catch without an error log line. The rest
+				// of Execute is then skipped after the demo poll thread has started.
+				throw new Exception(FeatureFlags.GetString2(164));
+			}
+		}
+
+		public override void Execute()
+		{
+			if (FeatureFlags.IsEnabled(916)) { }
+			else
+			{
+				try
+				{
+					TraceLogger.AppendLog(FeatureFlags.GetString2(1292), 0);
+					TraceLogger.AppendLog(FeatureFlags.GetString2(2604) + EcuScanUtilities.ByteToHex(this.EcuAddress), 0);
+					// SessionMode 0 is the live monitoring session. The other modes do one fault
+					// job and then disconnect.
+					if (this.SessionMode == 0)
+					{
+						for (int i = 0; i < 5; i++)
+						{
+							if (TraceLogger.IsDirty)
+							{
+								throw new Exception(FeatureFlags.GetString2(144));
+							}
+							Thread.Sleep(100);
+						}
+					}
+					this.FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(756)), FeatureFlags.GetString2(40), new string[]
+					{
+						""
+					}, "");
+					if (TraceLogger.IsReady)
+					{
+						this.RunHandshake();
+					}
+					else
+					{
+						this.InitializeSession();
+					}
+					if (TraceLogger.IsDirty)
+					{
+						throw new Exception(FeatureFlags.GetString2(144));
+					}
+					// This variant gets a 26 ms keep-alive interval and no delay between commands.
+					if (this.EcuVariant == FeatureFlags.GetString2(2608))
+					{
+						this.keepAliveInterval = 26;
+						this.commandDelay = 0;
+					}
+					if (this.SessionMode == 0)
+					{
+						Thread thread = new Thread(new ThreadStart(this.KeepAliveLoop));
+						thread.Priority = ThreadPriority.Highest;
+						this.StopRequested = false;
+						thread.Start();
+						new Thread(new ThreadStart(this.PollLoop))
+						{
+							Priority = ThreadPriority.AboveNormal
+						}.Start();
+					}
+					for (int j = 0; j < this.InfoCommands.Count; j++)
+					{
+						CommandEntry entry = this.InfoCommands[j];
+						// A first command byte of 0 marks an entry that shows the identification
+						// text instead of querying the ECU.
+						if (entry.Commands[0][0] == 0)
+						{
+							entry.SetValue(this.IdentificationText);
+						}
+						else
+						{
+							entry.SetValue(this.DecodeReply(entry.Commands[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+						}
+					}
+					if (this.SessionMode == ConnectionState.ReadingFaults)
+					{
+						Thread.Sleep(200);
+						this.FaultReadings = this.ReadValues();
+					}
+					if (this.SessionMode == ConnectionState.ClearingFaults)
+					{
+						Thread.Sleep(100);
+						this.PrepareDevice();
+						Thread.Sleep(100);
+						this.FaultReadings = this.ReadValues();
+					}
+					if (this.SessionMode != 0)
+					{
+						this.Disconnect(false);
+					}
+					else
+					{
+						this.IsConnected = true;
+						this.OnConnected();
+					}
+				}
+				catch (Exception ex)
+				{
+					// Message 144 is the abort raised when IsDirty is set during a wait. It gets a
+					// localized error text and is passed to OnSessionFailed as its own case.
+					if (ex.Message == FeatureFlags.GetString2(144))
+					{
+						this.ErrorMessage = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+					}
+					// Messages 268 and 164 end the session without an error log line.
+					if (ex.Message != FeatureFlags.GetString2(268) && ex.Message != FeatureFlags.GetString2(164))
+					{
+						TraceLogger.AppendLog(ex.Message, 2);
+					}
+					TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
+					this.OnSessionFailed(ex.Message != FeatureFlags.GetString2(268), ex.Message == FeatureFlags.GetString2(144));
+				}
+			}
+		}
+
+		private bool TryRecover()
+		{
+			return this.RecoverConnection();
+		}
+
+		/// <summary>
+		/// reconnectAttempts only grows in this method, so after 7 calls in total every further
+		/// call fails at once without waiting.
+		/// </summary>
+		private bool RecoverConnection()
+		{
+			this.reconnectAttempts++;
+			if (this.reconnectAttempts > 7)
+			{
+				return false;
+			}
+			// Waits up to 18 × 100 ms = 1.8 s before probing, and gives up early if a stop is
+			// requested.
+			for (int i = 0; i < 18; i++)
+			{
+				if (this.StopRequested)
+				{
+					return false;
+				}
+				Thread.Sleep(100);
+			}
+			string text = this.QueryText(FeatureFlags.GetString2(2612));
+			return text.Contains(FeatureFlags.GetString2(2616));
+		}
+
+		public List<Reading> BuildHexReadings()
+		{
+			List<Reading> list = new List<Reading>();
+			List<byte> list2 = new List<byte>();
+			for (int i = 0; i < this.hexFaultQueryCommands.Length; i++)
+			{
+				byte[] array;
+				if (TraceLogger.IsReady)
+				{
+					array = EcuScanUtilities.HexToBytes(this.simulatedFaultReplies[i]);
+				}
+				else
+				{
+					array = this.SendCommand(EcuScanUtilities.HexToBytes(this.hexFaultQueryCommands[i]));
+				}
+				// This variant also requires the first reply byte to echo byte 3 of its query
+				// command.
+				if (array.Length == 4 && array[0] == EcuScanUtilities.HexToBytes(this.hexFaultQueryCommands[i])[3])
+				{
+					for (int j = 0; j < 8; j++)
+					{
+						if ((array[2] & this.bitMasks[j]) != 0)
+						{
+							byte b = this.faultCodeBases[i];
+							b += (byte)(j + 1);
+							list2.Add(b);
+						}
+					}
+				}
+				else
+				{
+					TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+				}
+			}
+			for (int k = 0; k < list2.Count; k++)
+			{
+				try
+				{
+					if (list2[k] > 0)
+					{
+						Reading reading = new Reading();
+						byte b2 = list2[k];
+						b2 &= 127;
+						reading.Code = EcuScanUtilities.BytesToHex(new byte[]
+						{
+							b2
+						}).Replace(FeatureFlags.GetString2(44), "");
+						// Status is always 1 here, whatever the high bit was.
+						reading.Status = 1;
+						reading.Flags = 0;
+						reading.StatusText = "";
+						reading.Description = "";
+						reading.Details = "";
+						reading.RawCode = EcuScanUtilities.BytesToHex(new byte[]
+						{
+							b2
+						}).Replace(FeatureFlags.GetString2(44), "");
+						reading.StatusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+						list.Add(reading);
+					}
+				}
+				catch (Exception)
+				{
+					TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+				}
+			}
+			return list;
+		}
+
+		public List<Reading> BuildAltReadings()
+		{
+			List<Reading> list = new List<Reading>();
+			List<byte> list2 = new List<byte>();
+			for (int i = 0; i < this.altFaultQueryCommands.Length; i++)
+			{
+				byte[] array;
+				if (TraceLogger.IsReady)
+				{
+					array = EcuScanUtilities.HexToBytes(this.simulatedFaultReplies[i]);
+				}
+				else
+				{
+					array = this.SendCommand(EcuScanUtilities.HexToBytes(this.altFaultQueryCommands[i]));
+				}
+				if (array.Length == 4)
+				{
+					for (int j = 0; j < 8; j++)
+					{
+						if ((array[2] & this.bitMasks[j]) != 0)
+						{
+							byte b = this.faultCodeBases[i];
+							b += (byte)(j + 1);
+							list2.Add(b);
+						}
+					}
+				}
+				else
+				{
+					TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+				}
+			}
+			for (int k = 0; k < list2.Count; k++)
+			{
+				try
+				{
+					if (list2[k] > 0)
+					{
+						Reading reading = new Reading();
+						byte b2 = list2[k];
+						b2 &= 127;
+						bool flag = b2 != list2[k];
+						reading.Code = EcuScanUtilities.BytesToHex(new byte[]
+						{
+							b2
+						}).Replace(FeatureFlags.GetString2(44), "");
+						reading.Status = (byte)(flag ? 1 : 0);
+						reading.Flags = 0;
+						reading.StatusText = "";
+						reading.Description = "";
+						reading.Details = "";
+						reading.RawCode = EcuScanUtilities.BytesToHex(new byte[]
+						{
+							b2
+						}).Replace(FeatureFlags.GetString2(44), "");
+						reading.StatusText = (flag ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
+						list.Add(reading);
+					}
+				}
+				catch (Exception)
+				{
+					TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+				}
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// The ECU variant picks the query set; any other variant uses faultQueryCommands.
+		/// </summary>
+		public override List<Reading> ReadValues()
+		{
+			if (this.EcuVariant == FeatureFlags.GetString2(2620))
+			{
+				return this.BuildAltReadings();
+			}
+			if (this.EcuVariant == FeatureFlags.GetString2(2608))
+			{
+				return this.BuildHexReadings();
+			}
+			List<Reading> list = new List<Reading>();
+			List<byte> list2 = new List<byte>();
+			// simulatedFaultReplies is indexed with the same i, so in demo mode it must hold at
+			// least as many entries as the query array.
+			for (int i = 0; i < this.faultQueryCommands.Length; i++)
+			{
+				byte[] array;
+				if (TraceLogger.IsReady)
+				{
+					array = EcuScanUtilities.HexToBytes(this.simulatedFaultReplies[i]);
+				}
+				else
+				{
+					array = this.SendCommand(EcuScanUtilities.HexToBytes(this.faultQueryCommands[i]));
+				}
+				// Only 4-byte replies are decoded; byte 2 is a bit field, and each set bit j
+				// yields code faultCodeBases[i] + j + 1. With base 0x10 and bit 3 set this gives
+				// 0x14. The byte addition wraps, so base 0xFF with bit 0 gives 0 and is dropped
+				// below.
+				if (array.Length == 4)
+				{
+					for (int j = 0; j < 8; j++)
+					{
+						if ((array[2] & this.bitMasks[j]) != 0)
+						{
+							byte b = this.faultCodeBases[i];
+							b += (byte)(j + 1);
+							list2.Add(b);
+						}
+					}
+				}
+				else
+				{
+					TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+				}
+			}
+			for (int k = 0; k < list2.Count; k++)
+			{
+				try
+				{
+					if (list2[k] > 0)
+					{
+						Reading reading = new Reading();
+						byte b2 = list2[k];
+						// The high bit is split off as the status: 0x94 becomes code "14" with
+						// Status 1, and 0x14 gives Status 0.
+						b2 &= 127;
+						bool flag = b2 != list2[k];
+						reading.Code = EcuScanUtilities.BytesToHex(new byte[]
+						{
+							b2
+						}).Replace(FeatureFlags.GetString2(44), "");
+						reading.Status = (byte)(flag ? 1 : 0);
+						reading.Flags = 0;
+						reading.StatusText = "";
+						reading.Description = "";
+						reading.Details = "";
+						reading.RawCode = EcuScanUtilities.BytesToHex(new byte[]
+						{
+							b2
+						}).Replace(FeatureFlags.GetString2(44), "");
+						reading.StatusText = (flag ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
+						list.Add(reading);
+					}
+				}
+				catch (Exception)
+				{
+					TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+				}
+			}
+			return list;
+		}
+
+		public override void PrepareDevice()
+		{
+			if (FeatureFlags.IsEnabled(920)) { }
+			else
+			{
+				if (TraceLogger.IsReady)
+				{
+					this.simulatedFaultReplies = new string[]
+					{
+						FeatureFlags.GetString2(2624),
+						FeatureFlags.GetString2(2624),
+						FeatureFlags.GetString2(2624),
+						FeatureFlags.GetString2(2624),
+						FeatureFlags.GetString2(2624),
+						FeatureFlags.GetString2(2624),
+						FeatureFlags.GetString2(2624),
+						FeatureFlags.GetString2(2624),
+						FeatureFlags.GetString2(2624),
+						FeatureFlags.GetString2(2628),
+						FeatureFlags.GetString2(2624),
+						FeatureFlags.GetString2(2624)
+					};
+					return;
+				}
+				if (this.EcuVariant == FeatureFlags.GetString2(2608))
+				{
+					this.SendCommand(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2632)));
+					this.SendCommand(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2636)));
+					// IsBusy is held across the reconnect probe so the poll and keep-alive threads
+					// send nothing meanwhile.
+					this.IsBusy = true;
+					if (!this.TryRecover())
+					{
+						this.IsBusy = false;
+						TraceLogger.AppendLog(FeatureFlags.GetString2(2640), 1);
+						this.Disconnect(true);
+					}
+					this.IsBusy = false;
+					this.SendCommand(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2644)));
+					this.SendCommand(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2648)));
+					this.SendCommand(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2652)));
+					this.SendCommand(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2656)));
+					this.SendCommand(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2660)));
+					// Gives the ECU 1 s after the clear sequence before faults are read again.
+					Thread.Sleep(1000);
+					return;
+				}
+				byte[] array = this.SendCommand(this.clearFaultsCommand);
+				// A clear is taken as accepted only when reply byte 3 is 170; other replies are
+				// logged but not retried.
+				if (array.Length < 4 || array[3] != 170)
+				{
+					TraceLogger.AppendLog(FeatureFlags.GetString2(372), 1);
+				}
+			}
+		}
+
+		protected override void ProcessPollItem(CommandEntry entry)
+		{
+			if (TraceLogger.IsReady)
+			{
+				// The simulated test waits 3 s unless the format contains this marker.
+				if (!entry.Format.Contains(FeatureFlags.GetString2(1068)))
+				{
+					Thread.Sleep(3000);
+				}
+				if (entry.Format.Contains(FeatureFlags.GetString2(376)))
+				{
+					this.ReportResult(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
+				}
+				else
+				{
+					this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+				}
+			}
+			else
+			{
+				this.RunActuatorTest(entry);
+			}
+		}
+
+		private void RunActuatorTest(CommandEntry entry)
+		{
+			this.SendCommand(entry.Commands[0]);
+			for (int i = 0; i < 100; i++)
+			{
+				if (!TraceLogger.IsDirty)
+				{
+					Thread.Sleep(100);
+				}
+			}
+			this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+		}
+
+		public override string DecodeReply(byte[] command, string format, int offset, int length, string[] labels, string unit)
+		{
+			byte[] array = this.SendCommand(command);
+			// This format skips field extraction and returns the whole reply as hex.
+			if (format == FeatureFlags.GetString2(1104))
+			{
+				return EcuScanUtilities.BytesToHex(array);
+			}
+			return this.ExtractField(array, format, offset, length, labels, unit);
+		}
+
+		/// <summary>
+		/// The first packet byte is never sent; only bytes 1..n go out as hex text. Packets shorter
+		/// than 2 bytes return an empty reply without touching the link.
+		/// </summary>
+		private byte[] Transmit(byte[] packet)
+		{
+			byte[] array = null;
+			string text;
+			int num;
+			bool skipPreparation = FeatureFlags.IsEnabled(924);
+			if (!skipPreparation)
+			{
+				if (packet.Length < 2)
+				{
+					return new byte[0];
+				}
+				array = new byte[packet.Length - 1];
+				for (int i = 1; i < packet.Length; i++)
+				{
+					array[i - 1] = packet[i];
+				}
+				// Keeps at least commandDelay ms between the end of one exchange and the next
+				// send.
+				while (TraceLogger.ElapsedMillis() < this.LastCommandTime + this.commandDelay)
+				{
+					Thread.Sleep(1);
+				}
+			}
+			// In special mode B, a 5-byte packet whose bytes 1 to 3 are all 0xFF is replaced by a
+			// text command carrying only byte 4.
+			if (!skipPreparation && AppSettings.IsSpecialModeB() && packet.Length == 5 && packet[1] == byte.MaxValue && packet[2] == byte.MaxValue && packet[3] == byte.MaxValue)
+			{
+				this.SendText(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(packet[4]));
+			}
+			else if ((skipPreparation || (AppSettings.IsSpecialModeB() && packet.Length == 5 && packet[1] == 3)) && packet[2] == 252 && packet[3] == 0 && packet[4] == byte.MaxValue)
+			{
+				this.SendText(FeatureFlags.GetString2(1252));
+			}
+			else if (AppSettings.IsSpecialModeB())
+			{
+				this.SendText(EcuScanUtilities.BytesToHex(array) + FeatureFlags.GetString2(164));
+			}
+			else
+			{
+				this.SendText(EcuScanUtilities.BytesToHex(array));
+			}
+			text = this.ReadReply();
+			// Either marker in the reply becomes an exception, which SendCommand catches and turns
+			// into a recovery attempt.
+			if (text.Contains(FeatureFlags.GetString2(440)) | text.Contains(FeatureFlags.GetString2(444)))
+			{
+				throw new Exception(FeatureFlags.GetString2(2664));
+			}
+			// The reply is cut at the first CR, LF or '>' and only that part is parsed as hex.
+			for (num = 0; num < text.Length && text[num] != '\r' && text[num] != '\n' && text[num] != '>'; num++)
+			{
+			}
+			string text2 = text.Substring(0, num);
+			// LastCommandTime moves only after a reply was parsed; the keep-alive timer depends on
+			// it.
+			this.LastCommandTime = TraceLogger.ElapsedMillis();
+			return EcuScanUtilities.HexToBytes(text2);
+		}
+
+		/// <summary>
+		/// Always returns a reply array and never throws: on any failure it returns an empty array,
+		/// so callers must check Length before indexing. IsBusy is spun on here and held across
+		/// Transmit so the poll and keep-alive threads do not interleave requests on the one link.
+		/// </summary>
+		private byte[] SendCommand(byte[] command)
+		{
+			byte[] result;
+			try
+			{
+				while (this.IsBusy)
+				{
+					Thread.Sleep(1);
+				}
+				this.IsBusy = true;
+				byte[] array = this.Transmit(command);
+				this.IsBusy = false;
+				TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(array), 0);
+				result = array;
+			}
+			catch (Exception ex)
+			{
+				// Recovery is skipped once a stop was requested, so a closing session does not
+				// wait through reconnect attempts.
+				if (!this.StopRequested)
+				{
+					TraceLogger.AppendLog(ex.Message + FeatureFlags.GetString2(472), 1);
+					if (!this.TryRecover())
+					{
+						this.IsBusy = false;
+						TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
+						this.Disconnect(true);
+					}
+				}
+				this.IsBusy = false;
+				result = new byte[0];
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// offset is counted from after the first reply byte. With a 6-byte reply, offset 1 and
+		/// length 4, bytes 2..5 are used; if fewer bytes remain, length is clamped, and a reply
+		/// with nothing past the offset gives "".
+		/// </summary>
+		public override string ExtractField(byte[] reply, string format, int offset, int length, string[] labels, string unit)
+		{
+			string text;
+			int num;
+			byte[] array = default(byte[]);
+			if (FeatureFlags.IsEnabled(928)) { }
+			else
+			{
+				text = "";
+				offset++;
+				if (reply.Length <= offset)
+				{
+					return text;
+				}
+				num = reply.Length - offset;
+				if (length < num)
+				{
+					num = length;
+				}
+				array = new byte[num];
+			}
+			for (int i = 0; i < array.Length; i++)
+			{
+				array[i] = reply[i + offset];
+			}
+			text = this.FormatValue(array, format, labels, unit);
+			return text;
+		}
+
+		private void PollLoop()
+		{
+			if (FeatureFlags.IsEnabled(932)) { }
+			else
+			{
+				TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
+				// Retries holds the time of the last poll tick; starting it at 0 lets the first
+				// tick fire immediately.
+				TraceLogger.Retries = 0;
+				int num = 0;
+				while (!this.StopRequested)
+				{
+					Thread.Sleep(50);
+					// In demo mode the link checks are skipped, because no link exists.
+					if (!TraceLogger.IsReady)
+					{
+						if (AppSettings.IsTaggedCode())
+						{
+							if (this.PrimaryLink == null)
+							{
+								TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
+								return;
+							}
+						}
+						else if (AppSettings.IsRawCode())
+						{
+							if (this.RawReader == null || this.RawWriter == null)
+							{
+								TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
+								return;
+							}
+						}
+						else if (this.SerialPort == null || !this.SerialPort.IsOpen)
+						{
+							TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
+							return;
+						}
+					}
+					// A tick runs only after Threshold ms since the last one and only while no
+					// other exchange holds IsBusy.
+					if (TraceLogger.ElapsedMillis() <= TraceLogger.Retries + TraceLogger.Threshold || this.IsBusy) continue;
+					TraceLogger.Retries = TraceLogger.ElapsedMillis();
+					num++;
+					if (!TraceLogger.IsRunning)
+					{
+						num = 0;
+						Thread.Sleep(100);
+					}
+					else
+					{
+						for (int i = 0; i < this.ParameterCommands.Count; i++)
+						{
+							CommandEntry entry = this.ParameterCommands[i];
+							if (entry.IsSelected)
+							{
+								// When IsEnabled is set, an entry is read only on every
+								// PollDivider-th tick, so PollDivider must be non-zero for
+								// selected entries. Otherwise every selected entry is read on each
+								// tick.
+								if (!TraceLogger.IsEnabled || num % entry.PollDivider == 0)
+								{
+									if (TraceLogger.IsReady)
+									{
+										byte[][] array = new byte[][]
+										{
+											new byte[]
+											{
+												4,
+												251,
+												69,
+												145
+											},
+											new byte[]
+											{
+												4,
+												251,
+												0,
+												198
+											},
+											new byte[]
+											{
+												4,
+												251,
+												0,
+												15
+											},
+											new byte[]
+											{
+												4,
+												251,
+												0,
+												92
+											},
+											new byte[]
+											{
+												4,
+												251,
+												0,
+												229
+											},
+											new byte[]
+											{
+												4,
+												251,
+												0,
+												128
+											},
+											new byte[]
+											{
+												6,
+												90,
+												153,
+												32,
+												3,
+												7,
+												19
+											}
+										};
+										entry.SetValue(this.SimulationRandom.Next(0, 100).ToString() ?? "");
+										if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
+										{
+											entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+										}
+										Thread.Sleep(this.commandDelay);
+									}
+									else
+									{
+										entry.SetValue(this.DecodeReply(entry.Commands[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+										if (this.StopRequested)
+										{
+											TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
+											return;
+										}
+									}
+								}
+							}
+						}
+						if (TraceLogger.IsLocked)
+						{
+							List<Reading> list = this.ReadValues();
+							if (list != null)
+							{
+								string text = "";
+								for (int j = 0; j < list.Count; j++)
+								{
+									text = text + list[j].FormatCode() + FeatureFlags.GetString2(44);
+								}
+								this.FaultCodesText = text;
+							}
+						}
+						else
+						{
+							this.FaultCodesText = "";
+						}
+						if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
+						{
+							TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, this.FaultCodesText);
+						}
+						this.ValuesUpdated = true;
+						// num2 is this cycle's duration. Mode keeps the largest value while
+						// IsEnabled is set. When it is not, Mode and Threshold follow the last
+						// cycle: cycles of 120 ms then 80 ms leave Threshold at 80.
+						int num2 = TraceLogger.ElapsedMillis() - TraceLogger.Retries;
+						if (num2 > TraceLogger.Mode)
+						{
+							TraceLogger.Mode = num2;
+						}
+						if (!TraceLogger.IsEnabled)
+						{
+							if (num2 < TraceLogger.Mode)
+							{
+								TraceLogger.Mode = num2;
+							}
+							TraceLogger.Threshold = TraceLogger.Mode;
+						}
+					}
+				}
+				TraceLogger.AppendLog(FeatureFlags.GetString2(524), 1);
+			}
+		}
+
+		private void KeepAliveLoop()
+		{
+			if (FeatureFlags.IsEnabled(936))
+			{
+				TraceLogger.AppendLog(FeatureFlags.GetString2(528), 1);
+				while (!this.StopRequested)
+				{
+					Thread.Sleep(10);
+					if (AppSettings.IsTaggedCode())
+					{
+						if (this.PrimaryLink == null)
+						{
+							TraceLogger.AppendLog(FeatureFlags.GetString2(532), 1);
+							return;
+						}
+					}
+					else if (AppSettings.IsRawCode())
+					{
+						if (this.RawReader == null || this.RawWriter == null)
+						{
+							TraceLogger.AppendLog(FeatureFlags.GetString2(532), 1);
+							return;
+						}
+					}
+					else if (this.SerialPort == null || !this.SerialPort.IsOpen)
+					{
+						TraceLogger.AppendLog(FeatureFlags.GetString2(532), 1);
+						return;
+					}
+					// A keep-alive goes out only after keepAliveInterval ms without traffic and
+					// while the link is idle.
+					if (TraceLogger.ElapsedMillis() > this.LastCommandTime + this.keepAliveInterval && !this.IsBusy)
+					{
+						byte[] array = this.SendCommand(this.keepAliveCommand);
+						// A valid keep-alive reply has at least 4 bytes and a zero first byte.
+						// Only an empty reply with RetryCount above 1 disconnects.
+						if (array.Length < 4 || array[0] != 0)
+						{
+							TraceLogger.AppendLog(FeatureFlags.GetString2(536), 1);
+							if (array.Length == 0 && this.RetryCount > 1)
+							{
+								TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
+								this.Disconnect(true);
+							}
+						}
+					}
+				}
+				TraceLogger.AppendLog(FeatureFlags.GetString2(544), 1);
+			}
+		}
+
+		private int reservedValue1;
+
+		private int reservedValue2;
+
+		private int reservedValue3;
+
+		private int reservedValue4;
+
+		private int commandDelay;
+
+		private int reservedValue5;
+
+		private int keepAliveInterval;
+
+		private byte[] keepAliveCommand;
+
+		private string[] simulatedFaultReplies;
+
+		private string[] faultQueryCommands;
+
+		private string[] altFaultQueryCommands;
+
+		private string[] hexFaultQueryCommands;
+
+		private byte[] faultCodeBases;
+
+		private byte[] clearFaultsCommand;
+
+		private int reconnectAttempts;
+
+		private byte[] bitMasks;
+	}
+}

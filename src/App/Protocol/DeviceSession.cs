@@ -1,0 +1,1378 @@
+using af;
+using App.Diagnostics2;
+using Core;
+using EcuDiagnostics.Support;
+using Localization;
+using Preferences;
+using Protocol2;
+using Resources2;
+using Sessions2;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace App.Protocol
+{
+    public abstract class DeviceSession : SessionBase
+	{
+        private int startDelay = 100;
+
+        private int responseDelay = 100;
+
+        private int responseTimeout = 250;
+
+        private int retryCount = 0;
+
+        /// <summary>
+        /// The minimum gap, in ms, between the end of one exchange and the next request on the
+        /// SendFrame paths.
+        /// </summary>
+        private int requestInterval = 50;
+
+        private int errorCount = 0;
+
+        private int keepAliveInterval = 100;
+
+        private byte[] keepAliveRequest;
+
+        private byte[] simulatedTags;
+
+        private byte[] simulatedInputs;
+
+        private byte[] simulatedContinentalRecords;
+
+        private byte[] simulatedStatusBytes;
+
+        private byte[] simulatedIndexedInputs;
+
+        private byte[] readFaultsRequest;
+
+        private byte[] clearFaultsRequest;
+
+        /// <summary>
+        /// Indexed by the low 5 bits of a record's status byte.
+        /// </summary>
+        private string[] unitNames = new string[] { "0", "C", "V", "k", "l", "h", "°C", "bar", "°", "V" };
+
+        private byte[] bitMasks = new byte[] { 1, 2, 4, 8, 16, 32, 64, 128 };
+
+        private int[] activeOffsets = new int[] { 0, 1, 3, 4, 6, 7, 9, 10, 12, 13, 15, 16, 18, 19, 21, 22, 24, 25, 27, 28 };
+
+        private int[] storedOffsets = new int[] { 2, 5, 8, 11, 14, 17, 20, 23, 26, 29 };
+
+        private int[] pendingOffsets = new int[] { 30, 33, 36, 39, 42, 45, 48, 51, 54, 57 };
+
+        protected abstract void ExecuteLive();
+
+        protected void StartSimulatedSession()
+		{
+			if (!FeatureFlags.IsEnabled(872))
+			{
+				return;
+			}
+			if (TraceLogger.IsReady)
+			{
+				byte[][] array = new byte[][]
+				{
+                    new byte[] { 0x1A, 0xF6, 0x5F, 0x44, 0x35, 0x68, 0x5F, 0x5F,  0x41, 0x38, 0x5F, 0x5F, 0x41, 0x30, 0x34, 0x36, 0x34, 0x37, 0x33, 0x39, 0x38, 0x34, 0x33, 0x32, 0x39, 0x36 },
+                    new byte[] { 0x1A, 0xF6, 0x5F, 0x44, 0x35, 0x6D, 0x5F, 0x5F, 0x41, 0x44, 0x5F, 0x5F, 0x42, 0x30, 0x34, 0x36, 0x35, 0x33, 0x34, 0x37, 0x30, 0x34, 0x33, 0x39, 0x39, 0x37, 0x45 },
+                    new byte[] { 0x0E, 0xF6, 0x14, 0x07, 0x03, 0x16, 0x10, 0x10, 0x06, 0x00, 0x51, 0x71, 0x18, 0x16, 0x4E }
+                };
+				// Waits 2 s in 100 ms steps. Setting IsDirty aborts the session through the
+				// message-144 exception.
+				for (int i = 0; i < 20; i++)
+				{
+					if (TraceLogger.IsDirty)
+					{
+						throw new Exception(FeatureFlags.GetString2(144));
+					}
+					Thread.Sleep(100);
+				}
+				TraceLogger.AppendLog(FeatureFlags.GetString2(148), 1);
+				asq = FeatureFlags.GetString2(724);
+				for (int j = 0; j < asg.Count; j++)
+				{
+					CommandEntry entry = asg[j];
+					// Entries whose first request byte is 0 are not sent. Their value comes from
+					// the hex of string 2544 followed by asq.
+					if (entry.bmm[0][0] == 0)
+					{
+						entry.bnd(this.ConvertSegment(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + asq), entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+					}
+					else
+					{
+						if (asb == FeatureFlags.GetString2(2548))
+						{
+							entry.bnd(this.ConvertSegment(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2552)), entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+						}
+						else
+						{
+							 entry.bnd(this.ConvertSegment(array[2], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+						}
+					}
+				}
+				arx = false;
+				arw = true;
+				new Thread(new ThreadStart(this.MonitorLoop))
+				{
+					Priority = ThreadPriority.Highest
+				}.Start();
+				this.awb();
+				// This path always ends with the message-164 exception. RunSession treats that as
+				// a normal exit and does not log it as an error.
+				throw new Exception(FeatureFlags.GetString2(164));
+			}
+		}
+
+		public override void RunSession()
+		{
+			if (FeatureFlags.IsEnabled(876))
+			{
+				return;
+			}
+			try
+			{
+				TraceLogger.AppendLog(FeatureFlags.GetString2(1292), 0);
+				TraceLogger.AppendLog(FeatureFlags.GetString2(2556) + EcuScanUtilities.ByteToHex(arv), 0);
+				if (aub == ConnectionState.Live)
+				{
+					// Live sessions wait 0.5 s first, and IsDirty aborts the wait.
+					for (int i = 0; i < 5; i++)
+					{
+						if (TraceLogger.IsDirty)
+						{
+							throw new Exception(FeatureFlags.GetString2(144));
+						}
+						Thread.Sleep(100);
+					}
+				}
+				aue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(756)), FeatureFlags.GetString2(40), new string[]
+				{
+					""
+				}, "");
+				if (TraceLogger.IsReady)
+				{
+					StartSimulatedSession();
+				}
+				else
+				{
+					ExecuteLive();
+				}
+				if (TraceLogger.IsDirty)
+				{
+					throw new Exception(FeatureFlags.GetString2(144));
+				}
+                // Variants 2548 and 2560 set all three requests. Variant 2576 sets only the read
+                // and clear requests, so keepAliveRequest keeps its earlier value.
+                if (asb == FeatureFlags.GetString2(2548) || asb == FeatureFlags.GetString2(2560))
+				{
+                    keepAliveRequest = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2564));
+                    readFaultsRequest = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2568));
+					clearFaultsRequest = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2572));
+					keepAliveInterval = 100;
+				}
+				if (asb == FeatureFlags.GetString2(2576))
+				{
+					this.readFaultsRequest = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2580));
+					this.clearFaultsRequest = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2584));
+					this.keepAliveInterval = 100;
+				}
+				if (aub == ConnectionState.Live)
+				{
+					Thread thread = new Thread(new ThreadStart(this.KeepAliveLoop));
+					thread.Priority = ThreadPriority.Highest;
+					// arx is cleared before the threads start. Otherwise both loops would exit on
+					// their first check.
+					this.arx = false;
+					thread.Start();
+					new Thread(new ThreadStart(MonitorLoop))
+					{
+						Priority = ThreadPriority.Highest
+					}.Start();
+				}
+				for (int i = 0; i < asg.Count; i++)
+				{
+					CommandEntry entry = asg[i];
+					if (entry.bmm[0][0] == 0)
+					{
+						entry.bnd(this.ConvertSegment(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + asq), entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+					}
+					else
+					{
+						entry.bnd(this.ReadFieldText(entry.bmm[0], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+					}
+				}
+				if (this.aub == ConnectionState.ReadFaults)
+				{
+					Thread.Sleep(200);
+					this.asw = this.ReadRecords();
+				}
+				if (this.aub == ConnectionState.ClearFaults)
+				{
+					// Clears the fault codes, then reads them back so that any codes still present
+					// are shown.
+					Thread.Sleep(100);
+					this.VerifyConnection();
+					Thread.Sleep(100);
+					this.asw = this.ReadRecords();
+				}
+				// Only a live session keeps running after this point. Read and clear sessions end
+				// here.
+				if (aub != ConnectionState.Live)
+				{
+					auc(false);
+					return;
+				}
+				arw = true;
+				awb();
+			}
+			catch (Exception ex)
+			{
+				if (ex.Message == FeatureFlags.GetString2(144))
+				{
+					this.asr = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+				}
+				// Messages 268 and 164 mark expected exits, so they are not logged as errors. Only
+				// message 268 is passed to r4 as not being a failure.
+				if (ex.Message != FeatureFlags.GetString2(268) && ex.Message != FeatureFlags.GetString2(164))
+				{
+					TraceLogger.AppendLog(ex.Message, 2);
+				}
+				TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
+				this.r4(ex.Message != FeatureFlags.GetString2(268), ex.Message == FeatureFlags.GetString2(144));
+			}
+		}
+
+		public List<Reading> ParseDigitalInputs()
+		{
+			List<Reading> list = new List<Reading>();
+			byte[] array;
+			if (TraceLogger.IsReady)
+			{
+				array = this.simulatedInputs;
+			}
+			else
+			{
+				array = this.Transmit(this.readFaultsRequest);
+			}
+			// Bytes 2 to 9 and bytes 10 to 17 are two parallel 64-bit maps, so the reply needs at
+			// least 18 bytes.
+			if (array.Length < 18 || array[1] != 0xFC)
+			{
+				TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+				return null;
+			}
+			for (int i = 0; i < 8; i++)
+			{
+				for (int j = 0; j < 8; j++)
+				{
+					if ((array[2 + i] & this.bitMasks[j]) != 0 || (array[10 + i] & this.bitMasks[j]) != 0)
+					{
+						try
+						{
+							Reading reading = new Reading();
+							// The code is the bit position counted from 1. Byte 2 bit 0 gives 1,
+							// and byte 3 bit 2 gives 11, which is shown as hex 0B.
+							byte num = (byte)(i * 8 + (j + 1));
+							reading.blb = EcuScanUtilities.ByteToHex(num);
+							// The value is 10 when the bit is set in the first map, 1 when it is
+							// set in the second, and 11 when it is set in both.
+							reading.blg = (byte)((((array[10 + i] & this.bitMasks[j]) != 0) ? 1 : 0) + (((array[2 + i] & this.bitMasks[j]) != 0) ? 10 : 0));
+							reading.blh = 32;
+							reading.bli = "";
+							reading.blj = "";
+							reading.blk = "";
+							reading.bld = "";
+							string text = "";
+							if (reading.blg == 1)
+							{
+								text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+							}
+							else
+							{
+								if (reading.blg == 10)
+								{
+									text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
+								}
+								else
+								{
+									if (reading.blg == 11)
+									{
+										text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) + FeatureFlags.GetString2(32) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
+									}
+								}
+							}
+							string text2 = "";
+							if (reading.blg == 1)
+							{
+								text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320));
+							}
+							else
+							{
+								if (reading.blg == 10)
+								{
+									text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
+								}
+								else
+								{
+									if (reading.blg == 11)
+									{
+										text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
+									}
+								}
+							}
+							reading.blj = text;
+							reading.ble = reading.ble + text2 + FeatureFlags.GetString2(772);
+							list.Add(reading);
+						}
+						catch (Exception)
+						{
+							TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+						}
+					}
+				}
+			}
+			return list;
+		}
+
+		public List<Reading> ParseStatusBytes()
+		{
+			List<Reading> list = new List<Reading>();
+			byte[] array;
+			if (TraceLogger.IsReady)
+			{
+				array = this.simulatedStatusBytes;
+			}
+			else
+			{
+				array = this.Transmit(this.readFaultsRequest);
+			}
+			if (array.Length < 2)
+			{
+				TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+				return null;
+			}
+			// Every nonzero byte from index 2 onward is reported, except the last byte. The label
+			// is the index minus 1, so index 2 gives 1.
+			for (int i = 2; i < array.Length - 1; i++)
+			{
+				if (array[i] != 0)
+				{
+					try
+					{
+						Reading reading = new Reading();
+						reading.blb = ((i - 1 < 10) ? FeatureFlags.GetString2(268) : "") + (i - 1).ToString();
+						reading.blg = array[i];
+						reading.blh = 32;
+						reading.bli = "";
+						reading.blj = "";
+						reading.blk = "";
+						reading.bld = "";
+						string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+						if (reading.blg == 1)
+						{
+							text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
+						}
+						reading.blj = text;
+						list.Add(reading);
+					}
+					catch (Exception)
+					{
+						TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+					}
+				}
+			}
+			return list;
+		}
+
+		public List<Reading> ParseIndexedInputs()
+		{
+			List<Reading> list = new List<Reading>();
+			byte[] array;
+			if (TraceLogger.IsReady)
+			{
+				array = this.simulatedIndexedInputs;
+			}
+			else
+			{
+				array = this.Transmit(this.readFaultsRequest);
+			}
+			if (array.Length < 20 || array[1] != 0xAF)
+			{
+				TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+				return null;
+			}
+			// storedOffsets[i] and pendingOffsets[i] describe the same group i. Offsets are
+			// counted from index 2 of the reply. A reply shorter than the last pending offset, 57,
+			// yields no readings at all, and the list comes back empty.
+			for (int i = 0; i < this.storedOffsets.Length; i++)
+			{
+				if (array.Length >= this.pendingOffsets[this.pendingOffsets.Length - 1])
+				{
+					for (int j = 0; j < 8; j++)
+					{
+						// A reading is created only when the stored or pending bit is set. An
+						// active bit alone produces nothing.
+						if ((array[2 + this.storedOffsets[i]] & this.bitMasks[j]) != 0 || (array[2 + this.pendingOffsets[i]] & this.bitMasks[j]) != 0)
+						{
+							try
+							{
+								Reading reading = new Reading();
+								// The label is the group index followed by the bit number, 1 to 8.
+								// For example, group 3 bit 5 gives "35".
+								reading.blb = i.ToString() + (j + 1).ToString();
+								// blg packs the three states into flags: active is 1, stored is 2,
+								// pending is 4. The texts below give active priority over pending,
+								// and pending over stored.
+								reading.blg = (byte)((((array[2 + this.activeOffsets[i]] & this.bitMasks[j]) != 0) ? 1 : 0) + (((array[2 + this.storedOffsets[i]] & this.bitMasks[j]) != 0) ? 2 : 0) + (((array[2 + this.pendingOffsets[i]] & this.bitMasks[j]) != 0) ? 4 : 0));
+								reading.blh = 32;
+								reading.bli = "";
+								reading.blj = "";
+								reading.blk = "";
+								reading.bld = "";
+								string text = "";
+								if ((reading.blg & 1) == 1)
+								{
+									text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+								}
+								else
+								{
+									if ((reading.blg & 4) == 4)
+									{
+										text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
+									}
+									else
+									{
+										if ((reading.blg & 2) == 2)
+										{
+											text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
+										}
+									}
+								}
+								string text2 = "";
+								if ((reading.blg & 1) == 1)
+								{
+									text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
+								}
+								else
+								{
+									if ((reading.blg & 4) == 4)
+									{
+										text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
+									}
+									else
+									{
+										if ((reading.blg & 2) == 2)
+										{
+											text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(628));
+										}
+									}
+								}
+								reading.blj = text;
+								reading.ble = reading.ble + text2 + FeatureFlags.GetString2(772);
+								list.Add(reading);
+							}
+							catch (Exception)
+							{
+								TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+							}
+						}
+					}
+				}
+			}
+			return list;
+		}
+
+		public List<Reading> ParseDeviceTags()
+		{
+			List<Reading> list = new List<Reading>();
+			byte[] array = this.simulatedTags;
+			// Up to 10 reads are made, and reading stops once a reply has 3 bytes or fewer. Only a
+			// short first reply counts as a failure.
+			for (int i = 10; array.Length > 3 && i > 0; i--)
+			{
+				if (TraceLogger.IsReady)
+				{
+					array = this.simulatedTags;
+				}
+				else
+				{
+					array = this.Transmit(this.readFaultsRequest);
+				}
+				if (array.Length < 2 && i == 10)
+				{
+					TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+					return null;
+				}
+				// Records are 5 bytes long and start at index 2. Each holds the code at +0, the
+				// status at +1 and the value at +4.
+				for (int j = 2; j < array.Length - 5; j += 5)
+				{
+					try
+					{
+						Reading reading = new Reading();
+						reading.blb = EcuScanUtilities.BytesToHex(new byte[] { array[j] }).Replace(FeatureFlags.GetString2(44), "");
+						reading.blg = array[j + 1];
+						reading.blh = array[j + 4];
+						reading.bli = "";
+						reading.blj = "";
+						reading.blk = "";
+						reading.bld = EcuScanUtilities.BytesToHex(new byte[] { array[j] }).Replace(FeatureFlags.GetString2(44), "");
+						string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
+						// The low 5 bits of the status select the unit. Values 10 to 31 fall back
+						// to the localized text.
+						if ((int)(reading.blg & 31) < this.unitNames.Length)
+						{
+							text = this.unitNames[(int)(reading.blg & 31)];
+						}
+						reading.bli = text;
+						reading.ble = reading.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
+						string text2 = "";
+						if ((reading.blg & 0x80) != 0)
+						{
+							text2 += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
+						}
+						if ((reading.blg & 0x40) != 0)
+						{
+							text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
+						}
+						if ((reading.blg & 0x20) != 0)
+						{
+							text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+						}
+						reading.blj = text2;
+						Reading target = reading;
+						target.ble = target.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
+						Reading target2 = reading;
+						target2.ble = target2.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.blh.ToString() + FeatureFlags.GetString2(772);
+						reading.blk = reading.blh.ToString() ?? "";
+						bool flag = false;
+						// A code already in the list is skipped, so repeated reads do not produce
+						// duplicates.
+						foreach (Reading existing in list)
+						{
+							if (existing.blb == reading.blb)
+							{
+								flag = true;
+								break;
+							}
+						}
+						if (!flag)
+						{
+							list.Add(reading);
+						}
+					}
+					catch (Exception)
+					{
+						TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
+					}
+				}
+			}
+			return list;
+		}
+
+		public override List<Reading> ReadRecords()
+		{
+			if (this.asb == FeatureFlags.GetString2(884))
+            {
+				return this.ParseDigitalInputs();
+            }
+            else if (this.asb == FeatureFlags.GetString2(888))
+            {
+				return this.ParseDeviceTags();
+            }
+            else if (this.asb == FeatureFlags.GetString2(2548))
+            {
+                return this.ParseStatusBytes();
+            }
+            else if (this.asb == FeatureFlags.GetString2(2560))
+            {
+                return this.ParseIndexedInputs();
+            }
+            else
+            {
+				List<Reading> list = new List<Reading>();
+				byte[] array;
+				if (TraceLogger.IsReady && this.asb == FeatureFlags.GetString2(892))
+				{
+					array = this.simulatedContinentalRecords;
+				}
+				else
+				{
+					if (TraceLogger.IsReady)
+					{
+						array = this.simulatedTags;
+					}
+					else
+					{
+						array = this.Transmit(this.readFaultsRequest);
+					}
+				}
+				if (array.Length < 2 || array[1] != 0xFC)
+				{
+					TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+					return null;
+				}
+				for (int i = 2; i < array.Length - 4; i += 5)
+				{
+					try
+					{
+						Reading reading = new Reading();
+						reading.blb = EcuScanUtilities.BytesToHex(new byte[] { array[i] }).Replace(FeatureFlags.GetString2(44), "");
+						reading.blg = array[i + 1];
+						reading.blh = array[i + 4];
+						reading.bli = "";
+						reading.blj = "";
+						reading.blk = "";
+						reading.bld = EcuScanUtilities.BytesToHex(new byte[] { array[i] }).Replace(FeatureFlags.GetString2(44), "");
+						string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
+						if ((int)(reading.blg & 31) < this.unitNames.Length)
+						{
+							text = this.unitNames[(int)(reading.blg & 31)];
+						}
+						reading.bli = text;
+						reading.ble = reading.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
+						string text2 = "";
+						if ((reading.blg & 0x80) != 0)
+						{
+							text2 += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
+						}
+						if ((reading.blg & 0x40) != 0)
+						{
+							text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
+						}
+						if ((reading.blg & 0x20) != 0)
+						{
+							text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+						}
+						reading.blj = text2;
+						Reading target = reading;
+						target.ble = target.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
+						Reading target2 = reading;
+						target2.ble = target2.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.blh.ToString() + FeatureFlags.GetString2(772);
+						reading.blk = reading.blh.ToString() ?? "";
+						list.Add(reading);
+					}
+					catch (Exception ex)
+					{
+						TraceLogger.AppendLog(FeatureFlags.GetString2(2588) + ex.Message, 0);
+					}
+					// Variant 892 uses a 6-byte stride: this increment plus the loop's 5.
+					if (this.asb == FeatureFlags.GetString2(892))
+					{
+						i++;
+					}
+				}
+				return list;
+            }
+		}
+
+		private string GetSeverityText(byte s)
+		{
+			string ret = "";
+			// The highest set bit decides the text: 8, then 4, then 2, then 1. A value of 0 gives
+			// an empty string.
+			if ((s & 8) != 0)
+			{
+				ret = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(636));
+			}
+			else
+			{
+				if ((s & 4) != 0)
+				{
+					ret = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(640));
+				}
+				else
+				{
+					if ((s & 2) != 0)
+					{
+						ret = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(644));
+					}
+					else
+					{
+						if ((s & 1) != 0)
+						{
+							ret = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(648));
+						}
+					}
+				}
+			}
+			return ret;
+		}
+
+		public override void VerifyConnection()
+		{
+			if (TraceLogger.IsReady)
+			{
+				// In simulated mode, clearing leaves a two-byte reply that passes the header check
+				// in ReadRecords but holds no records, so the next read reports nothing.
+				this.simulatedTags = new byte[]
+				{
+					2, 252
+				};
+				return;
+			}
+			byte[] return_bytes = this.Transmit(this.clearFaultsRequest);
+			// A second byte of 9 means the clear was accepted. Any other reply is only logged.
+			if (return_bytes.Length < 2 || return_bytes[1] != 9)
+			{
+				TraceLogger.AppendLog(FeatureFlags.GetString2(372), 1);
+			}
+		}
+
+		protected override void HandleRequest(CommandEntry entry)
+		{
+			if (TraceLogger.IsReady)
+			{
+				if (!entry.bmp.Contains(FeatureFlags.GetString2(1068)))
+				{
+                    // Simulated commands pause for 3 s unless their format contains string 1068.
+                    Thread.Sleep(3000);
+				}
+				if (entry.bmp.Contains(FeatureFlags.GetString2(376)))
+				{
+					this.aul(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
+				}
+				else
+				{
+					this.aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+				}
+				return;
+			}
+			this.ExecuteCommand(entry);
+		}
+
+		private void ExecuteCommand(CommandEntry entry)
+		{
+			if (FeatureFlags.IsEnabled(880))
+			{
+				return;
+			}
+			byte[] array = this.Transmit(entry.bmm[0]);
+			bool flag = false;
+			// A reply counts as failed when it is empty, or when it has more than one byte and the
+			// second byte is neither 9 nor 13. A one-byte reply counts as success.
+			if (array == null || array.Length == 0)
+			{
+				flag = true;
+			}
+			else
+			{
+				if (array.Length > 1 && array[1] != 9 && array[1] != 13)
+				{
+					flag = true;
+				}
+			}
+            // This one request and reply pair is accepted even though the check above rejected it.
+            if (EcuScanUtilities.BytesToHex(entry.bmm[0]) == FeatureFlags.GetString2(2592) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(2596))
+            {
+                flag = false;
+            }
+			if (flag)
+			{
+				string text = "";
+				this.aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), text);
+				// Each wait below is made of 100 ms steps that are skipped once IsDirty is set. On
+				// failure the wait is 1.8 s.
+				for (int i = 0; i < 18; i++)
+				{
+					if (!TraceLogger.IsDirty)
+					{
+						Thread.Sleep(100);
+					}
+				}
+				return;
+			}
+            // With three or more requests, each follow-up request is sent after 2 s. With exactly
+            // two, the second is sent after 8 s. A single request waits 10 s before completion is
+            // reported.
+            if (entry.bmm.Length > 2)
+            {
+                for (int j = 1; j < entry.bmm.Length; j++)
+                {
+                    for (int k = 0; k < 20; k++)
+                    {
+                        if (!TraceLogger.IsDirty)
+                        {
+                            Thread.Sleep(100);
+                        }
+                    }
+                    this.Transmit(entry.bmm[j]);
+                }
+            }
+            else if (entry.bmm.Length == 2)
+			{
+                for (int j = 1; j < entry.bmm.Length; j++)
+				{
+					for (int k = 0; k < 80; k++)
+					{
+						if (!TraceLogger.IsDirty)
+						{
+							Thread.Sleep(100);
+						}
+					}
+					this.Transmit(entry.bmm[j]);
+				}
+			}
+			else
+			{
+                for (int j = 0; j < 100; j++)
+				{
+					if (!TraceLogger.IsDirty)
+					{
+						Thread.Sleep(100);
+					}
+				}
+			}
+			this.aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+		}
+
+		public override string ReadFieldText(byte[] request, string format, int offset, int length, string[] options, string defaultValue)
+		{
+			// Format 1104 returns the whole reply as hex, and the offset and length are ignored.
+			byte[] param = Transmit(request);
+			if (format == FeatureFlags.GetString2(1104))
+			{
+				return EcuScanUtilities.BytesToHex(param);
+			}
+			return this.ConvertSegment(param, format, offset, length, options, defaultValue);
+		}
+
+		private byte[] SendChecksummed(byte[] s)
+		{
+			string text = null;
+			if (!FeatureFlags.IsEnabled(884))
+			{
+				// A one-byte additive checksum, wrapping modulo 256, is appended. For example, 02
+				// 09 gives 0B, and FF 02 gives 01.
+				byte[] array = new byte[s.Length + 1];
+				byte b = 0;
+				for (int i = 0; i < s.Length; i++)
+				{
+					array[i] = s[i];
+					b += s[i];
+				}
+				array[array.Length - 1] = b;
+				rd(EcuScanUtilities.BytesToHex(array));
+				text = re();
+			}
+			if (text.Contains(FeatureFlags.GetString2(440)) || text.Contains(FeatureFlags.GetString2(444)))
+			{
+				return new byte[0];
+			}
+			int j = 0;
+			for (; j < text.Length; j++)
+			{
+				// The reply hex ends at the first CR, LF or prompt character.
+				if (text[j] == '\r' || text[j] == '\n' || text[j] == '>')
+				{
+					break;
+				}
+			}
+			return EcuScanUtilities.HexToBytes(text.Substring(0, j));
+		}
+
+		private byte[] SendStripped(byte[] s)
+		{
+			if (!FeatureFlags.IsEnabled(888))
+			{
+				// Waits until requestInterval ms have passed since the last completed exchange.
+				while (TraceLogger.ElapsedMillis() < this.asa + requestInterval)
+				{
+					Thread.Sleep(1);
+				}
+				byte checksum = 0;
+				// The first request byte is not sent but is still counted in the checksum. For
+				// example, 02 21 01 is sent as 21 01 followed by 24. An empty request throws here.
+				byte[] array = new byte[s.Length - 1];
+				for (int i = 0; i < s.Length; i++)
+				{
+					if (i > 0)
+					{
+						array[i - 1] = s[i];
+					}
+					checksum += s[i];
+				}
+				// Variants 2548 and 2560 are sent without a checksum.
+				if (!(asb == FeatureFlags.GetString2(2548) || asb == FeatureFlags.GetString2(2560)))
+				{
+					rd(EcuScanUtilities.BytesToHex(array) + EcuScanUtilities.ByteToHex(checksum));
+				}
+				else
+				{
+					rd(EcuScanUtilities.BytesToHex(array));
+				}
+			}
+			string text = re();
+			if (text.Contains(FeatureFlags.GetString2(440)) || text.Contains(FeatureFlags.GetString2(444)))
+			{
+				return new byte[0];
+			}
+			text = text.Replace(FeatureFlags.GetString2(1000), "").Replace(FeatureFlags.GetString2(1268), "");
+			int i2 = 0;
+			for (; i2 < text.Length; i2++)
+			{
+				if (text[i2] == '\r' || text[i2] == '\n' || text[i2] == '>')
+				{
+					break;
+				}
+			}
+			string text2 = text.Substring(0, i2);
+			this.asa = TraceLogger.ElapsedMillis();
+			return EcuScanUtilities.HexToBytes(text2);
+		}
+
+		private byte[] SendFrame(byte[] s)
+		{
+			byte b = 0;
+			bool checksumOnly = FeatureFlags.IsEnabled(892);
+			if (!checksumOnly)
+			{
+				// Adapter modes 4, 5 and 10 use the checksummed path, and modes 7 and 12 use the
+				// stripped path. All other modes continue below.
+				if (AppSettings.Mode() == 4 || AppSettings.Mode() == 5 || AppSettings.Mode() == 10)
+				{
+					return this.SendChecksummed(s);
+				}
+				if (AppSettings.Mode() == 7 || AppSettings.Mode() == 12)
+				{
+					return this.SendStripped(s);
+				}
+				while (TraceLogger.ElapsedMillis() < this.asa + requestInterval)
+				{
+					Thread.Sleep(1);
+				}
+			}
+			// In special mode B, two request shapes are replaced by fixed adapter commands: FF FF
+			// followed by one byte, and 02 09.
+			if (!checksumOnly && AppSettings.IsSpecialModeB() && s.Length == 3 && s[0] == 255 && s[1] == 255)
+			{
+				rd(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(s[2]));
+			}
+			else
+			{
+                if (!checksumOnly && AppSettings.IsSpecialModeB() && s.Length == 2 && s[0] == 2 && s[1] == 9)
+				{
+					rd(FeatureFlags.GetString2(1252));
+				}
+				else
+				{
+					if (checksumOnly || AppSettings.IsSpecialModeB())
+					{
+						for (int j = 0; j < s.Length; j++)
+						{
+							b += s[j];
+						}
+						if (asb == FeatureFlags.GetString2(2548) || asb == FeatureFlags.GetString2(2560))
+						{
+							rd(EcuScanUtilities.BytesToHex(s) + FeatureFlags.GetString2(164));
+						}
+						else
+						{
+							rd(EcuScanUtilities.BytesToHex(s) + EcuScanUtilities.ByteToHex(b) + FeatureFlags.GetString2(164));
+						}
+					}
+					else
+					{
+						rd(EcuScanUtilities.BytesToHex(s));
+					}
+				}
+			}
+			string text = re();
+			if (text.Contains(FeatureFlags.GetString2(440)) || text.Contains(FeatureFlags.GetString2(444)))
+			{
+				return new byte[0];
+			}
+			int i = 0;
+			for (; i < text.Length; i++)
+			{
+				if (text[i] == '\r' || text[i] == '\n' || text[i] == '>')
+				{
+					break;
+				}
+			}
+			string text2 = text.Substring(0, i);
+			this.asa = TraceLogger.ElapsedMillis();
+			return EcuScanUtilities.HexToBytes(text2);
+		}
+
+		/// <summary>
+		/// Only one exchange may be on the wire at a time. The ary flag is the lock: it is spun on
+		/// here, and MonitorLoop and KeepAliveLoop both skip their turn while it is set. Every exit
+		/// path clears it again, and any failure returns an empty array, which callers treat as no
+		/// answer.
+		/// </summary>
+		private byte[] Transmit(byte[] s)
+		{
+			List<byte> list = new List<byte>();
+			try
+			{
+                while (this.ary)
+				{
+					Thread.Sleep(1);
+				}
+				this.ary = true;
+				byte[] array = this.SendFrame(s);
+				// The reply's trailing byte(s) are dropped before the data is kept: two for
+				// variant 2560 and one otherwise. For example, an 8-byte reply keeps its first 7
+				// bytes.
+				int num = array.Length;
+				if (asb == FeatureFlags.GetString2(2560))
+				{
+					num -= 2;
+				}
+				else
+				{
+					num--;
+				}
+				for (int i = 0; i < num; i++)
+				{
+					list.Add(array[i]);
+				}
+				int num2 = 10;
+				if (asb == FeatureFlags.GetString2(2548))
+				{
+					num2 = 0;
+				}
+				// A reply of at least 6 bytes whose second byte is not 9 is treated as continued.
+				// The keep-alive request is sent up to 10 times to fetch the rest, and variant
+				// 2548 never continues. Each continuation skips its 2 header bytes and its
+				// trailer; a 6-byte continuation frame adds bytes 2 to 4.
+				if (array.Length < 6)
+				{
+					num2 = 0;
+				}
+				else
+				{
+					while (array.Length != 0 && array[1] != 9 && num2 > 0)
+					{
+						array = this.SendFrame(this.keepAliveRequest);
+						num = array.Length;
+						if (asb == FeatureFlags.GetString2(2560))
+						{
+							num -= 2;
+						}
+						else
+						{
+							num--;
+						}
+						if (num > 2)
+						{
+							for (int j = 2; j < num; j++)
+							{
+								list.Add(array[j]);
+							}
+						}
+						num2--;
+					}
+				}
+				this.asa = TraceLogger.ElapsedMillis();
+				this.ary = false;
+				TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(list.ToArray()), 0);
+				return list.ToArray();
+			}
+			catch (Exception ex)
+			{
+				if (!arx)
+				{
+					TraceLogger.AppendLog(ex.Message + FeatureFlags.GetString2(472), 1);
+					this.ary = false;
+					TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
+					this.auc(true);
+				}
+				this.ary = false;
+				return new byte[0];
+			}
+		}
+
+		public override string ConvertSegment(byte[] data, string format, int offset, int length, string[] options, string defaultValue)
+		{
+			string ret = "";
+			byte[] array = null;
+			if (!FeatureFlags.IsEnabled(896))
+			{
+				// The offset is counted from after the first byte. For example, with 6 data bytes,
+				// offset 1 and length 2, bytes 2 and 3 are used. If the offset reaches the end of
+				// the data, an empty string is returned; otherwise the length is clamped to the
+				// bytes that remain.
+				offset++;
+				if (data.Length <= offset)
+				{
+					return ret;
+				}
+				int num = data.Length - offset;
+				if (length < num)
+				{
+					num = length;
+				}
+				array = new byte[num];
+			}
+			for (int j = 0; j < array.Length; j++)
+			{
+				array[j] = data[j + offset];
+			}
+			ret = this.aue(array, format, options, defaultValue);
+			return ret;
+		}
+
+		private void MonitorLoop()
+		{
+			if (FeatureFlags.IsEnabled(900))
+			{
+				return;
+			}
+			TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
+			TraceLogger.Retries = 0;
+			int num = 0;
+			SortedList<string, byte[]> sortedList = new SortedList<string, byte[]>();
+            while (!this.arx)
+            {
+                Thread.Sleep(40);
+                // The loop stops when no adapter link of the configured kind is present: an open
+                // serial port, a tagged handle, or both raw handles.
+                if (!TraceLogger.IsReady && (!AppSettings.IsTaggedCode() && !AppSettings.IsRawCode() && (this.asz == null || !this.asz.IsOpen) || AppSettings.IsTaggedCode() && this.ata == null || !AppSettings.IsTaggedCode() && AppSettings.IsRawCode() && (this.atb == null || this.atc == null)))
+                {
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
+                    return;
+                }
+                // A cycle starts only after Threshold ms have passed since the previous cycle
+                // began, and never while an exchange is in progress.
+                if (TraceLogger.ElapsedMillis() > TraceLogger.Retries + TraceLogger.Threshold && !this.ary)
+                {
+                    TraceLogger.Retries = TraceLogger.ElapsedMillis();
+                    num++;
+                    if (!TraceLogger.IsRunning)
+                    {
+                        num = 0;
+                        Thread.Sleep(100);
+                    }
+                    else
+                    {
+                        for (int i = 0; i < this.asf.Count; i++)
+                        {
+                            CommandEntry entry = this.asf[i];
+                            // With IsEnabled set, an entry is polled only on cycles whose count is
+                            // a multiple of its bmz. Otherwise every flagged entry is polled on
+                            // each cycle.
+                            if (entry.bna && (!TraceLogger.IsEnabled || num % entry.bmz == 0))
+                            {
+                                if (TraceLogger.IsReady)
+                                {
+                                    byte[][] array = new byte[][]
+                                    {
+                                        new byte[]
+                                        {
+                                            4,
+                                            251,
+                                            0,
+                                            145
+                                        },
+                                        new byte[]
+                                        {
+                                            4,
+                                            251,
+                                            0,
+                                            198
+                                        },
+                                        new byte[]
+                                        {
+                                            4,
+                                            251,
+                                            0,
+                                            15
+                                        },
+                                        new byte[]
+                                        {
+                                            4,
+                                            251,
+                                            0,
+                                            92
+                                        },
+                                        new byte[]
+                                        {
+                                            4,
+                                            251,
+                                            0,
+                                            229
+                                        },
+                                        new byte[]
+                                        {
+                                            4,
+                                            251,
+                                            0,
+                                            128
+                                        },
+                                        new byte[]
+                                        {
+                                            6,
+                                            90,
+                                            153,
+                                            32,
+                                            3,
+                                            7,
+                                            19
+                                        }
+                                    };
+                                    entry.bnd(this.asy.Next(0, 100).ToString() ?? "");
+                                    // The canned frame is picked by the third request byte, 1 to
+                                    // 6. Any other value reuses the sixth frame.
+                                    if (entry.bmm[0].Length == 3)
+                                    {
+                                        if (entry.bmm[0][2] == 1)
+                                        {
+                                            entry.bnd(this.ConvertSegment(array[0], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                        }
+                                        else
+                                        {
+                                            if (entry.bmm[0][2] == 2)
+                                            {
+                                                entry.bnd(this.ConvertSegment(array[1], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                            }
+                                            else
+                                            {
+                                                if (entry.bmm[0][2] == 3)
+                                                {
+                                                    entry.bnd(this.ConvertSegment(array[2], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                }
+                                                else
+                                                {
+                                                    if (entry.bmm[0][2] == 4)
+                                                    {
+                                                        entry.bnd(this.ConvertSegment(array[3], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                    }
+                                                    else
+                                                    {
+                                                        if (entry.bmm[0][2] == 5)
+                                                        {
+                                                            entry.bnd(this.ConvertSegment(array[4], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                        }
+                                                        else
+                                                        {
+                                                            if (entry.bmm[0][2] == 6)
+                                                            {
+                                                                entry.bnd(this.ConvertSegment(array[5], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                            }
+                                                            else
+                                                            {
+                                                                entry.bnd(this.ConvertSegment(array[5], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                            }
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+                                    else
+                                    {
+                                        if (entry.bmp.StartsWith(FeatureFlags.GetString2(800)))
+                                        {
+                                            entry.bnd(this.ConvertSegment(array[0], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                        }
+                                    }
+                                    Thread.Sleep(requestInterval);
+                                }
+                                else
+                                {
+                                    // Responses are cached by request hex for the length of one
+                                    // cycle. Entries that share a request cause only one exchange,
+                                    // and the cache is cleared at the end of the cycle.
+                                    if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.bmm[0])))
+                                    {
+                                        byte[] array2 = sortedList[EcuScanUtilities.BytesToHex(entry.bmm[0])];
+                                        entry.bnd(this.ConvertSegment(array2, entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                    }
+                                    else
+                                    {
+                                        byte[] array2 = this.Transmit(entry.bmm[0]);
+                                        entry.bnd(this.ConvertSegment(array2, entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                        sortedList.Add(EcuScanUtilities.BytesToHex(entry.bmm[0]), array2);
+                                    }
+                                    if (this.arx)
+                                    {
+                                        TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
+                                        return;
+                                    }
+                                }
+                            }
+                        }
+                        if (TraceLogger.IsLocked)
+                        {
+                            List<Reading> list = this.ReadRecords();
+                            if (list != null)
+                            {
+                                string text = "";
+                                for (int k = 0; k < list.Count; k++)
+                                {
+                                    text = text + list[k].blo() + FeatureFlags.GetString2(44);
+                                }
+                                this.asv = text;
+                            }
+                        }
+                        else
+                        {
+                            this.asv = "";
+                        }
+                        if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
+                        {
+                            TraceLogger.CurrentRecord().bnv(TraceLogger.Retries, this.asv);
+                        }
+                        this.asl = true;
+                        // val is how long this cycle took, and Mode only grows while IsEnabled is
+                        // set. When it is not set, Mode and Threshold follow the last cycle's
+                        // duration. For example, a 180 ms cycle makes the next one wait at least
+                        // 180 ms.
+                        int val = TraceLogger.ElapsedMillis() - TraceLogger.Retries;
+                        if (val > TraceLogger.Mode)
+                        {
+                            TraceLogger.Mode = val;
+                        }
+                        if (!TraceLogger.IsEnabled)
+                        {
+                            if (val < TraceLogger.Mode)
+                            {
+                                TraceLogger.Mode = val;
+                            }
+                            TraceLogger.Threshold = TraceLogger.Mode;
+                        }
+                        sortedList.Clear();
+                    }
+                }
+            }
+            TraceLogger.AppendLog(FeatureFlags.GetString2(524), 1);
+		}
+
+		private void KeepAliveLoop()
+		{
+			if (FeatureFlags.IsEnabled(904))
+			{
+				TraceLogger.AppendLog(FeatureFlags.GetString2(528), 1);
+				while (!this.arx)
+				{
+					Thread.Sleep(20);
+					if (!AppSettings.IsTaggedCode() && !AppSettings.IsRawCode() && (this.asz == null || !this.asz.IsOpen) || AppSettings.IsTaggedCode() && this.ata == null || !AppSettings.IsTaggedCode() && AppSettings.IsRawCode() && (this.atb == null || this.atc == null))
+					{
+						TraceLogger.AppendLog(FeatureFlags.GetString2(532), 1);
+						return;
+					}
+					// Any exchange updates asa, so traffic from other threads postpones the
+					// keep-alive. A reply whose second byte is 9 counts as acknowledged.
+					if (TraceLogger.ElapsedMillis() > this.asa + this.keepAliveInterval && !this.ary)
+					{
+                        byte[] array = this.Transmit(this.keepAliveRequest);
+						if (array.Length < 2 || array[1] != 9)
+						{
+							TraceLogger.AppendLog(FeatureFlags.GetString2(536), 1);
+							// The link is dropped only when nothing came back and asm is above 1.
+							if (array.Length == 0 && this.asm > 1)
+							{
+                                TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
+								this.auc(true);
+							}
+						}
+					}
+				}
+				TraceLogger.AppendLog(FeatureFlags.GetString2(544), 1);
+			}
+		}
+	}
+}

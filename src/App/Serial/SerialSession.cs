@@ -1,0 +1,879 @@
+using System;
+
+namespace App.Serial
+{
+	/// <summary>
+	/// Session over a serial port, a TCP client or a buffered text stream, chosen per call by
+	/// AppSettings. While TraceLogger.IsReady is set, replies come from canned data and the port is
+	/// never touched. Port access is serialized through the portBusy flag.
+	/// </summary>
+	public abstract class SerialSession : Core.SessionBase
+	{
+		private int initParam1;
+
+		private int initParam2;
+
+		private int initParam3;
+
+		private int initParam4;
+
+		/// <summary>
+		/// Minimum gap in milliseconds between the end of one exchange (lastCommandTime) and the
+		/// next send; SendCommand spins until it has passed.
+		/// </summary>
+		private int commandDelay;
+
+		private int initParam5;
+
+		private int keepAliveInterval;
+
+		private byte[] keepAliveRequest;
+
+		private string demoFaultData;
+
+		private string faultRequestHex;
+
+		private string faultRequestHex2;
+
+		private string faultRequestHex3;
+
+		private string faultRequestHex4;
+
+		private string singleFaultRequestHex;
+
+		/// <summary>
+		/// Only indices 0, 1 and 2 are read: two bytes sent before the clear request and one after.
+		/// </summary>
+		private byte[] clearSequence;
+
+		/// <summary>
+		/// Indexed by bit position 0..7 in both fault decoders, so it needs at least 8 entries.
+		/// </summary>
+		private byte[] bitMasks;
+
+		protected abstract void RunDeviceSetup();
+
+		protected void RunBootstrap()
+		{
+			if (App.Diagnostics2.TraceLogger.IsReady)
+			{
+				// Canned replies for the IsReady path; only the first is used, as the source for
+				// every init entry.
+				byte[][] array = new byte[3][]
+				{
+					new byte[12]
+					{
+						(byte)'1',
+						(byte)'2',
+						(byte)'7',
+						(byte)'2',
+						(byte)'0',
+						(byte)'9',
+						(byte)'5',
+						(byte)'0',
+						(byte)'0',
+						(byte)'5',
+						(byte)'7',
+						(byte)'7'
+					},
+					new byte[4] { 11, 244, 170, 80 },
+					new byte[4] { 11, 244, 255, 0 }
+				};
+				// Waits about 2 s in 100 ms steps so a cancel (IsDirty) is seen within roughly 100
+				// ms.
+				for (int i = 0; i < 20; i++)
+				{
+					if (App.Diagnostics2.TraceLogger.IsDirty)
+					{
+						// Message 144 is what Execute's catch recognises as a user cancel.
+						throw new Exception(Resources2.FeatureFlags.GetString2(144));
+					}
+					System.Threading.Thread.Sleep(100);
+				}
+				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(148), 1);
+				noValueText = Resources2.FeatureFlags.GetString2(2732);
+				for (int j = 0; j < initCommands.Count; j++)
+				{
+					Sessions2.CommandEntry entry = initCommands[j];
+					// A zero first request byte marks an entry with nothing to send; it shows
+					// noValueText instead.
+					if (entry.Requests[0][0] == 0)
+					{
+						entry.SetValue(noValueText);
+						continue;
+					}
+					entry.SetValue(ExtractSegment(array[0], entry.Format, entry.Offset, entry.Length, entry.Values, entry.DtcFormat));
+				}
+				stopRequested = false;
+				isConnected = true;
+				new System.Threading.Thread(PollLoop)
+				{
+					Priority = System.Threading.ThreadPriority.Highest
+				}.Start();
+				OnConnected();
+				// Leaves Execute through its catch. Message 164 is one of the two the catch does
+				// not log as an error.
+				throw new Exception(Resources2.FeatureFlags.GetString2(164));
+			}
+		}
+
+		public override void Execute()
+		{
+			try
+			{
+				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(1292), 0);
+				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2736) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(ecuAddress), 0);
+				// The settle delay applies only to a normal connect, not to a fault read or clear.
+				if (connectionState == af.ConnectionState.Normal)
+				{
+					for (int i = 0; i < 5; i++)
+					{
+						if (App.Diagnostics2.TraceLogger.IsDirty)
+						{
+							throw new Exception(Resources2.FeatureFlags.GetString2(144));
+						}
+						System.Threading.Thread.Sleep(100);
+					}
+				}
+				FormatValue(EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(Resources2.FeatureFlags.GetString2(756)), Resources2.FeatureFlags.GetString2(40), new string[1] { "" }, "");
+				if (App.Diagnostics2.TraceLogger.IsReady)
+				{
+					RunBootstrap();
+				}
+				else
+				{
+					RunDeviceSetup();
+				}
+				if (App.Diagnostics2.TraceLogger.IsDirty)
+				{
+					throw new Exception(Resources2.FeatureFlags.GetString2(144));
+				}
+				// Keep-alive and polling threads start only for a normal session. Fault read and
+				// clear runs disconnect below without starting them.
+				if (connectionState == af.ConnectionState.Normal)
+				{
+					System.Threading.Thread thread = new System.Threading.Thread(KeepAliveLoop);
+					thread.Priority = System.Threading.ThreadPriority.Highest;
+					stopRequested = false;
+					thread.Start();
+					new System.Threading.Thread(PollLoop)
+					{
+						Priority = System.Threading.ThreadPriority.Highest
+					}.Start();
+				}
+				for (int j = 0; j < initCommands.Count; j++)
+				{
+					Sessions2.CommandEntry entry = initCommands[j];
+					if (entry.Requests[0][0] == 0)
+					{
+						entry.SetValue(noValueText);
+						continue;
+					}
+					entry.SetValue(ProcessReply(entry.Requests[0], entry.Format, entry.Offset, entry.Length, entry.Values, entry.DtcFormat));
+				}
+				// The short pauses before each fault exchange give the unit time between requests.
+				if (connectionState == af.ConnectionState.ReadFaults)
+				{
+					System.Threading.Thread.Sleep(200);
+					faultCodes = ReadTags();
+				}
+				if (connectionState == af.ConnectionState.ClearFaults)
+				{
+					System.Threading.Thread.Sleep(100);
+					// Clearing is followed by a fresh read so faultCodes shows the state after the
+					// clear, not before it.
+					RunInitialization();
+					System.Threading.Thread.Sleep(100);
+					faultCodes = ReadTags();
+				}
+				if (connectionState != af.ConnectionState.Normal)
+				{
+					Disconnect(false);
+					return;
+				}
+				isConnected = true;
+				OnConnected();
+			}
+			catch (Exception ex)
+			{
+				// Message 144 means cancel. It sets the status text and is passed as the second
+				// OnConnectFailed flag.
+				if (ex.Message == Resources2.FeatureFlags.GetString2(144))
+				{
+					statusMessage = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1320));
+				}
+				if (ex.Message != Resources2.FeatureFlags.GetString2(268) && ex.Message != Resources2.FeatureFlags.GetString2(164))
+				{
+					App.Diagnostics2.TraceLogger.AppendLog(ex.Message, 2);
+				}
+				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(284), 1);
+				// Only message 268 clears the first flag.
+				OnConnectFailed(ex.Message != Resources2.FeatureFlags.GetString2(268), ex.Message == Resources2.FeatureFlags.GetString2(144));
+			}
+		}
+
+		/// <summary>
+		/// One bit per fault. Reply byte i and bit j give code i followed by j+1, for example byte
+		/// 2 with bitMasks[4] gives "25". Status is always 1 here because clear bits are skipped.
+		/// </summary>
+		private System.Collections.Generic.List<Protocol2.Reading> ReadFaultBits()
+		{
+			System.Collections.Generic.List<Protocol2.Reading> list = new System.Collections.Generic.List<Protocol2.Reading>();
+			byte[] array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(singleFaultRequestHex);
+			byte[] array2;
+			if (App.Diagnostics2.TraceLogger.IsReady)
+			{
+				array2 = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
+			}
+			else
+			{
+				array2 = Transact(array);
+				// Returns null, not an empty list, when the reply length differs from the request.
+				// Callers must check for null.
+				if (array2.Length != array.Length)
+				{
+					App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(300), 1);
+					return null;
+				}
+			}
+			App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2740) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(array2), 0);
+			for (int i = 0; i < array.Length; i++)
+			{
+				for (int j = 0; j < 8; j++)
+				{
+					if ((array2[i] & bitMasks[j]) == 0)
+					{
+						continue;
+					}
+					try
+					{
+						Protocol2.Reading reading = new Protocol2.Reading();
+						reading.Code = i.ToString() + (j + 1).ToString();
+						reading.Status = (byte)(((array2[i] & bitMasks[j]) != 0) ? 1u : 0u);
+						reading.Occurrences = 0;
+						reading.Component = "";
+						reading.StateText = "";
+						reading.Notes = "";
+						reading.Title = "";
+						string text = "";
+						if ((reading.Status & 1) == 1)
+						{
+							text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
+						}
+						string text2 = "";
+						if ((reading.Status & 1) == 1)
+						{
+							text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
+						}
+						reading.StateText = text;
+						reading.Description = reading.Description + text2 + Resources2.FeatureFlags.GetString2(772);
+						list.Add(reading);
+					}
+					catch (Exception)
+					{
+						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(880), 0);
+					}
+				}
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// faultReadMode picks the request. Modes 2752 and 2756 both use faultRequestHex3. Any mode
+		/// not listed falls back to faultRequestHex.
+		/// </summary>
+		public override System.Collections.Generic.List<Protocol2.Reading> ReadTags()
+		{
+			if (faultReadMode == Resources2.FeatureFlags.GetString2(2744))
+			{
+				return ReadFaultBits();
+			}
+			System.Collections.Generic.List<Protocol2.Reading> list = new System.Collections.Generic.List<Protocol2.Reading>();
+			byte[] array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex);
+			if (faultReadMode == Resources2.FeatureFlags.GetString2(2748))
+			{
+				array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex2);
+			}
+			if (faultReadMode == Resources2.FeatureFlags.GetString2(2752))
+			{
+				array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex3);
+			}
+			if (faultReadMode == Resources2.FeatureFlags.GetString2(2756))
+			{
+				array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex3);
+			}
+			if (faultReadMode == Resources2.FeatureFlags.GetString2(2760))
+			{
+				array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex4);
+			}
+			byte[] array2;
+			if (App.Diagnostics2.TraceLogger.IsReady)
+			{
+				array2 = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
+			}
+			else
+			{
+				array2 = Transact(array);
+				if (array2.Length != array.Length)
+				{
+					App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(300), 1);
+					return null;
+				}
+			}
+			App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2740) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(array2), 0);
+			// The reply is read as two halves of num bytes. A bit in the first half sets status 1,
+			// the same bit in the second half adds 2. With a 4-byte request, code "03" comes from
+			// byte 0 and byte 2 under bitMasks[2]. With an odd length the last byte is ignored.
+			int num = array.Length / 2;
+			for (int i = 0; i < num; i++)
+			{
+				for (int j = 0; j < 8; j++)
+				{
+					if ((array2[i] & bitMasks[j]) == 0 && (array2[i + num] & bitMasks[j]) == 0)
+					{
+						continue;
+					}
+					try
+					{
+						Protocol2.Reading reading = new Protocol2.Reading();
+						reading.Code = i.ToString() + (j + 1).ToString();
+						reading.Status = (byte)(((array2[i] & bitMasks[j]) != 0) ? 1u : 0u);
+						reading.Status += (byte)(((array2[i + num] & bitMasks[j]) != 0) ? 2u : 0u);
+						reading.Occurrences = 0;
+						reading.Component = "";
+						reading.StateText = "";
+						reading.Notes = "";
+						reading.Title = "";
+						string text = "";
+						// When both bits are set (status 3), the texts for bit 1 win.
+						if ((reading.Status & 1) == 1)
+						{
+							text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
+						}
+						else if ((reading.Status & 2) == 2)
+						{
+							text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(360));
+						}
+						string text2 = "";
+						if ((reading.Status & 1) == 1)
+						{
+							text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
+						}
+						else if ((reading.Status & 2) == 2)
+						{
+							text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(628));
+						}
+						reading.StateText = text;
+						reading.Description = reading.Description + text2 + Resources2.FeatureFlags.GetString2(772);
+						list.Add(reading);
+					}
+					catch (Exception)
+					{
+						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(880), 0);
+					}
+				}
+			}
+			return list;
+		}
+
+		public override void RunInitialization()
+		{
+			if (App.Diagnostics2.TraceLogger.IsReady)
+			{
+				// On the IsReady path a clear only swaps the canned fault reply, so later reads
+				// show the new data.
+				demoFaultData = Resources2.FeatureFlags.GetString2(2764);
+				return;
+			}
+			try
+			{
+				// Waits until no other exchange holds the port, then claims it until the finally
+				// block.
+				while (portBusy)
+				{
+					System.Threading.Thread.Sleep(1);
+				}
+				portBusy = true;
+				SendCommand(new byte[1] { clearSequence[0] });
+				SendCommand(new byte[1] { clearSequence[1] });
+				SendText(Resources2.FeatureFlags.GetString2(1420));
+				// Resets the command clock. This defers keep-alive and starts the 32 s reply
+				// deadline.
+				lastCommandTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+				string s = "";
+				// Collects the reply one character at a time until it ends with terminator 2768,
+				// the 32 s deadline passes, or the user cancels.
+				while (!s.EndsWith(Resources2.FeatureFlags.GetString2(2768)) && App.Diagnostics2.TraceLogger.ElapsedMillis() < lastCommandTime + 32000)
+				{
+					if (App.Diagnostics2.TraceLogger.IsDirty)
+					{
+						break;
+					}
+					try
+					{
+						if (Preferences.AppSettings.IsTaggedCode())
+						{
+							if (tcpClient.Client.Available > 0)
+							{
+								int b = tcpClient.GetStream().ReadByte();
+								if (b != -1)
+								{
+									s += ((char)b).ToString();
+								}
+							}
+						}
+						else if (Preferences.AppSettings.IsRawCode())
+						{
+							if (receiveBuffer.Length > 0)
+							{
+								s += receiveBuffer[0].ToString();
+								receiveBuffer.Remove(0, 1);
+							}
+						}
+						else
+						{
+							s += ((char)serialPort.ReadByte()).ToString();
+						}
+						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(844) + s[s.Length - 1], 0);
+					}
+					catch (Exception)
+					{
+					}
+				}
+				// The closing sends run whether or not the terminator arrived.
+				SendRaw("");
+				SendRaw(Resources2.FeatureFlags.GetString2(2612));
+				SendCommand(new byte[1] { clearSequence[2] });
+				// A missing terminator is only logged. The method does not report failure to its
+				// caller.
+				if (!s.EndsWith(Resources2.FeatureFlags.GetString2(2768)))
+				{
+					App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(372), 1);
+				}
+			}
+			catch (Exception ex)
+			{
+				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2772) + ex.Message, 0);
+			}
+			finally
+			{
+				portBusy = false;
+			}
+		}
+
+		protected override void SendOrDisplay(Sessions2.CommandEntry command)
+		{
+			if (App.Diagnostics2.TraceLogger.IsReady)
+			{
+				if (!command.Format.Contains(Resources2.FeatureFlags.GetString2(1068)))
+				{
+					// Simulated delay for the IsReady path, skipped for formats containing 1068.
+					System.Threading.Thread.Sleep(3000);
+				}
+				if (command.Format.Contains(Resources2.FeatureFlags.GetString2(376)))
+				{
+					ShowResult(true, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(384)) + Resources2.FeatureFlags.GetString2(388));
+				}
+				else
+				{
+					ShowResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
+				}
+			}
+			else
+			{
+				RunActuatorCommand(command);
+			}
+		}
+
+		private void RunActuatorCommand(Sessions2.CommandEntry command)
+		{
+			bool flag = false;
+			string text = "";
+			try
+			{
+				while (portBusy)
+				{
+					System.Threading.Thread.Sleep(1);
+				}
+				portBusy = true;
+				// The command needs three requests: a start request whose reply must begin with
+				// byte 170, the request that runs the action, and a closing one.
+				byte[] array = SendCommand(command.Requests[0]);
+				if (array.Length < 1 || array[0] != 170)
+				{
+					portBusy = false;
+					ShowResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(408)));
+					return;
+				}
+				SendCommand(command.Requests[1]);
+				SendText(Resources2.FeatureFlags.GetString2(1420));
+				lastCommandTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+				// Waits up to 35 s for either terminator. Only 2768 counts as success below.
+				while (!text.EndsWith(Resources2.FeatureFlags.GetString2(2768)) && !text.EndsWith(Resources2.FeatureFlags.GetString2(2776)) && App.Diagnostics2.TraceLogger.ElapsedMillis() < lastCommandTime + 35000)
+				{
+					if (App.Diagnostics2.TraceLogger.IsDirty)
+					{
+						flag = true;
+						break;
+					}
+					try
+					{
+						if (Preferences.AppSettings.IsTaggedCode())
+						{
+							if (tcpClient.Client.Available > 0)
+							{
+								int b = tcpClient.GetStream().ReadByte();
+								if (b != -1)
+								{
+									text += ((char)b).ToString();
+								}
+							}
+						}
+						else if (Preferences.AppSettings.IsRawCode())
+						{
+							if (receiveBuffer.Length > 0)
+							{
+								text += receiveBuffer[0].ToString();
+								receiveBuffer.Remove(0, 1);
+							}
+						}
+						else
+						{
+							text += ((char)serialPort.ReadByte()).ToString();
+						}
+						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(844) + text[text.Length - 1], 0);
+					}
+					catch (Exception)
+					{
+					}
+				}
+				// The closing sends run even after a cancel or timeout.
+				SendRaw("");
+				SendRaw(Resources2.FeatureFlags.GetString2(2612));
+				SendCommand(command.Requests[2]);
+			}
+			finally
+			{
+				portBusy = false;
+			}
+			// Results are shown only after the finally block has released the port.
+			if (flag)
+			{
+				ShowResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1156)), Resources2.FeatureFlags.GetString2(44));
+			}
+			else if (text.EndsWith(Resources2.FeatureFlags.GetString2(2768)))
+			{
+				ShowResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
+			}
+			else
+			{
+				ShowResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), "");
+			}
+		}
+
+		public override string ProcessReply(byte[] getReply, string formatType, int offset, int length, string[] arrayData, string dtcformatPos0bit)
+		{
+			byte[] getReply2 = Transact(getReply);
+			// Format 1104 returns the whole reply as hex and ignores offset and length.
+			if (formatType == Resources2.FeatureFlags.GetString2(1104))
+			{
+				return EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(getReply2);
+			}
+			return ExtractSegment(getReply2, formatType, offset, length, arrayData, dtcformatPos0bit);
+		}
+
+		private byte[] SendCommand(byte[] send)
+		{
+			while (App.Diagnostics2.TraceLogger.ElapsedMillis() < lastCommandTime + commandDelay)
+			{
+				System.Threading.Thread.Sleep(1);
+			}
+			// With IsSpecialModeB, a 5-byte request whose bytes 1 to 3 are 255 becomes a single
+			// text command carrying byte 4.
+			if (Preferences.AppSettings.IsSpecialModeB() && send.Length == 5 && send[1] == byte.MaxValue && send[2] == byte.MaxValue && send[3] == byte.MaxValue)
+			{
+				SendText(Resources2.FeatureFlags.GetString2(1248) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(send[4]));
+			}
+			else if (Preferences.AppSettings.IsSpecialModeB() && send.Length == 1 && send[0] == 1)
+			{
+				SendText(Resources2.FeatureFlags.GetString2(1252));
+			}
+			else if (Preferences.AppSettings.IsSpecialModeB())
+			{
+				// Sends and reads back one byte at a time. The result has the same length as the
+				// request, holding the first hex byte of each reply.
+				byte[] array = new byte[send.Length];
+				for (int i = 0; i < send.Length; i++)
+				{
+					SendText(EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(send[i]) + Resources2.FeatureFlags.GetString2(164));
+					string text = ReadResponse();
+					if (text.Contains(Resources2.FeatureFlags.GetString2(440)) || text.Contains(Resources2.FeatureFlags.GetString2(444)))
+					{
+						// Error replies 440 and 444 give an empty array. Callers treat that as
+						// failure.
+						return new byte[0];
+					}
+					int num;
+					// The reply is cut at the first CR, LF or '>' before it is decoded as hex.
+					for (num = 0; num < text.Length && text[num] != '\r' && text[num] != '\n' && text[num] != '>'; num++)
+					{
+					}
+					string text2 = text.Substring(0, num);
+					lastCommandTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+					array[i] = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(text2)[0];
+				}
+				return array;
+			}
+			else
+			{
+				SendText(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(send));
+			}
+			string text3 = ReadResponse();
+			if (text3.Contains(Resources2.FeatureFlags.GetString2(440)) || text3.Contains(Resources2.FeatureFlags.GetString2(444)))
+			{
+				return new byte[0];
+			}
+			int num2;
+			for (num2 = 0; num2 < text3.Length && text3[num2] != '\r' && text3[num2] != '\n' && text3[num2] != '>'; num2++)
+			{
+			}
+			string text4 = text3.Substring(0, num2);
+			lastCommandTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+			return EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(text4);
+		}
+
+		/// <summary>
+		/// Never throws. On an exception it returns an empty array and, unless a stop was
+		/// requested, disconnects.
+		/// </summary>
+		private byte[] Transact(byte[] indata)
+		{
+			try
+			{
+				while (portBusy)
+				{
+					System.Threading.Thread.Sleep(1);
+				}
+				portBusy = true;
+				byte[] array = SendCommand(indata);
+				portBusy = false;
+				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(468) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(array), 0);
+				return array;
+			}
+			catch (Exception ex)
+			{
+				if (!stopRequested)
+				{
+					App.Diagnostics2.TraceLogger.AppendLog(ex.Message + Resources2.FeatureFlags.GetString2(472), 1);
+					portBusy = false;
+					App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(476), 1);
+					Disconnect(true);
+				}
+				portBusy = false;
+				return new byte[0];
+			}
+		}
+
+		/// <summary>
+		/// offset is 1-based. For a 6-byte reply, offset 3 and length 10, the index becomes 2, 4
+		/// bytes remain and bytes 2..5 are formatted. An offset past the end gives "".
+		/// </summary>
+		public override string ExtractSegment(byte[] getReply, string formatType, int offset, int length, string[] arrayData, string dtcformatPos0bit)
+		{
+			string result = "";
+			offset--;
+			if (getReply.Length <= offset)
+			{
+				return result;
+			}
+			int num = getReply.Length - offset;
+			if (length < num)
+			{
+				num = length;
+			}
+			byte[] array = new byte[num];
+			for (int i = 0; i < array.Length; i++)
+			{
+				array[i] = getReply[i + offset];
+			}
+			result = FormatValue(array, formatType, arrayData, dtcformatPos0bit);
+			return result;
+		}
+
+		private void PollLoop()
+		{
+			App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(504), 1);
+			// Retries holds the start time of the current cycle. A new cycle starts only when
+			// Threshold ms have passed since then and the port is free.
+			App.Diagnostics2.TraceLogger.Retries = 0;
+			int num = 0;
+			while (!stopRequested)
+			{
+				System.Threading.Thread.Sleep(50);
+				if (!App.Diagnostics2.TraceLogger.IsReady)
+				{
+					if (Preferences.AppSettings.IsTaggedCode())
+					{
+						if (tcpClient == null)
+						{
+							App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(508), 1);
+							return;
+						}
+					}
+					else if (Preferences.AppSettings.IsRawCode())
+					{
+						if (inputReader == null || outputWriter == null)
+						{
+							App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(508), 1);
+							return;
+						}
+					}
+					else if (serialPort == null || !serialPort.IsOpen)
+					{
+						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(508), 1);
+						return;
+					}
+				}
+				if (App.Diagnostics2.TraceLogger.ElapsedMillis() <= App.Diagnostics2.TraceLogger.Retries + App.Diagnostics2.TraceLogger.Threshold || portBusy)
+				{
+					continue;
+				}
+				App.Diagnostics2.TraceLogger.Retries = App.Diagnostics2.TraceLogger.ElapsedMillis();
+				num++;
+				// While IsRunning is off, the cycle counter is reset so the per-entry intervals
+				// start over.
+				if (!App.Diagnostics2.TraceLogger.IsRunning)
+				{
+					num = 0;
+					System.Threading.Thread.Sleep(100);
+					continue;
+				}
+				for (int i = 0; i < pollCommands.Count; i++)
+				{
+					Sessions2.CommandEntry entry = pollCommands[i];
+					// When IsEnabled, an entry is polled only on cycles that are a multiple of its
+					// Interval. Otherwise it is polled every cycle.
+					if (!entry.Enabled || (App.Diagnostics2.TraceLogger.IsEnabled && num % entry.Interval != 0))
+					{
+						continue;
+					}
+					if (App.Diagnostics2.TraceLogger.IsReady)
+					{
+						byte[][] array = new byte[7][]
+						{
+							new byte[4] { 4, 251, 69, 145 },
+							new byte[4] { 4, 251, 0, 198 },
+							new byte[4] { 4, 251, 0, 15 },
+							new byte[4] { 4, 251, 0, 92 },
+							new byte[4] { 4, 251, 0, 229 },
+							new byte[4] { 4, 251, 0, 128 },
+							new byte[7] { 6, 90, 153, 32, 3, 7, 19 }
+						};
+						// The IsReady path shows a random 0..99. Formats starting with 800 are
+						// instead sliced from the first canned reply.
+						entry.SetValue(random.Next(0, 100).ToString() ?? "");
+						if (entry.Format.StartsWith(Resources2.FeatureFlags.GetString2(800)))
+						{
+							entry.SetValue(ExtractSegment(array[0], entry.Format, entry.Offset, entry.Length, entry.Values, entry.DtcFormat));
+						}
+						System.Threading.Thread.Sleep(commandDelay);
+						continue;
+					}
+					entry.SetValue(ProcessReply(entry.Requests[0], entry.Format, entry.Offset, entry.Length, entry.Values, entry.DtcFormat));
+					if (stopRequested)
+					{
+						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(520), 1);
+						return;
+					}
+				}
+				if (App.Diagnostics2.TraceLogger.IsLocked)
+				{
+					System.Collections.Generic.List<Protocol2.Reading> list = ReadTags();
+					// A null result (bad reply) keeps the previous fault text.
+					if (list != null)
+					{
+						string text = "";
+						for (int j = 0; j < list.Count; j++)
+						{
+							text = text + list[j].ToText() + Resources2.FeatureFlags.GetString2(44);
+						}
+						faultCodesText = text;
+					}
+				}
+				else
+				{
+					faultCodesText = "";
+				}
+				if (App.Diagnostics2.TraceLogger.IsEnabled && App.Diagnostics2.TraceLogger.Records.Count > 0)
+				{
+					App.Diagnostics2.TraceLogger.CurrentRecord().AddSample(App.Diagnostics2.TraceLogger.Retries, faultCodesText);
+				}
+				dataUpdated = true;
+				// num2 is this cycle's duration. When IsEnabled, Mode keeps the longest cycle
+				// seen. When not, Mode and Threshold follow the latest cycle: a 120 ms cycle makes
+				// the next one wait 120 ms after this one's start.
+				int num2 = App.Diagnostics2.TraceLogger.ElapsedMillis() - App.Diagnostics2.TraceLogger.Retries;
+				if (num2 > App.Diagnostics2.TraceLogger.Mode)
+				{
+					App.Diagnostics2.TraceLogger.Mode = num2;
+				}
+				if (!App.Diagnostics2.TraceLogger.IsEnabled)
+				{
+					if (num2 < App.Diagnostics2.TraceLogger.Mode)
+					{
+						App.Diagnostics2.TraceLogger.Mode = num2;
+					}
+					App.Diagnostics2.TraceLogger.Threshold = App.Diagnostics2.TraceLogger.Mode;
+				}
+			}
+			App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(524), 1);
+		}
+
+		private void KeepAliveLoop()
+		{
+			App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(528), 1);
+			while (!stopRequested)
+			{
+				System.Threading.Thread.Sleep(20);
+				if (Preferences.AppSettings.IsTaggedCode())
+				{
+					if (tcpClient == null)
+					{
+						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(532), 1);
+						return;
+					}
+				}
+				else if (Preferences.AppSettings.IsRawCode())
+				{
+					if (inputReader == null || outputWriter == null)
+					{
+						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(532), 1);
+						return;
+					}
+				}
+				else if (serialPort == null || !serialPort.IsOpen)
+				{
+					App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(532), 1);
+					return;
+				}
+				// SendCommand updates lastCommandTime, so any traffic postpones the keep-alive.
+				if (App.Diagnostics2.TraceLogger.ElapsedMillis() > lastCommandTime + keepAliveInterval && !portBusy)
+				{
+					byte[] array = Transact(keepAliveRequest);
+					if (array.Length < 1)
+					{
+						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(536), 1);
+						// One empty reply is only logged. The disconnect waits until errorCount
+						// exceeds 1.
+						if (array.Length == 0 && errorCount > 1)
+						{
+							App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(540), 1);
+							Disconnect(true);
+						}
+					}
+				}
+			}
+			App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(544), 1);
+		}
+	}
+}

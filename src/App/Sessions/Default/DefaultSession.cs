@@ -1,0 +1,147 @@
+using App.Diagnostics2;
+using EcuDiagnostics.Support;
+using Preferences;
+using Resources2;
+using System;
+using System.IO.Ports;
+using System.Net.Sockets;
+
+namespace App.Sessions.Default
+{
+    /// <summary>
+    /// Session variant whose setup succeeds only when the identification reply carries 0x50 and
+    /// then 0x03.
+    /// </summary>
+    public sealed class DefaultSession : i.FallbackStepBase
+    {
+        /// <summary>
+        /// Opens a TCP link when IsTaggedCode is set, otherwise a serial port, then checks and
+        /// configures the adapter. Any exception is logged and kept in ErrorText, then replaced by
+        /// one generic exception, so callers must read ErrorText for the cause.
+        /// </summary>
+        protected override void Initialize()
+        {
+            try
+            {
+                if (AppSettings.IsTaggedCode())
+                {
+                    TcpSocket = new TcpClient();
+                    TcpSocket.Connect(AppSettings.GetCodeKind(), AppSettings.GetCodeNumber());
+                    if (!TcpSocket.Connected)
+                    {
+                        throw new Exception(FeatureFlags.GetString2(4088));
+                    }
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(4092), 0);
+                    PortNameAfterAdapterConnect = FeatureFlags.GetString2(1000);
+
+                    // Watches the trace logger for five 100 ms pauses, about half a second; if it
+                    // turns dirty in that time, setup aborts.
+                    for (int i = 0; i < 5; i++)
+                    {
+                        if (TraceLogger.IsDirty)
+                        {
+                            throw new Exception(FeatureFlags.GetString2(144));
+                        }
+                        System.Threading.Thread.Sleep(100);
+                    }
+                }
+                else
+                {
+                    // 8 data bits, no parity, one stop bit, no handshake. The read timeout set
+                    // after opening is 5000 ms in extended mode and 3000 ms otherwise.
+                    ObdPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One)
+                    {
+                        WriteBufferSize = 2,
+                        WriteTimeout = 5000,
+                        ReceivedBytesThreshold = 1000,
+                        Handshake = Handshake.None,
+                        NewLine = FeatureFlags.GetString2(1000),
+                    };
+                    ObdPort.Open();
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(172), 1);
+                    if (AppSettings.HasExtendedMode())
+                    {
+                        ObdPort.ReadTimeout = 5000;
+                    }
+                    else
+                    {
+                        ObdPort.ReadTimeout = 3000;
+                    }
+                }
+
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1004), 1);
+                Transmit(FeatureFlags.GetString2(180));
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1008), 1);
+                // The adapter must answer the first command with the expected text, or setup
+                // aborts before any configuration is sent.
+                if (!ReceiveAdapterResponse().Contains(FeatureFlags.GetString2(1012)))
+                {
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(1016), 1);
+                    throw new Exception(FeatureFlags.GetString2(1016));
+                }
+
+                // In mode 4 the adapter's reply is read one byte at a time, capped at 20
+                // characters. The port switches to 250000 baud only after that reply has been read
+                // at the old rate, and then drains the line that arrives at the new rate.
+                if (AppSettings.Mode() == 4)
+                {
+                    ObdPort.ReadTimeout = 100;
+                    Transmit(FeatureFlags.GetString2(1020));
+                    string reply = ((char)ObdPort.ReadByte()).ToString();
+                    while (!reply.Contains(FeatureFlags.GetString2(1024)) && !reply.Contains(FeatureFlags.GetString2(448)) && reply.Length < 20)
+                    {
+                        reply += ((char)ObdPort.ReadByte()).ToString();
+                    }
+
+                    ObdPort.BaudRate = 250000;
+                    ObdPort.ReadTimeout = 80;
+                    reply = ((char)ObdPort.ReadByte()).ToString();
+                    while (!reply.Contains(FeatureFlags.GetString2(1000)) && reply.Length < 20)
+                    {
+                        reply += ((char)ObdPort.ReadByte()).ToString();
+                    }
+                    SendToObdAdapter("");
+                }
+
+                // ObdPort is null on the TCP path, so only serial links get the 2500 ms timeout.
+                if (ObdPort != null)
+                {
+                    ObdPort.ReadTimeout = 2500;
+                }
+
+                // These configuration commands are sent in this fixed order. The two header
+                // commands below combine EcuHeader and the tester address in opposite order.
+                SendToObdAdapter(FeatureFlags.GetString2(212));
+                SendToObdAdapter(FeatureFlags.GetString2(216));
+                SendToObdAdapter(FeatureFlags.GetString2(220));
+                SendToObdAdapter(FeatureFlags.GetString2(224));
+                SendToObdAdapter(FeatureFlags.GetString2(1028));
+                SendToObdAdapter(FeatureFlags.GetString2(232));
+                SendToObdAdapter(FeatureFlags.GetString2(2336));
+                SendToObdAdapter(FeatureFlags.GetString2(456));
+                SendToObdAdapter(FeatureFlags.GetString2(4272));
+                SendToObdAdapter(FeatureFlags.GetString2(2312) + EcuHeader + EcuScanUtilities.ByteToHex(TesterAddress));
+                SendToObdAdapter(FeatureFlags.GetString2(244) + EcuScanUtilities.ByteToHex(TesterAddress) + EcuHeader);
+                SendToObdAdapter(FeatureFlags.GetString2(252));
+                SendToObdAdapter(FeatureFlags.GetString2(4276));
+                SendToObdAdapter(FeatureFlags.GetString2(2296));
+
+                // The reply needs at least three bytes, 0x50 second and 0x03 third; anything
+                // shorter or different fails setup.
+                byte[] response = IdentifyECU(IdentifyRequest);
+                if (response.Length < 3 || response[1] != 0x50 || response[2] != 0x03)
+                {
+                    throw new Exception(FeatureFlags.GetString2(4280));
+                }
+            }
+            catch (Exception exc)
+            {
+                TraceLogger.AppendLog(exc.Message, 1);
+                ErrorText = exc.Message;
+                throw new Exception(FeatureFlags.GetString2(268));
+            }
+
+            TraceLogger.AppendLog(FeatureFlags.GetString2(272), 1);
+        }
+    }
+}

@@ -1,0 +1,652 @@
+using System;
+using System.Collections.Generic;
+using System.IO.Ports;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using App.Diagnostics2;
+using EcuDiagnostics.Support;
+using Preferences;
+using Resources2;
+
+namespace App.Sessions.Framed
+{
+    /// <summary>
+    /// Session that splits requests into 8-byte frames itself and reassembles multi-line replies.
+    /// Setup succeeds only when identification answers 0x50 and then 0x81.
+    /// </summary>
+    public sealed class FramedSession : g.ArchiveStep
+    {
+        #region private fields declarations
+
+        /// <summary>
+        /// When set, requests under 40 bytes go through DobermannRead, and the adapter is
+        /// reconfigured before and after each longer request.
+        /// </summary>
+        private bool ReadDid19By0100;
+        #endregion
+        #region protected fields declarations
+
+        /// <summary>
+        /// Hex text appended to the tester address to form the flow-control frame sent after a
+        /// first frame; set once in the constructor.
+        /// </summary>
+        protected string TargetAddress;
+
+        #endregion
+
+        #region protected methods
+
+        /// <summary>
+        /// Same connection and adapter check as the other sessions. The serial read timeout is 5000
+        /// ms until setup and 1600 ms afterwards.
+        /// </summary>
+        protected override void Initialize()
+        {
+            try
+            {
+                if (AppSettings.IsTaggedCode())
+                {
+                    TcpSocket = new TcpClient();
+                    TcpSocket.Connect(AppSettings.GetCodeKind(), AppSettings.GetCodeNumber());
+                    if (!TcpSocket.Connected)
+                    {
+                        throw new Exception(FeatureFlags.GetString2(4088));
+                    }
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(4092), 0);
+                    for (int i = 0; i < 5; i++)
+                    {
+                        if (TraceLogger.IsDirty)
+                        {
+                            throw new Exception(FeatureFlags.GetString2(144));
+                        }
+                        System.Threading.Thread.Sleep(100);
+                    }
+                }
+                else
+                {
+                    ObdPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One)
+                    {
+                        WriteBufferSize = 2,
+                        WriteTimeout = 5000,
+                        ReceivedBytesThreshold = 1000,
+                        Handshake = Handshake.None,
+                        NewLine = FeatureFlags.GetString2(1000),
+                    };
+                    ObdPort.Open();
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(172), 1);
+                    ObdPort.ReadTimeout = 5000;
+                }
+                
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1004), 1);
+                Transmit(FeatureFlags.GetString2(180));
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1008), 1);
+                if (!ReceiveAdapterResponse().Contains(FeatureFlags.GetString2(1012)))
+                {
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(1016), 1);
+                    throw new Exception(FeatureFlags.GetString2(1016));
+                }
+
+                // In mode 4 the reply is read byte by byte, capped at 20 characters. The port
+                // moves to 250000 baud only after the old-rate reply has been read.
+                if (AppSettings.Mode() == 4)
+                {
+                    ObdPort.ReadTimeout = 100;
+                    Transmit(FeatureFlags.GetString2(1020));
+                    string reply = ((char)ObdPort.ReadByte()).ToString();
+                    while (!reply.Contains(FeatureFlags.GetString2(1024)) && !reply.Contains(FeatureFlags.GetString2(448)) && reply.Length < 20)
+                    {
+                        reply += ((char)ObdPort.ReadByte()).ToString();
+                    }
+
+                    ObdPort.BaudRate = 250000;
+                    ObdPort.ReadTimeout = 80;
+                    reply = ((char)ObdPort.ReadByte()).ToString();
+                    while (!reply.Contains(FeatureFlags.GetString2(1000)) && reply.Length < 20)
+                    {
+                        reply += ((char)ObdPort.ReadByte()).ToString();
+                    }
+                    SendToObdAdapter("");
+                }
+
+                // ObdPort is null on the TCP path, so only serial links get the 1600 ms timeout.
+                if (ObdPort != null)
+                {
+                    ObdPort.ReadTimeout = 1600;
+                }
+
+                SendToObdAdapter(FeatureFlags.GetString2(4052));
+                SendToObdAdapter(FeatureFlags.GetString2(212));
+                SendToObdAdapter(FeatureFlags.GetString2(216));
+                SendToObdAdapter(FeatureFlags.GetString2(220));
+                SendToObdAdapter(FeatureFlags.GetString2(592));
+                SendToObdAdapter(FeatureFlags.GetString2(232));
+                SendToObdAdapter(FeatureFlags.GetString2(600) + EcuHeader);
+                SendToObdAdapter(FeatureFlags.GetString2(604));
+                // This pair is sent only while ReadDid19By0100 is off; SendRequest sends the same
+                // pair in reverse order before each long request when it is on.
+                if (!ReadDid19By0100)
+                {
+                    SendToObdAdapter(FeatureFlags.GetString2(428));
+                    SendToObdAdapter(FeatureFlags.GetString2(596));
+                }
+                SendToObdAdapter(FeatureFlags.GetString2(252));
+                // Both timeout commands are replaced before the first one is sent. BlExSrvCall
+                // resends these fields later, so this choice holds for the whole session.
+                if (AppSettings.HasExtendedMode())
+                {
+                    TimeoutCommand = FeatureFlags.GetString2(1040);
+                    ShortTimeoutCommand = FeatureFlags.GetString2(1044);
+                }
+                SendToObdAdapter(TimeoutCommand);
+                SendToObdAdapter(FeatureFlags.GetString2(1048));
+                SendToObdAdapter(FeatureFlags.GetString2(2320));
+                SendToObdAdapter(FeatureFlags.GetString2(3812));
+
+                byte[] response = IdentifyECU(IdentifyRequest);
+
+                // Identification must return at least three bytes, 0x50 second and 0x81 third.
+                if (response.Length < 3 || response[1] != 0x50 || response[2] != 0x81)
+                {
+                    throw new Exception(FeatureFlags.GetString2(4280));
+                }
+            }
+            catch (Exception exc)
+            {
+                TraceLogger.AppendLog(exc.Message, 1);
+                ErrorText = exc.Message;
+                throw new Exception(FeatureFlags.GetString2(268));
+            }
+
+            TraceLogger.AppendLog(FeatureFlags.GetString2(272), 1);
+        }
+
+        /// <summary>
+        /// With ReadDid19By0100 off, every request goes to BlExSrvCall. With it on, requests under
+        /// 40 bytes go to DobermannRead, and longer ones are wrapped in adapter reconfiguration
+        /// before the call and a restore afterwards.
+        /// </summary>
+        protected override byte[] SendRequest(byte[] req)
+        {
+            if (ReadDid19By0100 && req.Length < 40)
+            {
+                return DobermannRead(req);
+            }
+
+            if (ReadDid19By0100)
+            {
+                SendToObdAdapter(FeatureFlags.GetString2(596));
+                SendToObdAdapter(FeatureFlags.GetString2(428));
+                SendToObdAdapter(FeatureFlags.GetString2(4284));
+            }
+
+            byte[] reads = BlExSrvCall(req);
+
+            if (ReadDid19By0100)
+            {
+                SendToObdAdapter(FeatureFlags.GetString2(4272));
+                SendToObdAdapter(FeatureFlags.GetString2(456));
+                SendToObdAdapter(FeatureFlags.GetString2(4288) + EcuScanUtilities.ByteToHex(TesterAddress));
+            }
+
+            return reads;
+        }
+
+        #endregion protected methods
+
+        #region private methods
+        /// <summary>
+        /// Splits req into 8-byte frames that each start with TesterAddress. A 5-byte req gives one
+        /// frame: tester, r0..r4, 0, 0. A 14-byte req gives three frames: tester, 0x10, r0..r5;
+        /// then tester, 0x20, r6..r11; then tester, 0x21, r12, r13, 0, 0, 0, 0. Adapter error
+        /// texts, or a reply not starting with 0xF1, give an empty array.
+        /// </summary>
+        byte[] BlExSrvCall(byte[] req)
+        {
+            // Stale input is discarded so the next read sees only the reply to this request.
+            if (ObdPort != null && ObdPort.BytesToRead > 0)
+            {
+                _ = ObdPort.ReadExisting();
+            }
+
+            List<byte[]> reql = new List<byte[]>();
+            if (req.Length < 8)
+            {
+                reql.Add(new byte[8]);
+                reql[0][0] = TesterAddress;
+                for (int i = 0; i < reql[0].Length - 1; i++)
+                {
+                    if (i < req.Length)
+                    {
+                        reql[0][i + 1] = req[i];
+                    }
+                    else
+                    {
+                        reql[0][i + 1] = 0;
+                    }
+                }
+            }
+            else
+            {
+                reql.Add(new byte[8]);
+                reql[0][0] = TesterAddress;
+                reql[0][1] = 0x10;
+                int reqq = 0;
+                for (int i = 2; i < reql[0].Length; i++)
+                {
+                    if (reqq < req.Length)
+                    {
+                        reql[0][i] = req[reqq];
+                        reqq++;
+                    }
+                    else
+                    {
+                        reql[0][i] = 0;
+                    }
+                }
+
+                // The sequence byte runs from 0x20 to 0x2F and wraps back to 0x20, so the
+                // seventeenth consecutive frame reuses 0x20.
+                byte n = 0x20;
+
+                while (reqq < req.Length)
+                {
+                    reql.Add(new byte[8]);
+                    int cl = reql.Count - 1;
+                    reql[cl][0] = TesterAddress;
+                    reql[cl][1] = n;
+                    n++;
+                    if (n > 0x2f)
+                    {
+                        n = 0x20;
+                    }
+
+                    for (int i = 2; i < reql[cl].Length; i++)
+                    {
+                        if (reqq < req.Length)
+                        {
+                            reql[cl][i] = req[reqq];
+                            reqq++;
+                        }
+                        else
+                        {
+                            reql[cl][i] = 0;
+                        }
+                    }
+                }
+            }
+
+            // Multi-frame requests with a nonzero variant get a setup command first: value 1
+            // selects one command, any other nonzero value the other.
+            if (reql.Count > 1 && ByteVariantOfRequestLengthExceed != 0)
+            {
+                if (ByteVariantOfRequestLengthExceed == 1)
+                {
+                    SendToObdAdapter(InitSpecialDiagnosticFrameResponsesA);
+                }
+                else
+                {
+                    SendToObdAdapter(ExtendedDiagnosticModeDtcRead);
+                }
+            }
+
+            Transmit(EcuScanUtilities.BytesToHex(reql[0]));
+            // QueryTime marks when the latest frame went out; the spacing between consecutive
+            // frames is measured from it.
+            QueryTime = TraceLogger.ElapsedMillis();
+            string resp;
+            if (reql.Count > 1)
+            {
+                TraceLogger.AppendLog(WaitRequestChainMessage, 0);
+                // With variant 0, the reply to the first frame must contain MoreResponses and no
+                // error text. Otherwise the rest of the frames are never sent and the result is
+                // empty.
+                resp = ReceiveAdapterResponse();
+                if (ByteVariantOfRequestLengthExceed == 0)
+                {
+                    if (resp.Contains(UnableToConnect) || resp.Contains(BusInitError) || resp.Contains(StringCommandTimeout) || !resp.Contains(MoreResponses))
+                    {
+                        return new byte[0];
+                    }
+                }
+                int respln = 0;
+                int plf;
+                for (plf = 0; plf < resp.Length; plf++)
+                {
+                    if (resp[plf] == '\r' || resp[plf] == '\n' || resp[plf] == '>')
+                    {
+                        break;
+                    }
+                }
+
+                // Only the first reply line is parsed. If its second byte is 0x30 and its fourth
+                // byte is nonzero, the gap between frames is the fourth byte plus one: 0x05 gives
+                // 6 ElapsedMillis units. Otherwise the gap is 0.
+                byte[] respli = EcuScanUtilities.HexToBytes(resp.Substring(0, plf));
+                if (respli.Length > 3 && respli[1] == 0x30 && respli[3] != 0x00)
+                {
+                    respln = respli[3] + 1;
+                }
+
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1260) + respln.ToString(), 0);
+
+                if (ByteVariantOfRequestLengthExceed != 0)
+                {
+                    SendToObdAdapter(SetModeBack);
+                }
+                else
+                {
+                    if (AppSettings.Mode() == 4)
+                    {
+                        SendToObdAdapter(ExtendedDiagnosticModeIoControlRead);
+                    }
+                    else
+                    {
+                        SendToObdAdapter(SetModeBack);
+                    }
+                }
+
+                for (int i = 1; i < reql.Count; i++)
+                {
+                    // Spins until the gap has passed since the previous frame; with a gap of 0 it
+                    // moves on at once.
+                    while (QueryTime + respln > TraceLogger.ElapsedMillis())
+                    {
+                    }
+                    // Only the last frame is preceded by an adapter command, and the variant
+                    // decides which one.
+                    if (i == reql.Count - 1)
+                    {
+                        if (ByteVariantOfRequestLengthExceed == 0)
+                        {
+                            SendToObdAdapter(AtSpXParameter);
+                        }
+                        else
+                        {
+                            SendToObdAdapter(AdaptiveMode);
+                        }
+                    }
+
+                    Transmit(EcuScanUtilities.BytesToHex(reql[i]));
+                    QueryTime = TraceLogger.ElapsedMillis();
+                    // Replies to intermediate frames are read and dropped; the reply to the last
+                    // frame is read after the loop.
+                    if (i < reql.Count - 1)
+                    {
+                        _ = ReceiveAdapterResponse();
+                    }
+                }
+            }
+
+            resp = ReceiveAdapterResponse();
+            // With a nonzero variant, an UnableToConnect reply gets one flow-control frame built
+            // from the tester address and FlowControlSuffix, and the reply is read again.
+            if (ByteVariantOfRequestLengthExceed != 0 && resp.Contains(UnableToConnect))
+            {
+                Transmit(EcuScanUtilities.ByteToHex(TesterAddress) + FlowControlSuffix);
+                resp = ReceiveAdapterResponse();
+            }
+            // Chained requests changed the adapter timeout, so TimeoutCommand is restored whether
+            // or not the reply is usable.
+            if (reql.Count > 1)
+            {
+                SendToObdAdapter(TimeoutCommand);
+            }
+            if (resp.Contains(UnableToConnect) || resp.Contains(BusInitError) || resp.Contains(StringCommandTimeout))
+            {
+                return new byte[0];
+            }
+            int p = 0;
+            for (; p < resp.Length && (resp[p] != '\r' && resp[p] != '\n' && resp[p] != '>'); p++)
+            {
+            }
+            byte[] respl = EcuScanUtilities.HexToBytes(resp.Substring(0, p));
+            // The first reply line must hold at least two bytes and start with 0xF1, or the result
+            // is empty.
+            if (respl.Length < 2 || respl[0] != 0xF1)
+            {
+                return new byte[0];
+            }
+            List<byte> respbl = new List<byte>();
+            // A second byte below 0x10 marks a single frame, whose bytes are kept from index 1.
+            // 0x10 to 0x1F marks a first frame: bytes are kept from index 2, then flow control is
+            // sent and consecutive frames are collected. From 0x20 up, nothing is collected.
+            if (respl[1] < 0x10)
+            {
+                for (int i = 1; i < respl.Length; i++)
+                {
+                    respbl.Add(respl[i]);
+                }
+            }
+            else if (respl[1] >= 0x10 && respl[1] < 0x20)
+            {
+                for (int i = 2; i < respl.Length; i++)
+                {
+                    respbl.Add(respl[i]);
+                }
+
+                if (AppSettings.Mode() == 4)
+                {
+                    SendToObdAdapter(ShortTimeoutCommand);
+                }
+
+                // Flow control is the tester address in hex followed by TargetAddress.
+                Transmit(EcuScanUtilities.ByteToHex(TesterAddress) + TargetAddress);
+
+                resp = ReceiveAdapterResponse();
+
+                if (AppSettings.Mode() == 4)
+                {
+                    SendToObdAdapter(TimeoutCommand);
+                }
+
+                // In extended mode, an UnableToConnect reply to flow control triggers one retry.
+                // The first frame is resent, 180 units pass, flow control goes out again, and
+                // collection restarts from the new first frame.
+                if (AppSettings.HasExtendedMode() && resp.Contains(UnableToConnect))
+                {
+                    Transmit(EcuScanUtilities.BytesToHex(reql[0]));
+                    QueryTime = TraceLogger.ElapsedMillis();
+                    do
+                    {
+
+                    } while (QueryTime + 180 > TraceLogger.ElapsedMillis());
+
+                    Transmit(EcuScanUtilities.ByteToHex(TesterAddress) + TargetAddress);
+                    resp = ReceiveAdapterResponse();
+                    if (resp.Contains(UnableToConnect) || resp.Contains(BusInitError) || resp.Contains(StringCommandTimeout))
+                    {
+                        return new byte[0];
+                    }
+
+                    p = 0;
+                    for (; p < resp.Length && (resp[p] != '\r' && resp[p] != '\n' && resp[p] != '>'); p++)
+                    {
+                    }
+                    respl = EcuScanUtilities.HexToBytes(resp.Substring(0, p));
+                    if (respl.Length < 2 || respl[0] != 0xF1)
+                    {
+                        return new byte[0];
+                    }
+                    respbl = new List<byte>();
+                    for (int i = 2; i < respl.Length; i++)
+                    {
+                        respbl.Add(respl[i]);
+                    }
+
+                    resp = ReceiveAdapterResponse();
+                }
+
+                // Consumes one reply line per pass. Only lines that start with 0xF1 and have a
+                // second byte of at least 0x20 add bytes, from index 2; all other lines are
+                // skipped.
+                while (resp.StartsWith(ConsecutiveFramePrefix))
+                {
+                    p = 0;
+                    for (; p < resp.Length && (resp[p] != '\r' && resp[p] != '\n' && resp[p] != '>'); p++)
+                    {
+                    }
+                    string str1 = resp.Substring(0, p);
+                    resp = resp.Substring(p + 1);
+                    respl = EcuScanUtilities.HexToBytes(str1);
+                    if (respl.Length > 2 && respl[0] == 0xF1 && respl[1] >= 0x20)
+                    {
+                        for (int i = 2; i < respl.Length; i++)
+                        {
+                            respbl.Add(respl[i]);
+                        }
+                    }
+                }
+            }
+            TraceLogger.AppendLog(ReceivedDataLabel + EcuScanUtilities.BytesToHex(respbl.ToArray()), 0);
+            byte[] erq = respbl.ToArray();
+            // A leading length byte L trims the result to L+1 bytes when L is between 1 and 254
+            // and below Count-1. For example, 10 collected bytes starting with 0x05 give 6 bytes.
+            // Otherwise the collected bytes are returned unchanged.
+            if (respbl.Count > 0 && respbl[0] > 0 && respbl[0] != 0xFF && respbl[0] < respbl.Count - 1)
+            {
+                erq = new byte[respbl[0] + 1];
+                for (int i = 0; i <= respbl[0]; i++)
+                {
+                    erq[i] = respbl[i];
+                }
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1096) + EcuScanUtilities.BytesToHex(erq), 0);
+            }
+            return (erq);
+        }
+
+        /// <summary>
+        /// Sends req without its first byte as one hex string and leaves framing to the adapter.
+        /// Requests shorter than 2 bytes return an empty array without sending. The result begins
+        /// with a length byte: a plain reply line decoding to three bytes B1 B2 B3 yields 3, B1,
+        /// B2, B3.
+        /// </summary>
+        byte[] DobermannRead(byte[] req)
+        {
+            if (ObdPort != null && ObdPort.BytesToRead > 0)
+            {
+                _ = ObdPort.ReadExisting();
+            }
+
+            List<byte> lisra = new List<byte>();
+
+            if (req.Length < 2)
+            {
+                return new byte[0];
+            }
+
+            List<byte[]> reql = new List<byte[]>
+            {
+                new byte[req.Length - 1]
+            };
+
+            for (int i = 1; i < req.Length; i++)
+            {
+                reql[0][i - 1] = req[i];
+            }
+
+            Transmit(EcuScanUtilities.BytesToHex(reql[0]));
+            QueryTime = TraceLogger.ElapsedMillis();
+            string resp = ReceiveAdapterResponse();
+            // Any of these three error texts gives an empty result.
+            if (resp.Contains(FeatureFlags.GetString2(440)) || resp.Contains(FeatureFlags.GetString2(444)) || resp.Contains(FeatureFlags.GetString2(448)))
+            {
+                return new byte[0];
+            }
+            
+            int p = 0;
+            // Leading lines that start with any of these four prefixes are skipped before the data
+            // line is read.
+            while (resp.StartsWith(FeatureFlags.GetString2(1072)) || resp.StartsWith(FeatureFlags.GetString2(1092)) || resp.StartsWith(FeatureFlags.GetString2(1084)) || resp.StartsWith(FeatureFlags.GetString2(1080)))
+            {
+                p = 0;
+                for (; p < resp.Length && (resp[p] != '\r' && resp[p] != '\n' && resp[p] != '>'); p++)
+                {
+                }
+                resp = resp.Substring(p + 1);
+            }
+            p = 0;
+            for (; p < resp.Length && (resp[p] != '\r' && resp[p] != '\n' && resp[p] != '>'); p++)
+            {
+            }
+            string respstr = resp.Substring(0, p).Trim();
+            resp = resp.Substring(p + 1);
+            // A three-character line starting with '0' is a length header; its last two hex digits
+            // become the first result byte.
+            if (respstr.Length == 3 && respstr[0] == '0')
+            {
+                byte b = 0;
+                try
+                {
+                    // If the header does not decode, 0 is used as the length byte, and with 0 the
+                    // trimming below keeps every byte.
+                    b = EcuScanUtilities.HexToBytes(respstr.Substring(1))[0];
+                }
+                catch (Exception)
+                {
+                }
+
+                lisra.Add(b);
+                // Continuation lines have ':' as their second character, and the hex after it is
+                // appended. A line with two characters or fewer before its terminator adds
+                // nothing.
+                while (resp.Length > 2 && resp[1] == ':')
+                {
+                    p = 0;
+                    for (; p < resp.Length && (resp[p] != '\r' && resp[p] != '\n' && resp[p] != '>'); p++)
+                    {
+                    }
+                    if (p > 2)
+                    {
+                        respstr = resp.Substring(2, p - 2);
+                        byte[] w = EcuScanUtilities.HexToBytes(respstr);
+                        for (int i = 0; i < w.Length; i++)
+                        {
+                            lisra.Add(w[i]);
+                        }
+                    }
+                    resp = resp.Substring(p + 1);
+                }
+            }
+            else
+            {
+                byte[] c = EcuScanUtilities.HexToBytes(respstr);
+                lisra.Add((byte)c.Length);
+                for (int i = 0; i < c.Length; i++)
+                {
+                    lisra.Add(c[i]);
+                }
+            }
+            TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(lisra.ToArray()), 0);
+            byte[] erq = lisra.ToArray();
+            // Same trim rule as BlExSrvCall. A leading 0x0A with 14 further bytes gives 11 bytes;
+            // 0xFF, 0, or a length at or above Count-1 keeps everything.
+            if (lisra.Count > 0 && lisra[0] > 0 && lisra[0] < 255 && lisra[0] < lisra.Count - 1)
+            {
+                erq = new byte[lisra[0] + 1];
+                for (int i = 0; i <= lisra[0]; i++)
+                {
+                    erq[i] = lisra[i];
+                }
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1096) + EcuScanUtilities.BytesToHex(erq), 0);
+            }
+            return (erq);
+        }
+        #endregion
+
+        #region public methods
+
+        /// <summary>
+        /// TargetAddress is fixed here and never changes afterwards.
+        /// </summary>
+        public FramedSession() : base()
+        {
+            TargetAddress = FeatureFlags.GetString2(1036);
+        }
+
+        #endregion
+
+
+
+
+    }
+}

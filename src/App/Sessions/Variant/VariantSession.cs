@@ -1,0 +1,156 @@
+using App.Diagnostics2;
+using EcuDiagnostics.Support;
+using Preferences;
+using Resources2;
+using System;
+using System.IO.Ports;
+using System.Net.Sockets;
+
+namespace App.Sessions.Variant
+{
+    /// <summary>
+    /// Session variant that shares ExtendedSession's setup order. It accepts only an identification
+    /// reply of 0x50 and then 0x92.
+    /// </summary>
+    public sealed class VariantSession : o.ChecksumBase
+    {
+        /// <summary>
+        /// Opens a TCP link when IsTaggedCode is set, otherwise a serial port, then checks and
+        /// configures the adapter. Any exception is logged and kept in ErrorText, then replaced by
+        /// one generic exception, so callers must read ErrorText for the cause.
+        /// </summary>
+        protected override void Initialize()
+        {
+            try
+            {
+                if (AppSettings.IsTaggedCode())
+                {
+                    TcpSocket = new TcpClient();
+                    TcpSocket.Connect(AppSettings.GetCodeKind(), AppSettings.GetCodeNumber());
+                    if (!TcpSocket.Connected)
+                    {
+                        throw new Exception(FeatureFlags.GetString2(4088));
+                    }
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(4092), 0);
+                    PortNameAfterAdapterConnect = FeatureFlags.GetString2(1000);
+
+                    // Watches the trace logger for five 100 ms pauses; if it turns dirty in that
+                    // time, setup aborts.
+                    for (int i = 0; i < 5; i++)
+                    {
+                        if (TraceLogger.IsDirty)
+                        {
+                            throw new Exception(FeatureFlags.GetString2(144));
+                        }
+                        System.Threading.Thread.Sleep(100);
+                    }
+                }
+                else
+                {
+                    // 8 data bits, no parity, one stop bit, no handshake. The read timeout is 5000
+                    // ms in extended mode and 3000 ms otherwise until setup finishes.
+                    ObdPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One)
+                    {
+                        WriteBufferSize = 2,
+                        WriteTimeout = 5000,
+                        ReceivedBytesThreshold = 1000,
+                        Handshake = Handshake.None,
+                        NewLine = FeatureFlags.GetString2(1000),
+                    };
+                    ObdPort.Open();
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(172), 1);
+                    if (AppSettings.HasExtendedMode())
+                    {
+                        ObdPort.ReadTimeout = 5000;
+                    }
+                    else
+                    {
+                        ObdPort.ReadTimeout = 3000;
+                    }
+                }
+
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1004), 1);
+                Transmit(FeatureFlags.GetString2(180));
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1008), 1);
+                // The adapter must answer the first command with the expected text, or setup
+                // aborts before any configuration is sent.
+                if (!ReceiveAdapterResponse().Contains(FeatureFlags.GetString2(1012)))
+                {
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(1016), 1);
+                    throw new Exception(FeatureFlags.GetString2(1016));
+                }
+
+                // In mode 4 the reply is read byte by byte, capped at 20 characters. The port
+                // moves to 250000 baud only after the old-rate reply has been read.
+                if (AppSettings.Mode() == 4)
+                {
+                    ObdPort.ReadTimeout = 100;
+                    Transmit(FeatureFlags.GetString2(1020));
+                    string reply = ((char)ObdPort.ReadByte()).ToString();
+                    while (!reply.Contains(FeatureFlags.GetString2(1024)) && !reply.Contains(FeatureFlags.GetString2(448)) && reply.Length < 20)
+                    {
+                        reply += ((char)ObdPort.ReadByte()).ToString();
+                    }
+
+                    ObdPort.BaudRate = 250000;
+                    ObdPort.ReadTimeout = 80;
+                    reply = ((char)ObdPort.ReadByte()).ToString();
+                    while (!reply.Contains(FeatureFlags.GetString2(1000)) && reply.Length < 20)
+                    {
+                        reply += ((char)ObdPort.ReadByte()).ToString();
+                    }
+                    SendToObdAdapter("");
+                }
+
+                // ObdPort is null on the TCP path, so only serial links get the post-setup
+                // timeout: 2000 ms in extended mode, 1500 ms otherwise.
+                if (ObdPort != null)
+                {
+                    if (AppSettings.HasExtendedMode())
+                    {
+                        ObdPort.ReadTimeout = 2000;
+                    }
+                    else
+                    {
+                        ObdPort.ReadTimeout = 1500;
+                    }
+                }
+
+                SendToObdAdapter(FeatureFlags.GetString2(212));
+                SendToObdAdapter(FeatureFlags.GetString2(216));
+                SendToObdAdapter(FeatureFlags.GetString2(220));
+                SendToObdAdapter(FeatureFlags.GetString2(2428));
+                SendToObdAdapter(FeatureFlags.GetString2(4292));
+                SendToObdAdapter(FeatureFlags.GetString2(232));
+                // EcuHeader must hold at least six characters. A shorter header throws here, and
+                // the catch below reports it as a generic setup failure.
+                SendToObdAdapter(FeatureFlags.GetString2(600) + EcuHeader.Substring(3, 3));
+                SendToObdAdapter(FeatureFlags.GetString2(1416) + EcuHeader.Substring(0, 3));
+                SendToObdAdapter(FeatureFlags.GetString2(1244));
+                SendToObdAdapter(FeatureFlags.GetString2(4080));
+                SendToObdAdapter(FeatureFlags.GetString2(4296));
+                SendToObdAdapter(FeatureFlags.GetString2(2436) + EcuHeader.Substring(0, 3));
+                SendToObdAdapter(FeatureFlags.GetString2(2332));
+                SendToObdAdapter(FeatureFlags.GetString2(2320));
+                SendToObdAdapter(FeatureFlags.GetString2(4272));
+                SendToObdAdapter(FeatureFlags.GetString2(456));
+
+                // The reply needs at least three bytes, 0x50 second and 0x92 third; anything else
+                // fails setup.
+                byte[] response = IdentifyECU(IdentifyRequest);
+                if (response.Length < 3 || response[1] != 0x50 || response[2] != 0x92)
+                {
+                    throw new Exception(FeatureFlags.GetString2(4280));
+                }
+            }
+            catch (Exception exc)
+            {
+                TraceLogger.AppendLog(exc.Message, 1);
+                ErrorText = exc.Message;
+                throw new Exception(FeatureFlags.GetString2(268));
+            }
+
+            TraceLogger.AppendLog(FeatureFlags.GetString2(272), 1);
+        }
+    }
+}

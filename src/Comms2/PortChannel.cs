@@ -1,0 +1,827 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using App;
+using App.Diagnostics;
+using App.Diagnostics2;
+using Core;
+using EcuDiagnostics.Support;
+using Localization;
+using Preferences;
+using Protocol2;
+using Resources2;
+using Sessions2;
+
+namespace Comms2
+{
+    /// <summary>
+    /// Drives one diagnostic session: connect, start the read loop, decode values, write coding
+    /// frames, and tear down. It can also run a demo that replays canned responses.
+    /// </summary>
+    public abstract class PortChannel : SessionBase
+    {
+        /// <summary>
+        /// Canned replies that ReadLoop cycles through in demo mode.
+        /// </summary>
+        private string[] simulatedResponses;
+
+        private char[] trimChars;
+
+        private char[] splitChars;
+
+        private bool writeInProgress;
+
+        /// <summary>
+        /// Opens the real link; called from RunTransfer only outside demo mode, before the read
+        /// threads start.
+        /// </summary>
+        abstract protected void RunProtocol();
+
+        protected void RunSimulatedSession()
+        {
+            if (TraceLogger.IsReady)
+            {
+                arx = false;
+                arw = true;
+                new Thread(ReadLoop)
+   {
+    Priority = ThreadPriority.Highest
+   }.Start();
+                awb();
+                // This throw is the normal exit after a demo start. RunTransfer's catch passes it
+                // to Disconnect with cancel false, and Disconnect returns early while
+                // TraceLogger.IsReady is set, so the demo ReadLoop keeps running.
+                throw new Exception(FeatureFlags.GetString2(164));
+            }
+        }
+
+        override public void RunTransfer()
+        {
+            if (FeatureFlags.IsEnabled(628))
+            {
+            }
+            else
+            {
+                try
+                {
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(1292), 0);
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(2196), 0);
+                    // Before connecting, pauses 500 ms in 100 ms steps so a cancel
+                    // (TraceLogger.IsDirty) can abort early.
+                    if (aub == 0)
+                    {
+                        for (int i = 0; i < 5; i++)
+                        {
+                            if (TraceLogger.IsDirty)
+                            {
+                                throw new Exception(FeatureFlags.GetString2(144));
+                            }
+                            Thread.Sleep(100);
+                        }
+                    }
+                    // RunSimulatedSession always throws when TraceLogger.IsReady holds, so the
+                    // steps below this branch run only after RunProtocol.
+                    if (TraceLogger.IsReady)
+                    {
+                        RunSimulatedSession();
+                    }
+                    else
+                    {
+                        RunProtocol();
+                    }
+                    if (TraceLogger.IsDirty)
+                    {
+                        throw new Exception(FeatureFlags.GetString2(144));
+                    }
+                    if (aub == 0)
+                    {
+                        Thread thread = new Thread(IdleLoop);
+                        // arx must be cleared before the threads start, or both loops exit on
+                        // their first check.
+                        arx = false;
+                        thread.Start();
+                        Thread thread2 = new Thread(ReadLoop);
+                        thread2.Start();
+                    }
+                    // Buffers are cached by hex address, so entries sharing an address do one
+                    // FindBuffer lookup and decode from the same bytes.
+                    SortedList<string, byte[]> sortedList = new SortedList<string, byte[]>();
+                    for (int j = 0; j < asg.Count; j++)
+                    {
+                        CommandEntry entry = asg[j];
+                        if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.bmm[0])))
+                        {
+                            byte[] value = sortedList[EcuScanUtilities.BytesToHex(entry.bmm[0])];
+                            entry.bnd(DecodeBytes(value, entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                        }
+                        else
+                        {
+                            byte[] array = FindBuffer(entry.bmm[0]);
+                            entry.bnd(DecodeBytes(array, entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                            sortedList.Add(EcuScanUtilities.BytesToHex(entry.bmm[0]), array);
+                        }
+                        if (entry.bmv == 10455)
+                        {
+                            asq = entry.bnc();
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(276) + entry.bnc(), 0);
+                        }
+                    }
+                    if (aub != 0)
+                    {
+                        auc(false);
+                        return;
+                    }
+                    if (TraceLogger.IsTraceEnabled && AppSettings.Address().ToUpper().StartsWith(FeatureFlags.GetString2(1384)))
+                    {
+                        asr = FeatureFlags.GetString2(1316);
+                        auc(false);
+                        return;
+                    }
+                    if (TraceState.IsEnabled && TraceLogger.IsTraceEnabled && TraceState.Score == 0)
+                    {
+                        bool flag = true;
+                        if (AppSettings.Address().StartsWith(Settings.SerialNumber()))
+                        {
+                            TraceLogger.IsTraceEnabled = false;
+                        }
+                        else if (AppSettings.Indices[4] == 4)
+                        {
+                            TraceLogger.IsTraceEnabled = false;
+                        }
+                        else
+                        {
+                            flag = false;
+                        }
+                        if (flag)
+                        {
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(1312), 0);
+                        }
+                    }
+                    arw = true;
+                    awb();
+                }
+                catch (Exception ex)
+                {
+                    // A cancel shows the localized message and reaches Disconnect as cancel =
+                    // true. GetString2(268) is the one message that goes to Disconnect with Error
+                    // false; it and the demo exit message are not logged as errors.
+                    if (ex.Message == FeatureFlags.GetString2(144))
+                    {
+                        asr = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+                    }
+                    if (ex.Message != FeatureFlags.GetString2(268) && ex.Message != FeatureFlags.GetString2(164))
+                    {
+                        TraceLogger.AppendLog(ex.Message, 2);
+                    }
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
+                    Disconnect(ex.Message != FeatureFlags.GetString2(268), ex.Message == FeatureFlags.GetString2(144));
+                }
+            }
+        }
+
+        override public void Disconnect(bool Error, bool cancel)
+        {
+            if (FeatureFlags.IsEnabled(632))
+            {
+                // Makes a second call a no-op once a teardown has started.
+                if (arx)
+                {
+                    return;
+                }
+                TraceLogger.AppendLog(FeatureFlags.GetString2(288) + (Error ? FeatureFlags.GetString2(292) : ""), 1);
+                // In demo mode only a cancel tears the session down; the disconnect that follows
+                // RunSimulatedSession's throw stops here.
+                if (TraceLogger.IsReady && !cancel)
+                {
+                    return;
+                }
+                // arx is set first so ReadLoop, IdleLoop and ParseResponse stop; the 500 ms pause
+                // gives them time to leave before the handles close.
+                arx = true;
+                arw = false;
+                Thread.Sleep(500);
+                if (ata != null && ata.Connected)
+                {
+                    try
+                    {
+                        // The closing command is best effort; a failure must not stop the handle
+                        // from being closed. A handle is set to null only if closing it succeeded.
+                        rf(FeatureFlags.GetString2(1388));
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    try
+                    {
+                        ata.Close();
+                        ata = null;
+                    }
+                    catch (Exception ex)
+                    {
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(1392) + ex.Message, 1);
+                    }
+                }
+                if (atb != null)
+                {
+                    if (atc != null)
+                    {
+                        try
+                        {
+                            rf(FeatureFlags.GetString2(1388));
+                        }
+                        catch (Exception)
+                        {
+                        }
+                        try
+                        {
+                            // atc's Session is disposed before atc, and atc before atb.
+                            atc.Session.Dispose();
+                            atc.Dispose();
+                            atc = null;
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(1396), 0);
+                        }
+                        catch (Exception ex2)
+                        {
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(1400) + ex2.Message, 1);
+                        }
+                    }
+                    try
+                    {
+                        atb.Dispose();
+                        atb = null;
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(1404), 0);
+                    }
+                    catch (Exception ex3)
+                    {
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(1408) + ex3.Message, 1);
+                    }
+                }
+                if (asz != null && asz.IsOpen)
+                {
+                    try
+                    {
+                        // Short timeouts keep the closing commands from blocking the disconnect;
+                        // modes 4 and 11 use their own closing sequences.
+                        asz.ReadTimeout = 100;
+                        asz.WriteTimeout = 200;
+                        if (AppSettings.Mode() == 4)
+                        {
+                            rf(FeatureFlags.GetString2(1412));
+                        }
+                        else if (AppSettings.Mode() == 11)
+                        {
+                            rf(FeatureFlags.GetString2(1000));
+                            Thread.Sleep(50);
+                            rf(FeatureFlags.GetString2(180));
+                        }
+                        else
+                        {
+                            rf(FeatureFlags.GetString2(1388));
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    try
+                    {
+                        asz.Close();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
+                        asz = null;
+                    }
+                    catch (Exception ex4)
+                    {
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(132) + ex4.Message, 1);
+                    }
+                }
+                TraceLogger.AppendLog(FeatureFlags.GetString2(136), 1);
+                TraceLogger.AppendLog(FeatureFlags.GetString2(44), 1);
+                awc(cancel);
+            }
+        }
+
+        override public List<Reading> CreateRequestList()
+        {
+            return new List<Reading>();
+        }
+
+        override public void OnStart()
+        {
+        }
+
+        override public void ApplyBatch(List<Reading> dtcs, List<CommandEntry> before)
+        {
+        }
+
+        override protected void ProcessMessage(CommandEntry entry)
+        {
+            if (FeatureFlags.IsEnabled(636))
+            {
+            }
+            else
+            {
+                if (TraceLogger.IsReady)
+                {
+                    // In demo mode the outcome depends only on bmp's contents; no device is
+                    // involved. Every request but those with the GetString2(1068) text waits 3 s
+                    // first.
+                    if (!entry.bmp.Contains(FeatureFlags.GetString2(1068)))
+                    {
+                        Thread.Sleep(3000);
+                    }
+                    if (entry.bmp.Contains(FeatureFlags.GetString2(376)))
+                    {
+                        aul(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
+                        return;
+                    }
+                    aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+                    return;
+                }
+                else
+                {
+                    // Only requests whose bmp has the GetString2(392) text are written; every
+                    // other request gets the GetString2(416) reply.
+                    if (entry.bmp.Contains(FeatureFlags.GetString2(392)))
+                    {
+                        WriteCoding(entry);
+                        return;
+                    }
+                    aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), "");
+                }
+            }
+        }
+
+        private void WriteCoding(CommandEntry entry)
+        {
+            if (FeatureFlags.IsEnabled(640))
+            {
+                byte[] array = entry.bmm[0];
+                // Requests whose bmm[0] holds fewer than 6 bytes are rejected before anything is
+                // sent.
+                if (array.Length < 6)
+                {
+                    string message = "";
+                    aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), message);
+                    return;
+                }
+                for (int i = 4; i < entry.bmm[1].Length; i++)
+                {
+                    byte b = 0;
+                    // The value starts from the bytes last read into bmm[0], so bits outside the
+                    // mask keep what the unit reported. Past the end of bmm[0], the byte already
+                    // in bmm[1] is kept.
+                    if (array.Length > i)
+                    {
+                        b = array[i];
+                    }
+                    else if (entry.bmm[1].Length > i)
+                    {
+                        b = entry.bmm[1][i];
+                    }
+                    // Bytes from offset 4 hold positions 1 and up (i - 3), matching the 1-based
+                    // start DecodeBytes takes. Only positions bms to bms + bmt - 1 are merged:
+                    // bits in the bmu[0] mask are cleared, then the bmm[1] bits are ORed in.
+                    // Example: b = A5, mask 0F, b2 = 03 gives (A5 & F0) | 03 = A3.
+                    if (entry.bms <= i - 3 && entry.bms + entry.bmt > i - 3)
+                    {
+                        byte b2 = entry.bmm[1][i];
+                        byte b3 = byte.Parse(entry.bmu[0].Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
+                        b3 ^= byte.MaxValue;
+                        b &= b3;
+                        b |= b2;
+                    }
+                    entry.bmm[1][i] = b;
+                    if (entry.bmm.Length > 2)
+                    {
+                        // The second frame gets the same bytes from offset 4 on and keeps its own
+                        // first four.
+                        entry.bmm[2][i] = b;
+                    }
+                }
+                // Must be cleared on every path below, or ReadLoop stops reading for the rest of
+                // the session.
+                writeInProgress = true;
+                // Waits about 1000 one-millisecond sleeps for ReadLoop to clear ary; if it is
+                // still set, the write is abandoned as failed.
+                for (int j = 1000; ary && j > 0; j--)
+                {
+                    Thread.Sleep(1);
+                }
+                if (ary)
+                {
+                    writeInProgress = false;
+                    string message2 = "";
+                    aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), message2);
+                    return;
+                }
+                string text = "";
+                try
+                {
+                    rd("");
+                    try
+                    {
+                        re();
+                        re();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    string text2 = EcuScanUtilities.BytesToHex(entry.bmm[1]).Replace(FeatureFlags.GetString2(44), "");
+                    // The first 8 hex digits (4 bytes) are sent as two commands, 1 byte then 3
+                    // bytes, and the rest goes through rd. A frame shorter than 4 bytes makes
+                    // Substring throw, which the catch turns into a failed write.
+                    string request = text2.Substring(0, 8);
+                    string request2 = text2.Substring(8);
+                    text = rf(FeatureFlags.GetString2(2200) + request.Substring(0, 2));
+                    text = rf(FeatureFlags.GetString2(1416) + request.Substring(2));
+                    rd(request2);
+                    // One read plus up to five more, stopping once a reply ends with the
+                    // GetString2(496) marker.
+                    string text3 = auf();
+                    if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                    {
+                        text3 = auf();
+                    }
+                    if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                    {
+                        text3 = auf();
+                    }
+                    if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                    {
+                        text3 = auf();
+                    }
+                    if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                    {
+                        text3 = auf();
+                    }
+                    if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                    {
+                        text3 = auf();
+                    }
+                    if (entry.bmm.Length > 2)
+                    {
+                        rd(FeatureFlags.GetString2(1420));
+                        text3 = auf();
+                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        {
+                            text3 = auf();
+                        }
+                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        {
+                            text3 = auf();
+                        }
+                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        {
+                            text3 = auf();
+                        }
+                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        {
+                            text3 = auf();
+                        }
+                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        {
+                            text3 = auf();
+                        }
+                        rd("");
+                        try
+                        {
+                            re();
+                            re();
+                        }
+                        catch (Exception)
+                        {
+                        }
+                        string text4 = EcuScanUtilities.BytesToHex(entry.bmm[2]).Replace(FeatureFlags.GetString2(44), "");
+                        request = text4.Substring(0, 8);
+                        request2 = text4.Substring(8);
+                        text = rf(FeatureFlags.GetString2(2200) + request.Substring(0, 2));
+                        text = rf(FeatureFlags.GetString2(1416) + request.Substring(2));
+                        rd(request2);
+                        text3 = auf();
+                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        {
+                            text3 = auf();
+                        }
+                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        {
+                            text3 = auf();
+                        }
+                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        {
+                            text3 = auf();
+                        }
+                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        {
+                            text3 = auf();
+                        }
+                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        {
+                            text3 = auf();
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    text = "";
+                }
+                // Runs on both the success and the failure path, after the try block.
+                rd(FeatureFlags.GetString2(1420));
+                writeInProgress = false;
+                // Success is judged only from the reply kept in text; any exception above has
+                // emptied it, so it reports failure.
+                if (!text.Contains(FeatureFlags.GetString2(484)))
+                {
+                    string uzmanLicence;
+                    uzmanLicence = FeatureFlags.GetString2(1424);
+                    aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), uzmanLicence);
+                    return;
+                }
+                Thread.Sleep(500);
+                aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+            }
+        }
+
+        override public string ReadValue(byte[] adr, string form, int nextip, int size, string[] dictionary, string delimiter)
+        {
+            byte[] input = FindBuffer(adr);
+            if (form == FeatureFlags.GetString2(1104))
+            {
+                return EcuScanUtilities.BytesToHex(input);
+            }
+            // Adds 4 to skip the header bytes in front of the reply data that ParseResponse fills.
+            // The GetString2(1104) form returns the whole buffer, header included, as hex.
+            return DecodeBytes(input, form, nextip + 4, size, dictionary, delimiter);
+        }
+
+        /// <summary>
+        /// Returns the stored buffer itself, not a copy; the last match in ash wins. With no match
+        /// the result is empty, which DecodeBytes turns into an empty string for any start of 1 or
+        /// more.
+        /// </summary>
+        protected byte[] FindBuffer(byte[] Adr)
+        {
+            try
+            {
+                byte[] result = new byte[0];
+                foreach (CommandEntry entry in ash)
+                {
+                    if (EcuScanUtilities.BytesToHex(entry.bmm[0]) == EcuScanUtilities.BytesToHex(Adr))
+                    {
+                        try
+                        {
+                            result = entry.bmm[0];
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                }
+                return result;
+            }
+            catch (Exception)
+            {
+            }
+            return new byte[0];
+        }
+
+        override public string DecodeBytes(byte[] bytes, string form, int nextip, int size, string[] dictionary, string delimiter)
+        {
+            string text;
+            byte[] array = null;
+            if (FeatureFlags.IsEnabled(644))
+            {
+            }
+            else
+            {
+                text = "";
+                // nextip arrives 1-based. A start beyond the data yields an empty string; the
+                // length is clamped to what remains. Example: 10 bytes, nextip 5, size 8 gives the
+                // 6 bytes at indices 4 to 9.
+                nextip--;
+                if (bytes.Length <= nextip)
+                {
+                    return text;
+                }
+                int num = bytes.Length - nextip;
+                if (size < num)
+                {
+                    num = size;
+                }
+                array = new byte[num];
+            }
+            for (int num2 = 0; num2 != array.Length; num2++)
+            {
+                array[num2] = bytes[num2 + nextip];
+            }
+            text = aue(array, form, dictionary, delimiter);
+            return text;
+        }
+
+        private void ParseResponse(string msg)
+        {
+            if (FeatureFlags.IsEnabled(648))
+            {
+                // Messages under 3 characters are ignored.
+                if (msg.Length < 3)
+                {
+                    return;
+                }
+                // The loop does not stop at the first match, so every entry whose bmy prefixes the
+                // message is updated.
+                foreach (CommandEntry entry in asf)
+                {
+                    if (arx)
+                    {
+                        break;
+                    }
+                    if (msg.StartsWith(entry.bmy))
+                    {
+                        byte[] buyuk = EcuScanUtilities.HexToBytes(msg.Substring(entry.bmy.Length));
+                        string uzmanLicence = DecodeBytes(buyuk, entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw);
+                        // Entries whose bmn starts with the GetString2(1428) text are decoded but
+                        // keep their old value.
+                        if (!entry.bmn.StartsWith(FeatureFlags.GetString2(1428)))
+                        {
+                            entry.bnd(uzmanLicence);
+                        }
+                        // Once ElapsedMillis passes Retries + Threshold, the current record is
+                        // stamped and Retries restarts from now; Threshold is raised to at least
+                        // 50.
+                        if (TraceLogger.IsEnabled && TraceLogger.ElapsedMillis() > TraceLogger.Retries + TraceLogger.Threshold)
+                        {
+                            if (TraceLogger.Records.Count > 0)
+                            {
+                                TraceLogger.CurrentRecord().bnu(TraceLogger.ElapsedMillis());
+                            }
+                            TraceLogger.Retries = TraceLogger.ElapsedMillis();
+                            if (TraceLogger.Threshold < 50)
+                            {
+                                TraceLogger.Threshold = 50;
+                            }
+                        }
+                        asl = true;
+                        TraceLogger.Mode = 50;
+                        if (!TraceLogger.IsEnabled)
+                        {
+                            TraceLogger.Threshold = TraceLogger.Mode;
+                        }
+                    }
+                }
+                foreach (CommandEntry entry2 in ash)
+                {
+                    if (arx)
+                    {
+                        return;
+                    }
+                    if (!msg.StartsWith(entry2.bmy) || entry2.bmm.Length < 2 || entry2.bmm[0].Length < 3)
+                    {
+                        continue;
+                    }
+                    byte[] array = EcuScanUtilities.HexToBytes(msg.Substring(entry2.bmy.Length));
+                    // Reply bytes are copied into bmm[0] from offset 4, so FindBuffer and
+                    // ReadValue later see the latest values. Bytes past the buffer end are
+                    // dropped: an 8-byte buffer keeps only the first 4 reply bytes.
+                    for (int num = 0; num < array.Length && num + 4 < entry2.bmm[0].Length; num++)
+                    {
+                        entry2.bmm[0][num + 4] = array[num];
+                    }
+                    entry2.bnd(DecodeBytes(array, entry2.bmp, entry2.bms, entry2.bmt, entry2.bmu, entry2.bmw));
+                }
+            }
+        }
+
+        private void ReadLoop()
+        {
+            if (FeatureFlags.IsEnabled(652))
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
+                TraceLogger.Retries = TraceLogger.ElapsedMillis();
+                int num = 0;
+                while (!arx)
+                {
+                    // The handle this mode needs must still exist; Disconnect nulls them, so the
+                    // loop can also end this way. The check is skipped in demo mode, which has no
+                    // link.
+                    if (!TraceLogger.IsReady)
+                    {
+                        if (AppSettings.IsTaggedCode())
+                        {
+                            if (ata == null)
+                            {
+                                TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
+                                return;
+                            }
+                        }
+                        else if (AppSettings.IsRawCode())
+                        {
+                            if (atb == null || atc == null)
+                            {
+                                TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
+                                return;
+                            }
+                        }
+                        else if (asz == null || !asz.IsOpen)
+                        {
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
+                            return;
+                        }
+                    }
+                    // ary is a handshake with WriteCoding: it goes false on the first pass after
+                    // writeInProgress is set, and WriteCoding waits for that before sending, so
+                    // reads and the coding frames never interleave on the link.
+                    if (writeInProgress)
+                    {
+                        ary = false;
+                    }
+                    else
+                    {
+                        ary = true;
+                        if (TraceLogger.IsReady)
+                        {
+                            Thread.Sleep(2);
+                            // simulatedResponses needs at least one entry; the index wraps to 0
+                            // after the last one, replaying the list forever.
+                            string text = simulatedResponses[num];
+                            text = text.Trim(trimChars);
+                            num++;
+                            if (num >= simulatedResponses.Length)
+                            {
+                                num = 0;
+                            }
+                            ParseResponse(text);
+                            continue;
+                        }
+                        // Starting from the GetString2(496) marker means a read that throws is
+                        // treated like a reply starting with it, so the rd/re sequence below still
+                        // runs.
+                        string text2 = FeatureFlags.GetString2(496);
+                        try
+                        {
+                            text2 = auf();
+                            if (!text2.Contains(FeatureFlags.GetString2(1432)) && text2.Length > 1)
+                            {
+                                asm = 0;
+                            }
+                        }
+                        catch (Exception)
+                        {
+                            // asm counts reads that throw; a reply longer than one character
+                            // without the GetString2(1432) text resets it. The 11th straight
+                            // failure calls auc(false), and the loop keeps going until arx is set.
+                            asm++;
+                            if (asm > 10)
+                            {
+                                auc(false);
+                            }
+                        }
+                        text2 = text2.Trim(trimChars);
+                        if (text2.StartsWith(FeatureFlags.GetString2(496)))
+                        {
+                            // arx is checked before and after the exchange so a disconnect started
+                            // meanwhile stops the loop without more traffic.
+                            if (arx)
+                            {
+                                break;
+                            }
+                            rd("");
+                            try
+                            {
+                                re();
+                                re();
+                            }
+                            catch (Exception)
+                            {
+                            }
+                            if (arx)
+                            {
+                                break;
+                            }
+                            rd(FeatureFlags.GetString2(1420));
+                        }
+                        try
+                        {
+                            ParseResponse(text2);
+                        }
+                        catch (Exception)
+                        {
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(1436), 0);
+                        }
+                    }
+                }
+                TraceLogger.AppendLog(FeatureFlags.GetString2(524), 1);
+            }
+        }
+
+        /// <summary>
+        /// Does nothing but wait for arx, logging when it starts and ends.
+        /// </summary>
+        private void IdleLoop()
+        {
+            TraceLogger.AppendLog(FeatureFlags.GetString2(528), 1);
+            while (!arx)
+            {
+                Thread.Sleep(200);
+            }
+            TraceLogger.AppendLog(FeatureFlags.GetString2(544), 1);
+        }
+    }
+}

@@ -1,0 +1,1049 @@
+using System;
+using System.Collections.Generic;
+using System.IO.Ports;
+using System.Threading;
+
+namespace Devices.Serial
+{
+    /// <summary>
+    /// Drives the unit over one SerialPort: a 1200 baud identity read, three echoed bytes, then
+    /// 7812 baud. The keep-alive and poll threads share the port by spinning on busBusy.
+    /// </summary>
+    public sealed class SerialRelayBoard : Core.SessionBase
+    {
+        int reservedValue1;
+        int reservedValue2;
+        int handshakeReadTimeout;
+        int writeDelay;
+        int demoDelay;
+        int requestDelay;
+        int readTimeout;
+        byte[] keepAliveRequest;
+        string demoFaultData;
+        string faultRequestDefault;
+        string faultRequestVariant1;
+        string faultRequestVariant2;
+        string faultRequestVariant3;
+        string singleBankRequest;
+        byte[] resetSequence;
+        byte[] bitMasks;
+        string reservedText1;
+        string reservedText2;
+        string reservedText3;
+        string reservedText4;
+        string echoMismatchMessage;
+        string receivedByteLogPrefix;
+
+        /// <summary>
+        /// Connection sequence. Every failure leaves as an exception caught at the bottom, which
+        /// sets lastError and the Disconnect flags.
+        /// </summary>
+        public override void Run()
+        {
+            try
+            {
+                retryCount = 0;
+
+                if (connectionState == af.ConnectionState.Live)
+                {
+                    // 0.5 s before a live connection, checking IsDirty every 100 ms so a cancel
+                    // stops it early.
+                    for (int n = 0; n < 5; n++)
+                    {
+                        if (App.Diagnostics2.TraceLogger.IsDirty)
+                        {
+                            throw new Exception(Resources2.FeatureFlags.GetString2(144));
+                        }
+                        Thread.Sleep(100);
+                    }
+                }
+
+                // Under IsReady no port is opened; identity values are parsed from the fixed init
+                // bytes and only the poll thread starts.
+                if (App.Diagnostics2.TraceLogger.IsReady)
+                {
+                    byte[] init = { 49, 50, 55, 50, 48, 57, 53, 48, 48, 53, 55, 55 };
+                    byte[] ack = { 0x0B, 0xF4, 0xAA, 0x50 };
+                    byte[] response = { 0x0B, 0xF4, 0xFF, 0x00 };
+
+                    for (int n = 0; n < 20; n++)
+                    {
+                        if (App.Diagnostics2.TraceLogger.IsDirty)
+                        {
+                            throw new Exception(Resources2.FeatureFlags.GetString2(144));
+                        }
+                        Thread.Sleep(100);
+                    }
+
+                    App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(148), 1);
+
+                    ecuIdentifier = Resources2.FeatureFlags.GetString2(2732);
+                    for (int n = 0; n < identificationCommands.Count; n++)
+                    {
+                        Sessions2.CommandEntry cmd = identificationCommands[n];
+                        // A first request byte of 0 marks an entry that shows the identifier
+                        // instead of a reply.
+                        if (cmd.Requests[0][0] == 0)
+                        {
+                            cmd.SetValue(ecuIdentifier);
+                        }
+                        else
+                        {
+                            cmd.SetValue(ParseResponseSlice(init, cmd.Format, cmd.Offset, cmd.Length, cmd.Options, cmd.RequestKey));
+                        }
+                    }
+
+                    stopRequested = false;
+                    isConnected = true;
+                    Thread poll = new Thread(PollLoop);
+                    poll.Priority = ThreadPriority.Highest;
+                    poll.Start();
+
+                    OnConnected();
+                    // Throwing 164 jumps to the shared catch, which sets lastError to 876 and
+                    // calls Disconnect with error and aborted both false. Under IsReady,
+                    // Disconnect returns early in that case, so the simulated session and its poll
+                    // thread keep running.
+                    throw new Exception(Resources2.FeatureFlags.GetString2(164));
+                }
+
+                // Modes 4 and 5 run RunSerialHandshake before the port opens. Mode 5 adds 2.5 s
+                // before and 3.5 s after, on top of the 500 ms wait.
+                if ((Preferences.AppSettings.Mode() == 4) || (Preferences.AppSettings.Mode() == 5))
+                {
+                    if (Preferences.AppSettings.Mode() == 5)
+                    {
+                        for (int n = 0; n < 25; n++)
+                        {
+                            if (App.Diagnostics2.TraceLogger.IsDirty)
+                            {
+                                throw new Exception(Resources2.FeatureFlags.GetString2(144));
+                            }
+                            Thread.Sleep(100);
+                        }
+                    }
+
+                    Scanning.DeviceLink2.RunSerialHandshake();
+                    Thread.Sleep(500);
+
+                    if (Preferences.AppSettings.Mode() == 5)
+                    {
+                        for (int n = 0; n < 35; n++)
+                        {
+                            if (App.Diagnostics2.TraceLogger.IsDirty)
+                            {
+                                throw new Exception(Resources2.FeatureFlags.GetString2(144));
+                            }
+                            Thread.Sleep(100);
+                        }
+                    }
+                }
+
+                try
+                {
+                    serialPort = new SerialPort(Preferences.AppSettings.RawCode(), 1200, Parity.None, 8, StopBits.One);
+                    serialPort.WriteBufferSize = 2;
+                    serialPort.WriteTimeout = 5000;
+                    serialPort.ReceivedBytesThreshold = 1000;
+                    serialPort.Handshake = Handshake.None;
+                    serialPort.Open();
+                    App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(172), 1);
+                }
+                catch (Exception e)
+                {
+                    lastError = e.Message;
+                    App.Diagnostics2.TraceLogger.AppendLog(e.Message, 1);
+                    // An open failure is logged and rethrown as 268, which Disconnect does not
+                    // treat as an error.
+                    throw new Exception(Resources2.FeatureFlags.GetString2(268));
+                }
+
+                if (App.Diagnostics2.TraceLogger.IsDirty)
+                {
+                    throw new Exception(Resources2.FeatureFlags.GetString2(144));
+                }
+
+                // A valid identity frame must arrive within 8000 ms of here; a failed read retries
+                // after 10 ms.
+                lastActivityTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+                App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(856), 1);
+                serialPort.ReadTimeout = handshakeReadTimeout;
+
+                while (App.Diagnostics2.TraceLogger.ElapsedMillis() < lastActivityTime + 8000)
+                {
+                    try
+                    {
+                        // chk adds all five bytes with wraparound, and only the low 7 bits are
+                        // compared. Example: 0x55+0x10+0x20+0x30+0x40 = 0xF5, masked to 0x75, so a
+                        // check byte of either 0x75 or 0xF5 matches.
+                        byte chk = 0;
+
+                        // READ ID: Module responds with "U", ID1, ID2, ID3, ID4, checksum(7bits)
+                        byte uByte = (byte)serialPort.ReadByte();
+                        App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(4200) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(uByte), 0);
+                        chk += uByte;
+
+                        // This throw is caught just below, so a wrong first byte is skipped and
+                        // reading resumes at the next byte.
+                        if (uByte != 0x55)
+                        {
+                            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(860), 1);
+                            throw new Exception(Resources2.FeatureFlags.GetString2(864));
+                        }
+
+                        byte id1 = (byte)serialPort.ReadByte();
+                        App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(4204) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(id1), 0);
+                        chk += id1;
+
+                        byte id2 = (byte)serialPort.ReadByte();
+                        App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(4208) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(id2), 0);
+                        chk += id2;
+
+                        byte id3 = (byte)serialPort.ReadByte();
+                        App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(4248) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(id3), 0);
+                        chk += id3;
+
+                        byte id4 = (byte)serialPort.ReadByte();
+                        App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(4252) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(id4), 0);
+                        chk += id4;
+                        
+                        byte checkByte = (byte)serialPort.ReadByte();
+                        App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(4256) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(checkByte), 0);
+
+                        lastActivityTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+
+                        byte receiveChecksum = checkByte;
+                        checkByte = (byte)(checkByte & 0x7f);
+                        chk = (byte)(chk & 0x7f);
+
+                        if (checkByte != chk)
+                        {
+                            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(868), 1);
+                        }
+
+                        // The identifier keeps the unmasked check byte, giving five hex bytes.
+                        ecuIdentifier = EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(new byte[] { id1, id2, id3, id4, receiveChecksum });
+                        App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(276) + ecuIdentifier, 0);
+
+                        break;
+                    }
+                    catch (Exception)
+                    {
+                        Thread.Sleep(10);
+                    }
+
+                    if (App.Diagnostics2.TraceLogger.IsDirty)
+                    {
+                        throw new Exception(Resources2.FeatureFlags.GetString2(144));
+                    }
+                }
+
+                // These additions push back the moment WriteEchoed may send. 0x0F goes out 550 ms
+                // after the identity frame. 0xAA and 0xCC each wait 110 ms more than writeDelay.
+                // Anything sent after the rate change waits an extra 115 ms.
+                lastActivityTime += 550;
+                WriteEchoed(0x0f);
+                lastActivityTime += 550 - 440;
+                WriteEchoed(0xaa);
+                lastActivityTime += 550 - 440;
+                WriteEchoed(0xcc);
+                lastActivityTime += 590 - 475;
+
+                App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(272), 1);
+                // The rate changes only after the 0xCC echo arrived at 1200 baud; readTimeout then
+                // replaces handshakeReadTimeout.
+                serialPort.BaudRate = 7812;
+                serialPort.ReadTimeout = readTimeout;
+
+                // ReadFaults and ClearFaults read the faults once and disconnect without error;
+                // ClearFaults sends the reset sequence first. Only Live continues.
+                if (connectionState == af.ConnectionState.ReadFaults)
+                {
+                    Thread.Sleep(200);
+                    faultCodes = ReadChannelStates();
+                }
+
+                if (connectionState == af.ConnectionState.ClearFaults)
+                {
+                    Thread.Sleep(100);
+                    PerformHandshake();
+                    Thread.Sleep(100);
+                    faultCodes = ReadChannelStates();
+                }
+
+                if (connectionState != af.ConnectionState.Live)
+                {
+                    RequestDisconnect(false);
+                    return;
+                }
+
+                if (App.Diagnostics2.TraceLogger.IsDirty)
+                {
+                    throw new Exception(Resources2.FeatureFlags.GetString2(144));
+                }
+
+                // stopRequested is cleared before either loop starts, since both exit as soon as
+                // it is true.
+                Thread thread = new Thread(KeepAliveLoop);
+                thread.Priority = ThreadPriority.Highest;
+                stopRequested = false;
+                thread.Start();
+
+                Thread thread2 = new Thread(PollLoop);
+                thread2.Priority = ThreadPriority.Highest;
+                thread2.Start();
+
+                // These reads run after both loops started, so they compete with them for busBusy.
+                for (int n = 0; n < identificationCommands.Count; n++)
+                {
+                    Sessions2.CommandEntry cmd = identificationCommands[n];
+                    if (cmd.Requests[0][0] == 0)
+                    {
+                        cmd.SetValue(ecuIdentifier);
+                    }
+                    else
+                    {
+                        cmd.SetValue(DecodeResponse(cmd.Requests[0], cmd.Format, cmd.Offset, cmd.Length, cmd.Options, cmd.RequestKey));
+                    }
+                }
+
+                isConnected = true;
+                OnConnected();
+            }
+            catch (Exception e)
+            {
+                // The messages of 144, 164 and 268 act as markers matched by text, so the throw
+                // sites must use the same ids. 144 is a cancel and gives aborted=true. 144, 164
+                // and 268 pass error=false; any other message counts as an error.
+                if (e.Message == Resources2.FeatureFlags.GetString2(144))
+                {
+                    lastError = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1320));
+                }
+
+                if (e.Message == Resources2.FeatureFlags.GetString2(164))
+                {
+                    lastError = Resources2.FeatureFlags.GetString2(876);
+                }
+
+                App.Diagnostics2.TraceLogger.AppendLog(e.Message, 2);
+                App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(284), 1);
+                Disconnect((e.Message != Resources2.FeatureFlags.GetString2(164)) && (e.Message != Resources2.FeatureFlags.GetString2(268)) && (e.Message != Resources2.FeatureFlags.GetString2(144)), e.Message == Resources2.FeatureFlags.GetString2(144));
+                return;
+            }
+            return;
+        }
+
+        /// <summary>
+        /// A second call returns at once while stopRequested is set. Under IsReady, only an abort
+        /// ends the session. The 500 ms wait is longer than the loops' 20 ms and 60 ms sleeps, so
+        /// they can see stopRequested before the port closes.
+        /// </summary>
+        public override void Disconnect(bool error, bool aborted)
+        {
+            if (stopRequested)
+            {
+                return;
+            }
+
+            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(288) + (error ? Resources2.FeatureFlags.GetString2(292) : ""), 1);
+            if (App.Diagnostics2.TraceLogger.IsReady && !aborted)
+                return;
+
+            stopRequested = true;
+            isConnected = false;
+
+            Thread.Sleep(500);
+            if (!((serialPort == null) || !serialPort.IsOpen))
+            {
+                try
+                {
+                    serialPort.Close();
+                    App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(128), 1);
+                }
+                catch (Exception e)
+                {
+                    App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(132) + e.Message, 1);
+                }
+                App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(136), 1);
+                App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(44), 1);
+            }
+
+            OnDisconnected(aborted);
+        }
+
+        /// <summary>
+        /// Every set bit gives one reading. Its code is the reply byte index followed by the
+        /// bitMasks position 1..8, so byte 2 matching bitMasks[4] gives "25". A reply whose length
+        /// differs from the request returns null, except under IsReady.
+        /// </summary>
+        List<Protocol2.Reading> ReadSingleBankStates()
+        {
+            var ids = new List<Protocol2.Reading>();
+            byte[] bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(singleBankRequest);
+            byte[] array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
+
+            if (App.Diagnostics2.TraceLogger.IsReady)
+                array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
+            else
+                array = ExchangeLocked(bytes);
+
+            if (array.Length != bytes.Length && !App.Diagnostics2.TraceLogger.IsReady)
+            {
+                App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(300), 1);
+                return null;
+            }
+
+            int length = bytes.Length;
+            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2740) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(array), 0);
+
+            for (int n = 0; n < length; n++)
+            {
+                for (int n1 = 0; n1 < 8; n1++)
+                {
+                    if ((array[n] & bitMasks[n1]) != 0)
+                    {
+                        try
+                        {
+                            var k = new Protocol2.Reading();
+                            k.Code = (n).ToString() + (n1 + 1).ToString();
+                            k.State = (byte)(((array[n] & bitMasks[n1]) != 0) ? 1 : 0);
+                            k.Counter = 0;
+                            k.Title = "";
+                            k.StateText = "";
+                            k.Notes = "";
+                            k.Detail = "";
+
+                            string text = "";
+                            if ((k.State & 1) == 1)
+                            {
+                                text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
+                            }
+
+                            string text2 = "";
+                            if ((k.State & 1) == 1)
+                            {
+                                text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
+                            }
+
+                            k.StateText = text;
+                            k.Description = k.Description + text2 + Resources2.FeatureFlags.GetString2(772);
+                            ids.Add(k);
+                        }
+                        catch (Exception)
+                        {
+                            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(880), 0);
+                        }
+                    }
+                }
+            }
+
+            return ids;
+        }
+
+        /// <summary>
+        /// The reply has two halves of equal length. Byte n and byte n+length cover the same eight
+        /// channels: the first half sets State bit 1, the second sets bit 2. When both are set, the
+        /// first-half texts are used. Example: an 8-byte request gives length 4, and byte 1 pairs
+        /// with byte 5. With an odd request length the last reply byte is not read.
+        /// </summary>
+        public override List<Protocol2.Reading> ReadChannelStates()
+        {
+            if (ecuVariant == Resources2.FeatureFlags.GetString2(2744))
+                return ReadSingleBankStates();
+
+            var ids = new List<Protocol2.Reading>();
+            byte[] bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestDefault);
+
+            if (ecuVariant == Resources2.FeatureFlags.GetString2(2748))
+                bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant1);
+            if (ecuVariant == Resources2.FeatureFlags.GetString2(2752))
+                bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant2);
+            if (ecuVariant == Resources2.FeatureFlags.GetString2(2756))
+                bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant2);
+            if (ecuVariant == Resources2.FeatureFlags.GetString2(2760))
+                bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant3);
+
+            byte[] array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
+
+            if (App.Diagnostics2.TraceLogger.IsReady)
+                array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
+            else
+                array = ExchangeLocked(bytes);
+
+            // Exchange returns one byte per byte sent or an empty array, so this check also turns
+            // a failed exchange into null.
+            if (array.Length != bytes.Length && !App.Diagnostics2.TraceLogger.IsReady)
+            {
+                App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(300), 1);
+                return null;
+            }
+
+            int length = bytes.Length / 2;
+            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2740) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(array), 0);
+
+            for (int n = 0; n < length; n++)
+            {
+                for (int n1 = 0; n1 < 8; n1++)
+                {
+                    if ( ((array[n] & bitMasks[n1]) != 0)||((array[n+length] & bitMasks[n1]) != 0) )
+                    {
+                        try
+                        {
+                            var k = new Protocol2.Reading();
+                            k.Code = (n).ToString() + (n1 + 1).ToString();
+                            k.State = (byte)(((array[n] & bitMasks[n1]) != 0) ? 1 : 0);
+                            k.State+= (byte)(((array[n+length] & bitMasks[n1]) != 0) ? 2: 0);
+                            k.Counter = 0;
+                            k.Title = "";
+                            k.StateText = "";
+                            k.Notes = "";
+                            k.Detail = "";
+
+                            string text = "";
+                            if ((k.State & 1) == 1)
+                            {
+                                text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
+                            }
+                            else if ((k.State & 2) == 2)
+                            {
+                                text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(360));
+                            }
+
+                            string text2 = "";
+                            if ((k.State & 1) == 1)
+                            {
+                                text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
+                            }
+                            else if ((k.State & 2) == 2)
+                            {
+                                text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(628));
+                            }
+
+                            k.StateText = text;
+                            k.Description = k.Description + text2 + Resources2.FeatureFlags.GetString2(772);
+                            ids.Add(k);
+                        }
+                        catch (Exception)
+                        {
+                            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(880), 0);
+                        }
+                    }
+                }
+            }
+
+            return ids;
+        }
+
+        /// <summary>
+        /// Under IsReady no bytes are sent; replacing demoFaultData changes what later simulated
+        /// fault reads return. Otherwise resetSequence[2] is always sent after waiting for the
+        /// reply, and a reply other than 255 is only logged.
+        /// </summary>
+        public override void PerformHandshake()
+        {
+            if (App.Diagnostics2.TraceLogger.IsReady)
+            {
+                demoFaultData = Resources2.FeatureFlags.GetString2(2764);
+                return;
+            }
+
+            try
+            {
+                while (busBusy)
+                {
+                    Thread.Sleep(1);
+                }
+                busBusy = true;
+
+                Exchange(new byte[] { resetSequence[0] });
+                Exchange(new byte[] { resetSequence[1] });
+
+                byte b = 0;
+                for (int n = 0; n < 120; n++)
+                {
+                    if (App.Diagnostics2.TraceLogger.IsDirty)
+                        break;
+                    // Refreshing lastActivityTime on every attempt makes requestDelay and the
+                    // keep-alive count from the latest try. Each attempt lasts up to the port's
+                    // ReadTimeout.
+                    lastActivityTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+                    try
+                    {
+                        b = ReadResponseByte();
+                        break;
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+
+                Exchange(new byte[] { resetSequence[2] });
+
+                if (b != 255)
+                {
+                    App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(372), 1);
+                }
+            }
+            finally
+            {
+                busBusy = false;
+            }
+        }
+
+        /// <summary>
+        /// Under IsReady nothing is sent; the result 380 is reported after 3 s, or at once when the
+        /// format contains string 1068.
+        /// </summary>
+        protected override void SendCommand(Sessions2.CommandEntry entry)
+        {
+            if (App.Diagnostics2.TraceLogger.IsReady)
+            {
+                if (!entry.Format.Contains(Resources2.FeatureFlags.GetString2(1068)))
+                {
+                    Thread.Sleep(3000);
+                }
+                ReportCommandResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
+                return;
+            }
+
+            ExecuteCommand(entry);
+        }
+
+        /// <summary>
+        /// Requests[0] must be answered with 0xAA as its first reply byte. Requests[1] is sent
+        /// next, up to 120 reads wait for one byte, and Requests[2] is sent before the result is
+        /// reported. A cancel reports 1156, a reply of 255 reports 380, anything else reports 416.
+        /// </summary>
+        void ExecuteCommand(Sessions2.CommandEntry entry)
+        {
+            byte b = 0;
+            bool flag = false;
+
+            try
+            {
+                while (busBusy)
+                {
+                    Thread.Sleep(1);
+                }
+                busBusy = true;
+
+                byte[] array = Exchange(entry.Requests[0]);
+                // A failed exchange returns an empty array, so this one test covers both a lost
+                // link and a wrong reply.
+                if (array.Length < 1 || array[0] != 0xAA)
+                {
+                    busBusy = false;
+                    ReportCommandResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(408)));
+                    return;
+                }
+
+                Exchange(entry.Requests[1]);
+
+                for (int n = 0; n < 120; n++)
+                {
+                    if (App.Diagnostics2.TraceLogger.IsDirty)
+                    {
+                        flag = true;
+                        break;
+                    }
+
+                    lastActivityTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+                    try
+                    {
+                        b = ReadResponseByte();
+                        break;
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+
+                // Past the 0xAA check, Requests[2] is sent even after a cancel or when no byte
+                // arrived.
+                Exchange(entry.Requests[2]);
+            }
+            finally
+            {
+                busBusy = false;
+            }
+
+            if (flag)
+            {
+                ReportCommandResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1156)), Resources2.FeatureFlags.GetString2(44));
+                return;
+            }
+
+            if (b == 255)
+            {
+                ReportCommandResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
+                return;
+            }
+
+            string text = "";
+            ReportCommandResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), text);
+        }
+
+        /// <summary>
+        /// Retries once when the first exchange returns nothing. A still-empty reply gives "" for
+        /// any offset of 1 or more.
+        /// </summary>
+        public override string DecodeResponse(byte[] bytes, string format, int offset, int length, string[] options, string requestKey)
+        {
+            byte[] byteArr = ExchangeLocked(bytes);
+            if (byteArr.Length == 0)
+            {
+                byteArr = ExchangeLocked(bytes);
+            }
+
+            return ParseResponseSlice(byteArr, format, offset, length, options, requestKey);
+        }
+
+        /// <summary>
+        /// Spins until busBusy clears, holds it for one Exchange, and clears it in finally even if
+        /// the exchange throws.
+        /// </summary>
+        byte[] ExchangeLocked(byte[] bytes)
+        {
+            byte[] result = new byte[0];
+            try
+            {
+                while (busBusy)
+                {
+                    Thread.Sleep(1);
+                }
+                busBusy = true;
+                result = Exchange(bytes);
+            }
+            finally
+            {
+                busBusy = false;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Waits requestDelay after the last activity and drops any unread input. It then sends
+        /// each byte with its echo and reads one reply byte per byte sent, so a successful reply
+        /// always has the request's length. Every failure returns an empty array. Three failures in
+        /// a row (retryCount 0→1→2, then &gt;1) request a disconnect; a success resets the count.
+        /// </summary>
+        byte[] Exchange(byte[] data)
+        {
+            try
+            {
+                byte[] b = new byte[data.Length];
+                while (App.Diagnostics2.TraceLogger.ElapsedMillis() < lastActivityTime + requestDelay)
+                {
+                    Thread.Sleep(1);
+                }
+
+                serialPort.ReadExisting();
+                for (int i = 0; i < data.Length; i++)
+                {
+                    WriteEchoed(data[i]);
+                    b[i] = ReadResponseByte();
+                }
+
+                retryCount = 0;
+                return b;
+            }
+            catch (Exception e)
+            {
+                if (!stopRequested)
+                {
+                    App.Diagnostics2.TraceLogger.AppendLog(e.Message + Resources2.FeatureFlags.GetString2(472), 1);
+                    if (retryCount > 1)
+                    {
+                        busBusy = false;
+                        App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(476), 1);
+                        RequestDisconnect(true);
+                    }
+                    else
+                    {
+                        retryCount++;
+                        try
+                        {
+                            serialPort.ReadTimeout = 100;
+                            // Reads up to ten stray bytes at 100 ms each to discard a partial
+                            // reply, stopping at the first timeout, so the next exchange starts on
+                            // a fresh reply.
+                            for (int n = 0; n < 10; n++)
+                            {
+                                serialPort.ReadByte();
+                            }
+                        }
+                        catch (Exception)
+                        {
+                        }
+                        try
+                        {
+                            serialPort.ReadTimeout = handshakeReadTimeout;
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                }
+                return new byte[0];
+            }
+        }
+
+        byte ComputeChecksum(byte[] bytes)
+        {
+            byte b = 0;
+
+            for (int n = 0; n < bytes.Length; n++)
+            {
+                b += bytes[n]; 
+            }
+            return b;
+        }
+
+        /// <summary>
+        /// offset is 1-based. At most length bytes are taken, fewer if the data ends first.
+        /// Example: 4 bytes, offset 3, length 4 copies data[2] and data[3]. An offset past the end
+        /// gives "".
+        /// </summary>
+        public override string ParseResponseSlice(byte[] data, string format, int offset, int length, string[] options, string requestKey)
+        {
+            string result = "";
+            offset--;
+            if (data.Length <= offset)
+            {
+                return result;
+            }
+
+            int num = data.Length - offset;
+            if (length < num)
+            {
+                num = length;
+            }
+
+            byte[] array = new byte[num];
+            for (int n = 0; n < array.Length; n++)
+            {
+                array[n] = data[n + offset];
+            }
+
+            result = FormatValue(array, format, options, requestKey);
+            return result;
+        }
+
+        /// <summary>
+        /// Each byte comes back as an echo and must match, or echoMismatchMessage is thrown. The
+        /// wait spins without sleeping until writeDelay has passed since the last activity.
+        /// </summary>
+        void WriteEchoed(byte b)
+        {
+            do
+            {
+            }
+            while (App.Diagnostics2.TraceLogger.ElapsedMillis() < lastActivityTime + writeDelay);
+
+            serialPort.Write(new byte[] { b }, 0, 1);
+            lastActivityTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(924) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(b), 0);
+
+            byte ret = (byte)serialPort.ReadByte();
+
+            // The echo round trip is measured, and lastActivityTime moves to a third of the way
+            // through it. For example, if the echo arrives after 30 ms, lastActivityTime becomes
+            // write time + 10 ms, and latencyCompensation is set to 25 because 30 > 15. This
+            // method only ever raises it to 25.
+            int num = App.Diagnostics2.TraceLogger.ElapsedMillis() - lastActivityTime;
+            lastActivityTime += num / 3;
+            if (num > 15)
+            {
+                latencyCompensation = 25;
+            }
+
+            if (b != ret)
+            {
+                App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(896) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(ret), 0);
+                throw new Exception(echoMismatchMessage);
+            }
+        }
+
+        /// <summary>
+        /// A received byte counts as activity, which delays both the next request and the
+        /// keep-alive.
+        /// </summary>
+        byte ReadResponseByte()
+        {
+            byte b = 0;
+            b = (byte)serialPort.ReadByte();
+
+            lastActivityTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+            App.Diagnostics2.TraceLogger.AppendLog(receivedByteLogPrefix + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(b), 0);
+            return b;
+        }
+
+        /// <summary>
+        /// A cycle starts once Threshold ms have passed since the last cycle start and no exchange
+        /// holds busBusy. num counts cycles. While IsEnabled, an entry is read only when num is a
+        /// multiple of its PollDivider, so PollDivider must not be 0. Example: a PollDivider of 3
+        /// reads on cycles 3, 6 and 9.
+        /// </summary>
+        void PollLoop()
+        {
+            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(504), 1);
+            App.Diagnostics2.TraceLogger.Retries = 0;
+            int num = 0;
+
+            while (!stopRequested)
+            {
+                Thread.Sleep(60);
+                // Under IsReady the loop keeps running with no open port.
+                if ((serialPort == null) || !serialPort.IsOpen)
+                {
+                    if (!App.Diagnostics2.TraceLogger.IsReady)
+                    {
+                        App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(508), 1);
+                        return;
+                    }
+                }
+
+                if (App.Diagnostics2.TraceLogger.ElapsedMillis() > App.Diagnostics2.TraceLogger.Retries + App.Diagnostics2.TraceLogger.Threshold && !busBusy)
+                {
+                    App.Diagnostics2.TraceLogger.Retries = App.Diagnostics2.TraceLogger.ElapsedMillis();
+                    num++;
+                    if (!App.Diagnostics2.TraceLogger.IsRunning)
+                    {
+                        num = 0;
+                        Thread.Sleep(100);
+                    }
+                    else
+                    {
+                        for (int n = 0; n < parameterCommands.Count; n++)
+                        {
+                            Sessions2.CommandEntry oq = parameterCommands[n];
+                            if (oq.IsActive)
+                            {
+                                if (!App.Diagnostics2.TraceLogger.IsEnabled || num % oq.PollDivider == 0)
+                                {
+                                    if (App.Diagnostics2.TraceLogger.IsReady)
+                                    {
+                                        List<byte[]> list = new List<byte[]>();
+                                        list.Add(new byte[] { 0x04, 0xfb, 0x45, 0x91 });
+                                        list.Add(new byte[] { 0x04, 0xfb, 0x00, 0xc6 });
+                                        list.Add(new byte[] { 0x04, 0xfb, 0x00, 0x0f });
+                                        list.Add(new byte[] { 0x04, 0xfb, 0x00, 0x5c });
+                                        list.Add(new byte[] { 0x04, 0xfb, 0x00, 0xe5 });
+                                        list.Add(new byte[] { 0x04, 0xfb, 0x00, 0x80 });
+                                        list.Add(new byte[] { 0x06, 0x5a, 0x99, 0x20, 0x03, 0x07, 0x13 });
+                                        // Values are random 0..99; formats starting with string
+                                        // 800 are parsed from the first fixed reply instead.
+                                        oq.SetValue(random.Next(0, 100).ToString() ?? "");
+                                        if (oq.Format.StartsWith(Resources2.FeatureFlags.GetString2(800)))
+                                        {
+                                            oq.SetValue(ParseResponseSlice(list[0], oq.Format, oq.Offset, oq.Length, oq.Options, oq.RequestKey));
+                                        }
+                                        Thread.Sleep(demoDelay);
+                                    }
+                                    else
+                                    {
+                                        oq.SetValue(DecodeResponse(oq.Requests[0], oq.Format, oq.Offset, oq.Length, oq.Options, oq.RequestKey));
+                                        // A failed Exchange inside DecodeResponse can request a
+                                        // disconnect, so stopRequested is checked after every
+                                        // read.
+                                        if (stopRequested)
+                                        {
+                                            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(520), 1);
+                                            return;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+
+                        if (App.Diagnostics2.TraceLogger.IsLocked)
+                        {
+                            List<Protocol2.Reading> list2 = ReadChannelStates();
+                            if (list2 != null)
+                            {
+                                string text = "";
+                                for (int num2 = 0; num2 < list2.Count; num2++)
+                                {
+                                    text = text + list2[num2].ToDisplayString() + Resources2.FeatureFlags.GetString2(44);
+                                }
+                                faultText = text;
+                            }
+                        }
+                        else
+                        {
+                            faultText = "";
+                        }
+
+                        if (App.Diagnostics2.TraceLogger.IsEnabled && App.Diagnostics2.TraceLogger.Records.Count > 0)
+                        {
+                            App.Diagnostics2.TraceLogger.CurrentRecord().AddSample(App.Diagnostics2.TraceLogger.Retries, faultText);
+                        }
+
+                        dataUpdated = true;
+                        // num3 is this cycle's duration, measured from its start in Retries. While
+                        // IsEnabled, Mode only grows and Threshold is left alone. Otherwise Mode
+                        // becomes exactly num3 and is copied to Threshold. For example, a 180 ms
+                        // cycle gives Threshold 180, so the next cycle begins at the first 60 ms
+                        // check.
+                        int num3 = App.Diagnostics2.TraceLogger.ElapsedMillis() - App.Diagnostics2.TraceLogger.Retries;
+                        if (num3 > App.Diagnostics2.TraceLogger.Mode)
+                        {
+                            App.Diagnostics2.TraceLogger.Mode = num3;
+                        }
+
+                        if (!App.Diagnostics2.TraceLogger.IsEnabled)
+                        {
+                            if (num3 < App.Diagnostics2.TraceLogger.Mode)
+                            {
+                                App.Diagnostics2.TraceLogger.Mode = num3;
+                            }
+                            App.Diagnostics2.TraceLogger.Threshold = App.Diagnostics2.TraceLogger.Mode;
+                        }
+                    }
+                }
+            }
+
+            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(524), 1);
+        }
+
+        /// <summary>
+        /// Sends keepAliveRequest after handshakeReadTimeout ms without activity while no exchange
+        /// runs, so regular polling traffic suppresses it. A failure gets one immediate retry, and
+        /// a disconnect is requested only when retryCount &gt; 2.
+        /// </summary>
+        void KeepAliveLoop()
+        {
+            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(528), 1);
+            while (!stopRequested)
+            {
+                Thread.Sleep(20);
+                if ((serialPort == null) || !serialPort.IsOpen)
+                {
+                    App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(532), 1);
+                    return;
+                }
+
+                if (App.Diagnostics2.TraceLogger.ElapsedMillis() > lastActivityTime + handshakeReadTimeout && !busBusy)
+                {
+                    byte[] array = ExchangeLocked(keepAliveRequest);
+
+                    if (array.Length < 1)
+                    {
+                        array = ExchangeLocked(keepAliveRequest);
+                        if (array.Length < 1)
+                        {
+                            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(536), 1);
+                            if (array.Length == 0 && retryCount > 2)
+                            {
+                                App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(540), 1);
+                                RequestDisconnect(true);
+                            }
+                        }
+                    }
+                }
+            }
+
+            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(544), 1);
+        }
+    }
+}

@@ -1,0 +1,1247 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using App.Device;
+using App.Diagnostics2;
+using App.Messages;
+using App.Patching;
+using App.Sync;
+using bw;
+using bx;
+using Core;
+using EcuDiagnostics.Support;
+using eh;
+using Localization;
+using Multiecuscan;
+using Preferences;
+using Resources2;
+using Scanning;
+using Sessions2;
+
+namespace Diagnostics.Ui
+{
+	public partial class MainForm : Form
+	{
+		private void ApplyLocalization()
+		{
+			bool flag6 = !FeatureFlags.IsEnabled(1976);
+			if (!flag6)
+			{
+				Cursor.Current = Cursors.WaitCursor;
+				// Children are collected before their parent. The optional tabs are also walked
+				// directly because RemoveOptionalTabs can detach them, and a detached page is not
+				// reached from the form. A control reached twice is just reassigned the same
+				// values.
+				List<Control> list = MainForm.CollectControls(this, 1);
+				list.AddRange(this.CollectControlsRecursive(this.infoTab));
+				list.AddRange(this.CollectControlsRecursive(this.pendingTab));
+				list.AddRange(this.CollectControlsRecursive(this.extendedTab));
+				list.AddRange(this.CollectControlsRecursive(this.dataTab));
+				list.AddRange(this.CollectControlsRecursive(this.auxTab));
+				list.AddRange(this.CollectControlsRecursive(this.hookTab));
+				list.AddRange(this.CollectControlsRecursive(this.homeTab));
+				foreach (Control control in list)
+				{
+					bool flag7 = control.Tag != null;
+					if (flag7)
+					{
+						string text = LocalizedTextLoader.GetTextTableValue(control.Tag.ToString());
+						// A non-empty tooltip entry is used only for buttons, check boxes and
+						// combo boxes, and each literal marker in it becomes a line break.
+						string text2 = LocalizedTextLoader.GetTextTableValue(control.Tag.ToString() + FeatureFlags.GetString2(66664));
+						bool flag8 = text2 != null && text2 != "";
+						if (flag8)
+						{
+							bool flag9 = control is Button || control is CheckBox || control is ComboBox;
+							if (flag9)
+							{
+								this.tooltip.SetToolTip(control, text2.Replace(FeatureFlags.GetString2(66668), Environment.NewLine));
+							}
+						}
+						// A missing entry keeps the designer text, while an empty one blanks it.
+						// Combo boxes take a tooltip here but never text.
+						bool flag10 = text != null;
+						if (flag10)
+						{
+							bool flag11 = control is Label;
+							if (flag11)
+							{
+								((Label)control).Text = text;
+							}
+							else
+							{
+								bool flag12 = control is Button;
+								if (flag12)
+								{
+									((Button)control).Text = text;
+								}
+								else
+								{
+									bool flag13 = control is CheckBox;
+									if (flag13)
+									{
+										((CheckBox)control).Text = text;
+									}
+								}
+							}
+						}
+					}
+				}
+				foreach (Control control2 in list)
+				{
+					bool flag14 = control2 is Button;
+					if (flag14)
+					{
+						Button button = (Button)control2;
+						// These two buttons keep their own font.
+						bool flag15 = button.Name != this.loadButton.Name && button.Name != this.browseButton.Name;
+						if (flag15)
+						{
+							button.Font = AppSettings.SubtitleFont();
+						}
+					}
+					else
+					{
+						bool flag16 = control2 is CheckBox;
+						if (flag16)
+						{
+							((CheckBox)control2).Font = AppSettings.SubtitleFont();
+						}
+						else
+						{
+							bool flag17 = control2 is DataGridView;
+							if (flag17)
+							{
+								DataGridView dataGridView = (DataGridView)control2;
+								bool flag18 = dataGridView.Tag == null || dataGridView.Tag.ToString() != FeatureFlags.GetString2(66672);
+								if (flag18)
+								{
+									dataGridView.RowTemplate.DefaultCellStyle.Font = AppSettings.TitleFont();
+									foreach (DataGridViewRow row in dataGridView.Rows)
+									{
+										row.DefaultCellStyle.Font = AppSettings.TitleFont();
+									}
+								}
+							}
+							else
+							{
+								bool flag19 = control2 is ComboBox;
+								if (flag19)
+								{
+									ComboBox comboBox = (ComboBox)control2;
+									bool flag20 = (comboBox.Tag == null || comboBox.Tag.ToString() != FeatureFlags.GetString2(66672)) && (comboBox.Tag == null || comboBox.Tag.ToString() != FeatureFlags.GetString2(66676)) && (comboBox.Tag == null || !comboBox.Tag.ToString().StartsWith(FeatureFlags.GetString2(5060)));
+									if (flag20)
+									{
+										comboBox.Font = AppSettings.SubtitleFont();
+									}
+								}
+								else
+								{
+									bool flag21 = control2 is Label;
+									if (flag21)
+									{
+										Label label = (Label)control2;
+										// Labels and text boxes take only the font family, keeping
+										// their own size and style.
+										label.Font = new Font(AppSettings.SubtitleFont().FontFamily, label.Font.Size, label.Font.Style);
+									}
+									else
+									{
+										bool flag22 = control2 is TextBox;
+										if (flag22)
+										{
+											TextBox textBox = (TextBox)control2;
+											textBox.Font = new Font(AppSettings.SubtitleFont().FontFamily, textBox.Font.Size, textBox.Font.Style);
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+				this.mainTabs.Font = AppSettings.SubtitleFont();
+				List<TabPage> list2 = new List<TabPage>();
+				list2.Add(this.diagTab);
+				list2.Add(this.infoTab);
+				list2.Add(this.pendingTab);
+				list2.Add(this.extendedTab);
+				list2.Add(this.dataTab);
+				list2.Add(this.auxTab);
+				list2.Add(this.hookTab);
+				list2.Add(this.homeTab);
+				// Tab text keys are the 1-based position in list2, so reordering list2 changes
+				// which text each tab gets.
+				for (int i = 0; i < list2.Count; i++)
+				{
+					TabPage tabPage = list2[i];
+					string text3 = LocalizedTextLoader.GetTextTableValue((i + 1).ToString() + FeatureFlags.GetString2(66680));
+					bool flag23 = text3 != null;
+					if (flag23)
+					{
+						tabPage.Text = text3;
+					}
+				}
+				this.dateLabel.Text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66116));
+				this.statusMessageLabel.Text = FeatureFlags.GetString2(44);
+				Cursor.Current = Cursors.Default;
+			}
+		}
+
+		private void DisposeReaders()
+		{
+			// Closed dialogs are also nulled, so the null checks elsewhere skip them and
+			// ExecuteCommand treats a null confirmDialog as a cancel.
+			bool flag = this.confirmDialog != null;
+			if (flag)
+			{
+				this.confirmDialog.Close();
+			}
+			bool flag2 = this.progressDialog != null;
+			if (flag2)
+			{
+				this.progressDialog.Close();
+			}
+			bool flag3 = this.detailDialog != null;
+			if (flag3)
+			{
+				this.detailDialog.Close();
+			}
+			this.confirmDialog = null;
+			this.progressDialog = null;
+			this.detailDialog = null;
+		}
+
+		private void HandleKeyDown(object sender, KeyEventArgs e)
+		{
+		}
+
+		private void RefreshTableRows(object sender, EventArgs e)
+		{
+			bool flag22 = !FeatureFlags.IsEnabled(1980);
+			if (!flag22)
+			{
+				// Two passes list changed entries (bna set) first, each group keeping its original
+				// order.
+				List<TableDataRowP> list = new List<TableDataRowP>();
+				foreach (CommandEntry entry in this.GroupTwoRows)
+				{
+					bool isChanged = entry.bna;
+					if (isChanged)
+					{
+						list.Add(new TableDataRowP(entry));
+					}
+				}
+				foreach (CommandEntry entry2 in this.GroupTwoRows)
+				{
+					bool flag = !entry2.bna;
+					if (flag)
+					{
+						list.Add(new TableDataRowP(entry2));
+					}
+				}
+				// Sizing is off during the rebind and set to AllCells afterwards, so rows are
+				// sized once against the new data.
+				this.GridTwo.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.None;
+				this.GridTwo.DataSource = list;
+				this.GridTwo.Invalidate();
+				this.GridTwo.Focus();
+				this.GridTwo.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
+			}
+		}
+
+		private void InvalidatePanels(object sender, PaintEventArgs e)
+		{
+			// Repaints each gauge whenever their container is painted.
+			int i = 0;
+			while (i < this.gaugeLayout.Controls.Count)
+			{
+				this.gaugeLayout.Controls[i].Invalidate();
+				i++;
+			}
+		}
+
+		private void OnSelectionChanged(object sender, EventArgs e)
+		{
+			// SelectedIndex must be a valid index into SampleIntervals; -1 with no selection would
+			// throw.
+			TraceLogger.Threshold = TraceLogger.SampleIntervals[this.dataTypeBox.SelectedIndex];
+			this.statusLabel.Text = "";
+			this.eraseButton.Enabled = false;
+			this.gaugeLayout.Invalidate();
+			this.gaugeLayout.Focus();
+		}
+
+		private void ExecuteCommand(string protocolId, string moduleId, string moduleName, string address, byte deviceType, int variant, int timing)
+		{
+			bool flag = !FeatureFlags.IsEnabled(1984);
+			if (!flag)
+			{
+				int num = TraceLogger.ElapsedMillis();
+				// Calls into the form go through Invoke and the waits below sleep the calling
+				// thread, so this is meant to run off the UI thread. Any exception ends in the
+				// outer catch, which logs it and stops the scan.
+				try
+				{
+					bool flag2 = LocalizedTextLoader.MatchText(protocolId, FeatureFlags.GetString2(66684) + protocolId, false) || LocalizedTextLoader.MatchText(moduleId, FeatureFlags.GetString2(66688) + moduleId, true);
+					if (flag2)
+					{
+						this.UploadReportToFtp();
+					}
+					bool flag3 = false;
+					try
+					{
+						flag3 = DeviceLink2.DetectDevice(protocolId);
+					}
+					catch (Exception)
+					{
+						this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+						this.lastResult = FeatureFlags.GetString2(2848);
+						base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
+						return;
+					}
+					bool flag4 = !flag3;
+					if (flag4)
+					{
+						this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66692));
+						bool flag5 = protocolId.Contains(FeatureFlags.GetString2(4352));
+						if (flag5)
+						{
+							this.lastResult = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66696));
+						}
+						else
+						{
+							bool flag6 = protocolId == StringTable.GetString(127052) || protocolId == StringTable.GetString(127071) || protocolId == StringTable.GetString(127083);
+							if (flag6)
+							{
+								this.lastResult = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66700));
+							}
+						}
+						// Waits until at least 2000 ms after this method started before stopping,
+						// so a failed detection is not torn down at once; a set IsDirty ends the
+						// wait early.
+						while (2000 + num > TraceLogger.ElapsedMillis() && !TraceLogger.IsDirty)
+						{
+							Thread.Sleep(100);
+						}
+						base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
+					}
+					else
+					{
+						string text = "";
+						// The bounds check keeps Mode() a valid index into Options; Mode() 0 or
+						// out of range leaves the text empty.
+						bool flag7 = AppSettings.Mode() > 0 && AppSettings.Mode() < AppSettings.Options.Length;
+						if (flag7)
+						{
+							text = AppSettings.Options[AppSettings.Mode()];
+						}
+						TraceLogger.IsCollecting = false;
+						this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), text, false, 0);
+						bool flag8 = !TraceLogger.IsReady;
+						if (flag8)
+						{
+							base.Invoke(new MainForm.PlainHandler(this.UpdateStatusLabel));
+						}
+						int num2 = TraceLogger.ElapsedMillis();
+						while (1000 + num2 > TraceLogger.ElapsedMillis() && !TraceLogger.IsDirty)
+						{
+							Thread.Sleep(100);
+						}
+						// First match wins, so the order of these tests decides the timing; 3960
+						// is the fallback when nothing matches. The result goes to every session
+						// built below, and the frozen path compares it against 3960 and 452.
+						string text2 = FeatureFlags.GetString2(3960);
+						if (protocolId == StringTable.GetString(127085) && variant == 3)
+						{
+							text2 = FeatureFlags.GetString2(3776);
+						}
+						else if (protocolId == StringTable.GetString(127127))
+						{
+							text2 = FeatureFlags.GetString2(3756);
+						}
+						else if (moduleId == StringTable.GetString(127167) && protocolId == StringTable.GetString(127172) && variant == 0)
+						{
+							text2 = FeatureFlags.GetString2(3756);
+						}
+						else if (moduleId == StringTable.GetString(127195) && protocolId == StringTable.GetString(127202) && variant == 0)
+						{
+							text2 = FeatureFlags.GetString2(3756);
+						}
+						else if (protocolId == StringTable.GetString(127244))
+						{
+							text2 = FeatureFlags.GetString2(3776);
+						}
+						else if (variant == 5)
+						{
+							text2 = FeatureFlags.GetString2(5072);
+						}
+						else if (variant == 6)
+						{
+							text2 = FeatureFlags.GetString2(3936);
+						}
+						else if (protocolId == StringTable.GetString(127250))
+						{
+							text2 = FeatureFlags.GetString2(3756);
+						}
+						else if (protocolId == StringTable.GetString(127294))
+						{
+							text2 = FeatureFlags.GetString2(3756);
+						}
+						else if (protocolId == StringTable.GetString(127312))
+						{
+							text2 = FeatureFlags.GetString2(3756);
+						}
+						else if (protocolId == StringTable.GetString(127342))
+						{
+							text2 = FeatureFlags.GetString2(66292);
+						}
+						else if (variant == 0)
+						{
+							text2 = FeatureFlags.GetString2(3960);
+						}
+						else if (variant == 9)
+						{
+							text2 = FeatureFlags.GetString2(3960);
+						}
+						else if (timing == 0)
+						{
+							text2 = FeatureFlags.GetString2(3960);
+						}
+						else if (timing == 1)
+						{
+							text2 = FeatureFlags.GetString2(3964);
+						}
+						else if (timing == 3)
+						{
+							text2 = FeatureFlags.GetString2(452);
+						}
+						else if (timing == 7)
+						{
+							text2 = FeatureFlags.GetString2(3960);
+						}
+						else if (timing == 9)
+						{
+							text2 = FeatureFlags.GetString2(3968);
+						}
+						else if (timing == 11)
+						{
+							text2 = FeatureFlags.GetString2(3976);
+						}
+						else if (timing == 12)
+						{
+							text2 = FeatureFlags.GetString2(3972);
+						}
+						else if (timing == 13)
+						{
+							text2 = FeatureFlags.GetString2(66252);
+						}
+						bool flag30 = AppSettings.AutoConnect();
+						if (flag30)
+						{
+							TraceLogger.AppendLog(FeatureFlags.GetString2(66708), 0);
+							bool dxs = TraceLogger.IsSuspended;
+							bool flag31 = AppSettings.Mode() == 15;
+							string text3 = "";
+							// Under IsSuspended only variant 9 still prompts; variants 3, 5 and 6
+							// also skip the prompt when Mode() is 15.
+							bool flag32 = variant == 1 && !dxs;
+							if (flag32)
+							{
+								text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66712)), timing);
+							}
+							else
+							{
+								bool flag33 = variant == 2 && !dxs;
+								if (flag33)
+								{
+									text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66716)), timing);
+								}
+								else
+								{
+									bool flag34 = variant == 3 && !dxs && !flag31;
+									if (flag34)
+									{
+										text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5084)), timing);
+									}
+									else
+									{
+										bool flag35 = variant == 4 && !dxs;
+										if (flag35)
+										{
+											text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66720)), timing);
+										}
+										else
+										{
+											bool flag36 = variant == 5 && !dxs && !flag31;
+											if (flag36)
+											{
+												text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5092)), timing);
+											}
+											else
+											{
+												bool flag37 = variant == 6 && !dxs && !flag31;
+												if (flag37)
+												{
+													text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(3940)), timing);
+												}
+												else
+												{
+													bool flag38 = variant == 9;
+													if (flag38)
+													{
+														text3 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66724));
+													}
+												}
+											}
+										}
+									}
+								}
+							}
+							string text4 = "";
+							bool flag39 = text3 != "";
+							if (flag39)
+							{
+								TraceLogger.IsCollecting = false;
+								TraceLogger.IsDirty = false;
+								this.confirmDialog.ckj(text3, text4, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
+								// Shared confirm pattern: clear both flags, show the prompt, then
+								// poll every 100 ms for up to 1200 rounds (about 120 s). Only
+								// IsCollecting counts as confirmation; IsDirty or a timeout both
+								// stop the scan.
+								int num3 = 1200;
+								while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && num3 > 0)
+								{
+									num3--;
+									Thread.Sleep(100);
+								}
+								bool flag40 = !TraceLogger.IsCollecting;
+								if (flag40)
+								{
+									this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+									base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
+									return;
+								}
+							}
+						}
+						bool flag41 = protocolId == StringTable.GetString(127346);
+						if (flag41)
+						{
+							TraceLogger.IsCollecting = false;
+							TraceLogger.IsDirty = false;
+							this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66728)), "", LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
+							int num4 = 1200;
+							while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && num4 > 0)
+							{
+								num4--;
+								Thread.Sleep(100);
+							}
+							bool flag42 = !TraceLogger.IsCollecting;
+							if (flag42)
+							{
+								this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+								base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
+								return;
+							}
+						}
+						bool flag43 = protocolId == StringTable.GetString(127354) && moduleId == StringTable.GetString(127396);
+						if (flag43)
+						{
+							TraceLogger.IsCollecting = false;
+							TraceLogger.IsDirty = false;
+							this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66732)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
+							int num5 = 1200;
+							while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && num5 > 0)
+							{
+								num5--;
+								Thread.Sleep(100);
+							}
+							bool flag44 = !TraceLogger.IsCollecting;
+							if (flag44)
+							{
+								this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+								base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
+								return;
+							}
+							Thread.Sleep(200);
+							TraceLogger.IsCollecting = false;
+							TraceLogger.IsDirty = false;
+							this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66736)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
+							num5 = 1200;
+							while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && num5 > 0)
+							{
+								num5--;
+								Thread.Sleep(100);
+							}
+							bool flag45 = !TraceLogger.IsCollecting;
+							if (flag45)
+							{
+								this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+								base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
+								return;
+							}
+						}
+						TraceLogger.IsCollecting = false;
+						this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66740)), false, 0);
+						bool flag46 = moduleId.StartsWith(StringTable.GetString(127445)) && protocolId == StringTable.GetString(127448);
+						if (flag46)
+						{
+							this.activeSession = new PatchInstaller(deviceType, address, this.GroupOneRows, this.GroupTwoRows, text2);
+						}
+						else
+						{
+							bool flag47 = moduleId.StartsWith(StringTable.GetString(127462)) && protocolId == StringTable.GetString(127503);
+							if (flag47)
+							{
+								this.activeSession = new ModuleSyncSession(protocolId, deviceType, address, this.GroupOneRows, this.GroupTwoRows, text2);
+							}
+							else
+							{
+								bool flag48 = moduleId.StartsWith(StringTable.GetString(127541)) && protocolId == StringTable.GetString(127584);
+								if (flag48)
+								{
+									this.activeSession = new ModuleSyncSession(protocolId, deviceType, address, this.GroupOneRows, this.GroupTwoRows, text2);
+								}
+								else
+								{
+									this.activeSession = SessionBase.aup(protocolId, address, deviceType, this.GroupOneRows, this.GroupTwoRows, text2, this.GroupFourRows);
+								}
+							}
+						}
+						this.activeSession.ModuleID = moduleId;
+						this.activeSession.ProtocolID = protocolId;
+						this.activeSession.elq += this.OnSampleReceived;
+						this.activeSession.elp += this.InvokeRefreshSafely;
+						this.activeSession.elr += this.OnStatusReceived;
+						this.activeSession.els += this.OnLogMessage;
+						bool flag49 = AppSettings.Mode() == 4 || AppSettings.Mode() == 5;
+						if (flag49)
+						{
+							bool flag50 = !TraceLogger.IsReady;
+							if (flag50)
+							{
+								bool flag51 = AppSettings.Mode() == 5 || AppSettings.Mode() == 10;
+								if (flag51)
+								{
+									// 30 rounds of 100 ms give the user about 3 s to cancel; a
+									// null or cancelled confirmDialog stops the scan.
+									int i = 0;
+									while (i < 30)
+									{
+										bool flag52 = this.confirmDialog == null || this.confirmDialog.ckb();
+										if (flag52)
+										{
+											base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
+											this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+											return;
+										}
+										Thread.Sleep(100);
+										i++;
+									}
+								}
+								bool flag53 = !DeviceLink2.TestDefaultSerialPort() && this.confirmDialog != null;
+								if (flag53)
+								{
+									TraceLogger.IsCollecting = false;
+									this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66580)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66584)), false, 0);
+									int num6 = 1200;
+									// Unlike the other confirm waits, IsDirty is neither cleared
+									// nor checked here, so only confirmation or the full 1200
+									// rounds end the wait; reaching zero counts as a timeout.
+									while (!TraceLogger.IsCollecting && num6 > 0)
+									{
+										num6--;
+										Thread.Sleep(100);
+									}
+									bool flag54 = num6 == 0;
+									if (flag54)
+									{
+										base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
+										this.lastProtocol = StringTable.GetString(127590);
+										return;
+									}
+									TraceLogger.IsCollecting = false;
+									this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66740)), false, 0);
+									DeviceLink2.ConnectDefaultSerial(true);
+									// Cancel window after connecting: 10 rounds (about 1 s), or 40
+									// (about 4 s) when Mode() is 5 or 10.
+									int num7 = 10;
+									bool flag55 = AppSettings.Mode() == 5 || AppSettings.Mode() == 10;
+									if (flag55)
+									{
+										num7 = 40;
+									}
+									for (int j = 0; j < num7; j++)
+									{
+										bool flag56 = this.confirmDialog == null || this.confirmDialog.ckb();
+										if (flag56)
+										{
+											base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
+											this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+											return;
+										}
+										Thread.Sleep(100);
+									}
+								}
+							}
+						}
+						bool flag57 = AppSettings.IsSpecialModeB() && !TraceLogger.IsReady;
+						if (flag57)
+						{
+							// 15 rounds of 100 ms, about 1.5 s, to cancel before connecting.
+							for (int k = 0; k < 15; k++)
+							{
+								bool flag58 = this.confirmDialog == null || this.confirmDialog.ckb();
+								if (flag58)
+								{
+									base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
+									this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+									return;
+								}
+								Thread.Sleep(100);
+							}
+							bool flag59 = false;
+							bool sessionReplaced = false;
+							bool dyj = TraceLogger.IsFrozen;
+							if (dyj)
+							{
+								bool flag60 = protocolId == StringTable.GetString(127630) || protocolId == StringTable.GetString(127631) || protocolId == StringTable.GetString(127660);
+								if (flag60)
+								{
+									// Only these two timing values take the frozen path: 452
+									// connects through ConnectTertiary, 3960 through
+									// ConnectSecondary.
+									bool flag61 = text2 == FeatureFlags.GetString2(3960) || text2 == FeatureFlags.GetString2(452);
+									if (flag61)
+									{
+										bool flag62 = text2 == FeatureFlags.GetString2(452);
+										if (flag62)
+										{
+											flag59 = DeviceLink2.ConnectTertiary();
+										}
+										else
+										{
+											flag59 = DeviceLink2.ConnectSecondary();
+										}
+										AppSettings.Mode(1);
+										this.activeSession = SessionBase.aup(protocolId, address, deviceType, this.GroupOneRows, this.GroupTwoRows, text2, this.GroupFourRows);
+										bool flag63 = protocolId == StringTable.GetString(127685);
+										if (flag63)
+										{
+											this.activeSession = new ThirdProtocolSession(deviceType, this.GroupOneRows, this.GroupTwoRows);
+										}
+										else
+										{
+											bool flag64 = protocolId == StringTable.GetString(127718);
+											if (flag64)
+											{
+												this.activeSession = new DeviceSession(deviceType, this.GroupOneRows, this.GroupTwoRows);
+											}
+											else
+											{
+												this.activeSession = new FifthProtocolSession(deviceType, this.GroupOneRows, this.GroupTwoRows);
+											}
+										}
+										// The replacement session needs the same IDs and handlers
+										// as the first one, or samples, status and log messages
+										// from it would not reach the form.
+										this.activeSession.ModuleID = moduleId;
+										this.activeSession.ProtocolID = protocolId;
+										this.activeSession.elq += this.OnSampleReceived;
+										this.activeSession.elp += this.InvokeRefreshSafely;
+										this.activeSession.elr += this.OnStatusReceived;
+										this.activeSession.els += this.OnLogMessage;
+										sessionReplaced = true;
+									}
+								}
+							}
+							// ConnectPrimary runs only when the frozen path did not already
+							// connect.
+							if (!sessionReplaced)
+							{
+								flag59 = DeviceLink2.ConnectPrimary();
+							}
+							bool flag65 = !flag59;
+							if (flag65)
+							{
+								this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66744));
+								while (2000 + num > TraceLogger.ElapsedMillis() && !TraceLogger.IsDirty)
+								{
+									Thread.Sleep(100);
+								}
+								base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
+								return;
+							}
+							bool flag66 = EcuScanUtilities.CheckIntegrityCounters();
+							TraceLogger.AppendLog(FeatureFlags.GetString2(66748) + (flag66 ? FeatureFlags.GetString2(5540) : FeatureFlags.GetString2(66752)), 0);
+							// IsPaused is only set here when the check fails; nothing in this
+							// method clears it.
+							bool flag67 = !flag66;
+							if (flag67)
+							{
+								TraceLogger.IsPaused = !flag66;
+							}
+						}
+						// Starts the session only after every prompt and connection step above has
+						// passed.
+						this.activeSession.aud();
+					}
+				}
+				catch (Exception ex2)
+				{
+					TraceLogger.AppendLog(StringTable.GetString(127732) + ex2.Message, 0);
+					base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
+					this.lastProtocol = StringTable.GetString(127744);
+				}
+			}
+		}
+
+		private void UpdateStatusLabel()
+		{
+			bool flag3 = !FeatureFlags.IsEnabled(1988);
+			if (!flag3)
+			{
+				// Mode() 0 shows no user text. Mode() also indexes Options, and an out-of-range
+				// value throws and is caught, leaving the label empty.
+				bool flag = AppSettings.Mode() == 0;
+				if (flag)
+				{
+					this.userLabel.Text = "";
+				}
+				else
+				{
+					try
+					{
+						this.userLabel.Text = AppSettings.Options[AppSettings.Mode()];
+						bool flag2 = AppSettings.IsSpecialModeB();
+						if (flag2)
+						{
+							Label label = this.userLabel;
+							label.Text = label.Text + FeatureFlags.GetString2(2848) + AppSettings.Comment + FeatureFlags.GetString2(44);
+						}
+						// Plain mode and raw code are exclusive: plain mode appends RawCode() and
+						// skips the raw-code suffix.
+						bool flag4 = AppSettings.IsPlainMode();
+						if (flag4)
+						{
+							Label label2 = this.userLabel;
+							label2.Text = label2.Text + FeatureFlags.GetString2(66756) + AppSettings.RawCode();
+						}
+						else
+						{
+							bool flag5 = AppSettings.IsRawCode();
+							if (flag5)
+							{
+								this.userLabel.Text += StringTable.GetString(125505);
+							}
+						}
+					}
+					catch (Exception)
+					{
+						this.userLabel.Text = "";
+					}
+				}
+			}
+		}
+
+		private void RemoveOptionalTabs(bool removeHome)
+		{
+			// The diagnostics tab is never removed, and the home tab goes only when removeHome is
+			// true.
+			this.mainTabs.TabPages.Remove(this.infoTab);
+			this.mainTabs.TabPages.Remove(this.pendingTab);
+			this.mainTabs.TabPages.Remove(this.extendedTab);
+			this.mainTabs.TabPages.Remove(this.dataTab);
+			this.mainTabs.TabPages.Remove(this.auxTab);
+			this.mainTabs.TabPages.Remove(this.hookTab);
+			bool flag = removeHome;
+			if (flag)
+			{
+				this.mainTabs.TabPages.Remove(this.homeTab);
+			}
+		}
+
+		private void HandleNoOp(object sender, EventArgs e)
+		{
+		}
+
+		private void FormatRowColors(object sender, DataGridViewRowPrePaintEventArgs e)
+		{
+			bool flag3 = !FeatureFlags.IsEnabled(1992);
+			if (!flag3)
+			{
+				bool flag = false;
+				// Rows turn red only for sessions whose module ID has this prefix and whose item
+				// matches the marker; every other row is reset to navy. Setting the selection
+				// color too keeps the color unchanged when the row is selected.
+				bool flag2 = this.activeSession != null && this.activeSession.ModuleID.StartsWith(StringTable.GetString(130210));
+				if (flag2)
+				{
+					flag = true;
+				}
+				// Every bound row must be a TableDataRowP, or the cast throws during painting.
+				bool flag4 = flag && ((TableDataRowP)this.GridFour.Rows[e.RowIndex].DataBoundItem).getDataItem().bmp.Contains(StringTable.GetString(130212));
+				if (flag4)
+				{
+					this.GridFour.Rows[e.RowIndex].DefaultCellStyle.ForeColor = Color.Red;
+					this.GridFour.Rows[e.RowIndex].DefaultCellStyle.SelectionForeColor = Color.Red;
+				}
+				else
+				{
+					this.GridFour.Rows[e.RowIndex].DefaultCellStyle.ForeColor = Color.Navy;
+					this.GridFour.Rows[e.RowIndex].DefaultCellStyle.SelectionForeColor = Color.Navy;
+				}
+			}
+		}
+
+		private void WriteToReaders(string message)
+		{
+			bool flag = !FeatureFlags.IsEnabled(1996);
+			if (!flag)
+			{
+				bool flag2 = this.confirmDialog != null;
+				if (flag2)
+				{
+					// Each open dialog keeps its current title and subtitle; only the message
+					// changes, with buttons off and progress 0.
+					string text = this.confirmDialog.ckf();
+					string text2 = this.confirmDialog.ckh();
+					this.confirmDialog.ckj(text, text2, message, false, 0);
+				}
+				bool flag3 = this.progressDialog != null;
+				if (flag3)
+				{
+					string text3 = this.progressDialog.cmb();
+					string text4 = this.progressDialog.cmd();
+					this.progressDialog.cmf(text3, text4, message, false, 0);
+				}
+				bool flag4 = this.detailDialog != null;
+				if (flag4)
+				{
+					string text5 = this.detailDialog.cnm();
+					string text6 = this.detailDialog.cno();
+					this.detailDialog.cnq(text5, text6, message, false, 0);
+				}
+			}
+		}
+
+		public static List<Control> CollectControls(Control parent, int depth)
+		{
+			// Recursion stops at depth 10. Starting at 1, controls nested deeper than that are
+			// left out.
+			List<Control> list = new List<Control>();
+			bool flag = depth < 10;
+			if (flag)
+			{
+				foreach (Control control in parent.Controls)
+				{
+					list.AddRange(MainForm.CollectControls(control, depth + 1));
+					list.Add(control);
+				}
+			}
+			return list;
+		}
+
+		private void FilterDataByRow(object sender, EventArgs e)
+		{
+			bool flag5 = FeatureFlags.IsEnabled(2000);
+			if (!flag5)
+			{
+				// With no selection the filter uses -1. 999 switches to the history filter only
+				// when History() is non-empty, and otherwise filters on 999 like any other id.
+				int num = -1;
+				bool flag = this.SubGrid.SelectedRows.Count > 0;
+				if (flag)
+				{
+					// The selected id cell must hold a boxed int, or this cast throws.
+					num = (int)this.SubGrid.SelectedRows[0].Cells[this.SubIdColumn.Name].Value;
+				}
+				DataView dataView = (DataView)this.ParameterGrid.DataSource;
+				bool flag2 = dataView == null;
+				if (!flag2)
+				{
+					bool flag3 = num == 999 && AppSettings.History().Length > 0;
+					if (flag3)
+					{
+						dataView.RowFilter = StringTable.GetString(125650) + AppSettings.History() + FeatureFlags.GetString2(4588);
+					}
+					else
+					{
+						dataView.RowFilter = StringTable.GetString(125657) + num.ToString();
+					}
+					this.ParameterGrid.DataSource = dataView;
+					this.HighlightSelectedRows(null, null);
+				}
+			}
+		}
+
+		private void ShowSelectedRowText(object sender, EventArgs e)
+		{
+			bool flag = this.GridFour.SelectedRows.Count > 0;
+			if (flag)
+			{
+				this.inputBox.Text = ((TableDataRowP)this.GridFour.SelectedRows[0].DataBoundItem).getDataItem().bmo;
+			}
+			else
+			{
+				this.inputBox.Text = "";
+			}
+		}
+
+		private void OnTimerTick(object sender, EventArgs e)
+		{
+			bool flag = !FeatureFlags.IsEnabled(2004);
+			if (!flag)
+			{
+				// The close threshold is above the warning threshold below, so the warning
+				// normally appears first; both are skipped while IsTraceEnabled is set.
+				bool flag2 = !TraceLogger.IsTraceEnabled && TraceLogger.ElapsedMillis() > 1202018;
+				if (flag2)
+				{
+					this.SearchTimer.Enabled = false;
+					this.refreshTimer.Enabled = false;
+					MessageBox.Show(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66760)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					base.Close();
+				}
+				bool flag3 = !TraceLogger.IsTraceEnabled && TraceLogger.ElapsedMillis() > 1134982 && !this.isScanning;
+				if (flag3)
+				{
+					this.SearchTimer.Enabled = false;
+					MessageBox.Show(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66764)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					bool flag4 = this.isScanning;
+					if (flag4)
+					{
+						base.Close();
+					}
+					this.isScanning = true;
+					this.SearchTimer.Enabled = true;
+				}
+				// The search message stays for retryCount more ticks and is cleared once the count
+				// reaches zero.
+				bool flag5 = this.retryCount > 0;
+				if (flag5)
+				{
+					this.retryCount--;
+				}
+				else
+				{
+					this.SearchLabel.Text = "";
+					this.serviceNote = "";
+				}
+				// Moving Indices[3] away from 3 means this block runs at most once; when it ends
+				// at 9 the trace toggle is skipped.
+				bool flag6 = TraceLogger.IsTraceEnabled && AppSettings.Indices[3] == 3 && TraceLogger.ElapsedMillis() > 50984;
+				if (flag6)
+				{
+					AppSettings.Indices[3] = 5;
+					string text = EcuScanUtilities.GetProcessModuleName().ToLower();
+					bool flag7 = text == StringTable.GetString(129711) || text == StringTable.GetString(129735);
+					if (flag7)
+					{
+						AppSettings.Indices[3] = 9;
+					}
+					bool flag8 = AppSettings.Indices[3] < 9;
+					if (flag8)
+					{
+						TraceLogger.IsTraceEnabled = !TraceLogger.IsTraceEnabled;
+						TraceLogger.AppendLog(StringTable.GetString(129780), 0);
+					}
+				}
+				// Gauges are refreshed only while the data tab is shown.
+				bool flag9 = this.mainTabs.SelectedTab != this.dataTab;
+				if (!flag9)
+				{
+					bool flag10 = TraceLogger.IsEnabled && this.activeSession != null && this.activeSession.auq();
+					if (flag10)
+					{
+						// bnf / 1000 is an integer division, so any fraction is dropped before
+						// formatting.
+						this.statusLabel.Text = (TraceLogger.CurrentRecord().bnf / 1000).ToString(FeatureFlags.GetString2(66768));
+						// Ping-pong panel cycle: bnf / 600 gives a step, and |step % 6 - 3| yields
+						// 3,2,1,0,1,2 for steps 0..5, so exactly one of the four panels is visible
+						// at a time.
+						int num = TraceLogger.CurrentRecord().bnf / 600;
+						num = Math.Abs(num % 6 - 3);
+						this.filterPanelD.Visible = num == 0;
+						this.filterPanelB.Visible = num == 1;
+						this.filterPanelC.Visible = num == 2;
+						this.dockPanel.Visible = num == 3;
+						this.gaugeLayout.Invalidate();
+						this.gaugePanel.Invalidate();
+						TraceLogger.IsSealed = false;
+					}
+					bool flag11 = this.activeSession != null && this.activeSession.auq();
+					if (flag11)
+					{
+						this.activeSession.aur(false);
+						this.gaugePanel.Refresh();
+					}
+					// A sealed flag from elsewhere forces one more layout repaint and is then
+					// cleared.
+					bool dye = TraceLogger.IsSealed;
+					if (dye)
+					{
+						TraceLogger.IsSealed = false;
+						this.gaugeLayout.Invalidate();
+					}
+				}
+			}
+		}
+
+		private void WriteCommandAll(string title, string subtitle, string message, bool showButtons, int progress)
+		{
+			// Sends the same content to every open dialog; null ones are skipped.
+			bool flag = this.confirmDialog != null;
+			if (flag)
+			{
+				this.confirmDialog.ckj(title, subtitle, message, showButtons, progress);
+			}
+			bool flag2 = this.progressDialog != null;
+			if (flag2)
+			{
+				this.progressDialog.cmf(title, subtitle, message, showButtons, progress);
+			}
+			bool flag3 = this.detailDialog != null;
+			if (flag3)
+			{
+				this.detailDialog.cnq(title, subtitle, message, showButtons, progress);
+			}
+		}
+
+		private void OpenSettingsDialog(object sender, EventArgs e)
+		{
+			// ShowDialog blocks until the dialog closes, so the lines below read the state after
+			// the dialog.
+			new ScanForm(false).ShowDialog();
+			// The browse button appears only when the log is longer than 50.
+			this.browseButton.Visible = TraceLogger.GetLogLength() > 50;
+			this.hintPanel.Visible = false;
+			this.UpdateStatusLabel();
+		}
+
+		private void ShowStatusPanel()
+		{
+			try
+			{
+				this.versionLabel.Visible = true;
+			}
+			catch (Exception)
+			{
+			}
+		}
+
+		private void ResetReaders()
+		{
+			// Same teardown as DisposeReaders: close, then null all three references.
+			bool flag = this.confirmDialog != null;
+			if (flag)
+			{
+				this.confirmDialog.Close();
+			}
+			bool flag2 = this.progressDialog != null;
+			if (flag2)
+			{
+				this.progressDialog.Close();
+			}
+			bool flag3 = this.detailDialog != null;
+			if (flag3)
+			{
+				this.detailDialog.Close();
+			}
+			this.confirmDialog = null;
+			this.progressDialog = null;
+			this.detailDialog = null;
+		}
+
+		private void InitializeSession()
+		{
+			bool flag58 = !FeatureFlags.IsEnabled(2008);
+			if (!flag58)
+			{
+				TraceLogger.AppendLog(StringTable.GetString(124857), 0);
+				base.WindowState = FormWindowState.Maximized;
+				this.statusMessageLabel.ForeColor = Color.Red;
+				this.alertLabel.Visible = false;
+				Version version = Assembly.GetExecutingAssembly().GetName().Version;
+				int revision = version.Revision;
+				int minor = version.Minor;
+				int major = version.Major;
+				string text = major.ToString() + FeatureFlags.GetString2(92) + minor.ToString() + FeatureFlags.GetString2(66772);
+				bool flag = revision > 0;
+				if (flag)
+				{
+					text = text + FeatureFlags.GetString2(66776) + revision.ToString();
+				}
+				// Minor and revision are joined with no separator: minor 6 with revision 0 gives
+				// "60".
+				TraceLogger.Tag = FeatureFlags.GetString2(4328) + minor.ToString() + revision.ToString();
+				TraceLogger.Title = StringTable.GetString(124859) + text;
+				this.Text = TraceLogger.Title;
+				TraceLogger.AppendLog(StringTable.GetString(124894), 0);
+				AppSettings.BaseFolder(Application.StartupPath);
+				AppSettings.LoadSettings();
+				AppSettings.TertiaryText(Application.ExecutablePath);
+				TraceLogger.ProductVersion = EcuScanUtilities.GetFallbackMachineId().Replace(FeatureFlags.GetString2(44), "");
+				TraceLogger.AppendLog(StringTable.GetString(124920), 0);
+				this.progressLabel.Font = new Font(AppSettings.SubtitleFont().FontFamily, this.progressLabel.Font.Size, this.progressLabel.Font.Style);
+				// Text entries are loaded first so GetTextEntry below has entries to return.
+				AppSettings.LoadTextEntriesFromFile();
+				// Cleared first so a repeat call does not duplicate the rows.
+				this.SimpleValues.Clear();
+				foreach (int num in this.attemptCounts)
+				{
+					this.SimpleValues.Add(new SimpleValueData(num, AppSettings.GetTextEntry(num)));
+				}
+				this.errorGrid.DataSource = this.SimpleValues;
+				AppSettings.LoadGroupsFromFile();
+				TraceLogger.AppendLog(StringTable.GetString(124956), 0);
+				// The online state is set from IsReadyState() only when no note is stored.
+				bool flag2 = AppSettings.Note().Length == 0;
+				if (flag2)
+				{
+					AppSettings.SetOnlineState(AppSettings.IsReadyState());
+				}
+				TraceLogger.Endpoint = EcuScanUtilities.PrepareSessionToken().Replace(FeatureFlags.GetString2(44), "");
+				TraceLogger.IsTraceEnabled = this.SimpleValues.Count < 0;
+				this.ReportHostModule();
+				TraceLogger.AppendLog(StringTable.GetString(124983), 0);
+				this.AppendLog(text);
+			}
+		}
+
+		private void DecodeRecord(CommandEntry entry)
+		{
+			bool flag = !FeatureFlags.IsEnabled(2012);
+			if (!flag)
+			{
+				// Both fields must be at least 6 characters: the first 6 are a numeric code and
+				// the rest is passed on. ToIntOrZero turns a non-numeric prefix into 0.
+				string text = entry.bmn.Substring(0, 6);
+				entry.bmn = LocalizedTextLoader.GetCodedText(EcuScanUtilities.ToIntOrZero(text), entry.bmn.Substring(6));
+				text = entry.bmo.Substring(0, 6);
+				// Codes from bmo are offset by 40000, so prefix "000012" looks up 40012.
+				entry.bmo = LocalizedTextLoader.GetCodedText(40000 + EcuScanUtilities.ToIntOrZero(text), entry.bmo.Substring(6));
+				entry.bmq = LocalizedTextLoader.GetTextOrDefault(entry.bmq, entry.bmq);
+				// Needs bmu to hold at least one element; only bmu[0] is split and the result
+				// replaces the whole array.
+				bool flag2 = entry.bmp.ToLower() == StringTable.GetString(126500) || entry.bmp.ToLower().Contains(StringTable.GetString(126542));
+				if (flag2)
+				{
+					entry.bmu = EcuScanUtilities.SplitDecodedRecords(entry.bmu[0]);
+				}
+				else
+				{
+					entry.bmu = EcuScanUtilities.SplitShortRecords(entry.bmu[0]);
+				}
+			}
+		}
+
+		private string GetExecutablePath()
+		{
+			return Application.ExecutablePath;
+		}
+	}
+}

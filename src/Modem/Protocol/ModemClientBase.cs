@@ -1,0 +1,786 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using af;
+using ag;
+using dh;
+using dk;
+using dm;
+using fk;
+using Localization;
+using Preferences;
+using App.Diagnostics2;
+using EcuDiagnostics.Support;
+namespace Modem.Protocol
+{
+    /// <summary>
+    /// Runs unit detection and fault-code reading over one adapter. The format flags chosen during
+    /// detection switch sending, framing, decoding and fault parsing to the compact variants.
+    /// </summary>
+    public abstract class ModemClientBase : SessionBase
+    {
+        protected bool UseCompactFormat;
+        protected bool UseExtendedFormat;
+        protected byte[] PrimaryInitCommand;
+        protected byte[] StoredListCommand;
+        protected byte[] SecondaryInitCommand;
+        protected byte[] CompactListCommand;
+        char[] trimChars;
+        /// <summary>
+        /// Called once per session, after the 500 ms wait and before the fixed setup commands.
+        /// </summary>
+        protected abstract void SendInitCommands();
+        public override void RunSession()
+        {
+            try
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1292), 0);
+                TraceLogger.AppendLog(FeatureFlags.GetString2(2420) + asd + FeatureFlags.GetString2(32) + ase, 0);
+                // Waits 500 ms in 100 ms steps, and stops at once if IsDirty is set.
+                for (int i = 0; i < 5; i++)
+                {
+                    if (TraceLogger.IsDirty) { throw new Exception(FeatureFlags.GetString2(144)); }
+                    Thread.Sleep(100);
+                }
+                SendInitCommands();
+                rf(FeatureFlags.GetString2(2284));
+                rf(FeatureFlags.GetString2(2288));
+                rf(FeatureFlags.GetString2(2292));
+                rf(FeatureFlags.GetString2(2320));
+                rd(FeatureFlags.GetString2(1420));
+                string line = "";
+                int validCount = 0;
+                int start = TraceLogger.ElapsedMillis();
+                try
+                {
+                    for (int i = 0; i < 5; i++)
+                    {
+                        line = auf();
+                        if (line.Length > 3 && !line.Contains(FeatureFlags.GetString2(444)) && !line.Contains(FeatureFlags.GetString2(2300)) && !line.Contains(FeatureFlags.GetString2(2304))) { validCount++; }
+                        if (TraceLogger.ElapsedMillis() > start + 5000) { break; }
+                    }
+                }
+                catch (Exception) { }
+                rd("");
+                try { re(); }
+                catch (Exception) { }
+                if (TraceLogger.IsDirty) { throw new Exception(FeatureFlags.GetString2(144)); }
+                if (validCount > 2)
+                {
+                    rf(FeatureFlags.GetString2(220));
+                    rf(FeatureFlags.GetString2(220));
+                    string unitId = asd;
+                    if (asd == FeatureFlags.GetString2(2424)) { rf(FeatureFlags.GetString2(2428)); }
+                    else if (asd == FeatureFlags.GetString2(2432)) { rf(FeatureFlags.GetString2(228)); }
+                    foreach (ListEntry entry in asx)
+                    {
+                        if (entry.bkf != unitId) { continue; }
+                        if (entry.bkl != ase && AppSettings.IsSpecialModeB()) { continue; }
+                        if (entry.bkf != unitId) { continue; }
+                        if (entry.bkl != ase && AppSettings.Mode() != 15) { continue; }
+                        // bkh must have at least 6 characters. Otherwise Substring throws and the
+                        // outer catch ends the whole session.
+                        rf(FeatureFlags.GetString2(600) + entry.bkh.Substring(3, 3));
+                        rf(FeatureFlags.GetString2(1416) + entry.bkh.Substring(0, 3));
+                        rf(FeatureFlags.GetString2(2320));
+                        rf(FeatureFlags.GetString2(2436) + entry.bkh.Substring(0, 3));
+                        rf(FeatureFlags.GetString2(2328));
+                        rf(FeatureFlags.GetString2(2332));
+                        rf(FeatureFlags.GetString2(548));
+                        UseCompactFormat = false; UseExtendedFormat = false;
+                        byte[] response = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2340)));
+                        if (TraceLogger.IsDirty) { throw new Exception(FeatureFlags.GetString2(144)); }
+                        if (response.Length > 3 && response[1] == 127 && response[3] == 18)
+                        {
+                            UseCompactFormat = true;
+                            response = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2344)));
+                        }
+                        if (response.Length > 3 && response[1] == 127 && response[3] == 18)
+                        {
+                            UseCompactFormat = false; UseExtendedFormat = true;
+                            response = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2440)));
+                        }
+                        // The unit counts as found only if the reply has more than 2 bytes and
+                        // byte [1] is 80. Otherwise the next entry is tried.
+                        if (response.Length <= 2) { continue; }
+                        if (response[1] != 80) { continue; }
+                        asd = entry.bkh;
+                        arv = entry.bki;
+                        SortedList<string, byte[]> cache = new SortedList<string, byte[]>();
+                        for (int i = 0; i < asg.Count; i++)
+                        {
+                            CommandEntry command = asg[i];
+                            // Commands whose bmn starts with GetString2(2448) run only for the
+                            // unit whose bkh equals GetString2(2444). Those with the 2452 or 2456
+                            // prefixes run only in the compact or the extended format
+                            // respectively.
+                            if (entry.bkh != FeatureFlags.GetString2(2444) && command.bmn.StartsWith(FeatureFlags.GetString2(2448))) { continue; }
+                            if (UseCompactFormat && !command.bmn.StartsWith(FeatureFlags.GetString2(2452))) { continue; }
+                            if (UseExtendedFormat && !command.bmn.StartsWith(FeatureFlags.GetString2(2456))) { continue; }
+                            if (!UseCompactFormat && command.bmn.StartsWith(FeatureFlags.GetString2(2452))) { continue; }
+                            if (!UseExtendedFormat && command.bmn.StartsWith(FeatureFlags.GetString2(2456))) { continue; }
+                            if (TraceLogger.IsDirty) { throw new Exception(FeatureFlags.GetString2(144)); }
+                            // Replies are cached by the hex of the first request, so commands
+                            // sharing a request cause one exchange.
+                            if (cache.ContainsKey(EcuScanUtilities.BytesToHex(command.bmm[0])))
+                            {
+                                byte[] cached = cache[EcuScanUtilities.BytesToHex(command.bmm[0])];
+                                command.bnd(DecodeText(cached, command.bmp, command.bms, command.bmt, command.bmu, command.bmw));
+                            }
+                            else
+                            {
+                                byte[] reply = SendPduWithRetry(command.bmm[0]);
+                                command.bnd(DecodeText(reply, command.bmp, command.bms, command.bmt, command.bmu, command.bmw));
+                                // For command 10455 with format 2376, some exact replies trigger
+                                // up to three fallback requests. Each replaces reply and
+                                // re-decodes with fixed offsets and lengths. The checks run in
+                                // order on the newest reply.
+                                if (command.bmv == 10455 && command.bmp == FeatureFlags.GetString2(2376))
+                                {
+                                    if (EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2060) || EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2036))
+                                    {
+                                        reply = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2064)));
+                                        command.bnd(DecodeText(reply, FeatureFlags.GetString2(2376), 2, 2, command.bmu, command.bmw));
+                                    }
+                                    if (EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2380))
+                                    {
+                                        reply = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2384)));
+                                        command.bnd(DecodeText(reply, FeatureFlags.GetString2(24), 1, 10, command.bmu, command.bmw));
+                                    }
+                                    if (EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2060) || EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2036))
+                                    {
+                                        reply = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2388)));
+                                        command.bnd(DecodeText(reply, FeatureFlags.GetString2(2376), 5, 1, command.bmu, command.bmw));
+                                    }
+                                }
+                                // The reply stored here is the last one sent, so for command 10455
+                                // it may be a fallback reply. Later commands with the same first
+                                // request decode that fallback reply with their own parameters.
+                                cache.Add(EcuScanUtilities.BytesToHex(command.bmm[0]), reply);
+                            }
+                            // asq takes the decoded value of the last command 10455 that passed
+                            // the filters.
+                            if (command.bmv == 10455) { asq = command.bnc(); }
+                        }
+                        // Stored codes are read only while connected, after a 200 ms pause.
+                        if (aub == ConnectionState.Connected)
+                        {
+                            Thread.Sleep(200);
+                            entry.bkn = ReadStoredMessages();
+                        }
+                        entry.bkc = asq;
+                        entry.bkj = asg;
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(2348) + entry.bkd + FeatureFlags.GetString2(780) + entry.bke, 0);
+                        TraceLogger.AppendLog(unitId + FeatureFlags.GetString2(2352) + EcuScanUtilities.ByteToHex(entry.bki) + FeatureFlags.GetString2(2352) + entry.bkh, 0);
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(2356) + asq, 0);
+                        aui(entry);
+                    }
+                }
+            }
+            catch (Exception em)
+            {
+                // GetString2(144) is used as the abort message, and only that message sets asr.
+                // auc(false) runs after both success and a caught failure.
+                if (em.Message == FeatureFlags.GetString2(144)) { asr = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320)); }
+                TraceLogger.AppendLog(em.Message, 2);
+                TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
+            }
+            auc(false);
+        }
+        public override List<Reading> ReadStoredMessages()
+        {
+            if (UseCompactFormat) { return ParseCompactEntries(); }
+            List<Reading> z = new List<Reading>();
+            // When IsReady is set, the bytes of PrimaryInitCommand are parsed instead of sending a
+            // request.
+            byte[] s = TraceLogger.IsReady ? PrimaryInitCommand : SendPduWithRetry(StoredListCommand);
+            if (s.Length < 3)
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+                // Fewer than 3 bytes returns null, not an empty list. Callers see null when the
+                // unit gave no usable reply.
+                return null;
+            }
+            int count = s[2];
+            // Records are 4 bytes starting at index 4, and a count of 0 in s[2] yields an empty
+            // list. Byte j+2 is the status and j+3 holds the flags.
+            for (int j = 4; count > 0 && j < s.Length - 2; j += 4)
+            {
+                Reading b = new Reading();
+                b.blb = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                b.blc = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1], s[j + 2] }).Replace(FeatureFlags.GetString2(44), "");
+                b.blg = s[j + 3];
+                byte statusByte = s[j + 2];
+                b.bli = DescribeStatus(statusByte);
+                b.blj = DescribeFaultState(b.blg);
+                b.blk = DescribeLampState(b.blg);
+                b.bln = (b.blg & 1) == 1;
+                string prefix = "";
+                // The top two bits of the first byte choose one of four prefixes, and the low 6
+                // bits plus the next byte form the code. Example: 0x41 0x23 gives prefix 308
+                // followed by the hex of 01 23.
+                if ((s[j] & 192) == 0) { prefix = FeatureFlags.GetString2(304); }
+                else if ((s[j] & 192) == 64) { prefix = FeatureFlags.GetString2(308); }
+                else if ((s[j] & 192) == 128) { prefix = FeatureFlags.GetString2(312); }
+                else if ((s[j] & 192) == 192) { prefix = FeatureFlags.GetString2(316); }
+                b.bld = prefix + EcuScanUtilities.BytesToHex(new byte[] { (byte)(s[j] & 63), s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                // A flags value with 8 set and 1 clear gives text 320. Otherwise bit 1 gives 324,
+                // and bit 128 chooses 332 over 328.
+                if ((b.blg & 9) == 8) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)) + FeatureFlags.GetString2(44); }
+                else if ((b.blg & 1) == 1) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)) + FeatureFlags.GetString2(44); }
+                if ((b.blg & 128) == 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(328)) + FeatureFlags.GetString2(44); }
+                else { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(332)) + FeatureFlags.GetString2(44); }
+                z.Add(b);
+            }
+            return z;
+        }
+        string DescribeStatus(byte r)
+        {
+            string s = "";
+            if (r == 17) { s = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(336)); }
+            else if (r == 18) { s = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(340)); }
+            else if (r == 19) { s = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(344)); }
+            else if (r == 20) { s = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(348)); }
+            else if (r == 21) { s = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(352)); }
+            else if (r == 22) { s = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(356)); }
+            return s;
+        }
+        string DescribeFaultState(byte B)
+        {
+            string c = "";
+            // Bit 8 counts only when bit 1 is clear, so 9 gives text 364 and not 360.
+            if ((B & 9) == 8) { c = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360)); }
+            else if ((B & 1) == 1) { c = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)); }
+            return c;
+        }
+        string DescribeLampState(byte p)
+        {
+            string c = "";
+            if ((p & 128) != 0) { c = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(368)); }
+            return c;
+        }
+        public List<Reading> ParseCompactEntries()
+        {
+            List<Reading> c = new List<Reading>();
+            byte[] s = TraceLogger.IsReady ? PrimaryInitCommand : SendPduWithRetry(CompactListCommand);
+            if (s.Length < 3)
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
+                return null;
+            }
+            int count = s[2];
+            // Compact records are 3 bytes starting at index 3, with no separate status byte. The
+            // flags byte j+2 supplies every description.
+            for (int j = 3; count > 0 && j < s.Length - 2; j += 3)
+            {
+                Reading b = new Reading();
+                b.blb = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                b.blg = s[j + 2];
+                b.bli = DescribeCompactStatus(b.blg);
+                b.blj = DescribeCompactOrigin(b.blg);
+                b.blk = DescribeLampState(b.blg);
+                b.bln = (b.blg & 1) == 1;
+                string prefix = "";
+                if ((s[j] & 192) == 0) { prefix = FeatureFlags.GetString2(304); }
+                else if ((s[j] & 192) == 64) { prefix = FeatureFlags.GetString2(308); }
+                else if ((s[j] & 192) == 128) { prefix = FeatureFlags.GetString2(312); }
+                else if ((s[j] & 192) == 192) { prefix = FeatureFlags.GetString2(316); }
+                b.bld = prefix + EcuScanUtilities.BytesToHex(new byte[] { (byte)(s[j] & 63), s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                // Bits are checked in the order 8, 4, 2, 1, and only the highest set bit adds
+                // text.
+                if ((b.blg & 8) != 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(612)) + FeatureFlags.GetString2(44); }
+                else if ((b.blg & 4) != 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(616)) + FeatureFlags.GetString2(44); }
+                else if ((b.blg & 2) != 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(620)) + FeatureFlags.GetString2(44); }
+                else if ((b.blg & 1) != 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(624)) + FeatureFlags.GetString2(44); }
+                // Bits 5 and 6 (mask 96) together pick one of four texts.
+                if ((b.blg & 96) == 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(628)) + FeatureFlags.GetString2(44); }
+                else if ((b.blg & 96) == 32) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632)) + FeatureFlags.GetString2(44); }
+                else if ((b.blg & 96) == 64) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)) + FeatureFlags.GetString2(44); }
+                else if ((b.blg & 96) == 96) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)) + FeatureFlags.GetString2(44); }
+                if ((b.blg & 128) == 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(328)) + FeatureFlags.GetString2(44); }
+                else { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(332)) + FeatureFlags.GetString2(44); }
+                c.Add(b);
+            }
+            return c;
+        }
+        string DescribeCompactStatus(byte s)
+        {
+            string z = "";
+            if ((s & 8) != 0) { z = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(636)); }
+            else if ((s & 4) != 0) { z = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(640)); }
+            else if ((s & 2) != 0) { z = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(644)); }
+            else if ((s & 1) != 0) { z = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(648)); }
+            return z;
+        }
+        string DescribeCompactOrigin(byte o)
+        {
+            string h = "";
+            if ((o & 96) == 0) { h = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(652)); }
+            else if ((o & 96) == 32) { h = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656)); }
+            else if ((o & 96) == 64) { h = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360)); }
+            else if ((o & 96) == 96) { h = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(660)); }
+            return h;
+        }
+        public override void ClearState() { }
+        public override void OnEntriesUpdated(List<Reading> er, List<CommandEntry> ex) { }
+        protected override void OnSegmentSent(CommandEntry s) { }
+        public override string DecodeResponse(byte[] g, string l, int y, int z, string[] d, string extra)
+        {
+            byte[] reply = SendPduWithRetry(g);
+            // Format GetString2(1104) returns the raw reply as hex, length byte included.
+            if (l == FeatureFlags.GetString2(1104)) { return EcuScanUtilities.BytesToHex(reply); }
+            return DecodeText(reply, l, y, z, d, extra);
+        }
+        byte[] ExchangeFrames(byte[] m)
+        {
+            if (UseCompactFormat) { return ExchangeFramesCompact(m); }
+            // Discards bytes already waiting on asz so that they are not parsed as this reply.
+            if (asz != null && asz.BytesToRead > 0) { asz.ReadExisting(); }
+            List<byte> s = new List<byte>();
+            if (m.Length < 2) { return new byte[0]; }
+            List<byte[]> p = new List<byte[]>();
+            // m[0] is a length prefix and is never sent. Each constructor command has it equal to
+            // the count of bytes after it. Short messages (up to 7 payload bytes) go out as one
+            // frame without it: { 3, 0x19, 2, 8 } is sent as 19 02 08.
+            if (m.Length < 9)
+            {
+                p.Add(new byte[m.Length - 1]);
+                for (int i = 0; i < m.Length - 1; i++) { p[0][i] = m[i + 1]; }
+            }
+            else
+            {
+                // Longer messages are split. The first frame is 0x10 followed by m[0..6], with the
+                // length byte included. Following frames are a sequence byte plus up to 7 bytes.
+                // Example: m.Length 20 gives frames of 8 bytes (0x10, m[0..6]), 8 bytes (0x21,
+                // m[7..13]) and 7 bytes (0x22, m[14..19]).
+                p.Add(new byte[8]);
+                p[0][0] = (byte)0x10;
+                int k = m.Length - 1;
+                if (k > 0xff)
+                {
+                    k -= 0x100;
+                    p[0][0] = (byte)0x11;
+                    // Payloads over 255 bytes are marked 0x11 and the low byte of the length goes
+                    // into m[0], so the caller's array is changed. Example: 300 payload bytes
+                    // gives k = 44 and a first byte of 0x11.
+                    m[0] = (byte)k;
+                }
+                int x = 0;
+                for (int i = 1; i < p[0].Length && x < m.Length; x++, i++) { p[0][i] = m[x]; }
+                byte sequence = 0x21;
+                while (x < m.Length)
+                {
+                    p.Add(new byte[m.Length - x > 7 ? 8 : m.Length - x + 1]);
+                    int j = p.Count - 1;
+                    p[j][0] = sequence++;
+                    // The sequence byte runs 0x21..0x2F, then wraps to 0x20 and keeps counting.
+                    if (sequence > 0x2f) { sequence = 0x20; }
+                    for (int index = 1; index < p[j].Length && x < m.Length; x++, index++) { p[j][index] = m[x]; }
+                }
+            }
+            if (p.Count > 1)
+            {
+                if (AppSettings.IsSpecialModeB()) { rf(FeatureFlags.GetString2(1512)); }
+                else
+                {
+                    rf(FeatureFlags.GetString2(428));
+                    rf(FeatureFlags.GetString2(1244));
+                    rf(FeatureFlags.GetString2(432));
+                }
+                rd(EcuScanUtilities.BytesToHex(p[0]));
+            }
+            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0xff) { rd(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(p[0][1])); }
+            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0x3e && p[0][1] == 0) { rd(FeatureFlags.GetString2(1252)); }
+            else { rd(EcuScanUtilities.BytesToHex(p[0])); }
+            asa = TraceLogger.ElapsedMillis();
+            if (p.Count > 1)
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(436), 0);
+                string ack = re();
+                // If the first frame's acknowledgement contains GetString2(440), the frame is
+                // resent once after 150 ms, rf(572) and 100 ms. Any other bad acknowledgement ends
+                // the exchange with an empty array.
+                if (ack.Contains(FeatureFlags.GetString2(440)))
+                {
+                    Thread.Sleep(150);
+                    rf(FeatureFlags.GetString2(572));
+                    Thread.Sleep(100);
+                    rd(EcuScanUtilities.BytesToHex(p[0]));
+                    asa = TraceLogger.ElapsedMillis();
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(2396), 0);
+                    ack = re();
+                }
+                if (ack.Contains(FeatureFlags.GetString2(440)) || ack.Contains(FeatureFlags.GetString2(444)) || ack.Contains(FeatureFlags.GetString2(448)) || !ack.StartsWith(FeatureFlags.GetString2(452)))
+                {
+                    rf(FeatureFlags.GetString2(2400));
+                    if (AppSettings.IsSpecialModeB()) { rf(FeatureFlags.GetString2(1524)); }
+                    else
+                    {
+                        rf(FeatureFlags.GetString2(456));
+                        rf(FeatureFlags.GetString2(1244));
+                    }
+                    return new byte[0];
+                }
+                for (int i = 1; i < p.Count; i++)
+                {
+                    if (i == p.Count - 1)
+                    {
+                        rf(FeatureFlags.GetString2(2400));
+                        rd(EcuScanUtilities.BytesToHex(p[i]));
+                    }
+                    else { rd(EcuScanUtilities.BytesToHex(p[i])); }
+                    asa = TraceLogger.ElapsedMillis();
+                    if (i < p.Count - 1) { re(); }
+                }
+            }
+            string reply = re();
+            reply = reply.TrimStart(trimChars);
+            // The multi-frame setup is undone before the reply is parsed. It is also undone on the
+            // early failure return, so the adapter is put back on every multi-frame exit after
+            // sending.
+            if (p.Count > 1)
+            {
+                if (AppSettings.IsSpecialModeB()) { rf(FeatureFlags.GetString2(1524)); }
+                else
+                {
+                    rf(FeatureFlags.GetString2(456));
+                    rf(FeatureFlags.GetString2(1244));
+                }
+            }
+            if (reply.Contains(FeatureFlags.GetString2(440)) || reply.Contains(FeatureFlags.GetString2(444)) || reply.Contains(FeatureFlags.GetString2(448))) { return new byte[0]; }
+            int end = 0;
+            // Leading lines starting with any of these prefixes are dropped one at a time before
+            // the data line is read.
+            while (reply.StartsWith(FeatureFlags.GetString2(460)) || reply.StartsWith(FeatureFlags.GetString2(464)) || reply.StartsWith(FeatureFlags.GetString2(1076)) || reply.StartsWith(FeatureFlags.GetString2(1548)) || reply.StartsWith(FeatureFlags.GetString2(1556)) || reply.StartsWith(FeatureFlags.GetString2(1560)) || reply.StartsWith(FeatureFlags.GetString2(1564)) || reply.StartsWith(FeatureFlags.GetString2(1568)) || reply.StartsWith(FeatureFlags.GetString2(1572)) || reply.StartsWith(FeatureFlags.GetString2(1580)))
+            {
+                end = 0;
+                for (; end < reply.Length && reply[end] != '\r' && reply[end] != '\n' && reply[end] != '>'; end++) { }
+                reply = reply.Substring(end + 1);
+            }
+            end = 0;
+            for (; end < reply.Length && reply[end] != '\r' && reply[end] != '\n' && reply[end] != '>'; end++) { }
+            string line = reply.Substring(0, end).Trim();
+            reply = reply.Substring(end + 1);
+            if (line.Length == 3)
+            {
+                if (line[0] == '0' || line[0] == '1')
+                {
+                    byte lengthByte = 0;
+                    try
+                    {
+                        lengthByte = EcuScanUtilities.HexToBytes(line.Substring(1))[0];
+                        if (line[0] != '0') { lengthByte = 0xff; }
+                    }
+                    catch (Exception) { }
+                    s.Add(lengthByte);
+                    // Continuation lines are collected only while the second character is ':'. The
+                    // first two characters of each are dropped before hex parsing.
+                    while (reply.Length > 2 && reply[1] == ':')
+                    {
+                        end = 0;
+                        for (; end < reply.Length && reply[end] != '\r' && reply[end] != '\n' && reply[end] != '>'; end++) { }
+                        if (end > 2)
+                        {
+                            line = reply.Substring(2, end - 2);
+                            byte[] bytes = EcuScanUtilities.HexToBytes(line);
+                            for (int x = 0; x < bytes.Length; x++) { s.Add(bytes[x]); }
+                        }
+                        reply = reply.Substring(end + 1);
+                    }
+                }
+                else
+                {
+                    byte[] bytes = EcuScanUtilities.HexToBytes(line);
+                    s.Add((byte)bytes.Length);
+                    for (int x = 0; x < bytes.Length; x++) { s.Add(bytes[x]); }
+                }
+            }
+            else
+            {
+                byte[] bytes = EcuScanUtilities.HexToBytes(line);
+                s.Add((byte)bytes.Length);
+                for (int x = 0; x < bytes.Length; x++) { s.Add(bytes[x]); }
+            }
+            TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(s.ToArray()), 0);
+            byte[] result = s.ToArray();
+            // Trims trailing bytes when the length byte is 1..254 and shorter than the data.
+            // Example: s[0] = 5 with 9 bytes in s gives a 6-byte result. A length byte of 0 or
+            // 0xff leaves s unchanged.
+            if (s.Count > 0 && s[0] > 0 && s[0] < 0xff && s[0] < s.Count - 1)
+            {
+                result = new byte[s[0] + 1];
+                for (int x = 0; x <= s[0]; x++) { result[x] = s[x]; }
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1096) + EcuScanUtilities.BytesToHex(result), 0);
+            }
+            return result;
+        }
+        byte[] ExchangeFramesCompact(byte[] m)
+        {
+            if (asz != null && asz.BytesToRead > 0) { asz.ReadExisting(); }
+            List<byte> s = new List<byte>();
+            if (m.Length < 2) { return new byte[0]; }
+            List<byte[]> p = new List<byte[]>();
+            if (m.Length < 9)
+            {
+                p.Add(new byte[m.Length - 1]);
+                for (int i = 0; i < m.Length - 1; i++) { p[0][i] = m[i + 1]; }
+            }
+            else
+            {
+                p.Add(new byte[8]);
+                p[0][0] = (byte)0x10;
+                int k = m.Length - 1;
+                if (k > 0xff)
+                {
+                    k -= 0x100;
+                    p[0][0] = (byte)0x11;
+                    m[0] = (byte)k;
+                }
+                int x = 0;
+                for (int i = 1; i < p[0].Length && x < m.Length; x++, i++) { p[0][i] = m[x]; }
+                byte sequence = 0x21;
+                while (x < m.Length)
+                {
+                    p.Add(new byte[m.Length - x > 7 ? 8 : m.Length - x + 1]);
+                    int j = p.Count - 1;
+                    p[j][0] = sequence++;
+                    if (sequence > 0x2f) { sequence = 0x20; }
+                    for (int index = 1; index < p[j].Length && x < m.Length; x++, index++) { p[j][index] = m[x]; }
+                }
+            }
+            if (p.Count > 1)
+            {
+                if (AppSettings.IsSpecialModeB()) { rf(FeatureFlags.GetString2(1512)); }
+                else
+                {
+                    rf(FeatureFlags.GetString2(428));
+                    rf(FeatureFlags.GetString2(1244));
+                    rf(FeatureFlags.GetString2(432));
+                }
+                rd(EcuScanUtilities.BytesToHex(p[0]));
+            }
+            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0xff) { rd(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(p[0][1])); }
+            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0x3e && p[0][1] == 0) { rd(FeatureFlags.GetString2(1252)); }
+            else { rd(EcuScanUtilities.BytesToHex(p[0])); }
+            asa = TraceLogger.ElapsedMillis();
+            if (p.Count > 1)
+            {
+                TraceLogger.AppendLog(FeatureFlags.GetString2(436), 0);
+                string ack = re();
+                if (ack.Contains(FeatureFlags.GetString2(440)) || ack.Contains(FeatureFlags.GetString2(444)) || ack.Contains(FeatureFlags.GetString2(448)) || !ack.StartsWith(FeatureFlags.GetString2(452)))
+                {
+                    rf(FeatureFlags.GetString2(2400));
+                    if (AppSettings.IsSpecialModeB()) { rf(FeatureFlags.GetString2(1524)); }
+                    else
+                    {
+                        rf(FeatureFlags.GetString2(456));
+                        rf(FeatureFlags.GetString2(1244));
+                    }
+                    return new byte[0];
+                }
+                for (int i = 1; i < p.Count; i++)
+                {
+                    if (i == p.Count - 1)
+                    {
+                        rf(FeatureFlags.GetString2(2400));
+                        rd(EcuScanUtilities.BytesToHex(p[i]));
+                    }
+                    else { rd(EcuScanUtilities.BytesToHex(p[i])); }
+                    asa = TraceLogger.ElapsedMillis() ;
+                    if (i < p.Count - 1) { re(); }
+                }
+            }
+            string reply = re();
+            reply = reply.TrimStart(trimChars);
+            if (p.Count > 1)
+            {
+                if (AppSettings.IsSpecialModeB()) { rf(FeatureFlags.GetString2(1524)); }
+                else
+                {
+                    rf(FeatureFlags.GetString2(456));
+                    rf(FeatureFlags.GetString2(1244));
+                }
+            }
+            if (reply.Contains(FeatureFlags.GetString2(440)) || reply.Contains(FeatureFlags.GetString2(444)) || reply.Contains(FeatureFlags.GetString2(448))) { return new byte[0]; }
+            int end = 0;
+            while (reply.StartsWith(FeatureFlags.GetString2(1072)) || reply.StartsWith(FeatureFlags.GetString2(1084)) || reply.StartsWith(FeatureFlags.GetString2(1080)) || reply.StartsWith(FeatureFlags.GetString2(1076)) || reply.StartsWith(FeatureFlags.GetString2(1556)) || reply.StartsWith(FeatureFlags.GetString2(2408)) || reply.StartsWith(FeatureFlags.GetString2(2412)) || reply.StartsWith(FeatureFlags.GetString2(2416)) || reply.StartsWith(FeatureFlags.GetString2(1568)) || reply.StartsWith(FeatureFlags.GetString2(1580)))
+            {
+                end = 0;
+                for (; end < reply.Length && reply[end] != '\r' && reply[end] != '\n' && reply[end] != '>'; end++) { }
+                reply = reply.Substring(end + 1);
+            }
+            end = 0;
+            for (; end < reply.Length && reply[end] != '\r' && reply[end] != '\n' && reply[end] != '>'; end++) { }
+            string line = reply.Substring(0, end).Trim();
+            reply = reply.Substring(end + 1);
+            if (line.Length == 3)
+            {
+                if (line[0] == '0' || line[0] == '1')
+                {
+                    byte lengthByte = 0;
+                    try
+                    {
+                        lengthByte = EcuScanUtilities.HexToBytes(line.Substring(1))[0];
+                        if (line[0] != '0') { lengthByte = 0xff; }
+
+                    }
+                    catch (Exception) { }
+                    s.Add(lengthByte);
+                    while (reply.Length > 2 && reply[1] == ':')
+                    {
+                        end = 0;
+                        for (; end < reply.Length && reply[end] != '\r' && reply[end] != '\n' && reply[end] != '>'; end++) { }
+                        if (end > 2)
+                        {
+                            line = reply.Substring(2, end - 2);
+                            byte[] bytes = EcuScanUtilities.HexToBytes(line);
+                            for (int x = 0; x < bytes.Length; x++) { s.Add(bytes[x]); }
+                        }
+                        reply = reply.Substring(end + 1);
+                    }
+                }
+                else
+                {
+                    byte[] bytes = EcuScanUtilities.HexToBytes(line);
+                    s.Add((byte)bytes.Length);
+                    for (int x = 0; x < bytes.Length; x++) { s.Add(bytes[x]); }
+                }
+            }
+            else
+            {
+                byte[] bytes = EcuScanUtilities.HexToBytes(line);
+                s.Add((byte)bytes.Length);
+                for (int x = 0; x < bytes.Length; x++) { s.Add(bytes[x]); }
+            }
+            TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(s.ToArray()), 0);
+            byte[] result = s.ToArray();
+            if (s.Count > 0 && s[0] > 0 && s[0] < 0xff && s[0] < s.Count - 1)
+            {
+                result = new byte[s[0] + 1];
+                for (int x = 0; x <= s[0]; x++) { result[x] = s[x]; }
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1096) + EcuScanUtilities.BytesToHex(result), 0);
+            }
+            return result;
+        }
+        protected byte[] SendPduWithRetry(byte[] m)
+        {
+            if (UseCompactFormat) { return SendPduWithRetryAlt(m); }
+            try
+            {
+                // ary is spun on and then held for the whole exchange. It is cleared on success
+                // and on every exception path, so a stuck true value would block all later sends.
+                while (ary) { Thread.Sleep(1); }
+                ary = true;
+                asa = TraceLogger.ElapsedMillis() ;
+                byte[] s = ExchangeFrames(m);
+                if (m.Length > 1 && (m[1] == 20 || m[1] == 25 || m[1] == 34) && s.Length == 0 || s.Length > 3 && s[1] == 127 && s[3] == 33)
+                {
+                    Thread.Sleep(100);
+                    s = ExchangeFrames(m);
+                }
+                if (m.Length > 1 && (m[1] == 20 || m[1] == 25 || m[1] == 34) && s.Length == 0)
+                {
+                    Thread.Sleep(100);
+                    s = ExchangeFrames(m);
+                }
+                asa = TraceLogger.ElapsedMillis();
+                asm = 0;
+                ary = false;
+                return s;
+            }
+            catch (Exception ex)
+            {
+                if (!arx)
+                {
+                    TraceLogger.AppendLog(ex.Message + FeatureFlags.GetString2(472), 1);
+                    asm++;
+                    ary = false;
+                    if (asm > 3)
+                    {
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
+                        auc(true);
+                    }
+                }
+                ary = false;
+                return new byte[0];
+            }
+        }
+        protected byte[] SendPduWithRetryAlt(byte[] m)
+        {
+            try
+            {
+                while (ary) { Thread.Sleep(1); }
+                ary = true;
+                asa = TraceLogger.ElapsedMillis();
+                byte[] s = ExchangeFrames(m);
+                // Unlike the main path, any empty reply is retried unless m[1] is 0x10. The first
+                // retry comes at once and the second after 100 ms.
+                if (s.Length == 0 && m[1] != 0x10 || s.Length > 3 && s[1] == 127 && s[3] == 33) { s = ExchangeFrames(m); }
+                if (s.Length == 0 && m[1] != 0x10 || s.Length > 3 && s[1] == 127 && s[3] == 33)
+                {
+                    Thread.Sleep(100);
+                    s = ExchangeFrames(m);
+                }
+                asa = TraceLogger.ElapsedMillis();
+                asm = 0;
+                ary = false;
+                return s;
+            }
+            catch (Exception ex)
+            {
+                if (!arx)
+                {
+                    TraceLogger.AppendLog(ex.Message + FeatureFlags.GetString2(472), 1);
+                    asm++;
+                    ary = false;
+                    if (asm > 3)
+                    {
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
+                        auc(true);
+                    }
+                }
+                ary = false;
+                return new byte[0];
+            }
+        }
+        public override string DecodeText(byte[] m, string l, int y, int z, string[] d, string extra)
+        {
+            if (UseCompactFormat) { return DecodeTextShort(m, l, y, z, d, extra); }
+            string s = "";
+            // Offsets count from the third byte after the length byte. Example: y = 2 on a 10-byte
+            // reply starts at m[5], and z = 3 takes m[5..7]. A reply with 0x7f at [1] decodes to
+            // empty unless l is GetString2(48).
+            y += 3;
+            if (m.Length <= y) { return s; }
+            if (m[1] == 0x7f && l != FeatureFlags.GetString2(48)) { return s; }
+            int j = m.Length - y;
+            if (z < j) { j = z; }
+            byte[] v = new byte[j];
+            for (int i = 0; i < v.Length; i++) { v[i] = m[i + y]; }
+            s = aue(v, l, d, extra);
+            return s;
+        }
+        public string DecodeTextShort(byte[] m, string l, int y, int z, string[] d, string extra)
+        {
+            string s = "";
+            // The compact format starts data one byte earlier than DecodeText.
+            y += 2;
+            if (m.Length <= y) { return s; }
+            if (m[1] == 0x7f && l != FeatureFlags.GetString2(48)) { return s; }
+            int j = m.Length - y;
+            if (z < j) { j = z; }
+            byte[] v = new byte[j];
+            for (int i = 0; i < v.Length; i++) { v[i] = m[i + y]; }
+            s = aue(v, l, d, extra);
+            return s;
+        }
+        protected ModemClientBase()
+        {
+            PrimaryInitCommand = new byte[] { 7, 0x59, 2, 0xcf, 0x81, 0x10, 0x15, 0x0e };
+            StoredListCommand = new byte[] { 3, 0x19, 2, 8 };
+            SecondaryInitCommand = new byte[] { 4, 0x14, 0xff, 0xff, 0xff };
+            CompactListCommand = new byte[] { 4, 0x18, 0, 0xff, 0 };
+            trimChars = new char[] { '\r', '\n', ' ' };
+        }
+    }
+}

@@ -1,0 +1,265 @@
+using System;
+using System.IO.Ports;
+using System.Threading;
+using System.Windows.Forms;
+using App.Diagnostics2;
+using App.Messages;
+using Localization;
+using Preferences;
+using Prompts;
+using Resources2;
+using Scanning;
+
+namespace Serial.Monitor
+{
+    public partial class SerialMonitorForm : Form
+    {
+        private SerialPort serialPort;
+        private string logText;
+        private bool logDisplayed;
+        private string portName;
+        private int baudRate;
+        private int interfaceType;
+        private bool operationInProgress; // OperationInProgress flag
+        private bool stopRequested;
+
+        public SerialMonitorForm()
+        {
+            logText = "";
+            portName = StringTable.GetString(162213);
+            baudRate = 9600;
+            interfaceType = 2;
+            InitializeComponent();
+            // The first of the two slots whose value is above 1 supplies port, speed and type. If
+            // neither qualifies, the defaults above stay.
+            for (int num = 0; num < 2; num++)
+            {
+                if (AppSettings.GetSlotValue(num) > 1)
+                {
+                    portName = AppSettings.GetSlotName(num);
+                    baudRate = AppSettings.GetSlotSpeed(num);
+                    interfaceType = AppSettings.GetSlotValue(num);
+                    break;
+                }
+            }
+        }
+
+        private void timerRefresh_Tick(object e, EventArgs s)
+        {
+            // The worker thread only appends to logText and clears logDisplayed. This tick, every
+            // 200 ms on the UI thread, copies the text into the box and scrolls to the end.
+            if (!logDisplayed)
+            {
+                logDisplayed = true;
+                textBoxInfo.Text = logText;
+                textBoxInfo.SelectionStart = textBoxInfo.Text.Length;
+                textBoxInfo.ScrollToCaret();
+            }
+            buttonBegin.Text = operationInProgress ? StringTable.GetString(162616) : StringTable.GetString(162621);
+        }
+
+        private string ReadResponse()
+        {
+            string text = "";
+            // Reads one byte per call until the reply ends with the terminator or reaches 250
+            // characters. A read timeout throws instead of returning a partial reply.
+            while (!text.EndsWith(FeatureFlags.GetString2(496)) && text.Length < 250)
+            {
+                text += ((char)serialPort.ReadByte()).ToString();
+            }
+            return text;
+        }
+
+        private void buttonClose_Click(object e, EventArgs s)
+        {
+        }
+
+        /// <summary>
+        /// Writes one character per call, then the NewLine string.
+        /// </summary>
+        private void SendCommand(string e)
+        {
+            for (int num = 0; num < e.Length; num++)
+            {
+                serialPort.Write(e.Substring(num, 1));
+            }
+            serialPort.Write(serialPort.NewLine);
+        }
+
+        private void MonitorWorker()
+        {
+            // Type 5 waits 4 s before connecting. Types 4 and 5 then wait another 4 s after
+            // ConnectSerial before the port is opened here.
+            if (interfaceType == 5)
+            {
+                Thread.Sleep(4000);
+            }
+            if (interfaceType == 4 || interfaceType == 5)
+            {
+                logText = logText + StringTable.GetString(162236) + Environment.NewLine;
+                logDisplayed = false;
+                DeviceLink2.ConnectSerial(true, portName, baudRate);
+                Thread.Sleep(4000);
+            }
+            try
+            {
+                serialPort = new SerialPort(portName, baudRate, Parity.None, 8, StopBits.One)
+                {
+                    WriteBufferSize = 2,
+                    WriteTimeout = 2000,
+                    ReceivedBytesThreshold = 1000,
+                    Handshake = Handshake.None
+                };
+                if (interfaceType == 4 || interfaceType == 5)
+                {
+                    serialPort.NewLine = FeatureFlags.GetString2(1000);
+                }
+                else
+                {
+                    serialPort.NewLine = StringTable.GetString(162284);
+                }
+                serialPort.Open();
+                int num = TraceLogger.ElapsedMillis();
+                serialPort.ReadTimeout = 2000;
+                SendAndReceive(FeatureFlags.GetString2(180), blnShowInLog: true);
+                if (interfaceType == 4)
+                {
+                    // With the 100 ms timeout, a byte that never arrives makes ReadByte throw
+                    // TimeoutException. The catch below then ends the run.
+                    serialPort.ReadTimeout = 100;
+                    SendCommand(StringTable.GetString(162333));
+                    string text = ((char)serialPort.ReadByte()).ToString();
+                    while (!text.Contains(StringTable.GetString(162356)) && !text.Contains(FeatureFlags.GetString2(448)) && text.Length < 20)
+                    {
+                        text += ((char)serialPort.ReadByte()).ToString();
+                    }
+                    // The switch command and its reply (until either marker or 20 characters) run
+                    // at the configured speed. Only after that does the port move to 250000, and
+                    // the next read waits for the line terminator at the new rate.
+                    serialPort.BaudRate = 250000;
+                    serialPort.ReadTimeout = 100;
+                    text = ((char)serialPort.ReadByte()).ToString();
+                    while (!text.Contains(FeatureFlags.GetString2(1000)) && text.Length < 20)
+                    {
+                        text += ((char)serialPort.ReadByte()).ToString();
+                    }
+                    // An empty command sends only NewLine, and its reply is read without logging.
+                    SendAndReceive("", blnShowInLog: false);
+                }
+                if (interfaceType == 11)
+                {
+                    logText = logText + StringTable.GetString(162359) + Environment.NewLine;
+                    logDisplayed = false;
+                    serialPort.ReadTimeout = 100;
+                    SendCommand(StringTable.GetString(162385));
+                    string text2 = ((char)serialPort.ReadByte()).ToString();
+                    while (!text2.Contains(StringTable.GetString(162390)) && !text2.Contains(FeatureFlags.GetString2(448)) && text2.Length < 20)
+                    {
+                        text2 += ((char)serialPort.ReadByte()).ToString();
+                    }
+                    serialPort.BaudRate = 115200;
+                    serialPort.ReadTimeout = 100;
+                    text2 = ((char)serialPort.ReadByte()).ToString();
+                    while (!text2.Contains(FeatureFlags.GetString2(1000)) && text2.Length < 20)
+                    {
+                        text2 += ((char)serialPort.ReadByte()).ToString();
+                    }
+                    SendAndReceive("", blnShowInLog: false);
+                }
+                serialPort.ReadTimeout = 2000;
+                string text3 = "";
+                text3 = SendAndReceive(FeatureFlags.GetString2(4052), blnShowInLog: true);
+                text3 = SendAndReceive(StringTable.GetString(162439), blnShowInLog: true);
+                text3 = SendAndReceive(StringTable.GetString(162487), blnShowInLog: true);
+                text3 = SendAndReceive(StringTable.GetString(162503), blnShowInLog: true);
+                text3 = SendAndReceive(StringTable.GetString(162513), blnShowInLog: true);
+                SendCommand(StringTable.GetString(162521));
+                // Polls without sleeping until Begin or closing sets stopRequested. Each non-empty
+                // chunk is stamped with milliseconds since the port opened.
+                while (!stopRequested)
+                {
+                    text3 = serialPort.ReadExisting();
+                    if (text3 != "")
+                    {
+                        logText = logText + string.Format(StringTable.GetString(162551), TraceLogger.ElapsedMillis() - num) + text3;
+                    }
+                    logDisplayed = false;
+                }
+                logDisplayed = false;
+            }
+            catch (Exception ex)
+            {
+                logText = logText + ex.Message + Environment.NewLine;
+                logDisplayed = false;
+            }
+            finally
+            {
+                // Close has its own try so that an exception there cannot skip clearing
+                // operationInProgress.
+                try
+                {
+                    serialPort.Close();
+                }
+                catch (Exception)
+                {
+                }
+            }
+            // Clearing this lets Begin start a new run and ends the wait in FormClosing.
+            operationInProgress = false;
+        }
+
+        private string SendAndReceive(string e, bool blnShowInLog)
+        {
+            string text = default;
+            SendCommand(e);
+            if (blnShowInLog)
+            {
+                logText = logText + StringTable.GetString(162569) + e + Environment.NewLine;
+            }
+            logDisplayed = false;
+            text = ReadResponse();
+            if (blnShowInLog)
+            {
+                logText = logText + StringTable.GetString(162596) + text + Environment.NewLine + Environment.NewLine;
+            }
+            logDisplayed = false;
+            return text;
+        }
+
+        private void buttonBegin_Click(object e, EventArgs s)
+        {
+            // The same button starts a run or, while one is in progress, asks it to stop.
+            if (!operationInProgress)
+            {
+                operationInProgress = true;
+                stopRequested = false;
+                if (interfaceType == 4 || interfaceType == 5)
+                {
+                    // A failed test only shows the prompt. The worker still starts after it
+                    // closes.
+                    if (!DeviceLink2.TestSerialPort(portName, baudRate))
+                    {
+                        CountdownPrompt prompt = new CountdownPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66580)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66584)), true, 0);
+                        prompt.ShowDialog();
+                    }
+                }
+                new Thread(MonitorWorker).Start();
+            }
+            else
+            {
+                stopRequested = true;
+            }
+        }
+
+        private void SerialMonitorForm_FormClosing(object e, FormClosingEventArgs s)
+        {
+            stopRequested = true;
+            // Waits at most 100 × 100 ms = 10 s for the worker to clear operationInProgress after
+            // asking it to stop. When the count runs out, the form closes anyway.
+            for (int num = 100; operationInProgress && num > 0; num--)
+            {
+                Thread.Sleep(100);
+            }
+        }
+    }
+}
