@@ -106,7 +106,7 @@ namespace Devices
         {
             if (this.Refreshed != null)
             {
-                this.Refreshed(this, new x.ha());
+                this.Refreshed(this, new Notifications.StatusEventArgs());
             }
 
             if (!TraceLogger.IsActive)
@@ -122,7 +122,7 @@ namespace Devices
         {
             if (this.StatusChanged != null)
             {
-                this.StatusChanged(this, new y.SampleEventArgs(connected));
+                this.StatusChanged(this, new FlagEvents.FlagEventArgs(connected));
             }
 
             // Setting colour 19 to black gives it zero blue, which the next RaiseRefreshed reads
@@ -137,7 +137,7 @@ namespace Devices
         {
             if (ErrorRaised != null)
             {
-                ErrorRaised(this, new z.LogEventArgs(false, message, ""));
+                ErrorRaised(this, new MessageEvents.MessageEventArgs(false, message, ""));
             }
         }
 
@@ -149,7 +149,7 @@ namespace Devices
         {
             if (this.MessageReceived != null && this.IsOperational())
             {
-                MessageReceived(this, new z.LogEventArgs(success, message, detail));
+                MessageReceived(this, new MessageEvents.MessageEventArgs(success, message, detail));
             }
         }
 

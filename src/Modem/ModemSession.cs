@@ -178,7 +178,7 @@ identification=command.GetValue();
 }
 }
 // Faults are read only while connected. The 100 ms pause comes before the fault request.
-if(connectionState==af.ConnectionState.Connected)
+if(connectionState==af.ConnectionState.ReadFaults)
 {
 System.Threading.Thread.Sleep(100);
 if(useAlternateFaults) {

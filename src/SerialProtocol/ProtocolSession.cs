@@ -393,7 +393,7 @@ namespace SerialProtocol
         }
 
         /// <summary>
-        /// Connects, then reads support flags and identification values. With ConnectionState.None
+        /// Connects, then reads support flags and identification values. With ConnectionState.Live
         /// it starts the keep-alive and monitor threads and ends connected. With the fault-reading
         /// states it fills faultReadings and disconnects without setting isConnected.
         /// </summary>
@@ -406,7 +406,7 @@ namespace SerialProtocol
                     TraceLogger.AppendLog(FeatureFlags.GetString2(1292), 0);
                     TraceLogger.AppendLog(FeatureFlags.GetString2(2504) + EcuScanUtilities.ByteToHex(lastResponseCode), 0);
 
-                    if (connectionState == ConnectionState.None)
+                    if (connectionState == ConnectionState.Live)
                     {
                         // Before a live session, waits up to 500 ms so a set TraceLogger.IsDirty
                         // can abort early.
@@ -435,7 +435,7 @@ namespace SerialProtocol
                         throw new Exception(FeatureFlags.GetString2(144));
                     }
 
-                    if (connectionState == ConnectionState.None)
+                    if (connectionState == ConnectionState.Live)
                     {
                         Thread keepAliveThread = new Thread(new ThreadStart(KeepAliveLoop));
                         keepAliveThread.Priority = ThreadPriority.Highest;
@@ -605,7 +605,7 @@ namespace SerialProtocol
                         faultReadings = ReadEntries();
                     }
 
-                    if (connectionState == ConnectionState.ProbeAndReadFaults)
+                    if (connectionState == ConnectionState.ClearFaults)
                     {
                         Thread.Sleep(100);
                         ProbeDevice();
@@ -613,7 +613,7 @@ namespace SerialProtocol
                         faultReadings = ReadEntries();
                     }
 
-                    if (connectionState != ConnectionState.None)
+                    if (connectionState != ConnectionState.Live)
                     {
                         Disconnect(false);
                         return;

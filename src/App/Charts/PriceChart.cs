@@ -63,7 +63,7 @@ namespace App.Charts {
 
     // Set up the widget
     private void SetupWidget() {
-      if (fk.FeatureFlags.IsEnabled(2388)) {
+      if (Resources2.FeatureFlags.IsEnabled(2388)) {
         scrollBar = new HScrollBar();
         channelSelector = new ComboBox();
         plotPanel = new BufferedPanel();
@@ -80,41 +80,41 @@ namespace App.Charts {
         // The panel leaves a 24 px strip at the bottom for the scrollbar and selector, which are
         // 22 px high at Height - 24.
         plotPanel.Size = new Size(Width - 4, Height - 26);
-        plotPanel.Name = fk.FeatureFlags.GetString2(67912);
+        plotPanel.Name = Resources2.FeatureFlags.GetString2(67912);
         plotPanel.Paint += new PaintEventHandler(PlotPanel_Paint);
         plotPanel.MouseClick += new MouseEventHandler(PlotPanel_MouseClick);
         plotPanel.BackColor = Color.Black;
         Controls.Add(plotPanel);
         channelSelector.DropDownStyle = ComboBoxStyle.DropDownList;
         channelSelector.FlatStyle = FlatStyle.Flat;
-        channelSelector.Font = new Font(fk.FeatureFlags.GetString2(66032), 8f, FontStyle.Regular, GraphicsUnit.Point, 204);
+        channelSelector.Font = new Font(Resources2.FeatureFlags.GetString2(66032), 8f, FontStyle.Regular, GraphicsUnit.Point, 204);
         channelSelector.FormattingEnabled = true;
         dn.ChannelSet channels = TraceLogger.CurrentRecord();
         // Entry 0 is the time plot; each later entry is a channel name, in channel order.
-        channelSelector.Items.Add(LocalizedTextLoader.GetTextTableValue(fk.FeatureFlags.GetString2(66676)));
+        channelSelector.Items.Add(LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(66676)));
         channelSignature = "";
         if (channels != null) {
           for (int i = 0; i < channels.Names.Count; i++) {
             channelSelector.Items.Add(channels.Names[i]);
             // The concatenated names form a signature that DrawGraph compares against to detect a
             // changed channel list.
-            channelSignature = channelSignature + channels.Names[i] + fk.FeatureFlags.GetString2(67916);
+            channelSignature = channelSignature + channels.Names[i] + Resources2.FeatureFlags.GetString2(67916);
           }
         }
 
         channelSelector.SelectedIndex = 0;
         channelSelector.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
         channelSelector.Location = new Point(Width - 197, Height - 24);
-        channelSelector.Name = fk.FeatureFlags.GetString2(67920);
+        channelSelector.Name = Resources2.FeatureFlags.GetString2(67920);
         channelSelector.Size = new Size(195, 22);
         channelSelector.BackColor = Color.FromArgb(248, 248, 168);
         channelSelector.TabIndex = 2;
-        channelSelector.Tag = fk.FeatureFlags.GetString2(66676);
+        channelSelector.Tag = Resources2.FeatureFlags.GetString2(66676);
         channelSelector.SelectedIndexChanged += new EventHandler(ChannelSelector_SelectedIndexChanged);
         Controls.Add(channelSelector);
         scrollBar.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
         scrollBar.Location = new Point(2, Height - 24);
-        scrollBar.Name = fk.FeatureFlags.GetString2(67924);
+        scrollBar.Name = Resources2.FeatureFlags.GetString2(67924);
         // The scrollbar stops short of the 195 px selector at Width - 197. For example, at Width
         // 600 the scrollbar spans 2 to 401 and the selector spans 403 to 598.
         scrollBar.Size = new Size(Width - 201, 22);
@@ -136,7 +136,7 @@ namespace App.Charts {
     // Remarks:
     //     Doesn't have effect, if the plot is visible as a whole.
     public override void ScrollIncrease(bool large) {
-      if (fk.FeatureFlags.IsEnabled(2392)) {
+      if (Resources2.FeatureFlags.IsEnabled(2392)) {
       }
       else {
         if (!scrollBar.Visible) {
@@ -176,7 +176,7 @@ namespace App.Charts {
     // Remarks:
     //     Doesn't have effect, if the plot is visible as a whole.
     public override void ScrollDescrease(bool large) {
-      if (fk.FeatureFlags.IsEnabled(2396)) {
+      if (Resources2.FeatureFlags.IsEnabled(2396)) {
       }
       else {
         if (!scrollBar.Visible) {
@@ -212,12 +212,12 @@ namespace App.Charts {
     //   g:
     //     The graphics handle
     private void DrawGraph(Graphics g) {
-      if (fk.FeatureFlags.IsEnabled(2400)) {
+      if (Resources2.FeatureFlags.IsEnabled(2400)) {
         dn.ChannelSet channels = TraceLogger.CurrentRecord();
         string signature = "";
         if (channels != null) {
           for (int i = 0; i < channels.Names.Count; i++) {
-            signature = signature + channels.Names[i] + fk.FeatureFlags.GetString2(67916);
+            signature = signature + channels.Names[i] + Resources2.FeatureFlags.GetString2(67916);
           }
         }
 
@@ -228,13 +228,13 @@ namespace App.Charts {
         if (signature != channelSignature) {
           string selectedName = EcuScanUtilities.ToStringOrEmpty(channelSelector.SelectedItem);
           channelSelector.Items.Clear();
-          channelSelector.Items.Add(LocalizedTextLoader.GetTextTableValue(fk.FeatureFlags.GetString2(66676)));
+          channelSelector.Items.Add(LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(66676)));
           channelSignature = "";
           int selectedIndex = 0;
           if (channels != null) {
             for (int j = 0; j < channels.Names.Count; j++) {
               channelSelector.Items.Add(channels.Names[j]);
-              channelSignature = channelSignature + channels.Names[j] + fk.FeatureFlags.GetString2(67916);
+              channelSignature = channelSignature + channels.Names[j] + Resources2.FeatureFlags.GetString2(67916);
               if (channels.Names[j] == selectedName) {
                 selectedIndex = j;
               }
@@ -425,32 +425,32 @@ namespace App.Charts {
           }
 
           Font tinyFont = AppSettings.TinyFont();
-          int tinyHeight = (int)g.MeasureString(fk.FeatureFlags.GetString2(67928), tinyFont).Height;
+          int tinyHeight = (int)g.MeasureString(Resources2.FeatureFlags.GetString2(67928), tinyFont).Height;
           StringFormat farFormat = new StringFormat();
           farFormat.Alignment = StringAlignment.Far;
           for (int n = 0; n < scales.Count; n++) {
             SolidBrush axisBrush = new SolidBrush(colors[n]);
             int labelY;
             for (labelY = (int)(plotHeight + 4f); (float)labelY > 4f; labelY -= tel1000ms) {
-              string format = fk.FeatureFlags.GetString2(67932);
+              string format = Resources2.FeatureFlags.GetString2(67932);
               double value = decimal.ToSingle(minimums[n]) + (plotHeight + 4f - (float)labelY) / scales[n];
               // Later checks override earlier ones, so the format for the largest magnitude
               // exceeded is the one used.
               if (Math.Abs(value) > 10.0) {
-                format = fk.FeatureFlags.GetString2(67936);
+                format = Resources2.FeatureFlags.GetString2(67936);
               }
 
               if (Math.Abs(value) > 100.0) {
-                format = fk.FeatureFlags.GetString2(67940);
+                format = Resources2.FeatureFlags.GetString2(67940);
               }
 
               if (Math.Abs(value) > 1000.0) {
-                format = fk.FeatureFlags.GetString2(3752);
+                format = Resources2.FeatureFlags.GetString2(3752);
               }
 
               // Labels are right-aligned just left of the plot edge. Each further unit axis is
               // raised by 10 px so that stacked labels for the same grid line do not overlap.
-              g.DrawString(string.Format(format, value) + fk.FeatureFlags.GetString2(44) + units[n], tinyFont, axisBrush, 58f, labelY - n * 10, farFormat);
+              g.DrawString(string.Format(format, value) + Resources2.FeatureFlags.GetString2(44) + units[n], tinyFont, axisBrush, 58f, labelY - n * 10, farFormat);
             }
           }
 
@@ -460,7 +460,7 @@ namespace App.Charts {
           // The legend is right-aligned inside the plot's right edge, one heading line per visible
           // channel, in channel order.
           float legendY = 9f;
-          int legendLineHeight = (int)g.MeasureString(fk.FeatureFlags.GetString2(67944), headingFont).Height;
+          int legendLineHeight = (int)g.MeasureString(Resources2.FeatureFlags.GetString2(67944), headingFont).Height;
           for (int k = 0; k < channels.Names.Count; k++) {
             if (channels.Visibility[k][scrollPosition]) {
               SolidBrush legendBrush = new SolidBrush(AppSettings.GetPaletteColor(k));
@@ -533,7 +533,7 @@ namespace App.Charts {
               // A time label is placed where the line crosses each vertical grid line at 100, 140,
               // 180 and so on. The record time is shown divided by 1000.
               if (x1 >= (float)nextTimeLabel && x0 < (float)nextTimeLabel) {
-                g.DrawString(string.Format(fk.FeatureFlags.GetString2(67940), (float)channels.Records[rec].Time / 1000.0), smallFont, textBrush, x1, plotHeight + 4f + 3f, centerFormat);
+                g.DrawString(string.Format(Resources2.FeatureFlags.GetString2(67940), (float)channels.Records[rec].Time / 1000.0), smallFont, textBrush, x1, plotHeight + 4f + 3f, centerFormat);
                 nextTimeLabel += 40;
               }
 
@@ -555,21 +555,21 @@ namespace App.Charts {
               // vertical line passes through the samples.
               if (!TraceLogger.IsEnabled && !((float)scrollRange <= x1 - zoom / 2f) && !((float)scrollRange >= x1 + zoom / 2f) && !((float)scrollRange < 60f)) {
                 decimal cursorValue = channels.Records[rec].Values[channel];
-                string cursorFormat = fk.FeatureFlags.GetString2(67932);
+                string cursorFormat = Resources2.FeatureFlags.GetString2(67932);
                 if (Math.Abs(cursorValue) > 10m) {
-                  cursorFormat = fk.FeatureFlags.GetString2(67936);
+                  cursorFormat = Resources2.FeatureFlags.GetString2(67936);
                 }
 
                 if (Math.Abs(cursorValue) > 100m) {
-                  cursorFormat = fk.FeatureFlags.GetString2(67940);
+                  cursorFormat = Resources2.FeatureFlags.GetString2(67940);
                 }
 
                 if (Math.Abs(cursorValue) > 1000m) {
-                  cursorFormat = fk.FeatureFlags.GetString2(3752);
+                  cursorFormat = Resources2.FeatureFlags.GetString2(3752);
                 }
 
                 SolidBrush valueBrush = new SolidBrush(AppSettings.GetPaletteColor(channel));
-                g.DrawString(string.Format(cursorFormat, cursorValue) + fk.FeatureFlags.GetString2(44) + channels.Units[channel], smallFont, valueBrush, x1 + 2f, y1, nearFormat);
+                g.DrawString(string.Format(cursorFormat, cursorValue) + Resources2.FeatureFlags.GetString2(44) + channels.Units[channel], smallFont, valueBrush, x1 + 2f, y1, nearFormat);
                 scrollRange = (int)x1;
                 cursorShown = true;
               }
@@ -595,7 +595,7 @@ namespace App.Charts {
     //   g:
     //     The graphics handle
     private void DrawXyGraph(Graphics g) {
-      if (fk.FeatureFlags.IsEnabled(2404)) {
+      if (Resources2.FeatureFlags.IsEnabled(2404)) {
         float plotWidth = g.VisibleClipBounds.Width - 60f - 4f;
         float plotHeight = g.VisibleClipBounds.Height - 20f - 4f;
         dn.ChannelSet channels = TraceLogger.CurrentRecord();
@@ -759,21 +759,21 @@ namespace App.Charts {
           SolidBrush axisBrush = new SolidBrush(colors[m]);
           int labelY;
           for (labelY = (int)(plotHeight + 4f); (float)labelY > 4f; labelY -= rowStep) {
-            string format = fk.FeatureFlags.GetString2(67932);
+            string format = Resources2.FeatureFlags.GetString2(67932);
             double value = decimal.ToSingle(minimums[m]) + (plotHeight + 4f - (float)labelY) / scales[m];
             if (Math.Abs(value) > 10.0) {
-              format = fk.FeatureFlags.GetString2(67936);
+              format = Resources2.FeatureFlags.GetString2(67936);
             }
 
             if (Math.Abs(value) > 100.0) {
-              format = fk.FeatureFlags.GetString2(67940);
+              format = Resources2.FeatureFlags.GetString2(67940);
             }
 
             if (Math.Abs(value) > 1000.0) {
-              format = fk.FeatureFlags.GetString2(3752);
+              format = Resources2.FeatureFlags.GetString2(3752);
             }
 
-            g.DrawString(string.Format(format, value) + fk.FeatureFlags.GetString2(44) + units[m], tinyFont, axisBrush, 58f, labelY - m * 10, farFormat);
+            g.DrawString(string.Format(format, value) + Resources2.FeatureFlags.GetString2(44) + units[m], tinyFont, axisBrush, 58f, labelY - m * 10, farFormat);
           }
         }
 
@@ -781,7 +781,7 @@ namespace App.Charts {
         farFormat = new StringFormat();
         farFormat.Alignment = StringAlignment.Far;
         float legendY = 9f;
-        int legendLineHeight = (int)g.MeasureString(fk.FeatureFlags.GetString2(67944), headingFont).Height;
+        int legendLineHeight = (int)g.MeasureString(Resources2.FeatureFlags.GetString2(67944), headingFont).Height;
         for (int n = 0; n < channels.Names.Count; n++) {
           if (channels.Visibility[n][scrollPosition]) {
             SolidBrush legendBrush = new SolidBrush(AppSettings.GetPaletteColor(n));
@@ -798,17 +798,17 @@ namespace App.Charts {
         // position.
         for (float offset = 0f; offset < plotWidth; offset += 40f) {
           float axisValue = decimal.ToSingle(xMinimum) + xStep * offset;
-          string axisFormat = fk.FeatureFlags.GetString2(67932);
+          string axisFormat = Resources2.FeatureFlags.GetString2(67932);
           if (Math.Abs(axisValue) > 10f) {
-            axisFormat = fk.FeatureFlags.GetString2(67936);
+            axisFormat = Resources2.FeatureFlags.GetString2(67936);
           }
 
           if (Math.Abs(axisValue) > 100f) {
-            axisFormat = fk.FeatureFlags.GetString2(67940);
+            axisFormat = Resources2.FeatureFlags.GetString2(67940);
           }
 
           if (Math.Abs(axisValue) > 1000f) {
-            axisFormat = fk.FeatureFlags.GetString2(3752);
+            axisFormat = Resources2.FeatureFlags.GetString2(3752);
           }
 
           g.DrawString(string.Format(axisFormat, axisValue), smallFont, textBrush, 60f + offset, plotHeight + 4f + 3f, centerFormat);
@@ -868,21 +868,21 @@ namespace App.Charts {
             }
 
             decimal cursorValue = channels.Records[recordIndex].Values[channel];
-            string cursorFormat = fk.FeatureFlags.GetString2(67932);
+            string cursorFormat = Resources2.FeatureFlags.GetString2(67932);
             if (Math.Abs(cursorValue) > 10m) {
-              cursorFormat = fk.FeatureFlags.GetString2(67936);
+              cursorFormat = Resources2.FeatureFlags.GetString2(67936);
             }
 
             if (Math.Abs(cursorValue) > 100m) {
-              cursorFormat = fk.FeatureFlags.GetString2(67940);
+              cursorFormat = Resources2.FeatureFlags.GetString2(67940);
             }
 
             if (Math.Abs(cursorValue) > 1000m) {
-              cursorFormat = fk.FeatureFlags.GetString2(3752);
+              cursorFormat = Resources2.FeatureFlags.GetString2(3752);
             }
 
             SolidBrush valueBrush = new SolidBrush(AppSettings.GetPaletteColor(channel));
-            g.DrawString(string.Format(cursorFormat, cursorValue) + fk.FeatureFlags.GetString2(44) + channels.Units[channel], cursorFont, valueBrush, x1 + 2f, y1, nearFormat);
+            g.DrawString(string.Format(cursorFormat, cursorValue) + Resources2.FeatureFlags.GetString2(44) + channels.Units[channel], cursorFont, valueBrush, x1 + 2f, y1, nearFormat);
             scrollRange = (int)x1;
             cursorShown = true;
           }

@@ -107,7 +107,7 @@ namespace App.Device
                 this.ErrorCount = 0;
                 // Live data starts after a 0.5 s pause. The pause is polled every 100 ms, so
                 // TraceLogger.IsDirty can abort it.
-                if (this.State == ConnectionState.LiveData)
+                if (this.State == ConnectionState.Live)
                 {
                     for (int i = 0; i < 5; i++)
                     {
@@ -491,7 +491,7 @@ namespace App.Device
                         // Only live-data sessions retry the wake-up. Fault reading and clearing
                         // force num to 1, so the decrement reaches 0 and the first failure ends
                         // Run.
-                        if (this.State != ConnectionState.LiveData)
+                        if (this.State != ConnectionState.Live)
                         {
                             num = 1;
                         }
@@ -575,7 +575,7 @@ namespace App.Device
                 }
                 // Fault sessions end here. Only live data keeps the port and starts the worker
                 // threads.
-                if (this.State != ConnectionState.LiveData)
+                if (this.State != ConnectionState.Live)
                 {
                     this.Finish(false);
                 }

@@ -124,7 +124,7 @@ namespace App.Serial
 				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(1292), 0);
 				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2736) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(ecuAddress), 0);
 				// The settle delay applies only to a normal connect, not to a fault read or clear.
-				if (connectionState == af.ConnectionState.Normal)
+				if (connectionState == af.ConnectionState.Live)
 				{
 					for (int i = 0; i < 5; i++)
 					{
@@ -150,7 +150,7 @@ namespace App.Serial
 				}
 				// Keep-alive and polling threads start only for a normal session. Fault read and
 				// clear runs disconnect below without starting them.
-				if (connectionState == af.ConnectionState.Normal)
+				if (connectionState == af.ConnectionState.Live)
 				{
 					System.Threading.Thread thread = new System.Threading.Thread(KeepAliveLoop);
 					thread.Priority = System.Threading.ThreadPriority.Highest;
@@ -186,7 +186,7 @@ namespace App.Serial
 					System.Threading.Thread.Sleep(100);
 					faultCodes = ReadTags();
 				}
-				if (connectionState != af.ConnectionState.Normal)
+				if (connectionState != af.ConnectionState.Live)
 				{
 					Disconnect(false);
 					return;

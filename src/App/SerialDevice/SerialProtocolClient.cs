@@ -56,7 +56,7 @@ namespace App.SerialDevice
             try
             {
                 ErrorCount = 0;
-                if (State == ConnectionState.Monitor)
+                if (State == ConnectionState.Live)
                 {
                     // An IsDirty abort throws message 144. The catch turns this into the localized
                     // cancel text and reports it to Disconnect as user-cancelled.
@@ -167,7 +167,7 @@ namespace App.SerialDevice
                 int value = 6;
                 int value2 = 130;
                 int num = 200;
-                if (State != ConnectionState.Monitor)
+                if (State != ConnectionState.Live)
                 {
                     value = 1;
                 }
@@ -313,12 +313,12 @@ namespace App.SerialDevice
                     keepAliveInterval = 46;
                 }
                 TraceLogger.AppendLog(FeatureFlags.GetString2(272), 1);
-                if (State == ConnectionState.ReadChannels)
+                if (State == ConnectionState.ReadFaults)
                 {
                     Thread.Sleep(200);
                     Faults = GetChannels();
                 }
-                if (State == ConnectionState.ProbeAndReadChannels)
+                if (State == ConnectionState.ClearFaults)
                 {
                     Thread.Sleep(100);
                     ProbeDevice();
@@ -327,7 +327,7 @@ namespace App.SerialDevice
                 }
                 // Only Monitor keeps the link open; the other states end the session after the
                 // reads above.
-                if (State != ConnectionState.Monitor)
+                if (State != ConnectionState.Live)
                 {
                     EndSession(false);
                     return;

@@ -3,7 +3,7 @@ using System.IO.Ports;
 using System.Net.Sockets;
 using System.Threading;
 using App.Diagnostics2;
-using fk;
+using Resources2;
 using o;
 using Preferences;
 

@@ -4,7 +4,7 @@ using System.Net.Sockets;
 using System.Threading;
 using App.Diagnostics2;
 using EcuDiagnostics.Support;
-using fk;
+using Resources2;
 using i;
 using Preferences;
 

@@ -742,11 +742,11 @@ namespace Diagnostics.Ui
 			}
 			AppSettings.SetGroup(group,channelIds.ToArray());
 		}
-		void OnSampleReceived(object sender,y.SampleEventArgs e)
+		void OnSampleReceived(object sender,FlagEvents.FlagEventArgs e)
 		{
 			try
 			{
-				this.Invoke(new InvokeHandler(StopScan),e.arm());
+				this.Invoke(new InvokeHandler(StopScan),e.Flag());
 			}
 			catch(Exception)
 			{

@@ -22,7 +22,7 @@ namespace Diagnostics.Ui
 {
     public partial class MainForm : Form
     {
-        private void OnStatusReceived(object obj, z.LogEventArgs e)
+        private void OnStatusReceived(object obj, MessageEvents.MessageEventArgs e)
         {
             if (FeatureFlags.IsEnabled(2116))
             {
@@ -33,14 +33,14 @@ namespace Diagnostics.Ui
             try
             {
                 // A non-empty text goes to BroadcastMessage, with the extra heading chosen by
-                // arq(). An empty one sends only arr() to WriteToReaders.
-                if (e.ars() != "")
+                // Success(). An empty one sends only Message() to WriteToReaders.
+                if (e.Detail() != "")
                 {
-                    Invoke(new StatusUpdateHandler(BroadcastMessage), e.arr(), e.arq() ? Localization.LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)) : "", e.ars());
+                    Invoke(new StatusUpdateHandler(BroadcastMessage), e.Message(), e.Success() ? Localization.LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)) : "", e.Detail());
                 }
                 else
                 {
-                    Invoke(new ReadingUpdateHandler(WriteToReaders), e.arr());
+                    Invoke(new ReadingUpdateHandler(WriteToReaders), e.Message());
                 }
             }
             catch (Exception)

@@ -6,7 +6,7 @@ using ag;
 using dh;
 using dk;
 using dm;
-using fk;
+using Resources2;
 using Localization;
 using Preferences;
 using App.Diagnostics2;
@@ -163,7 +163,7 @@ namespace Modem.Protocol
                             if (command.bmv == 10455) { asq = command.bnc(); }
                         }
                         // Stored codes are read only while connected, after a 200 ms pause.
-                        if (aub == ConnectionState.Connected)
+                        if (aub == ConnectionState.ReadFaults)
                         {
                             Thread.Sleep(200);
                             entry.bkn = ReadStoredMessages();

@@ -161,12 +161,12 @@ namespace App.Device.Session
 							entry.SetValue(this.DecodeReply(entry.Commands[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 						}
 					}
-					if (this.SessionMode == ConnectionState.ReadingFaults)
+					if (this.SessionMode == ConnectionState.ReadFaults)
 					{
 						Thread.Sleep(200);
 						this.FaultReadings = this.ReadValues();
 					}
-					if (this.SessionMode == ConnectionState.ClearingFaults)
+					if (this.SessionMode == ConnectionState.ClearFaults)
 					{
 						Thread.Sleep(100);
 						this.PrepareDevice();

@@ -1,0 +1,4 @@
+namespace ab
+{
+    public delegate void ModuleStateHandler(object sender, FlagEvents.FlagEventArgs e);
+}

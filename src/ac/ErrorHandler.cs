@@ -1,0 +1,4 @@
+namespace ac
+{
+    public delegate void ErrorHandler(object sender, Notifications.StatusEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace ad
+{
+    public delegate void ProgressHandler(object sender, MessageEvents.MessageEventArgs e);
+}
