@@ -11,11 +11,6 @@ namespace Diagnostics.Ui
     using System.Threading;
     using System.Windows.Forms;
     using Windows.Foundation;
-    using Windows.Foundation.Collections;
-    using Windows.Foundation.Diagnostics;
-    using Windows.Foundation.Metadata;
-    using Windows.UI;
-    using Windows.UI.Popups;
     using Core;
     using App.Sync;
     using App.Patching;
