@@ -55,6 +55,21 @@ namespace CodeEntry
     private Panel digitPanel;
     private TableLayoutPanel buttonLayout;
 
+    /// <summary>
+    /// Shows the first digitCount boxes, each offering the hex digits.
+    /// </summary>
+    public CodeEntryForm(int digitCount)
+    {
+      this.InitializeComponent();
+      this.digitCount = digitCount;
+      this.digitBoxes = new ComboBox[17] { this.comboBox1, this.comboBox2, this.comboBox3, this.comboBox4, this.comboBox5, this.comboBox6, this.comboBox7, this.comboBox8, this.comboBox9, this.comboBox10, this.comboBox11, this.comboBox12, this.comboBox13, this.comboBox14, this.comboBox15, this.comboBox16, this.comboBox17 };
+      for (int index = 0; index < this.digitBoxes.Length; ++index)
+      {
+        this.digitBoxes[index].Items.AddRange((object[]) this.hexDigits);
+        this.digitBoxes[index].Visible = index < digitCount;
+      }
+    }
+
     private void okButton_Click(object sender, EventArgs e)
     {
     }

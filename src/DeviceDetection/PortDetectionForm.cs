@@ -58,6 +58,23 @@ namespace DeviceDetection
         private Label statusLabel;
         private Button cancelButton;
         private Button okButton;
+        /// <summary>
+        /// The rates are those DeviceLink2 tries (115200, 38400, 9600), and index 3 is its byte
+        /// echo check at 38400.
+        /// </summary>
+        public PortDetectionForm()
+        {
+            this.InitializeComponent();
+            this.resultKinds = new List<int>();
+            this.resultPorts = new List<string>();
+            this.resultBaudRates = new List<int>();
+            this.baudRates = new int[] { 115200, 38400, 9600, 38400 };
+            this.portCandidates = new List<string>();
+            this.portDescriptions = new List<string>();
+            this.comPorts = new List<string>();
+            this.comDescriptions = new List<string>();
+            new Thread(new ThreadStart(this.DetectDevices)).Start();
+        }
         private void cancelButton_Click(object sender, EventArgs e)
         {
             // Closing raises FormClosing, which requests cancellation of the running detection.

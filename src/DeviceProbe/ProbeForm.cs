@@ -72,6 +72,31 @@ namespace DeviceProbe
         private System.Windows.Forms.Timer refreshTimer;
 
         /// <summary>
+        /// Type 1 is the raw interface and gets the speed test; 7, 13 and 15 are the STN-type
+        /// adaptors; every other type gets the ELM check.
+        /// </summary>
+        public ProbeForm(string portName, int baudRate, int interfaceType)
+        {
+            InitializeComponent();
+            this.portName = portName;
+            this.baudRate = baudRate;
+            this.interfaceType = interfaceType;
+            receivedBuffer = new StringBuilder();
+            if (interfaceType == 1)
+            {
+                new System.Threading.Thread(RunSpeedTest).Start();
+            }
+            else if (interfaceType == 7 || interfaceType == 13 || interfaceType == 15)
+            {
+                new System.Threading.Thread(ProbeStnInterface).Start();
+            }
+            else
+            {
+                new System.Threading.Thread(ProbeElmInterface).Start();
+            }
+        }
+
+        /// <summary>
         /// Opens one transport: TCP for types 9, 10 and 12, BLE when portName starts with "B?",
         /// serial otherwise. It then sends the AT setup set and logs a compatibility verdict.
         /// Errors go to the log and every transport is closed in finally.

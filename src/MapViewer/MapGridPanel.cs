@@ -35,7 +35,7 @@ namespace MapViewer
         private Label yLabel;
         private Label zLabel;
 
-        public MapGridPanel()
+        public MapGridPanel(int _windownumber)
         {
             useColors = true; // uso colori
             channelListSnapshot = "";
@@ -43,6 +43,7 @@ namespace MapViewer
             rowCount = 16;
             rows = new List<MapRowData>();
             lastRenderedText = "";
+            scrollPosition = _windownumber; // indice della finestra
             InitializeProgram();
         }
 
@@ -233,6 +234,12 @@ namespace MapViewer
                 xChannelComboBox.SelectedIndex = 0;
                 yChannelComboBox.SelectedIndex = 0;
                 zChannelComboBox.SelectedIndex = 0;
+            }
+            // Row 0 holds the X breakpoints, rows 1..rowCount the map; ClearMap and UpdateMap
+            // write into them.
+            for (int i = 0; i < rowCount + 1; i++)
+            {
+                rows.Add(new MapRowData());
             }
             mapGrid.DataSource = rows;
 

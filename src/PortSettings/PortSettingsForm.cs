@@ -129,6 +129,82 @@ namespace PortSettings {
         RadioButton debugModeOffRadioButton;
 
         /// <summary>
+        /// Fills the lists and loads the saved settings into the controls, so that OK saves them
+        /// back unchanged unless edited. The interface combos list AppSettings.Options, which the
+        /// handlers look names up in. Selecting an interface presets its speed and address, so the
+        /// saved ones are set after it; the saved port is selected by FillPortLists.
+        /// </summary>
+        public PortSettingsForm() {
+            InitializeComponent();
+            languageComboBox.Items.Clear();
+            secondaryLanguageComboBox.Items.Clear();
+
+            foreach (string language in LocalizedTextLoader.GetSecondaryKeys()) {
+                languageComboBox.Items.Add(language);
+                secondaryLanguageComboBox.Items.Add(language);
+            }
+
+            languageComboBox.SelectedItem = AppSettings.PrimaryText();
+            secondaryLanguageComboBox.SelectedItem = AppSettings.SecondaryText();
+            primaryInterfaceComboBox.Items.Clear();
+            secondaryInterfaceComboBox.Items.Clear();
+            primaryInterfaceComboBox.Items.AddRange(AppSettings.Options);
+            secondaryInterfaceComboBox.Items.AddRange(AppSettings.Options);
+            primaryInterfaceComboBox.SelectedItem = AppSettings.Options[AppSettings.GetSlotValue(0)];
+            secondaryInterfaceComboBox.SelectedItem = AppSettings.Options[AppSettings.GetSlotValue(1)];
+            primarySpeedComboBox.SelectedItem = AppSettings.GetSlotSpeed(0).ToString();
+            secondarySpeedComboBox.SelectedItem = AppSettings.GetSlotSpeed(1).ToString();
+
+            if (AppSettings.GetSlotName(0).StartsWith(FeatureFlags.GetString2(4448)))
+                primaryAddressTextBox.Text = AppSettings.GetSlotName(0).Substring(FeatureFlags.GetString2(4448).Length);
+
+            if (AppSettings.GetSlotName(1).StartsWith(FeatureFlags.GetString2(4448)))
+                secondaryAddressTextBox.Text = AppSettings.GetSlotName(1).Substring(FeatureFlags.GetString2(4448).Length);
+
+            autoSaveCheckBox.Checked = AppSettings.AlarmEnabled();
+            timeoutComboBox.SelectedIndex = AppSettings.Selection();
+            connectedCheckBox.Checked = AppSettings.IsConnected();
+            levelComboBox.SelectedIndex = AppSettings.Level();
+            autoConnectCheckBox.Checked = AppSettings.AutoConnect();
+            hiddenOnRadioButton.Checked = AppSettings.IsHidden();
+            hiddenOffRadioButton.Checked = !AppSettings.IsHidden();
+            lockedOnRadioButton.Checked = AppSettings.IsLocked();
+            lockedOffRadioButton.Checked = !AppSettings.IsLocked();
+            debugModeOnRadioButton.Checked = AppSettings.IsDebugMode();
+            debugModeOffRadioButton.Checked = !AppSettings.IsDebugMode();
+            tracedOnRadioButton.Checked = AppSettings.IsTraced();
+            tracedOffRadioButton.Checked = !AppSettings.IsTraced();
+            compactOnRadioButton.Checked = AppSettings.IsCompact();
+            compactOffRadioButton.Checked = !AppSettings.IsCompact();
+            footerComboBox.SelectedItem = AppSettings.Footer();
+            descriptionTextBox.Text = AppSettings.PrimaryDelimiter();
+            summaryTextBox.Text = AppSettings.Summary();
+
+            Panel[] palettePanels = { palette0Panel, palette1Panel, palette2Panel, palette3Panel, palette4Panel, palette5Panel, palette6Panel, palette7Panel,
+                palette8Panel, palette9Panel, palette10Panel, palette11Panel, palette12Panel, palette13Panel, palette14Panel, palette15Panel };
+
+            for (int i = 0; i < palettePanels.Length; i++)
+                palettePanels[i].BackColor = AppSettings.GetPaletteColor(i);
+
+            backColorPanel.BackColor = AppSettings.BackColor();
+            gridColorPanel.BackColor = AppSettings.GridColor();
+            lineWidthComboBox.SelectedItem = AppSettings.LineWidth().ToString();
+            tinyFontSampleLabel.Font = AppSettings.TinyFont();
+            tinyFontSampleLabel.Text = EcuScanUtilities.DescribeFont(tinyFontSampleLabel.Font);
+            smallFontSampleLabel.Font = AppSettings.SmallFont();
+            smallFontSampleLabel.Text = EcuScanUtilities.DescribeFont(smallFontSampleLabel.Font);
+            smallFontSampleLabel.ForeColor = AppSettings.TextColor();
+            smallFontSampleLabel.BackColor = backColorPanel.BackColor;
+            headingFontSampleLabel.Font = AppSettings.HeadingFont();
+            headingFontSampleLabel.Text = EcuScanUtilities.DescribeFont(headingFontSampleLabel.Font);
+            titleFontSampleLabel.Font = AppSettings.TitleFont();
+            titleFontSampleLabel.Text = EcuScanUtilities.DescribeFont(titleFontSampleLabel.Font);
+            subtitleFontSampleLabel.Font = AppSettings.SubtitleFont();
+            subtitleFontSampleLabel.Text = EcuScanUtilities.DescribeFont(subtitleFontSampleLabel.Font);
+            ApplyLocalizedTexts();
+        }
+
+        /// <summary>
         /// Only the small font takes a colour. Its ForeColor is saved as TextColor on OK.
         /// </summary>
         void SmallFontButtonClick(object sender, EventArgs e) {

@@ -45,9 +45,14 @@ namespace Prompts
 		private Button buttonStop;
 		private Panel panelButtons;
 
-		public CountdownPrompt()
+		public CountdownPrompt(string message1, string message2, string message3, bool closeOnKeyPress, int autoCloseTimeMS)
 		{
 			this.InitializeComponent();
+			// The designer sizes are kept, so an over-wide line shrinks from them.
+			primaryFontSize = labelPrimary.Font.Size;
+			secondaryFontSize = labelSecondary.Font.Size;
+			tertiaryFontSize = labelTertiary.Font.Size;
+			this.DisplayPrompt(message1, message2, message3, closeOnKeyPress, autoCloseTimeMS);
 		}
 
 		// // // // // // // // // // // // // // // // // // // // // // // // // // // // 

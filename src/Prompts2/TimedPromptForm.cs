@@ -44,6 +44,16 @@ namespace Prompts2
 		private DataGridViewTextBoxColumn nameColumn;
 		private DataGridViewTextBoxColumn valueColumn;
 
+		public TimedPromptForm(string header, string detail, string footer, bool closeOnKeyPress, int autoCloseTimeMs)
+		{
+			InitializeComponent();
+			// The designer sizes are kept, so an over-wide line shrinks from them.
+			headerFontSize = headerLabel.Font.Size;
+			detailFontSize = detailLabel.Font.Size;
+			footerFontSize = footerLabel.Font.Size;
+			ApplyMessage(header, detail, footer, closeOnKeyPress, autoCloseTimeMs);
+		}
+
 		private void OnFormKeyUp(object sender, KeyEventArgs e)
 		{
 			// Alt and Ctrl combinations are left alone. Escape only flags the dismissal, and the

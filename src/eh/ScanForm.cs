@@ -98,6 +98,19 @@
 					private System.Windows.Forms.ImageList imageList;
 					private System.Windows.Forms.Panel pdfPanel;
 					/// <summary>
+					/// readFaults is the caller's licence state. The lists and the loader are made
+					/// before the scan thread starts, which needs them.
+					/// </summary>
+					public ScanForm(bool readFaults)
+					{
+						InitializeComponent();
+						this.readFaults = readFaults;
+						faultyEntries = new System.Collections.Generic.List<dh.ListEntry>();
+						foundKeys = new System.Collections.Generic.List<string>();
+						dataLoader = new App.Data.DataLoader();
+						new System.Threading.Thread(new System.Threading.ThreadStart(ScanAll)).Start();
+					}
+					/// <summary>
 					/// This runs on the UI thread through Invoke at the end of a scan. The bar and
 					/// progressValue are both reset to 0, because the timer only raises the bar.
 					/// The clear button appears only if some unit reported faults.

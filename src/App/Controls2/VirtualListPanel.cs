@@ -39,6 +39,23 @@ namespace App.Controls2
         private int auxValue;
 
         /// <summary>
+        /// The tick column is 20 px wide; OnPanelResize splits the rest and adds the rows.
+        /// </summary>
+        public VirtualListPanel()
+        {
+            columnWidths = new int[] { 20, 0, 0 };
+            checkBoxes = new List<IndexedCheckBox>();
+            nameLabels = new List<FixedLabel>();
+            valueLabels = new List<FixedLabel>();
+            separators = new List<Panel>();
+            selectedBackColor = Color.FromArgb(255, 255, 128);
+            normalBackColor = Color.White;
+            checkedForeColor = Color.Red;
+            uncheckedForeColor = Color.Navy;
+            InitializeComponent();
+        }
+
+        /// <summary>
         /// Controls are synced to the entries on every paint, so Invalidate() is the only refresh
         /// call the other methods need.
         /// </summary>
@@ -286,7 +303,7 @@ namespace App.Controls2
             // Slots are only ever added. After a shrink, the extra controls stay in the pool.
             if (previousRows < visibleRows)
             {
-                for (int row = previousRows - 1; row < visibleRows; row++)
+                for (int row = previousRows; row < visibleRows; row++)
                 {
                     int top = row * rowHeight;
                     checkBoxes.Add(new IndexedCheckBox());

@@ -38,9 +38,10 @@ namespace App.Details
         /// </summary>
         private int index;
 
-        public ItemDetailPanel()
+        public ItemDetailPanel(int index)
         {
             optionEnabled = true;
+            this.index = index;
             InitializeComponent();
         }
 

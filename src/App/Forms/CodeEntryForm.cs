@@ -14,6 +14,22 @@ namespace App.Forms
 {
     public class CodeEntryForm : Form
     {
+        /// <summary>
+        /// Shows the first digitCount boxes, each offering digitValues.
+        /// </summary>
+        public CodeEntryForm(string[] digitValues, int digitCount)
+        {
+            InitializeComponent();
+            this.digitValues = digitValues;
+            this.digitCount = digitCount;
+            digitBoxes = new ComboBox[] { digitBox1, digitBox2, digitBox3, digitBox4, digitBox5, digitBox6, digitBox7, digitBox8, digitBox9, digitBox10, digitBox11, digitBox12, digitBox13, digitBox14, digitBox15, digitBox16, digitBox17 };
+            for (int i = 0; i < digitBoxes.Length; i++)
+            {
+                digitBoxes[i].Items.AddRange(digitValues);
+                digitBoxes[i].Visible = i < digitCount;
+            }
+        }
+
         private void okButton_Click(object sender, EventArgs e)
         {
         }

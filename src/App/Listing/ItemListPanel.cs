@@ -53,6 +53,25 @@ namespace App.Listing
         private Color uncheckedForeColor;
 
         /// <summary>
+        /// The table gets its three columns here; OnPanelResize sizes them and adds the rows.
+        /// </summary>
+        public ItemListPanel()
+        {
+            this.checkBoxes = new List<IndexedCheckBox>();
+            this.nameLabels = new List<FixedLabel>();
+            this.titleLabels = new List<FixedLabel>();
+            this.selectedBackColor = Color.FromArgb(255, 255, 128);
+            this.normalBackColor = Color.White;
+            this.checkedForeColor = Color.Red;
+            this.uncheckedForeColor = Color.Navy;
+            InitializeComponent();
+            this.table.ColumnCount = 3;
+            this.table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 40));
+            this.table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 0));
+            this.table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 0));
+        }
+
+        /// <summary>
         /// A property is written only when it differs, because each write makes the child control
         /// repaint.
         /// </summary>
@@ -306,7 +325,7 @@ namespace App.Listing
                     int oldRowCount = this.table.RowCount;
                     this.table.RowCount = rowCount;
 
-                    for (int i = oldRowCount - 1; i < rowCount; i++)
+                    for (int i = oldRowCount; i < rowCount; i++)
                     {
                         this.table.RowStyles.Add(new RowStyle(SizeType.Absolute, this.rowHeight - 1));
 

@@ -67,6 +67,46 @@ namespace App.Prompts
 
         private FlowLayoutPanel buttonFlowPanel;
 
+        public PromptForm(string headline, string message, string footer, CommandEntry entry, SessionBase session)
+        {
+            InitializeComponent();
+            this.entry = entry;
+            this.session = session;
+            // The designer sizes are kept, so an over-wide line shrinks from them.
+            headlineFontSize = headlineLabel.Font.Size;
+            messageFontSize = messageLabel.Font.Size;
+            footerFontSize = footerLabel.Font.Size;
+            this.headline = headline;
+            this.message = message;
+            this.footer = footer;
+            animateDots = message.Equals(Localization.LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)));
+            headlineLabel.Text = headline;
+            messageLabel.Text = message;
+            footerLabel.Text = footer;
+            // One button per choice, showing the text after the four request indexes. The flow
+            // runs right to left, so the buttons are added last first and read in choice order.
+            for (int i = entry.Choices.Length - 1; i >= 0; i--)
+            {
+                Button button = new Button();
+                button.AutoSize = true;
+                button.BackColor = Color.WhiteSmoke;
+                button.Font = new Font(footerLabel.Font.FontFamily, 13.8f, FontStyle.Bold, GraphicsUnit.Point, 204);
+                button.ForeColor = Color.Navy;
+                button.ImageList = buttonImages;
+                button.ImageIndex = i;
+                button.Size = new Size(200, 52);
+                button.Tag = FeatureFlags.GetString2(72) + i.ToString();
+                button.Text = entry.Choices[i].Substring(4);
+                button.TextImageRelation = TextImageRelation.ImageBeforeText;
+                button.UseVisualStyleBackColor = false;
+                button.Click += OnOptionButtonClick;
+                buttonFlowPanel.Controls.Add(button);
+            }
+            headlineLabel.Location = new Point((messagePanel.Width - headlineLabel.Width) / 2, headlineLabel.Location.Y);
+            messageLabel.Location = new Point((messagePanel.Width - messageLabel.Width) / 2, messageLabel.Location.Y);
+            footerLabel.Location = new Point((messagePanel.Width - footerLabel.Width) / 2, footerLabel.Location.Y);
+        }
+
         private void OnKeyUp(object sender, KeyEventArgs args)
         {
             // Keys 1 to 8 pick choices 0 to 7. A number beyond the choice count is ignored by

@@ -71,7 +71,7 @@ namespace Device.Serial
                 {
                     for (int i = 0; i < 5; i++)
                     {
-                        if (prompt != null && prompt.EscapePressed())
+                        if (prompt != null && prompt.EscapePressed)
                         {
                             throw new Exception(FeatureFlags.GetString2(144));
                         }
@@ -111,7 +111,7 @@ namespace Device.Serial
                     {
                         for (int i = 0; i < 25; i++)
                         {
-                            if (prompt != null && prompt.EscapePressed()) { throw new Exception(FeatureFlags.GetString2(144)); }
+                            if (prompt != null && prompt.EscapePressed) { throw new Exception(FeatureFlags.GetString2(144)); }
                             Thread.Sleep(100);
                         }
                     }
@@ -121,7 +121,7 @@ namespace Device.Serial
                     {
                         for (int i = 0; i < 35; i++)
                         {
-                            if (prompt != null && prompt.EscapePressed()) { throw new Exception(FeatureFlags.GetString2(144)); }
+                            if (prompt != null && prompt.EscapePressed) { throw new Exception(FeatureFlags.GetString2(144)); }
                             Thread.Sleep(100);
                         }
                     }
@@ -147,7 +147,7 @@ namespace Device.Serial
                     TraceLogger.AppendLog(openError.Message, 1);
                     throw new Exception(FeatureFlags.GetString2(268));
                 }
-                if (prompt != null && prompt.EscapePressed())
+                if (prompt != null && prompt.EscapePressed)
                 {
                     throw new Exception(FeatureFlags.GetString2(144));
                 }
@@ -272,7 +272,7 @@ namespace Device.Serial
                         {
                             throw new Exception(FeatureFlags.GetString2(164));
                         }
-                        if (prompt != null && prompt.EscapePressed()) { throw new Exception(FeatureFlags.GetString2(144)); }
+                        if (prompt != null && prompt.EscapePressed) { throw new Exception(FeatureFlags.GetString2(144)); }
                         Thread.Sleep(2500);
                     }
                 }
@@ -282,7 +282,7 @@ namespace Device.Serial
                     SetConnection(false);
                     return;
                 }
-                if (prompt != null && prompt.EscapePressed()) { throw new Exception(FeatureFlags.GetString2(144)); }
+                if (prompt != null && prompt.EscapePressed) { throw new Exception(FeatureFlags.GetString2(144)); }
                 // Stopped is cleared before either thread starts, since both loops exit as soon as
                 // they see it set.
                 Thread keepAlive = new Thread(this.KeepAliveLoop);

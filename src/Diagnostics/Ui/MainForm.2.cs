@@ -818,7 +818,7 @@ namespace Diagnostics.Ui
 				{
 					return;
 				}
-				bool confirmed=confirmDialog.YesPressed();
+				bool confirmed=confirmDialog.YesPressed;
 				confirmDialog=null;
 				if(!confirmed)
 				{

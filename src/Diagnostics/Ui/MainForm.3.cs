@@ -340,7 +340,7 @@ namespace Diagnostics.Ui
 							text = AppSettings.Options[AppSettings.Mode()];
 						}
 						TraceLogger.IsCollecting = false;
-						this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), text, false, 0);
+						this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), text, false, 0);
 						bool flag8 = !TraceLogger.IsReady;
 						if (flag8)
 						{
@@ -507,7 +507,7 @@ namespace Diagnostics.Ui
 							{
 								TraceLogger.IsCollecting = false;
 								TraceLogger.IsDirty = false;
-								this.confirmDialog.ckj(text3, text4, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
+								this.confirmDialog.ShowPrompt(text3, text4, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
 								// Shared confirm pattern: clear both flags, show the prompt, then
 								// poll every 100 ms for up to 1200 rounds (about 120 s). Only
 								// IsCollecting counts as confirmation; IsDirty or a timeout both
@@ -532,7 +532,7 @@ namespace Diagnostics.Ui
 						{
 							TraceLogger.IsCollecting = false;
 							TraceLogger.IsDirty = false;
-							this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66728)), "", LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
+							this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66728)), "", LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
 							int num4 = 1200;
 							while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && num4 > 0)
 							{
@@ -552,7 +552,7 @@ namespace Diagnostics.Ui
 						{
 							TraceLogger.IsCollecting = false;
 							TraceLogger.IsDirty = false;
-							this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66732)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
+							this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66732)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
 							int num5 = 1200;
 							while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && num5 > 0)
 							{
@@ -569,7 +569,7 @@ namespace Diagnostics.Ui
 							Thread.Sleep(200);
 							TraceLogger.IsCollecting = false;
 							TraceLogger.IsDirty = false;
-							this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66736)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
+							this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66736)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
 							num5 = 1200;
 							while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && num5 > 0)
 							{
@@ -585,7 +585,7 @@ namespace Diagnostics.Ui
 							}
 						}
 						TraceLogger.IsCollecting = false;
-						this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66740)), false, 0);
+						this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66740)), false, 0);
 						bool flag46 = moduleId.StartsWith(StringTable.GetString(127445)) && protocolId == StringTable.GetString(127448);
 						if (flag46)
 						{
@@ -631,7 +631,7 @@ namespace Diagnostics.Ui
 									int i = 0;
 									while (i < 30)
 									{
-										bool flag52 = this.confirmDialog == null || this.confirmDialog.ckb();
+										bool flag52 = this.confirmDialog == null || this.confirmDialog.EscapePressed;
 										if (flag52)
 										{
 											base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
@@ -646,7 +646,7 @@ namespace Diagnostics.Ui
 								if (flag53)
 								{
 									TraceLogger.IsCollecting = false;
-									this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66580)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66584)), false, 0);
+									this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66580)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66584)), false, 0);
 									int num6 = 1200;
 									// Unlike the other confirm waits, IsDirty is neither cleared
 									// nor checked here, so only confirmation or the full 1200
@@ -664,7 +664,7 @@ namespace Diagnostics.Ui
 										return;
 									}
 									TraceLogger.IsCollecting = false;
-									this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66740)), false, 0);
+									this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66740)), false, 0);
 									DeviceLink2.ConnectDefaultSerial(true);
 									// Cancel window after connecting: 10 rounds (about 1 s), or 40
 									// (about 4 s) when Mode() is 5 or 10.
@@ -676,7 +676,7 @@ namespace Diagnostics.Ui
 									}
 									for (int j = 0; j < num7; j++)
 									{
-										bool flag56 = this.confirmDialog == null || this.confirmDialog.ckb();
+										bool flag56 = this.confirmDialog == null || this.confirmDialog.EscapePressed;
 										if (flag56)
 										{
 											base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
@@ -694,7 +694,7 @@ namespace Diagnostics.Ui
 							// 15 rounds of 100 ms, about 1.5 s, to cancel before connecting.
 							for (int k = 0; k < 15; k++)
 							{
-								bool flag58 = this.confirmDialog == null || this.confirmDialog.ckb();
+								bool flag58 = this.confirmDialog == null || this.confirmDialog.EscapePressed;
 								if (flag58)
 								{
 									base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
@@ -907,23 +907,23 @@ namespace Diagnostics.Ui
 				{
 					// Each open dialog keeps its current title and subtitle; only the message
 					// changes, with buttons off and progress 0.
-					string text = this.confirmDialog.ckf();
-					string text2 = this.confirmDialog.ckh();
-					this.confirmDialog.ckj(text, text2, message, false, 0);
+					string text = this.confirmDialog.PrimaryText;
+					string text2 = this.confirmDialog.SecondaryText;
+					this.confirmDialog.ShowPrompt(text, text2, message, false, 0);
 				}
 				bool flag3 = this.progressDialog != null;
 				if (flag3)
 				{
-					string text3 = this.progressDialog.cmb();
-					string text4 = this.progressDialog.cmd();
-					this.progressDialog.cmf(text3, text4, message, false, 0);
+					string text3 = this.progressDialog.GetHeaderText();
+					string text4 = this.progressDialog.GetDetailText();
+					this.progressDialog.ShowMessage(text3, text4, message, false, 0);
 				}
 				bool flag4 = this.detailDialog != null;
 				if (flag4)
 				{
-					string text5 = this.detailDialog.cnm();
-					string text6 = this.detailDialog.cno();
-					this.detailDialog.cnq(text5, text6, message, false, 0);
+					string text5 = this.detailDialog.GetHeadline();
+					string text6 = this.detailDialog.GetMessage();
+					this.detailDialog.ShowMessage(text5, text6, message, false, 0);
 				}
 			}
 		}
@@ -1097,17 +1097,17 @@ namespace Diagnostics.Ui
 			bool flag = this.confirmDialog != null;
 			if (flag)
 			{
-				this.confirmDialog.ckj(title, subtitle, message, showButtons, progress);
+				this.confirmDialog.ShowPrompt(title, subtitle, message, showButtons, progress);
 			}
 			bool flag2 = this.progressDialog != null;
 			if (flag2)
 			{
-				this.progressDialog.cmf(title, subtitle, message, showButtons, progress);
+				this.progressDialog.ShowMessage(title, subtitle, message, showButtons, progress);
 			}
 			bool flag3 = this.detailDialog != null;
 			if (flag3)
 			{
-				this.detailDialog.cnq(title, subtitle, message, showButtons, progress);
+				this.detailDialog.ShowMessage(title, subtitle, message, showButtons, progress);
 			}
 		}
 

@@ -356,7 +356,7 @@ namespace Diagnostics.Ui
                     // ShowDialog returns.
                     if (this.confirmDialog != null)
                     {
-                        if (this.confirmDialog.NoPressed() || this.confirmDialog.EscapePressed())
+                        if (this.confirmDialog.NoPressed || this.confirmDialog.EscapePressed)
                         {
                             TraceLogger.AppendLog(StringTable.GetString(128295), 1);
                             this.activeSession.auc(false);

@@ -686,7 +686,7 @@ namespace Diagnostics.Ui
                     {
                         return;
                     }
-                    bool confirmed = confirmDialog.YesPressed();
+                    bool confirmed = confirmDialog.YesPressed;
                     // The field is cleared right after reading the answer so the guard above lets
                     // the next request through, whether the answer was yes or no.
                     confirmDialog = null;
