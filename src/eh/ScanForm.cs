@@ -99,7 +99,7 @@
 					private System.Windows.Forms.Panel pdfPanel;
 					/// <summary>
 					/// readFaults is the caller's licence state. The lists and the loader are made
-					/// before the scan thread starts, which needs them.
+					/// here, before the scan needs them.
 					/// </summary>
 					public ScanForm(bool readFaults)
 					{
@@ -108,6 +108,14 @@
 						faultyEntries = new System.Collections.Generic.List<dh.ListEntry>();
 						foundKeys = new System.Collections.Generic.List<string>();
 						dataLoader = new App.Data.DataLoader();
+						Shown += new System.EventHandler(ScanForm_Shown);
+					}
+					/// <summary>
+					/// The scan starts once the window exists, because its end is handed to the
+					/// form through Invoke.
+					/// </summary>
+					private void ScanForm_Shown(object sender, System.EventArgs e)
+					{
 						new System.Threading.Thread(new System.Threading.ThreadStart(ScanAll)).Start();
 					}
 					/// <summary>
