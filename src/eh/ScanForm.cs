@@ -98,6 +98,27 @@
 					private System.Windows.Forms.ImageList imageList;
 					private System.Windows.Forms.Panel pdfPanel;
 					/// <summary>
+					/// readFaults is the caller's licence state. The lists and the loader are made
+					/// here, before the scan needs them.
+					/// </summary>
+					public ScanForm(bool readFaults)
+					{
+						InitializeComponent();
+						this.readFaults = readFaults;
+						faultyEntries = new System.Collections.Generic.List<dh.ListEntry>();
+						foundKeys = new System.Collections.Generic.List<string>();
+						dataLoader = new App.Data.DataLoader();
+						Shown += new System.EventHandler(ScanForm_Shown);
+					}
+					/// <summary>
+					/// The scan starts once the window exists, because its end is handed to the
+					/// form through Invoke.
+					/// </summary>
+					private void ScanForm_Shown(object sender, System.EventArgs e)
+					{
+						new System.Threading.Thread(new System.Threading.ThreadStart(ScanAll)).Start();
+					}
+					/// <summary>
 					/// This runs on the UI thread through Invoke at the end of a scan. The bar and
 					/// progressValue are both reset to 0, because the timer only raises the bar.
 					/// The clear button appears only if some unit reported faults.
