@@ -136,16 +136,16 @@ namespace Comms
 				for (int i = 0; i < pollEntries.Count; i++)
 				{
 					CommandEntry entry = pollEntries[i];
-					if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.Requests[0])))
+					if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
 					{
-						byte[] value = sortedList[EcuScanUtilities.BytesToHex(entry.Requests[0])];
-						entry.SetValue(ExtractField(value, entry.Format, entry.Start, entry.Length, entry.Factors, entry.Unit));
+						byte[] value = sortedList[EcuScanUtilities.BytesToHex(entry.Frames[0])];
+						entry.SetValue(ExtractField(value, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 					}
 					else
 					{
-						byte[] array = FindMatchingEntry(entry.Requests[0]);
-						entry.SetValue(ExtractField(array, entry.Format, entry.Start, entry.Length, entry.Factors, entry.Unit));
-						sortedList.Add(EcuScanUtilities.BytesToHex(entry.Requests[0]), array);
+						byte[] array = FindMatchingEntry(entry.Frames[0]);
+						entry.SetValue(ExtractField(array, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+						sortedList.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), array);
 					}
 					if (entry.Id == 10455)
 					{
@@ -382,7 +382,7 @@ namespace Comms
 			{
 				return;
 			}
-			byte[] current = entry.Requests[0];
+			byte[] current = entry.Frames[0];
 
 			// A request under 4 bytes cannot hold the two-character header split and the data
 			// below.
@@ -392,29 +392,29 @@ namespace Comms
 				ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), text);
 				return;
 			}
-			// Rebuilds Requests[1] from the latest values in Requests[0]. Byte j is in the field
+			// Rebuilds Frames[1] from the latest values in Frames[0]. Byte j is in the field
 			// when j-1 lies in [Start, Start+Length). There, bits set in the mask are cleared and
 			// the new bits ORed in. With mask "0F", current 0x5A and new 0x03: 0x5A & 0xF0 | 0x03
 			// = 0x53. Other bytes keep their current value, or 0 past its end.
-			for (int j = 2; j < entry.Requests[1].Length; j++)
+			for (int j = 2; j < entry.Frames[1].Length; j++)
 			{
 				byte value = 0;
 				if (current.Length > j)
 				{
 					value = current[j];
 				}
-				if (entry.Start <= j - 1 && entry.Start + entry.Length > j - 1)
+				if (entry.Offset <= j - 1 && entry.Offset + entry.Length > j - 1)
 				{
-					byte newBits = entry.Requests[1][j];
-					byte mask = byte.Parse(entry.Factors[0].Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
+					byte newBits = entry.Frames[1][j];
+					byte mask = byte.Parse(entry.Labels[0].Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
 					mask ^= 0xFF;
 					value &= mask;
 					value |= newBits;
 				}
-				entry.Requests[1][j] = value;
-				if (entry.Requests.Length > 2)
+				entry.Frames[1][j] = value;
+				if (entry.Frames.Length > 2)
 				{
-					entry.Requests[2][j] = value;
+					entry.Frames[2][j] = value;
 				}
 			}
 			// ReadLoop sees this flag, stops reading and clears isReading. The wait is about 1000
@@ -443,7 +443,7 @@ namespace Comms
 				catch (Exception)
 				{
 				}
-				string text4 = EcuScanUtilities.BytesToHex(entry.Requests[1]).Replace(FeatureFlags.GetString2(44), "");
+				string text4 = EcuScanUtilities.BytesToHex(entry.Frames[1]).Replace(FeatureFlags.GetString2(44), "");
 				// Characters 1–3 of the hex go with command 1416, and the rest follows as the data
 				// line. A hex string shorter than 4 characters throws here and ends in the failure
 				// report.
@@ -465,7 +465,7 @@ namespace Comms
 			if (!text7.EndsWith(FeatureFlags.GetString2(496)))
 				text7 = ReadLine();
 			// A third request array means the value is written a second time as its own frame.
-			if (entry.Requests.Length > 2)
+			if (entry.Frames.Length > 2)
 			{
 				WriteLine(FeatureFlags.GetString2(1420));
 				text7 = ReadLine();
@@ -488,7 +488,7 @@ namespace Comms
 				catch (Exception)
 				{
 				}
-				string text8 = EcuScanUtilities.BytesToHex(entry.Requests[2]).Replace(FeatureFlags.GetString2(44), "");
+				string text8 = EcuScanUtilities.BytesToHex(entry.Frames[2]).Replace(FeatureFlags.GetString2(44), "");
 				text5 = text8.Substring(1, 3);
 				text6 = text8.Substring(4);
 				text3 = SendCommand(FeatureFlags.GetString2(1416) + text5);
@@ -545,15 +545,15 @@ namespace Comms
 			try
 			{
 				byte[] array = new byte[0];
-				// The array returned is the stored Requests[0] of the last matching entry.
+				// The array returned is the stored Frames[0] of the last matching entry.
 				// ParseResponseLine keeps it refreshed. It is empty when none match.
 				foreach (CommandEntry item in adjustEntries)
 				{
-					if (EcuScanUtilities.BytesToHex(item.Requests[0]) == EcuScanUtilities.BytesToHex(request))
+					if (EcuScanUtilities.BytesToHex(item.Frames[0]) == EcuScanUtilities.BytesToHex(request))
 					{
 						try
 						{
-							array = item.Requests[0];
+							array = item.Frames[0];
 						}
 						catch (Exception)
 						{
@@ -620,7 +620,7 @@ namespace Comms
 					continue;
 				}
 				byte[] array = EcuScanUtilities.HexToBytes(line.Substring(item.ResponsePrefix.Length));
-				string text = ExtractField(array, item.Format, item.Start, item.Length, item.Factors, item.Unit);
+				string text = ExtractField(array, item.Format, item.Offset, item.Length, item.Labels, item.Unit);
 				// Entries named with prefix 1428 are decoded but their value is not stored.
 				if (!item.Name.StartsWith(FeatureFlags.GetString2(1428)))
 				{
@@ -653,18 +653,18 @@ namespace Comms
 				{
 					break;
 				}
-				if (!line.StartsWith(entry.ResponsePrefix) || entry.Requests.Length < 2 || entry.Requests[0].Length < 3)
+				if (!line.StartsWith(entry.ResponsePrefix) || entry.Frames.Length < 2 || entry.Frames[0].Length < 3)
 				{
 					continue;
 				}
 				byte[] array2 = EcuScanUtilities.HexToBytes(line.Substring(entry.ResponsePrefix.Length));
-				// Copies the reply into Requests[0] from index 2, capped by its length, so a later
+				// Copies the reply into Frames[0] from index 2, capped by its length, so a later
 				// WriteEntry merges with the latest values.
-				for (int k = 0; k < array2.Length && k + 2 < entry.Requests[0].Length; k++)
+				for (int k = 0; k < array2.Length && k + 2 < entry.Frames[0].Length; k++)
 				{
-					entry.Requests[0][k + 2] = array2[k];
+					entry.Frames[0][k + 2] = array2[k];
 				}
-				entry.SetValue(ExtractField(array2, entry.Format, entry.Start, entry.Length, entry.Factors, entry.Unit));
+				entry.SetValue(ExtractField(array2, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 			}
 		}
 

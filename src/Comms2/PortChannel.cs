@@ -109,21 +109,21 @@ namespace Comms2
                     for (int j = 0; j < asg.Count; j++)
                     {
                         CommandEntry entry = asg[j];
-                        if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.bmm[0])))
+                        if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
                         {
-                            byte[] value = sortedList[EcuScanUtilities.BytesToHex(entry.bmm[0])];
-                            entry.bnd(DecodeBytes(value, entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                            byte[] value = sortedList[EcuScanUtilities.BytesToHex(entry.Frames[0])];
+                            entry.SetValue(DecodeBytes(value, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                         else
                         {
-                            byte[] array = FindBuffer(entry.bmm[0]);
-                            entry.bnd(DecodeBytes(array, entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
-                            sortedList.Add(EcuScanUtilities.BytesToHex(entry.bmm[0]), array);
+                            byte[] array = FindBuffer(entry.Frames[0]);
+                            entry.SetValue(DecodeBytes(array, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            sortedList.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), array);
                         }
-                        if (entry.bmv == 10455)
+                        if (entry.Id == 10455)
                         {
-                            asq = entry.bnc();
-                            TraceLogger.AppendLog(FeatureFlags.GetString2(276) + entry.bnc(), 0);
+                            asq = entry.GetValue();
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(276) + entry.GetValue(), 0);
                         }
                     }
                     if (aub != 0)
@@ -321,14 +321,14 @@ namespace Comms2
             {
                 if (TraceLogger.IsReady)
                 {
-                    // In demo mode the outcome depends only on bmp's contents; no device is
+                    // In demo mode the outcome depends only on Format's contents; no device is
                     // involved. Every request but those with the GetString2(1068) text waits 3 s
                     // first.
-                    if (!entry.bmp.Contains(FeatureFlags.GetString2(1068)))
+                    if (!entry.Format.Contains(FeatureFlags.GetString2(1068)))
                     {
                         Thread.Sleep(3000);
                     }
-                    if (entry.bmp.Contains(FeatureFlags.GetString2(376)))
+                    if (entry.Format.Contains(FeatureFlags.GetString2(376)))
                     {
                         aul(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
                         return;
@@ -338,9 +338,9 @@ namespace Comms2
                 }
                 else
                 {
-                    // Only requests whose bmp has the GetString2(392) text are written; every
+                    // Only requests whose Format has the GetString2(392) text are written; every
                     // other request gets the GetString2(416) reply.
-                    if (entry.bmp.Contains(FeatureFlags.GetString2(392)))
+                    if (entry.Format.Contains(FeatureFlags.GetString2(392)))
                     {
                         WriteCoding(entry);
                         return;
@@ -354,8 +354,8 @@ namespace Comms2
         {
             if (FeatureFlags.IsEnabled(640))
             {
-                byte[] array = entry.bmm[0];
-                // Requests whose bmm[0] holds fewer than 6 bytes are rejected before anything is
+                byte[] array = entry.Frames[0];
+                // Requests whose Frames[0] holds fewer than 6 bytes are rejected before anything is
                 // sent.
                 if (array.Length < 6)
                 {
@@ -363,38 +363,38 @@ namespace Comms2
                     aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), message);
                     return;
                 }
-                for (int i = 4; i < entry.bmm[1].Length; i++)
+                for (int i = 4; i < entry.Frames[1].Length; i++)
                 {
                     byte b = 0;
-                    // The value starts from the bytes last read into bmm[0], so bits outside the
-                    // mask keep what the unit reported. Past the end of bmm[0], the byte already
-                    // in bmm[1] is kept.
+                    // The value starts from the bytes last read into Frames[0], so bits outside the
+                    // mask keep what the unit reported. Past the end of Frames[0], the byte already
+                    // in Frames[1] is kept.
                     if (array.Length > i)
                     {
                         b = array[i];
                     }
-                    else if (entry.bmm[1].Length > i)
+                    else if (entry.Frames[1].Length > i)
                     {
-                        b = entry.bmm[1][i];
+                        b = entry.Frames[1][i];
                     }
                     // Bytes from offset 4 hold positions 1 and up (i - 3), matching the 1-based
-                    // start DecodeBytes takes. Only positions bms to bms + bmt - 1 are merged:
-                    // bits in the bmu[0] mask are cleared, then the bmm[1] bits are ORed in.
+                    // start DecodeBytes takes. Only positions Offset to Offset + Length - 1 are merged:
+                    // bits in the Labels[0] mask are cleared, then the Frames[1] bits are ORed in.
                     // Example: b = A5, mask 0F, b2 = 03 gives (A5 & F0) | 03 = A3.
-                    if (entry.bms <= i - 3 && entry.bms + entry.bmt > i - 3)
+                    if (entry.Offset <= i - 3 && entry.Offset + entry.Length > i - 3)
                     {
-                        byte b2 = entry.bmm[1][i];
-                        byte b3 = byte.Parse(entry.bmu[0].Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
+                        byte b2 = entry.Frames[1][i];
+                        byte b3 = byte.Parse(entry.Labels[0].Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
                         b3 ^= byte.MaxValue;
                         b &= b3;
                         b |= b2;
                     }
-                    entry.bmm[1][i] = b;
-                    if (entry.bmm.Length > 2)
+                    entry.Frames[1][i] = b;
+                    if (entry.Frames.Length > 2)
                     {
                         // The second frame gets the same bytes from offset 4 on and keeps its own
                         // first four.
-                        entry.bmm[2][i] = b;
+                        entry.Frames[2][i] = b;
                     }
                 }
                 // Must be cleared on every path below, or ReadLoop stops reading for the rest of
@@ -425,7 +425,7 @@ namespace Comms2
                     catch (Exception)
                     {
                     }
-                    string text2 = EcuScanUtilities.BytesToHex(entry.bmm[1]).Replace(FeatureFlags.GetString2(44), "");
+                    string text2 = EcuScanUtilities.BytesToHex(entry.Frames[1]).Replace(FeatureFlags.GetString2(44), "");
                     // The first 8 hex digits (4 bytes) are sent as two commands, 1 byte then 3
                     // bytes, and the rest goes through rd. A frame shorter than 4 bytes makes
                     // Substring throw, which the catch turns into a failed write.
@@ -457,7 +457,7 @@ namespace Comms2
                     {
                         text3 = auf();
                     }
-                    if (entry.bmm.Length > 2)
+                    if (entry.Frames.Length > 2)
                     {
                         rd(FeatureFlags.GetString2(1420));
                         text3 = auf();
@@ -490,7 +490,7 @@ namespace Comms2
                         catch (Exception)
                         {
                         }
-                        string text4 = EcuScanUtilities.BytesToHex(entry.bmm[2]).Replace(FeatureFlags.GetString2(44), "");
+                        string text4 = EcuScanUtilities.BytesToHex(entry.Frames[2]).Replace(FeatureFlags.GetString2(44), "");
                         request = text4.Substring(0, 8);
                         request2 = text4.Substring(8);
                         text = rf(FeatureFlags.GetString2(2200) + request.Substring(0, 2));
@@ -564,11 +564,11 @@ namespace Comms2
                 byte[] result = new byte[0];
                 foreach (CommandEntry entry in ash)
                 {
-                    if (EcuScanUtilities.BytesToHex(entry.bmm[0]) == EcuScanUtilities.BytesToHex(Adr))
+                    if (EcuScanUtilities.BytesToHex(entry.Frames[0]) == EcuScanUtilities.BytesToHex(Adr))
                     {
                         try
                         {
-                            result = entry.bmm[0];
+                            result = entry.Frames[0];
                         }
                         catch (Exception)
                         {
@@ -625,7 +625,7 @@ namespace Comms2
                 {
                     return;
                 }
-                // The loop does not stop at the first match, so every entry whose bmy prefixes the
+                // The loop does not stop at the first match, so every entry whose ResponsePrefix prefixes the
                 // message is updated.
                 foreach (CommandEntry entry in asf)
                 {
@@ -633,15 +633,15 @@ namespace Comms2
                     {
                         break;
                     }
-                    if (msg.StartsWith(entry.bmy))
+                    if (msg.StartsWith(entry.ResponsePrefix))
                     {
-                        byte[] buyuk = EcuScanUtilities.HexToBytes(msg.Substring(entry.bmy.Length));
-                        string uzmanLicence = DecodeBytes(buyuk, entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw);
-                        // Entries whose bmn starts with the GetString2(1428) text are decoded but
+                        byte[] buyuk = EcuScanUtilities.HexToBytes(msg.Substring(entry.ResponsePrefix.Length));
+                        string uzmanLicence = DecodeBytes(buyuk, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit);
+                        // Entries whose Name starts with the GetString2(1428) text are decoded but
                         // keep their old value.
-                        if (!entry.bmn.StartsWith(FeatureFlags.GetString2(1428)))
+                        if (!entry.Name.StartsWith(FeatureFlags.GetString2(1428)))
                         {
-                            entry.bnd(uzmanLicence);
+                            entry.SetValue(uzmanLicence);
                         }
                         // Once ElapsedMillis passes Retries + Threshold, the current record is
                         // stamped and Retries restarts from now; Threshold is raised to at least
@@ -650,7 +650,7 @@ namespace Comms2
                         {
                             if (TraceLogger.Records.Count > 0)
                             {
-                                TraceLogger.CurrentRecord().bnu(TraceLogger.ElapsedMillis());
+                                TraceLogger.CurrentRecord().SetEndTime(TraceLogger.ElapsedMillis());
                             }
                             TraceLogger.Retries = TraceLogger.ElapsedMillis();
                             if (TraceLogger.Threshold < 50)
@@ -672,19 +672,19 @@ namespace Comms2
                     {
                         return;
                     }
-                    if (!msg.StartsWith(entry2.bmy) || entry2.bmm.Length < 2 || entry2.bmm[0].Length < 3)
+                    if (!msg.StartsWith(entry2.ResponsePrefix) || entry2.Frames.Length < 2 || entry2.Frames[0].Length < 3)
                     {
                         continue;
                     }
-                    byte[] array = EcuScanUtilities.HexToBytes(msg.Substring(entry2.bmy.Length));
-                    // Reply bytes are copied into bmm[0] from offset 4, so FindBuffer and
+                    byte[] array = EcuScanUtilities.HexToBytes(msg.Substring(entry2.ResponsePrefix.Length));
+                    // Reply bytes are copied into Frames[0] from offset 4, so FindBuffer and
                     // ReadValue later see the latest values. Bytes past the buffer end are
                     // dropped: an 8-byte buffer keeps only the first 4 reply bytes.
-                    for (int num = 0; num < array.Length && num + 4 < entry2.bmm[0].Length; num++)
+                    for (int num = 0; num < array.Length && num + 4 < entry2.Frames[0].Length; num++)
                     {
-                        entry2.bmm[0][num + 4] = array[num];
+                        entry2.Frames[0][num + 4] = array[num];
                     }
-                    entry2.bnd(DecodeBytes(array, entry2.bmp, entry2.bms, entry2.bmt, entry2.bmu, entry2.bmw));
+                    entry2.SetValue(DecodeBytes(array, entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
                 }
             }
         }

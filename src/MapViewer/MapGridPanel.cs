@@ -219,12 +219,12 @@ namespace MapViewer
             channelListSnapshot = "";
             if (scanCollection != null)
             {
-                for (int i = 0; i < scanCollection.bnj.Count; i++)
+                for (int i = 0; i < scanCollection.Names.Count; i++)
                 {
-                    xChannelComboBox.Items.Add(scanCollection.bnj[i]);
-                    yChannelComboBox.Items.Add(scanCollection.bnj[i]);
-                    zChannelComboBox.Items.Add(scanCollection.bnj[i]);
-                    channelListSnapshot = channelListSnapshot + scanCollection.bnj[i] + ";";
+                    xChannelComboBox.Items.Add(scanCollection.Names[i]);
+                    yChannelComboBox.Items.Add(scanCollection.Names[i]);
+                    zChannelComboBox.Items.Add(scanCollection.Names[i]);
+                    channelListSnapshot = channelListSnapshot + scanCollection.Names[i] + ";";
                 }
             }
             // All three selectors start on the first channel whenever any channel exists.
@@ -331,9 +331,9 @@ namespace MapViewer
             string daMappaChannelList = "";
             if (scanCollection != null)
             {
-                for (int i = 0; i < scanCollection.bnj.Count; i++)
+                for (int i = 0; i < scanCollection.Names.Count; i++)
                 {
-                    daMappaChannelList = daMappaChannelList + scanCollection.bnj[i] + ";";
+                    daMappaChannelList = daMappaChannelList + scanCollection.Names[i] + ";";
                 }
             }
             // The channel lists are rebuilt only when the ';'-joined names differ from the
@@ -352,23 +352,23 @@ namespace MapViewer
                 int restoredZIndex = 0;
                 if (scanCollection != null)
                 {
-                    for (int i = 0; i < scanCollection.bnj.Count; i++)
+                    for (int i = 0; i < scanCollection.Names.Count; i++)
                     {
-                        xChannelComboBox.Items.Add(scanCollection.bnj[i]);
-                        yChannelComboBox.Items.Add(scanCollection.bnj[i]);
-                        zChannelComboBox.Items.Add(scanCollection.bnj[i]);
-                        channelListSnapshot = channelListSnapshot + scanCollection.bnj[i] + ";";
+                        xChannelComboBox.Items.Add(scanCollection.Names[i]);
+                        yChannelComboBox.Items.Add(scanCollection.Names[i]);
+                        zChannelComboBox.Items.Add(scanCollection.Names[i]);
+                        channelListSnapshot = channelListSnapshot + scanCollection.Names[i] + ";";
                         // If a name appears more than once, the last match wins. A name no longer
                         // present falls back to index 0.
-                        if (scanCollection.bnj[i] == daMappaSelectedChannelX)
+                        if (scanCollection.Names[i] == daMappaSelectedChannelX)
                         {
                             restoredXIndex = i;
                         }
-                        if (scanCollection.bnj[i] == daMappaSelectedChannelY)
+                        if (scanCollection.Names[i] == daMappaSelectedChannelY)
                         {
                             restoredYIndex = i;
                         }
-                        if (scanCollection.bnj[i] == daMappaSelectedChannelZ)
+                        if (scanCollection.Names[i] == daMappaSelectedChannelZ)
                         {
                             restoredZIndex = i;
                         }
@@ -407,7 +407,7 @@ namespace MapViewer
                 return;
             }
 
-            if (scanCollection.bnj.Count == 0)
+            if (scanCollection.Names.Count == 0)
             {
                 ClearMap();
                 mapGrid.Invalidate();
@@ -418,28 +418,28 @@ namespace MapViewer
             int daMappaSelectedChannelZIndex = zChannelComboBox.SelectedIndex;
             // An index out of range for the current channel list blanks the cells but does not
             // invalidate the grid.
-            if (daMappaSelectedChannelXIndex >= scanCollection.bnj.Count || daMappaSelectedChannelYIndex >= scanCollection.bnj.Count || daMappaSelectedChannelZIndex >= scanCollection.bnj.Count || daMappaSelectedChannelXIndex < 0 || daMappaSelectedChannelYIndex < 0 || daMappaSelectedChannelZIndex < 0)
+            if (daMappaSelectedChannelXIndex >= scanCollection.Names.Count || daMappaSelectedChannelYIndex >= scanCollection.Names.Count || daMappaSelectedChannelZIndex >= scanCollection.Names.Count || daMappaSelectedChannelXIndex < 0 || daMappaSelectedChannelYIndex < 0 || daMappaSelectedChannelZIndex < 0)
             {
                 ClearMap();
                 return; // non dovrebbe succedere
             }
             float[] daMappaAsFloat = new float[columnCount];
-            // X breakpoints run from bnn to bno of the X channel. Interior steps divide the span
+            // X breakpoints run from Minimum to Maximum of the X channel. Interior steps divide the span
             // by columnCount. Example: 0..160 with 16 columns gives 0, 10, ..., 140 and then 160
             // in the last cell.
-            daMappaAsFloat[0] = decimal.ToSingle(scanCollection.bnn[daMappaSelectedChannelXIndex]);
-            daMappaAsFloat[columnCount - 1] = decimal.ToSingle(scanCollection.bno[daMappaSelectedChannelXIndex]);
+            daMappaAsFloat[0] = decimal.ToSingle(scanCollection.Minimum[daMappaSelectedChannelXIndex]);
+            daMappaAsFloat[columnCount - 1] = decimal.ToSingle(scanCollection.Maximum[daMappaSelectedChannelXIndex]);
             for (int i = 1; i < columnCount - 1; i++)
             {
-                daMappaAsFloat[i] = decimal.ToSingle(scanCollection.bnn[daMappaSelectedChannelXIndex] + (scanCollection.bno[daMappaSelectedChannelXIndex] - scanCollection.bnn[daMappaSelectedChannelXIndex]) / columnCount * i);
+                daMappaAsFloat[i] = decimal.ToSingle(scanCollection.Minimum[daMappaSelectedChannelXIndex] + (scanCollection.Maximum[daMappaSelectedChannelXIndex] - scanCollection.Minimum[daMappaSelectedChannelXIndex]) / columnCount * i);
             }
             // Same construction for the Y channel, one breakpoint per map row.
             float[] daMappaXFloat = new float[rowCount];
-            daMappaXFloat[0] = decimal.ToSingle(scanCollection.bnn[daMappaSelectedChannelYIndex]);
-            daMappaXFloat[rowCount - 1] = decimal.ToSingle(scanCollection.bno[daMappaSelectedChannelYIndex]);
+            daMappaXFloat[0] = decimal.ToSingle(scanCollection.Minimum[daMappaSelectedChannelYIndex]);
+            daMappaXFloat[rowCount - 1] = decimal.ToSingle(scanCollection.Maximum[daMappaSelectedChannelYIndex]);
             for (int i = 1; i < rowCount - 1; i++)
             {
-                daMappaXFloat[i] = decimal.ToSingle(scanCollection.bnn[daMappaSelectedChannelYIndex] + (scanCollection.bno[daMappaSelectedChannelYIndex] - scanCollection.bnn[daMappaSelectedChannelYIndex]) / rowCount * i);
+                daMappaXFloat[i] = decimal.ToSingle(scanCollection.Minimum[daMappaSelectedChannelYIndex] + (scanCollection.Maximum[daMappaSelectedChannelYIndex] - scanCollection.Minimum[daMappaSelectedChannelYIndex]) / rowCount * i);
             }
             // Decimals follow the size of the last breakpoint: one below 10, two below 100, three
             // below 1000, and one again from 1000 up.
@@ -486,12 +486,12 @@ namespace MapViewer
             float[] daMappaXYZFloat = new float[3];
             float[] daMappaXYZLastFloat = new float[3];
             List<float[]> daMappaXYZFloatList = new List<float[]>();
-            for (int i = 0; i < scanCollection.bnm.Count; i++)
+            for (int i = 0; i < scanCollection.Records.Count; i++)
             {
                 daMappaXYZFloat = new float[3];
-                daMappaXYZFloat[0] = decimal.ToSingle(scanCollection.bnm[i].boa[daMappaSelectedChannelXIndex]);
-                daMappaXYZFloat[1] = decimal.ToSingle(scanCollection.bnm[i].boa[daMappaSelectedChannelYIndex]);
-                daMappaXYZFloat[2] = decimal.ToSingle(scanCollection.bnm[i].boa[daMappaSelectedChannelZIndex]);
+                daMappaXYZFloat[0] = decimal.ToSingle(scanCollection.Records[i].Values[daMappaSelectedChannelXIndex]);
+                daMappaXYZFloat[1] = decimal.ToSingle(scanCollection.Records[i].Values[daMappaSelectedChannelYIndex]);
+                daMappaXYZFloat[2] = decimal.ToSingle(scanCollection.Records[i].Values[daMappaSelectedChannelZIndex]);
                 daMappaXYZFloatList.Add(daMappaXYZFloat);
             }
             for (int j = 0; j < columnCount; j++)
@@ -516,9 +516,9 @@ namespace MapViewer
                     {
                         float daMappaInterpolatedYFromFrameXY = daMappaXYZLastFloat[1] + (daMappaXYZFloat[1] - daMappaXYZLastFloat[1]) * (daMappaInterpolateOnFrame1 - daMappaXYZLastFloat[0]) / (daMappaXYZFloat[0] - daMappaXYZLastFloat[0]);
                         float daMappaZValueChannelZFromFrameXYZ = daMappaXYZLastFloat[2] + (daMappaXYZFloat[2] - daMappaXYZLastFloat[2]) * (daMappaInterpolateOnFrame1 - daMappaXYZLastFloat[0]) / (daMappaXYZFloat[0] - daMappaXYZLastFloat[0]);
-                        // A point is kept only if its Z lies between bnn and bno of the Z channel,
+                        // A point is kept only if its Z lies between Minimum and Maximum of the Z channel,
                         // both ends included.
-                        if (daMappaZValueChannelZFromFrameXYZ >= decimal.ToSingle(scanCollection.bnn[daMappaSelectedChannelZIndex]) && daMappaZValueChannelZFromFrameXYZ <= decimal.ToSingle(scanCollection.bno[daMappaSelectedChannelZIndex]))
+                        if (daMappaZValueChannelZFromFrameXYZ >= decimal.ToSingle(scanCollection.Minimum[daMappaSelectedChannelZIndex]) && daMappaZValueChannelZFromFrameXYZ <= decimal.ToSingle(scanCollection.Maximum[daMappaSelectedChannelZIndex]))
                         {
                             // When two pairs land on the same Y, the cell keeps the average of the
                             // stored and the new Z.
@@ -593,7 +593,7 @@ namespace MapViewer
                     }
                     // A value outside the Z channel bounds, interpolated or extrapolated, is
                     // discarded and the cell is left empty.
-                    if ((daMappaInterpolated < decimal.ToSingle(scanCollection.bnn[daMappaSelectedChannelZIndex])) || (daMappaInterpolated > decimal.ToSingle(scanCollection.bno[daMappaSelectedChannelZIndex])))
+                    if ((daMappaInterpolated < decimal.ToSingle(scanCollection.Minimum[daMappaSelectedChannelZIndex])) || (daMappaInterpolated > decimal.ToSingle(scanCollection.Maximum[daMappaSelectedChannelZIndex])))
                     {
                         daEchoIsPresent = false;
                     }
@@ -602,7 +602,7 @@ namespace MapViewer
                         daMappaNextStyle = 255;  // niente eco
                     }
                     else
-                        if (daMappaInterpolated > decimal.ToSingle(scanCollection.bno[daMappaSelectedChannelZIndex]) || scanCollection.bno[daMappaSelectedChannelZIndex] == scanCollection.bnn[daMappaSelectedChannelZIndex])
+                        if (daMappaInterpolated > decimal.ToSingle(scanCollection.Maximum[daMappaSelectedChannelZIndex]) || scanCollection.Maximum[daMappaSelectedChannelZIndex] == scanCollection.Minimum[daMappaSelectedChannelZIndex])
                     {
                         // A value of 100 is exactly the top of the shading scale and still shows
                         // in navy, because only values above 100 turn red.
@@ -611,9 +611,9 @@ namespace MapViewer
                     else
                     {
                         // Position inside the Z range, scaled to 0..100 and truncated by the byte
-                        // cast. Example: bnn 0, bno 200 and value 50 give 25, or 135 when
+                        // cast. Example: Minimum 0, Maximum 200 and value 50 give 25, or 135 when
                         // extrapolated.
-                        daMappaNextStyle = (byte)(daMappaNextStyle + 100 * (((decimal)daMappaInterpolated - scanCollection.bnn[daMappaSelectedChannelZIndex]) / (scanCollection.bno[daMappaSelectedChannelZIndex] - scanCollection.bnn[daMappaSelectedChannelZIndex])));  // eco entro i list
+                        daMappaNextStyle = (byte)(daMappaNextStyle + 100 * (((decimal)daMappaInterpolated - scanCollection.Minimum[daMappaSelectedChannelZIndex]) / (scanCollection.Maximum[daMappaSelectedChannelZIndex] - scanCollection.Minimum[daMappaSelectedChannelZIndex])));  // eco entro i list
                     }
                     string daMappaNextValueToDraw = "";
                     daMappaFormattedStringf = "{0:0.#}";

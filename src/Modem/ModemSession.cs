@@ -93,26 +93,26 @@ if(entry.Protocol!=originalHeader)
 {
 continue;
 }
-if(entry.Model!=activeModel&&Preferences.AppSettings.IsSpecialModeB()) {
+if(entry.Interface!=activeModel&&Preferences.AppSettings.IsSpecialModeB()) {
 continue;
 }
 if(entry.Protocol != originalHeader)
 {
 continue;
 }
-if(entry.Model!=activeModel&&Preferences.AppSettings.Mode()==15) {
+if(entry.Interface!=activeModel&&Preferences.AppSettings.Mode()==15) {
 continue;
 }
-SendAtCommand(Resources2.FeatureFlags.GetString2(2312)+entry.Header+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address));
-SendAtCommand(Resources2.FeatureFlags.GetString2(244)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+entry.Header);
-if(entry.Header==Resources2.FeatureFlags.GetString2(2316)) {
+SendAtCommand(Resources2.FeatureFlags.GetString2(2312)+entry.Bus+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address));
+SendAtCommand(Resources2.FeatureFlags.GetString2(244)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+entry.Bus);
+if(entry.Bus==Resources2.FeatureFlags.GetString2(2316)) {
 SendAtCommand(Resources2.FeatureFlags.GetString2(2320));
-SendAtCommand(Resources2.FeatureFlags.GetString2(2324)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+entry.Header);
+SendAtCommand(Resources2.FeatureFlags.GetString2(2324)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+entry.Bus);
 SendAtCommand(Resources2.FeatureFlags.GetString2(2328));
 SendAtCommand(Resources2.FeatureFlags.GetString2(2332));
 } else {
 SendAtCommand(Resources2.FeatureFlags.GetString2(2296));
-SendAtCommand(Resources2.FeatureFlags.GetString2(2324)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+entry.Header);
+SendAtCommand(Resources2.FeatureFlags.GetString2(2324)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+entry.Bus);
 SendAtCommand(Resources2.FeatureFlags.GetString2(2328));
 SendAtCommand(Resources2.FeatureFlags.GetString2(2336));
 }
@@ -127,7 +127,7 @@ reply=SendCommand(EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(Resources2.
 }
 // With no answer and a header other than this one, one more adapter command and a retry follow. A
 // 127/18 reply there switches the entry to the alternate fault list.
-if(reply.Length==0&&entry.Header!=Resources2.FeatureFlags.GetString2(2316)) {
+if(reply.Length==0&&entry.Bus!=Resources2.FeatureFlags.GetString2(2316)) {
 SendAtCommand(Resources2.FeatureFlags.GetString2(2320));
 reply=SendCommand(EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(Resources2.FeatureFlags.GetString2(2340)));
 if(reply.Length>3&&reply[1]==127&&reply[3]==18) {
@@ -140,7 +140,7 @@ useAlternateFaults=true;
 if(reply.Length<=2||reply[1]!=80) {
 continue;
 }
-activeHeader=entry.Header;
+activeHeader=entry.Bus;
 activeAddress=entry.Address;
 // Replies are cached per entry by the hex of each command's first request, so commands that share
 // a request send it only once.
@@ -150,28 +150,28 @@ Sessions2.CommandEntry command=commandEntries[index];
 if(App.Diagnostics2.TraceLogger.IsDirty) {
 throw new Exception(Resources2.FeatureFlags.GetString2(144));
 }
-if(cache.ContainsKey(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(command.Requests[0]))) {
-byte[] cached=cache[EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(command.Requests[0])];
-command.SetValue(ReadPayload(cached,command.Format,command.Offset,command.Length,command.Options,command.Unit));
+if(cache.ContainsKey(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(command.Frames[0]))) {
+byte[] cached=cache[EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(command.Frames[0])];
+command.SetValue(ReadPayload(cached,command.Format,command.Offset,command.Length,command.Labels,command.Unit));
 } else {
-byte[] data=SendCommand(command.Requests[0]);
-command.SetValue(ReadPayload(data,command.Format,command.Offset,command.Length,command.Options,command.Unit));
+byte[] data=SendCommand(command.Frames[0]);
+command.SetValue(ReadPayload(data,command.Format,command.Offset,command.Length,command.Labels,command.Unit));
 // For command 10455 in this format, a second identification request is sent when the first reply
 // matches one of these values. It is also sent for this header or for addresses 66 to 72 other
 // than 70. Its value, offset 2 and length 2, replaces the first one.
 if(command.Id==10455&&command.Format==Resources2.FeatureFlags.GetString2(36)) {
-if(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2036)||EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2040)||EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2044)||EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2048)||entry.Header==Resources2.FeatureFlags.GetString2(2316)||entry.Address==66||entry.Address==67||entry.Address==68||entry.Address==69||entry.Address==71||entry.Address==72) {
+if(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2036)||EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2040)||EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2044)||EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2048)||entry.Bus==Resources2.FeatureFlags.GetString2(2316)||entry.Address==66||entry.Address==67||entry.Address==68||entry.Address==69||entry.Address==71||entry.Address==72) {
 data=SendCommand(EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(Resources2.FeatureFlags.GetString2(2052)));
-command.SetValue(ReadPayload(data,Resources2.FeatureFlags.GetString2(2056),2,2,command.Options,command.Unit));
+command.SetValue(ReadPayload(data,Resources2.FeatureFlags.GetString2(2056),2,2,command.Labels,command.Unit));
 }
 // This reply also moves the entry to the alternate fault list.
 if(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2060)) {
 data=SendCommand(EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(Resources2.FeatureFlags.GetString2(2064)));
-command.SetValue(ReadPayload(data,Resources2.FeatureFlags.GetString2(2056),2,2,command.Options,command.Unit));
+command.SetValue(ReadPayload(data,Resources2.FeatureFlags.GetString2(2056),2,2,command.Labels,command.Unit));
 useAlternateFaults=true;
 }
 }
-cache.Add(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(command.Requests[0]),data);
+cache.Add(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(command.Frames[0]),data);
 }
 if(command.Id==10455) {
 identification=command.GetValue();
@@ -187,10 +187,10 @@ entry.Faults=ReadFaultsAlternate();
 entry.Faults=ReadMessageList();
 }
 }
-entry.Identification=identification;
+entry.EcuCode=identification;
 entry.Commands=commandEntries;
-App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2348)+entry.Name+Resources2.FeatureFlags.GetString2(780)+entry.Description,0);
-App.Diagnostics2.TraceLogger.AppendLog(originalHeader+Resources2.FeatureFlags.GetString2(2352)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+Resources2.FeatureFlags.GetString2(2352)+entry.Header,0);
+App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2348)+entry.Category+Resources2.FeatureFlags.GetString2(780)+entry.Title,0);
+App.Diagnostics2.TraceLogger.AppendLog(originalHeader+Resources2.FeatureFlags.GetString2(2352)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+Resources2.FeatureFlags.GetString2(2352)+entry.Bus,0);
 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2356)+identification,0);
 OnEcuFound(entry);
 }
@@ -235,9 +235,9 @@ fault.Code=EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(new byte[] { data[
 fault.FullCode=EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(new byte[] { data[pos],data[pos+1],data[pos+2] }).Replace(Resources2.FeatureFlags.GetString2(44),Resources2.FeatureFlags.GetString2(58));
 fault.Status=data[pos+3];
 code=data[pos+2];
-fault.Description=GetFailureTypeText(code);
+fault.Category=GetFailureTypeText(code);
 fault.StatusText=GetStatusText(fault.Status);
-fault.WarningText=GetWarningText(fault.Status);
+fault.CountText=GetWarningText(fault.Status);
 fault.IsActive=(fault.Status&1)==1;
 string prefix=Resources2.FeatureFlags.GetString2(58);
 // The top two bits of the first code byte pick the prefix, and its low six bits are shown.
@@ -432,9 +432,9 @@ while((index<count)&&pos<data.Length-2) {
 Protocol2.Reading fault=new Protocol2.Reading();
 fault.Code=EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(new byte[] { data[pos],data[pos+1] }).Replace(Resources2.FeatureFlags.GetString2(44),Resources2.FeatureFlags.GetString2(58));
 fault.Status=data[pos+2];
-fault.Description=GetAltStatusText(fault.Status);
+fault.Category=GetAltStatusText(fault.Status);
 fault.StatusText=GetAltStateText(fault.Status);
-fault.WarningText=GetAltWarningText(fault.Status);
+fault.CountText=GetAltWarningText(fault.Status);
 fault.IsActive=(fault.Status&1)==1;
 string prefix=Resources2.FeatureFlags.GetString2(58);
 if((data[pos]&192)==0) {

@@ -365,11 +365,11 @@ namespace SerialProtocol
 
                         if (EcuScanUtilities.BytesToHex(entry.Frames[0]) == FeatureFlags.GetString2(2488))
                         {
-                            value = FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2492)), entry.Format, entry.Offset, entry.ByteCount, entry.Labels, entry.Formula);
+                            value = FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2492)), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit);
                         }
                         else if (EcuScanUtilities.BytesToHex(entry.Frames[0]) == FeatureFlags.GetString2(2496))
                         {
-                            value = FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2500)), entry.Format, entry.Offset, entry.ByteCount, entry.Labels, entry.Formula);
+                            value = FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2500)), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit);
                         }
                         entry.SetValue(value);
 
@@ -584,12 +584,12 @@ namespace SerialProtocol
                         if (parsedData.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
                         {
                             byte[] cached = parsedData[EcuScanUtilities.BytesToHex(entry.Frames[0])];
-                            entry.SetValue(FormatValue(cached, entry.Format, entry.Offset, entry.ByteCount, entry.Labels, entry.Formula));
+                            entry.SetValue(FormatValue(cached, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                         else
                         {
                             byte[] response = ExchangeFrame(entry.Frames[0]);
-                            entry.SetValue(FormatValue(response, entry.Format, entry.Offset, entry.ByteCount, entry.Labels, entry.Formula));
+                            entry.SetValue(FormatValue(response, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                             parsedData.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), response);
                         }
                         if (entry.Id == 10455)
@@ -1264,12 +1264,12 @@ namespace SerialProtocol
                             for (int i = 0; i < parameterEntries.Count; i++)
                             {
                                 CommandEntry entry = parameterEntries[i];
-                                if (entry.IsActive)
+                                if (entry.IsSelected)
                                 {
                                     // While TraceLogger.IsEnabled an entry is polled only every
-                                    // Frequency cycles, so Frequency must not be 0. Otherwise
+                                    // Interval cycles, so Interval must not be 0. Otherwise
                                     // every active entry is polled each cycle.
-                                    if (!TraceLogger.IsEnabled || cycle % entry.Frequency == 0)
+                                    if (!TraceLogger.IsEnabled || cycle % entry.Interval == 0)
                                     {
                                         if (TraceLogger.IsReady)
                                         {
@@ -1283,12 +1283,12 @@ namespace SerialProtocol
                                             if (responses.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
                                             {
                                                 byte[] response = responses[EcuScanUtilities.BytesToHex(entry.Frames[0])];
-                                                entry.SetValue(FormatValue(response, entry.Format, entry.Offset, entry.ByteCount, entry.Labels, entry.Formula));
+                                                entry.SetValue(FormatValue(response, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             else
                                             {
                                                 byte[] response = ExchangeFrame(entry.Frames[0]);
-                                                entry.SetValue(FormatValue(response, entry.Format, entry.Offset, entry.ByteCount, entry.Labels, entry.Formula));
+                                                entry.SetValue(FormatValue(response, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 responses.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), response);
                                                 if (response.Length != 0)
                                                 {
@@ -1341,7 +1341,7 @@ namespace SerialProtocol
 
                             if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
                             {
-                                TraceLogger.CurrentRecord().AddEntry(TraceLogger.Retries, faultSummary);
+                                TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, faultSummary);
                             }
 
                             valuesUpdated = true;

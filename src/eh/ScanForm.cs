@@ -259,8 +259,8 @@
 									logText = logText + Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(66148)) + System.Environment.NewLine;
 									foreach (Protocol2.Reading reading in session.GetFaults())
 									{
-										App.Diagnostics2.TraceLogger.AppendLog(reading.Description, 2);
-										logText = logText + reading.Description + System.Environment.NewLine;
+										App.Diagnostics2.TraceLogger.AppendLog(reading.Details, 2);
+										logText = logText + reading.Details + System.Environment.NewLine;
 									}
 									App.Diagnostics2.TraceLogger.AppendLog("", 2);
 									logTextShown = false;
@@ -805,7 +805,7 @@
 						entries.Add(new dh.ListEntry(Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(18700)), Resources2.FeatureFlags.GetString2(2308), 135, Resources2.FeatureFlags.GetString2(2316), Resources2.FeatureFlags.GetString2(66292), "", Resources2.FeatureFlags.GetString2(66296)));
 						entries.Add(new dh.ListEntry(Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(18700)), Resources2.FeatureFlags.GetString2(16), 96, Resources2.FeatureFlags.GetString2(2316), Resources2.FeatureFlags.GetString2(3776), "", Resources2.FeatureFlags.GetString2(66168)));
 						entries.Add(new dh.ListEntry(Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(18700)), Resources2.FeatureFlags.GetString2(20), 96, Resources2.FeatureFlags.GetString2(2316), Resources2.FeatureFlags.GetString2(3756), "", Resources2.FeatureFlags.GetString2(66164)));
-						// The trailing number on a command matches the TextId values ShowEntry
+						// The trailing number on a command matches the Id values ShowEntry
 						// looks for. 11722 is the part number, 10744 and 10745 are the hardware
 						// version and revision, and 11497 and 11498 are the software version and
 						// revision. Commands without one of these ids are never displayed by
@@ -1426,26 +1426,26 @@
 							softwareRevision = "";
 							// For each of the five ids the first non-empty value wins. A slot that
 							// received an empty value is still "" and can be filled by a later
-							// command with the same TextId.
+							// command with the same Id.
 							foreach (Sessions2.CommandEntry command in entry.Commands)
 							{
-								if (command.TextId == 11722 && partNumber == "")
+								if (command.Id == 11722 && partNumber == "")
 								{
 									partNumber = command.GetValue();
 								}
-								else if (command.TextId == 10744 && hardwareVersion == "")
+								else if (command.Id == 10744 && hardwareVersion == "")
 								{
 									hardwareVersion = command.GetValue();
 								}
-								else if (command.TextId == 10745 && hardwareRevision == "")
+								else if (command.Id == 10745 && hardwareRevision == "")
 								{
 									hardwareRevision = command.GetValue();
 								}
-								else if (command.TextId == 11497 && softwareVersion == "")
+								else if (command.Id == 11497 && softwareVersion == "")
 								{
 									softwareVersion = command.GetValue();
 								}
-								else if (command.TextId == 11498 && softwareRevision == "")
+								else if (command.Id == 11498 && softwareRevision == "")
 								{
 									softwareRevision = command.GetValue();
 								}
@@ -1525,7 +1525,7 @@
 								{
 									item = new Protocol2.Reading();
 									item.Code = EcuDiagnostics.Support.EcuScanUtilities.ToStringOrEmpty(row[Resources2.FeatureFlags.GetString2(6392)]);
-									item.Description = EcuDiagnostics.Support.EcuScanUtilities.ToStringOrEmpty(row[Resources2.FeatureFlags.GetString2(6396)]);
+									item.Details = EcuDiagnostics.Support.EcuScanUtilities.ToStringOrEmpty(row[Resources2.FeatureFlags.GetString2(6396)]);
 									item.TextId = EcuDiagnostics.Support.EcuScanUtilities.ToIntOrZero(row[Resources2.FeatureFlags.GetString2(5496)]);
 									knownFaults.Add(item);
 								}
@@ -1534,7 +1534,7 @@
 								// Each fault takes the first record with the same Code. Its
 								// localized description is appended after a separator when the
 								// fault already has text. The status text is added only when both
-								// StatusCode and StatusText are non-empty. A fault with no
+								// Category and StatusText are non-empty. A fault with no
 								// matching record keeps its own description.
 								foreach (Protocol2.Reading fault in entry.Faults)
 								{
@@ -1542,21 +1542,21 @@
 									{
 										if (known.Code == fault.Code)
 										{
-											if (fault.Description != "")
+											if (fault.Details != "")
 											{
-												fault.Description += Resources2.FeatureFlags.GetString2(1136);
+												fault.Details += Resources2.FeatureFlags.GetString2(1136);
 											}
-											fault.Description += Localization.LocalizedTextLoader.GetCodedText(known.TextId, known.Description);
-											if (!(fault.StatusCode != "") || !(fault.StatusText != ""))
+											fault.Details += Localization.LocalizedTextLoader.GetCodedText(known.TextId, known.Details);
+											if (!(fault.Category != "") || !(fault.StatusText != ""))
 											{
 												break;
 											}
-											fault.Description = fault.Description + Resources2.FeatureFlags.GetString2(1136) + fault.StatusText;
+											fault.Details = fault.Details + Resources2.FeatureFlags.GetString2(1136) + fault.StatusText;
 											break;
 										}
 									}
-									App.Diagnostics2.TraceLogger.AppendLog(fault.Description, 2);
-									logText = logText + fault.Description + System.Environment.NewLine;
+									App.Diagnostics2.TraceLogger.AppendLog(fault.Details, 2);
+									logText = logText + fault.Details + System.Environment.NewLine;
 								}
 							}
 							logText += System.Environment.NewLine;

@@ -334,7 +334,7 @@ namespace App.Charts {
         List<decimal> minimums = new List<decimal>();
         List<decimal> maximums = new List<decimal>();
         for (int k = 0; k < channels.Names.Count; k++) {
-          if (channels.Visibility[k][scrollPosition]) {
+          if (channels.ChannelFlags[k][scrollPosition]) {
             int unitIndex = -1;
             // Channels that share a unit share one y axis. The axis spans the lowest minimum and
             // highest maximum of those channels, and its scale is recomputed each time the axis
@@ -462,7 +462,7 @@ namespace App.Charts {
           float legendY = 9f;
           int legendLineHeight = (int)g.MeasureString(Resources2.FeatureFlags.GetString2(67944), headingFont).Height;
           for (int k = 0; k < channels.Names.Count; k++) {
-            if (channels.Visibility[k][scrollPosition]) {
+            if (channels.ChannelFlags[k][scrollPosition]) {
               SolidBrush legendBrush = new SolidBrush(AppSettings.GetPaletteColor(k));
               g.DrawString(channels.Names[k], headingFont, legendBrush, 60f + plotWidth - 3f, legendY, farFormat);
               legendY += legendLineHeight;
@@ -487,7 +487,7 @@ namespace App.Charts {
               Thread.Sleep(1);
             }
 
-            if (!channels.Visibility[channel][scrollPosition]) {
+            if (!channels.ChannelFlags[channel][scrollPosition]) {
               continue;
             }
 
@@ -636,7 +636,7 @@ namespace App.Charts {
             }
           }
 
-          if (!channels.Visibility[i][scrollPosition]) {
+          if (!channels.ChannelFlags[i][scrollPosition]) {
             continue;
           }
 
@@ -783,7 +783,7 @@ namespace App.Charts {
         float legendY = 9f;
         int legendLineHeight = (int)g.MeasureString(Resources2.FeatureFlags.GetString2(67944), headingFont).Height;
         for (int n = 0; n < channels.Names.Count; n++) {
-          if (channels.Visibility[n][scrollPosition]) {
+          if (channels.ChannelFlags[n][scrollPosition]) {
             SolidBrush legendBrush = new SolidBrush(AppSettings.GetPaletteColor(n));
             g.DrawString(channels.Names[n], headingFont, legendBrush, 60f + plotWidth - 3f, legendY, farFormat);
             legendY += legendLineHeight;
@@ -830,7 +830,7 @@ namespace App.Charts {
             Thread.Sleep(1);
           }
 
-          if (!channels.Visibility[channel][scrollPosition]) {
+          if (!channels.ChannelFlags[channel][scrollPosition]) {
             continue;
           }
 

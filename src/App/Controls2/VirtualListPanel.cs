@@ -94,9 +94,9 @@ namespace App.Controls2
                         checkBoxes[row].Visible = true;
                         // Assigning only on a difference means unchanged rows do no extra redraw
                         // work during paint.
-                        if (checkBoxes[row].Checked != entries[row + offset].IsChecked)
+                        if (checkBoxes[row].Checked != entries[row + offset].IsSelected)
                         {
-                            checkBoxes[row].Checked = entries[row + offset].IsChecked;
+                            checkBoxes[row].Checked = entries[row + offset].IsSelected;
                         }
                     }
                     if (entries.Count <= row + offset)
@@ -105,7 +105,7 @@ namespace App.Controls2
                     }
                     else
                     {
-                        nameLabels[row].ForeColor = entries[row + offset].IsChecked ? checkedForeColor : uncheckedForeColor;
+                        nameLabels[row].ForeColor = entries[row + offset].IsSelected ? checkedForeColor : uncheckedForeColor;
                         if (nameLabels[row].Text != entries[row + offset].Name)
                         {
                             nameLabels[row].Text = entries[row + offset].Name;
@@ -117,10 +117,10 @@ namespace App.Controls2
                     }
                     else
                     {
-                        valueLabels[row].ForeColor = entries[row + offset].IsChecked ? checkedForeColor : uncheckedForeColor;
-                        if (valueLabels[row].Text != (entries[row + offset].GetValueText() + FeatureFlags.GetString2(44) + entries[row + offset].Unit))
+                        valueLabels[row].ForeColor = entries[row + offset].IsSelected ? checkedForeColor : uncheckedForeColor;
+                        if (valueLabels[row].Text != (entries[row + offset].GetValue() + FeatureFlags.GetString2(44) + entries[row + offset].DisplayUnit))
                         {
-                            valueLabels[row].Text = entries[row + offset].GetValueText() + FeatureFlags.GetString2(44) + entries[row + offset].Unit;
+                            valueLabels[row].Text = entries[row + offset].GetValue() + FeatureFlags.GetString2(44) + entries[row + offset].DisplayUnit;
                         }
                     }
                     // The check box colour is read for all three controls of the row, because they
@@ -256,7 +256,7 @@ namespace App.Controls2
             // before use.
             if (selectedIndex < TraceLogger.Entries.Count)
             {
-                TraceLogger.Entries[selectedIndex].IsChecked = !TraceLogger.Entries[selectedIndex].IsChecked;
+                TraceLogger.Entries[selectedIndex].IsSelected = !TraceLogger.Entries[selectedIndex].IsSelected;
             }
             this.Invalidate();
         }
@@ -403,7 +403,7 @@ namespace App.Controls2
             selectedIndex = slot + scrollBar.Value;
             if (selectedIndex < TraceLogger.Entries.Count)
             {
-                TraceLogger.Entries[selectedIndex].IsChecked = !TraceLogger.Entries[selectedIndex].IsChecked;
+                TraceLogger.Entries[selectedIndex].IsSelected = !TraceLogger.Entries[selectedIndex].IsSelected;
             }
             this.Invalidate();
         }
@@ -414,7 +414,7 @@ namespace App.Controls2
             selectedIndex = slot + scrollBar.Value;
             if (selectedIndex < TraceLogger.Entries.Count)
             {
-                TraceLogger.Entries[selectedIndex].IsChecked = !TraceLogger.Entries[selectedIndex].IsChecked;
+                TraceLogger.Entries[selectedIndex].IsSelected = !TraceLogger.Entries[selectedIndex].IsSelected;
             }
             this.Invalidate();
         }
@@ -425,7 +425,7 @@ namespace App.Controls2
             selectedIndex = slot + scrollBar.Value;
             if (selectedIndex < TraceLogger.Entries.Count)
             {
-                TraceLogger.Entries[selectedIndex].IsChecked = !TraceLogger.Entries[selectedIndex].IsChecked;
+                TraceLogger.Entries[selectedIndex].IsSelected = !TraceLogger.Entries[selectedIndex].IsSelected;
             }
             this.Invalidate();
         }

@@ -59,12 +59,12 @@ namespace App.Details
                 return;
             }
 
-            if (channelSet.Items.Count <= index)
+            if (channelSet.Entries.Count <= index)
             {
                 return;
             }
 
-            if (channelSet.Items[index] == null)
+            if (channelSet.Entries[index] == null)
             {
                 return;
             }
@@ -73,19 +73,19 @@ namespace App.Details
             {
                 // True when the entry's Code starts with any of these six prefixes. The same flag
                 // controls the tick boxes, the flag reset and the limit labels.
-                bool hasChannels = channelSet.Entries[index].Code.StartsWith(FeatureFlags.GetString2(52)) ||
-                        channelSet.Entries[index].Code.StartsWith(FeatureFlags.GetString2(108)) ||
-                        channelSet.Entries[index].Code.StartsWith(FeatureFlags.GetString2(68008)) ||
-                        channelSet.Entries[index].Code.StartsWith(FeatureFlags.GetString2(3276)) ||
-                        channelSet.Entries[index].Code.StartsWith(FeatureFlags.GetString2(3292)) ||
-                        channelSet.Entries[index].Code.StartsWith(FeatureFlags.GetString2(3300));
+                bool hasChannels = channelSet.Entries[index].Format.StartsWith(FeatureFlags.GetString2(52)) ||
+                        channelSet.Entries[index].Format.StartsWith(FeatureFlags.GetString2(108)) ||
+                        channelSet.Entries[index].Format.StartsWith(FeatureFlags.GetString2(68008)) ||
+                        channelSet.Entries[index].Format.StartsWith(FeatureFlags.GetString2(3276)) ||
+                        channelSet.Entries[index].Format.StartsWith(FeatureFlags.GetString2(3292)) ||
+                        channelSet.Entries[index].Format.StartsWith(FeatureFlags.GetString2(3300));
 
-                // Box n shows only when ChannelCount is greater than n - 1. For example,
-                // ChannelCount 2 shows boxes 1 and 2.
-                this.channel1CheckBox.Visible = channelSet.ChannelCount > 0 & hasChannels;
-                this.channel2CheckBox.Visible = channelSet.ChannelCount > 1 & hasChannels;
-                this.channel3CheckBox.Visible = channelSet.ChannelCount > 2 & hasChannels;
-                this.channel4CheckBox.Visible = channelSet.ChannelCount > 3 & hasChannels;
+                // Box n shows only when LayoutIndex is greater than n - 1. For example,
+                // LayoutIndex 2 shows boxes 1 and 2.
+                this.channel1CheckBox.Visible = channelSet.LayoutIndex > 0 & hasChannels;
+                this.channel2CheckBox.Visible = channelSet.LayoutIndex > 1 & hasChannels;
+                this.channel3CheckBox.Visible = channelSet.LayoutIndex > 2 & hasChannels;
+                this.channel4CheckBox.Visible = channelSet.LayoutIndex > 3 & hasChannels;
 
                 // The drop-down is kept enabled exactly while TraceLogger.IsEnabled is false. It
                 // is written only when the cached state disagrees, not on every repaint.
@@ -110,15 +110,15 @@ namespace App.Details
                 // before.
                 if (channelSet.Entries[index].IsSelected == true)
                 {
-                    this.detailLabel.Text = channelSet.Entries[index].GetTitle() + FeatureFlags.GetString2(44) + channelSet.Details[index];
+                    this.detailLabel.Text = channelSet.Entries[index].GetValue() + FeatureFlags.GetString2(44) + channelSet.Units[index];
                 }
 
                 // When there are no limits, or the entry has no channels, both labels are blanked
                 // so a previous entry's limits do not stay on screen.
-                if (channelSet != null && channelSet.Limits.Count > 0 & hasChannels)
+                if (channelSet != null && channelSet.Minimum.Count > 0 & hasChannels)
                 {
-                    this.lowerLimitLabel.Text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(68012)) + FeatureFlags.GetString2(1344) + channelSet.LowerLimits[index];
-                    this.upperLimitLabel.Text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(68016)) + FeatureFlags.GetString2(1344) + channelSet.UpperLimits[index];
+                    this.lowerLimitLabel.Text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(68012)) + FeatureFlags.GetString2(1344) + channelSet.Minimum[index];
+                    this.upperLimitLabel.Text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(68016)) + FeatureFlags.GetString2(1344) + channelSet.Maximum[index];
                 }
                 else
                 {
@@ -281,7 +281,7 @@ namespace App.Details
                     return;
                 }
 
-                if (channelSet.Items.Count <= this.index)
+                if (channelSet.Entries.Count <= this.index)
                 {
                     return;
                 }
@@ -307,7 +307,7 @@ namespace App.Details
                     return;
                 }
 
-                if (channelSet.Items.Count <= this.index)
+                if (channelSet.Entries.Count <= this.index)
                 {
                     return;
                 }
@@ -332,7 +332,7 @@ namespace App.Details
                     return;
                 }
 
-                if (channelSet.Items.Count <= this.index)
+                if (channelSet.Entries.Count <= this.index)
                 {
                     return;
                 }
@@ -357,7 +357,7 @@ namespace App.Details
                     return;
                 }
 
-                if (channelSet.Items.Count <= this.index)
+                if (channelSet.Entries.Count <= this.index)
                 {
                     return;
                 }
@@ -372,8 +372,8 @@ namespace App.Details
         }
 
         /// <summary>
-        /// Option is parsed from the selected item's text. A null selection or non-numeric text
-        /// throws, is logged, and leaves Option unchanged.
+        /// Interval is parsed from the selected item's text. A null selection or non-numeric text
+        /// throws, is logged, and leaves Interval unchanged.
         /// </summary>
         void OnOptionChanged(object e, EventArgs s)
         {
@@ -386,12 +386,12 @@ namespace App.Details
                     return;
                 }
 
-                if (channelSet.Items.Count <= this.index)
+                if (channelSet.Entries.Count <= this.index)
                 {
                     return;
                 }
 
-                channelSet.Entries[index].Option = Convert.ToInt32(optionComboBox.SelectedItem.ToString());
+                channelSet.Entries[index].Interval = Convert.ToInt32(optionComboBox.SelectedItem.ToString());
             }
             catch (Exception)
             {

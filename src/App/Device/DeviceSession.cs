@@ -217,7 +217,7 @@ namespace App.Device
                         CommandEntry entry = this.StartupItems[k];
                         // A first command byte of 0 marks an entry filled from the identifier
                         // instead of from a request.
-                        if (entry.Commands[0][0] == 0)
+                        if (entry.Frames[0][0] == 0)
                         {
                             entry.SetValue(this.FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + this.EcuIdentifier), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
@@ -600,13 +600,13 @@ namespace App.Device
                     for (int num5 = 0; num5 < this.StartupItems.Count; num5++)
                     {
                         CommandEntry entry2 = this.StartupItems[num5];
-                        if (entry2.Commands[0][0] == 0)
+                        if (entry2.Frames[0][0] == 0)
                         {
                             entry2.SetValue(this.FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + this.EcuIdentifier), entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
                         }
                         else
                         {
-                            entry2.SetValue(this.ReadItemValue(entry2.Commands[0], entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
+                            entry2.SetValue(this.ReadItemValue(entry2.Frames[0], entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
                         }
                     }
                     this.IsActive = true;
@@ -1421,7 +1421,7 @@ namespace App.Device
 
         private void ExecuteCommand(CommandEntry entry)
         {
-            byte[] array = this.Exchange(entry.Commands[0]);
+            byte[] array = this.Exchange(entry.Frames[0]);
             bool flag = false;
             // An empty reply fails the test, and so does a second byte other than 9 or 13. The
             // listed exact replies count as success.
@@ -1441,7 +1441,7 @@ namespace App.Device
             {
                 flag = true;
             }
-            if (EcuScanUtilities.BytesToHex(entry.Commands[0]) == FeatureFlags.GetString2(2592) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(2596))
+            if (EcuScanUtilities.BytesToHex(entry.Frames[0]) == FeatureFlags.GetString2(2592) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(2596))
             {
                 flag = false;
             }
@@ -1461,9 +1461,9 @@ namespace App.Device
             }
             // With more than two commands, each follow-up is sent after 2 s. With exactly two, the
             // second is sent after 8 s. A single command is held for 10 s.
-            if (entry.Commands.Length > 2)
+            if (entry.Frames.Length > 2)
             {
-                for (int j = 1; j < entry.Commands.Length; j++)
+                for (int j = 1; j < entry.Frames.Length; j++)
                 {
                     for (int k = 0; k < 20; k++)
                     {
@@ -1472,12 +1472,12 @@ namespace App.Device
                             Thread.Sleep(100);
                         }
                     }
-                    this.Exchange(entry.Commands[j]);
+                    this.Exchange(entry.Frames[j]);
                 }
             }
-            else if (entry.Commands.Length == 2)
+            else if (entry.Frames.Length == 2)
             {
-                for (int l = 1; l < entry.Commands.Length; l++)
+                for (int l = 1; l < entry.Frames.Length; l++)
                 {
                     for (int m = 0; m < 80; m++)
                     {
@@ -1486,7 +1486,7 @@ namespace App.Device
                             Thread.Sleep(100);
                         }
                     }
-                    this.Exchange(entry.Commands[l]);
+                    this.Exchange(entry.Frames[l]);
                 }
             }
             else
@@ -1877,7 +1877,7 @@ namespace App.Device
                             for (int i = 0; i < this.PollItems.Count; i++)
                             {
                                 CommandEntry entry = this.PollItems[i];
-                                if (entry.Enabled)
+                                if (entry.IsSelected)
                                 {
                                     // While TraceLogger.IsEnabled, an item is read only on cycles
                                     // where num is a multiple of its Interval. Otherwise every
@@ -1946,29 +1946,29 @@ namespace App.Device
                                             // replies, 1 through 6. Any other value reuses the
                                             // sixth. Other entries keep the random value set just
                                             // above unless their format starts with string 800.
-                                            if (entry.Commands[0].Length == 3)
+                                            if (entry.Frames[0].Length == 3)
                                             {
-                                                if (entry.Commands[0][2] == 1)
+                                                if (entry.Frames[0][2] == 1)
                                                 {
                                                     entry.SetValue(this.FormatValue(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
-                                                else if (entry.Commands[0][2] == 2)
+                                                else if (entry.Frames[0][2] == 2)
                                                 {
                                                     entry.SetValue(this.FormatValue(array[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
-                                                else if (entry.Commands[0][2] == 3)
+                                                else if (entry.Frames[0][2] == 3)
                                                 {
                                                     entry.SetValue(this.FormatValue(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
-                                                else if (entry.Commands[0][2] == 4)
+                                                else if (entry.Frames[0][2] == 4)
                                                 {
                                                     entry.SetValue(this.FormatValue(array[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
-                                                else if (entry.Commands[0][2] == 5)
+                                                else if (entry.Frames[0][2] == 5)
                                                 {
                                                     entry.SetValue(this.FormatValue(array[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
-                                                else if (entry.Commands[0][2] == 6)
+                                                else if (entry.Frames[0][2] == 6)
                                                 {
                                                     entry.SetValue(this.FormatValue(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
@@ -1985,7 +1985,7 @@ namespace App.Device
                                         }
                                         else
                                         {
-                                            entry.SetValue(this.ReadItemValue(entry.Commands[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                            entry.SetValue(this.ReadItemValue(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             if (this.IsStopping)
                                             {
                                                 TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
@@ -2003,7 +2003,7 @@ namespace App.Device
                                     string text = "";
                                     for (int j = 0; j < list.Count; j++)
                                     {
-                                        text = text + list[j].ToLogString() + FeatureFlags.GetString2(44);
+                                        text = text + list[j].ToDisplayString() + FeatureFlags.GetString2(44);
                                     }
                                     this.RecordText = text;
                                 }

@@ -104,10 +104,10 @@ namespace App.Listing
                 else
                 {
                     this.titleLabels[i].ForeColor = entries[i + firstRow].IsSelected ? this.checkedForeColor : this.uncheckedForeColor;
-                    // Title text is GetTitle(), a separator string and Detail, built the same way
+                    // Title text is GetValue(), a separator string and DisplayUnit, built the same way
                     // as in the detail panel.
-                    if (titleLabels[i].Text != entries[i + firstRow].GetTitle() + FeatureFlags.GetString2(44) + entries[i + firstRow].Detail)
-                        this.titleLabels[i].Text = entries[i + firstRow].GetTitle() + FeatureFlags.GetString2(44) + entries[i + firstRow].Detail;
+                    if (titleLabels[i].Text != entries[i + firstRow].GetValue() + FeatureFlags.GetString2(44) + entries[i + firstRow].DisplayUnit)
+                        this.titleLabels[i].Text = entries[i + firstRow].GetValue() + FeatureFlags.GetString2(44) + entries[i + firstRow].DisplayUnit;
                 }
 
                 // The check box's BackColor serves as the record of the row's current colour, and

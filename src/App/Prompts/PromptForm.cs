@@ -16,7 +16,7 @@ namespace App.Prompts
 {
     /// <summary>
     /// Borderless prompt that sends the diagnostic requests tied to the chosen option to the
-    /// session. The last entry in entry.Choices always acts as cancel: Escape, the timeout and the
+    /// session. The last entry in entry.Labels always acts as cancel: Escape, the timeout and the
     /// close path all use it.
     /// </summary>
     public class PromptForm : Form
@@ -77,7 +77,7 @@ namespace App.Prompts
                 {
                     args.Handled = true;
                     TraceLogger.IsDirty = true;
-                    SelectOption(entry.Choices.Length - 1);
+                    SelectOption(entry.Labels.Length - 1);
                 }
                 else if (args.KeyCode == Keys.D1 && !args.Alt && !args.Control)
                 {
@@ -234,7 +234,7 @@ namespace App.Prompts
             elapsedMs += refreshTimer.Interval;
             if (elapsedMs > 120000)
             {
-                SelectOption(entry.Choices.Length - 1);
+                SelectOption(entry.Labels.Length - 1);
             }
             if (!base.Visible)
             {
@@ -282,13 +282,13 @@ namespace App.Prompts
 
         private void SelectOption(int index)
         {
-            if (FeatureFlags.IsEnabled(2220) || index >= entry.Choices.Length)
+            if (FeatureFlags.IsEnabled(2220) || index >= entry.Labels.Length)
             {
                 return;
             }
             // Setting IsDirty lets the last choice pass the pending check below. It also makes the
             // next ApplyMessage close the form.
-            if (index == entry.Choices.Length - 1)
+            if (index == entry.Labels.Length - 1)
             {
                 TraceLogger.IsDirty = true;
             }
@@ -296,9 +296,9 @@ namespace App.Prompts
             {
                 return;
             }
-            string option = entry.Choices[index];
+            string option = entry.Labels[index];
             // Each of the first four characters of the choice becomes one byte. A byte is a
-            // 1-based index into entry.Requests, and zero leaves that slot empty. A choice shorter
+            // 1-based index into entry.Frames, and zero leaves that slot empty. A choice shorter
             // than four characters throws here.
             byte[] requestIndexes = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(268) + option.Substring(0, 1) + FeatureFlags.GetString2(268) + option.Substring(1, 1) + FeatureFlags.GetString2(268) + option.Substring(2, 1) + FeatureFlags.GetString2(268) + option.Substring(3, 1));
             List<byte[]> requests = new List<byte[]>();
@@ -306,13 +306,13 @@ namespace App.Prompts
             {
                 if (requestIndexes[i] > 0)
                 {
-                    // One index past the end of entry.Requests cancels the whole selection, not
+                    // One index past the end of entry.Frames cancels the whole selection, not
                     // just that slot.
-                    if (requestIndexes[i] - 1 >= entry.Requests.Length)
+                    if (requestIndexes[i] - 1 >= entry.Frames.Length)
                     {
                         return;
                     }
-                    requests.Add(entry.Requests[requestIndexes[i] - 1]);
+                    requests.Add(entry.Frames[requestIndexes[i] - 1]);
                 }
             }
             if (requests.Count <= 0)
@@ -323,13 +323,13 @@ namespace App.Prompts
             message = option.Substring(4) + FeatureFlags.GetString2(4428);
             messageChanged = true;
             CommandEntry command = new CommandEntry();
-            command.Requests = requests.ToArray();
-            command.Name = FeatureFlags.GetString2(1068);
-            command.Protocol = entry.Protocol;
-            command.Header = entry.Header;
-            command.Timeout = entry.Timeout;
-            command.Retries = entry.Retries;
-            command.Address = entry.Address;
+            command.Frames = requests.ToArray();
+            command.Format = FeatureFlags.GetString2(1068);
+            command.DisplayUnit = entry.DisplayUnit;
+            command.Description = entry.Description;
+            command.Offset = entry.Offset;
+            command.Length = entry.Length;
+            command.Labels = entry.Labels;
             // Until ApplyMessage clears this flag, every choice except the last is ignored.
             commandPending = true;
             if (session != null)

@@ -95,19 +95,19 @@ namespace App.Protocol
 					CommandEntry entry = asg[j];
 					// Entries whose first request byte is 0 are not sent. Their value comes from
 					// the hex of string 2544 followed by asq.
-					if (entry.bmm[0][0] == 0)
+					if (entry.Frames[0][0] == 0)
 					{
-						entry.bnd(this.ConvertSegment(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + asq), entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+						entry.SetValue(this.ConvertSegment(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + asq), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 					}
 					else
 					{
 						if (asb == FeatureFlags.GetString2(2548))
 						{
-							entry.bnd(this.ConvertSegment(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2552)), entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+							entry.SetValue(this.ConvertSegment(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2552)), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 						}
 						else
 						{
-							 entry.bnd(this.ConvertSegment(array[2], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+							 entry.SetValue(this.ConvertSegment(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 						}
 					}
 				}
@@ -193,13 +193,13 @@ namespace App.Protocol
 				for (int i = 0; i < asg.Count; i++)
 				{
 					CommandEntry entry = asg[i];
-					if (entry.bmm[0][0] == 0)
+					if (entry.Frames[0][0] == 0)
 					{
-						entry.bnd(this.ConvertSegment(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + asq), entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+						entry.SetValue(this.ConvertSegment(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + asq), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 					}
 					else
 					{
-						entry.bnd(this.ReadFieldText(entry.bmm[0], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+						entry.SetValue(this.ReadFieldText(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 					}
 				}
 				if (this.aub == ConnectionState.ReadFaults)
@@ -274,55 +274,55 @@ namespace App.Protocol
 							// The code is the bit position counted from 1. Byte 2 bit 0 gives 1,
 							// and byte 3 bit 2 gives 11, which is shown as hex 0B.
 							byte num = (byte)(i * 8 + (j + 1));
-							reading.blb = EcuScanUtilities.ByteToHex(num);
+							reading.Code = EcuScanUtilities.ByteToHex(num);
 							// The value is 10 when the bit is set in the first map, 1 when it is
 							// set in the second, and 11 when it is set in both.
-							reading.blg = (byte)((((array[10 + i] & this.bitMasks[j]) != 0) ? 1 : 0) + (((array[2 + i] & this.bitMasks[j]) != 0) ? 10 : 0));
-							reading.blh = 32;
-							reading.bli = "";
-							reading.blj = "";
-							reading.blk = "";
-							reading.bld = "";
+							reading.Status = (byte)((((array[10 + i] & this.bitMasks[j]) != 0) ? 1 : 0) + (((array[2 + i] & this.bitMasks[j]) != 0) ? 10 : 0));
+							reading.Count = 32;
+							reading.Category = "";
+							reading.StatusText = "";
+							reading.CountText = "";
+							reading.DisplayCode = "";
 							string text = "";
-							if (reading.blg == 1)
+							if (reading.Status == 1)
 							{
 								text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
 							}
 							else
 							{
-								if (reading.blg == 10)
+								if (reading.Status == 10)
 								{
 									text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
 								}
 								else
 								{
-									if (reading.blg == 11)
+									if (reading.Status == 11)
 									{
 										text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) + FeatureFlags.GetString2(32) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
 									}
 								}
 							}
 							string text2 = "";
-							if (reading.blg == 1)
+							if (reading.Status == 1)
 							{
 								text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320));
 							}
 							else
 							{
-								if (reading.blg == 10)
+								if (reading.Status == 10)
 								{
 									text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
 								}
 								else
 								{
-									if (reading.blg == 11)
+									if (reading.Status == 11)
 									{
 										text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
 									}
 								}
 							}
-							reading.blj = text;
-							reading.ble = reading.ble + text2 + FeatureFlags.GetString2(772);
+							reading.StatusText = text;
+							reading.Details = reading.Details + text2 + FeatureFlags.GetString2(772);
 							list.Add(reading);
 						}
 						catch (Exception)
@@ -361,19 +361,19 @@ namespace App.Protocol
 					try
 					{
 						Reading reading = new Reading();
-						reading.blb = ((i - 1 < 10) ? FeatureFlags.GetString2(268) : "") + (i - 1).ToString();
-						reading.blg = array[i];
-						reading.blh = 32;
-						reading.bli = "";
-						reading.blj = "";
-						reading.blk = "";
-						reading.bld = "";
+						reading.Code = ((i - 1 < 10) ? FeatureFlags.GetString2(268) : "") + (i - 1).ToString();
+						reading.Status = array[i];
+						reading.Count = 32;
+						reading.Category = "";
+						reading.StatusText = "";
+						reading.CountText = "";
+						reading.DisplayCode = "";
 						string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
-						if (reading.blg == 1)
+						if (reading.Status == 1)
 						{
 							text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
 						}
-						reading.blj = text;
+						reading.StatusText = text;
 						list.Add(reading);
 					}
 					catch (Exception)
@@ -420,56 +420,56 @@ namespace App.Protocol
 								Reading reading = new Reading();
 								// The label is the group index followed by the bit number, 1 to 8.
 								// For example, group 3 bit 5 gives "35".
-								reading.blb = i.ToString() + (j + 1).ToString();
-								// blg packs the three states into flags: active is 1, stored is 2,
+								reading.Code = i.ToString() + (j + 1).ToString();
+								// Status packs the three states into flags: active is 1, stored is 2,
 								// pending is 4. The texts below give active priority over pending,
 								// and pending over stored.
-								reading.blg = (byte)((((array[2 + this.activeOffsets[i]] & this.bitMasks[j]) != 0) ? 1 : 0) + (((array[2 + this.storedOffsets[i]] & this.bitMasks[j]) != 0) ? 2 : 0) + (((array[2 + this.pendingOffsets[i]] & this.bitMasks[j]) != 0) ? 4 : 0));
-								reading.blh = 32;
-								reading.bli = "";
-								reading.blj = "";
-								reading.blk = "";
-								reading.bld = "";
+								reading.Status = (byte)((((array[2 + this.activeOffsets[i]] & this.bitMasks[j]) != 0) ? 1 : 0) + (((array[2 + this.storedOffsets[i]] & this.bitMasks[j]) != 0) ? 2 : 0) + (((array[2 + this.pendingOffsets[i]] & this.bitMasks[j]) != 0) ? 4 : 0));
+								reading.Count = 32;
+								reading.Category = "";
+								reading.StatusText = "";
+								reading.CountText = "";
+								reading.DisplayCode = "";
 								string text = "";
-								if ((reading.blg & 1) == 1)
+								if ((reading.Status & 1) == 1)
 								{
 									text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
 								}
 								else
 								{
-									if ((reading.blg & 4) == 4)
+									if ((reading.Status & 4) == 4)
 									{
 										text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
 									}
 									else
 									{
-										if ((reading.blg & 2) == 2)
+										if ((reading.Status & 2) == 2)
 										{
 											text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
 										}
 									}
 								}
 								string text2 = "";
-								if ((reading.blg & 1) == 1)
+								if ((reading.Status & 1) == 1)
 								{
 									text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
 								}
 								else
 								{
-									if ((reading.blg & 4) == 4)
+									if ((reading.Status & 4) == 4)
 									{
 										text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
 									}
 									else
 									{
-										if ((reading.blg & 2) == 2)
+										if ((reading.Status & 2) == 2)
 										{
 											text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(628));
 										}
 									}
 								}
-								reading.blj = text;
-								reading.ble = reading.ble + text2 + FeatureFlags.GetString2(772);
+								reading.StatusText = text;
+								reading.Details = reading.Details + text2 + FeatureFlags.GetString2(772);
 								list.Add(reading);
 							}
 							catch (Exception)
@@ -511,47 +511,47 @@ namespace App.Protocol
 					try
 					{
 						Reading reading = new Reading();
-						reading.blb = EcuScanUtilities.BytesToHex(new byte[] { array[j] }).Replace(FeatureFlags.GetString2(44), "");
-						reading.blg = array[j + 1];
-						reading.blh = array[j + 4];
-						reading.bli = "";
-						reading.blj = "";
-						reading.blk = "";
-						reading.bld = EcuScanUtilities.BytesToHex(new byte[] { array[j] }).Replace(FeatureFlags.GetString2(44), "");
+						reading.Code = EcuScanUtilities.BytesToHex(new byte[] { array[j] }).Replace(FeatureFlags.GetString2(44), "");
+						reading.Status = array[j + 1];
+						reading.Count = array[j + 4];
+						reading.Category = "";
+						reading.StatusText = "";
+						reading.CountText = "";
+						reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[] { array[j] }).Replace(FeatureFlags.GetString2(44), "");
 						string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
 						// The low 5 bits of the status select the unit. Values 10 to 31 fall back
 						// to the localized text.
-						if ((int)(reading.blg & 31) < this.unitNames.Length)
+						if ((int)(reading.Status & 31) < this.unitNames.Length)
 						{
-							text = this.unitNames[(int)(reading.blg & 31)];
+							text = this.unitNames[(int)(reading.Status & 31)];
 						}
-						reading.bli = text;
-						reading.ble = reading.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
+						reading.Category = text;
+						reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
 						string text2 = "";
-						if ((reading.blg & 0x80) != 0)
+						if ((reading.Status & 0x80) != 0)
 						{
 							text2 += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
 						}
-						if ((reading.blg & 0x40) != 0)
+						if ((reading.Status & 0x40) != 0)
 						{
 							text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
 						}
-						if ((reading.blg & 0x20) != 0)
+						if ((reading.Status & 0x20) != 0)
 						{
 							text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
 						}
-						reading.blj = text2;
+						reading.StatusText = text2;
 						Reading target = reading;
-						target.ble = target.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
+						target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
 						Reading target2 = reading;
-						target2.ble = target2.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.blh.ToString() + FeatureFlags.GetString2(772);
-						reading.blk = reading.blh.ToString() ?? "";
+						target2.Details = target2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+						reading.CountText = reading.Count.ToString() ?? "";
 						bool flag = false;
 						// A code already in the list is skipped, so repeated reads do not produce
 						// duplicates.
 						foreach (Reading existing in list)
 						{
-							if (existing.blb == reading.blb)
+							if (existing.Code == reading.Code)
 							{
 								flag = true;
 								break;
@@ -618,39 +618,39 @@ namespace App.Protocol
 					try
 					{
 						Reading reading = new Reading();
-						reading.blb = EcuScanUtilities.BytesToHex(new byte[] { array[i] }).Replace(FeatureFlags.GetString2(44), "");
-						reading.blg = array[i + 1];
-						reading.blh = array[i + 4];
-						reading.bli = "";
-						reading.blj = "";
-						reading.blk = "";
-						reading.bld = EcuScanUtilities.BytesToHex(new byte[] { array[i] }).Replace(FeatureFlags.GetString2(44), "");
+						reading.Code = EcuScanUtilities.BytesToHex(new byte[] { array[i] }).Replace(FeatureFlags.GetString2(44), "");
+						reading.Status = array[i + 1];
+						reading.Count = array[i + 4];
+						reading.Category = "";
+						reading.StatusText = "";
+						reading.CountText = "";
+						reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[] { array[i] }).Replace(FeatureFlags.GetString2(44), "");
 						string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
-						if ((int)(reading.blg & 31) < this.unitNames.Length)
+						if ((int)(reading.Status & 31) < this.unitNames.Length)
 						{
-							text = this.unitNames[(int)(reading.blg & 31)];
+							text = this.unitNames[(int)(reading.Status & 31)];
 						}
-						reading.bli = text;
-						reading.ble = reading.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
+						reading.Category = text;
+						reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
 						string text2 = "";
-						if ((reading.blg & 0x80) != 0)
+						if ((reading.Status & 0x80) != 0)
 						{
 							text2 += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
 						}
-						if ((reading.blg & 0x40) != 0)
+						if ((reading.Status & 0x40) != 0)
 						{
 							text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
 						}
-						if ((reading.blg & 0x20) != 0)
+						if ((reading.Status & 0x20) != 0)
 						{
 							text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
 						}
-						reading.blj = text2;
+						reading.StatusText = text2;
 						Reading target = reading;
-						target.ble = target.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
+						target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
 						Reading target2 = reading;
-						target2.ble = target2.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.blh.ToString() + FeatureFlags.GetString2(772);
-						reading.blk = reading.blh.ToString() ?? "";
+						target2.Details = target2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+						reading.CountText = reading.Count.ToString() ?? "";
 						list.Add(reading);
 					}
 					catch (Exception ex)
@@ -724,12 +724,12 @@ namespace App.Protocol
 		{
 			if (TraceLogger.IsReady)
 			{
-				if (!entry.bmp.Contains(FeatureFlags.GetString2(1068)))
+				if (!entry.Format.Contains(FeatureFlags.GetString2(1068)))
 				{
                     // Simulated commands pause for 3 s unless their format contains string 1068.
                     Thread.Sleep(3000);
 				}
-				if (entry.bmp.Contains(FeatureFlags.GetString2(376)))
+				if (entry.Format.Contains(FeatureFlags.GetString2(376)))
 				{
 					this.aul(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
 				}
@@ -748,7 +748,7 @@ namespace App.Protocol
 			{
 				return;
 			}
-			byte[] array = this.Transmit(entry.bmm[0]);
+			byte[] array = this.Transmit(entry.Frames[0]);
 			bool flag = false;
 			// A reply counts as failed when it is empty, or when it has more than one byte and the
 			// second byte is neither 9 nor 13. A one-byte reply counts as success.
@@ -764,7 +764,7 @@ namespace App.Protocol
 				}
 			}
             // This one request and reply pair is accepted even though the check above rejected it.
-            if (EcuScanUtilities.BytesToHex(entry.bmm[0]) == FeatureFlags.GetString2(2592) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(2596))
+            if (EcuScanUtilities.BytesToHex(entry.Frames[0]) == FeatureFlags.GetString2(2592) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(2596))
             {
                 flag = false;
             }
@@ -786,9 +786,9 @@ namespace App.Protocol
             // With three or more requests, each follow-up request is sent after 2 s. With exactly
             // two, the second is sent after 8 s. A single request waits 10 s before completion is
             // reported.
-            if (entry.bmm.Length > 2)
+            if (entry.Frames.Length > 2)
             {
-                for (int j = 1; j < entry.bmm.Length; j++)
+                for (int j = 1; j < entry.Frames.Length; j++)
                 {
                     for (int k = 0; k < 20; k++)
                     {
@@ -797,12 +797,12 @@ namespace App.Protocol
                             Thread.Sleep(100);
                         }
                     }
-                    this.Transmit(entry.bmm[j]);
+                    this.Transmit(entry.Frames[j]);
                 }
             }
-            else if (entry.bmm.Length == 2)
+            else if (entry.Frames.Length == 2)
 			{
-                for (int j = 1; j < entry.bmm.Length; j++)
+                for (int j = 1; j < entry.Frames.Length; j++)
 				{
 					for (int k = 0; k < 80; k++)
 					{
@@ -811,7 +811,7 @@ namespace App.Protocol
 							Thread.Sleep(100);
 						}
 					}
-					this.Transmit(entry.bmm[j]);
+					this.Transmit(entry.Frames[j]);
 				}
 			}
 			else
@@ -1152,9 +1152,9 @@ namespace App.Protocol
                         {
                             CommandEntry entry = this.asf[i];
                             // With IsEnabled set, an entry is polled only on cycles whose count is
-                            // a multiple of its bmz. Otherwise every flagged entry is polled on
+                            // a multiple of its Interval. Otherwise every flagged entry is polled on
                             // each cycle.
-                            if (entry.bna && (!TraceLogger.IsEnabled || num % entry.bmz == 0))
+                            if (entry.IsSelected && (!TraceLogger.IsEnabled || num % entry.Interval == 0))
                             {
                                 if (TraceLogger.IsReady)
                                 {
@@ -1213,48 +1213,48 @@ namespace App.Protocol
                                             19
                                         }
                                     };
-                                    entry.bnd(this.asy.Next(0, 100).ToString() ?? "");
+                                    entry.SetValue(this.asy.Next(0, 100).ToString() ?? "");
                                     // The canned frame is picked by the third request byte, 1 to
                                     // 6. Any other value reuses the sixth frame.
-                                    if (entry.bmm[0].Length == 3)
+                                    if (entry.Frames[0].Length == 3)
                                     {
-                                        if (entry.bmm[0][2] == 1)
+                                        if (entry.Frames[0][2] == 1)
                                         {
-                                            entry.bnd(this.ConvertSegment(array[0], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                            entry.SetValue(this.ConvertSegment(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         }
                                         else
                                         {
-                                            if (entry.bmm[0][2] == 2)
+                                            if (entry.Frames[0][2] == 2)
                                             {
-                                                entry.bnd(this.ConvertSegment(array[1], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                entry.SetValue(this.ConvertSegment(array[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             else
                                             {
-                                                if (entry.bmm[0][2] == 3)
+                                                if (entry.Frames[0][2] == 3)
                                                 {
-                                                    entry.bnd(this.ConvertSegment(array[2], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                    entry.SetValue(this.ConvertSegment(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else
                                                 {
-                                                    if (entry.bmm[0][2] == 4)
+                                                    if (entry.Frames[0][2] == 4)
                                                     {
-                                                        entry.bnd(this.ConvertSegment(array[3], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                        entry.SetValue(this.ConvertSegment(array[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                     }
                                                     else
                                                     {
-                                                        if (entry.bmm[0][2] == 5)
+                                                        if (entry.Frames[0][2] == 5)
                                                         {
-                                                            entry.bnd(this.ConvertSegment(array[4], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                            entry.SetValue(this.ConvertSegment(array[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                         }
                                                         else
                                                         {
-                                                            if (entry.bmm[0][2] == 6)
+                                                            if (entry.Frames[0][2] == 6)
                                                             {
-                                                                entry.bnd(this.ConvertSegment(array[5], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                                entry.SetValue(this.ConvertSegment(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                             }
                                                             else
                                                             {
-                                                                entry.bnd(this.ConvertSegment(array[5], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                                entry.SetValue(this.ConvertSegment(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                             }
                                                         }
                                                     }
@@ -1264,9 +1264,9 @@ namespace App.Protocol
                                     }
                                     else
                                     {
-                                        if (entry.bmp.StartsWith(FeatureFlags.GetString2(800)))
+                                        if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
                                         {
-                                            entry.bnd(this.ConvertSegment(array[0], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                            entry.SetValue(this.ConvertSegment(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         }
                                     }
                                     Thread.Sleep(requestInterval);
@@ -1276,16 +1276,16 @@ namespace App.Protocol
                                     // Responses are cached by request hex for the length of one
                                     // cycle. Entries that share a request cause only one exchange,
                                     // and the cache is cleared at the end of the cycle.
-                                    if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.bmm[0])))
+                                    if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
                                     {
-                                        byte[] array2 = sortedList[EcuScanUtilities.BytesToHex(entry.bmm[0])];
-                                        entry.bnd(this.ConvertSegment(array2, entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                        byte[] array2 = sortedList[EcuScanUtilities.BytesToHex(entry.Frames[0])];
+                                        entry.SetValue(this.ConvertSegment(array2, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                     }
                                     else
                                     {
-                                        byte[] array2 = this.Transmit(entry.bmm[0]);
-                                        entry.bnd(this.ConvertSegment(array2, entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
-                                        sortedList.Add(EcuScanUtilities.BytesToHex(entry.bmm[0]), array2);
+                                        byte[] array2 = this.Transmit(entry.Frames[0]);
+                                        entry.SetValue(this.ConvertSegment(array2, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                        sortedList.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), array2);
                                     }
                                     if (this.arx)
                                     {
@@ -1303,7 +1303,7 @@ namespace App.Protocol
                                 string text = "";
                                 for (int k = 0; k < list.Count; k++)
                                 {
-                                    text = text + list[k].blo() + FeatureFlags.GetString2(44);
+                                    text = text + list[k].ToDisplayString() + FeatureFlags.GetString2(44);
                                 }
                                 this.asv = text;
                             }
@@ -1314,7 +1314,7 @@ namespace App.Protocol
                         }
                         if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
                         {
-                            TraceLogger.CurrentRecord().bnv(TraceLogger.Retries, this.asv);
+                            TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, this.asv);
                         }
                         this.asl = true;
                         // val is how long this cycle took, and Mode only grows while IsEnabled is

@@ -97,12 +97,12 @@ namespace App.Serial
 					Sessions2.CommandEntry entry = initCommands[j];
 					// A zero first request byte marks an entry with nothing to send; it shows
 					// noValueText instead.
-					if (entry.Requests[0][0] == 0)
+					if (entry.Frames[0][0] == 0)
 					{
 						entry.SetValue(noValueText);
 						continue;
 					}
-					entry.SetValue(ExtractSegment(array[0], entry.Format, entry.Offset, entry.Length, entry.Values, entry.DtcFormat));
+					entry.SetValue(ExtractSegment(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 				}
 				stopRequested = false;
 				isConnected = true;
@@ -164,12 +164,12 @@ namespace App.Serial
 				for (int j = 0; j < initCommands.Count; j++)
 				{
 					Sessions2.CommandEntry entry = initCommands[j];
-					if (entry.Requests[0][0] == 0)
+					if (entry.Frames[0][0] == 0)
 					{
 						entry.SetValue(noValueText);
 						continue;
 					}
-					entry.SetValue(ProcessReply(entry.Requests[0], entry.Format, entry.Offset, entry.Length, entry.Values, entry.DtcFormat));
+					entry.SetValue(ProcessReply(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 				}
 				// The short pauses before each fault exchange give the unit time between requests.
 				if (connectionState == af.ConnectionState.ReadFaults)
@@ -250,11 +250,11 @@ namespace App.Serial
 						Protocol2.Reading reading = new Protocol2.Reading();
 						reading.Code = i.ToString() + (j + 1).ToString();
 						reading.Status = (byte)(((array2[i] & bitMasks[j]) != 0) ? 1u : 0u);
-						reading.Occurrences = 0;
-						reading.Component = "";
-						reading.StateText = "";
-						reading.Notes = "";
-						reading.Title = "";
+						reading.Count = 0;
+						reading.Category = "";
+						reading.StatusText = "";
+						reading.CountText = "";
+						reading.DisplayCode = "";
 						string text = "";
 						if ((reading.Status & 1) == 1)
 						{
@@ -265,8 +265,8 @@ namespace App.Serial
 						{
 							text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
 						}
-						reading.StateText = text;
-						reading.Description = reading.Description + text2 + Resources2.FeatureFlags.GetString2(772);
+						reading.StatusText = text;
+						reading.Details = reading.Details + text2 + Resources2.FeatureFlags.GetString2(772);
 						list.Add(reading);
 					}
 					catch (Exception)
@@ -339,11 +339,11 @@ namespace App.Serial
 						reading.Code = i.ToString() + (j + 1).ToString();
 						reading.Status = (byte)(((array2[i] & bitMasks[j]) != 0) ? 1u : 0u);
 						reading.Status += (byte)(((array2[i + num] & bitMasks[j]) != 0) ? 2u : 0u);
-						reading.Occurrences = 0;
-						reading.Component = "";
-						reading.StateText = "";
-						reading.Notes = "";
-						reading.Title = "";
+						reading.Count = 0;
+						reading.Category = "";
+						reading.StatusText = "";
+						reading.CountText = "";
+						reading.DisplayCode = "";
 						string text = "";
 						// When both bits are set (status 3), the texts for bit 1 win.
 						if ((reading.Status & 1) == 1)
@@ -363,8 +363,8 @@ namespace App.Serial
 						{
 							text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(628));
 						}
-						reading.StateText = text;
-						reading.Description = reading.Description + text2 + Resources2.FeatureFlags.GetString2(772);
+						reading.StatusText = text;
+						reading.Details = reading.Details + text2 + Resources2.FeatureFlags.GetString2(772);
 						list.Add(reading);
 					}
 					catch (Exception)
@@ -498,14 +498,14 @@ namespace App.Serial
 				portBusy = true;
 				// The command needs three requests: a start request whose reply must begin with
 				// byte 170, the request that runs the action, and a closing one.
-				byte[] array = SendCommand(command.Requests[0]);
+				byte[] array = SendCommand(command.Frames[0]);
 				if (array.Length < 1 || array[0] != 170)
 				{
 					portBusy = false;
 					ShowResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(408)));
 					return;
 				}
-				SendCommand(command.Requests[1]);
+				SendCommand(command.Frames[1]);
 				SendText(Resources2.FeatureFlags.GetString2(1420));
 				lastCommandTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
 				// Waits up to 35 s for either terminator. Only 2768 counts as success below.
@@ -550,7 +550,7 @@ namespace App.Serial
 				// The closing sends run even after a cancel or timeout.
 				SendRaw("");
 				SendRaw(Resources2.FeatureFlags.GetString2(2612));
-				SendCommand(command.Requests[2]);
+				SendCommand(command.Frames[2]);
 			}
 			finally
 			{
@@ -753,7 +753,7 @@ namespace App.Serial
 					Sessions2.CommandEntry entry = pollCommands[i];
 					// When IsEnabled, an entry is polled only on cycles that are a multiple of its
 					// Interval. Otherwise it is polled every cycle.
-					if (!entry.Enabled || (App.Diagnostics2.TraceLogger.IsEnabled && num % entry.Interval != 0))
+					if (!entry.IsSelected || (App.Diagnostics2.TraceLogger.IsEnabled && num % entry.Interval != 0))
 					{
 						continue;
 					}
@@ -774,12 +774,12 @@ namespace App.Serial
 						entry.SetValue(random.Next(0, 100).ToString() ?? "");
 						if (entry.Format.StartsWith(Resources2.FeatureFlags.GetString2(800)))
 						{
-							entry.SetValue(ExtractSegment(array[0], entry.Format, entry.Offset, entry.Length, entry.Values, entry.DtcFormat));
+							entry.SetValue(ExtractSegment(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 						}
 						System.Threading.Thread.Sleep(commandDelay);
 						continue;
 					}
-					entry.SetValue(ProcessReply(entry.Requests[0], entry.Format, entry.Offset, entry.Length, entry.Values, entry.DtcFormat));
+					entry.SetValue(ProcessReply(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 					if (stopRequested)
 					{
 						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(520), 1);
@@ -795,7 +795,7 @@ namespace App.Serial
 						string text = "";
 						for (int j = 0; j < list.Count; j++)
 						{
-							text = text + list[j].ToText() + Resources2.FeatureFlags.GetString2(44);
+							text = text + list[j].ToDisplayString() + Resources2.FeatureFlags.GetString2(44);
 						}
 						faultCodesText = text;
 					}

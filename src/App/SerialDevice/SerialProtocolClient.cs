@@ -92,12 +92,12 @@ namespace App.SerialDevice
                     for (int j = 0; j < InfoCommands.Count; j++)
                     {
                         CommandEntry entry = InfoCommands[j];
-                        if (entry.Requests[0][0] == 0)
+                        if (entry.Frames[0][0] == 0)
                         {
                             entry.SetValue(EcuIdentifier);
                             continue;
                         }
-                        entry.SetValue(ExtractAndEvaluate(array[0], entry.Name, entry.Offset, entry.Length, entry.Options, entry.Formula));
+                        entry.SetValue(ExtractAndEvaluate(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                     }
                     StopRequested = false;
                     IsConnected = true;
@@ -348,12 +348,12 @@ namespace App.SerialDevice
                 for (int n = 0; n < InfoCommands.Count; n++)
                 {
                     CommandEntry command = InfoCommands[n];
-                    if (command.Requests[0][0] == 0)
+                    if (command.Frames[0][0] == 0)
                     {
                         command.SetValue(EcuIdentifier);
                         continue;
                     }
-                    command.SetValue(ReadFrame(command.Requests[0], command.Name, command.Offset, command.Length, command.Options, command.Formula));
+                    command.SetValue(ReadFrame(command.Frames[0], command.Format, command.Offset, command.Length, command.Labels, command.Unit));
                 }
                 IsConnected = true;
                 OnConnected();
@@ -574,13 +574,13 @@ namespace App.SerialDevice
                         // of the top bit.
                         b2 &= 127;
                         reading.Code = EcuScanUtilities.BytesToHex(new byte[1] { b2 }).Replace(FeatureFlags.GetString2(44), "");
-                        reading.Active = 1;
-                        reading.Occurrences = 0;
-                        reading.Description = "";
+                        reading.Status = 1;
+                        reading.Count = 0;
+                        reading.StatusText = "";
                         reading.Details = "";
-                        reading.Notes = "";
+                        reading.CountText = "";
                         reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[1] { b2 }).Replace(FeatureFlags.GetString2(44), "");
-                        reading.Description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                        reading.StatusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
                         list.Add(reading);
                     }
                 }
@@ -627,13 +627,13 @@ namespace App.SerialDevice
                         num2 &= 127;
                         var flag = (num2 != list2[k]);
                         reading.Code = EcuScanUtilities.BytesToHex(new byte[1] { num2 }).Replace(FeatureFlags.GetString2(44), "");
-                        reading.Active = (flag ? (byte)1 : (byte)0);
-                        reading.Occurrences = 0;
-                        reading.Description = "";
+                        reading.Status = (flag ? (byte)1 : (byte)0);
+                        reading.Count = 0;
+                        reading.StatusText = "";
                         reading.Details = "";
-                        reading.Notes = "";
+                        reading.CountText = "";
                         reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[1] { num2 }).Replace(FeatureFlags.GetString2(44), "");
-                        reading.Description = (flag ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
+                        reading.StatusText = (flag ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
                         list.Add(reading);
                     }
                 }
@@ -699,13 +699,13 @@ namespace App.SerialDevice
                         num2 &= 127;
                         var flag = (num2 != list2[k]);
                         reading.Code = EcuScanUtilities.BytesToHex(new byte[1] { num2 }).Replace(FeatureFlags.GetString2(44), "");
-                        reading.Active = (flag ? (byte)1 : (byte)0);
-                        reading.Occurrences = 0;
-                        reading.Description = "";
+                        reading.Status = (flag ? (byte)1 : (byte)0);
+                        reading.Count = 0;
+                        reading.StatusText = "";
                         reading.Details = "";
-                        reading.Notes = "";
+                        reading.CountText = "";
                         reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[1] { num2 }).Replace(FeatureFlags.GetString2(44), "");
-                        reading.Description = (flag ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
+                        reading.StatusText = (flag ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
                         list.Add(reading);
                     }
                 }
@@ -779,7 +779,7 @@ namespace App.SerialDevice
         {
             if (TraceLogger.IsReady)
             {
-                if (!entry.Name.Contains(FeatureFlags.GetString2(1068)))
+                if (!entry.Format.Contains(FeatureFlags.GetString2(1068)))
                 {
                     Thread.Sleep(3000);
                 }
@@ -791,7 +791,7 @@ namespace App.SerialDevice
 
         private void ActivateCommand(CommandEntry entry)
         {
-            Exchange(entry.Requests[0]);
+            Exchange(entry.Frames[0]);
             // Waits up to 10 s in 100 ms steps; once IsDirty is set, the remaining iterations run
             // without sleeping.
             for (int i = 0; i < 100; i++)
@@ -1072,7 +1072,7 @@ namespace App.SerialDevice
                     // While TraceLogger.IsEnabled, an entry runs only on cycles where the counter
                     // is a multiple of its Interval, so Interval must not be 0 then. Example:
                     // Interval 3 runs on cycles 3, 6, 9.
-                    if (!entry.Enabled || (TraceLogger.IsEnabled && num % entry.Interval != 0))
+                    if (!entry.IsSelected || (TraceLogger.IsEnabled && num % entry.Interval != 0))
                     {
                         continue;
                     }
@@ -1089,15 +1089,15 @@ namespace App.SerialDevice
             new byte[7] { 6, 90, 153, 32, 3, 7, 19 }
                         };
                         entry.SetValue("" + Rng.Next(0, 100));
-                        if (entry.Name.StartsWith(FeatureFlags.GetString2(800)))
+                        if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
                         {
-                            entry.SetValue(ExtractAndEvaluate(array[0], entry.Name, entry.Offset, entry.Length, entry.Options, entry.Formula));
+                            entry.SetValue(ExtractAndEvaluate(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                         Thread.Sleep(simulationDelay);
                     }
                     else
                     {
-                        entry.SetValue(ReadFrame(entry.Requests[0], entry.Name, entry.Offset, entry.Length, entry.Options, entry.Formula));
+                        entry.SetValue(ReadFrame(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         if (StopRequested)
                         {
                             TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
@@ -1115,7 +1115,7 @@ namespace App.SerialDevice
                         string text = "";
                         for (int j = 0; j < list.Count; j++)
                         {
-                            text = text + list[j].Format() + FeatureFlags.GetString2(44);
+                            text = text + list[j].ToDisplayString() + FeatureFlags.GetString2(44);
                         }
                         FaultSummary = text;
                     }
@@ -1126,7 +1126,7 @@ namespace App.SerialDevice
                 }
                 if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
                 {
-                    TraceLogger.CurrentRecord().AppendFaults(TraceLogger.Retries, FaultSummary);
+                    TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, FaultSummary);
                 }
                 HasNewData = true;
                 // num2 is this cycle's duration, and Mode keeps the largest seen. When not

@@ -70,13 +70,13 @@ namespace App.Sync
 				{
 					frame
 				};
-				writeEntry.StartByte = 1;
-				writeEntry.ByteCount = 1;
+				writeEntry.Offset = 1;
+				writeEntry.Length = 1;
 				writeEntry.Name = FeatureFlags.GetString2(5048);
-				writeEntry.Command = FeatureFlags.GetString2(36);
-				writeEntry.Unit = "";
+				writeEntry.Format = FeatureFlags.GetString2(36);
+				writeEntry.DisplayUnit = "";
 				writeEntry.Description = "";
-				writeEntry.Masks = new string[]
+				writeEntry.Labels = new string[]
 				{
 					""
 				};
@@ -131,14 +131,14 @@ namespace App.Sync
 				for (p = 0; p < this.sourceParameters.Count; p++)
 				{
 					CommandEntry parameter = this.sourceParameters[p];
-					byte mask = byte.Parse(parameter.Masks[0].Substring(0, 2), NumberStyles.HexNumber);
+					byte mask = byte.Parse(parameter.Labels[0].Substring(0, 2), NumberStyles.HexNumber);
 					bool ok = true;
 					// Only components whose present bit is set are written, using the same mask
-					// and StartByte rule as LoadAndAnalyze.
-					if ((this.presentMask[parameter.StartByte - 1] & mask) != 0)
+					// and Offset rule as LoadAndAnalyze.
+					if ((this.presentMask[parameter.Offset - 1] & mask) != 0)
 					{
-						byte address = byte.Parse(parameter.Command.Substring(0, 2), NumberStyles.HexNumber);
-						string commandSuffix = parameter.Command.Substring(2);
+						byte address = byte.Parse(parameter.Format.Substring(0, 2), NumberStyles.HexNumber);
+						string commandSuffix = parameter.Format.Substring(2);
 						string status = "";
 						byte[] response = new byte[0];
 						// The command text after its two-hex-digit address picks the protocol; any
@@ -481,11 +481,11 @@ namespace App.Sync
 			{
 				if (TraceLogger.IsReady)
 				{
-					if (!entry.Command.Contains(FeatureFlags.GetString2(1068)))
+					if (!entry.Format.Contains(FeatureFlags.GetString2(1068)))
 					{
 						Thread.Sleep(3000);
 					}
-					if (entry.Command.Contains(FeatureFlags.GetString2(376)))
+					if (entry.Format.Contains(FeatureFlags.GetString2(376)))
 					{
 						this.CompleteOperation(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
 						return;
@@ -495,12 +495,12 @@ namespace App.Sync
 				}
 				else
 				{
-					if (entry.Command.Contains(FeatureFlags.GetString2(5220)))
+					if (entry.Format.Contains(FeatureFlags.GetString2(5220)))
 					{
 						this.WriteConfiguration(entry);
 						return;
 					}
-					if (entry.Command.Contains(FeatureFlags.GetString2(392)))
+					if (entry.Format.Contains(FeatureFlags.GetString2(392)))
 					{
 						this.ApplyEntry(entry);
 						return;
@@ -516,7 +516,7 @@ namespace App.Sync
 		{
 			if (FeatureFlags.IsEnabled(1644))
 			{
-				for (int index = entry.StartByte - 1; index < entry.StartByte + entry.ByteCount - 1; index++)
+				for (int index = entry.Offset - 1; index < entry.Offset + entry.Length - 1; index++)
 				{
 					byte current = 0;
 					if (this.ConfigBlock.Length > index)
@@ -526,7 +526,7 @@ namespace App.Sync
 					byte newBits = entry.Frames[1][index + 3];
 					// The mask bits are cleared and newBits from Frames[1] at index + 3 is ORed in
 					// as given. For example, current 0xB5, mask "0F" and newBits 0x03 give 0xB3.
-					byte keepMask = byte.Parse(entry.Masks[0].Substring(0, 2), NumberStyles.HexNumber);
+					byte keepMask = byte.Parse(entry.Labels[0].Substring(0, 2), NumberStyles.HexNumber);
 					keepMask ^= 255;
 					current &= keepMask;
 					current |= newBits;
@@ -927,14 +927,14 @@ namespace App.Sync
 					for (p = 0; p < this.sourceParameters.Count; p++)
 					{
 						CommandEntry parameter = this.sourceParameters[p];
-						// StartByte is 1-based into the masks, and the first two hex digits of
-						// Masks[0] select the bits. For example, StartByte 2 with "08" tests bit
+						// Offset is 1-based into the masks, and the first two hex digits of
+						// Labels[0] select the bits. For example, Offset 2 with "08" tests bit
 						// 0x08 of mask byte 1.
-						byte mask = byte.Parse(parameter.Masks[0].Substring(0, 2), NumberStyles.HexNumber);
-						bool configured = (this.configuredMask[parameter.StartByte - 1] & mask) > 0;
-						bool detected = (this.detectedMask[parameter.StartByte - 1] & mask) > 0;
-						bool present = (this.presentMask[parameter.StartByte - 1] & mask) > 0;
-						bool presentB = (this.presentMaskB[parameter.StartByte - 1] & mask) > 0;
+						byte mask = byte.Parse(parameter.Labels[0].Substring(0, 2), NumberStyles.HexNumber);
+						bool configured = (this.configuredMask[parameter.Offset - 1] & mask) > 0;
+						bool detected = (this.detectedMask[parameter.Offset - 1] & mask) > 0;
+						bool present = (this.presentMask[parameter.Offset - 1] & mask) > 0;
+						bool presentB = (this.presentMaskB[parameter.Offset - 1] & mask) > 0;
 						// Components with no bit set in any of the four masks are left out of the
 						// list.
 						if (configured || detected || present || presentB)

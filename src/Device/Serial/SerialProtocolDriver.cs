@@ -90,12 +90,12 @@ namespace Device.Serial
                     for (int i = 0; i < ReplyCommands.Count; i++)
                     {
                         CommandEntry entry = ReplyCommands[i];
-                        if (entry.bmm[0][0] == 0)
+                        if (entry.Frames[0][0] == 0)
                         {
-                            entry.bnd(Header);
+                            entry.SetValue(Header);
                             continue;
                         }
-                        entry.bnd(BuildRequest(samples[2], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                        entry.SetValue(BuildRequest(samples[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                     }
                     Stopped = false;
                     Connected = true;
@@ -295,12 +295,12 @@ namespace Device.Serial
                 for (int i = 0; i < ReplyCommands.Count; i++)
                 {
                     CommandEntry entry = ReplyCommands[i];
-                    if (entry.bmm[0][0] == 0)
+                    if (entry.Frames[0][0] == 0)
                     {
-                        entry.bnd(Header);
+                        entry.SetValue(Header);
                         continue;
                     }
-                    entry.bnd(ParseResponse(entry.bmm[0], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                    entry.SetValue(ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                 }
                 Connected = true;
                 RaiseRefreshed();
@@ -483,29 +483,29 @@ namespace Device.Serial
                             // The code runs from 1 to 64: bit b of map byte g gives g × 8 + b + 1.
                             // For example, g = 2 and b = 3 gives 20, shown as 14.
                             byte code = (byte)(group * 8 + (bit + 1));
-                            reading.blb = EcuScanUtilities.ByteToHex(code);
-                            // blg is 1 when the bit is set only in the second map, 10 when only in
+                            reading.Code = EcuScanUtilities.ByteToHex(code);
+                            // Status is 1 when the bit is set only in the second map, 10 when only in
                             // the first, and 11 when in both. The texts below are chosen on
                             // exactly these three values.
-                            reading.blg = (byte)((frame[10 + group] & bitMasks[bit]) != 0 ? 1 : 0);
-                            reading.blg += (byte)((frame[2 + group] & bitMasks[bit]) != 0 ? 10 : 0);
-                            reading.blh = 32;
-                            reading.bli = "";
-                            reading.blj = "";
-                            reading.blk = "";
-                            reading.bld = "";
+                            reading.Status = (byte)((frame[10 + group] & bitMasks[bit]) != 0 ? 1 : 0);
+                            reading.Status += (byte)((frame[2 + group] & bitMasks[bit]) != 0 ? 10 : 0);
+                            reading.Count = 32;
+                            reading.Category = "";
+                            reading.StatusText = "";
+                            reading.CountText = "";
+                            reading.DisplayCode = "";
                             string flagText = "";
-                            if (reading.blg == 1) { flagText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)); }
-                            else if (reading.blg == 10) { flagText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656)); }
-                            else if (reading.blg == 11) { flagText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) + FeatureFlags.GetString2(32) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656)); }
+                            if (reading.Status == 1) { flagText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)); }
+                            else if (reading.Status == 10) { flagText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656)); }
+                            else if (reading.Status == 11) { flagText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) + FeatureFlags.GetString2(32) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656)); }
 
                             string stateText = "";
-                            if (reading.blg == 1) { stateText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)); }
-                            else if (reading.blg == 10) { stateText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632)); }
-                            else if (reading.blg == 11) { stateText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)); }
+                            if (reading.Status == 1) { stateText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)); }
+                            else if (reading.Status == 10) { stateText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632)); }
+                            else if (reading.Status == 11) { stateText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)); }
 
-                            reading.blj = flagText;
-                            reading.ble += stateText + FeatureFlags.GetString2(772);
+                            reading.StatusText = flagText;
+                            reading.Details += stateText + FeatureFlags.GetString2(772);
                             readings.Add(reading);
                         }
                         catch (Exception)
@@ -551,41 +551,41 @@ namespace Device.Serial
                     try
                     {
                         Reading reading = new Reading();
-                        reading.blb = EcuScanUtilities.BytesToHex(new byte[] { frame[offset] }).Replace(FeatureFlags.GetString2(44), "");
-                        reading.blg = frame[offset + 1];
-                        reading.blh = frame[offset + 4];
-                        reading.bli = "";
-                        reading.blj = "";
-                        reading.blk = "";
-                        reading.bld = EcuScanUtilities.BytesToHex(new byte[] { frame[offset] }).Replace(FeatureFlags.GetString2(44), "");
+                        reading.Code = EcuScanUtilities.BytesToHex(new byte[] { frame[offset] }).Replace(FeatureFlags.GetString2(44), "");
+                        reading.Status = frame[offset + 1];
+                        reading.Count = frame[offset + 4];
+                        reading.Category = "";
+                        reading.StatusText = "";
+                        reading.CountText = "";
+                        reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[] { frame[offset] }).Replace(FeatureFlags.GetString2(44), "");
 
                         string typeText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
                         // The low five bits of the status byte select the type text. Values past
                         // the end of errorTypeNames fall back to text 764.
-                        if ((reading.blg & 0x1F) < errorTypeNames.Length)
+                        if ((reading.Status & 0x1F) < errorTypeNames.Length)
                         {
-                            typeText = errorTypeNames[reading.blg & 0x1F];
+                            typeText = errorTypeNames[reading.Status & 0x1F];
                         }
-                        reading.bli = typeText;
-                        reading.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + typeText + FeatureFlags.GetString2(772);
+                        reading.Category = typeText;
+                        reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + typeText + FeatureFlags.GetString2(772);
 
                         string stateText = "";
                         // Bits 0x80, 0x40 and 0x20 each add a text, joined by separator 780 when
                         // more than one is set.
-                        if ((reading.blg & 0x80) != 0) { stateText += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776)); }
-                        if ((reading.blg & 0x40) != 0) { stateText += (stateText.Length > 0 ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)); }
-                        if ((reading.blg & 0x20) != 0) { stateText += (stateText.Length > 0 ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)); }
+                        if ((reading.Status & 0x80) != 0) { stateText += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776)); }
+                        if ((reading.Status & 0x40) != 0) { stateText += (stateText.Length > 0 ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)); }
+                        if ((reading.Status & 0x20) != 0) { stateText += (stateText.Length > 0 ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)); }
 
-                        reading.blj = stateText;
-                        reading.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + stateText + FeatureFlags.GetString2(772);
-                        reading.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.blh.ToString() + FeatureFlags.GetString2(772);
-                        reading.blk = reading.blh.ToString() ?? "";
+                        reading.StatusText = stateText;
+                        reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + stateText + FeatureFlags.GetString2(772);
+                        reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                        reading.CountText = reading.Count.ToString() ?? "";
                         // A code already collected in an earlier record or pass is dropped, so the
                         // first occurrence is kept.
                         bool duplicate = false;
                         foreach (Reading existing in readings)
                         {
-                            if (existing.blb == reading.blb)
+                            if (existing.Code == reading.Code)
                             {
                                 duplicate = true;
                                 break;
@@ -646,31 +646,31 @@ namespace Device.Serial
                 try
                 {
                     Reading reading = new Reading();
-                    reading.blb = EcuScanUtilities.BytesToHex(new byte[] { frame[offset] }).Replace(FeatureFlags.GetString2(44), "");
-                    reading.blg = frame[offset + 1];
-                    reading.blh = frame[offset + 4];
-                    reading.bli = "";
-                    reading.blj = "";
-                    reading.blk = "";
-                    reading.bld = EcuScanUtilities.BytesToHex(new byte[] { frame[offset] }).Replace(FeatureFlags.GetString2(44), "");
+                    reading.Code = EcuScanUtilities.BytesToHex(new byte[] { frame[offset] }).Replace(FeatureFlags.GetString2(44), "");
+                    reading.Status = frame[offset + 1];
+                    reading.Count = frame[offset + 4];
+                    reading.Category = "";
+                    reading.StatusText = "";
+                    reading.CountText = "";
+                    reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[] { frame[offset] }).Replace(FeatureFlags.GetString2(44), "");
 
                     string typeText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
-                    if ((reading.blg & 0x1F) < errorTypeNames.Length)
+                    if ((reading.Status & 0x1F) < errorTypeNames.Length)
                     {
-                        typeText = errorTypeNames[reading.blg & 0x1F];
+                        typeText = errorTypeNames[reading.Status & 0x1F];
                     }
-                    reading.bli = typeText;
-                    reading.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + typeText + FeatureFlags.GetString2(772);
+                    reading.Category = typeText;
+                    reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + typeText + FeatureFlags.GetString2(772);
 
                     string stateText = "";
-                    if ((reading.blg & 0x80) != 0) { stateText += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776)); }
-                    if ((reading.blg & 0x40) != 0) { stateText += (stateText.Length > 0 ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)); }
-                    if ((reading.blg & 0x20) != 0) { stateText += (stateText.Length > 0 ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)); }
+                    if ((reading.Status & 0x80) != 0) { stateText += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776)); }
+                    if ((reading.Status & 0x40) != 0) { stateText += (stateText.Length > 0 ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)); }
+                    if ((reading.Status & 0x20) != 0) { stateText += (stateText.Length > 0 ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)); }
 
-                    reading.blj = stateText;
-                    reading.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + stateText + FeatureFlags.GetString2(772);
-                    reading.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.blh.ToString() + FeatureFlags.GetString2(772);
-                    reading.blk = reading.blh.ToString() ?? "";
+                    reading.StatusText = stateText;
+                    reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + stateText + FeatureFlags.GetString2(772);
+                    reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                    reading.CountText = reading.Count.ToString() ?? "";
                     readings.Add(reading);
                 }
                 catch (Exception)
@@ -722,7 +722,7 @@ namespace Device.Serial
                 // A simulated run waits 3 s, and only command names containing text 376 get a
                 // positive result.
                 Thread.Sleep(3000);
-                if (command.bmp.Contains(FeatureFlags.GetString2(376)))
+                if (command.Format.Contains(FeatureFlags.GetString2(376)))
                 {
                     RaiseMessage(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
                     return;
@@ -735,7 +735,7 @@ namespace Device.Serial
 
         void RunActuatorCommand(CommandEntry command)
         {
-            byte[] reply = Exchange(command.bmm[0]);
+            byte[] reply = Exchange(command.Frames[0]);
             // An empty reply, or a type byte other than 0x09, is a failure; a one-byte reply
             // passes.
             if (reply.Length == 0 || (reply.Length > 1 && reply[1] != 0x09))
@@ -749,21 +749,21 @@ namespace Device.Serial
                 // The remaining requests of the sequence follow the first, and their replies are
                 // ignored. With three or more requests they go 2 s apart, with two the second
                 // waits 8 s, and a single request is held 9 s before the result is reported.
-                if (command.bmm.Length > 2)
+                if (command.Frames.Length > 2)
                 {
-                    for (int step = 1; step < command.bmm.Length; step++)
+                    for (int step = 1; step < command.Frames.Length; step++)
                     {
                         Thread.Sleep(2000);
-                        Exchange(command.bmm[step]);
+                        Exchange(command.Frames[step]);
                     }
                 }
-                else if (command.bmm.Length == 2)
+                else if (command.Frames.Length == 2)
                 {
-                    for (int step = 1; step < command.bmm.Length; step++)
+                    for (int step = 1; step < command.Frames.Length; step++)
                     {
                         Thread.Sleep(6000);
                         Thread.Sleep(2000);
-                        Exchange(command.bmm[step]);
+                        Exchange(command.Frames[step]);
                     }
                 }
                 else
@@ -1079,7 +1079,7 @@ namespace Device.Serial
                         for (int i = 0; i < PendingCommands.Count; i++)
                         {
                             CommandEntry command = PendingCommands[i];
-                            if (command.bna)
+                            if (command.IsSelected)
                             {
                                 if (TraceLogger.IsReady)
                                 {
@@ -1087,22 +1087,22 @@ namespace Device.Serial
                                     // The random value stays only when no canned frame applies. A
                                     // 3-byte request picks frame selector − 1 for selectors 1–6,
                                     // and frame 5 otherwise.
-                                    command.bnd(Random.Next(0, 100).ToString());
-                                    if (command.bmm[0].Length == 3)
+                                    command.SetValue(Random.Next(0, 100).ToString());
+                                    if (command.Frames[0].Length == 3)
                                     {
-                                        byte selector = command.bmm[0][2];
+                                        byte selector = command.Frames[0][2];
                                         int index = selector >= 1 && selector <= 6 ? selector - 1 : 5;
-                                        command.bnd(BuildRequest(samples[index], command.bmp, command.bms, command.bmt, command.bmu, command.bmw));
+                                        command.SetValue(BuildRequest(samples[index], command.Format, command.Offset, command.Length, command.Labels, command.Unit));
                                     }
-                                    else if (command.bmp.StartsWith(FeatureFlags.GetString2(800)))
+                                    else if (command.Format.StartsWith(FeatureFlags.GetString2(800)))
                                     {
-                                        command.bnd(BuildRequest(samples[0], command.bmp, command.bms, command.bmt, command.bmu, command.bmw));
+                                        command.SetValue(BuildRequest(samples[0], command.Format, command.Offset, command.Length, command.Labels, command.Unit));
                                     }
                                     Thread.Sleep(simulationDelay);
                                 }
                                 else
                                 {
-                                    command.bnd(ParseResponse(command.bmm[0], command.bmp, command.bms, command.bmt, command.bmu, command.bmw));
+                                    command.SetValue(ParseResponse(command.Frames[0], command.Format, command.Offset, command.Length, command.Labels, command.Unit));
                                     // Leaves mid-list as soon as an exchange returns while the
                                     // driver is stopping.
                                     if (Stopped)
@@ -1123,7 +1123,7 @@ namespace Device.Serial
                             string codes = "";
                             for (int j = 0; readings != null && j < readings.Count; j++)
                             {
-                                codes = codes + readings[j].blo() + FeatureFlags.GetString2(44);
+                                codes = codes + readings[j].ToDisplayString() + FeatureFlags.GetString2(44);
                             }
                             Terminator = codes;
                         }
@@ -1134,7 +1134,7 @@ namespace Device.Serial
 
                         if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
                         {
-                            TraceLogger.CurrentRecord().bnu(TraceLogger.ElapsedMillis());
+                            TraceLogger.CurrentRecord().SetEndTime(TraceLogger.ElapsedMillis());
                         }
 
                         Paused = true;

@@ -83,13 +83,13 @@ namespace Devices.Serial
                         Sessions2.CommandEntry cmd = identificationCommands[n];
                         // A first request byte of 0 marks an entry that shows the identifier
                         // instead of a reply.
-                        if (cmd.Requests[0][0] == 0)
+                        if (cmd.Frames[0][0] == 0)
                         {
                             cmd.SetValue(ecuIdentifier);
                         }
                         else
                         {
-                            cmd.SetValue(ParseResponseSlice(init, cmd.Format, cmd.Offset, cmd.Length, cmd.Options, cmd.RequestKey));
+                            cmd.SetValue(ParseResponseSlice(init, cmd.Format, cmd.Offset, cmd.Length, cmd.Labels, cmd.Unit));
                         }
                     }
 
@@ -297,13 +297,13 @@ namespace Devices.Serial
                 for (int n = 0; n < identificationCommands.Count; n++)
                 {
                     Sessions2.CommandEntry cmd = identificationCommands[n];
-                    if (cmd.Requests[0][0] == 0)
+                    if (cmd.Frames[0][0] == 0)
                     {
                         cmd.SetValue(ecuIdentifier);
                     }
                     else
                     {
-                        cmd.SetValue(DecodeResponse(cmd.Requests[0], cmd.Format, cmd.Offset, cmd.Length, cmd.Options, cmd.RequestKey));
+                        cmd.SetValue(DecodeResponse(cmd.Frames[0], cmd.Format, cmd.Offset, cmd.Length, cmd.Labels, cmd.Unit));
                     }
                 }
 
@@ -406,27 +406,27 @@ namespace Devices.Serial
                         {
                             var k = new Protocol2.Reading();
                             k.Code = (n).ToString() + (n1 + 1).ToString();
-                            k.State = (byte)(((array[n] & bitMasks[n1]) != 0) ? 1 : 0);
-                            k.Counter = 0;
-                            k.Title = "";
-                            k.StateText = "";
-                            k.Notes = "";
-                            k.Detail = "";
+                            k.Status = (byte)(((array[n] & bitMasks[n1]) != 0) ? 1 : 0);
+                            k.Count = 0;
+                            k.Category = "";
+                            k.StatusText = "";
+                            k.CountText = "";
+                            k.DisplayCode = "";
 
                             string text = "";
-                            if ((k.State & 1) == 1)
+                            if ((k.Status & 1) == 1)
                             {
                                 text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
                             }
 
                             string text2 = "";
-                            if ((k.State & 1) == 1)
+                            if ((k.Status & 1) == 1)
                             {
                                 text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
                             }
 
-                            k.StateText = text;
-                            k.Description = k.Description + text2 + Resources2.FeatureFlags.GetString2(772);
+                            k.StatusText = text;
+                            k.Details = k.Details + text2 + Resources2.FeatureFlags.GetString2(772);
                             ids.Add(k);
                         }
                         catch (Exception)
@@ -491,36 +491,36 @@ namespace Devices.Serial
                         {
                             var k = new Protocol2.Reading();
                             k.Code = (n).ToString() + (n1 + 1).ToString();
-                            k.State = (byte)(((array[n] & bitMasks[n1]) != 0) ? 1 : 0);
-                            k.State+= (byte)(((array[n+length] & bitMasks[n1]) != 0) ? 2: 0);
-                            k.Counter = 0;
-                            k.Title = "";
-                            k.StateText = "";
-                            k.Notes = "";
-                            k.Detail = "";
+                            k.Status = (byte)(((array[n] & bitMasks[n1]) != 0) ? 1 : 0);
+                            k.Status+= (byte)(((array[n+length] & bitMasks[n1]) != 0) ? 2: 0);
+                            k.Count = 0;
+                            k.Category = "";
+                            k.StatusText = "";
+                            k.CountText = "";
+                            k.DisplayCode = "";
 
                             string text = "";
-                            if ((k.State & 1) == 1)
+                            if ((k.Status & 1) == 1)
                             {
                                 text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
                             }
-                            else if ((k.State & 2) == 2)
+                            else if ((k.Status & 2) == 2)
                             {
                                 text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(360));
                             }
 
                             string text2 = "";
-                            if ((k.State & 1) == 1)
+                            if ((k.Status & 1) == 1)
                             {
                                 text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
                             }
-                            else if ((k.State & 2) == 2)
+                            else if ((k.Status & 2) == 2)
                             {
                                 text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(628));
                             }
 
-                            k.StateText = text;
-                            k.Description = k.Description + text2 + Resources2.FeatureFlags.GetString2(772);
+                            k.StatusText = text;
+                            k.Details = k.Details + text2 + Resources2.FeatureFlags.GetString2(772);
                             ids.Add(k);
                         }
                         catch (Exception)
@@ -610,8 +610,8 @@ namespace Devices.Serial
         }
 
         /// <summary>
-        /// Requests[0] must be answered with 0xAA as its first reply byte. Requests[1] is sent
-        /// next, up to 120 reads wait for one byte, and Requests[2] is sent before the result is
+        /// Frames[0] must be answered with 0xAA as its first reply byte. Frames[1] is sent
+        /// next, up to 120 reads wait for one byte, and Frames[2] is sent before the result is
         /// reported. A cancel reports 1156, a reply of 255 reports 380, anything else reports 416.
         /// </summary>
         void ExecuteCommand(Sessions2.CommandEntry entry)
@@ -627,7 +627,7 @@ namespace Devices.Serial
                 }
                 busBusy = true;
 
-                byte[] array = Exchange(entry.Requests[0]);
+                byte[] array = Exchange(entry.Frames[0]);
                 // A failed exchange returns an empty array, so this one test covers both a lost
                 // link and a wrong reply.
                 if (array.Length < 1 || array[0] != 0xAA)
@@ -637,7 +637,7 @@ namespace Devices.Serial
                     return;
                 }
 
-                Exchange(entry.Requests[1]);
+                Exchange(entry.Frames[1]);
 
                 for (int n = 0; n < 120; n++)
                 {
@@ -658,9 +658,9 @@ namespace Devices.Serial
                     }
                 }
 
-                // Past the 0xAA check, Requests[2] is sent even after a cancel or when no byte
+                // Past the 0xAA check, Frames[2] is sent even after a cancel or when no byte
                 // arrived.
-                Exchange(entry.Requests[2]);
+                Exchange(entry.Frames[2]);
             }
             finally
             {
@@ -881,7 +881,7 @@ namespace Devices.Serial
         /// <summary>
         /// A cycle starts once Threshold ms have passed since the last cycle start and no exchange
         /// holds busBusy. num counts cycles. While IsEnabled, an entry is read only when num is a
-        /// multiple of its PollDivider, so PollDivider must not be 0. Example: a PollDivider of 3
+        /// multiple of its Interval, so Interval must not be 0. Example: a Interval of 3
         /// reads on cycles 3, 6 and 9.
         /// </summary>
         void PollLoop()
@@ -917,9 +917,9 @@ namespace Devices.Serial
                         for (int n = 0; n < parameterCommands.Count; n++)
                         {
                             Sessions2.CommandEntry oq = parameterCommands[n];
-                            if (oq.IsActive)
+                            if (oq.IsSelected)
                             {
-                                if (!App.Diagnostics2.TraceLogger.IsEnabled || num % oq.PollDivider == 0)
+                                if (!App.Diagnostics2.TraceLogger.IsEnabled || num % oq.Interval == 0)
                                 {
                                     if (App.Diagnostics2.TraceLogger.IsReady)
                                     {
@@ -936,13 +936,13 @@ namespace Devices.Serial
                                         oq.SetValue(random.Next(0, 100).ToString() ?? "");
                                         if (oq.Format.StartsWith(Resources2.FeatureFlags.GetString2(800)))
                                         {
-                                            oq.SetValue(ParseResponseSlice(list[0], oq.Format, oq.Offset, oq.Length, oq.Options, oq.RequestKey));
+                                            oq.SetValue(ParseResponseSlice(list[0], oq.Format, oq.Offset, oq.Length, oq.Labels, oq.Unit));
                                         }
                                         Thread.Sleep(demoDelay);
                                     }
                                     else
                                     {
-                                        oq.SetValue(DecodeResponse(oq.Requests[0], oq.Format, oq.Offset, oq.Length, oq.Options, oq.RequestKey));
+                                        oq.SetValue(DecodeResponse(oq.Frames[0], oq.Format, oq.Offset, oq.Length, oq.Labels, oq.Unit));
                                         // A failed Exchange inside DecodeResponse can request a
                                         // disconnect, so stopRequested is checked after every
                                         // read.

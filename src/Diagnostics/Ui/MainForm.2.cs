@@ -367,7 +367,7 @@ namespace Diagnostics.Ui
 		{
 			if(GridTwo.SelectedRows.Count>0)
 			{
-				addressBox.Text=((TableDataRowP)(GridTwo.SelectedRows[0].DataBoundItem)).getDataItem().bmo;
+				addressBox.Text=((TableDataRowP)(GridTwo.SelectedRows[0].DataBoundItem)).getDataItem().Key;
 			}
 			else
 			{
@@ -402,7 +402,7 @@ namespace Diagnostics.Ui
 				for(int i=0;i<GroupTwoRows.Count;i++)
 				{
 					CommandEntry entry=GroupTwoRows[i];
-					if(entry.bna)
+					if(entry.IsSelected)
 					{
 						selected.Add(entry);
 						// The limit is checked after adding, so untraced sessions keep at most 5
@@ -433,9 +433,9 @@ namespace Diagnostics.Ui
 				// This clamps to 0 when there are no records, so the index never goes negative.
 				TraceLogger.RecordIndex=TraceLogger.Records.Count==0?0:TraceLogger.Records.Count-1;
 				// A new set is appended when there is no current record or the current one already
-				// has bnm entries. Otherwise the last set is replaced only if its channels differ
-				// in order or in bmn, bmv or bmo.
-				if((TraceLogger.CurrentRecord()==null)||(TraceLogger.CurrentRecord().bnm.Count>0))
+				// has Records entries. Otherwise the last set is replaced only if its channels differ
+				// in order or in Name, Id or Key.
+				if((TraceLogger.CurrentRecord()==null)||(TraceLogger.CurrentRecord().Records.Count>0))
 				{
 					if((!TraceLogger.IsTraceEnabled)&&(TraceLogger.Records.Count>1))
 					{
@@ -460,12 +460,12 @@ namespace Diagnostics.Ui
 				{
 					bool changed=true;
 					dn.ChannelSet lastSet=TraceLogger.Records[TraceLogger.Records.Count-1];
-					if(lastSet!=null&&lastSet.bnr!=null&&lastSet.bnr.Count==selected.Count)
+					if(lastSet!=null&&lastSet.Entries!=null&&lastSet.Entries.Count==selected.Count)
 					{
 						changed=false;
-						for(int i=0;i<lastSet.bnr.Count&&i<selected.Count;i++)
+						for(int i=0;i<lastSet.Entries.Count&&i<selected.Count;i++)
 						{
-							if(lastSet.bnr[i].bmn!=selected[i].bmn||lastSet.bnr[i].bmv!=selected[i].bmv||lastSet.bnr[i].bmo!=selected[i].bmo)
+							if(lastSet.Entries[i].Name!=selected[i].Name||lastSet.Entries[i].Id!=selected[i].Id||lastSet.Entries[i].Key!=selected[i].Key)
 							{
 								changed=true;
 								break;
@@ -480,14 +480,14 @@ namespace Diagnostics.Ui
 					SetSelector.SelectedIndex=SetSelector.Items.Count-1;
 				}
 				int layout=EcuScanUtilities.ToIntOrZero(LayoutSelector.SelectedItem);
-				TraceLogger.CurrentRecord().bni=layout;
+				TraceLogger.CurrentRecord().LayoutIndex=layout;
 			}
 			gaugePanel.Controls.Clear();
 			gaugePanel.RowStyles.Clear();
 			// There is one fixed 80-pixel row per channel, and each channel's colour is chosen by
 			// its position in the palette.
-			gaugePanel.RowCount=TraceLogger.CurrentRecord().bnr.Count;
-			for(int i=0;i<TraceLogger.CurrentRecord().bnr.Count;i++)
+			gaugePanel.RowCount=TraceLogger.CurrentRecord().Entries.Count;
+			for(int i=0;i<TraceLogger.CurrentRecord().Entries.Count;i++)
 			{
 				ItemDetailPanel panel=new ItemDetailPanel(i);
 				panel.Dock=DockStyle.Fill;
@@ -600,7 +600,7 @@ namespace Diagnostics.Ui
 				{
 					foreach(Protocol2.Reading reading in readings)
 					{
-						signature=signature+reading.blb;
+						signature=signature+reading.Code;
 					}
 				}
 				if(ecuName!=signature||ecuName=="")
@@ -659,14 +659,14 @@ namespace Diagnostics.Ui
 			{
 				return;
 			}
-			if(((TableDataRowP)(GridOne.Rows[e.RowIndex].DataBoundItem)).getDataItem().bmp==StringTable.GetString(126981))
+			if(((TableDataRowP)(GridOne.Rows[e.RowIndex].DataBoundItem)).getDataItem().Format==StringTable.GetString(126981))
 			{
 				GridOne.Rows[e.RowIndex].DefaultCellStyle.ForeColor=System.Drawing.Color.White;
 				GridOne.Rows[e.RowIndex].DefaultCellStyle.SelectionForeColor=System.Drawing.Color.White;
 				GridOne.Rows[e.RowIndex].DefaultCellStyle.BackColor=System.Drawing.Color.Navy;
 				GridOne.Rows[e.RowIndex].DefaultCellStyle.SelectionBackColor=System.Drawing.Color.Navy;
 			}
-			else if(((TableDataRowP)(GridOne.Rows[e.RowIndex].DataBoundItem)).getDataItem().bmp==StringTable.GetString(127019))
+			else if(((TableDataRowP)(GridOne.Rows[e.RowIndex].DataBoundItem)).getDataItem().Format==StringTable.GetString(127019))
 			{
 				GridOne.Rows[e.RowIndex].DefaultCellStyle.ForeColor=System.Drawing.Color.Red;
 				GridOne.Rows[e.RowIndex].DefaultCellStyle.SelectionForeColor=System.Drawing.Color.Red;
@@ -735,9 +735,9 @@ namespace Diagnostics.Ui
 			}
 			for(int i=0;i<GroupTwoRows.Count;i++)
 			{
-				if(GroupTwoRows[i].bna)
+				if(GroupTwoRows[i].IsSelected)
 				{
-					channelIds.Add(GroupTwoRows[i].bmv);
+					channelIds.Add(GroupTwoRows[i].Id);
 				}
 			}
 			AppSettings.SetGroup(group,channelIds.ToArray());
@@ -808,7 +808,7 @@ namespace Diagnostics.Ui
 				return;
 			}
 			CommandEntry entry=((TableDataRowP)(GridThree.SelectedRows[0].DataBoundItem)).getDataItem();
-			if(entry.bmp.Contains(StringTable.GetString(130097)))
+			if(entry.Format.Contains(StringTable.GetString(130097)))
 			{
 				confirmDialog=new CountdownPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66616)),"",LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)),true,0);
 				confirmDialog.ShowDialog();
@@ -826,9 +826,9 @@ namespace Diagnostics.Ui
 				}
 			}
 			TraceLogger.AppendLog(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66624)),2);
-			TraceLogger.AppendLog(entry.bmn,2);
+			TraceLogger.AppendLog(entry.Name,2);
 			string message=FeatureFlags.GetString2(44);
-			if(!entry.bmp.Contains(StringTable.GetString(130133))&&entry.bmm.Length>1&&!entry.bmp.Contains(StringTable.GetString(130142)))
+			if(!entry.Format.Contains(StringTable.GetString(130133))&&entry.Frames.Length>1&&!entry.Format.Contains(StringTable.GetString(130142)))
 			{
 				message=LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66628));
 			}
@@ -836,7 +836,7 @@ namespace Diagnostics.Ui
 			{
 				return;
 			}
-			confirmDialog=new CountdownPrompt(LocalizedTextLoader.GetTextTableValue(entry.bmr),LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)),message,false,0);
+			confirmDialog=new CountdownPrompt(LocalizedTextLoader.GetTextTableValue(entry.Description),LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)),message,false,0);
 			// The entry is passed to the session before ShowDialog blocks, and the field is
 			// cleared afterwards so the next edit is not rejected.
 			activeSession.avu(entry);
@@ -852,9 +852,9 @@ namespace Diagnostics.Ui
 			// Rows whose bound item is null keep their default colours.
 			if(((TableDataRowE)(checkGrid.Rows[e.RowIndex].DataBoundItem)).getDataItem()!=null)
 			{
-				if(((TableDataRowE)(checkGrid.Rows[e.RowIndex].DataBoundItem)).getDataItem().blb==FeatureFlags.GetString2(2540))
+				if(((TableDataRowE)(checkGrid.Rows[e.RowIndex].DataBoundItem)).getDataItem().Code==FeatureFlags.GetString2(2540))
 				{
-					if(((TableDataRowE)(checkGrid.Rows[e.RowIndex].DataBoundItem)).getDataItem().ble=="")
+					if(((TableDataRowE)(checkGrid.Rows[e.RowIndex].DataBoundItem)).getDataItem().Details=="")
 					{
 						checkGrid.Rows[e.RowIndex].DefaultCellStyle.ForeColor=System.Drawing.Color.LightGray;
 						checkGrid.Rows[e.RowIndex].DefaultCellStyle.SelectionForeColor=System.Drawing.Color.LightGray;
@@ -865,7 +865,7 @@ namespace Diagnostics.Ui
 						checkGrid.Rows[e.RowIndex].DefaultCellStyle.SelectionForeColor=System.Drawing.Color.DarkGreen;
 					}
 				}
-				else if(!((TableDataRowE)(checkGrid.Rows[e.RowIndex].DataBoundItem)).getDataItem().bln)
+				else if(!((TableDataRowE)(checkGrid.Rows[e.RowIndex].DataBoundItem)).getDataItem().IsActive)
 				{
 					checkGrid.Rows[e.RowIndex].DefaultCellStyle.ForeColor=System.Drawing.Color.Navy;
 					checkGrid.Rows[e.RowIndex].DefaultCellStyle.SelectionForeColor=System.Drawing.Color.Navy;
@@ -919,9 +919,9 @@ namespace Diagnostics.Ui
 			// index is used directly as the array index.
 			TraceLogger.Threshold=TraceLogger.SampleIntervals[dataTypeBox.SelectedIndex];
 			RebuildSessionView(true,false);
-			TraceLogger.CurrentRecord().bng=filterBox.Text;
+			TraceLogger.CurrentRecord().Name=filterBox.Text;
 			// The newest selector item takes the set's name.
-			SetSelector.Items[SetSelector.Items.Count-1]=TraceLogger.CurrentRecord().bng;
+			SetSelector.Items[SetSelector.Items.Count-1]=TraceLogger.CurrentRecord().Name;
 			SetSelector.SelectedIndex=SetSelector.Items.Count-1;
 			// The box is cleared so that the next set receives a default numbered name.
 			filterBox.Text="";

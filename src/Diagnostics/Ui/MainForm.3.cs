@@ -224,12 +224,12 @@ namespace Diagnostics.Ui
 			bool flag22 = !FeatureFlags.IsEnabled(1980);
 			if (!flag22)
 			{
-				// Two passes list changed entries (bna set) first, each group keeping its original
+				// Two passes list changed entries (IsSelected set) first, each group keeping its original
 				// order.
 				List<TableDataRowP> list = new List<TableDataRowP>();
 				foreach (CommandEntry entry in this.GroupTwoRows)
 				{
-					bool isChanged = entry.bna;
+					bool isChanged = entry.IsSelected;
 					if (isChanged)
 					{
 						list.Add(new TableDataRowP(entry));
@@ -237,7 +237,7 @@ namespace Diagnostics.Ui
 				}
 				foreach (CommandEntry entry2 in this.GroupTwoRows)
 				{
-					bool flag = !entry2.bna;
+					bool flag = !entry2.IsSelected;
 					if (flag)
 					{
 						list.Add(new TableDataRowP(entry2));
@@ -883,7 +883,7 @@ namespace Diagnostics.Ui
 					flag = true;
 				}
 				// Every bound row must be a TableDataRowP, or the cast throws during painting.
-				bool flag4 = flag && ((TableDataRowP)this.GridFour.Rows[e.RowIndex].DataBoundItem).getDataItem().bmp.Contains(StringTable.GetString(130212));
+				bool flag4 = flag && ((TableDataRowP)this.GridFour.Rows[e.RowIndex].DataBoundItem).getDataItem().Format.Contains(StringTable.GetString(130212));
 				if (flag4)
 				{
 					this.GridFour.Rows[e.RowIndex].DefaultCellStyle.ForeColor = Color.Red;
@@ -983,7 +983,7 @@ namespace Diagnostics.Ui
 			bool flag = this.GridFour.SelectedRows.Count > 0;
 			if (flag)
 			{
-				this.inputBox.Text = ((TableDataRowP)this.GridFour.SelectedRows[0].DataBoundItem).getDataItem().bmo;
+				this.inputBox.Text = ((TableDataRowP)this.GridFour.SelectedRows[0].DataBoundItem).getDataItem().Key;
 			}
 			else
 			{
@@ -1057,13 +1057,13 @@ namespace Diagnostics.Ui
 					bool flag10 = TraceLogger.IsEnabled && this.activeSession != null && this.activeSession.auq();
 					if (flag10)
 					{
-						// bnf / 1000 is an integer division, so any fraction is dropped before
+						// EndTime / 1000 is an integer division, so any fraction is dropped before
 						// formatting.
-						this.statusLabel.Text = (TraceLogger.CurrentRecord().bnf / 1000).ToString(FeatureFlags.GetString2(66768));
-						// Ping-pong panel cycle: bnf / 600 gives a step, and |step % 6 - 3| yields
+						this.statusLabel.Text = (TraceLogger.CurrentRecord().EndTime / 1000).ToString(FeatureFlags.GetString2(66768));
+						// Ping-pong panel cycle: EndTime / 600 gives a step, and |step % 6 - 3| yields
 						// 3,2,1,0,1,2 for steps 0..5, so exactly one of the four panels is visible
 						// at a time.
-						int num = TraceLogger.CurrentRecord().bnf / 600;
+						int num = TraceLogger.CurrentRecord().EndTime / 600;
 						num = Math.Abs(num % 6 - 3);
 						this.filterPanelD.Visible = num == 0;
 						this.filterPanelB.Visible = num == 1;
@@ -1219,22 +1219,22 @@ namespace Diagnostics.Ui
 			{
 				// Both fields must be at least 6 characters: the first 6 are a numeric code and
 				// the rest is passed on. ToIntOrZero turns a non-numeric prefix into 0.
-				string text = entry.bmn.Substring(0, 6);
-				entry.bmn = LocalizedTextLoader.GetCodedText(EcuScanUtilities.ToIntOrZero(text), entry.bmn.Substring(6));
-				text = entry.bmo.Substring(0, 6);
-				// Codes from bmo are offset by 40000, so prefix "000012" looks up 40012.
-				entry.bmo = LocalizedTextLoader.GetCodedText(40000 + EcuScanUtilities.ToIntOrZero(text), entry.bmo.Substring(6));
-				entry.bmq = LocalizedTextLoader.GetTextOrDefault(entry.bmq, entry.bmq);
-				// Needs bmu to hold at least one element; only bmu[0] is split and the result
+				string text = entry.Name.Substring(0, 6);
+				entry.Name = LocalizedTextLoader.GetCodedText(EcuScanUtilities.ToIntOrZero(text), entry.Name.Substring(6));
+				text = entry.Key.Substring(0, 6);
+				// Codes from Key are offset by 40000, so prefix "000012" looks up 40012.
+				entry.Key = LocalizedTextLoader.GetCodedText(40000 + EcuScanUtilities.ToIntOrZero(text), entry.Key.Substring(6));
+				entry.DisplayUnit = LocalizedTextLoader.GetTextOrDefault(entry.DisplayUnit, entry.DisplayUnit);
+				// Needs Labels to hold at least one element; only Labels[0] is split and the result
 				// replaces the whole array.
-				bool flag2 = entry.bmp.ToLower() == StringTable.GetString(126500) || entry.bmp.ToLower().Contains(StringTable.GetString(126542));
+				bool flag2 = entry.Format.ToLower() == StringTable.GetString(126500) || entry.Format.ToLower().Contains(StringTable.GetString(126542));
 				if (flag2)
 				{
-					entry.bmu = EcuScanUtilities.SplitDecodedRecords(entry.bmu[0]);
+					entry.Labels = EcuScanUtilities.SplitDecodedRecords(entry.Labels[0]);
 				}
 				else
 				{
-					entry.bmu = EcuScanUtilities.SplitShortRecords(entry.bmu[0]);
+					entry.Labels = EcuScanUtilities.SplitShortRecords(entry.Labels[0]);
 				}
 			}
 		}

@@ -185,46 +185,46 @@ namespace Diagnostics.Ui
             {
                 int screenType = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5452)]);
                 CommandEntry ecuClass = new CommandEntry();
-                ecuClass.bmm = EcuScanUtilities.ParseHexByteGroups(EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5460)]));
-                ecuClass.bms = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5464)]);
-                ecuClass.bmt = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5468)]);
-                ecuClass.bmn = string.Format(FeatureFlags.GetString2(67192), EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5496)])) + EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5472)]);
-                ecuClass.bmp = EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5476)]);
-                ecuClass.bmq = EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5480)]);
-                ecuClass.bmr = EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5484)]);
-                ecuClass.bmu = new String[] { EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5488)]) };
-                ecuClass.bmo = string.Format(FeatureFlags.GetString2(67192), EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5500)])) + EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5492)]);
-                ecuClass.bmv = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5496)]);
-                // bmw keeps the lower-cased code from the table. Every check below therefore
-                // compares against the table value, even after an earlier rule has replaced bmq.
-                ecuClass.bmw = ecuClass.bmq.ToLower();
+                ecuClass.Frames = EcuScanUtilities.ParseHexByteGroups(EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5460)]));
+                ecuClass.Offset = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5464)]);
+                ecuClass.Length = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5468)]);
+                ecuClass.Name = string.Format(FeatureFlags.GetString2(67192), EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5496)])) + EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5472)]);
+                ecuClass.Format = EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5476)]);
+                ecuClass.DisplayUnit = EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5480)]);
+                ecuClass.Description = EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5484)]);
+                ecuClass.Labels = new String[] { EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5488)]) };
+                ecuClass.Key = string.Format(FeatureFlags.GetString2(67192), EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5500)])) + EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5492)]);
+                ecuClass.Id = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5496)]);
+                // Unit keeps the lower-cased code from the table. Every check below therefore
+                // compares against the table value, even after an earlier rule has replaced DisplayUnit.
+                ecuClass.Unit = ecuClass.DisplayUnit.ToLower();
 
                 if (AppSettings.IsHidden())
                 {
-                    if (ecuClass.bmw == StringTable.GetString(125855)) ecuClass.bmq = FeatureFlags.GetString2(67196);
-                    if (ecuClass.bmw == FeatureFlags.GetString2(64)) ecuClass.bmq = FeatureFlags.GetString2(67200);
+                    if (ecuClass.Unit == StringTable.GetString(125855)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67196);
+                    if (ecuClass.Unit == FeatureFlags.GetString2(64)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67200);
                 }
 
-                if (AppSettings.IsLocked() && ecuClass.bmw == FeatureFlags.GetString2(67204)) ecuClass.bmq = FeatureFlags.GetString2(67208);
+                if (AppSettings.IsLocked() && ecuClass.Unit == FeatureFlags.GetString2(67204)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67208);
 
                 if (AppSettings.IsDebugMode())
                 {
-                    if (ecuClass.bmw == FeatureFlags.GetString2(6208)) ecuClass.bmq = FeatureFlags.GetString2(67212);
-                    if (ecuClass.bmw == StringTable.GetString(125858)) ecuClass.bmq = FeatureFlags.GetString2(67212);
+                    if (ecuClass.Unit == FeatureFlags.GetString2(6208)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67212);
+                    if (ecuClass.Unit == StringTable.GetString(125858)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67212);
                 }
 
                 if (AppSettings.IsCompact())
                 {
-                    if (ecuClass.bmw == FeatureFlags.GetString2(2844)) ecuClass.bmq = FeatureFlags.GetString2(67216);
-                    if (ecuClass.bmw == StringTable.GetString(125896)) ecuClass.bmq = StringTable.GetString(125937);
-                    if (ecuClass.bmw == FeatureFlags.GetString2(67220)) ecuClass.bmq = FeatureFlags.GetString2(67224);
-                    if (ecuClass.bmw == StringTable.GetString(125974)) ecuClass.bmq = StringTable.GetString(125978);
+                    if (ecuClass.Unit == FeatureFlags.GetString2(2844)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67216);
+                    if (ecuClass.Unit == StringTable.GetString(125896)) ecuClass.DisplayUnit = StringTable.GetString(125937);
+                    if (ecuClass.Unit == FeatureFlags.GetString2(67220)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67224);
+                    if (ecuClass.Unit == StringTable.GetString(125974)) ecuClass.DisplayUnit = StringTable.GetString(125978);
                 }
 
                 if (AppSettings.IsTraced())
                 {
-                    if (ecuClass.bmw == FeatureFlags.GetString2(67228)) ecuClass.bmq = FeatureFlags.GetString2(67232);
-                    if (ecuClass.bmw == StringTable.GetString(126004)) ecuClass.bmq = StringTable.GetString(126030);
+                    if (ecuClass.Unit == FeatureFlags.GetString2(67228)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67232);
+                    if (ecuClass.Unit == StringTable.GetString(126004)) ecuClass.DisplayUnit = StringTable.GetString(126030);
                 }
 
                 // Only screen types 1, 2, 3, 4 and 9 are kept; rows with any other type are
@@ -435,11 +435,11 @@ namespace Diagnostics.Ui
                     {
                         CommandEntry ecuMemory;
                         ecuMemory = new CommandEntry();
-                        ecuMemory.bmn = titleArray[i].Replace(FeatureFlags.GetString2(66876), "");
-                        ecuMemory.bmq = titleCodeArray[i].Replace(FeatureFlags.GetString2(66876), "");
-                        ecuMemory.bmp = (ecuMemory.bmq == "" ? "" : FeatureFlags.GetString2(52));
+                        ecuMemory.Name = titleArray[i].Replace(FeatureFlags.GetString2(66876), "");
+                        ecuMemory.DisplayUnit = titleCodeArray[i].Replace(FeatureFlags.GetString2(66876), "");
+                        ecuMemory.Format = (ecuMemory.DisplayUnit == "" ? "" : FeatureFlags.GetString2(52));
 
-                        if (ecuMemory.bmn != FeatureFlags.GetString2(67244) && ecuMemory.bmn != FeatureFlags.GetString2(67248))
+                        if (ecuMemory.Name != FeatureFlags.GetString2(67244) && ecuMemory.Name != FeatureFlags.GetString2(67248))
                         {
                             dnticket.Add(ecuMemory);
                         }
@@ -454,29 +454,29 @@ namespace Diagnostics.Ui
                         {
                             // Values are read by position: entry j takes field j + 1, after the
                             // time field.
-                            dnticket[j].bnd(lineItem[j + 1]);
+                            dnticket[j].SetValue(lineItem[j + 1]);
                         }
                         // Column 0 holds seconds, turned into whole milliseconds by truncation:
                         // 1.25 gives 1250 and 1.2345 gives 1234. Convert.ToDecimal reads the value
                         // with the current culture's decimal separator.
                         timeMs = (int)(Convert.ToDecimal(lineItem[0]) * 1000);
-                        newVariants.bnu(timeMs);
+                        newVariants.SetEndTime(timeMs);
                         // The two fields after the data columns are optional. They are passed on
                         // only when present and not empty.
                         if (lineItem.Length > dnticket.Count + 1 && lineItem[dnticket.Count + 1].Length > 0)
                         {
-                            newVariants.bns(lineItem[dnticket.Count + 1].Replace(FeatureFlags.GetString2(66876), ""));
+                            newVariants.SetLabel(lineItem[dnticket.Count + 1].Replace(FeatureFlags.GetString2(66876), ""));
                         }
                         if (lineItem.Length > dnticket.Count + 2 && lineItem[dnticket.Count + 2].Length > 0)
                         {
-                            newVariants.bnt(lineItem[dnticket.Count + 2].Replace(FeatureFlags.GetString2(66876), ""));
+                            newVariants.SetMarker(lineItem[dnticket.Count + 2].Replace(FeatureFlags.GetString2(66876), ""));
                         }
                     }
                     // Inserting at Count - 1 keeps the current last entry at the end, so Records
                     // and SetSelector must each hold at least one item. With three items, the
                     // imported set goes to index 2 and the old last one moves to 3.
                     TraceLogger.Records.Insert(TraceLogger.Records.Count - 1, newVariants);
-                    this.SetSelector.Items.Insert(this.SetSelector.Items.Count - 1, newVariants.bng);
+                    this.SetSelector.Items.Insert(this.SetSelector.Items.Count - 1, newVariants.Name);
                     TraceLogger.RecordIndex = TraceLogger.Records.Count - 1;
                     // Count - 2 is the position the imported set was just inserted at.
                     this.SetSelector.SelectedIndex = this.SetSelector.Items.Count - 2;
@@ -506,7 +506,7 @@ namespace Diagnostics.Ui
                     {
                         // The row count is stored on the current record, if there is one, before
                         // the layout is rebuilt.
-                        pl.bni = rows;
+                        pl.LayoutIndex = rows;
                     }
                     this.gaugePanel.Refresh();
                     // Controls and row styles are cleared first, so both counts end up equal to
@@ -535,7 +535,7 @@ namespace Diagnostics.Ui
                 ChannelSet pl_2 = TraceLogger.CurrentRecord();
                 if (pl_2 != null)
                 {
-                    pl_2.bni = rows_2;
+                    pl_2.LayoutIndex = rows_2;
                 }
                 this.gaugePanel.Refresh();
                 this.gaugeLayout.Controls.Clear();
@@ -557,8 +557,8 @@ namespace Diagnostics.Ui
         }
         private void OnExportClick(object sender, EventArgs e)
         {
-            // There is nothing to export when there is no current record or its bnm list is empty.
-            if (TraceLogger.CurrentRecord() == null || TraceLogger.CurrentRecord().bnm.Count == 0)
+            // There is nothing to export when there is no current record or its Records list is empty.
+            if (TraceLogger.CurrentRecord() == null || TraceLogger.CurrentRecord().Records.Count == 0)
             {
                 return;
             }
@@ -589,7 +589,7 @@ namespace Diagnostics.Ui
                     // count matters only up to four.
                     for (int i = 0; i < this.GroupTwoRows.Count; i++)
                     {
-                        if (this.GroupTwoRows[i].bna)
+                        if (this.GroupTwoRows[i].IsSelected)
                         {
                             num++;
                             if (num > 4)
@@ -650,7 +650,7 @@ namespace Diagnostics.Ui
             }
             for (int i = 0; i < this.GroupTwoRows.Count; i++)
             {
-                this.GroupTwoRows[i].bna = false;
+                this.GroupTwoRows[i].IsSelected = false;
             }
             this.GridTwo.Focus();
             this.GridTwo.Refresh();

@@ -254,7 +254,7 @@ namespace Diagnostics.Ui
                 } // if (this.mainTabs.SelectedTab == this.diagTab)
                 for (int index = 0; index < this.GroupOneRows.Count; index++)
                 {
-                    TraceLogger.AppendLog((this.GroupOneRows[index].bmn + FeatureFlags.GetString2(1344)) + this.GroupOneRows[index].bnc(), 2);
+                    TraceLogger.AppendLog((this.GroupOneRows[index].Name + FeatureFlags.GetString2(1344)) + this.GroupOneRows[index].GetValue(), 2);
                 }
                 // id marks the unit as known: its auu() value appears in messages, or one of the
                 // listed conditions below holds. When id is false, the alert label and the
@@ -481,17 +481,17 @@ namespace Diagnostics.Ui
                     {
                         foreach (CommandEntry entry in this.GroupFourRows)
                         {
-                            if (entry.bmp.Contains(StringTable.GetString(128930)))
+                            if (entry.Format.Contains(StringTable.GetString(128930)))
                             {
-                                // bmm must have at least one element, or indexing it throws.
-                                entry.bnd(
+                                // Frames must have at least one element, or indexing it throws.
+                                entry.SetValue(
                                     this.activeSession.r2(
-                                        entry.bmm[0], 
+                                        entry.Frames[0], 
                                         StringTable.GetString(128977), 
-                                        entry.bms, 
-                                        entry.bmt, 
-                                        entry.bmu, 
-                                        entry.bmw));
+                                        entry.Offset, 
+                                        entry.Length, 
+                                        entry.Labels, 
+                                        entry.Unit));
                             }
                         } // foreach
                     } // if 

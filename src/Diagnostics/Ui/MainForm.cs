@@ -674,9 +674,9 @@ namespace Diagnostics.Ui
             if (Resources2.FeatureFlags.IsEnabled(1924) && confirmDialog == null && progressDialog == null && detailDialog == null && GridThree.SelectedRows.Count != 0)
             {
                 Sessions2.CommandEntry dataItem = ((TableDataRowP)GridThree.SelectedRows[0].DataBoundItem).getDataItem();
-                // Rows whose Flags contain string 130161 need a yes answer in a countdown prompt
+                // Rows whose Format contains string 130161 need a yes answer in a countdown prompt
                 // before the detail prompt opens.
-                if (dataItem.Flags.Contains(App.Messages.StringTable.GetString(130161)))
+                if (dataItem.Format.Contains(App.Messages.StringTable.GetString(130161)))
                 {
                     confirmDialog = new Prompts.CountdownPrompt(Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(66616)), "", Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(66620)), true, 0);
                     confirmDialog.ShowDialog();

@@ -71,13 +71,13 @@ namespace Hardware.Modem
                         for (int index = 0; index < ReplyCommands.Count; index++)
                         {
                             CommandEntry entry = ReplyCommands[index];
-                            if (entry.bmm[0][0] == 0)
+                            if (entry.Frames[0][0] == 0)
                             {
-                                entry.bnd(Header);
+                                entry.SetValue(Header);
                             }
                             else
                             {
-                                entry.bnd(BuildRequest(simulated[2], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                entry.SetValue(BuildRequest(simulated[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                             }
                         }
                         Stopped = false;
@@ -156,13 +156,13 @@ namespace Hardware.Modem
                         CommandEntry entry = ReplyCommands[index];
                         // Entries whose first request starts with 0 get the Header instead of an
                         // adapter request.
-                        if (entry.bmm[0][0] == 0)
+                        if (entry.Frames[0][0] == 0)
                         {
-                            entry.bnd(Header);
+                            entry.SetValue(Header);
                         }
                         else
                         {
-                            entry.bnd(ParseResponse(entry.bmm[0], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                            entry.SetValue(ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                     }
                     Connected = true;
@@ -253,43 +253,43 @@ namespace Hardware.Modem
             for (int offset = 2; offset < response.Length - 1; offset += 5)
             {
                 Reading reading = new Reading();
-                reading.blb = EcuScanUtilities.BytesToHex(new byte[] { response[offset] }).Replace(FeatureFlags.GetString2(44), "");
-                reading.blg = response[offset + 1];
-                reading.blh = response[offset + 4];
-                reading.bli = "";
-                reading.blj = "";
-                reading.blk = "";
-                reading.bld = EcuScanUtilities.BytesToHex(new byte[] { response[offset] }).Replace(FeatureFlags.GetString2(44), "");
+                reading.Code = EcuScanUtilities.BytesToHex(new byte[] { response[offset] }).Replace(FeatureFlags.GetString2(44), "");
+                reading.Status = response[offset + 1];
+                reading.Count = response[offset + 4];
+                reading.Category = "";
+                reading.StatusText = "";
+                reading.CountText = "";
+                reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[] { response[offset] }).Replace(FeatureFlags.GetString2(44), "");
                 string state = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
                 // The low 5 bits index stateNames; values past the table keep the localized
                 // default. For example, 0xC3 gives state index 3 plus the flags for 0x80 and 0x40.
-                if ((reading.blg & 0x1F) < stateNames.Length)
+                if ((reading.Status & 0x1F) < stateNames.Length)
                 {
-                    state = stateNames[reading.blg & 0x1F];
+                    state = stateNames[reading.Status & 0x1F];
                 }
-                reading.bli = state;
+                reading.Category = state;
                 Reading target = reading;
-                target.ble = target.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + state + FeatureFlags.GetString2(772);
+                target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + state + FeatureFlags.GetString2(772);
                 string flags = "";
-                if ((reading.blg & 0x80) != 0)
+                if ((reading.Status & 0x80) != 0)
                 {
                     flags += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
                 }
-                if ((reading.blg & 0x40) != 0)
+                if ((reading.Status & 0x40) != 0)
                 {
                     // Separator 780 is inserted only between flags, never before the first one.
                     flags += ((flags.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
                 }
-                if ((reading.blg & 0x20) != 0)
+                if ((reading.Status & 0x20) != 0)
                 {
                     flags += ((flags.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
                 }
-                reading.blj = flags;
+                reading.StatusText = flags;
                 target = reading;
-                target.ble = target.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + flags + FeatureFlags.GetString2(772);
+                target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + flags + FeatureFlags.GetString2(772);
                 target = reading;
-                target.ble = target.ble + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.blh.ToString() + FeatureFlags.GetString2(772);
-                reading.blk = reading.blh.ToString() ?? "";
+                target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                reading.CountText = reading.Count.ToString() ?? "";
                 readings.Add(reading);
             }
             return readings;
@@ -340,7 +340,7 @@ namespace Hardware.Modem
 			if (TraceLogger.IsReady)
 			{
                 Thread.Sleep(3000);
-                if (entry.bmp.Contains(FeatureFlags.GetString2(376)))
+                if (entry.Format.Contains(FeatureFlags.GetString2(376)))
                 {
                     RaiseMessage(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
                 }
@@ -360,7 +360,7 @@ namespace Hardware.Modem
             {
                 return;
             }
-            byte[] response = Exchange(entry.bmm[0]);
+            byte[] response = Exchange(entry.Frames[0]);
             // The first request must succeed before any further step is sent. After the failure
             // message, the pause lets the user read it.
             if (response.Length == 0 || (response.Length > 1 && response[1] != 0x9))
@@ -373,21 +373,21 @@ namespace Hardware.Modem
             // Timing depends on the number of steps. With three or more, each further step waits
             // 2000 ms. With exactly two, the second waits 8000 ms in total. With one, the sequence
             // waits 9000 ms.
-            if (entry.bmm.Length > 0x2)
+            if (entry.Frames.Length > 0x2)
             {
-                for (int step = 1; step < entry.bmm.Length; step++)
+                for (int step = 1; step < entry.Frames.Length; step++)
                 {
                     Thread.Sleep(0x7d0);
-                    Exchange(entry.bmm[step]);
+                    Exchange(entry.Frames[step]);
                 }
             }
-            else if (entry.bmm.Length == 2)
+            else if (entry.Frames.Length == 2)
             {
-                for (int step = 1; step < entry.bmm.Length; step++)
+                for (int step = 1; step < entry.Frames.Length; step++)
                 {
                     Thread.Sleep(0x1770);
                     Thread.Sleep(0x7d0);
-                    Exchange(entry.bmm[step]);
+                    Exchange(entry.Frames[step]);
                 }
             }
             else
@@ -554,7 +554,7 @@ namespace Hardware.Modem
                             for (int index = 0; index < PendingCommands.Count; index++)
                             {
                                 CommandEntry entry = PendingCommands[index];
-                                if (entry.bna)
+                                if (entry.IsSelected)
                                 {
                                     if (TraceLogger.IsReady)
                                     {
@@ -571,47 +571,47 @@ namespace Hardware.Modem
                                         // for values outside 1 to 6. Names starting with text 800
                                         // use the first reply. All other entries keep the random
                                         // value.
-                                        entry.bnd(Random.Next(0, 100).ToString());
-                                        if (entry.bmm[0].Length == 3)
+                                        entry.SetValue(Random.Next(0, 100).ToString());
+                                        if (entry.Frames[0].Length == 3)
                                         {
-                                            if (entry.bmm[0][2] == 1)
+                                            if (entry.Frames[0][2] == 1)
                                             {
-                                                entry.bnd(BuildRequest(simulated[0], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                entry.SetValue(BuildRequest(simulated[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
-                                            else if (entry.bmm[0][2] == 2)
+                                            else if (entry.Frames[0][2] == 2)
                                             {
-                                                entry.bnd(BuildRequest(simulated[1], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                entry.SetValue(BuildRequest(simulated[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
-                                            else if (entry.bmm[0][2] == 3)
+                                            else if (entry.Frames[0][2] == 3)
                                             {
-                                                entry.bnd(BuildRequest(simulated[2], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                entry.SetValue(BuildRequest(simulated[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
-                                            else if (entry.bmm[0][2] == 4)
+                                            else if (entry.Frames[0][2] == 4)
                                             {
-                                                entry.bnd(BuildRequest(simulated[3], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                entry.SetValue(BuildRequest(simulated[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
-                                            else if (entry.bmm[0][2] == 5)
+                                            else if (entry.Frames[0][2] == 5)
                                             {
-                                                entry.bnd(BuildRequest(simulated[4], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                entry.SetValue(BuildRequest(simulated[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
-                                            else if (entry.bmm[0][2] == 6)
+                                            else if (entry.Frames[0][2] == 6)
                                             {
-                                                entry.bnd(BuildRequest(simulated[5], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                entry.SetValue(BuildRequest(simulated[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             else
                                             {
-                                                entry.bnd(BuildRequest(simulated[5], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                                entry.SetValue(BuildRequest(simulated[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                         }
-                                        else if (entry.bmp.StartsWith(FeatureFlags.GetString2(800)))
+                                        else if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
                                         {
-                                            entry.bnd(BuildRequest(simulated[0], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                            entry.SetValue(BuildRequest(simulated[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         }
                                         Thread.Sleep(simulatedDelay);
                                     }
                                     else
                                     {
-                                        entry.bnd(ParseResponse(entry.bmm[0], entry.bmp, entry.bms, entry.bmt, entry.bmu, entry.bmw));
+                                        entry.SetValue(ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         // Checked after each request, so a stop during the cycle
                                         // ends the loop without touching the remaining entries.
                                         if (Stopped)
@@ -628,7 +628,7 @@ namespace Hardware.Modem
                                 string summary = "";
                                 for (int index = 0; readings != null && index < readings.Count; index++)
                                 {
-                                    summary += readings[index].blo() + FeatureFlags.GetString2(44);
+                                    summary += readings[index].ToDisplayString() + FeatureFlags.GetString2(44);
                                 }
                                 Terminator = summary;
                             }
@@ -638,7 +638,7 @@ namespace Hardware.Modem
                             }
                             if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
                             {
-                                TraceLogger.CurrentRecord().bnu(TraceLogger.ElapsedMillis());
+                                TraceLogger.CurrentRecord().SetEndTime(TraceLogger.ElapsedMillis());
                             }
                             Paused = true;
                             // Duration of this cycle.

@@ -9,6 +9,8 @@ using dm;
 using Resources2;
 using Localization;
 using Preferences;
+using Protocol2;
+using Sessions2;
 using App.Diagnostics2;
 using EcuDiagnostics.Support;
 namespace Modem.Protocol
@@ -74,16 +76,16 @@ namespace Modem.Protocol
                     else if (asd == FeatureFlags.GetString2(2432)) { rf(FeatureFlags.GetString2(228)); }
                     foreach (ListEntry entry in asx)
                     {
-                        if (entry.bkf != unitId) { continue; }
-                        if (entry.bkl != ase && AppSettings.IsSpecialModeB()) { continue; }
-                        if (entry.bkf != unitId) { continue; }
-                        if (entry.bkl != ase && AppSettings.Mode() != 15) { continue; }
-                        // bkh must have at least 6 characters. Otherwise Substring throws and the
+                        if (entry.Protocol != unitId) { continue; }
+                        if (entry.Interface != ase && AppSettings.IsSpecialModeB()) { continue; }
+                        if (entry.Protocol != unitId) { continue; }
+                        if (entry.Interface != ase && AppSettings.Mode() != 15) { continue; }
+                        // Bus must have at least 6 characters. Otherwise Substring throws and the
                         // outer catch ends the whole session.
-                        rf(FeatureFlags.GetString2(600) + entry.bkh.Substring(3, 3));
-                        rf(FeatureFlags.GetString2(1416) + entry.bkh.Substring(0, 3));
+                        rf(FeatureFlags.GetString2(600) + entry.Bus.Substring(3, 3));
+                        rf(FeatureFlags.GetString2(1416) + entry.Bus.Substring(0, 3));
                         rf(FeatureFlags.GetString2(2320));
-                        rf(FeatureFlags.GetString2(2436) + entry.bkh.Substring(0, 3));
+                        rf(FeatureFlags.GetString2(2436) + entry.Bus.Substring(0, 3));
                         rf(FeatureFlags.GetString2(2328));
                         rf(FeatureFlags.GetString2(2332));
                         rf(FeatureFlags.GetString2(548));
@@ -104,74 +106,74 @@ namespace Modem.Protocol
                         // byte [1] is 80. Otherwise the next entry is tried.
                         if (response.Length <= 2) { continue; }
                         if (response[1] != 80) { continue; }
-                        asd = entry.bkh;
-                        arv = entry.bki;
+                        asd = entry.Bus;
+                        arv = entry.Address;
                         SortedList<string, byte[]> cache = new SortedList<string, byte[]>();
                         for (int i = 0; i < asg.Count; i++)
                         {
                             CommandEntry command = asg[i];
-                            // Commands whose bmn starts with GetString2(2448) run only for the
-                            // unit whose bkh equals GetString2(2444). Those with the 2452 or 2456
+                            // Commands whose Name starts with GetString2(2448) run only for the
+                            // unit whose Bus equals GetString2(2444). Those with the 2452 or 2456
                             // prefixes run only in the compact or the extended format
                             // respectively.
-                            if (entry.bkh != FeatureFlags.GetString2(2444) && command.bmn.StartsWith(FeatureFlags.GetString2(2448))) { continue; }
-                            if (UseCompactFormat && !command.bmn.StartsWith(FeatureFlags.GetString2(2452))) { continue; }
-                            if (UseExtendedFormat && !command.bmn.StartsWith(FeatureFlags.GetString2(2456))) { continue; }
-                            if (!UseCompactFormat && command.bmn.StartsWith(FeatureFlags.GetString2(2452))) { continue; }
-                            if (!UseExtendedFormat && command.bmn.StartsWith(FeatureFlags.GetString2(2456))) { continue; }
+                            if (entry.Bus != FeatureFlags.GetString2(2444) && command.Name.StartsWith(FeatureFlags.GetString2(2448))) { continue; }
+                            if (UseCompactFormat && !command.Name.StartsWith(FeatureFlags.GetString2(2452))) { continue; }
+                            if (UseExtendedFormat && !command.Name.StartsWith(FeatureFlags.GetString2(2456))) { continue; }
+                            if (!UseCompactFormat && command.Name.StartsWith(FeatureFlags.GetString2(2452))) { continue; }
+                            if (!UseExtendedFormat && command.Name.StartsWith(FeatureFlags.GetString2(2456))) { continue; }
                             if (TraceLogger.IsDirty) { throw new Exception(FeatureFlags.GetString2(144)); }
                             // Replies are cached by the hex of the first request, so commands
                             // sharing a request cause one exchange.
-                            if (cache.ContainsKey(EcuScanUtilities.BytesToHex(command.bmm[0])))
+                            if (cache.ContainsKey(EcuScanUtilities.BytesToHex(command.Frames[0])))
                             {
-                                byte[] cached = cache[EcuScanUtilities.BytesToHex(command.bmm[0])];
-                                command.bnd(DecodeText(cached, command.bmp, command.bms, command.bmt, command.bmu, command.bmw));
+                                byte[] cached = cache[EcuScanUtilities.BytesToHex(command.Frames[0])];
+                                command.SetValue(DecodeText(cached, command.Format, command.Offset, command.Length, command.Labels, command.Unit));
                             }
                             else
                             {
-                                byte[] reply = SendPduWithRetry(command.bmm[0]);
-                                command.bnd(DecodeText(reply, command.bmp, command.bms, command.bmt, command.bmu, command.bmw));
+                                byte[] reply = SendPduWithRetry(command.Frames[0]);
+                                command.SetValue(DecodeText(reply, command.Format, command.Offset, command.Length, command.Labels, command.Unit));
                                 // For command 10455 with format 2376, some exact replies trigger
                                 // up to three fallback requests. Each replaces reply and
                                 // re-decodes with fixed offsets and lengths. The checks run in
                                 // order on the newest reply.
-                                if (command.bmv == 10455 && command.bmp == FeatureFlags.GetString2(2376))
+                                if (command.Id == 10455 && command.Format == FeatureFlags.GetString2(2376))
                                 {
                                     if (EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2060) || EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2036))
                                     {
                                         reply = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2064)));
-                                        command.bnd(DecodeText(reply, FeatureFlags.GetString2(2376), 2, 2, command.bmu, command.bmw));
+                                        command.SetValue(DecodeText(reply, FeatureFlags.GetString2(2376), 2, 2, command.Labels, command.Unit));
                                     }
                                     if (EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2380))
                                     {
                                         reply = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2384)));
-                                        command.bnd(DecodeText(reply, FeatureFlags.GetString2(24), 1, 10, command.bmu, command.bmw));
+                                        command.SetValue(DecodeText(reply, FeatureFlags.GetString2(24), 1, 10, command.Labels, command.Unit));
                                     }
                                     if (EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2060) || EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2036))
                                     {
                                         reply = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2388)));
-                                        command.bnd(DecodeText(reply, FeatureFlags.GetString2(2376), 5, 1, command.bmu, command.bmw));
+                                        command.SetValue(DecodeText(reply, FeatureFlags.GetString2(2376), 5, 1, command.Labels, command.Unit));
                                     }
                                 }
                                 // The reply stored here is the last one sent, so for command 10455
                                 // it may be a fallback reply. Later commands with the same first
                                 // request decode that fallback reply with their own parameters.
-                                cache.Add(EcuScanUtilities.BytesToHex(command.bmm[0]), reply);
+                                cache.Add(EcuScanUtilities.BytesToHex(command.Frames[0]), reply);
                             }
                             // asq takes the decoded value of the last command 10455 that passed
                             // the filters.
-                            if (command.bmv == 10455) { asq = command.bnc(); }
+                            if (command.Id == 10455) { asq = command.GetValue(); }
                         }
                         // Stored codes are read only while connected, after a 200 ms pause.
                         if (aub == ConnectionState.ReadFaults)
                         {
                             Thread.Sleep(200);
-                            entry.bkn = ReadStoredMessages();
+                            entry.Faults = ReadStoredMessages();
                         }
-                        entry.bkc = asq;
-                        entry.bkj = asg;
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(2348) + entry.bkd + FeatureFlags.GetString2(780) + entry.bke, 0);
-                        TraceLogger.AppendLog(unitId + FeatureFlags.GetString2(2352) + EcuScanUtilities.ByteToHex(entry.bki) + FeatureFlags.GetString2(2352) + entry.bkh, 0);
+                        entry.EcuCode = asq;
+                        entry.Commands = asg;
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(2348) + entry.Category + FeatureFlags.GetString2(780) + entry.Title, 0);
+                        TraceLogger.AppendLog(unitId + FeatureFlags.GetString2(2352) + EcuScanUtilities.ByteToHex(entry.Address) + FeatureFlags.GetString2(2352) + entry.Bus, 0);
                         TraceLogger.AppendLog(FeatureFlags.GetString2(2356) + asq, 0);
                         aui(entry);
                     }
@@ -207,14 +209,14 @@ namespace Modem.Protocol
             for (int j = 4; count > 0 && j < s.Length - 2; j += 4)
             {
                 Reading b = new Reading();
-                b.blb = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
-                b.blc = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1], s[j + 2] }).Replace(FeatureFlags.GetString2(44), "");
-                b.blg = s[j + 3];
+                b.Code = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                b.FullCode = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1], s[j + 2] }).Replace(FeatureFlags.GetString2(44), "");
+                b.Status = s[j + 3];
                 byte statusByte = s[j + 2];
-                b.bli = DescribeStatus(statusByte);
-                b.blj = DescribeFaultState(b.blg);
-                b.blk = DescribeLampState(b.blg);
-                b.bln = (b.blg & 1) == 1;
+                b.Category = DescribeStatus(statusByte);
+                b.StatusText = DescribeFaultState(b.Status);
+                b.CountText = DescribeLampState(b.Status);
+                b.IsActive = (b.Status & 1) == 1;
                 string prefix = "";
                 // The top two bits of the first byte choose one of four prefixes, and the low 6
                 // bits plus the next byte form the code. Example: 0x41 0x23 gives prefix 308
@@ -223,13 +225,13 @@ namespace Modem.Protocol
                 else if ((s[j] & 192) == 64) { prefix = FeatureFlags.GetString2(308); }
                 else if ((s[j] & 192) == 128) { prefix = FeatureFlags.GetString2(312); }
                 else if ((s[j] & 192) == 192) { prefix = FeatureFlags.GetString2(316); }
-                b.bld = prefix + EcuScanUtilities.BytesToHex(new byte[] { (byte)(s[j] & 63), s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                b.DisplayCode = prefix + EcuScanUtilities.BytesToHex(new byte[] { (byte)(s[j] & 63), s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
                 // A flags value with 8 set and 1 clear gives text 320. Otherwise bit 1 gives 324,
                 // and bit 128 chooses 332 over 328.
-                if ((b.blg & 9) == 8) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)) + FeatureFlags.GetString2(44); }
-                else if ((b.blg & 1) == 1) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)) + FeatureFlags.GetString2(44); }
-                if ((b.blg & 128) == 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(328)) + FeatureFlags.GetString2(44); }
-                else { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(332)) + FeatureFlags.GetString2(44); }
+                if ((b.Status & 9) == 8) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)) + FeatureFlags.GetString2(44); }
+                else if ((b.Status & 1) == 1) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)) + FeatureFlags.GetString2(44); }
+                if ((b.Status & 128) == 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(328)) + FeatureFlags.GetString2(44); }
+                else { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(332)) + FeatureFlags.GetString2(44); }
                 z.Add(b);
             }
             return z;
@@ -274,31 +276,31 @@ namespace Modem.Protocol
             for (int j = 3; count > 0 && j < s.Length - 2; j += 3)
             {
                 Reading b = new Reading();
-                b.blb = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
-                b.blg = s[j + 2];
-                b.bli = DescribeCompactStatus(b.blg);
-                b.blj = DescribeCompactOrigin(b.blg);
-                b.blk = DescribeLampState(b.blg);
-                b.bln = (b.blg & 1) == 1;
+                b.Code = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                b.Status = s[j + 2];
+                b.Category = DescribeCompactStatus(b.Status);
+                b.StatusText = DescribeCompactOrigin(b.Status);
+                b.CountText = DescribeLampState(b.Status);
+                b.IsActive = (b.Status & 1) == 1;
                 string prefix = "";
                 if ((s[j] & 192) == 0) { prefix = FeatureFlags.GetString2(304); }
                 else if ((s[j] & 192) == 64) { prefix = FeatureFlags.GetString2(308); }
                 else if ((s[j] & 192) == 128) { prefix = FeatureFlags.GetString2(312); }
                 else if ((s[j] & 192) == 192) { prefix = FeatureFlags.GetString2(316); }
-                b.bld = prefix + EcuScanUtilities.BytesToHex(new byte[] { (byte)(s[j] & 63), s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                b.DisplayCode = prefix + EcuScanUtilities.BytesToHex(new byte[] { (byte)(s[j] & 63), s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
                 // Bits are checked in the order 8, 4, 2, 1, and only the highest set bit adds
                 // text.
-                if ((b.blg & 8) != 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(612)) + FeatureFlags.GetString2(44); }
-                else if ((b.blg & 4) != 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(616)) + FeatureFlags.GetString2(44); }
-                else if ((b.blg & 2) != 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(620)) + FeatureFlags.GetString2(44); }
-                else if ((b.blg & 1) != 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(624)) + FeatureFlags.GetString2(44); }
+                if ((b.Status & 8) != 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(612)) + FeatureFlags.GetString2(44); }
+                else if ((b.Status & 4) != 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(616)) + FeatureFlags.GetString2(44); }
+                else if ((b.Status & 2) != 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(620)) + FeatureFlags.GetString2(44); }
+                else if ((b.Status & 1) != 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(624)) + FeatureFlags.GetString2(44); }
                 // Bits 5 and 6 (mask 96) together pick one of four texts.
-                if ((b.blg & 96) == 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(628)) + FeatureFlags.GetString2(44); }
-                else if ((b.blg & 96) == 32) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632)) + FeatureFlags.GetString2(44); }
-                else if ((b.blg & 96) == 64) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)) + FeatureFlags.GetString2(44); }
-                else if ((b.blg & 96) == 96) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)) + FeatureFlags.GetString2(44); }
-                if ((b.blg & 128) == 0) { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(328)) + FeatureFlags.GetString2(44); }
-                else { b.ble += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(332)) + FeatureFlags.GetString2(44); }
+                if ((b.Status & 96) == 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(628)) + FeatureFlags.GetString2(44); }
+                else if ((b.Status & 96) == 32) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632)) + FeatureFlags.GetString2(44); }
+                else if ((b.Status & 96) == 64) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)) + FeatureFlags.GetString2(44); }
+                else if ((b.Status & 96) == 96) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)) + FeatureFlags.GetString2(44); }
+                if ((b.Status & 128) == 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(328)) + FeatureFlags.GetString2(44); }
+                else { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(332)) + FeatureFlags.GetString2(44); }
                 c.Add(b);
             }
             return c;

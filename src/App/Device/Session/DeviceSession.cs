@@ -68,7 +68,7 @@ namespace App.Device.Session
 				for (int j = 0; j < this.InfoCommands.Count; j++)
 				{
 					CommandEntry entry = this.InfoCommands[j];
-					if (entry.Commands[0][0] == 0)
+					if (entry.Frames[0][0] == 0)
 					{
 						entry.SetValue(this.IdentificationText);
 					}
@@ -152,13 +152,13 @@ namespace App.Device.Session
 						CommandEntry entry = this.InfoCommands[j];
 						// A first command byte of 0 marks an entry that shows the identification
 						// text instead of querying the ECU.
-						if (entry.Commands[0][0] == 0)
+						if (entry.Frames[0][0] == 0)
 						{
 							entry.SetValue(this.IdentificationText);
 						}
 						else
 						{
-							entry.SetValue(this.DecodeReply(entry.Commands[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+							entry.SetValue(this.DecodeReply(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 						}
 					}
 					if (this.SessionMode == ConnectionState.ReadFaults)
@@ -281,11 +281,11 @@ namespace App.Device.Session
 						}).Replace(FeatureFlags.GetString2(44), "");
 						// Status is always 1 here, whatever the high bit was.
 						reading.Status = 1;
-						reading.Flags = 0;
+						reading.Count = 0;
 						reading.StatusText = "";
-						reading.Description = "";
+						reading.Category = "";
 						reading.Details = "";
-						reading.RawCode = EcuScanUtilities.BytesToHex(new byte[]
+						reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[]
 						{
 							b2
 						}).Replace(FeatureFlags.GetString2(44), "");
@@ -348,11 +348,11 @@ namespace App.Device.Session
 							b2
 						}).Replace(FeatureFlags.GetString2(44), "");
 						reading.Status = (byte)(flag ? 1 : 0);
-						reading.Flags = 0;
+						reading.Count = 0;
 						reading.StatusText = "";
-						reading.Description = "";
+						reading.Category = "";
 						reading.Details = "";
-						reading.RawCode = EcuScanUtilities.BytesToHex(new byte[]
+						reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[]
 						{
 							b2
 						}).Replace(FeatureFlags.GetString2(44), "");
@@ -434,11 +434,11 @@ namespace App.Device.Session
 							b2
 						}).Replace(FeatureFlags.GetString2(44), "");
 						reading.Status = (byte)(flag ? 1 : 0);
-						reading.Flags = 0;
+						reading.Count = 0;
 						reading.StatusText = "";
-						reading.Description = "";
+						reading.Category = "";
 						reading.Details = "";
-						reading.RawCode = EcuScanUtilities.BytesToHex(new byte[]
+						reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[]
 						{
 							b2
 						}).Replace(FeatureFlags.GetString2(44), "");
@@ -537,7 +537,7 @@ namespace App.Device.Session
 
 		private void RunActuatorTest(CommandEntry entry)
 		{
-			this.SendCommand(entry.Commands[0]);
+			this.SendCommand(entry.Frames[0]);
 			for (int i = 0; i < 100; i++)
 			{
 				if (!TraceLogger.IsDirty)
@@ -753,10 +753,10 @@ namespace App.Device.Session
 							if (entry.IsSelected)
 							{
 								// When IsEnabled is set, an entry is read only on every
-								// PollDivider-th tick, so PollDivider must be non-zero for
+								// Interval-th tick, so Interval must be non-zero for
 								// selected entries. Otherwise every selected entry is read on each
 								// tick.
-								if (!TraceLogger.IsEnabled || num % entry.PollDivider == 0)
+								if (!TraceLogger.IsEnabled || num % entry.Interval == 0)
 								{
 									if (TraceLogger.IsReady)
 									{
@@ -824,7 +824,7 @@ namespace App.Device.Session
 									}
 									else
 									{
-										entry.SetValue(this.DecodeReply(entry.Commands[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+										entry.SetValue(this.DecodeReply(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 										if (this.StopRequested)
 										{
 											TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
@@ -842,7 +842,7 @@ namespace App.Device.Session
 								string text = "";
 								for (int j = 0; j < list.Count; j++)
 								{
-									text = text + list[j].FormatCode() + FeatureFlags.GetString2(44);
+									text = text + list[j].ToDisplayString() + FeatureFlags.GetString2(44);
 								}
 								this.FaultCodesText = text;
 							}

@@ -66,9 +66,9 @@ namespace App.Modem.Profile1
                     }
 
                     // Entries with more than one payload keep their original request bytes.
-                    if (entry.Payload.Length == 1)
+                    if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Payload[0]);
+                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
                         // An empty hex string is skipped, so it never takes a table slot.
                         if (input == "")
@@ -96,7 +96,7 @@ namespace App.Modem.Profile1
                         }
                         // From now on the entry sends the marker bytes and its index instead of
                         // the full request.
-                        entry.Payload = new byte[][] { new byte[] {
+                        entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
 								,(byte)id
@@ -117,9 +117,9 @@ namespace App.Modem.Profile1
                         break;
                     }
 
-                    if (entry.Payload.Length == 1)
+                    if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Payload[0]);
+                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
                         if (input == "")
                         {
@@ -143,7 +143,7 @@ namespace App.Modem.Profile1
                             id = (byte)(keyPoints.Count - 1);
                             limit -= input.Length + 1;
                         }
-                        entry.Payload = new byte[][] { new byte[] {
+                        entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
 								,(byte)id

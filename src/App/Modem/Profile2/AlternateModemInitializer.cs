@@ -68,9 +68,9 @@ namespace App.Modem.Profile2
                         break;
                     }
 
-                    if (entry.Payload.Length == 1)
+                    if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Payload[0]);
+                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
                         if (input == "")
                         {
@@ -110,7 +110,7 @@ namespace App.Modem.Profile2
                             limit -= input.Length + 1;
                         }
                         // The two-byte form here carries no 0x02 leading byte.
-                        entry.Payload = new byte[][] { new byte[] {
+                        entry.Frames = new byte[][] { new byte[] {
 							0xFF
 								,(byte)id
 						}};
@@ -129,9 +129,9 @@ namespace App.Modem.Profile2
                         break;
                     }
 
-                    if (entry.Payload.Length == 1)
+                    if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Payload[0]);
+                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
                         if (input == "")
                         {
@@ -161,7 +161,7 @@ namespace App.Modem.Profile2
                             id = (byte)(keyPoints.Count - 1);
                             limit -= input.Length + 1;
                         }
-                        entry.Payload = new byte[][] { new byte[] {
+                        entry.Frames = new byte[][] { new byte[] {
 							0xFF
 								,(byte)id
 						}};

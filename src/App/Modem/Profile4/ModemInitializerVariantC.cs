@@ -63,9 +63,9 @@ namespace App.Modem.Profile4
                         break;
                     }
 
-                    if (entry.Payload.Length == 1)
+                    if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Payload[0]);
+                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
                         // Short hex strings of four characters or fewer are kept as they are.
                         if (input.Length > 4)
@@ -87,7 +87,7 @@ namespace App.Modem.Profile4
                             limit -= input.Length + 1;
                         }
                         // The entry now sends the marker bytes followed by its table index.
-                        entry.Payload = new byte[][] { new byte[] {
+                        entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
 								,(byte)id
@@ -107,9 +107,9 @@ namespace App.Modem.Profile4
                         break;
                     }
 
-                    if (entry.Payload.Length == 1)
+                    if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Payload[0]);
+                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
                         if (input.Length > 4)
                         {
@@ -128,7 +128,7 @@ namespace App.Modem.Profile4
                             id = (byte)(keyPoints.Count - 1);
                             limit -= input.Length + 1;
                         }
-                        entry.Payload = new byte[][] { new byte[] {
+                        entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
 								,(byte)id

@@ -63,9 +63,9 @@ namespace App.Modem.Profile5
                         break;
                     }
 
-                    if (entry.Payload.Length == 1)
+                    if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Payload[0]);
+                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
                         // Strings of four characters or fewer are stored unchanged.
                         if (input.Length > 4)
@@ -88,7 +88,7 @@ namespace App.Modem.Profile5
                         }
 
                         // The entry now sends the marker bytes plus its index.
-                        entry.Payload = new byte[][] { new byte[] {
+                        entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
 								,(byte)id
@@ -108,9 +108,9 @@ namespace App.Modem.Profile5
                         break;
                     }
 
-                    if (entry.Payload.Length == 1)
+                    if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Payload[0]);
+                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
                         if (input.Length > 4)
                         {
@@ -129,7 +129,7 @@ namespace App.Modem.Profile5
                             id = (byte)(keyPoints.Count - 1);
                             limit -= input.Length + 1;
                         }
-                        entry.Payload = new byte[][] { new byte[] {
+                        entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
 								,(byte)id

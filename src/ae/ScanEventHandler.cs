@@ -1,0 +1,4 @@
+namespace ae
+{
+    public delegate void ScanEventHandler(object sender, aa.ScanEventArgs e);
+}
