@@ -1,7 +1,7 @@
 using Preferences;
 using Resources2;
 using App.Messages;
-using Multiecuscan.Properties;
+using DisclaimerDialogs.Properties;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using App.Controls;
 using App.Diagnostics2;
 using EcuDiagnostics.Support;
-using Multiecuscan;
 using Preferences;
 
 namespace MapViewer

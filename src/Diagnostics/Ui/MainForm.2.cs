@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.Net;
 using System.Globalization;
 using System.Text;
-using Multiecuscan;
 using App;
 using App.Controls;
 using App.Data;

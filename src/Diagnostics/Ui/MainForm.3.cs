@@ -16,7 +16,7 @@ using Core;
 using EcuDiagnostics.Support;
 using eh;
 using Localization;
-using Multiecuscan;
+using ValueDataViewer;
 using Preferences;
 using Resources2;
 using Scanning;

@@ -4,7 +4,6 @@ using App.Messages;
 using dn;
 using EcuDiagnostics.Support;
 using MapViewer;
-using Multiecuscan;
 using Preferences;
 using Resources2;
 using Sessions2;

@@ -11,7 +11,7 @@ using Localization;
 using Preferences;
 using App.Diagnostics2;
 using Resources2;
-using Multiecuscan;
+using ValueDataViewer;
 using PdfSharp.Pdf;
 using System;
 using System.Collections.Generic;
@@ -32,7 +32,7 @@ namespace Diagnostics.Ui
         private List<Protocol2.Reading> faultCodes;
         private List<Sessions2.CommandEntry> GroupNineRows;
         private List<string> messages;
-        private List<Multiecuscan.SimpleValueData> SimpleValues;
+        private List<ValueDataViewer.SimpleValueData> SimpleValues;
         private bool RestartOnExit;
         private Core.SessionBase activeSession;
         private App.Data.DataLoader dataStore;
