@@ -14,6 +14,15 @@ namespace Diagnostics.Ui
             this.dataItem = dataItem;
         }
 
+        /// <summary>
+        /// The entry's selection, shown in the row's check column.
+        /// </summary>
+        public bool Selected
+        {
+            get { return this.dataItem.IsSelected; }
+            set { this.dataItem.IsSelected = value; }
+        }
+
         public CommandEntry getDataItem()
         {
             return this.dataItem;
