@@ -111,9 +111,9 @@ namespace App.Controls2
                         checkBoxes[row].Visible = true;
                         // Assigning only on a difference means unchanged rows do no extra redraw
                         // work during paint.
-                        if (checkBoxes[row].Checked != entries[row + offset].IsChecked)
+                        if (checkBoxes[row].Checked != entries[row + offset].IsSelected)
                         {
-                            checkBoxes[row].Checked = entries[row + offset].IsChecked;
+                            checkBoxes[row].Checked = entries[row + offset].IsSelected;
                         }
                     }
                     if (entries.Count <= row + offset)
@@ -122,7 +122,7 @@ namespace App.Controls2
                     }
                     else
                     {
-                        nameLabels[row].ForeColor = entries[row + offset].IsChecked ? checkedForeColor : uncheckedForeColor;
+                        nameLabels[row].ForeColor = entries[row + offset].IsSelected ? checkedForeColor : uncheckedForeColor;
                         if (nameLabels[row].Text != entries[row + offset].Name)
                         {
                             nameLabels[row].Text = entries[row + offset].Name;
@@ -134,10 +134,10 @@ namespace App.Controls2
                     }
                     else
                     {
-                        valueLabels[row].ForeColor = entries[row + offset].IsChecked ? checkedForeColor : uncheckedForeColor;
-                        if (valueLabels[row].Text != (entries[row + offset].GetValueText() + FeatureFlags.GetString2(44) + entries[row + offset].Unit))
+                        valueLabels[row].ForeColor = entries[row + offset].IsSelected ? checkedForeColor : uncheckedForeColor;
+                        if (valueLabels[row].Text != (entries[row + offset].GetValue() + FeatureFlags.GetString2(44) + entries[row + offset].DisplayUnit))
                         {
-                            valueLabels[row].Text = entries[row + offset].GetValueText() + FeatureFlags.GetString2(44) + entries[row + offset].Unit;
+                            valueLabels[row].Text = entries[row + offset].GetValue() + FeatureFlags.GetString2(44) + entries[row + offset].DisplayUnit;
                         }
                     }
                     // The check box colour is read for all three controls of the row, because they
@@ -273,7 +273,7 @@ namespace App.Controls2
             // before use.
             if (selectedIndex < TraceLogger.Entries.Count)
             {
-                TraceLogger.Entries[selectedIndex].IsChecked = !TraceLogger.Entries[selectedIndex].IsChecked;
+                TraceLogger.Entries[selectedIndex].IsSelected = !TraceLogger.Entries[selectedIndex].IsSelected;
             }
             this.Invalidate();
         }
@@ -420,7 +420,7 @@ namespace App.Controls2
             selectedIndex = slot + scrollBar.Value;
             if (selectedIndex < TraceLogger.Entries.Count)
             {
-                TraceLogger.Entries[selectedIndex].IsChecked = !TraceLogger.Entries[selectedIndex].IsChecked;
+                TraceLogger.Entries[selectedIndex].IsSelected = !TraceLogger.Entries[selectedIndex].IsSelected;
             }
             this.Invalidate();
         }
@@ -431,7 +431,7 @@ namespace App.Controls2
             selectedIndex = slot + scrollBar.Value;
             if (selectedIndex < TraceLogger.Entries.Count)
             {
-                TraceLogger.Entries[selectedIndex].IsChecked = !TraceLogger.Entries[selectedIndex].IsChecked;
+                TraceLogger.Entries[selectedIndex].IsSelected = !TraceLogger.Entries[selectedIndex].IsSelected;
             }
             this.Invalidate();
         }
@@ -442,7 +442,7 @@ namespace App.Controls2
             selectedIndex = slot + scrollBar.Value;
             if (selectedIndex < TraceLogger.Entries.Count)
             {
-                TraceLogger.Entries[selectedIndex].IsChecked = !TraceLogger.Entries[selectedIndex].IsChecked;
+                TraceLogger.Entries[selectedIndex].IsSelected = !TraceLogger.Entries[selectedIndex].IsSelected;
             }
             this.Invalidate();
         }

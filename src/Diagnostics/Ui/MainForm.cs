@@ -11,7 +11,7 @@ using Localization;
 using Preferences;
 using App.Diagnostics2;
 using Resources2;
-using Multiecuscan;
+using ValueDataViewer;
 using PdfSharp.Pdf;
 using System;
 using System.Collections.Generic;
@@ -32,7 +32,7 @@ namespace Diagnostics.Ui
         private List<Protocol2.Reading> faultCodes;
         private List<Sessions2.CommandEntry> GroupNineRows;
         private List<string> messages;
-        private List<Multiecuscan.SimpleValueData> SimpleValues;
+        private List<ValueDataViewer.SimpleValueData> SimpleValues;
         private bool RestartOnExit;
         private Core.SessionBase activeSession;
         private App.Data.DataLoader dataStore;
@@ -674,9 +674,9 @@ namespace Diagnostics.Ui
             if (Resources2.FeatureFlags.IsEnabled(1924) && confirmDialog == null && progressDialog == null && detailDialog == null && GridThree.SelectedRows.Count != 0)
             {
                 Sessions2.CommandEntry dataItem = ((TableDataRowP)GridThree.SelectedRows[0].DataBoundItem).getDataItem();
-                // Rows whose Flags contain string 130161 need a yes answer in a countdown prompt
+                // Rows whose Format contains string 130161 need a yes answer in a countdown prompt
                 // before the detail prompt opens.
-                if (dataItem.Flags.Contains(App.Messages.StringTable.GetString(130161)))
+                if (dataItem.Format.Contains(App.Messages.StringTable.GetString(130161)))
                 {
                     confirmDialog = new Prompts.CountdownPrompt(Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(66616)), "", Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(66620)), true, 0);
                     confirmDialog.ShowDialog();
