@@ -159,7 +159,7 @@ namespace Comms
 				}
 				else
 				{
-					if (TraceLogger.IsTraceEnabled && AppSettings.Address().ToUpper().StartsWith(FeatureFlags.GetString2(1384)))
+					if (TraceLogger.IsTraceEnabled && AppSettings.RegistrationCode().ToUpper().StartsWith(FeatureFlags.GetString2(1384)))
 					{
 						statusText = FeatureFlags.GetString2(1316);
 						AbortSession(false);
@@ -169,7 +169,7 @@ namespace Comms
 						if (TraceState.IsEnabled && TraceLogger.IsTraceEnabled && TraceState.Score == 0)
 						{
 							bool flag = true;
-							if (AppSettings.Address().StartsWith(Settings.SerialNumber()))
+							if (AppSettings.RegistrationCode().StartsWith(AppSettings.SerialNumber()))
 							{
 								TraceLogger.IsTraceEnabled = false;
 							}
@@ -295,11 +295,11 @@ namespace Comms
 						// adapter that does not answer.
 						serialPort.ReadTimeout = 100;
 						serialPort.WriteTimeout = 200;
-						if (AppSettings.Mode() == 4)
+						if (AppSettings.PortIndex() == 4)
 						{
 							SendCommand(FeatureFlags.GetString2(1412));
 						}
-						else if (AppSettings.Mode() == 11)
+						else if (AppSettings.PortIndex() == 11)
 						{
 							SendCommand(FeatureFlags.GetString2(1000));
 							Thread.Sleep(50);
@@ -766,7 +766,7 @@ namespace Comms
 						WriteLine(FeatureFlags.GetString2(1420));
 					}
 					// These adapter modes prefix each line with one extra character.
-					if (AppSettings.Mode() == 4 || AppSettings.Mode() == 5 || AppSettings.Mode() == 10)
+					if (AppSettings.PortIndex() == 4 || AppSettings.PortIndex() == 5 || AppSettings.PortIndex() == 10)
 					{
 						if (line.Length > 1)
 						{

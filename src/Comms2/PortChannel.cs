@@ -131,7 +131,7 @@ namespace Comms2
                         auc(false);
                         return;
                     }
-                    if (TraceLogger.IsTraceEnabled && AppSettings.Address().ToUpper().StartsWith(FeatureFlags.GetString2(1384)))
+                    if (TraceLogger.IsTraceEnabled && AppSettings.RegistrationCode().ToUpper().StartsWith(FeatureFlags.GetString2(1384)))
                     {
                         asr = FeatureFlags.GetString2(1316);
                         auc(false);
@@ -140,7 +140,7 @@ namespace Comms2
                     if (TraceState.IsEnabled && TraceLogger.IsTraceEnabled && TraceState.Score == 0)
                     {
                         bool flag = true;
-                        if (AppSettings.Address().StartsWith(Settings.SerialNumber()))
+                        if (AppSettings.RegistrationCode().StartsWith(AppSettings.SerialNumber()))
                         {
                             TraceLogger.IsTraceEnabled = false;
                         }
@@ -264,11 +264,11 @@ namespace Comms2
                         // modes 4 and 11 use their own closing sequences.
                         asz.ReadTimeout = 100;
                         asz.WriteTimeout = 200;
-                        if (AppSettings.Mode() == 4)
+                        if (AppSettings.PortIndex() == 4)
                         {
                             rf(FeatureFlags.GetString2(1412));
                         }
-                        else if (AppSettings.Mode() == 11)
+                        else if (AppSettings.PortIndex() == 11)
                         {
                             rf(FeatureFlags.GetString2(1000));
                             Thread.Sleep(50);

@@ -111,7 +111,7 @@ namespace Devices
 
             if (!TraceLogger.IsActive)
             {
-                if (AppSettings.GetPaletteColor(19).B == 0)
+                if (AppSettings.GetColor(19).B == 0)
                 {
                     this.Stopped = true;
                 }
@@ -129,7 +129,7 @@ namespace Devices
             // and acts on.
             if (!TraceLogger.IsReady && TraceLogger.Index > 5)
             {
-                AppSettings.SetPaletteColor(19, Color.Black);
+                AppSettings.SetColor(19, Color.Black);
             }
         }
 
@@ -639,7 +639,7 @@ namespace Devices
             {
                 return new fs.gf(address, commands, replies);
             }
-            if (AppSettings.Mode() == 1)
+            if (AppSettings.PortIndex() == 1)
             {
                 if (protocolName == FeatureFlags.GetString2(0))
                 {
@@ -650,7 +650,7 @@ namespace Devices
                     return new c.gi(address, commands, replies);
                 }
             }
-            else if (AppSettings.Mode() == 2 || AppSettings.Mode() == 3)
+            else if (AppSettings.PortIndex() == 2 || AppSettings.PortIndex() == 3)
             {
                 if (protocolName == FeatureFlags.GetString2(0))
                 {

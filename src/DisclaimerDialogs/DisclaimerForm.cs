@@ -37,7 +37,7 @@ namespace DisclaimerDialogs
         {
             // The checkbox starts ticked, so OK with no change stores true. Closing without OK
             // stores nothing.
-            AppSettings.SetReadyState(this.acceptCheckBox.Checked);
+            AppSettings.SetVisibleOnStart(this.acceptCheckBox.Checked);
         }
 
         private void OnDisclaimerLinkClicked(object sender, LinkClickedEventArgs e)

@@ -122,10 +122,10 @@ namespace GameData
             int componentCount = 0;
             byte[] header = new byte[12];
             // When IsTraceEnabled is already false, the first entry of GetSecondaryKeys is passed
-            // to AppSettings.SecondaryText before any file is opened.
+            // to AppSettings.SecondLabel before any file is opened.
             if (!TraceLogger.IsTraceEnabled)
             {
-                AppSettings.SecondaryText(LocalizedTextLoader.GetSecondaryKeys()[0]);
+                AppSettings.SetSecondLabel(LocalizedTextLoader.GetSecondaryKeys()[0]);
             }
             string[] fileNames = EcuScanUtilities.GetComponentFileNames();
             foreach (string text in fileNames)
@@ -146,7 +146,7 @@ namespace GameData
                 }
                 // Opened read-only with FileMode.Open. A missing file throws
                 // FileNotFoundException, which ends the whole load.
-                FileStream fileStream = new FileStream(AppSettings.BaseFolder() + FeatureFlags.GetString2(5512) + text + FeatureFlags.GetString2(5516), FileMode.Open, FileAccess.Read);
+                FileStream fileStream = new FileStream(AppSettings.BasePath() + FeatureFlags.GetString2(5512) + text + FeatureFlags.GetString2(5516), FileMode.Open, FileAccess.Read);
                 TraceLogger.AppendLog(FeatureFlags.GetString2(5520) + 1.ToString() + FeatureFlags.GetString2(1344) + fileStream.Length.ToString(), 0);
                 // The 12-byte header sits at LineLimit and records start at BufferLimit. The
                 // second seek, not the header read, positions the record loop.
@@ -294,7 +294,7 @@ namespace GameData
             int componentCount = 0;
             if (!TraceLogger.IsTraceEnabled)
             {
-                AppSettings.SecondaryText(LocalizedTextLoader.GetSecondaryKeys()[0]);
+                AppSettings.SetSecondLabel(LocalizedTextLoader.GetSecondaryKeys()[0]);
             }
             // keyIndex starts at -1 from here. While componentCount is 1 it rises by one per file,
             // so if the first name already has the prefix it is 0 for that file and 1 for the
@@ -323,7 +323,7 @@ namespace GameData
                 {
                     continue;
                 }
-                FileStream fileStream = new FileStream(AppSettings.BaseFolder() + FeatureFlags.GetString2(5512) + text + FeatureFlags.GetString2(5516), FileMode.Open, FileAccess.Read);
+                FileStream fileStream = new FileStream(AppSettings.BasePath() + FeatureFlags.GetString2(5512) + text + FeatureFlags.GetString2(5516), FileMode.Open, FileAccess.Read);
                 byte[] recordHeader = new byte[26];
                 int[] lengths = new int[13];
                 while (fileStream.Position < fileStream.Length)
@@ -400,7 +400,7 @@ namespace GameData
                     // A mismatch uses break, not continue. The rest of this file is not read, the
                     // stream is closed, and the next file is tried. Only records that passed the
                     // filter reach this check.
-                    if (LocalizedTextLoader.GetSecondaryKeys()[keyIndex] != AppSettings.SecondaryText())
+                    if (LocalizedTextLoader.GetSecondaryKeys()[keyIndex] != AppSettings.SecondLabel())
                     {
                         break;
                     }

@@ -390,7 +390,7 @@ namespace MapViewer
             }
             // High-quality smoothing is used only when logging is off and the settings level is
             // below 2.
-            if (TraceLogger.IsEnabled == false && AppSettings.Level() < 2)
+            if (TraceLogger.IsEnabled == false && AppSettings.ZoomLevel() < 2)
             {
                 daMappaGraphics.SmoothingMode = SmoothingMode.HighQuality;
             }

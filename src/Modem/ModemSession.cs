@@ -78,7 +78,7 @@ SendAtCommand(Resources2.FeatureFlags.GetString2(220));
 // originalHeader keeps the probe header, because activeHeader is overwritten with each answering
 // entry's header.
 string originalHeader=activeHeader;
-if(Preferences.AppSettings.Mode()==15) {
+if(Preferences.AppSettings.PortIndex()==15) {
 SendAtCommand(Resources2.FeatureFlags.GetString2(228));
 } else if(activeHeader==Resources2.FeatureFlags.GetString2(20)) {
 SendAtCommand(Resources2.FeatureFlags.GetString2(224));
@@ -100,7 +100,7 @@ if(entry.Protocol != originalHeader)
 {
 continue;
 }
-if(entry.Model!=activeModel&&Preferences.AppSettings.Mode()==15) {
+if(entry.Model!=activeModel&&Preferences.AppSettings.PortIndex()==15) {
 continue;
 }
 SendAtCommand(Resources2.FeatureFlags.GetString2(2312)+entry.Header+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address));
@@ -672,7 +672,7 @@ return output;
 /// ExchangeAlternate instead.
 /// </summary>
 private byte[] Exchange(byte[] request) {
-if(Preferences.AppSettings.Mode()==4||Preferences.AppSettings.Mode()==5) {
+if(Preferences.AppSettings.PortIndex()==4||Preferences.AppSettings.PortIndex()==5) {
 return ExchangeAlternate(request);
 }
 if(port!=null&&port.BytesToRead>0) {
@@ -880,7 +880,7 @@ if(request.Length>1) {
 // adapter command before the retry.
 if(((request[1]==20||request[1]==25||request[1]==34||request[1]==255)&&reply.Length==0)||(reply.Length>3&&reply[1]==127&&reply[3]==33)) {
 System.Threading.Thread.Sleep(100);
-if(Preferences.AppSettings.IsSpecialModeB()||Preferences.AppSettings.Mode()==2||Preferences.AppSettings.Mode()==3||Preferences.AppSettings.Mode()==11||Preferences.AppSettings.Mode()==9||Preferences.AppSettings.Mode()==7||Preferences.AppSettings.Mode()==12||Preferences.AppSettings.Mode()==15) {
+if(Preferences.AppSettings.IsSpecialModeB()||Preferences.AppSettings.PortIndex()==2||Preferences.AppSettings.PortIndex()==3||Preferences.AppSettings.PortIndex()==11||Preferences.AppSettings.PortIndex()==9||Preferences.AppSettings.PortIndex()==7||Preferences.AppSettings.PortIndex()==12||Preferences.AppSettings.PortIndex()==15) {
 SendAtCommand(Resources2.FeatureFlags.GetString2(1612));
 }
 reply=Exchange(request);

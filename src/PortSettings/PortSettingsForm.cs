@@ -253,67 +253,67 @@ namespace PortSettings {
         /// </summary>
         void OkButtonClick(object sender, EventArgs e) {
             if (FeatureFlags.IsEnabled(2268)) {
-                AppSettings.SetSlotValue(0, GetInterfaceIndex(EcuScanUtilities.ToStringOrEmpty(primaryInterfaceComboBox.SelectedItem)));
-                AppSettings.SetSlotValue(1, GetInterfaceIndex(EcuScanUtilities.ToStringOrEmpty(secondaryInterfaceComboBox.SelectedItem)));
+                AppSettings.SetChannelNumber(0, GetInterfaceIndex(EcuScanUtilities.ToStringOrEmpty(primaryInterfaceComboBox.SelectedItem)));
+                AppSettings.SetChannelNumber(1, GetInterfaceIndex(EcuScanUtilities.ToStringOrEmpty(secondaryInterfaceComboBox.SelectedItem)));
 
                 // The slot name is written only while its port box or address box is visible;
                 // otherwise the saved name stays. A port entry is cut to its first six characters,
                 // so any entry or fallback shorter than six throws here.
                 if (primaryPortComboBox.Visible || primaryAddressTextBox.Visible)
-                    AppSettings.SetSlotName(0, primaryAddressTextBox.Visible ? FeatureFlags.GetString2(4448) + primaryAddressTextBox.Text :
-                        EcuScanUtilities.ToStringOrDefault(primaryPortComboBox.SelectedItem, AppSettings.GetSlotName(0) + FeatureFlags.GetString2(67532)).Substring(0, 6).Trim());
+                    AppSettings.SetChannelLabel(0, primaryAddressTextBox.Visible ? FeatureFlags.GetString2(4448) + primaryAddressTextBox.Text :
+                        EcuScanUtilities.ToStringOrDefault(primaryPortComboBox.SelectedItem, AppSettings.GetChannelLabel(0) + FeatureFlags.GetString2(67532)).Substring(0, 6).Trim());
 
                 if (secondaryPortComboBox.Visible || secondaryAddressTextBox.Visible)
-                    AppSettings.SetSlotName(1, secondaryAddressTextBox.Visible ? FeatureFlags.GetString2(4448) + secondaryAddressTextBox.Text :
-                        EcuScanUtilities.ToStringOrDefault(secondaryPortComboBox.SelectedItem, AppSettings.GetSlotName(1) + FeatureFlags.GetString2(67532)).Substring(0, 6).Trim());
+                    AppSettings.SetChannelLabel(1, secondaryAddressTextBox.Visible ? FeatureFlags.GetString2(4448) + secondaryAddressTextBox.Text :
+                        EcuScanUtilities.ToStringOrDefault(secondaryPortComboBox.SelectedItem, AppSettings.GetChannelLabel(1) + FeatureFlags.GetString2(67532)).Substring(0, 6).Trim());
 
-                AppSettings.SetSlotSpeed(0, EcuScanUtilities.ToIntOrZero(primarySpeedComboBox.SelectedItem));
-                AppSettings.SetSlotSpeed(1, EcuScanUtilities.ToIntOrZero(secondarySpeedComboBox.SelectedItem));
-                AppSettings.Mode(0);
-                AppSettings.AutoSave(autoSaveCheckBox.Checked);
-                AppSettings.Timeout(timeoutComboBox.SelectedIndex);
-                AppSettings.IsConnected(connectedCheckBox.Checked);
-                AppSettings.Level(levelComboBox.SelectedIndex);
-                AppSettings.AutoConnect(autoConnectCheckBox.Checked);
+                AppSettings.SetChannelBaudRate(0, EcuScanUtilities.ToIntOrZero(primarySpeedComboBox.SelectedItem));
+                AppSettings.SetChannelBaudRate(1, EcuScanUtilities.ToIntOrZero(secondarySpeedComboBox.SelectedItem));
+                AppSettings.SetPortIndex(0);
+                AppSettings.SetAlarmEnabled(autoSaveCheckBox.Checked);
+                AppSettings.SetSelection(timeoutComboBox.SelectedIndex);
+                AppSettings.SetLoggingEnabled(connectedCheckBox.Checked);
+                AppSettings.SetZoomLevel(levelComboBox.SelectedIndex);
+                AppSettings.SetAutoConnect(autoConnectCheckBox.Checked);
                 // Stored as "not Off", so a group with neither button checked counts as on.
-                AppSettings.IsHidden(!hiddenOffRadioButton.Checked);
-                AppSettings.IsLocked(!lockedOffRadioButton.Checked);
-                AppSettings.IsDebugMode(!debugModeOffRadioButton.Checked);
-                AppSettings.IsTraced(!tracedOffRadioButton.Checked);
-                AppSettings.IsCompact(!compactOffRadioButton.Checked);
-                AppSettings.Footer((string)footerComboBox.SelectedItem);
-                AppSettings.Description(descriptionTextBox.Text);
-                AppSettings.Summary(summaryTextBox.Text);
-                AppSettings.SetPaletteColor(0, palette0Panel.BackColor);
-                AppSettings.SetPaletteColor(1, palette1Panel.BackColor);
-                AppSettings.SetPaletteColor(2, palette2Panel.BackColor);
-                AppSettings.SetPaletteColor(3, palette3Panel.BackColor);
-                AppSettings.SetPaletteColor(4, palette4Panel.BackColor);
-                AppSettings.SetPaletteColor(5, palette5Panel.BackColor);
-                AppSettings.SetPaletteColor(6, palette6Panel.BackColor);
-                AppSettings.SetPaletteColor(7, palette7Panel.BackColor);
-                AppSettings.SetPaletteColor(8, palette8Panel.BackColor);
-                AppSettings.SetPaletteColor(9, palette9Panel.BackColor);
-                AppSettings.SetPaletteColor(10, palette10Panel.BackColor);
-                AppSettings.SetPaletteColor(11, palette11Panel.BackColor);
-                AppSettings.SetPaletteColor(12, palette12Panel.BackColor);
-                AppSettings.SetPaletteColor(13, palette13Panel.BackColor);
-                AppSettings.SetPaletteColor(14, palette14Panel.BackColor);
-                AppSettings.SetPaletteColor(15, palette15Panel.BackColor);
-                AppSettings.BackColor(backColorPanel.BackColor);
-                AppSettings.GridColor(gridColorPanel.BackColor);
-                AppSettings.LineWidth(EcuScanUtilities.ToIntOrZero(lineWidthComboBox.SelectedItem));
-                AppSettings.TinyFont(tinyFontSampleLabel.Font);
-                AppSettings.SmallFont(smallFontSampleLabel.Font);
-                AppSettings.HeadingFont(headingFontSampleLabel.Font);
-                AppSettings.TextColor(smallFontSampleLabel.ForeColor);
+                AppSettings.SetHidden(!hiddenOffRadioButton.Checked);
+                AppSettings.SetLocked(!lockedOffRadioButton.Checked);
+                AppSettings.SetDebugMode(!debugModeOffRadioButton.Checked);
+                AppSettings.SetTraced(!tracedOffRadioButton.Checked);
+                AppSettings.SetCompact(!compactOffRadioButton.Checked);
+                AppSettings.SetCaption((string)footerComboBox.SelectedItem);
+                AppSettings.SetPrimaryDelimiter(descriptionTextBox.Text);
+                AppSettings.SetSecondaryDelimiter(summaryTextBox.Text);
+                AppSettings.SetColor(0, palette0Panel.BackColor);
+                AppSettings.SetColor(1, palette1Panel.BackColor);
+                AppSettings.SetColor(2, palette2Panel.BackColor);
+                AppSettings.SetColor(3, palette3Panel.BackColor);
+                AppSettings.SetColor(4, palette4Panel.BackColor);
+                AppSettings.SetColor(5, palette5Panel.BackColor);
+                AppSettings.SetColor(6, palette6Panel.BackColor);
+                AppSettings.SetColor(7, palette7Panel.BackColor);
+                AppSettings.SetColor(8, palette8Panel.BackColor);
+                AppSettings.SetColor(9, palette9Panel.BackColor);
+                AppSettings.SetColor(10, palette10Panel.BackColor);
+                AppSettings.SetColor(11, palette11Panel.BackColor);
+                AppSettings.SetColor(12, palette12Panel.BackColor);
+                AppSettings.SetColor(13, palette13Panel.BackColor);
+                AppSettings.SetColor(14, palette14Panel.BackColor);
+                AppSettings.SetColor(15, palette15Panel.BackColor);
+                AppSettings.SetBackgroundColor(backColorPanel.BackColor);
+                AppSettings.SetBorderColor(gridColorPanel.BackColor);
+                AppSettings.SetLineWidth(EcuScanUtilities.ToIntOrZero(lineWidthComboBox.SelectedItem));
+                AppSettings.SetSmallFont(tinyFontSampleLabel.Font);
+                AppSettings.SetMediumFont(smallFontSampleLabel.Font);
+                AppSettings.SetTitleFont(headingFontSampleLabel.Font);
+                AppSettings.SetTextColor(smallFontSampleLabel.ForeColor);
                 // Throws if no language is selected.
-                AppSettings.PrimaryText(languageComboBox.SelectedItem.ToString());
-                AppSettings.SecondaryText(secondaryLanguageComboBox.SelectedItem.ToString());
-                AppSettings.TitleFont(titleFontSampleLabel.Font);
-                AppSettings.SubtitleFont(subtitleFontSampleLabel.Font);
+                AppSettings.SetFirstLabel(languageComboBox.SelectedItem.ToString());
+                AppSettings.SetSecondLabel(secondaryLanguageComboBox.SelectedItem.ToString());
+                AppSettings.SetHeaderFont(titleFontSampleLabel.Font);
+                AppSettings.SetSubHeaderFont(subtitleFontSampleLabel.Font);
                 // Both languages are set first because LoadAsync reads them back from AppSettings.
-                LocalizedTextLoader.LoadAsync(AppSettings.PrimaryText(), AppSettings.SecondaryText());
+                LocalizedTextLoader.LoadAsync(AppSettings.FirstLabel(), AppSettings.SecondLabel());
                 AppSettings.SaveSettings();
             }
         }
@@ -336,7 +336,7 @@ namespace PortSettings {
         /// Applied at once rather than on OK. This form does nothing to restore it on Cancel.
         /// </summary>
         void ClearHistoryButtonClick(object sender, EventArgs e) {
-            AppSettings.History("");
+            AppSettings.SetRecentValues("");
         }
 
         /// <summary>
@@ -640,8 +640,8 @@ namespace PortSettings {
             if (FeatureFlags.IsEnabled(2288)) {
                 bool primaryHasDefault = HasDefaultPortEntry((string)primaryInterfaceComboBox.SelectedItem);
                 bool secondaryHasDefault = HasDefaultPortEntry((string)secondaryInterfaceComboBox.SelectedItem);
-                string primaryPort = EcuScanUtilities.ToStringOrDefault(primaryPortComboBox.SelectedItem, AppSettings.GetSlotName(0) + FeatureFlags.GetString2(67532)).Substring(0, 6);
-                string secondaryPort = EcuScanUtilities.ToStringOrDefault(secondaryPortComboBox.SelectedItem, AppSettings.GetSlotName(1) + FeatureFlags.GetString2(67532)).Substring(0, 6);
+                string primaryPort = EcuScanUtilities.ToStringOrDefault(primaryPortComboBox.SelectedItem, AppSettings.GetChannelLabel(0) + FeatureFlags.GetString2(67532)).Substring(0, 6);
+                string secondaryPort = EcuScanUtilities.ToStringOrDefault(secondaryPortComboBox.SelectedItem, AppSettings.GetChannelLabel(1) + FeatureFlags.GetString2(67532)).Substring(0, 6);
                 primaryPortComboBox.Items.Clear();
                 secondaryPortComboBox.Items.Clear();
 
@@ -683,7 +683,7 @@ namespace PortSettings {
         /// </summary>
         void FormClosingHandler(object sender, FormClosingEventArgs e) {
             formShown = false;
-            LocalizedTextLoader.LoadTextTable(AppSettings.PrimaryText());
+            LocalizedTextLoader.LoadTextTable(AppSettings.FirstLabel());
         }
 
         /// <summary>

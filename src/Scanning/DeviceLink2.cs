@@ -58,7 +58,7 @@ namespace Scanning
 			{
 				TraceLogger.AppendLog(FeatureFlags.GetString2(4304), 1);
 
-				serialPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One);
+				serialPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One);
 
 				serialPort.WriteBufferSize = 2;
 
@@ -159,7 +159,7 @@ namespace Scanning
 				// used.
 				if (comPortName == "")
 				{
-					serialPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One);
+					serialPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One);
 				}
 				else
 				{
@@ -240,7 +240,7 @@ namespace Scanning
 				{
 					if (comPortName == "")
 					{
-						serialPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One);
+						serialPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One);
 					}
 					else
 					{
@@ -271,7 +271,7 @@ namespace Scanning
 				TraceLogger.AppendLog(FeatureFlags.GetString2(172), 1);
 
 				// Mode 5 allows 1 second for the reply. All other modes allow 200 ms.
-				if (AppSettings.Mode() == 5)
+				if (AppSettings.PortIndex() == 5)
 				{
 					serialPort.ReadTimeout = 1000;
 				}
@@ -328,19 +328,19 @@ namespace Scanning
 			{
 				if (deviceStr.Contains(FeatureFlags.GetString2(4352)) || deviceStr.Contains(FeatureFlags.GetString2(4356)))
 				{
-					AppSettings.Mode(2);
+					AppSettings.SetPortIndex(2);
 
-					AppSettings.RawCode(FeatureFlags.GetString2(4360));
+					AppSettings.SetPortName(FeatureFlags.GetString2(4360));
 
-					AppSettings.PortSpeed(115200);
+					AppSettings.SetBaudRate(115200);
 				}
 				else
 				{
-					AppSettings.Mode(1);
+					AppSettings.SetPortIndex(1);
 
-					AppSettings.RawCode(FeatureFlags.GetString2(4360));
+					AppSettings.SetPortName(FeatureFlags.GetString2(4360));
 
-					AppSettings.PortSpeed(115200);
+					AppSettings.SetBaudRate(115200);
 				}
 
 				Thread.Sleep(1000);
@@ -365,11 +365,11 @@ namespace Scanning
 					FeatureFlags.GetString2(4364),
 					(i + 1).ToString(),
 					FeatureFlags.GetString2(1344),
-					AppSettings.Options[AppSettings.GetSlotValue(i)],
+					AppSettings.Options[AppSettings.GetChannelNumber(i)],
 					FeatureFlags.GetString2(4368),
-					AppSettings.GetSlotName(i),
+					AppSettings.GetChannelLabel(i),
 					FeatureFlags.GetString2(4368),
-					AppSettings.GetSlotSpeed(i).ToString()
+					AppSettings.GetChannelBaudRate(i).ToString()
 				}), 0);
 			}
 
@@ -492,9 +492,9 @@ namespace Scanning
 						}
 						else
 						{
-							left = AppSettings.RawCode();
+							left = AppSettings.PortName();
 
-							serialPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One);
+							serialPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One);
 
 							serialPort.WriteBufferSize = 2;
 
@@ -510,7 +510,7 @@ namespace Scanning
 
 							serialPort.Open();
 
-							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4412), AppSettings.RawCode(), FeatureFlags.GetString2(4416)), 0);
+							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4412), AppSettings.PortName(), FeatureFlags.GetString2(4416)), 0);
 
 							for (int l = 0; l < 5; l++)
 							{
@@ -599,13 +599,13 @@ namespace Scanning
 
 				// Slot 0 is tried only when nothing has answered yet, it is not the port just
 				// tried above, its name does not carry the Bluetooth tag, and its value is 6.
-				if (!flag2 && AppSettings.GetSlotName(0) != left && !AppSettings.GetSlotName(0).StartsWith(FeatureFlags.GetString2(4420)) && AppSettings.GetSlotValue(0) == 6)
+				if (!flag2 && AppSettings.GetChannelLabel(0) != left && !AppSettings.GetChannelLabel(0).StartsWith(FeatureFlags.GetString2(4420)) && AppSettings.GetChannelNumber(0) == 6)
 				{
 					try
 					{
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4424), AppSettings.GetSlotName(0), FeatureFlags.GetString2(4428)), 0);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4424), AppSettings.GetChannelLabel(0), FeatureFlags.GetString2(4428)), 0);
 
-						serialPort = new SerialPort(AppSettings.GetSlotName(0), AppSettings.GetSlotSpeed(0), Parity.None, 8, StopBits.One);
+						serialPort = new SerialPort(AppSettings.GetChannelLabel(0), AppSettings.GetChannelBaudRate(0), Parity.None, 8, StopBits.One);
 
 						serialPort.WriteBufferSize = 2;
 
@@ -621,7 +621,7 @@ namespace Scanning
 
 						serialPort.Open();
 
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4412), AppSettings.GetSlotName(0), FeatureFlags.GetString2(4416)), 0);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4412), AppSettings.GetChannelLabel(0), FeatureFlags.GetString2(4416)), 0);
 
 						for (int m = 0; m < 5; m++)
 						{
@@ -635,11 +635,11 @@ namespace Scanning
 
 						if (SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4376)).Contains(FeatureFlags.GetString2(4380)))
 						{
-							AppSettings.Mode(AppSettings.GetSlotValue(0));
+							AppSettings.SetPortIndex(AppSettings.GetChannelNumber(0));
 
-							AppSettings.RawCode(AppSettings.GetSlotName(0));
+							AppSettings.SetPortName(AppSettings.GetChannelLabel(0));
 
-							AppSettings.PortSpeed(AppSettings.GetSlotSpeed(0));
+							AppSettings.SetBaudRate(AppSettings.GetChannelBaudRate(0));
 
 							flag2 = true;
 						}
@@ -707,15 +707,15 @@ namespace Scanning
 
 							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4412), text, FeatureFlags.GetString2(4416)), 0);
 
-							AppSettings.SetSlotName(0, text);
+							AppSettings.SetChannelLabel(0, text);
 
-							AppSettings.SetSlotSpeed(0, 115200);
+							AppSettings.SetChannelBaudRate(0, 115200);
 
-							AppSettings.Mode(6);
+							AppSettings.SetPortIndex(6);
 
-							AppSettings.RawCode(AppSettings.GetSlotName(0));
+							AppSettings.SetPortName(AppSettings.GetChannelLabel(0));
 
-							AppSettings.PortSpeed(AppSettings.GetSlotSpeed(0));
+							AppSettings.SetBaudRate(AppSettings.GetChannelBaudRate(0));
 
 							// Success here needs only that the port opens. No query is sent, and
 							// slot 0 is overwritten with this port at 115200.
@@ -795,11 +795,11 @@ namespace Scanning
 
 							// The address is saved with the same tag prefix that the slot 0 check
 							// above uses to tell Bluetooth entries from port names.
-							AppSettings.SetSlotName(0, string.Concat(FeatureFlags.GetString2(4420), foundBLEDeviceID));
+							AppSettings.SetChannelLabel(0, string.Concat(FeatureFlags.GetString2(4420), foundBLEDeviceID));
 
-							AppSettings.Mode(6);
+							AppSettings.SetPortIndex(6);
 
-							AppSettings.RawCode(AppSettings.GetSlotName(0));
+							AppSettings.SetPortName(AppSettings.GetChannelLabel(0));
 
 							flag2 = true;
 						}
@@ -814,7 +814,7 @@ namespace Scanning
 				{
 					try
 					{
-						AppSettings.RawCode(AppSettings.GetSlotName(1));
+						AppSettings.SetPortName(AppSettings.GetChannelLabel(1));
 
 						targetHost = AppSettings.GetCodeKind();
 
@@ -872,9 +872,9 @@ namespace Scanning
 								// A host found by the scan is saved to slot 1 before the second
 								// connect attempt, so it is stored even if that attempt then
 								// fails.
-								AppSettings.RawCode(string.Concat(FeatureFlags.GetString2(4448), targetHost, FeatureFlags.GetString2(2852), targetPort.ToString()));
+								AppSettings.SetPortName(string.Concat(FeatureFlags.GetString2(4448), targetHost, FeatureFlags.GetString2(2852), targetPort.ToString()));
 
-								AppSettings.SetSlotName(1, AppSettings.RawCode());
+								AppSettings.SetChannelLabel(1, AppSettings.PortName());
 
 								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4372), targetHost, FeatureFlags.GetString2(2852), targetPort.ToString()), 0);
 
@@ -909,13 +909,13 @@ namespace Scanning
 						{
 							// Slot 1 is stored as value 13 with the host and port that answered,
 							// and that becomes the current mode.
-							AppSettings.SetSlotValue(1, 13);
+							AppSettings.SetChannelNumber(1, 13);
 
-							AppSettings.SetSlotName(1, string.Concat(FeatureFlags.GetString2(4448), targetHost, FeatureFlags.GetString2(2852), targetPort.ToString()));
+							AppSettings.SetChannelLabel(1, string.Concat(FeatureFlags.GetString2(4448), targetHost, FeatureFlags.GetString2(2852), targetPort.ToString()));
 
-							AppSettings.Mode(AppSettings.GetSlotValue(1));
+							AppSettings.SetPortIndex(AppSettings.GetChannelNumber(1));
 
-							AppSettings.RawCode(AppSettings.GetSlotName(1));
+							AppSettings.SetPortName(AppSettings.GetChannelLabel(1));
 
 							flag2 = true;
 						}
@@ -996,15 +996,15 @@ namespace Scanning
 								{
 									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4460), text3), 0);
 
-									AppSettings.SetSlotName(0, text3);
+									AppSettings.SetChannelLabel(0, text3);
 
-									AppSettings.SetSlotSpeed(0, 115200);
+									AppSettings.SetChannelBaudRate(0, 115200);
 
-									AppSettings.Mode(6);
+									AppSettings.SetPortIndex(6);
 
-									AppSettings.RawCode(AppSettings.GetSlotName(0));
+									AppSettings.SetPortName(AppSettings.GetChannelLabel(0));
 
-									AppSettings.PortSpeed(AppSettings.GetSlotSpeed(0));
+									AppSettings.SetBaudRate(AppSettings.GetChannelBaudRate(0));
 
 									flag2 = true;
 
@@ -1038,11 +1038,11 @@ namespace Scanning
 					}
 				}
 			}
-			else if (AppSettings.GetSlotValue(0) == 16 || AppSettings.GetSlotValue(0) == 0)
+			else if (AppSettings.GetChannelNumber(0) == 16 || AppSettings.GetChannelNumber(0) == 0)
 			{
 				// Mode 0 means there is no current setting, so probing the saved connection is
 				// skipped and detection starts with the Bluetooth scan.
-				if (AppSettings.Mode() != 0)
+				if (AppSettings.PortIndex() != 0)
 				{
 					try
 					{
@@ -1153,7 +1153,7 @@ namespace Scanning
 						}
 						else
 						{
-							serialPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One);
+							serialPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One);
 
 							serialPort.WriteBufferSize = 2;
 
@@ -1169,7 +1169,7 @@ namespace Scanning
 
 							serialPort.Open();
 
-							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4476), AppSettings.RawCode(), FeatureFlags.GetString2(4416)), 0);
+							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4476), AppSettings.PortName(), FeatureFlags.GetString2(4416)), 0);
 
 							for (int j = 0; j < 5; j++)
 							{
@@ -1181,7 +1181,7 @@ namespace Scanning
 								Thread.Sleep(100);
 							}
 
-							if (AppSettings.Mode() == 1)
+							if (AppSettings.PortIndex() == 1)
 							{
 								try
 								{
@@ -1388,16 +1388,16 @@ namespace Scanning
 							{
 								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4492), foundBLEDeviceID), 0);
 
-								AppSettings.Mode(15);
+								AppSettings.SetPortIndex(15);
 							}
 							else
 							{
 								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4496), foundBLEDeviceID), 0);
 
-								AppSettings.Mode(7);
+								AppSettings.SetPortIndex(7);
 							}
 
-							AppSettings.RawCode(string.Concat(FeatureFlags.GetString2(4420), foundBLEDeviceID));
+							AppSettings.SetPortName(string.Concat(FeatureFlags.GetString2(4420), foundBLEDeviceID));
 
 							flag2 = true;
 						}
@@ -1479,18 +1479,18 @@ namespace Scanning
 						{
 							if (text5 == FeatureFlags.GetString2(4512))
 							{
-								AppSettings.Mode(10);
+								AppSettings.SetPortIndex(10);
 							}
 							else if (text7.Length > 6 && !text7.Contains(FeatureFlags.GetString2(448)))
 							{
-								AppSettings.Mode(12);
+								AppSettings.SetPortIndex(12);
 							}
 							else
 							{
-								AppSettings.Mode(9);
+								AppSettings.SetPortIndex(9);
 							}
 
-							AppSettings.RawCode(string.Concat(FeatureFlags.GetString2(4448), text5));
+							AppSettings.SetPortName(string.Concat(FeatureFlags.GetString2(4448), text5));
 
 							flag2 = true;
 						}
@@ -1585,11 +1585,11 @@ namespace Scanning
 								// contains several markers gets.
 								if (text9.Contains(FeatureFlags.GetString2(1012)))
 								{
-									AppSettings.Mode(flag4 ? 5 : 4);
+									AppSettings.SetPortIndex(flag4 ? 5 : 4);
 
-									AppSettings.RawCode(text8);
+									AppSettings.SetPortName(text8);
 
-									AppSettings.PortSpeed(115200);
+									AppSettings.SetBaudRate(115200);
 
 									flag2 = true;
 
@@ -1600,22 +1600,22 @@ namespace Scanning
 								{
 									if (text11.Contains(FeatureFlags.GetString2(4488)))
 									{
-										AppSettings.Mode(15);
+										AppSettings.SetPortIndex(15);
 
-										AppSettings.RawCode(text8);
+										AppSettings.SetPortName(text8);
 
-										AppSettings.PortSpeed(115200);
+										AppSettings.SetBaudRate(115200);
 
 										flag2 = true;
 
 										break;
 									}
 
-									AppSettings.Mode(7);
+									AppSettings.SetPortIndex(7);
 
-									AppSettings.RawCode(text8);
+									AppSettings.SetPortName(text8);
 
-									AppSettings.PortSpeed(115200);
+									AppSettings.SetBaudRate(115200);
 
 									flag2 = true;
 
@@ -1624,11 +1624,11 @@ namespace Scanning
 
 								if (text9.Contains(FeatureFlags.GetString2(4544)) || text9.Contains(FeatureFlags.GetString2(4468)) || text9.Contains(FeatureFlags.GetString2(3828)))
 								{
-									AppSettings.Mode(flag4 ? 3 : 2);
+									AppSettings.SetPortIndex(flag4 ? 3 : 2);
 
-									AppSettings.RawCode(text8);
+									AppSettings.SetPortName(text8);
 
-									AppSettings.PortSpeed(115200);
+									AppSettings.SetBaudRate(115200);
 
 									flag2 = true;
 
@@ -1735,13 +1735,13 @@ namespace Scanning
 
 										TraceLogger.AppendLog(FeatureFlags.GetString2(4484), 0);
 
-										AppSettings.Mode(1);
+										AppSettings.SetPortIndex(1);
 
-										AppSettings.RawCode(text8);
+										AppSettings.SetPortName(text8);
 
 										// A port that passes the byte-echo check at 38400 is saved
 										// at 10400, not at the speed it was opened with.
-										AppSettings.PortSpeed(10400);
+										AppSettings.SetBaudRate(10400);
 
 										flag2 = true;
 
@@ -1777,11 +1777,11 @@ namespace Scanning
 
 									if (text9.Contains(FeatureFlags.GetString2(1012)))
 									{
-										AppSettings.Mode(flag4 ? 5 : 4);
+										AppSettings.SetPortIndex(flag4 ? 5 : 4);
 
-										AppSettings.RawCode(text8);
+										AppSettings.SetPortName(text8);
 
-										AppSettings.PortSpeed(38400);
+										AppSettings.SetBaudRate(38400);
 
 										flag2 = true;
 
@@ -1792,22 +1792,22 @@ namespace Scanning
 									{
 										if (text11.Contains(FeatureFlags.GetString2(4488)))
 										{
-											AppSettings.Mode(15);
+											AppSettings.SetPortIndex(15);
 
-											AppSettings.RawCode(text8);
+											AppSettings.SetPortName(text8);
 
-											AppSettings.PortSpeed(38400);
+											AppSettings.SetBaudRate(38400);
 
 											flag2 = true;
 
 											break;
 										}
 
-										AppSettings.Mode(7);
+										AppSettings.SetPortIndex(7);
 
-										AppSettings.RawCode(text8);
+										AppSettings.SetPortName(text8);
 
-										AppSettings.PortSpeed(38400);
+										AppSettings.SetBaudRate(38400);
 
 										flag2 = true;
 
@@ -1816,11 +1816,11 @@ namespace Scanning
 
 									if (text9.Contains(FeatureFlags.GetString2(4544)) || text9.Contains(FeatureFlags.GetString2(4468)) || text9.Contains(FeatureFlags.GetString2(3828)))
 									{
-										AppSettings.Mode(flag4 ? 3 : 2);
+										AppSettings.SetPortIndex(flag4 ? 3 : 2);
 
-										AppSettings.RawCode(text8);
+										AppSettings.SetPortName(text8);
 
-										AppSettings.PortSpeed(38400);
+										AppSettings.SetBaudRate(38400);
 
 										flag2 = true;
 
@@ -1902,11 +1902,11 @@ namespace Scanning
 
 									if (text12.Contains(FeatureFlags.GetString2(1012)))
 									{
-										AppSettings.Mode(flag4 ? 5 : 4);
+										AppSettings.SetPortIndex(flag4 ? 5 : 4);
 
-										AppSettings.RawCode(text8);
+										AppSettings.SetPortName(text8);
 
-										AppSettings.PortSpeed(9600);
+										AppSettings.SetBaudRate(9600);
 
 										flag2 = true;
 
@@ -1917,22 +1917,22 @@ namespace Scanning
 									{
 										if (text14.Contains(FeatureFlags.GetString2(4488)))
 										{
-											AppSettings.Mode(15);
+											AppSettings.SetPortIndex(15);
 
-											AppSettings.RawCode(text8);
+											AppSettings.SetPortName(text8);
 
-											AppSettings.PortSpeed(9600);
+											AppSettings.SetBaudRate(9600);
 
 											flag2 = true;
 
 											break;
 										}
 
-										AppSettings.Mode(7);
+										AppSettings.SetPortIndex(7);
 
-										AppSettings.RawCode(text8);
+										AppSettings.SetPortName(text8);
 
-										AppSettings.PortSpeed(9600);
+										AppSettings.SetBaudRate(9600);
 
 										flag2 = true;
 
@@ -1941,11 +1941,11 @@ namespace Scanning
 
 									if (text12.Contains(FeatureFlags.GetString2(4544)) || text12.Contains(FeatureFlags.GetString2(4468)) || text12.Contains(FeatureFlags.GetString2(3828)))
 									{
-										AppSettings.Mode(flag4 ? 3 : 2);
+										AppSettings.SetPortIndex(flag4 ? 3 : 2);
 
-										AppSettings.RawCode(text8);
+										AppSettings.SetPortName(text8);
 
-										AppSettings.PortSpeed(9600);
+										AppSettings.SetBaudRate(9600);
 
 										flag2 = true;
 
@@ -1993,19 +1993,19 @@ namespace Scanning
 			// Last resort: each saved slot with a nonzero value is loaded into the current
 			// settings and tested in turn. The settings stay at the last slot tried, even when
 			// every slot fails.
-			if (!flag2 && AppSettings.GetSlotValue(0) != 16)
+			if (!flag2 && AppSettings.GetChannelNumber(0) != 16)
 			{
 				string[] array3 = ListCandidatePorts();
 
 				for (int slot = 0; slot < 2; slot++)
 				{
-					if (AppSettings.GetSlotValue(slot) != 0)
+					if (AppSettings.GetChannelNumber(slot) != 0)
 					{
-						AppSettings.Mode(AppSettings.GetSlotValue(slot));
+						AppSettings.SetPortIndex(AppSettings.GetChannelNumber(slot));
 
-						AppSettings.RawCode(AppSettings.GetSlotName(slot));
+						AppSettings.SetPortName(AppSettings.GetChannelLabel(slot));
 
-						AppSettings.PortSpeed(AppSettings.GetSlotSpeed(slot));
+						AppSettings.SetBaudRate(AppSettings.GetChannelBaudRate(slot));
 
 						bool found_usb_convter = false;
 
@@ -2014,7 +2014,7 @@ namespace Scanning
 							// A slot whose port appears in the candidate list with the flag4 tag
 							// gets a 2-second wait before opening and a 2.5-second wait after
 							// closing.
-							if (text10 == string.Concat(FeatureFlags.GetString2(4524), AppSettings.RawCode()))
+							if (text10 == string.Concat(FeatureFlags.GetString2(4524), AppSettings.PortName()))
 							{
 								found_usb_convter = true;
 
@@ -2061,7 +2061,7 @@ namespace Scanning
 									TraceLogger.AppendLog(FeatureFlags.GetString2(4316), 0);
 								}
 							}
-							else if ((AppSettings.Mode() == 7 || AppSettings.Mode() == 15) && AppSettings.IsRawCode())
+							else if ((AppSettings.PortIndex() == 7 || AppSettings.PortIndex() == 15) && AppSettings.IsRawCode())
 							{
 								try
 								{
@@ -2105,7 +2105,7 @@ namespace Scanning
 									{
 										TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4572), foundBLEDeviceID), 0);
 
-										AppSettings.RawCode(string.Concat(FeatureFlags.GetString2(4420), foundBLEDeviceID));
+										AppSettings.SetPortName(string.Concat(FeatureFlags.GetString2(4420), foundBLEDeviceID));
 
 										flag2 = true;
 									}
@@ -2130,7 +2130,7 @@ namespace Scanning
 									}
 								}
 
-								serialPort = new SerialPort(AppSettings.GetSlotName(slot), AppSettings.GetSlotSpeed(slot), Parity.None, 8, StopBits.One);
+								serialPort = new SerialPort(AppSettings.GetChannelLabel(slot), AppSettings.GetChannelBaudRate(slot), Parity.None, 8, StopBits.One);
 
 								serialPort.WriteBufferSize = 2;
 
@@ -2155,7 +2155,7 @@ namespace Scanning
 								// marked reply. 6 falls back to an echo of byte 1 when the reply
 								// is empty. 4, 5 and 10 use a different query. 1 needs an echo of
 								// 0. Any other value succeeds once the port opens.
-								if (AppSettings.GetSlotValue(slot) == 2 || AppSettings.GetSlotValue(slot) == 3 || AppSettings.GetSlotValue(slot) == 9 || AppSettings.GetSlotValue(slot) == 8 || AppSettings.GetSlotValue(slot) == 7 || AppSettings.GetSlotValue(slot) == 12 || AppSettings.GetSlotValue(slot) == 15)
+								if (AppSettings.GetChannelNumber(slot) == 2 || AppSettings.GetChannelNumber(slot) == 3 || AppSettings.GetChannelNumber(slot) == 9 || AppSettings.GetChannelNumber(slot) == 8 || AppSettings.GetChannelNumber(slot) == 7 || AppSettings.GetChannelNumber(slot) == 12 || AppSettings.GetChannelNumber(slot) == 15)
 								{
 									serialPort.NewLine = FeatureFlags.GetString2(1000);
 
@@ -2186,7 +2186,7 @@ namespace Scanning
 										throw new Exception(FeatureFlags.GetString2(4576));
 									}
 								}
-								else if (AppSettings.GetSlotValue(slot) == 6)
+								else if (AppSettings.GetChannelNumber(slot) == 6)
 								{
 									serialPort.NewLine = FeatureFlags.GetString2(1000);
 
@@ -2243,7 +2243,7 @@ namespace Scanning
 										throw new Exception(FeatureFlags.GetString2(4592));
 									}
 								}
-								else if (AppSettings.GetSlotValue(slot) == 4 || AppSettings.GetSlotValue(slot) == 5 || AppSettings.GetSlotValue(slot) == 10)
+								else if (AppSettings.GetChannelNumber(slot) == 4 || AppSettings.GetChannelNumber(slot) == 5 || AppSettings.GetChannelNumber(slot) == 10)
 								{
 									serialPort.NewLine = FeatureFlags.GetString2(1000);
 
@@ -2298,7 +2298,7 @@ namespace Scanning
 										throw new Exception(FeatureFlags.GetString2(4600));
 									}
 								}
-								else if (AppSettings.GetSlotValue(slot) == 1)
+								else if (AppSettings.GetChannelNumber(slot) == 1)
 								{
 									serialPort.ReadTimeout = 50;
 
@@ -2385,11 +2385,11 @@ namespace Scanning
 				TraceLogger.AppendLog(string.Concat(new string[]
 				{
 					FeatureFlags.GetString2(4616),
-					AppSettings.Options[AppSettings.Mode()],
+					AppSettings.Options[AppSettings.PortIndex()],
 					FeatureFlags.GetString2(4368),
-					AppSettings.RawCode(),
+					AppSettings.PortName(),
 					FeatureFlags.GetString2(4368),
-					AppSettings.PortSpeed().ToString()
+					AppSettings.BaudRate().ToString()
 				}), 0);
 			}
 			else
@@ -2571,7 +2571,7 @@ namespace Scanning
 			string empty = "";
 
 			// Read once, before any connection attempt. It is the first input to the seed hash.
-			string receiveCommand = AppSettings.Address();
+			string receiveCommand = AppSettings.RegistrationCode();
 
 			bool flag = false;
 
@@ -2672,7 +2672,7 @@ namespace Scanning
 				{
 					try
 					{
-						serialPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One);
+						serialPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One);
 
 						serialPort.WriteBufferSize = 2;
 
@@ -2889,7 +2889,7 @@ namespace Scanning
 					}
 					else
 					{
-						serialPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One);
+						serialPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One);
 
 						serialPort.WriteBufferSize = 2;
 
@@ -3113,7 +3113,7 @@ namespace Scanning
 				Thread.Sleep(2000);
 			}
 
-			AppSettings.ShortName(empty);
+			AppSettings.SetShortName(empty);
 
 			AppSettings.Comment = TraceLogger.ProductName;
 
@@ -3313,19 +3313,19 @@ namespace Scanning
 			// left as they were.
 			if (text.Length > 0)
 			{
-				AppSettings.SetSlotValue(0, 16);
+				AppSettings.SetChannelNumber(0, 16);
 
-				AppSettings.SetSlotValue(1, 13);
+				AppSettings.SetChannelNumber(1, 13);
 
-				AppSettings.SetSlotValue(2, 0);
+				AppSettings.SetChannelNumber(2, 0);
 
-				AppSettings.SetSlotValue(3, 0);
+				AppSettings.SetChannelNumber(3, 0);
 
-				AppSettings.SetSlotName(0, text);
+				AppSettings.SetChannelLabel(0, text);
 
-				AppSettings.SetSlotSpeed(0, 115200);
+				AppSettings.SetChannelBaudRate(0, 115200);
 
-				AppSettings.SetSlotName(1, FeatureFlags.GetString2(4772));
+				AppSettings.SetChannelLabel(1, FeatureFlags.GetString2(4772));
 			}
 
 			return text;

@@ -621,7 +621,7 @@ namespace SerialProtocol
 
                     // In this case the session is refused: a status message is set and the link
                     // closed before isConnected is set.
-                    if (TraceLogger.IsTraceEnabled && AppSettings.Address().ToUpper().StartsWith(FeatureFlags.GetString2(1384)))
+                    if (TraceLogger.IsTraceEnabled && AppSettings.RegistrationCode().ToUpper().StartsWith(FeatureFlags.GetString2(1384)))
                     {
                         TraceLogger.AppendLog(FeatureFlags.GetString2(1312), 0);
                         statusMessage = FeatureFlags.GetString2(1316);

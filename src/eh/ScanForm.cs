@@ -127,7 +127,7 @@
 						// The PDF is built from the trace buffer, meaning the lines given to
 						// AppendLog, not from the on-screen logText.
 						PdfSharp.Pdf.PdfDocument document = exporter.CreateDocument(App.Diagnostics2.TraceLogger.TraceBuffer);
-						string basePath = Preferences.AppSettings.BaseFolder() + App.Messages.StringTable.GetString(109473);
+						string basePath = Preferences.AppSettings.BasePath() + App.Messages.StringTable.GetString(109473);
 						string fileName = "";
 						int attempt = 1;
 						// The method tries numbered names 1 to 9, and any exception from Save
@@ -236,7 +236,7 @@
 								session.ModuleID = entry.ModuleId;
 								// These protocols and modes get the same 2 s pause, checked for
 								// cancel every 100 ms, that ScanAll uses before talking to a unit.
-								if (entry.Protocol == App.Messages.StringTable.GetString(109326) || entry.Protocol == App.Messages.StringTable.GetString(109356) || entry.Protocol == App.Messages.StringTable.GetString(109357) || entry.Protocol == App.Messages.StringTable.GetString(109406) || Preferences.AppSettings.Mode() == 6 || Preferences.AppSettings.Mode() == 7 || Preferences.AppSettings.HasExtendedMode())
+								if (entry.Protocol == App.Messages.StringTable.GetString(109326) || entry.Protocol == App.Messages.StringTable.GetString(109356) || entry.Protocol == App.Messages.StringTable.GetString(109357) || entry.Protocol == App.Messages.StringTable.GetString(109406) || Preferences.AppSettings.PortIndex() == 6 || Preferences.AppSettings.PortIndex() == 7 || Preferences.AppSettings.HasExtendedMode())
 								{
 									for (int i = 0; i < 20; i++)
 									{
@@ -380,17 +380,17 @@
 							// A failure to detect the device aborts the whole scan through the
 							// catch below.
 							Scanning.DeviceLink2.DetectDevice(App.Messages.StringTable.GetString(109698));
-							if (Preferences.AppSettings.Mode() != 0)
+							if (Preferences.AppSettings.PortIndex() != 0)
 							{
 								try
 								{
 									// Any exception while building the settings text only drops
 									// that text. One case is Mode() having no matching entry in
 									// Options. The scan goes on.
-									logText += Preferences.AppSettings.Options[Preferences.AppSettings.Mode()];
+									logText += Preferences.AppSettings.Options[Preferences.AppSettings.PortIndex()];
 									if (Preferences.AppSettings.IsPlainMode())
 									{
-										logText = logText + App.Messages.StringTable.GetString(109741) + Preferences.AppSettings.RawCode();
+										logText = logText + App.Messages.StringTable.GetString(109741) + Preferences.AppSettings.PortName();
 									}
 									else if (Preferences.AppSettings.IsRawCode())
 									{
@@ -437,13 +437,13 @@
 							}
 							Scanning.DeviceLink2.ConnectPrimary();
 						}
-						if (Preferences.AppSettings.Mode() == 4 || Preferences.AppSettings.Mode() == 5 || Preferences.AppSettings.Mode() == 10)
+						if (Preferences.AppSettings.PortIndex() == 4 || Preferences.AppSettings.PortIndex() == 5 || Preferences.AppSettings.PortIndex() == 10)
 						{
 							if (!App.Diagnostics2.TraceLogger.IsReady)
 							{
 								// Modes 5 and 10 wait an extra 3 s before the serial port test.
 								// Mode 4 tests at once.
-								if (Preferences.AppSettings.Mode() == 5 || Preferences.AppSettings.Mode() == 10)
+								if (Preferences.AppSettings.PortIndex() == 5 || Preferences.AppSettings.PortIndex() == 10)
 								{
 									for (int i = 0; i < 30; i++)
 									{
@@ -483,7 +483,7 @@
 									// 100 ms = 1 s, or 4 s in modes 5 and 10. Cancel is checked
 									// each 100 ms.
 									int delayTicks = 10;
-									if (Preferences.AppSettings.Mode() == 5 || Preferences.AppSettings.Mode() == 10)
+									if (Preferences.AppSettings.PortIndex() == 5 || Preferences.AppSettings.PortIndex() == 10)
 									{
 										delayTicks = 40;
 									}
@@ -970,7 +970,7 @@
 							// example, the two address-233 entries that differ only in interface
 							// sit next to each other, so the second is reached only in those two
 							// modes. Keep this in mind when reordering or inserting table rows.
-							if (index <= 0 || entry.Address != previousEntry.Address || !(entry.Protocol == previousEntry.Protocol) || !(entry.Category == previousEntry.Category) || !(entry.Bus == previousEntry.Bus) || Preferences.AppSettings.IsSpecialModeB() || Preferences.AppSettings.Mode() == 15)
+							if (index <= 0 || entry.Address != previousEntry.Address || !(entry.Protocol == previousEntry.Protocol) || !(entry.Category == previousEntry.Category) || !(entry.Bus == previousEntry.Bus) || Preferences.AppSettings.IsSpecialModeB() || Preferences.AppSettings.PortIndex() == 15)
 							{
 								entryKey = GetEntryKey(entry);
 								// A unit counts as already found when its Category, address and
@@ -980,7 +980,7 @@
 								// order the order in which protocols are preferred for a unit.
 								if (!foundKeys.Contains(entryKey))
 								{
-									if (Preferences.AppSettings.IsSpecialModeB() || Preferences.AppSettings.Mode() == 15)
+									if (Preferences.AppSettings.IsSpecialModeB() || Preferences.AppSettings.PortIndex() == 15)
 									{
 										// In those modes an entry tagged with this variant tag for
 										// the current group is skipped, but only after
@@ -1090,7 +1090,7 @@
 											// These protocols and modes 6 and 7, or extended mode,
 											// get a 2 s pause before identification. Cancel is
 											// checked every 100 ms during the pause.
-											if (entry.Protocol == App.Messages.StringTable.GetString(122032) || entry.Protocol == App.Messages.StringTable.GetString(122077) || entry.Protocol == App.Messages.StringTable.GetString(122108) || entry.Protocol == App.Messages.StringTable.GetString(122141) || Preferences.AppSettings.Mode() == 6 || Preferences.AppSettings.Mode() == 7 || Preferences.AppSettings.HasExtendedMode())
+											if (entry.Protocol == App.Messages.StringTable.GetString(122032) || entry.Protocol == App.Messages.StringTable.GetString(122077) || entry.Protocol == App.Messages.StringTable.GetString(122108) || entry.Protocol == App.Messages.StringTable.GetString(122141) || Preferences.AppSettings.PortIndex() == 6 || Preferences.AppSettings.PortIndex() == 7 || Preferences.AppSettings.HasExtendedMode())
 											{
 												for (int i = 0; i < 20; i++)
 												{

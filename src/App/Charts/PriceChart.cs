@@ -246,7 +246,7 @@ namespace App.Charts {
 
         // Antialiasing is used only when not logging and below level 2. Otherwise lines are drawn
         // without smoothing.
-        if (!TraceLogger.IsEnabled && AppSettings.Level() < 2) {
+        if (!TraceLogger.IsEnabled && AppSettings.ZoomLevel() < 2) {
           g.SmoothingMode = SmoothingMode.HighQuality;
         }
         else {
@@ -368,7 +368,7 @@ namespace App.Charts {
               }
 
               scales.Add(scale);
-              colors.Add(AppSettings.GetPaletteColor(k));
+              colors.Add(AppSettings.GetColor(k));
             }
             else {
               if (minimums[unitIndex] > channels.Minimum[k]) {
@@ -396,7 +396,7 @@ namespace App.Charts {
           }
         }
 
-        if (AppSettings.Level() == 2) {
+        if (AppSettings.ZoomLevel() == 2) {
           Thread.Sleep(3);
         }
         else {
@@ -404,8 +404,8 @@ namespace App.Charts {
         }
 
         // teken de achtergrond en de lijnen
-        plotPanel.BackColor = AppSettings.BackColor();
-        Pen pen = new Pen(AppSettings.GridColor());
+        plotPanel.BackColor = AppSettings.BackgroundColor();
+        Pen pen = new Pen(AppSettings.BorderColor());
         pen.DashStyle = DashStyle.Dot;
         g.DrawLine(pen, 60f, 4f, 60f, plotHeight + 4f);
         g.DrawLine(pen, plotWidth + 60f, 4f, plotWidth + 60f, plotHeight + 4f);
@@ -424,7 +424,7 @@ namespace App.Charts {
             g.DrawLine(pen, 60f, y, plotWidth + 60f, y);
           }
 
-          Font tinyFont = AppSettings.TinyFont();
+          Font tinyFont = AppSettings.SmallFont();
           int tinyHeight = (int)g.MeasureString(Resources2.FeatureFlags.GetString2(67928), tinyFont).Height;
           StringFormat farFormat = new StringFormat();
           farFormat.Alignment = StringAlignment.Far;
@@ -454,7 +454,7 @@ namespace App.Charts {
             }
           }
 
-          Font headingFont = AppSettings.HeadingFont();
+          Font headingFont = AppSettings.TitleFont();
           farFormat = new StringFormat();
           farFormat.Alignment = StringAlignment.Far;
           // The legend is right-aligned inside the plot's right edge, one heading line per visible
@@ -463,13 +463,13 @@ namespace App.Charts {
           int legendLineHeight = (int)g.MeasureString(Resources2.FeatureFlags.GetString2(67944), headingFont).Height;
           for (int k = 0; k < channels.Names.Count; k++) {
             if (channels.Visibility[k][scrollPosition]) {
-              SolidBrush legendBrush = new SolidBrush(AppSettings.GetPaletteColor(k));
+              SolidBrush legendBrush = new SolidBrush(AppSettings.GetColor(k));
               g.DrawString(channels.Names[k], headingFont, legendBrush, 60f + plotWidth - 3f, legendY, farFormat);
               legendY += legendLineHeight;
             }
           }
 
-          Font smallFont = AppSettings.SmallFont();
+          Font smallFont = AppSettings.MediumFont();
           StringFormat centerFormat = new StringFormat();
           centerFormat.Alignment = StringAlignment.Center;
           SolidBrush textBrush = new SolidBrush(AppSettings.TextColor());
@@ -480,7 +480,7 @@ namespace App.Charts {
           markerPen.DashStyle = DashStyle.Dash;
           SolidBrush markerBrush = new SolidBrush(Color.Red);
           for (int channel = 0; channel < channels.Names.Count; channel++) {
-            if (AppSettings.Level() == 2) {
+            if (AppSettings.ZoomLevel() == 2) {
               Thread.Sleep(2);
             }
             else {
@@ -491,7 +491,7 @@ namespace App.Charts {
               continue;
             }
 
-            Pen linePen = new Pen(AppSettings.GetPaletteColor(channel), AppSettings.LineWidth());
+            Pen linePen = new Pen(AppSettings.GetColor(channel), AppSettings.LineWidth());
             // The first record drawn is the scrollbar value, limited to the record count, so a
             // shrunken log draws nothing rather than indexing past the end.
             int start = scrollBar.Value;
@@ -568,7 +568,7 @@ namespace App.Charts {
                   cursorFormat = Resources2.FeatureFlags.GetString2(3752);
                 }
 
-                SolidBrush valueBrush = new SolidBrush(AppSettings.GetPaletteColor(channel));
+                SolidBrush valueBrush = new SolidBrush(AppSettings.GetColor(channel));
                 g.DrawString(string.Format(cursorFormat, cursorValue) + Resources2.FeatureFlags.GetString2(44) + channels.Units[channel], smallFont, valueBrush, x1 + 2f, y1, nearFormat);
                 scrollRange = (int)x1;
                 cursorShown = true;
@@ -666,7 +666,7 @@ namespace App.Charts {
             }
 
             scales.Add(scale);
-            colors.Add(AppSettings.GetPaletteColor(i));
+            colors.Add(AppSettings.GetColor(i));
           }
           else {
             if (minimums[unitIndex] > channels.Minimum[i]) {
@@ -729,7 +729,7 @@ namespace App.Charts {
           scrollRange = (int)plotWidth;
         }
 
-        if (AppSettings.Level() == 2) {
+        if (AppSettings.ZoomLevel() == 2) {
           Thread.Sleep(3);
         }
         else {
@@ -737,8 +737,8 @@ namespace App.Charts {
         }
 
         // teken de achtergrond en de lijnen
-        plotPanel.BackColor = AppSettings.BackColor();
-        Pen pen = new Pen(AppSettings.GridColor());
+        plotPanel.BackColor = AppSettings.BackgroundColor();
+        Pen pen = new Pen(AppSettings.BorderColor());
         pen.DashStyle = DashStyle.Dot;
         g.DrawLine(pen, 60f, 4f, 60f, plotHeight + 4f);
         g.DrawLine(pen, plotWidth + 60f, 4f, plotWidth + 60f, plotHeight + 4f);
@@ -752,7 +752,7 @@ namespace App.Charts {
           g.DrawLine(pen, 60f, y, plotWidth + 60f, y);
         }
 
-        Font tinyFont = AppSettings.TinyFont();
+        Font tinyFont = AppSettings.SmallFont();
         StringFormat farFormat = new StringFormat();
         farFormat.Alignment = StringAlignment.Far;
         for (int m = 0; m < scales.Count; m++) {
@@ -777,20 +777,20 @@ namespace App.Charts {
           }
         }
 
-        Font headingFont = AppSettings.HeadingFont();
+        Font headingFont = AppSettings.TitleFont();
         farFormat = new StringFormat();
         farFormat.Alignment = StringAlignment.Far;
         float legendY = 9f;
         int legendLineHeight = (int)g.MeasureString(Resources2.FeatureFlags.GetString2(67944), headingFont).Height;
         for (int n = 0; n < channels.Names.Count; n++) {
           if (channels.Visibility[n][scrollPosition]) {
-            SolidBrush legendBrush = new SolidBrush(AppSettings.GetPaletteColor(n));
+            SolidBrush legendBrush = new SolidBrush(AppSettings.GetColor(n));
             g.DrawString(channels.Names[n], headingFont, legendBrush, 60f + plotWidth - 3f, legendY, farFormat);
             legendY += legendLineHeight;
           }
         }
 
-        Font smallFont = AppSettings.SmallFont();
+        Font smallFont = AppSettings.MediumFont();
         StringFormat centerFormat = new StringFormat();
         centerFormat.Alignment = StringAlignment.Center;
         SolidBrush textBrush = new SolidBrush(AppSettings.TextColor());
@@ -814,7 +814,7 @@ namespace App.Charts {
           g.DrawString(string.Format(axisFormat, axisValue), smallFont, textBrush, 60f + offset, plotHeight + 4f + 3f, centerFormat);
         }
 
-        Font cursorFont = AppSettings.SmallFont();
+        Font cursorFont = AppSettings.MediumFont();
         centerFormat = new StringFormat();
         centerFormat.Alignment = StringAlignment.Center;
         StringFormat nearFormat = new StringFormat();
@@ -823,7 +823,7 @@ namespace App.Charts {
         Pen markerPen = new Pen(Color.Red, 1f);
         markerPen.DashStyle = DashStyle.Dash;
         for (int channel = 0; channel < channels.Names.Count; channel++) {
-          if (AppSettings.Level() == 2) {
+          if (AppSettings.ZoomLevel() == 2) {
             Thread.Sleep(2);
           }
           else {
@@ -834,7 +834,7 @@ namespace App.Charts {
             continue;
           }
 
-          Pen linePen = new Pen(AppSettings.GetPaletteColor(channel), AppSettings.LineWidth());
+          Pen linePen = new Pen(AppSettings.GetColor(channel), AppSettings.LineWidth());
           // Unlike the time plot, x starts at the plot edge itself. The first point only sets the
           // start, because p = 0 draws no line.
           float x0 = 60f;
@@ -881,7 +881,7 @@ namespace App.Charts {
               cursorFormat = Resources2.FeatureFlags.GetString2(3752);
             }
 
-            SolidBrush valueBrush = new SolidBrush(AppSettings.GetPaletteColor(channel));
+            SolidBrush valueBrush = new SolidBrush(AppSettings.GetColor(channel));
             g.DrawString(string.Format(cursorFormat, cursorValue) + Resources2.FeatureFlags.GetString2(44) + channels.Units[channel], cursorFont, valueBrush, x1 + 2f, y1, nearFormat);
             scrollRange = (int)x1;
             cursorShown = true;

@@ -151,7 +151,7 @@ namespace App.Details
 
             // titleLabel
             this.titleLabel.AutoSize = true;
-            this.titleLabel.Font = new Font(AppSettings.SubtitleFont().FontFamily, 10F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(204)));
+            this.titleLabel.Font = new Font(AppSettings.SubHeaderFont().FontFamily, 10F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(204)));
             this.titleLabel.Location = new Point(2, 2);
             this.titleLabel.Name = FeatureFlags.GetString2(68024);
             this.titleLabel.Size = new Size(208, 18);
@@ -161,7 +161,7 @@ namespace App.Details
 
             // detailLabel 
             this.detailLabel.AutoSize = true;
-            this.detailLabel.Font = new Font(AppSettings.SubtitleFont().FontFamily, 10F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(204)));
+            this.detailLabel.Font = new Font(AppSettings.SubHeaderFont().FontFamily, 10F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(204)));
             this.detailLabel.Location = new Point(2, 30);
             this.detailLabel.Name = FeatureFlags.GetString2(68032);
             this.detailLabel.Size = new Size(76, 17);
@@ -172,7 +172,7 @@ namespace App.Details
             // lowerLimitLabel
 
             this.lowerLimitLabel.AutoSize = true;
-            this.lowerLimitLabel.Font = new Font(AppSettings.SubtitleFont().FontFamily, 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
+            this.lowerLimitLabel.Font = new Font(AppSettings.SubHeaderFont().FontFamily, 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
             this.lowerLimitLabel.Location = new Point(122, 24);
             this.lowerLimitLabel.Name = FeatureFlags.GetString2(68040);
             this.lowerLimitLabel.Size = new Size(78, 13);
@@ -182,7 +182,7 @@ namespace App.Details
 
             // upperLimitLabel
             this.upperLimitLabel.AutoSize = true;
-            this.upperLimitLabel.Font = new Font(AppSettings.SubtitleFont().FontFamily, 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
+            this.upperLimitLabel.Font = new Font(AppSettings.SubHeaderFont().FontFamily, 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
             this.upperLimitLabel.Location = new Point(122, 38);
             this.upperLimitLabel.Name = FeatureFlags.GetString2(68048);
             this.upperLimitLabel.Size = new Size(78, 13);
@@ -193,7 +193,7 @@ namespace App.Details
             // channel1CheckBox
     
             this.channel1CheckBox.AutoSize = true;
-            this.channel1CheckBox.Font = new Font(AppSettings.SubtitleFont().FontFamily, 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
+            this.channel1CheckBox.Font = new Font(AppSettings.SubHeaderFont().FontFamily, 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
             this.channel1CheckBox.Location = new Point(5, 54);
             this.channel1CheckBox.Name = FeatureFlags.GetString2(68056);
             this.channel1CheckBox.Size = new Size(38, 20);
@@ -205,7 +205,7 @@ namespace App.Details
             // channel2CheckBox
 
             this.channel2CheckBox.AutoSize = true;
-            this.channel2CheckBox.Font = new Font(AppSettings.SubtitleFont().FontFamily, 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
+            this.channel2CheckBox.Font = new Font(AppSettings.SubHeaderFont().FontFamily, 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
             this.channel2CheckBox.Location = new Point(45, 54);
             this.channel2CheckBox.Name = FeatureFlags.GetString2(68060);
             this.channel2CheckBox.Size = new Size(38, 20);
@@ -218,7 +218,7 @@ namespace App.Details
             // channel3CheckBox
 
             this.channel3CheckBox.AutoSize = true;
-            this.channel3CheckBox.Font = new Font(AppSettings.SubtitleFont().FontFamily, 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
+            this.channel3CheckBox.Font = new Font(AppSettings.SubHeaderFont().FontFamily, 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
             this.channel3CheckBox.Location = new Point(85, 54);
             this.channel3CheckBox.Name = FeatureFlags.GetString2(68064);
             this.channel3CheckBox.Size = new Size(38, 20);
@@ -229,7 +229,7 @@ namespace App.Details
 
             // channel4CheckBox
             this.channel4CheckBox.AutoSize = true;
-            this.channel4CheckBox.Font = new Font(AppSettings.SubtitleFont().FontFamily, 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
+            this.channel4CheckBox.Font = new Font(AppSettings.SubHeaderFont().FontFamily, 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
             this.channel4CheckBox.Location = new Point(125, 54);
             this.channel4CheckBox.Name = FeatureFlags.GetString2(68068);
             this.channel4CheckBox.Size = new Size(38, 20);
@@ -240,7 +240,7 @@ namespace App.Details
 
             //optionComboBox
             this.optionComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.optionComboBox.Font = new Font(AppSettings.SubtitleFont().FontFamily, 5F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
+            this.optionComboBox.Font = new Font(AppSettings.SubHeaderFont().FontFamily, 5F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
             this.optionComboBox.FormattingEnabled = true;
             this.optionComboBox.Items.AddRange(new object[] { FeatureFlags.GetString2(164), FeatureFlags.GetString2(66916), FeatureFlags.GetString2(66920), FeatureFlags.GetString2(3964), FeatureFlags.GetString2(68072) });
             this.optionComboBox.Location = new Point(165, 54);

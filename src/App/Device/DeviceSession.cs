@@ -241,9 +241,9 @@ namespace App.Device
                 }
                 // Modes 4 and 5 run a separate handshake before the port opens. Mode 5 adds
                 // cancellable waits of 2.5 s before it and 3.5 s after it.
-                if (AppSettings.Mode() == 4 || AppSettings.Mode() == 5)
+                if (AppSettings.PortIndex() == 4 || AppSettings.PortIndex() == 5)
                 {
-                    if (AppSettings.Mode() == 5)
+                    if (AppSettings.PortIndex() == 5)
                     {
                         for (int l = 0; l < 25; l++)
                         {
@@ -256,7 +256,7 @@ namespace App.Device
                     }
                     DeviceLink2.RunSerialHandshake();
                     Thread.Sleep(500);
-                    if (AppSettings.Mode() == 5)
+                    if (AppSettings.PortIndex() == 5)
                     {
                         for (int m = 0; m < 35; m++)
                         {
@@ -274,11 +274,11 @@ namespace App.Device
                     // flow control.
                     if (this.ProtocolName == FeatureFlags.GetString2(4188) || this.ProtocolName == FeatureFlags.GetString2(4192))
                     {
-                        this.Port = new SerialPort(AppSettings.RawCode(), 9600, Parity.None, 8, StopBits.One);
+                        this.Port = new SerialPort(AppSettings.PortName(), 9600, Parity.None, 8, StopBits.One);
                     }
                     else
                     {
-                        this.Port = new SerialPort(AppSettings.RawCode(), 4800, Parity.None, 8, StopBits.One);
+                        this.Port = new SerialPort(AppSettings.PortName(), 4800, Parity.None, 8, StopBits.One);
                     }
                     this.Port.WriteBufferSize = 2;
                     this.Port.WriteTimeout = 5000;
@@ -1762,9 +1762,9 @@ namespace App.Device
 
         private string WriteRequestByte(byte value)
         {
-            // When AppSettings.IsConnected() is true, bytes go out without a per-byte echo read,
+            // When AppSettings.LoggingEnabled() is true, bytes go out without a per-byte echo read,
             // and VerifyEcho collects all the echoes after the whole request.
-            if (!AppSettings.IsConnected())
+            if (!AppSettings.LoggingEnabled())
             {
                 return this.WriteEchoedByte(value);
             }
@@ -1782,7 +1782,7 @@ namespace App.Device
 
         private void VerifyEcho(byte[] sent)
         {
-            if (AppSettings.IsConnected())
+            if (AppSettings.LoggingEnabled())
             {
                 bool flag = true;
                 // Reads one echo per element of sent, including its last slot. It keeps reading

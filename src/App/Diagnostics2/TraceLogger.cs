@@ -113,7 +113,7 @@ namespace App.Diagnostics2
 
 		public static int RecordIndex = 0;
 
-		public static Stopwatch Clock;
+		public static Stopwatch Clock = Stopwatch.StartNew();
 
 		public static string Host = "";
 
@@ -177,9 +177,8 @@ namespace App.Diagnostics2
 
 		public static int ElapsedMillis()
 		{
-			// Clock has no initializer here, so it must be assigned and started before this or
-			// AppendLog is called. The int cast holds up to about 24.8 days of elapsed time
-			// (int.MaxValue milliseconds).
+			// Clock runs from the class's first use. The int cast holds up to about 24.8 days of
+			// elapsed time (int.MaxValue milliseconds).
 			return (int)TraceLogger.Clock.ElapsedMilliseconds;
 		}
 
@@ -223,11 +222,11 @@ namespace App.Diagnostics2
 			// suspended changes neither.
 			if (!TraceLogger.IsOffline && AppSettings.StatusText().Length > 0)
 			{
-				AppSettings.SetReadyState(false);
+				AppSettings.SetVisibleOnStart(false);
 			}
 			else if (!TraceLogger.IsOffline || TraceLogger.IsSuspended)
 			{
-				AppSettings.SetOnlineState(AppSettings.IsReadyState());
+				AppSettings.SetOnlineState(AppSettings.VisibleOnStart());
 			}
 			// Trace output follows the offline flag after every call, overriding SetTraceEnabled.
 			TraceLogger.IsTraceEnabled = TraceLogger.IsOffline;
@@ -282,7 +281,7 @@ namespace App.Diagnostics2
 					{
 						// The file name is built from the summary path, a timestamp and the
 						// session with a substring removed.
-						StreamWriter streamWriter = new StreamWriter(AppSettings.Summary() + FeatureFlags.GetString2(80344) + now.ToString(FeatureFlags.GetString2(80348)) + FeatureFlags.GetString2(3320) + TraceLogger.Session.Replace(FeatureFlags.GetString2(32), "") + FeatureFlags.GetString2(80352));
+						StreamWriter streamWriter = new StreamWriter(AppSettings.SecondaryDelimiter() + FeatureFlags.GetString2(80344) + now.ToString(FeatureFlags.GetString2(80348)) + FeatureFlags.GetString2(3320) + TraceLogger.Session.Replace(FeatureFlags.GetString2(32), "") + FeatureFlags.GetString2(80352));
 						streamWriter.Write(TraceLogger.TraceBuffer.ToString());
 						streamWriter.Close();
 					}
@@ -302,7 +301,7 @@ namespace App.Diagnostics2
 				{
 					// StreamWriter overwrites an existing file, so two calls with the same
 					// timestamp text keep only the later trace.
-					StreamWriter streamWriter = new StreamWriter(AppSettings.Summary() + FeatureFlags.GetString2(80356) + now.ToString(FeatureFlags.GetString2(80348)) + FeatureFlags.GetString2(80352));
+					StreamWriter streamWriter = new StreamWriter(AppSettings.SecondaryDelimiter() + FeatureFlags.GetString2(80356) + now.ToString(FeatureFlags.GetString2(80348)) + FeatureFlags.GetString2(80352));
 					streamWriter.Write(TraceLogger.TraceBuffer.ToString());
 					streamWriter.Close();
 				}

@@ -92,7 +92,7 @@ namespace App.Forms
             if (!FeatureFlags.IsEnabled(2380))
             {
                 string text = TraceLogger.Endpoint;
-                string str = (AppSettings.GetPaletteColor(19).B != 0) ? "" : FeatureFlags.GetString2(312);
+                string str = (AppSettings.GetColor(19).B != 0) ? "" : FeatureFlags.GetString2(312);
                 string tag = TraceLogger.Tag;
                 string str2 = str + ((TraceState.Index > 2) ? FeatureFlags.GetString2(72) : "") + ((TraceState.Mode != 1) ? FeatureFlags.GetString2(72) : "");
                 string value = (TraceLogger.IsTraceEnabled ? FeatureFlags.GetString2(66776) : "") + TraceLogger.Offset.ToString();
@@ -113,7 +113,7 @@ namespace App.Forms
                 // characters per byte.
                 string str3 = text.Substring(array.Length * 2);
                 EcuScanUtilities.GenerateRandomKey();
-                Process.Start(FeatureFlags.GetString2(67896) + AppSettings.Tag() + FeatureFlags.GetString2(67900) + tag + str2 + value + str3 + FeatureFlags.GetString2(67904) + (TraceLogger.IsTraceEnabled ? AppSettings.Address() : FeatureFlags.GetString2(2152)));
+                Process.Start(FeatureFlags.GetString2(67896) + AppSettings.Tag() + FeatureFlags.GetString2(67900) + tag + str2 + value + str3 + FeatureFlags.GetString2(67904) + (TraceLogger.IsTraceEnabled ? AppSettings.RegistrationCode() : FeatureFlags.GetString2(2152)));
             }
         }
 

@@ -109,7 +109,7 @@ namespace App.Items
                         {
                             if ((markerCount != 1 && !EcuScanUtilities.GetComponentFileNames()[fileIndex].StartsWith(FeatureFlags.GetString2(5508))))
                             {
-                                FileStream stream = new FileStream(AppSettings.BaseFolder() + FeatureFlags.GetString2(5512) + EcuScanUtilities.GetComponentFileNames()[fileIndex] + FeatureFlags.GetString2(5516), FileMode.Open, FileAccess.Read);
+                                FileStream stream = new FileStream(AppSettings.BasePath() + FeatureFlags.GetString2(5512) + EcuScanUtilities.GetComponentFileNames()[fileIndex] + FeatureFlags.GetString2(5516), FileMode.Open, FileAccess.Read);
                                 byte[] header = new byte[14];
                                 // Each entry is a 14-byte header followed by the name, title, two
                                 // texts and two numbers, read in that order.

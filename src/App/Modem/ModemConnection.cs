@@ -135,7 +135,7 @@ namespace App.Modem
 				{
 					// Short timeout keeps the closing command from blocking on a silent port.
 					asz.ReadTimeout = 100;
-					if (AppSettings.Mode() == 4)
+					if (AppSettings.PortIndex() == 4)
 					{
 						rf(FeatureFlags.GetString2(1412));
 					}

@@ -930,11 +930,11 @@ namespace App.Protocol
 			{
 				// Adapter modes 4, 5 and 10 use the checksummed path, and modes 7 and 12 use the
 				// stripped path. All other modes continue below.
-				if (AppSettings.Mode() == 4 || AppSettings.Mode() == 5 || AppSettings.Mode() == 10)
+				if (AppSettings.PortIndex() == 4 || AppSettings.PortIndex() == 5 || AppSettings.PortIndex() == 10)
 				{
 					return this.SendChecksummed(s);
 				}
-				if (AppSettings.Mode() == 7 || AppSettings.Mode() == 12)
+				if (AppSettings.PortIndex() == 7 || AppSettings.PortIndex() == 12)
 				{
 					return this.SendStripped(s);
 				}

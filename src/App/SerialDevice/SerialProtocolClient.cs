@@ -112,9 +112,9 @@ namespace App.SerialDevice
                 // In modes 4 and 5 RunSerialHandshake runs before the port is opened here,
                 // followed by 500 ms. Mode 5 adds 2.5 s before and 3.5 s after it, both
                 // cancellable.
-                if (AppSettings.Mode() == 4 || AppSettings.Mode() == 5)
+                if (AppSettings.PortIndex() == 4 || AppSettings.PortIndex() == 5)
                 {
-                    if (AppSettings.Mode() == 5)
+                    if (AppSettings.PortIndex() == 5)
                     {
                         for (int k = 0; k < 25; k++)
                         {
@@ -127,7 +127,7 @@ namespace App.SerialDevice
                     }
                     DeviceLink2.RunSerialHandshake();
                     Thread.Sleep(500);
-                    if (AppSettings.Mode() == 5)
+                    if (AppSettings.PortIndex() == 5)
                     {
                         for (int l = 0; l < 35; l++)
                         {
@@ -143,7 +143,7 @@ namespace App.SerialDevice
                 {
                     // 1200 baud, 8 data bits, no parity, one stop bit, no flow control. The same
                     // port carries the break-driven wake-up.
-                    Port = new SerialPort(AppSettings.RawCode(), 1200, Parity.None, 8, StopBits.One);
+                    Port = new SerialPort(AppSettings.PortName(), 1200, Parity.None, 8, StopBits.One);
                     Port.WriteBufferSize = 2;
                     Port.WriteTimeout = 5000;
                     Port.ReceivedBytesThreshold = 1000;

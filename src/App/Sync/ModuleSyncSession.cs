@@ -187,7 +187,7 @@ namespace App.Sync
 						{
 							if (!AppSettings.IsSpecialModeB())
 							{
-								if (AppSettings.Mode() != 15)
+								if (AppSettings.PortIndex() != 15)
 								{
 									currentKind = protocolKind;
 									string prompt = "";
@@ -554,14 +554,14 @@ namespace App.Sync
 				{
 					this.readValues.Add(value);
 				}
-				if (AppSettings.Mode() == 4 || AppSettings.Mode() == 5 || AppSettings.Mode() == 10)
+				if (AppSettings.PortIndex() == 4 || AppSettings.PortIndex() == 5 || AppSettings.PortIndex() == 10)
 				{
 					DeviceLink2.ConnectDefaultSerial(false);
 				}
 				TraceLogger.AppendLog(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5224)), 2);
 				try
 				{
-					if (AppSettings.Mode() == 5)
+					if (AppSettings.PortIndex() == 5)
 					{
 						// Polls the abort flag every 100 ms for about 4 s (40 × 100 ms) before
 						// reading, so a cancel still ends the load early.
@@ -727,7 +727,7 @@ namespace App.Sync
 					}
 					if (!valid)
 					{
-						if (this.ModuleCode.StartsWith(FeatureFlags.GetString2(2096)) && (AppSettings.Mode() == 2 || AppSettings.Mode() == 3 || AppSettings.Mode() == 8))
+						if (this.ModuleCode.StartsWith(FeatureFlags.GetString2(2096)) && (AppSettings.PortIndex() == 2 || AppSettings.PortIndex() == 3 || AppSettings.PortIndex() == 8))
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(5244), 2);
 							this.ErrorText = FeatureFlags.GetString2(5244);

@@ -46,7 +46,7 @@ namespace Connection.Handshake
 					}
 					else
 					{
-						Port = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One);
+						Port = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One);
 						Port.WriteBufferSize = 2;
 						Port.WriteTimeout = 5000;
 						Port.ReceivedBytesThreshold = 1000;
@@ -71,7 +71,7 @@ namespace Connection.Handshake
 						TraceLogger.AppendLog(FeatureFlags.GetString2(1016), 1);
 						throw new Exception(FeatureFlags.GetString2(1016));
 					}
-					if (AppSettings.Mode() == 4)
+					if (AppSettings.PortIndex() == 4)
 					{
 						Port.ReadTimeout = 100;
 						WriteRaw(FeatureFlags.GetString2(1020));

@@ -105,9 +105,9 @@ namespace Device.Serial
                 }
                 // Modes 4 and 5 run the serial handshake before the port is opened. Mode 5 adds
                 // 2.5 s before it and 3.5 s after it, with escape checked every 100 ms.
-                if (AppSettings.Mode() == 4 || AppSettings.Mode() == 5)
+                if (AppSettings.PortIndex() == 4 || AppSettings.PortIndex() == 5)
                 {
-                    if (AppSettings.Mode() == 5)
+                    if (AppSettings.PortIndex() == 5)
                     {
                         for (int i = 0; i < 25; i++)
                         {
@@ -117,7 +117,7 @@ namespace Device.Serial
                     }
                     DeviceLink2.RunSerialHandshake();
                     Thread.Sleep(500);
-                    if (AppSettings.Mode() == 5)
+                    if (AppSettings.PortIndex() == 5)
                     {
                         for (int i = 0; i < 35; i++)
                         {
@@ -132,7 +132,7 @@ namespace Device.Serial
                     // The port runs at 4800 baud, 8 data bits, no parity, one stop bit. The
                     // received-bytes threshold of 1000 lies above the 255-byte limit of a single
                     // frame's length byte.
-                    Port = new SerialPort(AppSettings.RawCode(), 4800, Parity.None, 8, StopBits.One);
+                    Port = new SerialPort(AppSettings.PortName(), 4800, Parity.None, 8, StopBits.One);
                     Port.WriteBufferSize = 2;
                     Port.ReceivedBytesThreshold = 1000;
                     Port.Handshake = Handshake.None;
@@ -979,9 +979,9 @@ namespace Device.Serial
 
         string WriteByte(byte value)
         {
-            // When AppSettings.IsConnected() is false, each byte's echo is read immediately.
+            // When AppSettings.LoggingEnabled() is false, each byte's echo is read immediately.
             // Otherwise bytes go out back to back and VerifyEcho reads the echoes after the frame.
-            if (!AppSettings.IsConnected())
+            if (!AppSettings.LoggingEnabled())
             {
                 return WriteEchoByte(value);
             }
@@ -995,7 +995,7 @@ namespace Device.Serial
 
         void VerifyEcho(byte[] sent)
         {
-            if (!AppSettings.IsConnected()) { return; }
+            if (!AppSettings.LoggingEnabled()) { return; }
 
             bool matches = true;
             // All echoes are read before throwing, so no echo byte is left behind to be taken as

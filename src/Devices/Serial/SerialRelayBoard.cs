@@ -109,9 +109,9 @@ namespace Devices.Serial
 
                 // Modes 4 and 5 run RunSerialHandshake before the port opens. Mode 5 adds 2.5 s
                 // before and 3.5 s after, on top of the 500 ms wait.
-                if ((Preferences.AppSettings.Mode() == 4) || (Preferences.AppSettings.Mode() == 5))
+                if ((Preferences.AppSettings.PortIndex() == 4) || (Preferences.AppSettings.PortIndex() == 5))
                 {
-                    if (Preferences.AppSettings.Mode() == 5)
+                    if (Preferences.AppSettings.PortIndex() == 5)
                     {
                         for (int n = 0; n < 25; n++)
                         {
@@ -126,7 +126,7 @@ namespace Devices.Serial
                     Scanning.DeviceLink2.RunSerialHandshake();
                     Thread.Sleep(500);
 
-                    if (Preferences.AppSettings.Mode() == 5)
+                    if (Preferences.AppSettings.PortIndex() == 5)
                     {
                         for (int n = 0; n < 35; n++)
                         {
@@ -141,7 +141,7 @@ namespace Devices.Serial
 
                 try
                 {
-                    serialPort = new SerialPort(Preferences.AppSettings.RawCode(), 1200, Parity.None, 8, StopBits.One);
+                    serialPort = new SerialPort(Preferences.AppSettings.PortName(), 1200, Parity.None, 8, StopBits.One);
                     serialPort.WriteBufferSize = 2;
                     serialPort.WriteTimeout = 5000;
                     serialPort.ReceivedBytesThreshold = 1000;

@@ -51,7 +51,7 @@ namespace Diagnostics.Ui
 			if(TraceLogger.IsSuspended&&TraceLogger.IsTraceEnabled)
 			{
 				titleMode=2;
-				AppSettings.Timeout(0);
+				AppSettings.SetSelection(0);
 			}
 			else if(TraceLogger.IsTraceEnabled)
 			{
@@ -59,10 +59,10 @@ namespace Diagnostics.Ui
 			}
 			else
 			{
-				AppSettings.RegistrationCode(TraceLogger.Host);
+				AppSettings.SetRegistrationCode(TraceLogger.Host);
 			}
 			TraceLogger.AppendLog(StringTable.GetString(125168),0);
-			if(AppSettings.IsReadyState()&&!TraceLogger.IsTraceEnabled)
+			if(AppSettings.VisibleOnStart()&&!TraceLogger.IsTraceEnabled)
 			{
 				new DisclaimerForm().ShowDialog();
 				Application.DoEvents();
@@ -76,9 +76,9 @@ namespace Diagnostics.Ui
 			SetTitle(version,titleMode);
 			UpdateStatusLabel();
 			TraceLogger.AppendLog(StringTable.GetString(125198),0);
-			LocalizedTextLoader.LoadAsync(AppSettings.PrimaryText(),AppSettings.SecondaryText());
+			LocalizedTextLoader.LoadAsync(AppSettings.FirstLabel(),AppSettings.SecondLabel());
 			TraceLogger.AppendLog(StringTable.GetString(125210),0);
-			EcuScanUtilities.BuildActivationCode(TraceLogger.Endpoint,AppSettings.Address());
+			EcuScanUtilities.BuildActivationCode(TraceLogger.Endpoint,AppSettings.RegistrationCode());
 			progressLabel.Text=progressPrefix+random.Next(25,40).ToString()+progressSuffix;
 			Application.DoEvents();
 			// StartBackgroundLoad only reaches the form through Invoke, so it can run while the
@@ -117,22 +117,22 @@ namespace Diagnostics.Ui
 				LayoutSelector.Items.Add(StringTable.GetString(125356));
 				LayoutSelector.SelectedIndex=0;
 			}
-			SearchTimer.Interval=(AppSettings.Level()==0?180:(AppSettings.Level()==0?500:800));
+			SearchTimer.Interval=(AppSettings.ZoomLevel()==0?180:(AppSettings.ZoomLevel()==0?500:800));
 			SearchTimer.Start();
 			if(!TraceLogger.IsTraceEnabled)
 			{
 				this.Text=this.Text+StringTable.GetString(125391);
-				if(AppSettings.StatusText()==""&&!TraceLogger.IsHeadless&&!AppSettings.Address().StartsWith(excludedPrefix)&&AppSettings.Address()!="")
+				if(AppSettings.StatusText()==""&&!TraceLogger.IsHeadless&&!AppSettings.RegistrationCode().StartsWith(excludedPrefix)&&AppSettings.RegistrationCode()!="")
 				{
 					MessageBox.Show(string.Format(limitMessageFormat,TraceLogger.Title),StringTable.GetString(125415),MessageBoxButtons.OK,MessageBoxIcon.Hand);
-					AppSettings.Address("");
+					AppSettings.SetRegistrationCode("");
 				}
 				else if(AppSettings.StatusText()==""&&AppSettings.IsOnlineState())
 				{
 					TraceLogger.Endpoint=EcuScanUtilities.GetFallbackMachineId().Replace(FeatureFlags.GetString2(44),"");
 				}
 			}
-			else if(roll<114&&LocalizedTextLoader.MatchText(AppSettings.Address().ToUpper(),StringTable.GetString(125422),false))
+			else if(roll<114&&LocalizedTextLoader.MatchText(AppSettings.RegistrationCode().ToUpper(),StringTable.GetString(125422),false))
 			{
 				TraceLogger.IsTraceEnabled=(roll==104);
 				TraceLogger.AppendLog(StringTable.GetString(125444),0);
@@ -150,7 +150,7 @@ namespace Diagnostics.Ui
 					string formattedId=idText.Substring(0,idText.Length-3)+FeatureFlags.GetString2(92)+idText.Substring(idText.Length-3,1);
 					recordSuffix=string.Format(calibrationId,formattedId);
 				}
-				if(AppSettings.Address().StartsWith(FeatureFlags.GetString2(66632)))
+				if(AppSettings.RegistrationCode().StartsWith(FeatureFlags.GetString2(66632)))
 				{
 					MessageBox.Show(string.Format(alertMessageFormat,TraceLogger.Title)+recordSuffix,StringTable.GetString(125447),MessageBoxButtons.OK,MessageBoxIcon.Hand);
 				}
@@ -322,8 +322,8 @@ namespace Diagnostics.Ui
 			EcuScanUtilities.ComputeFileHashes();
 			new Random().Next(0,50);
 			TraceLogger.AppendLog(logFilePath,0);
-			sessionKey=EcuScanUtilities.BuildSessionKey(selectedToken,AppSettings.Address());
-			activationCode=EcuScanUtilities.BuildActivationCode(selectedToken,AppSettings.Address());
+			sessionKey=EcuScanUtilities.BuildSessionKey(selectedToken,AppSettings.RegistrationCode());
+			activationCode=EcuScanUtilities.BuildActivationCode(selectedToken,AppSettings.RegistrationCode());
 			bool isValueArgument=false;
 			try
 			{
@@ -491,7 +491,7 @@ namespace Diagnostics.Ui
 			{
 				ItemDetailPanel panel=new ItemDetailPanel(i);
 				panel.Dock=DockStyle.Fill;
-				panel.ForeColor=AppSettings.GetPaletteColor(i);
+				panel.ForeColor=AppSettings.GetColor(i);
 				gaugePanel.Controls.Add(panel);
 				gaugePanel.RowStyles.Add(new RowStyle(SizeType.Absolute,80));
 			}
@@ -646,7 +646,7 @@ namespace Diagnostics.Ui
 			actionPanel.Visible=true;
 			RemoveOptionalTabs(true);
 			EnsureTabVisible(dataTab);
-			Settings.dhn(GetExecutablePath());
+			AppSettings.SetTertiaryText(GetExecutablePath());
 			TraceLogger.SeedCopy=TraceState.Payload;
 			connectButton2.Enabled=true;
 			stopButton.Enabled=true;
@@ -740,7 +740,7 @@ namespace Diagnostics.Ui
 					channelIds.Add(GroupTwoRows[i].bmv);
 				}
 			}
-			AppSettings.SetGroup(group,channelIds.ToArray());
+			AppSettings.SetChannelData(group,channelIds.ToArray());
 		}
 		void OnSampleReceived(object sender,FlagEvents.FlagEventArgs e)
 		{

@@ -101,7 +101,7 @@ namespace Diagnostics.Ui
 						bool flag15 = button.Name != this.loadButton.Name && button.Name != this.browseButton.Name;
 						if (flag15)
 						{
-							button.Font = AppSettings.SubtitleFont();
+							button.Font = AppSettings.SubHeaderFont();
 						}
 					}
 					else
@@ -109,7 +109,7 @@ namespace Diagnostics.Ui
 						bool flag16 = control2 is CheckBox;
 						if (flag16)
 						{
-							((CheckBox)control2).Font = AppSettings.SubtitleFont();
+							((CheckBox)control2).Font = AppSettings.SubHeaderFont();
 						}
 						else
 						{
@@ -120,10 +120,10 @@ namespace Diagnostics.Ui
 								bool flag18 = dataGridView.Tag == null || dataGridView.Tag.ToString() != FeatureFlags.GetString2(66672);
 								if (flag18)
 								{
-									dataGridView.RowTemplate.DefaultCellStyle.Font = AppSettings.TitleFont();
+									dataGridView.RowTemplate.DefaultCellStyle.Font = AppSettings.HeaderFont();
 									foreach (DataGridViewRow row in dataGridView.Rows)
 									{
-										row.DefaultCellStyle.Font = AppSettings.TitleFont();
+										row.DefaultCellStyle.Font = AppSettings.HeaderFont();
 									}
 								}
 							}
@@ -136,7 +136,7 @@ namespace Diagnostics.Ui
 									bool flag20 = (comboBox.Tag == null || comboBox.Tag.ToString() != FeatureFlags.GetString2(66672)) && (comboBox.Tag == null || comboBox.Tag.ToString() != FeatureFlags.GetString2(66676)) && (comboBox.Tag == null || !comboBox.Tag.ToString().StartsWith(FeatureFlags.GetString2(5060)));
 									if (flag20)
 									{
-										comboBox.Font = AppSettings.SubtitleFont();
+										comboBox.Font = AppSettings.SubHeaderFont();
 									}
 								}
 								else
@@ -147,7 +147,7 @@ namespace Diagnostics.Ui
 										Label label = (Label)control2;
 										// Labels and text boxes take only the font family, keeping
 										// their own size and style.
-										label.Font = new Font(AppSettings.SubtitleFont().FontFamily, label.Font.Size, label.Font.Style);
+										label.Font = new Font(AppSettings.SubHeaderFont().FontFamily, label.Font.Size, label.Font.Style);
 									}
 									else
 									{
@@ -155,7 +155,7 @@ namespace Diagnostics.Ui
 										if (flag22)
 										{
 											TextBox textBox = (TextBox)control2;
-											textBox.Font = new Font(AppSettings.SubtitleFont().FontFamily, textBox.Font.Size, textBox.Font.Style);
+											textBox.Font = new Font(AppSettings.SubHeaderFont().FontFamily, textBox.Font.Size, textBox.Font.Style);
 										}
 									}
 								}
@@ -163,7 +163,7 @@ namespace Diagnostics.Ui
 						}
 					}
 				}
-				this.mainTabs.Font = AppSettings.SubtitleFont();
+				this.mainTabs.Font = AppSettings.SubHeaderFont();
 				List<TabPage> list2 = new List<TabPage>();
 				list2.Add(this.diagTab);
 				list2.Add(this.infoTab);
@@ -334,10 +334,10 @@ namespace Diagnostics.Ui
 						string text = "";
 						// The bounds check keeps Mode() a valid index into Options; Mode() 0 or
 						// out of range leaves the text empty.
-						bool flag7 = AppSettings.Mode() > 0 && AppSettings.Mode() < AppSettings.Options.Length;
+						bool flag7 = AppSettings.PortIndex() > 0 && AppSettings.PortIndex() < AppSettings.Options.Length;
 						if (flag7)
 						{
-							text = AppSettings.Options[AppSettings.Mode()];
+							text = AppSettings.Options[AppSettings.PortIndex()];
 						}
 						TraceLogger.IsCollecting = false;
 						this.confirmDialog.ckj(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), text, false, 0);
@@ -444,7 +444,7 @@ namespace Diagnostics.Ui
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(66708), 0);
 							bool dxs = TraceLogger.IsSuspended;
-							bool flag31 = AppSettings.Mode() == 15;
+							bool flag31 = AppSettings.PortIndex() == 15;
 							string text3 = "";
 							// Under IsSuspended only variant 9 still prompts; variants 3, 5 and 6
 							// also skip the prompt when Mode() is 15.
@@ -617,13 +617,13 @@ namespace Diagnostics.Ui
 						this.activeSession.elp += this.InvokeRefreshSafely;
 						this.activeSession.elr += this.OnStatusReceived;
 						this.activeSession.els += this.OnLogMessage;
-						bool flag49 = AppSettings.Mode() == 4 || AppSettings.Mode() == 5;
+						bool flag49 = AppSettings.PortIndex() == 4 || AppSettings.PortIndex() == 5;
 						if (flag49)
 						{
 							bool flag50 = !TraceLogger.IsReady;
 							if (flag50)
 							{
-								bool flag51 = AppSettings.Mode() == 5 || AppSettings.Mode() == 10;
+								bool flag51 = AppSettings.PortIndex() == 5 || AppSettings.PortIndex() == 10;
 								if (flag51)
 								{
 									// 30 rounds of 100 ms give the user about 3 s to cancel; a
@@ -669,7 +669,7 @@ namespace Diagnostics.Ui
 									// Cancel window after connecting: 10 rounds (about 1 s), or 40
 									// (about 4 s) when Mode() is 5 or 10.
 									int num7 = 10;
-									bool flag55 = AppSettings.Mode() == 5 || AppSettings.Mode() == 10;
+									bool flag55 = AppSettings.PortIndex() == 5 || AppSettings.PortIndex() == 10;
 									if (flag55)
 									{
 										num7 = 40;
@@ -726,7 +726,7 @@ namespace Diagnostics.Ui
 										{
 											flag59 = DeviceLink2.ConnectSecondary();
 										}
-										AppSettings.Mode(1);
+										AppSettings.SetPortIndex(1);
 										this.activeSession = SessionBase.aup(protocolId, address, deviceType, this.GroupOneRows, this.GroupTwoRows, text2, this.GroupFourRows);
 										bool flag63 = protocolId == StringTable.GetString(127685);
 										if (flag63)
@@ -806,7 +806,7 @@ namespace Diagnostics.Ui
 			{
 				// Mode() 0 shows no user text. Mode() also indexes Options, and an out-of-range
 				// value throws and is caught, leaving the label empty.
-				bool flag = AppSettings.Mode() == 0;
+				bool flag = AppSettings.PortIndex() == 0;
 				if (flag)
 				{
 					this.userLabel.Text = "";
@@ -815,7 +815,7 @@ namespace Diagnostics.Ui
 				{
 					try
 					{
-						this.userLabel.Text = AppSettings.Options[AppSettings.Mode()];
+						this.userLabel.Text = AppSettings.Options[AppSettings.PortIndex()];
 						bool flag2 = AppSettings.IsSpecialModeB();
 						if (flag2)
 						{
@@ -828,7 +828,7 @@ namespace Diagnostics.Ui
 						if (flag4)
 						{
 							Label label2 = this.userLabel;
-							label2.Text = label2.Text + FeatureFlags.GetString2(66756) + AppSettings.RawCode();
+							label2.Text = label2.Text + FeatureFlags.GetString2(66756) + AppSettings.PortName();
 						}
 						else
 						{
@@ -963,10 +963,10 @@ namespace Diagnostics.Ui
 				bool flag2 = dataView == null;
 				if (!flag2)
 				{
-					bool flag3 = num == 999 && AppSettings.History().Length > 0;
+					bool flag3 = num == 999 && AppSettings.RecentValues().Length > 0;
 					if (flag3)
 					{
-						dataView.RowFilter = StringTable.GetString(125650) + AppSettings.History() + FeatureFlags.GetString2(4588);
+						dataView.RowFilter = StringTable.GetString(125650) + AppSettings.RecentValues() + FeatureFlags.GetString2(4588);
 					}
 					else
 					{
@@ -1181,28 +1181,28 @@ namespace Diagnostics.Ui
 				TraceLogger.Title = StringTable.GetString(124859) + text;
 				this.Text = TraceLogger.Title;
 				TraceLogger.AppendLog(StringTable.GetString(124894), 0);
-				AppSettings.BaseFolder(Application.StartupPath);
+				AppSettings.SetBasePath(Application.StartupPath);
 				AppSettings.LoadSettings();
-				AppSettings.TertiaryText(Application.ExecutablePath);
+				AppSettings.SetTertiaryText(Application.ExecutablePath);
 				TraceLogger.ProductVersion = EcuScanUtilities.GetFallbackMachineId().Replace(FeatureFlags.GetString2(44), "");
 				TraceLogger.AppendLog(StringTable.GetString(124920), 0);
-				this.progressLabel.Font = new Font(AppSettings.SubtitleFont().FontFamily, this.progressLabel.Font.Size, this.progressLabel.Font.Style);
+				this.progressLabel.Font = new Font(AppSettings.SubHeaderFont().FontFamily, this.progressLabel.Font.Size, this.progressLabel.Font.Style);
 				// Text entries are loaded first so GetTextEntry below has entries to return.
-				AppSettings.LoadTextEntriesFromFile();
+				AppSettings.LoadChannelNotes();
 				// Cleared first so a repeat call does not duplicate the rows.
 				this.SimpleValues.Clear();
 				foreach (int num in this.attemptCounts)
 				{
-					this.SimpleValues.Add(new SimpleValueData(num, AppSettings.GetTextEntry(num)));
+					this.SimpleValues.Add(new SimpleValueData(num, AppSettings.GetChannelNote(num)));
 				}
 				this.errorGrid.DataSource = this.SimpleValues;
-				AppSettings.LoadGroupsFromFile();
+				AppSettings.LoadChannelData();
 				TraceLogger.AppendLog(StringTable.GetString(124956), 0);
-				// The online state is set from IsReadyState() only when no note is stored.
+				// The online state is set from VisibleOnStart() only when no note is stored.
 				bool flag2 = AppSettings.Note().Length == 0;
 				if (flag2)
 				{
-					AppSettings.SetOnlineState(AppSettings.IsReadyState());
+					AppSettings.SetOnlineState(AppSettings.VisibleOnStart());
 				}
 				TraceLogger.Endpoint = EcuScanUtilities.PrepareSessionToken().Replace(FeatureFlags.GetString2(44), "");
 				TraceLogger.IsTraceEnabled = this.SimpleValues.Count < 0;

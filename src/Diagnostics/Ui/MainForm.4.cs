@@ -74,16 +74,16 @@ namespace Diagnostics.Ui
             }
             if (!TraceLogger.IsTraceEnabled && !TraceLogger.IsSuspended)
             {
-                AppSettings.RegistrationCode("");
+                AppSettings.SetRegistrationCode("");
             }
             // SimpleValues must hold at least ten entries; slots 0 to 9 are stored.
             for (int i = 0; i < 10; i++)
             {
-                AppSettings.SetTextEntry(i, this.SimpleValues[i].Value);
+                AppSettings.SetChannelNote(i, this.SimpleValues[i].Value);
             }
             AppSettings.SaveSettings();
-            AppSettings.SaveTextEntriesToFile();
-            AppSettings.SaveGroupsToFile();
+            AppSettings.SaveChannelNotes();
+            AppSettings.SaveChannelData();
             TraceLogger.ReservedHook();
             if (TraceLogger.Clock != null && TraceLogger.Clock.IsRunning)
             {
@@ -94,7 +94,7 @@ namespace Diagnostics.Ui
                 System.Threading.Thread.Sleep(200);
                 Process p = new Process
                 {
-                    StartInfo = new global::System.Diagnostics.ProcessStartInfo(AppSettings.BaseFolder() + StringTable.GetString(125520))
+                    StartInfo = new global::System.Diagnostics.ProcessStartInfo(AppSettings.BasePath() + StringTable.GetString(125520))
                 };
                 p.Start();
             }
@@ -205,7 +205,7 @@ namespace Diagnostics.Ui
                     if (ecuClass.bmw == FeatureFlags.GetString2(64)) ecuClass.bmq = FeatureFlags.GetString2(67200);
                 }
 
-                if (AppSettings.IsLocked() && ecuClass.bmw == FeatureFlags.GetString2(67204)) ecuClass.bmq = FeatureFlags.GetString2(67208);
+                if (AppSettings.Locked() && ecuClass.bmw == FeatureFlags.GetString2(67204)) ecuClass.bmq = FeatureFlags.GetString2(67208);
 
                 if (AppSettings.IsDebugMode())
                 {
@@ -260,12 +260,12 @@ namespace Diagnostics.Ui
             this.GridThree.DataSource = EcuScanUtilities.ToTableRowsP(this.GroupThreeRows);
             this.GridFour.DataSource = EcuScanUtilities.ToTableRowsP(this.GroupFourRows);
 
-            FileInfo fi = new FileInfo(AppSettings.BaseFolder() + StringTable.GetString(126070));
+            FileInfo fi = new FileInfo(AppSettings.BasePath() + StringTable.GetString(126070));
             // The length is cast to int, which wraps for files larger than int.MaxValue bytes.
             int paramsJsonSize = (int)(fi.Length);
             if (paramsJsonSize != AppSettings.DataLength())
             {
-                AppSettings.DataLength(paramsJsonSize);
+                AppSettings.SetDataLength(paramsJsonSize);
             }
 
             TraceLogger.AppendLog(StringTable.GetString(126088) + paramsJsonSize.ToString(), 0);
@@ -354,7 +354,7 @@ namespace Diagnostics.Ui
                 {
                     // The edition check passes when either text ends with its expected suffix.
                     // Otherwise the throw sends control to the failure path.
-                    if (!App.Settings.VersionText().ToLower().EndsWith(StringTable.GetString(125602)) && !AppSettings.TertiaryText().ToLower().EndsWith(StringTable.GetString(125622)))
+                    if (!AppSettings.VersionText().ToLower().EndsWith(StringTable.GetString(125602)) && !AppSettings.TertiaryText().ToLower().EndsWith(StringTable.GetString(125622)))
                     {
                         throw new Exception(StringTable.GetString(125641));
                     }
@@ -415,7 +415,7 @@ namespace Diagnostics.Ui
                 // FileShare.ReadWrite lets the file be read while another process still has it
                 // open for writing.
                 StreamReader sr = new StreamReader(File.Open(this.OpenDialog.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
-                string sep = AppSettings.Footer() == FeatureFlags.GetString2(66864) ? StringTable.GetString(129970) : AppSettings.Footer();
+                string sep = AppSettings.Caption() == FeatureFlags.GetString2(66864) ? StringTable.GetString(129970) : AppSettings.Caption();
                 // A failure while reading, such as a missing header line or a bad number, shows
                 // the error box and adds nothing. The set is inserted only after the whole file is
                 // read.

@@ -115,12 +115,12 @@ namespace Diagnostics.Ui
                 ShowFailureAndMaybeClose();
             } // if (TraceLogger.Offset > 0)
             // The cell must hold a boxed int; any other type makes the cast throw.
-            AppSettings.RetryCount(((int) this.MainGrid.SelectedRows[0].Cells[this.ModuleRowColumn.Name].Value));
+            AppSettings.SetRetryCount(((int) this.MainGrid.SelectedRows[0].Cells[this.ModuleRowColumn.Name].Value));
             TraceLogger.Session = GetSelectedValueText() + FeatureFlags.GetString2(44) + this.ParameterGrid.SelectedRows[0].Cells[this.ParameterNameColumn.Name].Value.ToString();
             TraceLogger.UserName = this.MainGrid.SelectedRows[0].Cells[this.scaleColumn.Name].Value.ToString();
             if (TraceLogger.IsTraceEnabled)
             {
-                TraceLogger.IsTraceEnabled = AppSettings.Address() != StringTable.GetString(127787);
+                TraceLogger.IsTraceEnabled = AppSettings.RegistrationCode() != StringTable.GetString(127787);
                 TraceLogger.AppendLog(StringTable.GetString(127831), 0);
             } // if (TraceLogger.IsTraceEnabled)
             this.statusMessageLabel.Text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67264));
@@ -134,9 +134,9 @@ namespace Diagnostics.Ui
             // from slot 3 and then zeroes its value.
             if (TraceLogger.IsReady)
             {
-                AppSettings.SetSlotValue(3, AppSettings.Mode());
-                AppSettings.SetSlotName(3, AppSettings.RawCode());
-                AppSettings.SetSlotSpeed(3, AppSettings.PortSpeed());
+                AppSettings.SetChannelNumber(3, AppSettings.PortIndex());
+                AppSettings.SetChannelLabel(3, AppSettings.PortName());
+                AppSettings.SetChannelBaudRate(3, AppSettings.BaudRate());
             } // if (TraceLogger.IsReady)
             // The prompt is assigned before the connect thread starts, so the re-entry guard above
             // already blocks a second start. ShowDialog blocks this handler while ConnectAdapter
@@ -166,7 +166,7 @@ namespace Diagnostics.Ui
             {
                 bool id;
 
-                AppSettings.AppendHistoryEntry(((int) this.ParameterGrid.SelectedRows[0].Cells[this.ParameterIdColumn.Name].Value));
+                AppSettings.AppendRecentValue(((int) this.ParameterGrid.SelectedRows[0].Cells[this.ParameterIdColumn.Name].Value));
                 // If either text matches, the handler throws before any tab setup. The buttons
                 // stay as they were set above and the session remains assigned.
                 if (
@@ -662,11 +662,11 @@ namespace Diagnostics.Ui
             // 3 are never restored.
             if (TraceLogger.IsReady)
             {
-                AppSettings.Mode(AppSettings.GetSlotValue(3));
-                AppSettings.RawCode(AppSettings.GetSlotName(3));
-                AppSettings.PortSpeed(AppSettings.GetSlotSpeed(3));
+                AppSettings.SetPortIndex(AppSettings.GetChannelNumber(3));
+                AppSettings.SetPortName(AppSettings.GetChannelLabel(3));
+                AppSettings.SetBaudRate(AppSettings.GetChannelBaudRate(3));
                 this.UpdateStatusLabel();
-                AppSettings.SetSlotValue(3, 0);
+                AppSettings.SetChannelNumber(3, 0);
             } // if (TraceLogger.IsReady)
 
             TraceLogger.IsReady = false;

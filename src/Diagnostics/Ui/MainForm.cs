@@ -622,24 +622,24 @@ namespace Diagnostics.Ui
         {
             // These snapshots are taken before the dialog opens, because the dialog changes
             // AppSettings in place.
-            string previousText = Preferences.AppSettings.PrimaryText();
-            string previousTitleFont = EcuDiagnostics.Support.EcuScanUtilities.DescribeFont(Preferences.AppSettings.TitleFont());
+            string previousText = Preferences.AppSettings.FirstLabel();
+            string previousTitleFont = EcuDiagnostics.Support.EcuScanUtilities.DescribeFont(Preferences.AppSettings.HeaderFont());
             // Both font descriptions are joined into one string so a single comparison detects a
             // change in either font.
-            string previousFonts = previousTitleFont + EcuDiagnostics.Support.EcuScanUtilities.DescribeFont(Preferences.AppSettings.SubtitleFont());
+            string previousFonts = previousTitleFont + EcuDiagnostics.Support.EcuScanUtilities.DescribeFont(Preferences.AppSettings.SubHeaderFont());
             PortSettings.PortSettingsForm portSettingsForm = new PortSettings.PortSettingsForm();
             if (portSettingsForm.ShowDialog() == DialogResult.OK)
             {
-                string currentTitleFont = EcuDiagnostics.Support.EcuScanUtilities.DescribeFont(Preferences.AppSettings.TitleFont());
-                string currentFonts = currentTitleFont + EcuDiagnostics.Support.EcuScanUtilities.DescribeFont(Preferences.AppSettings.SubtitleFont());
-                if (previousText != Preferences.AppSettings.PrimaryText() || previousFonts != currentFonts)
+                string currentTitleFont = EcuDiagnostics.Support.EcuScanUtilities.DescribeFont(Preferences.AppSettings.HeaderFont());
+                string currentFonts = currentTitleFont + EcuDiagnostics.Support.EcuScanUtilities.DescribeFont(Preferences.AppSettings.SubHeaderFont());
+                if (previousText != Preferences.AppSettings.FirstLabel() || previousFonts != currentFonts)
                 {
                     ApplyLocalization();
                 }
             }
             // The search interval is reset even when the dialog is cancelled. Level 0 gives 180
             // ms, level 1 gives 500 ms, and any other level gives 800 ms.
-            SearchTimer.Interval = ((Preferences.AppSettings.Level() == 0) ? 180 : ((Preferences.AppSettings.Level() == 1) ? 500 : 800));
+            SearchTimer.Interval = ((Preferences.AppSettings.ZoomLevel() == 0) ? 180 : ((Preferences.AppSettings.ZoomLevel() == 1) ? 500 : 800));
         }
 
         /// <summary>

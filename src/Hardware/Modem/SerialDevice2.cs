@@ -90,7 +90,7 @@ namespace Hardware.Modem
                     }
                     try
                     {
-                        Port = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One);
+                        Port = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One);
                         Port.WriteBufferSize = 2;
                         // Reading is synchronous through ReadByte, so this high threshold keeps
                         // the DataReceived event from firing per byte.

@@ -77,7 +77,7 @@ namespace Modem.Protocol
                         if (entry.bkf != unitId) { continue; }
                         if (entry.bkl != ase && AppSettings.IsSpecialModeB()) { continue; }
                         if (entry.bkf != unitId) { continue; }
-                        if (entry.bkl != ase && AppSettings.Mode() != 15) { continue; }
+                        if (entry.bkl != ase && AppSettings.PortIndex() != 15) { continue; }
                         // bkh must have at least 6 characters. Otherwise Substring throws and the
                         // outer catch ends the whole session.
                         rf(FeatureFlags.GetString2(600) + entry.bkh.Substring(3, 3));

@@ -34,11 +34,11 @@ namespace Serial.Monitor
             // neither qualifies, the defaults above stay.
             for (int num = 0; num < 2; num++)
             {
-                if (AppSettings.GetSlotValue(num) > 1)
+                if (AppSettings.GetChannelNumber(num) > 1)
                 {
-                    portName = AppSettings.GetSlotName(num);
-                    baudRate = AppSettings.GetSlotSpeed(num);
-                    interfaceType = AppSettings.GetSlotValue(num);
+                    portName = AppSettings.GetChannelLabel(num);
+                    baudRate = AppSettings.GetChannelBaudRate(num);
+                    interfaceType = AppSettings.GetChannelNumber(num);
                     break;
                 }
             }

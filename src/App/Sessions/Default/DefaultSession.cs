@@ -49,7 +49,7 @@ namespace App.Sessions.Default
                 {
                     // 8 data bits, no parity, one stop bit, no handshake. The read timeout set
                     // after opening is 5000 ms in extended mode and 3000 ms otherwise.
-                    ObdPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One)
+                    ObdPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One)
                     {
                         WriteBufferSize = 2,
                         WriteTimeout = 5000,
@@ -83,7 +83,7 @@ namespace App.Sessions.Default
                 // In mode 4 the adapter's reply is read one byte at a time, capped at 20
                 // characters. The port switches to 250000 baud only after that reply has been read
                 // at the old rate, and then drains the line that arrives at the new rate.
-                if (AppSettings.Mode() == 4)
+                if (AppSettings.PortIndex() == 4)
                 {
                     ObdPort.ReadTimeout = 100;
                     Transmit(FeatureFlags.GetString2(1020));

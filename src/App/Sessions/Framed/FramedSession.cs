@@ -64,7 +64,7 @@ namespace App.Sessions.Framed
                 }
                 else
                 {
-                    ObdPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One)
+                    ObdPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One)
                     {
                         WriteBufferSize = 2,
                         WriteTimeout = 5000,
@@ -88,7 +88,7 @@ namespace App.Sessions.Framed
 
                 // In mode 4 the reply is read byte by byte, capped at 20 characters. The port
                 // moves to 250000 baud only after the old-rate reply has been read.
-                if (AppSettings.Mode() == 4)
+                if (AppSettings.PortIndex() == 4)
                 {
                     ObdPort.ReadTimeout = 100;
                     Transmit(FeatureFlags.GetString2(1020));
@@ -335,7 +335,7 @@ namespace App.Sessions.Framed
                 }
                 else
                 {
-                    if (AppSettings.Mode() == 4)
+                    if (AppSettings.PortIndex() == 4)
                     {
                         SendToObdAdapter(ExtendedDiagnosticModeIoControlRead);
                     }
@@ -424,7 +424,7 @@ namespace App.Sessions.Framed
                     respbl.Add(respl[i]);
                 }
 
-                if (AppSettings.Mode() == 4)
+                if (AppSettings.PortIndex() == 4)
                 {
                     SendToObdAdapter(ShortTimeoutCommand);
                 }
@@ -434,7 +434,7 @@ namespace App.Sessions.Framed
 
                 resp = ReceiveAdapterResponse();
 
-                if (AppSettings.Mode() == 4)
+                if (AppSettings.PortIndex() == 4)
                 {
                     SendToObdAdapter(TimeoutCommand);
                 }

@@ -49,7 +49,7 @@ namespace App.Sessions.Variant
                 {
                     // 8 data bits, no parity, one stop bit, no handshake. The read timeout is 5000
                     // ms in extended mode and 3000 ms otherwise until setup finishes.
-                    ObdPort = new SerialPort(AppSettings.RawCode(), AppSettings.PortSpeed(), Parity.None, 8, StopBits.One)
+                    ObdPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One)
                     {
                         WriteBufferSize = 2,
                         WriteTimeout = 5000,
@@ -82,7 +82,7 @@ namespace App.Sessions.Variant
 
                 // In mode 4 the reply is read byte by byte, capped at 20 characters. The port
                 // moves to 250000 baud only after the old-rate reply has been read.
-                if (AppSettings.Mode() == 4)
+                if (AppSettings.PortIndex() == 4)
                 {
                     ObdPort.ReadTimeout = 100;
                     Transmit(FeatureFlags.GetString2(1020));

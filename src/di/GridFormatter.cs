@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using dj;
+
+namespace di
+{
+    public static class GridFormatter
+    {
+        /// <summary>
+        /// Orders by value, ascending; equal values keep their order.
+        /// </summary>
+        public static void Sort(List<IndexedValue> values)
+        {
+            List<IndexedValue> sorted = new List<IndexedValue>(values);
+            sorted.Sort((a, b) => a.Value != b.Value ? a.Value.CompareTo(b.Value) : a.Index.CompareTo(b.Index));
+            values.Clear();
+            values.AddRange(sorted);
+        }
+    }
+}
