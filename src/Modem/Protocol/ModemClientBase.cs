@@ -79,7 +79,7 @@ namespace Modem.Protocol
                         if (entry.Protocol != unitId) { continue; }
                         if (entry.Interface != ase && AppSettings.IsSpecialModeB()) { continue; }
                         if (entry.Protocol != unitId) { continue; }
-                        if (entry.Interface != ase && AppSettings.Mode() != 15) { continue; }
+                        if (entry.Interface != ase && AppSettings.PortIndex() != 15) { continue; }
                         // Bus must have at least 6 characters. Otherwise Substring throws and the
                         // outer catch ends the whole session.
                         rf(FeatureFlags.GetString2(600) + entry.Bus.Substring(3, 3));
