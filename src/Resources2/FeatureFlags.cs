@@ -1,10 +1,12 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace Resources2
 {
     /// <summary>
-    /// The program's hidden strings and switches. GetString2 gives the marker "#" + id for every id:
-    /// the texts themselves are not part of this source.
+    /// The program's hidden strings and switches. GetString2 gives the marker "#" + id for every id
+    /// outside DataLoader's three record loops: the texts themselves are not part of this source.
     /// </summary>
     public static class FeatureFlags
     {
@@ -18,8 +20,27 @@ namespace Resources2
             2304, 2388, 2400, 2404, 2452, 2468, 2472, 2532, 2536, 2540, 2544, 2600
         };
 
+        // The sample vehicle database beside the program: one id<TAB>record line per filled id of
+        // DataLoader's record loops. An id of those loops that the file does not hold is empty.
+        private static Dictionary<int, string> records;
+
         public static string GetString2(int id)
         {
+            if ((id >= 18780 && id <= 20856) || (id >= 20864 && id <= 49712) || (id >= 49720 && id <= 60996))
+            {
+                if (records == null)
+                {
+                    Dictionary<int, string> loaded = new Dictionary<int, string>();
+                    foreach (string line in File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample-db.tsv")))
+                    {
+                        string[] parts = line.Split('\t');
+                        loaded[int.Parse(parts[0])] = parts[1];
+                    }
+                    records = loaded;
+                }
+                string value;
+                return records.TryGetValue(id, out value) ? value : "";
+            }
             return "#" + id;
         }
 

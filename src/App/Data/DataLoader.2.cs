@@ -27,7 +27,7 @@ namespace App.Data
         private void ImportLine(string e)
         {
             // Decoded first, so the split runs on the decoded text.
-            AddParsedRow(DecodeText(e), 0);
+            AddParsedRow(DecodeText(e), 1);
         }
     }
 }

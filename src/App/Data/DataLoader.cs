@@ -95,15 +95,15 @@ namespace App.Data
         private void AddScriptRow(string line, int skipCount)
         {
             if (Resources2.FeatureFlags.IsEnabled(1744)) return;
-            // Split always returns at least one element, so with skipCount 0 nothing is skipped. A
-            // line with fewer than four fields throws at fields[3].
+            // Split always returns at least one element, so callers pass 1 to skip an empty entry. A
+            // line with two or three fields throws at fields[3].
             string[] fields = line.Split(separators); if (skipCount == fields.Length) return;
             ScriptEntries.Rows.Add(new object[] { EcuDiagnostics.Support.EcuScanUtilities.ToIntOrZero(fields[0]), EcuDiagnostics.Support.EcuScanUtilities.ToIntOrZero(fields[1]), EcuDiagnostics.Support.EcuScanUtilities.ToStringOrEmpty(fields[2].Replace(Resources2.FeatureFlags.GetString2(18760), Resources2.FeatureFlags.GetString2(18764)).Replace(Resources2.FeatureFlags.GetString2(18768), Resources2.FeatureFlags.GetString2(18772))), EcuDiagnostics.Support.EcuScanUtilities.ToStringOrEmpty(fields[3]) });
         }
         /// <summary>
         /// Decoding happens before splitting, so the '|' separator is matched in the decoded text.
         /// </summary>
-        private void AddScriptLine(string encoded) { AddScriptRow(DecodeText(encoded), 0); }
+        private void AddScriptLine(string encoded) { AddScriptRow(DecodeText(encoded), 1); }
         private void LoadScriptEntries()
         {
             if (Resources2.FeatureFlags.IsEnabled(1748)) return;
@@ -131,6 +131,18 @@ namespace App.Data
         /// <summary>
         /// Unlike script lines, record lines are split as given, without decoding.
         /// </summary>
-        private void AddRecordLine(string line) { AddRecordRow(line, 0); }
+        private void AddRecordLine(string line) { AddRecordRow(line, 1); }
+        private void LoadLinkMappings()
+        {
+            if (Resources2.FeatureFlags.IsEnabled(1756)) return;
+            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(20860), 0);
+            RecordDetails.BeginLoadData();
+            // Resource ids step by 4, so this reads (49712 - 20864) / 4 + 1 = 7213 entries.
+            for (int recordId = 20864; recordId <= 49712; recordId += 4)
+            {
+                AddRecordLine(Resources2.FeatureFlags.GetString2(recordId));
+            }
+            RecordDetails.EndLoadData();
+        }
     }
 }
