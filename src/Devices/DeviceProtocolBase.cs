@@ -5,7 +5,7 @@ using System.IO.Ports;
 using System.Drawing;
 using System.Threading;
 using CommandEntry = Sessions2.CommandEntry;
-using CountdownPrompt = Prompts.CountdownPrompt;
+using ConnectionState = af.ConnectionState;
 using AppSettings = Preferences.AppSettings;
 using FeatureFlags = Resources2.FeatureFlags;
 using TraceLogger = App.Diagnostics2.TraceLogger;
@@ -21,66 +21,66 @@ namespace Devices
     /// </summary>
     public abstract class DeviceProtocolBase
     {
-        protected abstract void ExecuteCommand(CommandEntry command);
+        protected abstract void ProcessItem(CommandEntry command);
 
         protected byte Address;
-        protected bool Connected;
-        protected bool Stopped;
-        protected bool Ready;
-        protected int Timeout = 0;
-        public string ModuleID { get { return ModuleIdentifier; } set { ModuleIdentifier = value; } }
-        protected string ModuleIdentifier;
-        protected List<CommandEntry> PendingCommands;
+        protected bool IsConnected;
+        protected bool StopRequested;
+        protected bool IsBusy;
+        protected int LastActivity = 0;
+        public string ModuleID { get; set; }
+        protected List<CommandEntry> Parameters;
         protected List<CommandEntry> ReplyCommands;
-        protected bool Paused;
-        protected int RetryLimit = 0;
+        protected bool HasNewData;
+        protected int ErrorCount = 0;
         protected int Delay = 0;
-        protected int Level;
+        protected int LatencyPadding;
         protected List<string> Names = null;
-        protected string Header = "";
-        protected string Prefix = "";
-        protected string Suffix = "";
+        protected string EcuIdentifier = "";
+        protected string LastError = "";
+        protected string LastErrorResponse = "";
         protected bool Echo = false;
-        protected string Terminator = "";
+        protected string FaultSummary = "";
         protected Random Random = new Random();
         protected SerialPort Port = null;
         protected byte[] Buffer;
         protected decimal[] Scales;
         protected CommandEntry CurrentCommand;
         protected int CommandIndex;
+        protected ConnectionState State;
 
         public abstract string ParseResponse(byte[] data, string format, int offset, int length, string[] options, string unit);
 
-        public abstract void SendCommand(CountdownPrompt prompt, bool force);
+        public abstract void RunSession();
 
-        public abstract void ApplyConnection(bool connect, bool force);
+        public abstract void Disconnect(bool error, bool cancelled);
 
-        public abstract List<Reading> ReadValues();
+        public abstract List<Reading> ReadRecords();
 
-        public void SetConnection(bool connect)
+        public void Disconnect(bool error)
         {
-            this.ApplyConnection(connect, false);
+            this.Disconnect(error, false);
         }
 
         /// <summary>
         /// Each call starts a new thread that is not a background thread, so the process stays
-        /// alive until ExecuteCommand returns. Nothing orders two threads started one after the
+        /// alive until ProcessItem returns. Nothing orders two threads started one after the
         /// other.
         /// </summary>
         public void StartCommandThread(CommandEntry command)
         {
-            Thread thread = new Thread(delegate () { ExecuteCommand(command); });
+            Thread thread = new Thread(delegate () { ProcessItem(command); });
             thread.Start();
         }
 
-        public void RequestRefresh()
+        public void ReadParameters()
         {
-            this.SendCommand(null, true);
+            this.RunSession();
         }
 
         public abstract void Reset();
 
-        public abstract string BuildRequest(byte[] data, string format, int offset, int length, string[] options, string unit);
+        public abstract string ExtractField(byte[] data, string format, int offset, int length, string[] options, string unit);
 
         public void QueueCommand(CommandEntry command)
         {
@@ -89,20 +89,20 @@ namespace Devices
 
         /// <summary>
         /// Only one pending command is held here, and a new call overwrites it. The fields must be
-        /// set before SendCommand, because SendCommand gets no command argument and has to read
+        /// set before RunSession, because RunSession gets no command argument and has to read
         /// them.
         /// </summary>
         public void QueueCommandAt(CommandEntry command, int index)
         {
             this.CurrentCommand = command;
             this.CommandIndex = index;
-            this.SendCommand(null, true);
+            this.RunSession();
         }
         /// <summary>
-        /// After notifying listeners, a palette colour 19 with zero blue sets Stopped.
-        /// IsOperational then reports false and RaiseMessage drops every later message.
+        /// After notifying listeners, a palette colour 19 with zero blue sets StopRequested.
+        /// IsOperational then reports false and ReportResult drops every later message.
         /// </summary>
-        protected void RaiseRefreshed()
+        protected void OnConnected()
         {
             if (this.Refreshed != null)
             {
@@ -113,19 +113,19 @@ namespace Devices
             {
                 if (AppSettings.GetColor(19).B == 0)
                 {
-                    this.Stopped = true;
+                    this.StopRequested = true;
                 }
             }
         }
 
-        protected void RaiseStatusChanged(bool connected)
+        protected void OnDisconnected(bool connected)
         {
             if (this.StatusChanged != null)
             {
                 this.StatusChanged(this, new FlagEvents.FlagEventArgs(connected));
             }
 
-            // Setting colour 19 to black gives it zero blue, which the next RaiseRefreshed reads
+            // Setting colour 19 to black gives it zero blue, which the next OnConnected reads
             // and acts on.
             if (!TraceLogger.IsReady && TraceLogger.Index > 5)
             {
@@ -133,7 +133,7 @@ namespace Devices
             }
         }
 
-        protected void RaiseError(string message)
+        protected void ReportProgress(string message)
         {
             if (ErrorRaised != null)
             {
@@ -145,7 +145,7 @@ namespace Devices
         /// Messages are raised only while connected and not stopped; at any other time they are
         /// dropped without notice.
         /// </summary>
-        protected void RaiseMessage(bool success, string message, string detail)
+        protected void ReportResult(bool success, string message, string detail)
         {
             if (this.MessageReceived != null && this.IsOperational())
             {
@@ -158,7 +158,7 @@ namespace Devices
         /// whose parsing fails, returns "". The elapsed-time check at the end can also blank a
         /// result that did decode.
         /// </summary>
-        protected string DecodeValue(byte[] data, string format, string[] options, string unit)
+        protected string FormatValue(byte[] data, string format, string[] options, string unit)
         {
             string result = "";
             if (format == FeatureFlags.GetString2(24))
@@ -591,16 +591,16 @@ namespace Devices
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(120), 0);
                 result = "";
-                // The shutdown below runs only once, because Stopped is set on the first pass and
+                // The shutdown below runs only once, because StopRequested is set on the first pass and
                 // later calls return here.
-                if (this.Stopped)
+                if (this.StopRequested)
                 {
                     return result;
                 }
                 TraceLogger.AppendLog(FeatureFlags.GetString2(124), 1);
-                this.Stopped = true;
-                this.Connected = false;
-                // The 850 ms pause comes after Connected is cleared and before the port is closed.
+                this.StopRequested = true;
+                this.IsConnected = false;
+                // The 850 ms pause comes after IsConnected is cleared and before the port is closed.
                 Thread.Sleep(850);
                 if (this.Port != null)
                 {
@@ -622,63 +622,10 @@ namespace Devices
                 // StatusChanged is raised only while Index is below 12.
                 if (TraceLogger.Index < 12)
                 {
-                    this.RaiseStatusChanged(true);
+                    this.OnDisconnected(true);
                 }
             }
             return result;
-        }
-
-        /// <summary>
-        /// The caller must handle null. Null is returned for unknown names, for modes other than 1,
-        /// 2 and 3, and for two names in modes 2 and 3. Feature flag 0 overrides every mode and
-        /// name.
-        /// </summary>
-        public static DeviceProtocolBase CreateProtocol(string protocolName, string options, byte address, List<CommandEntry> commands, List<CommandEntry> replies)
-        {
-            if (FeatureFlags.IsEnabled(0))
-            {
-                return new fs.gf(address, commands, replies);
-            }
-            if (AppSettings.PortIndex() == 1)
-            {
-                if (protocolName == FeatureFlags.GetString2(0))
-                {
-                    return new b.gh(address, commands, replies);
-                }
-                else if (protocolName == FeatureFlags.GetString2(4))
-                {
-                    return new c.gi(address, commands, replies);
-                }
-            }
-            else if (AppSettings.PortIndex() == 2 || AppSettings.PortIndex() == 3)
-            {
-                if (protocolName == FeatureFlags.GetString2(0))
-                {
-                    return new fs.gf(address, commands, replies);
-                }
-                else if (protocolName == FeatureFlags.GetString2(8))
-                {
-                    return null;
-                }
-                else if (protocolName == FeatureFlags.GetString2(4))
-                {
-                    return null;
-                }
-                else if (protocolName == FeatureFlags.GetString2(12))
-                {
-                    // Only these three handlers receive the options string.
-                    return new fp.gc(address, options, commands, replies);
-                }
-                else if (protocolName == FeatureFlags.GetString2(16))
-                {
-                    return new fo.gb(address, options, commands, replies);
-                }
-                else if (protocolName == FeatureFlags.GetString2(20))
-                {
-                    return new fq.gd(address, options, commands, replies);
-                }
-            }
-            return null;
         }
 
         public event ab.ModuleStateHandler StatusChanged;
@@ -690,42 +637,42 @@ namespace Devices
 
         public bool IsPaused()
         {
-            return this.Paused;
+            return this.HasNewData;
         }
 
         public void SetPaused(bool paused)
         {
-            this.Paused = paused;
+            this.HasNewData = paused;
         }
 
         public int GetLevel()
         {
-            return this.Level;
+            return this.LatencyPadding;
         }
 
         public void SetLevel(int level)
         {
-            this.Level = level;
+            this.LatencyPadding = level;
         }
 
-        public string GetHeader()
+        public string GetEcuCode()
         {
-            return this.Header;
+            return this.EcuIdentifier;
         }
 
         public string GetTerminator()
         {
-            return this.Terminator;
+            return this.FaultSummary;
         }
 
-        public string GetPrefix()
+        public string GetStatus()
         {
-            return this.Prefix;
+            return this.LastError;
         }
 
-        public string GetSuffix()
+        public string GetResponse()
         {
-            return this.Suffix;
+            return this.LastErrorResponse;
         }
 
         public bool GetEcho()
@@ -734,17 +681,17 @@ namespace Devices
         }
 
         /// <summary>
-        /// A handler counts as operational only while it is connected and not stopped. Stopped can
-        /// be set by DecodeValue and by RaiseRefreshed.
+        /// A handler counts as operational only while it is connected and not stopped. StopRequested can
+        /// be set by FormatValue and by OnConnected.
         /// </summary>
         public bool IsOperational()
         {
-            return this.Connected && !this.Stopped;
+            return this.IsConnected && !this.StopRequested;
         }
 
         public bool IsReady()
         {
-            return this.Ready;
+            return this.IsBusy;
         }
     }
 }

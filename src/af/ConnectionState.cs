@@ -2,12 +2,13 @@ namespace af
 {
     /// <summary>
     /// What a session does once connected: stay on line for live values, read the fault codes
-    /// once, or clear them and read them again.
+    /// once, clear them and read them again, or only read the identification.
     /// </summary>
     public enum ConnectionState
     {
         Live,
         ReadFaults,
-        ClearFaults
+        ClearFaults,
+        Identify
     }
 }

@@ -280,7 +280,7 @@ namespace App.Prompts
             {
                 return;
             }
-            if (session != null && !session.IsAlive())
+            if (session != null && !session.IsOperational())
             {
                 Close();
             }
@@ -374,7 +374,7 @@ namespace App.Prompts
             commandPending = true;
             if (session != null)
             {
-                session.Execute(command);
+                session.StartCommandThread(command);
             }
         }
 

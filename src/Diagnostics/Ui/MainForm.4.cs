@@ -69,7 +69,7 @@ namespace Diagnostics.Ui
             // The session is ended before any settings are written.
             if (this.activeSession != null)
             {
-                this.activeSession.r4(false, true);
+                this.activeSession.Disconnect(false, true);
             }
             if (!TraceLogger.IsTraceEnabled && !TraceLogger.IsSuspended)
             {

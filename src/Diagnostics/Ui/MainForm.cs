@@ -382,7 +382,7 @@ namespace Diagnostics.Ui
                     e.Handled = true;
                     ExportPdfReport(null, null);
                 }
-                else if (e.KeyCode == Keys.F11 && !e.Alt && !e.Control && mainTabs.SelectedTab != diagTab && activeSession != null && activeSession.IsRunning())
+                else if (e.KeyCode == Keys.F11 && !e.Alt && !e.Control && mainTabs.SelectedTab != diagTab && activeSession != null && activeSession.IsOperational())
                 {
                     e.Handled = true;
                     if (connectButton.Enabled)
@@ -609,7 +609,7 @@ namespace Diagnostics.Ui
             statusMessageLabel.ForeColor = System.Drawing.Color.Red;
             if (activeSession != null)
             {
-                activeSession.Stop(false, true);
+                activeSession.Disconnect(false, true);
             }
             alertLabel.Visible = false;
         }
