@@ -51,6 +51,20 @@ namespace Core
 
         public event ae.ScanEventHandler EntryFound;
 
+        protected SessionBase()
+        {
+        }
+
+        /// <summary>
+        /// The shape the main window creates the cable sessions and the module sessions with.
+        /// </summary>
+        protected SessionBase(byte address, List<CommandEntry> identification, List<CommandEntry> parameters)
+        {
+            this.Address = address;
+            this.ReplyCommands = identification;
+            this.Parameters = parameters;
+        }
+
         /// <summary>
         /// Runs RunSession on its own thread. The thread is not a background thread, as the
         /// command threads of StartCommandThread are not.

@@ -99,6 +99,10 @@ namespace App.Device
 
         private string receiveLogPrefix;
 
+        public DeviceSession(byte address, List<CommandEntry> identification, List<CommandEntry> parameters) : base(address, identification, parameters)
+        {
+        }
+
         public override void RunSession()
         {
             try

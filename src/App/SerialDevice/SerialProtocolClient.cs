@@ -46,6 +46,10 @@ namespace App.SerialDevice
         private string echoMismatchMessage;
         private string logReceivedPrefix;
 
+        public SerialProtocolClient(byte address, List<CommandEntry> identification, List<CommandEntry> parameters) : base(address, identification, parameters)
+        {
+        }
+
         // Métodos
         public override void RunSession()
         {

@@ -26,8 +26,15 @@ namespace App.Sync
 	{
 		private List<CommandEntry> sourceParameters;
 		private List<CommandEntry> readValues;private byte[] blockB;private byte[] blockC;private byte[] detectedMask;private byte[] configuredMask;private byte[] presentMask;private byte[] configuredMaskB;private byte[] presentMaskB;public int AddedCount;public int RemovedCount;public bool BlocksMatch;public bool HasFlaggedEntry;private byte[] checksumBits;
+		public ModuleSyncSession(string protocol, byte address, string header, List<CommandEntry> identification, List<CommandEntry> parameters, string initSequence) : base(address, identification, parameters)
+		{
+			this.ProtocolID = protocol;
+			this.HeaderId = header;
+			this.InitSequence = initSequence;
+			this.readValues = identification;
+		}
 		/// <summary>
-		/// Only redraws the view; full is ignored.
+		/// Only redraws the view; error is ignored.
 		/// </summary>
 		public override void Disconnect(bool error, bool cancelled)
 		{

@@ -34,6 +34,10 @@ namespace Devices.Serial
         string echoMismatchMessage;
         string receivedByteLogPrefix;
 
+        public SerialRelayBoard(byte address, List<Sessions2.CommandEntry> identification, List<Sessions2.CommandEntry> parameters) : base(address, identification, parameters)
+        {
+        }
+
         /// <summary>
         /// Connection sequence. Every failure leaves as an exception caught at the bottom, which
         /// sets LastError and the Disconnect flags.
