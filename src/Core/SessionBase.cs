@@ -12,17 +12,6 @@ using AppSettings = Preferences.AppSettings;
 using FeatureFlags = Resources2.FeatureFlags;
 using TraceLogger = App.Diagnostics2.TraceLogger;
 
-// DRAFT for src/Core/SessionBase.cs (issue 5). See /work/tools/plan-i5.md. It assumes that
-// renames-i5.sh has run and that DeviceProtocolBase has had the hand edits of plan section 1:
-// State is in DPB, and so are RunSession/Disconnect/ReadRecords/Reset/ProcessItem/
-// ParseResponse/ExtractField, OnConnected/OnDisconnected/ReportResult/ReportProgress,
-// FormatValue, StartCommandThread, QueueCommand(At), ReadParameters, IsPaused/SetPaused,
-// GetEcuCode/GetStatus/GetResponse, IsOperational, ModuleID, and the fields Address,
-// IsConnected, StopRequested, IsBusy, LastActivity, Parameters, ReplyCommands, HasNewData,
-// ErrorCount, LatencyPadding, EcuIdentifier, LastError, LastErrorResponse, FaultSummary,
-// Random and Port. Lines marked "UNSURE" are decisions the plan leaves open; remove the word
-// once they are decided.
-
 namespace Core
 {
     /// <summary>
@@ -210,8 +199,8 @@ namespace Core
             }
             else if (AppSettings.IsRawCode())
             {
-                // UNSURE: the write goes through the GATT characteristic of BleService; how it
-                // is reached depends on the Bluetooth LE replacement of issue 6.
+                // The write belongs to BleService's GATT characteristic, which nothing opens yet
+                // (the Bluetooth LE issue); until then only the reply buffer is reset.
                 this.ReceiveBuffer.Clear();
             }
             else
@@ -406,7 +395,8 @@ namespace Core
         /// </summary>
         public void Identify()
         {
-            // UNSURE: needs a fourth ConnectionState value for "identify only" (plan 3.3).
+            // Every state but Live ends after the identification; only ReadFaults and ClearFaults
+            // touch the faults.
             this.State = ConnectionState.Identify;
             this.RunSession();
         }
@@ -430,22 +420,61 @@ namespace Core
         /// <summary>
         /// The caller must handle null: it means no session class handles this protocol, init
         /// variant and adapter mode. Protocol and init variant are compared as the markers of
-        /// their ids:
-        /// 66156 (K-line ECU scan; header 20/16/2308) -> ModemResetSequence;
-        /// 66180 (CAN ECU scan; header 2424/2432) -> null, no concrete ModemClientBase exists;
-        /// 20 with init 3756 -> DefaultSession, or ModemInitializer in special mode B;
-        /// 16 with init 3776 -> FramedSession, or AlternateModemInitializer in special mode B;
-        /// 20 with init 3936 -> ExtendedSession / ModemInitializerVariantC (UNSURE);
-        /// 2308 with init 5072 -> VariantSession / ModemInitializerVariantD (UNSURE);
-        /// 0 with init 3960 or 452 -> the adapter twins of the cable sessions (UNSURE which).
-        /// Protocols the data names by StringTable id reach the same classes (UNSURE).
+        /// their ids. The mapping (first match wins):
+        /// flag 0 -> CompressedSession (DeviceProtocolBase.CreateProtocol's override of all);
+        /// 66156 (ECU scan; header 20/16/2308, ModemResetSequence compares it) -> ModemResetSequence;
+        /// 66180 (ECU scan; header 2424/2432) -> null, no concrete ModemClientBase exists;
+        /// raw cable (PortIndex 1): 0 -> App.Device.DeviceSession, 4 -> SerialProtocolClient
+        /// (UNSURE: or SerialRelayBoard; the main window creates both itself);
+        /// adapter (PortIndex 2 or 3): 0 -> CompressedSession, 8 and 4 -> null (CreateProtocol);
+        /// 20 with init 3756 -> DefaultSession, or ModemInitializer in special mode B (it compares 3756);
+        /// 16 with init 3776 -> AlternateModemInitializer in special mode B (it compares 3776), else
+        /// null: FramedSession is not in the build yet;
+        /// 20 with init 3936 -> ExtendedSession / ModemInitializerVariantC (UNSURE, by elimination);
+        /// 2308 with init 5072 -> VariantSession / ModemInitializerVariantD (UNSURE, by elimination);
+        /// anything else (CreateProtocol's 12 included) -> null.
         /// </summary>
         public static SessionBase Create(string protocol, string header, byte address, List<CommandEntry> identification, List<CommandEntry> parameters, string initSequence, List<CommandEntry> actuators)
         {
             SessionBase session = null;
-            if (protocol == FeatureFlags.GetString2(66156))
+            if (FeatureFlags.IsEnabled(0))
+            {
+                session = new App.Sessions.Full.CompressedSession();
+            }
+            else if (protocol == FeatureFlags.GetString2(66156))
             {
                 session = new App.Modem.Profile6.ModemResetSequence();
+            }
+            else if (AppSettings.PortIndex() == 1)
+            {
+                if (protocol == FeatureFlags.GetString2(0))
+                {
+                    session = new App.Device.DeviceSession(address, identification, parameters);
+                }
+                else if (protocol == FeatureFlags.GetString2(4))
+                {
+                    session = new App.SerialDevice.SerialProtocolClient(address, identification, parameters);
+                }
+            }
+            else if ((AppSettings.PortIndex() == 2 || AppSettings.PortIndex() == 3) && protocol == FeatureFlags.GetString2(0))
+            {
+                session = new App.Sessions.Full.CompressedSession();
+            }
+            else if (protocol == FeatureFlags.GetString2(20) && initSequence == FeatureFlags.GetString2(3756))
+            {
+                session = AppSettings.IsSpecialModeB() ? (SessionBase)new App.Modem.Profile1.ModemInitializer() : new App.Sessions.Default.DefaultSession();
+            }
+            else if (protocol == FeatureFlags.GetString2(16) && initSequence == FeatureFlags.GetString2(3776))
+            {
+                session = AppSettings.IsSpecialModeB() ? new App.Modem.Profile2.AlternateModemInitializer() : null;
+            }
+            else if (protocol == FeatureFlags.GetString2(20) && initSequence == FeatureFlags.GetString2(3936))
+            {
+                session = AppSettings.IsSpecialModeB() ? (SessionBase)new App.Modem.Profile4.ModemInitializerVariantC() : new App.Sessions.Extended.ExtendedSession();
+            }
+            else if (protocol == FeatureFlags.GetString2(2308) && initSequence == FeatureFlags.GetString2(5072))
+            {
+                session = AppSettings.IsSpecialModeB() ? (SessionBase)new App.Modem.Profile5.ModemInitializerVariantD() : new App.Sessions.Variant.VariantSession();
             }
             if (session == null)
             {
