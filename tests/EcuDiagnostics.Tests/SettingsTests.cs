@@ -4,6 +4,7 @@ using Xunit;
 
 namespace EcuDiagnostics.Tests
 {
+    [Collection("AppSettings")]
     public class SettingsTests
     {
         // What PortSettingsForm sets and saves comes back when the start loads the settings.
