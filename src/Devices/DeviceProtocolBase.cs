@@ -75,6 +75,7 @@ namespace Devices
 
         public void ReadParameters()
         {
+            this.State = ConnectionState.Identify;
             this.RunSession();
         }
 
@@ -96,6 +97,7 @@ namespace Devices
         {
             this.CurrentCommand = command;
             this.CommandIndex = index;
+            this.State = ConnectionState.Identify;
             this.RunSession();
         }
         /// <summary>
