@@ -44,7 +44,9 @@ namespace Devices
         protected Random Random = new Random();
         protected SerialPort Port = null;
         protected byte[] Buffer;
-        protected decimal[] Scales;
+        // decimals is a fixed-point count: the value is divided by 10^decimals and printed with
+        // that many digits, so raw 1234 with 2 decimals shows 12.34.
+        protected decimal[] Scales = { 1m, 10m, 100m, 1000m, 10000m, 100000m, 1000000m };
         protected CommandEntry CurrentCommand;
         protected int CommandIndex;
         protected ConnectionState State;
