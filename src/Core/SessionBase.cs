@@ -421,18 +421,18 @@ namespace Core
         /// The caller must handle null: it means no session class handles this protocol, init
         /// variant and adapter mode. Protocol and init variant are compared as the markers of
         /// their ids. The mapping (first match wins):
-        /// flag 0 -> CompressedSession (DeviceProtocolBase.CreateProtocol's override of all);
+        /// flag 0 -> CompressedSession, ahead of every mode and name;
         /// 66156 (ECU scan; header 20/16/2308, ModemResetSequence compares it) -> ModemResetSequence;
         /// 66180 (ECU scan; header 2424/2432) -> null, no concrete ModemClientBase exists;
         /// raw cable (PortIndex 1): 0 -> App.Device.DeviceSession, 4 -> SerialProtocolClient
         /// (UNSURE: or SerialRelayBoard; the main window creates both itself);
-        /// adapter (PortIndex 2 or 3): 0 -> CompressedSession, 8 and 4 -> null (CreateProtocol);
+        /// adapter (PortIndex 2 or 3): 0 -> CompressedSession, 8 and 4 -> null;
         /// 20 with init 3756 -> DefaultSession, or ModemInitializer in special mode B (it compares 3756);
         /// 16 with init 3776 -> AlternateModemInitializer in special mode B (it compares 3776), else
         /// null: FramedSession is not in the build yet;
         /// 20 with init 3936 -> ExtendedSession / ModemInitializerVariantC (UNSURE, by elimination);
         /// 2308 with init 5072 -> VariantSession / ModemInitializerVariantD (UNSURE, by elimination);
-        /// anything else (CreateProtocol's 12 included) -> null.
+        /// anything else (protocol 12 included) -> null.
         /// </summary>
         public static SessionBase Create(string protocol, string header, byte address, List<CommandEntry> identification, List<CommandEntry> parameters, string initSequence, List<CommandEntry> actuators)
         {
