@@ -15,7 +15,7 @@ namespace Comms
 {
 	/// <summary>
 	/// Base for a diagnostic session over TCP, BLE or serial; subclasses supply OpenConnection.
-	/// ReadLoop and WriteEntry share the link, taking turns through isWriting and isReading.
+	/// ReadLoop and WriteEntry share the link, taking turns through isWriting and IsBusy.
 	/// </summary>
 	public abstract class CommandSession : Core.SessionBase
 	{
@@ -71,8 +71,8 @@ namespace Comms
 		{
 			if (TraceLogger.IsReady)
 			{
-				stopRequested = false;
-				isConnected = true;
+				StopRequested = false;
+				IsConnected = true;
 				// Starts the reader directly instead of going through OpenConnection, as there is
 				// no real link to open.
 				new Thread(ReadLoop)
@@ -97,7 +97,7 @@ namespace Comms
 			{
 				TraceLogger.AppendLog(FeatureFlags.GetString2(1292), 0);
 				TraceLogger.AppendLog(FeatureFlags.GetString2(1380), 0);
-				if ((int)runMode == 0)
+				if ((int)State == 0)
 				{
 					// Waits up to 5 × 100 ms = 500 ms, ending early with message 144 once
 					// TraceLogger.IsDirty is set.
@@ -122,10 +122,10 @@ namespace Comms
 				{
 					throw new Exception(FeatureFlags.GetString2(144));
 				}
-				if ((int)runMode == 0)
+				if ((int)State == 0)
 				{
 					Thread thread = new Thread(WatchdogLoop);
-					stopRequested = false;
+					StopRequested = false;
 					thread.Start();
 					Thread thread2 = new Thread(ReadLoop);
 					thread2.Start();
@@ -133,9 +133,9 @@ namespace Comms
 				// Keyed by the request's hex, so each distinct request is looked up once and
 				// entries sharing it reuse the same bytes.
 				SortedList<string, byte[]> sortedList = new SortedList<string, byte[]>();
-				for (int i = 0; i < pollEntries.Count; i++)
+				for (int i = 0; i < ReplyCommands.Count; i++)
 				{
-					CommandEntry entry = pollEntries[i];
+					CommandEntry entry = ReplyCommands[i];
 					if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
 					{
 						byte[] value = sortedList[EcuScanUtilities.BytesToHex(entry.Frames[0])];
@@ -149,20 +149,20 @@ namespace Comms
 					}
 					if (entry.Id == 10455)
 					{
-						identification = entry.GetValue();
+						EcuIdentifier = entry.GetValue();
 						TraceLogger.AppendLog(FeatureFlags.GetString2(276) + entry.GetValue(), 0);
 					}
 				}
-				if ((int)runMode != 0)
+				if ((int)State != 0)
 				{
-					AbortSession(false);
+					Disconnect(false);
 				}
 				else
 				{
 					if (TraceLogger.IsTraceEnabled && AppSettings.RegistrationCode().ToUpper().StartsWith(FeatureFlags.GetString2(1384)))
 					{
-						statusText = FeatureFlags.GetString2(1316);
-						AbortSession(false);
+						LastError = FeatureFlags.GetString2(1316);
+						Disconnect(false);
 					}
 					else
 					{
@@ -189,7 +189,7 @@ namespace Comms
 								TraceLogger.AppendLog(FeatureFlags.GetString2(1312), 0);
 							}
 						}
-						isConnected = true;
+						IsConnected = true;
 						OnConnected();
 					}
 				}
@@ -200,7 +200,7 @@ namespace Comms
 				// disconnects without the error flag. Neither 268 nor 164 is logged as an error.
 				if (ex.Message == FeatureFlags.GetString2(144))
 				{
-					statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+					LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
 				}
 				if (ex.Message != FeatureFlags.GetString2(268) && ex.Message != FeatureFlags.GetString2(164))
 				{
@@ -216,7 +216,7 @@ namespace Comms
 			if (FeatureFlags.IsEnabled(536))
 			{
 				// A second call after teardown has begun does nothing.
-				if (stopRequested)
+				if (StopRequested)
 				{
 					return;
 				}
@@ -227,10 +227,10 @@ namespace Comms
 				}
 				// Set before the pause so ReadLoop and WatchdogLoop, which poll this flag, can
 				// exit during the 500 ms.
-				stopRequested = true;
-				isConnected = false;
+				StopRequested = true;
+				IsConnected = false;
 				Thread.Sleep(500);
-				if (tcpClient != null && tcpClient.Connected)
+				if (TcpSocket != null && TcpSocket.Connected)
 				{
 					try
 					{
@@ -243,18 +243,18 @@ namespace Comms
 					}
 					try
 					{
-						tcpClient.Close();
+						TcpSocket.Close();
 						// If Close throws, the reference is kept and the error is only logged.
-						tcpClient = null;
+						TcpSocket = null;
 					}
 					catch (Exception ex)
 					{
 						TraceLogger.AppendLog(FeatureFlags.GetString2(1392) + ex.Message, 1);
 					}
 				}
-				if (bleDevice != null)
+				if (BleDevice != null)
 				{
-					if (bleService != null)
+					if (BleService != null)
 					{
 						try
 						{
@@ -266,9 +266,9 @@ namespace Comms
 						try
 						{
 							// Disposed in order: session, then service, then device.
-							bleService.Session.Dispose();
-							bleService.Dispose();
-							bleService = null;
+							BleService.Session.Dispose();
+							BleService.Dispose();
+							BleService = null;
 							TraceLogger.AppendLog(FeatureFlags.GetString2(1396), 0);
 						}
 						catch (Exception ex2)
@@ -278,8 +278,8 @@ namespace Comms
 					}
 					try
 					{
-						bleDevice.Dispose();
-						bleDevice = null;
+						BleDevice.Dispose();
+						BleDevice = null;
 						TraceLogger.AppendLog(FeatureFlags.GetString2(1404), 0);
 					}
 					catch (Exception ex3)
@@ -287,14 +287,14 @@ namespace Comms
 						TraceLogger.AppendLog(FeatureFlags.GetString2(1408) + ex3.Message, 1);
 					}
 				}
-				if (serialPort != null && serialPort.IsOpen)
+				if (Port != null && Port.IsOpen)
 				{
 					try
 					{
 						// Short timeouts keep the closing commands from blocking teardown on an
 						// adapter that does not answer.
-						serialPort.ReadTimeout = 100;
-						serialPort.WriteTimeout = 200;
+						Port.ReadTimeout = 100;
+						Port.WriteTimeout = 200;
 						if (AppSettings.PortIndex() == 4)
 						{
 							SendCommand(FeatureFlags.GetString2(1412));
@@ -315,9 +315,9 @@ namespace Comms
 					}
 					try
 					{
-						serialPort.Close();
+						Port.Close();
 						TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
-						serialPort = null;
+						Port = null;
 					}
 					catch (Exception ex4)
 					{
@@ -330,12 +330,12 @@ namespace Comms
 			}
 		}
 
-		public override List<Reading> GetPollRequests()
+		public override List<Reading> ReadRecords()
 		{
 			return new List<Reading>();
 		}
 
-		public override void ResetState()
+		public override void Reset()
 		{
 		}
 
@@ -343,7 +343,7 @@ namespace Comms
 		{
 		}
 
-		protected override void HandleResponse(CommandEntry entry)
+		protected override void ProcessItem(CommandEntry entry)
 		{
 			if (!FeatureFlags.IsEnabled(540))
 			{
@@ -417,14 +417,14 @@ namespace Comms
 					entry.Frames[2][j] = value;
 				}
 			}
-			// ReadLoop sees this flag, stops reading and clears isReading. The wait is about 1000
+			// ReadLoop sees this flag, stops reading and clears IsBusy. The wait is about 1000
 			// × 1 ms before giving up.
 			isWriting = true;
-			for (int i = 1000; isReading && i > 0; i--)
+			for (int i = 1000; IsBusy && i > 0; i--)
 			{
 				Thread.Sleep(1);
 			}
-			if (isReading)
+			if (IsBusy)
 			{
 				isWriting = false;
 				string text2 = "";
@@ -437,8 +437,8 @@ namespace Comms
 				WriteLine("");
 				try
 				{
-					ReadEcho();
-					ReadEcho();
+					ReceiveAdapterResponse();
+					ReceiveAdapterResponse();
 				}
 				catch (Exception)
 				{
@@ -482,8 +482,8 @@ namespace Comms
 				WriteLine("");
 				try
 				{
-					ReadEcho();
-					ReadEcho();
+					ReceiveAdapterResponse();
+					ReceiveAdapterResponse();
 				}
 				catch (Exception)
 				{
@@ -528,7 +528,7 @@ namespace Comms
 			}
 		}
 
-		public override string ReadFromPayload(byte[] request, string format, int start, int length, string[] factors, string unit)
+		public override string ParseResponse(byte[] request, string format, int start, int length, string[] factors, string unit)
 		{
 			byte[] array = FindMatchingEntry(request);
 			if (format == FeatureFlags.GetString2(1104))
@@ -547,7 +547,7 @@ namespace Comms
 				byte[] array = new byte[0];
 				// The array returned is the stored Frames[0] of the last matching entry.
 				// ParseResponseLine keeps it refreshed. It is empty when none match.
-				foreach (CommandEntry item in adjustEntries)
+				foreach (CommandEntry item in ActuatorCommands)
 				{
 					if (EcuScanUtilities.BytesToHex(item.Frames[0]) == EcuScanUtilities.BytesToHex(request))
 					{
@@ -607,9 +607,9 @@ namespace Comms
 			{
 				return;
 			}
-			foreach (CommandEntry item in liveEntries)
+			foreach (CommandEntry item in Parameters)
 			{
-				if (stopRequested)
+				if (StopRequested)
 				{
 					break;
 				}
@@ -640,16 +640,16 @@ namespace Comms
 						TraceLogger.Threshold = 50;
 					}
 				}
-				hasNewData = true;
+				HasNewData = true;
 				TraceLogger.Mode = 50;
 				if (!TraceLogger.IsEnabled)
 				{
 					TraceLogger.Threshold = TraceLogger.Mode;
 				}
 			}
-			foreach (CommandEntry entry in adjustEntries)
+			foreach (CommandEntry entry in ActuatorCommands)
 			{
-				if (stopRequested)
+				if (StopRequested)
 				{
 					break;
 				}
@@ -678,13 +678,13 @@ namespace Comms
 			TraceLogger.Retries = TraceLogger.ElapsedMillis();
 			int num = 0;
 			string line;
-			while (!stopRequested)
+			while (!StopRequested)
 			{
 				if (!TraceLogger.IsReady)
 				{
 					if (AppSettings.IsTaggedCode())
 					{
-						if (tcpClient == null)
+						if (TcpSocket == null)
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
 							return;
@@ -692,13 +692,13 @@ namespace Comms
 					}
 					else if (AppSettings.IsRawCode())
 					{
-						if (bleDevice == null || bleService == null)
+						if (BleDevice == null || BleService == null)
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
 							return;
 						}
 					}
-					else if (serialPort == null || !serialPort.IsOpen)
+					else if (Port == null || !Port.IsOpen)
 					{
 						TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
 						return;
@@ -706,7 +706,7 @@ namespace Comms
 				}
 				if (!isWriting)
 				{
-					isReading = true;
+					IsBusy = true;
 					if (TraceLogger.IsReady)
 					{
 						Thread.Sleep(2);
@@ -731,35 +731,35 @@ namespace Comms
 						{
 							// Consecutive failures count from the last line that is over 1
 							// character and lacks marker 1432. The 11th failure aborts.
-							readErrorCount = 0;
+							ErrorCount = 0;
 						}
 					}
 					catch (Exception)
 					{
-						readErrorCount++;
-						if (readErrorCount > 10)
+						ErrorCount++;
+						if (ErrorCount > 10)
 						{
-							AbortSession(false);
+							Disconnect(false);
 						}
 					}
 					line = line.Trim(lineTrimChars);
 					if (line.StartsWith(FeatureFlags.GetString2(496)))
 					{
-						if (stopRequested)
+						if (StopRequested)
 						{
 							break;
 						}
 						WriteLine("");
 						try
 						{
-							ReadEcho();
-							ReadEcho();
+							ReceiveAdapterResponse();
+							ReceiveAdapterResponse();
 						}
 						catch (Exception)
 						{
 						}
 						// Checked again so nothing is written once Disconnect has started.
-						if (stopRequested)
+						if (StopRequested)
 						{
 							break;
 						}
@@ -786,7 +786,7 @@ namespace Comms
 				else
 				{
 					// Tells WriteEntry the link is free.
-					isReading = false;
+					IsBusy = false;
 				}
 			}
 			TraceLogger.AppendLog(FeatureFlags.GetString2(524), 1);
@@ -795,9 +795,9 @@ namespace Comms
 		private void WatchdogLoop()
 		{
 			TraceLogger.AppendLog(FeatureFlags.GetString2(528), 1);
-			// Only waits for stopRequested, checking every 200 ms, and logs when the session
+			// Only waits for StopRequested, checking every 200 ms, and logs when the session
 			// starts and ends.
-			while (!stopRequested)
+			while (!StopRequested)
 			{
 				Thread.Sleep(200);
 			}

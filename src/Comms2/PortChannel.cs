@@ -32,7 +32,7 @@ namespace Comms2
         private bool writeInProgress;
 
         /// <summary>
-        /// Opens the real link; called from RunTransfer only outside demo mode, before the read
+        /// Opens the real link; called from RunSession only outside demo mode, before the read
         /// threads start.
         /// </summary>
         abstract protected void RunProtocol();
@@ -41,21 +41,21 @@ namespace Comms2
         {
             if (TraceLogger.IsReady)
             {
-                arx = false;
-                arw = true;
+                StopRequested = false;
+                IsConnected = true;
                 new Thread(ReadLoop)
    {
     Priority = ThreadPriority.Highest
    }.Start();
-                awb();
-                // This throw is the normal exit after a demo start. RunTransfer's catch passes it
+                OnConnected();
+                // This throw is the normal exit after a demo start. RunSession's catch passes it
                 // to Disconnect with cancel false, and Disconnect returns early while
                 // TraceLogger.IsReady is set, so the demo ReadLoop keeps running.
                 throw new Exception(FeatureFlags.GetString2(164));
             }
         }
 
-        override public void RunTransfer()
+        override public void RunSession()
         {
             if (FeatureFlags.IsEnabled(628))
             {
@@ -68,7 +68,7 @@ namespace Comms2
                     TraceLogger.AppendLog(FeatureFlags.GetString2(2196), 0);
                     // Before connecting, pauses 500 ms in 100 ms steps so a cancel
                     // (TraceLogger.IsDirty) can abort early.
-                    if (aub == 0)
+                    if (State == 0)
                     {
                         for (int i = 0; i < 5; i++)
                         {
@@ -93,12 +93,12 @@ namespace Comms2
                     {
                         throw new Exception(FeatureFlags.GetString2(144));
                     }
-                    if (aub == 0)
+                    if (State == 0)
                     {
                         Thread thread = new Thread(IdleLoop);
-                        // arx must be cleared before the threads start, or both loops exit on
+                        // StopRequested must be cleared before the threads start, or both loops exit on
                         // their first check.
-                        arx = false;
+                        StopRequested = false;
                         thread.Start();
                         Thread thread2 = new Thread(ReadLoop);
                         thread2.Start();
@@ -106,35 +106,35 @@ namespace Comms2
                     // Buffers are cached by hex address, so entries sharing an address do one
                     // FindBuffer lookup and decode from the same bytes.
                     SortedList<string, byte[]> sortedList = new SortedList<string, byte[]>();
-                    for (int j = 0; j < asg.Count; j++)
+                    for (int j = 0; j < ReplyCommands.Count; j++)
                     {
-                        CommandEntry entry = asg[j];
+                        CommandEntry entry = ReplyCommands[j];
                         if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
                         {
                             byte[] value = sortedList[EcuScanUtilities.BytesToHex(entry.Frames[0])];
-                            entry.SetValue(DecodeBytes(value, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            entry.SetValue(ExtractField(value, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                         else
                         {
                             byte[] array = FindBuffer(entry.Frames[0]);
-                            entry.SetValue(DecodeBytes(array, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            entry.SetValue(ExtractField(array, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                             sortedList.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), array);
                         }
                         if (entry.Id == 10455)
                         {
-                            asq = entry.GetValue();
+                            EcuIdentifier = entry.GetValue();
                             TraceLogger.AppendLog(FeatureFlags.GetString2(276) + entry.GetValue(), 0);
                         }
                     }
-                    if (aub != 0)
+                    if (State != 0)
                     {
-                        auc(false);
+                        Disconnect(false);
                         return;
                     }
                     if (TraceLogger.IsTraceEnabled && AppSettings.RegistrationCode().ToUpper().StartsWith(FeatureFlags.GetString2(1384)))
                     {
-                        asr = FeatureFlags.GetString2(1316);
-                        auc(false);
+                        LastError = FeatureFlags.GetString2(1316);
+                        Disconnect(false);
                         return;
                     }
                     if (TraceState.IsEnabled && TraceLogger.IsTraceEnabled && TraceState.Score == 0)
@@ -157,8 +157,8 @@ namespace Comms2
                             TraceLogger.AppendLog(FeatureFlags.GetString2(1312), 0);
                         }
                     }
-                    arw = true;
-                    awb();
+                    IsConnected = true;
+                    OnConnected();
                 }
                 catch (Exception ex)
                 {
@@ -167,7 +167,7 @@ namespace Comms2
                     // false; it and the demo exit message are not logged as errors.
                     if (ex.Message == FeatureFlags.GetString2(144))
                     {
-                        asr = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+                        LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
                     }
                     if (ex.Message != FeatureFlags.GetString2(268) && ex.Message != FeatureFlags.GetString2(164))
                     {
@@ -184,7 +184,7 @@ namespace Comms2
             if (FeatureFlags.IsEnabled(632))
             {
                 // Makes a second call a no-op once a teardown has started.
-                if (arx)
+                if (StopRequested)
                 {
                     return;
                 }
@@ -195,49 +195,49 @@ namespace Comms2
                 {
                     return;
                 }
-                // arx is set first so ReadLoop, IdleLoop and ParseResponse stop; the 500 ms pause
+                // StopRequested is set first so ReadLoop, IdleLoop and ParseResponse stop; the 500 ms pause
                 // gives them time to leave before the handles close.
-                arx = true;
-                arw = false;
+                StopRequested = true;
+                IsConnected = false;
                 Thread.Sleep(500);
-                if (ata != null && ata.Connected)
+                if (TcpSocket != null && TcpSocket.Connected)
                 {
                     try
                     {
                         // The closing command is best effort; a failure must not stop the handle
                         // from being closed. A handle is set to null only if closing it succeeded.
-                        rf(FeatureFlags.GetString2(1388));
+                        SendCommand(FeatureFlags.GetString2(1388));
                     }
                     catch (Exception)
                     {
                     }
                     try
                     {
-                        ata.Close();
-                        ata = null;
+                        TcpSocket.Close();
+                        TcpSocket = null;
                     }
                     catch (Exception ex)
                     {
                         TraceLogger.AppendLog(FeatureFlags.GetString2(1392) + ex.Message, 1);
                     }
                 }
-                if (atb != null)
+                if (BleDevice != null)
                 {
-                    if (atc != null)
+                    if (BleService != null)
                     {
                         try
                         {
-                            rf(FeatureFlags.GetString2(1388));
+                            SendCommand(FeatureFlags.GetString2(1388));
                         }
                         catch (Exception)
                         {
                         }
                         try
                         {
-                            // atc's Session is disposed before atc, and atc before atb.
-                            atc.Session.Dispose();
-                            atc.Dispose();
-                            atc = null;
+                            // BleService's Session is disposed before BleService, and BleService before BleDevice.
+                            BleService.Session.Dispose();
+                            BleService.Dispose();
+                            BleService = null;
                             TraceLogger.AppendLog(FeatureFlags.GetString2(1396), 0);
                         }
                         catch (Exception ex2)
@@ -247,8 +247,8 @@ namespace Comms2
                     }
                     try
                     {
-                        atb.Dispose();
-                        atb = null;
+                        BleDevice.Dispose();
+                        BleDevice = null;
                         TraceLogger.AppendLog(FeatureFlags.GetString2(1404), 0);
                     }
                     catch (Exception ex3)
@@ -256,27 +256,27 @@ namespace Comms2
                         TraceLogger.AppendLog(FeatureFlags.GetString2(1408) + ex3.Message, 1);
                     }
                 }
-                if (asz != null && asz.IsOpen)
+                if (Port != null && Port.IsOpen)
                 {
                     try
                     {
                         // Short timeouts keep the closing commands from blocking the disconnect;
                         // modes 4 and 11 use their own closing sequences.
-                        asz.ReadTimeout = 100;
-                        asz.WriteTimeout = 200;
+                        Port.ReadTimeout = 100;
+                        Port.WriteTimeout = 200;
                         if (AppSettings.PortIndex() == 4)
                         {
-                            rf(FeatureFlags.GetString2(1412));
+                            SendCommand(FeatureFlags.GetString2(1412));
                         }
                         else if (AppSettings.PortIndex() == 11)
                         {
-                            rf(FeatureFlags.GetString2(1000));
+                            SendCommand(FeatureFlags.GetString2(1000));
                             Thread.Sleep(50);
-                            rf(FeatureFlags.GetString2(180));
+                            SendCommand(FeatureFlags.GetString2(180));
                         }
                         else
                         {
-                            rf(FeatureFlags.GetString2(1388));
+                            SendCommand(FeatureFlags.GetString2(1388));
                         }
                     }
                     catch (Exception)
@@ -284,9 +284,9 @@ namespace Comms2
                     }
                     try
                     {
-                        asz.Close();
+                        Port.Close();
                         TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
-                        asz = null;
+                        Port = null;
                     }
                     catch (Exception ex4)
                     {
@@ -295,24 +295,24 @@ namespace Comms2
                 }
                 TraceLogger.AppendLog(FeatureFlags.GetString2(136), 1);
                 TraceLogger.AppendLog(FeatureFlags.GetString2(44), 1);
-                awc(cancel);
+                OnDisconnected(cancel);
             }
         }
 
-        override public List<Reading> CreateRequestList()
+        override public List<Reading> ReadRecords()
         {
             return new List<Reading>();
         }
 
-        override public void OnStart()
+        override public void Reset()
         {
         }
 
-        override public void ApplyBatch(List<Reading> dtcs, List<CommandEntry> before)
+        override public void ProcessResults(List<Reading> dtcs, List<CommandEntry> before)
         {
         }
 
-        override protected void ProcessMessage(CommandEntry entry)
+        override protected void ProcessItem(CommandEntry entry)
         {
             if (FeatureFlags.IsEnabled(636))
             {
@@ -330,10 +330,10 @@ namespace Comms2
                     }
                     if (entry.Format.Contains(FeatureFlags.GetString2(376)))
                     {
-                        aul(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
+                        ReportResult(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
                         return;
                     }
-                    aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+                    ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
                     return;
                 }
                 else
@@ -345,7 +345,7 @@ namespace Comms2
                         WriteCoding(entry);
                         return;
                     }
-                    aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), "");
+                    ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), "");
                 }
             }
         }
@@ -360,7 +360,7 @@ namespace Comms2
                 if (array.Length < 6)
                 {
                     string message = "";
-                    aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), message);
+                    ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), message);
                     return;
                 }
                 for (int i = 4; i < entry.Frames[1].Length; i++)
@@ -378,7 +378,7 @@ namespace Comms2
                         b = entry.Frames[1][i];
                     }
                     // Bytes from offset 4 hold positions 1 and up (i - 3), matching the 1-based
-                    // start DecodeBytes takes. Only positions Offset to Offset + Length - 1 are merged:
+                    // start ExtractField takes. Only positions Offset to Offset + Length - 1 are merged:
                     // bits in the Labels[0] mask are cleared, then the Frames[1] bits are ORed in.
                     // Example: b = A5, mask 0F, b2 = 03 gives (A5 & F0) | 03 = A3.
                     if (entry.Offset <= i - 3 && entry.Offset + entry.Length > i - 3)
@@ -400,27 +400,27 @@ namespace Comms2
                 // Must be cleared on every path below, or ReadLoop stops reading for the rest of
                 // the session.
                 writeInProgress = true;
-                // Waits about 1000 one-millisecond sleeps for ReadLoop to clear ary; if it is
+                // Waits about 1000 one-millisecond sleeps for ReadLoop to clear IsBusy; if it is
                 // still set, the write is abandoned as failed.
-                for (int j = 1000; ary && j > 0; j--)
+                for (int j = 1000; IsBusy && j > 0; j--)
                 {
                     Thread.Sleep(1);
                 }
-                if (ary)
+                if (IsBusy)
                 {
                     writeInProgress = false;
                     string message2 = "";
-                    aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), message2);
+                    ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), message2);
                     return;
                 }
                 string text = "";
                 try
                 {
-                    rd("");
+                    WriteLine("");
                     try
                     {
-                        re();
-                        re();
+                        ReceiveAdapterResponse();
+                        ReceiveAdapterResponse();
                     }
                     catch (Exception)
                     {
@@ -431,61 +431,61 @@ namespace Comms2
                     // Substring throw, which the catch turns into a failed write.
                     string request = text2.Substring(0, 8);
                     string request2 = text2.Substring(8);
-                    text = rf(FeatureFlags.GetString2(2200) + request.Substring(0, 2));
-                    text = rf(FeatureFlags.GetString2(1416) + request.Substring(2));
-                    rd(request2);
+                    text = SendCommand(FeatureFlags.GetString2(2200) + request.Substring(0, 2));
+                    text = SendCommand(FeatureFlags.GetString2(1416) + request.Substring(2));
+                    WriteLine(request2);
                     // One read plus up to five more, stopping once a reply ends with the
                     // GetString2(496) marker.
-                    string text3 = auf();
+                    string text3 = ReadLine();
                     if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                     {
-                        text3 = auf();
+                        text3 = ReadLine();
                     }
                     if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                     {
-                        text3 = auf();
+                        text3 = ReadLine();
                     }
                     if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                     {
-                        text3 = auf();
+                        text3 = ReadLine();
                     }
                     if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                     {
-                        text3 = auf();
+                        text3 = ReadLine();
                     }
                     if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                     {
-                        text3 = auf();
+                        text3 = ReadLine();
                     }
                     if (entry.Frames.Length > 2)
                     {
-                        rd(FeatureFlags.GetString2(1420));
-                        text3 = auf();
+                        WriteLine(FeatureFlags.GetString2(1420));
+                        text3 = ReadLine();
                         if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = auf();
+                            text3 = ReadLine();
                         }
                         if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = auf();
+                            text3 = ReadLine();
                         }
                         if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = auf();
+                            text3 = ReadLine();
                         }
                         if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = auf();
+                            text3 = ReadLine();
                         }
                         if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = auf();
+                            text3 = ReadLine();
                         }
-                        rd("");
+                        WriteLine("");
                         try
                         {
-                            re();
-                            re();
+                            ReceiveAdapterResponse();
+                            ReceiveAdapterResponse();
                         }
                         catch (Exception)
                         {
@@ -493,29 +493,29 @@ namespace Comms2
                         string text4 = EcuScanUtilities.BytesToHex(entry.Frames[2]).Replace(FeatureFlags.GetString2(44), "");
                         request = text4.Substring(0, 8);
                         request2 = text4.Substring(8);
-                        text = rf(FeatureFlags.GetString2(2200) + request.Substring(0, 2));
-                        text = rf(FeatureFlags.GetString2(1416) + request.Substring(2));
-                        rd(request2);
-                        text3 = auf();
+                        text = SendCommand(FeatureFlags.GetString2(2200) + request.Substring(0, 2));
+                        text = SendCommand(FeatureFlags.GetString2(1416) + request.Substring(2));
+                        WriteLine(request2);
+                        text3 = ReadLine();
                         if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = auf();
+                            text3 = ReadLine();
                         }
                         if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = auf();
+                            text3 = ReadLine();
                         }
                         if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = auf();
+                            text3 = ReadLine();
                         }
                         if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = auf();
+                            text3 = ReadLine();
                         }
                         if (!text3.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = auf();
+                            text3 = ReadLine();
                         }
                     }
                 }
@@ -524,7 +524,7 @@ namespace Comms2
                     text = "";
                 }
                 // Runs on both the success and the failure path, after the try block.
-                rd(FeatureFlags.GetString2(1420));
+                WriteLine(FeatureFlags.GetString2(1420));
                 writeInProgress = false;
                 // Success is judged only from the reply kept in text; any exception above has
                 // emptied it, so it reports failure.
@@ -532,15 +532,15 @@ namespace Comms2
                 {
                     string uzmanLicence;
                     uzmanLicence = FeatureFlags.GetString2(1424);
-                    aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), uzmanLicence);
+                    ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), uzmanLicence);
                     return;
                 }
                 Thread.Sleep(500);
-                aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+                ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
             }
         }
 
-        override public string ReadValue(byte[] adr, string form, int nextip, int size, string[] dictionary, string delimiter)
+        override public string ParseResponse(byte[] adr, string form, int nextip, int size, string[] dictionary, string delimiter)
         {
             byte[] input = FindBuffer(adr);
             if (form == FeatureFlags.GetString2(1104))
@@ -549,12 +549,12 @@ namespace Comms2
             }
             // Adds 4 to skip the header bytes in front of the reply data that ParseResponse fills.
             // The GetString2(1104) form returns the whole buffer, header included, as hex.
-            return DecodeBytes(input, form, nextip + 4, size, dictionary, delimiter);
+            return ExtractField(input, form, nextip + 4, size, dictionary, delimiter);
         }
 
         /// <summary>
-        /// Returns the stored buffer itself, not a copy; the last match in ash wins. With no match
-        /// the result is empty, which DecodeBytes turns into an empty string for any start of 1 or
+        /// Returns the stored buffer itself, not a copy; the last match in ActuatorCommands wins. With no match
+        /// the result is empty, which ExtractField turns into an empty string for any start of 1 or
         /// more.
         /// </summary>
         protected byte[] FindBuffer(byte[] Adr)
@@ -562,7 +562,7 @@ namespace Comms2
             try
             {
                 byte[] result = new byte[0];
-                foreach (CommandEntry entry in ash)
+                foreach (CommandEntry entry in ActuatorCommands)
                 {
                     if (EcuScanUtilities.BytesToHex(entry.Frames[0]) == EcuScanUtilities.BytesToHex(Adr))
                     {
@@ -583,7 +583,7 @@ namespace Comms2
             return new byte[0];
         }
 
-        override public string DecodeBytes(byte[] bytes, string form, int nextip, int size, string[] dictionary, string delimiter)
+        override public string ExtractField(byte[] bytes, string form, int nextip, int size, string[] dictionary, string delimiter)
         {
             string text;
             byte[] array = null;
@@ -612,7 +612,7 @@ namespace Comms2
             {
                 array[num2] = bytes[num2 + nextip];
             }
-            text = aue(array, form, dictionary, delimiter);
+            text = FormatValue(array, form, dictionary, delimiter);
             return text;
         }
 
@@ -627,16 +627,16 @@ namespace Comms2
                 }
                 // The loop does not stop at the first match, so every entry whose ResponsePrefix prefixes the
                 // message is updated.
-                foreach (CommandEntry entry in asf)
+                foreach (CommandEntry entry in Parameters)
                 {
-                    if (arx)
+                    if (StopRequested)
                     {
                         break;
                     }
                     if (msg.StartsWith(entry.ResponsePrefix))
                     {
                         byte[] buyuk = EcuScanUtilities.HexToBytes(msg.Substring(entry.ResponsePrefix.Length));
-                        string uzmanLicence = DecodeBytes(buyuk, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit);
+                        string uzmanLicence = ExtractField(buyuk, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit);
                         // Entries whose Name starts with the GetString2(1428) text are decoded but
                         // keep their old value.
                         if (!entry.Name.StartsWith(FeatureFlags.GetString2(1428)))
@@ -658,7 +658,7 @@ namespace Comms2
                                 TraceLogger.Threshold = 50;
                             }
                         }
-                        asl = true;
+                        HasNewData = true;
                         TraceLogger.Mode = 50;
                         if (!TraceLogger.IsEnabled)
                         {
@@ -666,9 +666,9 @@ namespace Comms2
                         }
                     }
                 }
-                foreach (CommandEntry entry2 in ash)
+                foreach (CommandEntry entry2 in ActuatorCommands)
                 {
-                    if (arx)
+                    if (StopRequested)
                     {
                         return;
                     }
@@ -678,13 +678,13 @@ namespace Comms2
                     }
                     byte[] array = EcuScanUtilities.HexToBytes(msg.Substring(entry2.ResponsePrefix.Length));
                     // Reply bytes are copied into Frames[0] from offset 4, so FindBuffer and
-                    // ReadValue later see the latest values. Bytes past the buffer end are
+                    // ParseResponse later see the latest values. Bytes past the buffer end are
                     // dropped: an 8-byte buffer keeps only the first 4 reply bytes.
                     for (int num = 0; num < array.Length && num + 4 < entry2.Frames[0].Length; num++)
                     {
                         entry2.Frames[0][num + 4] = array[num];
                     }
-                    entry2.SetValue(DecodeBytes(array, entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
+                    entry2.SetValue(ExtractField(array, entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
                 }
             }
         }
@@ -696,7 +696,7 @@ namespace Comms2
                 TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
                 TraceLogger.Retries = TraceLogger.ElapsedMillis();
                 int num = 0;
-                while (!arx)
+                while (!StopRequested)
                 {
                     // The handle this mode needs must still exist; Disconnect nulls them, so the
                     // loop can also end this way. The check is skipped in demo mode, which has no
@@ -705,7 +705,7 @@ namespace Comms2
                     {
                         if (AppSettings.IsTaggedCode())
                         {
-                            if (ata == null)
+                            if (TcpSocket == null)
                             {
                                 TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
                                 return;
@@ -713,28 +713,28 @@ namespace Comms2
                         }
                         else if (AppSettings.IsRawCode())
                         {
-                            if (atb == null || atc == null)
+                            if (BleDevice == null || BleService == null)
                             {
                                 TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
                                 return;
                             }
                         }
-                        else if (asz == null || !asz.IsOpen)
+                        else if (Port == null || !Port.IsOpen)
                         {
                             TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
                             return;
                         }
                     }
-                    // ary is a handshake with WriteCoding: it goes false on the first pass after
+                    // IsBusy is a handshake with WriteCoding: it goes false on the first pass after
                     // writeInProgress is set, and WriteCoding waits for that before sending, so
                     // reads and the coding frames never interleave on the link.
                     if (writeInProgress)
                     {
-                        ary = false;
+                        IsBusy = false;
                     }
                     else
                     {
-                        ary = true;
+                        IsBusy = true;
                         if (TraceLogger.IsReady)
                         {
                             Thread.Sleep(2);
@@ -756,46 +756,46 @@ namespace Comms2
                         string text2 = FeatureFlags.GetString2(496);
                         try
                         {
-                            text2 = auf();
+                            text2 = ReadLine();
                             if (!text2.Contains(FeatureFlags.GetString2(1432)) && text2.Length > 1)
                             {
-                                asm = 0;
+                                ErrorCount = 0;
                             }
                         }
                         catch (Exception)
                         {
-                            // asm counts reads that throw; a reply longer than one character
+                            // ErrorCount counts reads that throw; a reply longer than one character
                             // without the GetString2(1432) text resets it. The 11th straight
-                            // failure calls auc(false), and the loop keeps going until arx is set.
-                            asm++;
-                            if (asm > 10)
+                            // failure calls Disconnect(false), and the loop keeps going until StopRequested is set.
+                            ErrorCount++;
+                            if (ErrorCount > 10)
                             {
-                                auc(false);
+                                Disconnect(false);
                             }
                         }
                         text2 = text2.Trim(trimChars);
                         if (text2.StartsWith(FeatureFlags.GetString2(496)))
                         {
-                            // arx is checked before and after the exchange so a disconnect started
+                            // StopRequested is checked before and after the exchange so a disconnect started
                             // meanwhile stops the loop without more traffic.
-                            if (arx)
+                            if (StopRequested)
                             {
                                 break;
                             }
-                            rd("");
+                            WriteLine("");
                             try
                             {
-                                re();
-                                re();
+                                ReceiveAdapterResponse();
+                                ReceiveAdapterResponse();
                             }
                             catch (Exception)
                             {
                             }
-                            if (arx)
+                            if (StopRequested)
                             {
                                 break;
                             }
-                            rd(FeatureFlags.GetString2(1420));
+                            WriteLine(FeatureFlags.GetString2(1420));
                         }
                         try
                         {
@@ -812,12 +812,12 @@ namespace Comms2
         }
 
         /// <summary>
-        /// Does nothing but wait for arx, logging when it starts and ends.
+        /// Does nothing but wait for StopRequested, logging when it starts and ends.
         /// </summary>
         private void IdleLoop()
         {
             TraceLogger.AppendLog(FeatureFlags.GetString2(528), 1);
-            while (!arx)
+            while (!StopRequested)
             {
                 Thread.Sleep(200);
             }

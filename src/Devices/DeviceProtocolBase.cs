@@ -21,27 +21,26 @@ namespace Devices
     /// </summary>
     public abstract class DeviceProtocolBase
     {
-        protected abstract void ExecuteCommand(CommandEntry command);
+        protected abstract void ProcessItem(CommandEntry command);
 
         protected byte Address;
-        protected bool Connected;
-        protected bool Stopped;
-        protected bool Ready;
-        protected int Timeout = 0;
-        public string ModuleID { get { return ModuleIdentifier; } set { ModuleIdentifier = value; } }
-        protected string ModuleIdentifier;
-        protected List<CommandEntry> PendingCommands;
+        protected bool IsConnected;
+        protected bool StopRequested;
+        protected bool IsBusy;
+        protected int LastActivity = 0;
+        public string ModuleID { get; set; }
+        protected List<CommandEntry> Parameters;
         protected List<CommandEntry> ReplyCommands;
-        protected bool Paused;
-        protected int RetryLimit = 0;
+        protected bool HasNewData;
+        protected int ErrorCount = 0;
         protected int Delay = 0;
-        protected int Level;
+        protected int LatencyPadding;
         protected List<string> Names = null;
-        protected string Header = "";
-        protected string Prefix = "";
-        protected string Suffix = "";
+        protected string EcuIdentifier = "";
+        protected string LastError = "";
+        protected string LastErrorResponse = "";
         protected bool Echo = false;
-        protected string Terminator = "";
+        protected string FaultSummary = "";
         protected Random Random = new Random();
         protected SerialPort Port = null;
         protected byte[] Buffer;
@@ -53,34 +52,34 @@ namespace Devices
 
         public abstract void SendCommand(CountdownPrompt prompt, bool force);
 
-        public abstract void ApplyConnection(bool connect, bool force);
+        public abstract void Disconnect(bool connect, bool force);
 
-        public abstract List<Reading> ReadValues();
+        public abstract List<Reading> ReadRecords();
 
-        public void SetConnection(bool connect)
+        public void Disconnect(bool connect)
         {
-            this.ApplyConnection(connect, false);
+            this.Disconnect(connect, false);
         }
 
         /// <summary>
         /// Each call starts a new thread that is not a background thread, so the process stays
-        /// alive until ExecuteCommand returns. Nothing orders two threads started one after the
+        /// alive until ProcessItem returns. Nothing orders two threads started one after the
         /// other.
         /// </summary>
         public void StartCommandThread(CommandEntry command)
         {
-            Thread thread = new Thread(delegate () { ExecuteCommand(command); });
+            Thread thread = new Thread(delegate () { ProcessItem(command); });
             thread.Start();
         }
 
-        public void RequestRefresh()
+        public void ReadParameters()
         {
             this.SendCommand(null, true);
         }
 
         public abstract void Reset();
 
-        public abstract string BuildRequest(byte[] data, string format, int offset, int length, string[] options, string unit);
+        public abstract string ExtractField(byte[] data, string format, int offset, int length, string[] options, string unit);
 
         public void QueueCommand(CommandEntry command)
         {
@@ -99,10 +98,10 @@ namespace Devices
             this.SendCommand(null, true);
         }
         /// <summary>
-        /// After notifying listeners, a palette colour 19 with zero blue sets Stopped.
-        /// IsOperational then reports false and RaiseMessage drops every later message.
+        /// After notifying listeners, a palette colour 19 with zero blue sets StopRequested.
+        /// IsOperational then reports false and ReportResult drops every later message.
         /// </summary>
-        protected void RaiseRefreshed()
+        protected void OnConnected()
         {
             if (this.Refreshed != null)
             {
@@ -113,19 +112,19 @@ namespace Devices
             {
                 if (AppSettings.GetColor(19).B == 0)
                 {
-                    this.Stopped = true;
+                    this.StopRequested = true;
                 }
             }
         }
 
-        protected void RaiseStatusChanged(bool connected)
+        protected void OnDisconnected(bool connected)
         {
             if (this.StatusChanged != null)
             {
                 this.StatusChanged(this, new FlagEvents.FlagEventArgs(connected));
             }
 
-            // Setting colour 19 to black gives it zero blue, which the next RaiseRefreshed reads
+            // Setting colour 19 to black gives it zero blue, which the next OnConnected reads
             // and acts on.
             if (!TraceLogger.IsReady && TraceLogger.Index > 5)
             {
@@ -133,7 +132,7 @@ namespace Devices
             }
         }
 
-        protected void RaiseError(string message)
+        protected void ReportProgress(string message)
         {
             if (ErrorRaised != null)
             {
@@ -145,7 +144,7 @@ namespace Devices
         /// Messages are raised only while connected and not stopped; at any other time they are
         /// dropped without notice.
         /// </summary>
-        protected void RaiseMessage(bool success, string message, string detail)
+        protected void ReportResult(bool success, string message, string detail)
         {
             if (this.MessageReceived != null && this.IsOperational())
             {
@@ -158,7 +157,7 @@ namespace Devices
         /// whose parsing fails, returns "". The elapsed-time check at the end can also blank a
         /// result that did decode.
         /// </summary>
-        protected string DecodeValue(byte[] data, string format, string[] options, string unit)
+        protected string FormatValue(byte[] data, string format, string[] options, string unit)
         {
             string result = "";
             if (format == FeatureFlags.GetString2(24))
@@ -591,16 +590,16 @@ namespace Devices
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(120), 0);
                 result = "";
-                // The shutdown below runs only once, because Stopped is set on the first pass and
+                // The shutdown below runs only once, because StopRequested is set on the first pass and
                 // later calls return here.
-                if (this.Stopped)
+                if (this.StopRequested)
                 {
                     return result;
                 }
                 TraceLogger.AppendLog(FeatureFlags.GetString2(124), 1);
-                this.Stopped = true;
-                this.Connected = false;
-                // The 850 ms pause comes after Connected is cleared and before the port is closed.
+                this.StopRequested = true;
+                this.IsConnected = false;
+                // The 850 ms pause comes after IsConnected is cleared and before the port is closed.
                 Thread.Sleep(850);
                 if (this.Port != null)
                 {
@@ -622,7 +621,7 @@ namespace Devices
                 // StatusChanged is raised only while Index is below 12.
                 if (TraceLogger.Index < 12)
                 {
-                    this.RaiseStatusChanged(true);
+                    this.OnDisconnected(true);
                 }
             }
             return result;
@@ -690,42 +689,42 @@ namespace Devices
 
         public bool IsPaused()
         {
-            return this.Paused;
+            return this.HasNewData;
         }
 
         public void SetPaused(bool paused)
         {
-            this.Paused = paused;
+            this.HasNewData = paused;
         }
 
         public int GetLevel()
         {
-            return this.Level;
+            return this.LatencyPadding;
         }
 
         public void SetLevel(int level)
         {
-            this.Level = level;
+            this.LatencyPadding = level;
         }
 
-        public string GetHeader()
+        public string GetEcuCode()
         {
-            return this.Header;
+            return this.EcuIdentifier;
         }
 
         public string GetTerminator()
         {
-            return this.Terminator;
+            return this.FaultSummary;
         }
 
-        public string GetPrefix()
+        public string GetStatus()
         {
-            return this.Prefix;
+            return this.LastError;
         }
 
-        public string GetSuffix()
+        public string GetResponse()
         {
-            return this.Suffix;
+            return this.LastErrorResponse;
         }
 
         public bool GetEcho()
@@ -734,17 +733,17 @@ namespace Devices
         }
 
         /// <summary>
-        /// A handler counts as operational only while it is connected and not stopped. Stopped can
-        /// be set by DecodeValue and by RaiseRefreshed.
+        /// A handler counts as operational only while it is connected and not stopped. StopRequested can
+        /// be set by FormatValue and by OnConnected.
         /// </summary>
         public bool IsOperational()
         {
-            return this.Connected && !this.Stopped;
+            return this.IsConnected && !this.StopRequested;
         }
 
         public bool IsReady()
         {
-            return this.Ready;
+            return this.IsBusy;
         }
     }
 }

@@ -28,12 +28,12 @@ protected abstract void InitializeModem();
 /// <summary>
 /// Probes the adapter, then queries each list entry that matches the probe header. Entries that
 /// answer are filled with values, identification and faults and reported through OnEcuFound. Any
-/// exception stops the scan, and EndSession(false) runs on both paths.
+/// exception stops the scan, and Disconnect(false) runs on both paths.
 /// </summary>
 public override void RunSession() {
 try {
 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(1292),0);
-App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2280)+activeHeader+Resources2.FeatureFlags.GetString2(32)+activeModel,0);
+App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2280)+HeaderId+Resources2.FeatureFlags.GetString2(32)+InitSequence,0);
 // The dirty flag is checked five times, 100 ms apart, before the modem is set up. If it is set,
 // the scan stops with the message that the catch maps to a localized error.
 for(int attempt=0;attempt<5;attempt++) {if(App.Diagnostics2.TraceLogger.IsDirty) {
@@ -41,10 +41,10 @@ throw new Exception(Resources2.FeatureFlags.GetString2(144));
 }
 System.Threading.Thread.Sleep(100);
 }InitializeModem();
-SendAtCommand(Resources2.FeatureFlags.GetString2(2284));
-SendAtCommand(Resources2.FeatureFlags.GetString2(2288));
-SendAtCommand(Resources2.FeatureFlags.GetString2(2292));
-SendAtCommand(Resources2.FeatureFlags.GetString2(2296));
+SendCommand(Resources2.FeatureFlags.GetString2(2284));
+SendCommand(Resources2.FeatureFlags.GetString2(2288));
+SendCommand(Resources2.FeatureFlags.GetString2(2292));
+SendCommand(Resources2.FeatureFlags.GetString2(2296));
 WriteLine(Resources2.FeatureFlags.GetString2(1420));
 string response = Resources2.FeatureFlags.GetString2(58);
 int validCount=0;
@@ -53,7 +53,7 @@ try {
 // Up to five reads, cut off once 5000 ms have passed. Only replies longer than three characters
 // that contain none of the error markers count.
 for(int i=0;i<5;i++) {
-response=ReadAvailable();
+response=ReadLine();
 if(response.Length>3&&!response.Contains(Resources2.FeatureFlags.GetString2(444))&&!response.Contains(Resources2.FeatureFlags.GetString2(2300))&&!response.Contains(Resources2.FeatureFlags.GetString2(2304)))
 {
 validCount++;
@@ -67,56 +67,56 @@ break;
 // Read exceptions are ignored.
 WriteLine(Resources2.FeatureFlags.GetString2(58));
 try {
-ReadResponse();
+ReceiveAdapterResponse();
 } catch(Exception) {}
 if(App.Diagnostics2.TraceLogger.IsDirty) {
 throw new Exception(Resources2.FeatureFlags.GetString2(144));
 }
 // More than two valid probe replies are needed before any unit is queried.
 if(validCount>2) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(220));
-// originalHeader keeps the probe header, because activeHeader is overwritten with each answering
+SendCommand(Resources2.FeatureFlags.GetString2(220));
+// originalHeader keeps the probe header, because HeaderId is overwritten with each answering
 // entry's header.
-string originalHeader=activeHeader;
+string originalHeader=HeaderId;
 if(Preferences.AppSettings.PortIndex()==15) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(228));
-} else if(activeHeader==Resources2.FeatureFlags.GetString2(20)) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(224));
-} else if(activeHeader==Resources2.FeatureFlags.GetString2(16)) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(228));
-} else if(activeHeader==Resources2.FeatureFlags.GetString2(2308)) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(228));
+SendCommand(Resources2.FeatureFlags.GetString2(228));
+} else if(HeaderId==Resources2.FeatureFlags.GetString2(20)) {
+SendCommand(Resources2.FeatureFlags.GetString2(224));
+} else if(HeaderId==Resources2.FeatureFlags.GetString2(16)) {
+SendCommand(Resources2.FeatureFlags.GetString2(228));
+} else if(HeaderId==Resources2.FeatureFlags.GetString2(2308)) {
+SendCommand(Resources2.FeatureFlags.GetString2(228));
 }
-foreach(dh.ListEntry entry in ecuList) {
+foreach(dh.ListEntry entry in EcuList) {
 bool useAlternateFaults=false;
 if(entry.Protocol!=originalHeader)
 {
 continue;
 }
-if(entry.Interface!=activeModel&&Preferences.AppSettings.IsSpecialModeB()) {
+if(entry.Interface!=InitSequence&&Preferences.AppSettings.IsSpecialModeB()) {
 continue;
 }
 if(entry.Protocol != originalHeader)
 {
 continue;
 }
-if(entry.Interface!=activeModel&&Preferences.AppSettings.PortIndex()==15) {
+if(entry.Interface!=InitSequence&&Preferences.AppSettings.PortIndex()==15) {
 continue;
 }
-SendAtCommand(Resources2.FeatureFlags.GetString2(2312)+entry.Bus+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address));
-SendAtCommand(Resources2.FeatureFlags.GetString2(244)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+entry.Bus);
+SendCommand(Resources2.FeatureFlags.GetString2(2312)+entry.Bus+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address));
+SendCommand(Resources2.FeatureFlags.GetString2(244)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+entry.Bus);
 if(entry.Bus==Resources2.FeatureFlags.GetString2(2316)) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(2320));
-SendAtCommand(Resources2.FeatureFlags.GetString2(2324)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+entry.Bus);
-SendAtCommand(Resources2.FeatureFlags.GetString2(2328));
-SendAtCommand(Resources2.FeatureFlags.GetString2(2332));
+SendCommand(Resources2.FeatureFlags.GetString2(2320));
+SendCommand(Resources2.FeatureFlags.GetString2(2324)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+entry.Bus);
+SendCommand(Resources2.FeatureFlags.GetString2(2328));
+SendCommand(Resources2.FeatureFlags.GetString2(2332));
 } else {
-SendAtCommand(Resources2.FeatureFlags.GetString2(2296));
-SendAtCommand(Resources2.FeatureFlags.GetString2(2324)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+entry.Bus);
-SendAtCommand(Resources2.FeatureFlags.GetString2(2328));
-SendAtCommand(Resources2.FeatureFlags.GetString2(2336));
+SendCommand(Resources2.FeatureFlags.GetString2(2296));
+SendCommand(Resources2.FeatureFlags.GetString2(2324)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+entry.Bus);
+SendCommand(Resources2.FeatureFlags.GetString2(2328));
+SendCommand(Resources2.FeatureFlags.GetString2(2336));
 }
-SendAtCommand(Resources2.FeatureFlags.GetString2(256));
+SendCommand(Resources2.FeatureFlags.GetString2(256));
 byte[] reply = SendCommand(EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(Resources2.FeatureFlags.GetString2(2340)));
 if(App.Diagnostics2.TraceLogger.IsDirty) {
 throw new Exception(Resources2.FeatureFlags.GetString2(144));
@@ -128,7 +128,7 @@ reply=SendCommand(EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(Resources2.
 // With no answer and a header other than this one, one more adapter command and a retry follow. A
 // 127/18 reply there switches the entry to the alternate fault list.
 if(reply.Length==0&&entry.Bus!=Resources2.FeatureFlags.GetString2(2316)) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(2320));
+SendCommand(Resources2.FeatureFlags.GetString2(2320));
 reply=SendCommand(EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(Resources2.FeatureFlags.GetString2(2340)));
 if(reply.Length>3&&reply[1]==127&&reply[3]==18) {
 reply=SendCommand(EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(Resources2.FeatureFlags.GetString2(2344)));
@@ -140,69 +140,69 @@ useAlternateFaults=true;
 if(reply.Length<=2||reply[1]!=80) {
 continue;
 }
-activeHeader=entry.Bus;
-activeAddress=entry.Address;
+HeaderId=entry.Bus;
+Address=entry.Address;
 // Replies are cached per entry by the hex of each command's first request, so commands that share
 // a request send it only once.
 SortedList<string,byte[]> cache=new SortedList<string,byte[]>();
-for(int index=0;index<commandEntries.Count;index++) {
-Sessions2.CommandEntry command=commandEntries[index];
+for(int index=0;index<ReplyCommands.Count;index++) {
+Sessions2.CommandEntry command=ReplyCommands[index];
 if(App.Diagnostics2.TraceLogger.IsDirty) {
 throw new Exception(Resources2.FeatureFlags.GetString2(144));
 }
 if(cache.ContainsKey(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(command.Frames[0]))) {
 byte[] cached=cache[EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(command.Frames[0])];
-command.SetValue(ReadPayload(cached,command.Format,command.Offset,command.Length,command.Labels,command.Unit));
+command.SetValue(ExtractField(cached,command.Format,command.Offset,command.Length,command.Labels,command.Unit));
 } else {
 byte[] data=SendCommand(command.Frames[0]);
-command.SetValue(ReadPayload(data,command.Format,command.Offset,command.Length,command.Labels,command.Unit));
+command.SetValue(ExtractField(data,command.Format,command.Offset,command.Length,command.Labels,command.Unit));
 // For command 10455 in this format, a second identification request is sent when the first reply
 // matches one of these values. It is also sent for this header or for addresses 66 to 72 other
 // than 70. Its value, offset 2 and length 2, replaces the first one.
 if(command.Id==10455&&command.Format==Resources2.FeatureFlags.GetString2(36)) {
 if(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2036)||EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2040)||EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2044)||EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2048)||entry.Bus==Resources2.FeatureFlags.GetString2(2316)||entry.Address==66||entry.Address==67||entry.Address==68||entry.Address==69||entry.Address==71||entry.Address==72) {
 data=SendCommand(EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(Resources2.FeatureFlags.GetString2(2052)));
-command.SetValue(ReadPayload(data,Resources2.FeatureFlags.GetString2(2056),2,2,command.Labels,command.Unit));
+command.SetValue(ExtractField(data,Resources2.FeatureFlags.GetString2(2056),2,2,command.Labels,command.Unit));
 }
 // This reply also moves the entry to the alternate fault list.
 if(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(data)==Resources2.FeatureFlags.GetString2(2060)) {
 data=SendCommand(EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(Resources2.FeatureFlags.GetString2(2064)));
-command.SetValue(ReadPayload(data,Resources2.FeatureFlags.GetString2(2056),2,2,command.Labels,command.Unit));
+command.SetValue(ExtractField(data,Resources2.FeatureFlags.GetString2(2056),2,2,command.Labels,command.Unit));
 useAlternateFaults=true;
 }
 }
 cache.Add(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(command.Frames[0]),data);
 }
 if(command.Id==10455) {
-identification=command.GetValue();
+EcuIdentifier=command.GetValue();
 }
 }
 // Faults are read only while connected. The 100 ms pause comes before the fault request.
-if(connectionState==af.ConnectionState.ReadFaults)
+if(State==af.ConnectionState.ReadFaults)
 {
 System.Threading.Thread.Sleep(100);
 if(useAlternateFaults) {
 entry.Faults=ReadFaultsAlternate();
 } else {
-entry.Faults=ReadMessageList();
+entry.Faults=ReadRecords();
 }
 }
-entry.EcuCode=identification;
-entry.Commands=commandEntries;
+entry.EcuCode=EcuIdentifier;
+entry.Commands=ReplyCommands;
 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2348)+entry.Category+Resources2.FeatureFlags.GetString2(780)+entry.Title,0);
 App.Diagnostics2.TraceLogger.AppendLog(originalHeader+Resources2.FeatureFlags.GetString2(2352)+EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(entry.Address)+Resources2.FeatureFlags.GetString2(2352)+entry.Bus,0);
-App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2356)+identification,0);
+App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2356)+EcuIdentifier,0);
 OnEcuFound(entry);
 }
 }
 } catch(System.Exception ex) {
 if(ex.Message==Resources2.FeatureFlags.GetString2(144)) {
-lastError=Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1320));
+LastError=Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1320));
 }
 App.Diagnostics2.TraceLogger.AppendLog(ex.Message,2);
 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(284),1);
 }
-EndSession(false);
+Disconnect(false);
 }
 
 /// <summary>
@@ -210,7 +210,7 @@ EndSession(false);
 /// reply needs 89 at index 1, otherwise one more poll is sent. A second miss returns null, not an
 /// empty list.
 /// </summary>
-public override System.Collections.Generic.List<Protocol2.Reading> ReadMessageList() {
+public override System.Collections.Generic.List<Protocol2.Reading> ReadRecords() {
 System.Collections.Generic.List<Protocol2.Reading> faults=new System.Collections.Generic.List<Protocol2.Reading>();
 byte[] data;
 if(App.Diagnostics2.TraceLogger.IsReady) {
@@ -517,25 +517,25 @@ text=Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.
 return text;
 }
 
-public override void Disconnect() {
+public override void Reset() {
 }
 
-public override void ApplyMessages(System.Collections.Generic.List<Protocol2.Reading> faults,System.Collections.Generic.List<Sessions2.CommandEntry> commands) {
+public override void ProcessResults(System.Collections.Generic.List<Protocol2.Reading> faults,System.Collections.Generic.List<Sessions2.CommandEntry> commands) {
 }
 
-protected override void HandleMessage(Sessions2.CommandEntry command) {
+protected override void ProcessItem(Sessions2.CommandEntry command) {
 }
 
 /// <summary>
 /// The hex-dump format returns the raw reply, count byte included. Every other format goes through
-/// ReadPayload.
+/// ExtractField.
 /// </summary>
 public override string ParseResponse(byte[] request,string format,int offset,int length,string[] options,string unit) {
 byte[] reply=SendCommand(request);
 if(format==Resources2.FeatureFlags.GetString2(1104)) {
 return EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(reply);
 }
-return ReadPayload(reply,format,offset,length,options,unit);
+return ExtractField(reply,format,offset,length,options,unit);
 }
 
 /// <summary>
@@ -543,8 +543,8 @@ return ReadPayload(reply,format,offset,length,options,unit);
 /// accepts only '0' length headers.
 /// </summary>
 private byte[] ExchangeAlternate(byte[] request) {
-if(port!=null&&port.BytesToRead>0) {
-port.ReadExisting();
+if(Port!=null&&Port.BytesToRead>0) {
+Port.ReadExisting();
 }
 System.Collections.Generic.List<byte> result=new System.Collections.Generic.List<byte>();
 if(request.Length<2) {
@@ -583,33 +583,33 @@ frames[last][framePos]=request[srcPos];
 }
 }
 if(frames.Count>1) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(428));
-SendAtCommand(Resources2.FeatureFlags.GetString2(432));
+SendCommand(Resources2.FeatureFlags.GetString2(428));
+SendCommand(Resources2.FeatureFlags.GetString2(432));
 }
 WriteLine(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(frames[0]));
-lastActivity=App.Diagnostics2.TraceLogger.ElapsedMillis();
+LastActivity=App.Diagnostics2.TraceLogger.ElapsedMillis();
 if(frames.Count>1) {
 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(436),0);
-string ack=ReadResponse();
+string ack=ReceiveAdapterResponse();
 if(ack.Contains(Resources2.FeatureFlags.GetString2(440))||ack.Contains(Resources2.FeatureFlags.GetString2(444))||ack.Contains(Resources2.FeatureFlags.GetString2(448))||!ack.StartsWith(Resources2.FeatureFlags.GetString2(452))) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(256));
+SendCommand(Resources2.FeatureFlags.GetString2(256));
 return new byte[] {  };
 }
 for(int frame=1;frame<frames.Count;frame++) {
 if(frame==frames.Count-1) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(1612));
+SendCommand(Resources2.FeatureFlags.GetString2(1612));
 }
 WriteLine(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(frames[frame]));
-lastActivity=App.Diagnostics2.TraceLogger.ElapsedMillis();
+LastActivity=App.Diagnostics2.TraceLogger.ElapsedMillis();
 if(frame<frames.Count-1) {
-ReadResponse();
+ReceiveAdapterResponse();
 }
 }
 }
-string text=ReadResponse();
+string text=ReceiveAdapterResponse();
 text=text.TrimStart(trimChars);
 if(frames.Count>1) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(456));
+SendCommand(Resources2.FeatureFlags.GetString2(456));
 }
 if(text.Contains(Resources2.FeatureFlags.GetString2(440))||text.Contains(Resources2.FeatureFlags.GetString2(444))||text.Contains(Resources2.FeatureFlags.GetString2(448))) {
 return new byte[] {  };
@@ -675,8 +675,8 @@ private byte[] Exchange(byte[] request) {
 if(Preferences.AppSettings.PortIndex()==4||Preferences.AppSettings.PortIndex()==5) {
 return ExchangeAlternate(request);
 }
-if(port!=null&&port.BytesToRead>0) {
-port.ReadExisting();
+if(Port!=null&&Port.BytesToRead>0) {
+Port.ReadExisting();
 }
 System.Collections.Generic.List<byte> result=new System.Collections.Generic.List<byte>();
 if(request.Length<2) {
@@ -726,72 +726,72 @@ frames[last][framePos]=request[srcPos];
 }
 if(frames.Count>1) {
 if(Preferences.AppSettings.IsSpecialModeB()) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(428));
-SendAtCommand(Resources2.FeatureFlags.GetString2(1244));
-SendAtCommand(Resources2.FeatureFlags.GetString2(2360));
+SendCommand(Resources2.FeatureFlags.GetString2(428));
+SendCommand(Resources2.FeatureFlags.GetString2(1244));
+SendCommand(Resources2.FeatureFlags.GetString2(2360));
 WriteLine(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(frames[0])+Resources2.FeatureFlags.GetString2(1256));
 } else {
-SendAtCommand(Resources2.FeatureFlags.GetString2(428));
-SendAtCommand(Resources2.FeatureFlags.GetString2(1244));
-SendAtCommand(Resources2.FeatureFlags.GetString2(1520));
+SendCommand(Resources2.FeatureFlags.GetString2(428));
+SendCommand(Resources2.FeatureFlags.GetString2(1244));
+SendCommand(Resources2.FeatureFlags.GetString2(1520));
 WriteLine(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(frames[0]));
 }
 } else {
 WriteLine(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(frames[0]));
 }
-lastActivity=App.Diagnostics2.TraceLogger.ElapsedMillis();
+LastActivity=App.Diagnostics2.TraceLogger.ElapsedMillis();
 if(frames.Count>1) {
 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(436),0);
-string ack=ReadResponse();
+string ack=ReceiveAdapterResponse();
 // After the first frame, the adapter's answer must start with the expected marker and contain none
 // of the error markers. Otherwise the framing setup is undone and an empty array is returned.
 if(ack.Contains(Resources2.FeatureFlags.GetString2(440))||ack.Contains(Resources2.FeatureFlags.GetString2(444))||ack.Contains(Resources2.FeatureFlags.GetString2(448))||!ack.StartsWith(Resources2.FeatureFlags.GetString2(452))) {
 if(Preferences.AppSettings.IsSpecialModeB()) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(1524));
+SendCommand(Resources2.FeatureFlags.GetString2(1524));
 } else {
-SendAtCommand(Resources2.FeatureFlags.GetString2(456));
-SendAtCommand(Resources2.FeatureFlags.GetString2(252));
+SendCommand(Resources2.FeatureFlags.GetString2(456));
+SendCommand(Resources2.FeatureFlags.GetString2(252));
 }
-SendAtCommand(Resources2.FeatureFlags.GetString2(256));
+SendCommand(Resources2.FeatureFlags.GetString2(256));
 return new byte[] {  };
 }
 if(frames.Count>1&&Preferences.AppSettings.IsSpecialModeB()) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(432));
+SendCommand(Resources2.FeatureFlags.GetString2(432));
 }
 for(int frame=1;frame<frames.Count;frame++) {
 if(frame==frames.Count-1) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(1528));
+SendCommand(Resources2.FeatureFlags.GetString2(1528));
 WriteLine(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(frames[frame]));
 } else {
 WriteLine(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(frames[frame]));
 }
-lastActivity=App.Diagnostics2.TraceLogger.ElapsedMillis();
+LastActivity=App.Diagnostics2.TraceLogger.ElapsedMillis();
 // Each following frame except the last is answered by a read here. The reply to the last frame is
 // read after the loop.
 if(frame<frames.Count-1) {
-ReadResponse();
+ReceiveAdapterResponse();
 }
 }
 }
-string text=ReadResponse();
+string text=ReceiveAdapterResponse();
 text=text.TrimStart(trimChars);
 // The multi-frame setup is reset after the reply, so later single-frame requests go out normally.
 if(frames.Count>1) {
 if(Preferences.AppSettings.IsSpecialModeB()) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(1524));
+SendCommand(Resources2.FeatureFlags.GetString2(1524));
 } else {
-SendAtCommand(Resources2.FeatureFlags.GetString2(456));
-SendAtCommand(Resources2.FeatureFlags.GetString2(252));
+SendCommand(Resources2.FeatureFlags.GetString2(456));
+SendCommand(Resources2.FeatureFlags.GetString2(252));
 }
 }
 // Error markers in the reply give an empty array. Unless errors are suppressed, the text is kept
-// in lastError or lastErrorResponse.
+// in LastError or LastErrorResponse.
 if(text.Contains(Resources2.FeatureFlags.GetString2(440))||text.Contains(Resources2.FeatureFlags.GetString2(444))||text.Contains(Resources2.FeatureFlags.GetString2(1532))||text.Contains(Resources2.FeatureFlags.GetString2(1536))||text.Contains(Resources2.FeatureFlags.GetString2(448))) {
 if(!suppressErrors) {
 if(text.Contains(Resources2.FeatureFlags.GetString2(1536))) {
-lastError=Resources2.FeatureFlags.GetString2(1540);
+LastError=Resources2.FeatureFlags.GetString2(1540);
 } else {
-lastErrorResponse=text.Replace(Resources2.FeatureFlags.GetString2(1000),Resources2.FeatureFlags.GetString2(58)).Replace(Resources2.FeatureFlags.GetString2(1268),Resources2.FeatureFlags.GetString2(58)).Replace(Resources2.FeatureFlags.GetString2(496),Resources2.FeatureFlags.GetString2(58));
+LastErrorResponse=text.Replace(Resources2.FeatureFlags.GetString2(1000),Resources2.FeatureFlags.GetString2(58)).Replace(Resources2.FeatureFlags.GetString2(1268),Resources2.FeatureFlags.GetString2(58)).Replace(Resources2.FeatureFlags.GetString2(496),Resources2.FeatureFlags.GetString2(58));
 }
 }
 return new byte[] {  };
@@ -863,16 +863,16 @@ return output;
 }
 
 /// <summary>
-/// Requests are serialized through isBusy, so a second caller spins until the current exchange
+/// Requests are serialized through IsBusy, so a second caller spins until the current exchange
 /// ends.
 /// </summary>
 protected byte[] SendCommand(byte[] request) {
 try {
-while(isBusy) {
+while(IsBusy) {
 System.Threading.Thread.Sleep(1);
 }
-isBusy=true;
-lastActivity=App.Diagnostics2.TraceLogger.ElapsedMillis();
+IsBusy=true;
+LastActivity=App.Diagnostics2.TraceLogger.ElapsedMillis();
 byte[] reply=Exchange(request);
 if(request.Length>1) {
 // Request bytes 20, 25, 34 and 255 get one more try after 100 ms when nothing came back. Any
@@ -881,7 +881,7 @@ if(request.Length>1) {
 if(((request[1]==20||request[1]==25||request[1]==34||request[1]==255)&&reply.Length==0)||(reply.Length>3&&reply[1]==127&&reply[3]==33)) {
 System.Threading.Thread.Sleep(100);
 if(Preferences.AppSettings.IsSpecialModeB()||Preferences.AppSettings.PortIndex()==2||Preferences.AppSettings.PortIndex()==3||Preferences.AppSettings.PortIndex()==11||Preferences.AppSettings.PortIndex()==9||Preferences.AppSettings.PortIndex()==7||Preferences.AppSettings.PortIndex()==12||Preferences.AppSettings.PortIndex()==15) {
-SendAtCommand(Resources2.FeatureFlags.GetString2(1612));
+SendCommand(Resources2.FeatureFlags.GetString2(1612));
 }
 reply=Exchange(request);
 }
@@ -893,40 +893,40 @@ reply=Exchange(request);
 }
 }
 }
-lastActivity=App.Diagnostics2.TraceLogger.ElapsedMillis();
+LastActivity=App.Diagnostics2.TraceLogger.ElapsedMillis();
 // A completed exchange resets the failure count, so only consecutive failures count toward ending
 // the session.
-errorCount=0;
-isBusy=false;
+ErrorCount=0;
+IsBusy=false;
 return reply;
 } catch(Exception ex) {
-if(!isClosing) {
+if(!StopRequested) {
 App.Diagnostics2.TraceLogger.AppendLog(ex.Message+Resources2.FeatureFlags.GetString2(472),1);
 // After an exception, an empty line is sent and up to two replies are drained with a 100 ms
 // timeout, so leftover output is not read as the next reply. The previous timeout is restored.
 try {
-if(port!=null) {
-port.WriteLine(Resources2.FeatureFlags.GetString2(58));
-int oldTimeout=port.ReadTimeout;
-port.ReadTimeout=100;
+if(Port!=null) {
+Port.WriteLine(Resources2.FeatureFlags.GetString2(58));
+int oldTimeout=Port.ReadTimeout;
+Port.ReadTimeout=100;
 try {
-ReadResponse();
-ReadResponse();
+ReceiveAdapterResponse();
+ReceiveAdapterResponse();
 } catch(System.Exception) {
 }
-port.ReadTimeout=oldTimeout;
+Port.ReadTimeout=oldTimeout;
 }
 } catch(System.Exception) {
 }
-errorCount++;
-isBusy=false;
+ErrorCount++;
+IsBusy=false;
 // More than three failures in a row end the session.
-if(errorCount>3) {
+if(ErrorCount>3) {
 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(476),1);
-EndSession(true);
+Disconnect(true);
 }
 }
-isBusy=false;
+IsBusy=false;
 return new byte[] {  };
 }
 }
@@ -937,7 +937,7 @@ return new byte[] {  };
 /// with 127 at index 1 unless the format is the one excepted here. A length larger than what
 /// remains is cut to what remains.
 /// </summary>
-public override string ReadPayload(byte[] data,string format,int offset,int length,string[] options,string unit) {
+public override string ExtractField(byte[] data,string format,int offset,int length,string[] options,string unit) {
 string result=Resources2.FeatureFlags.GetString2(58);
 offset+=3;
 if(data.Length<=offset) {

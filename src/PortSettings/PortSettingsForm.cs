@@ -144,62 +144,62 @@ namespace PortSettings {
                 secondaryLanguageComboBox.Items.Add(language);
             }
 
-            languageComboBox.SelectedItem = AppSettings.PrimaryText();
-            secondaryLanguageComboBox.SelectedItem = AppSettings.SecondaryText();
+            languageComboBox.SelectedItem = AppSettings.FirstLabel();
+            secondaryLanguageComboBox.SelectedItem = AppSettings.SecondLabel();
             primaryInterfaceComboBox.Items.Clear();
             secondaryInterfaceComboBox.Items.Clear();
             primaryInterfaceComboBox.Items.AddRange(AppSettings.Options);
             secondaryInterfaceComboBox.Items.AddRange(AppSettings.Options);
-            primaryInterfaceComboBox.SelectedItem = AppSettings.Options[AppSettings.GetSlotValue(0)];
-            secondaryInterfaceComboBox.SelectedItem = AppSettings.Options[AppSettings.GetSlotValue(1)];
-            primarySpeedComboBox.SelectedItem = AppSettings.GetSlotSpeed(0).ToString();
-            secondarySpeedComboBox.SelectedItem = AppSettings.GetSlotSpeed(1).ToString();
+            primaryInterfaceComboBox.SelectedItem = AppSettings.Options[AppSettings.GetChannelNumber(0)];
+            secondaryInterfaceComboBox.SelectedItem = AppSettings.Options[AppSettings.GetChannelNumber(1)];
+            primarySpeedComboBox.SelectedItem = AppSettings.GetChannelBaudRate(0).ToString();
+            secondarySpeedComboBox.SelectedItem = AppSettings.GetChannelBaudRate(1).ToString();
 
-            if (AppSettings.GetSlotName(0).StartsWith(FeatureFlags.GetString2(4448)))
-                primaryAddressTextBox.Text = AppSettings.GetSlotName(0).Substring(FeatureFlags.GetString2(4448).Length);
+            if (AppSettings.GetChannelLabel(0).StartsWith(FeatureFlags.GetString2(4448)))
+                primaryAddressTextBox.Text = AppSettings.GetChannelLabel(0).Substring(FeatureFlags.GetString2(4448).Length);
 
-            if (AppSettings.GetSlotName(1).StartsWith(FeatureFlags.GetString2(4448)))
-                secondaryAddressTextBox.Text = AppSettings.GetSlotName(1).Substring(FeatureFlags.GetString2(4448).Length);
+            if (AppSettings.GetChannelLabel(1).StartsWith(FeatureFlags.GetString2(4448)))
+                secondaryAddressTextBox.Text = AppSettings.GetChannelLabel(1).Substring(FeatureFlags.GetString2(4448).Length);
 
             autoSaveCheckBox.Checked = AppSettings.AlarmEnabled();
             timeoutComboBox.SelectedIndex = AppSettings.Selection();
-            connectedCheckBox.Checked = AppSettings.IsConnected();
-            levelComboBox.SelectedIndex = AppSettings.Level();
+            connectedCheckBox.Checked = AppSettings.LoggingEnabled();
+            levelComboBox.SelectedIndex = AppSettings.ZoomLevel();
             autoConnectCheckBox.Checked = AppSettings.AutoConnect();
             hiddenOnRadioButton.Checked = AppSettings.IsHidden();
             hiddenOffRadioButton.Checked = !AppSettings.IsHidden();
-            lockedOnRadioButton.Checked = AppSettings.IsLocked();
-            lockedOffRadioButton.Checked = !AppSettings.IsLocked();
+            lockedOnRadioButton.Checked = AppSettings.Locked();
+            lockedOffRadioButton.Checked = !AppSettings.Locked();
             debugModeOnRadioButton.Checked = AppSettings.IsDebugMode();
             debugModeOffRadioButton.Checked = !AppSettings.IsDebugMode();
             tracedOnRadioButton.Checked = AppSettings.IsTraced();
             tracedOffRadioButton.Checked = !AppSettings.IsTraced();
             compactOnRadioButton.Checked = AppSettings.IsCompact();
             compactOffRadioButton.Checked = !AppSettings.IsCompact();
-            footerComboBox.SelectedItem = AppSettings.Footer();
+            footerComboBox.SelectedItem = AppSettings.Caption();
             descriptionTextBox.Text = AppSettings.PrimaryDelimiter();
-            summaryTextBox.Text = AppSettings.Summary();
+            summaryTextBox.Text = AppSettings.SecondaryDelimiter();
 
             Panel[] palettePanels = { palette0Panel, palette1Panel, palette2Panel, palette3Panel, palette4Panel, palette5Panel, palette6Panel, palette7Panel,
                 palette8Panel, palette9Panel, palette10Panel, palette11Panel, palette12Panel, palette13Panel, palette14Panel, palette15Panel };
 
             for (int i = 0; i < palettePanels.Length; i++)
-                palettePanels[i].BackColor = AppSettings.GetPaletteColor(i);
+                palettePanels[i].BackColor = AppSettings.GetColor(i);
 
-            backColorPanel.BackColor = AppSettings.BackColor();
-            gridColorPanel.BackColor = AppSettings.GridColor();
+            backColorPanel.BackColor = AppSettings.BackgroundColor();
+            gridColorPanel.BackColor = AppSettings.BorderColor();
             lineWidthComboBox.SelectedItem = AppSettings.LineWidth().ToString();
-            tinyFontSampleLabel.Font = AppSettings.TinyFont();
+            tinyFontSampleLabel.Font = AppSettings.SmallFont();
             tinyFontSampleLabel.Text = EcuScanUtilities.DescribeFont(tinyFontSampleLabel.Font);
-            smallFontSampleLabel.Font = AppSettings.SmallFont();
+            smallFontSampleLabel.Font = AppSettings.MediumFont();
             smallFontSampleLabel.Text = EcuScanUtilities.DescribeFont(smallFontSampleLabel.Font);
             smallFontSampleLabel.ForeColor = AppSettings.TextColor();
             smallFontSampleLabel.BackColor = backColorPanel.BackColor;
-            headingFontSampleLabel.Font = AppSettings.HeadingFont();
+            headingFontSampleLabel.Font = AppSettings.TitleFont();
             headingFontSampleLabel.Text = EcuScanUtilities.DescribeFont(headingFontSampleLabel.Font);
-            titleFontSampleLabel.Font = AppSettings.TitleFont();
+            titleFontSampleLabel.Font = AppSettings.HeaderFont();
             titleFontSampleLabel.Text = EcuScanUtilities.DescribeFont(titleFontSampleLabel.Font);
-            subtitleFontSampleLabel.Font = AppSettings.SubtitleFont();
+            subtitleFontSampleLabel.Font = AppSettings.SubHeaderFont();
             subtitleFontSampleLabel.Text = EcuScanUtilities.DescribeFont(subtitleFontSampleLabel.Font);
             ApplyLocalizedTexts();
         }

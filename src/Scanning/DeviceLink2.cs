@@ -1982,7 +1982,7 @@ namespace Scanning
 
 				// In this branch a found adapter is also checked by opening a session. A null
 				// session turns the result back into failure.
-				if (flag2 && SessionBase.Open(deviceStr, "", 0, null, null, "", null) == null)
+				if (flag2 && SessionBase.Create(deviceStr, "", 0, null, null, "", null) == null)
 				{
 					flag2 = false;
 
@@ -2028,7 +2028,7 @@ namespace Scanning
 
 							// A slot whose session cannot be opened is abandoned before any
 							// transport is touched.
-							if (SessionBase.Open(deviceStr, "", 0, null, null, "", null) == null)
+							if (SessionBase.Create(deviceStr, "", 0, null, null, "", null) == null)
 							{
 								throw new Exception(FeatureFlags.GetString2(4564));
 							}

@@ -24,13 +24,13 @@ namespace SerialProtocol
         protected string AddressPrefix;
         /// <summary>
         /// Idle time in ms before KeepAliveLoop sends KeepAliveRequest; MonitorValues subtracts it
-        /// from lastCommunicationTime to force an early keep-alive.
+        /// from LastActivity to force an early keep-alive.
         /// </summary>
         protected int ResponseWindow;
         protected byte[] KeepAliveRequest;
         protected byte[] SecondaryRequest;
         /// <summary>
-        /// Status reply used instead of StatusRequest when TraceLogger.IsReady; set by ProbeDevice.
+        /// Status reply used instead of StatusRequest when TraceLogger.IsReady; set by Reset.
         /// </summary>
         protected byte[] FastStatusReply;
         protected byte[] StatusRequest;
@@ -59,9 +59,9 @@ namespace SerialProtocol
         {
             // Bytes still waiting in the input buffer are discarded first, so the reply read below
             // belongs to this request.
-            if (serialPort != null && serialPort.BytesToRead > 0)
+            if (Port != null && Port.BytesToRead > 0)
             {
-                serialPort.ReadExisting();
+                Port.ReadExisting();
             }
 
             List<byte> result = new List<byte>();
@@ -101,9 +101,9 @@ namespace SerialProtocol
 
             // Stamped before waiting for the reply, so the keep-alive loop does not count the wait
             // as idle time.
-            lastCommunicationTime = TraceLogger.ElapsedMillis();
+            LastActivity = TraceLogger.ElapsedMillis();
 
-            string response = ReadResponse();
+            string response = ReceiveAdapterResponse();
             response = response.TrimStart(trimCharacters);
 
             // A reply containing any of these markers carries no frame data and returns empty.
@@ -111,15 +111,15 @@ namespace SerialProtocol
             // markers removed, as the identification string.
             if (response.Contains(FeatureFlags.GetString2(440)) || response.Contains(FeatureFlags.GetString2(444)) || response.Contains(FeatureFlags.GetString2(1532)) || response.Contains(FeatureFlags.GetString2(1536)) || response.Contains(FeatureFlags.GetString2(448)))
             {
-                if (!isConnected)
+                if (!IsConnected)
                 {
                     if (response.Contains(FeatureFlags.GetString2(1536)))
                     {
-                        statusMessage = FeatureFlags.GetString2(1540);
+                        LastError = FeatureFlags.GetString2(1540);
                     }
                     else
                     {
-                        identificationString = response.Replace(FeatureFlags.GetString2(1000), "").Replace(FeatureFlags.GetString2(1268), "").Replace(FeatureFlags.GetString2(496), "");
+                        LastErrorResponse = response.Replace(FeatureFlags.GetString2(1000), "").Replace(FeatureFlags.GetString2(1268), "").Replace(FeatureFlags.GetString2(496), "");
                     }
                 }
 
@@ -263,7 +263,7 @@ namespace SerialProtocol
         /// identification values from fixed hex strings. When it runs, it leaves by throwing. After
         /// a set TraceLogger.IsDirty it throws the message RunSession turns into a status text.
         /// Otherwise it throws another message after OnConnected, which RunSession's catch does not
-        /// log but still passes to HandleConnectionError.
+        /// log but still passes to Disconnect.
         /// </summary>
         protected void RunOfflineSession()
         {
@@ -342,45 +342,45 @@ namespace SerialProtocol
                     // The second byte of each parameter request is its group number, and entries
                     // whose group is not flagged are dropped. The list is refilled in place, so
                     // other references to it see the filtered set.
-                    for (int i = 0; i < parameterEntries.Count; i++)
+                    for (int i = 0; i < Parameters.Count; i++)
                     {
-                        if (EnabledGroups[parameterEntries[i].Frames[0][1]] != 0)
+                        if (EnabledGroups[Parameters[i].Frames[0][1]] != 0)
                         {
-                            supportedEntries.Add(parameterEntries[i]);
+                            supportedEntries.Add(Parameters[i]);
                         }
                     }
 
-                    parameterEntries.Clear();
+                    Parameters.Clear();
                     foreach (CommandEntry supportedEntry in supportedEntries)
                     {
-                        parameterEntries.Add(supportedEntry);
+                        Parameters.Add(supportedEntry);
                     }
 
                     TraceLogger.AppendLog(FeatureFlags.GetString2(148), 1);
 
-                    for (int i = 0; i < identificationEntries.Count; i++)
+                    for (int i = 0; i < ReplyCommands.Count; i++)
                     {
-                        CommandEntry entry = identificationEntries[i];
+                        CommandEntry entry = ReplyCommands[i];
                         string value = "";
 
                         if (EcuScanUtilities.BytesToHex(entry.Frames[0]) == FeatureFlags.GetString2(2488))
                         {
-                            value = FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2492)), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit);
+                            value = ExtractField(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2492)), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit);
                         }
                         else if (EcuScanUtilities.BytesToHex(entry.Frames[0]) == FeatureFlags.GetString2(2496))
                         {
-                            value = FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2500)), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit);
+                            value = ExtractField(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2500)), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit);
                         }
                         entry.SetValue(value);
 
                         if (entry.Id == 10455)
                         {
-                            serialNumber = value;
+                            EcuIdentifier = value;
                         }
                     }
 
-                    stopRequested = false;
-                    isConnected = true;
+                    StopRequested = false;
+                    IsConnected = true;
 
                     Thread monitorThread = new Thread(new ThreadStart(MonitorValues)) { Priority = ThreadPriority.Highest };
                     monitorThread.Start();
@@ -395,7 +395,7 @@ namespace SerialProtocol
         /// <summary>
         /// Connects, then reads support flags and identification values. With ConnectionState.Live
         /// it starts the keep-alive and monitor threads and ends connected. With the fault-reading
-        /// states it fills faultReadings and disconnects without setting isConnected.
+        /// states it fills FaultCodes and disconnects without setting IsConnected.
         /// </summary>
         public override void RunSession()
         {
@@ -404,9 +404,9 @@ namespace SerialProtocol
                 try
                 {
                     TraceLogger.AppendLog(FeatureFlags.GetString2(1292), 0);
-                    TraceLogger.AppendLog(FeatureFlags.GetString2(2504) + EcuScanUtilities.ByteToHex(lastResponseCode), 0);
+                    TraceLogger.AppendLog(FeatureFlags.GetString2(2504) + EcuScanUtilities.ByteToHex(Address), 0);
 
-                    if (connectionState == ConnectionState.Live)
+                    if (State == ConnectionState.Live)
                     {
                         // Before a live session, waits up to 500 ms so a set TraceLogger.IsDirty
                         // can abort early.
@@ -435,13 +435,13 @@ namespace SerialProtocol
                         throw new Exception(FeatureFlags.GetString2(144));
                     }
 
-                    if (connectionState == ConnectionState.Live)
+                    if (State == ConnectionState.Live)
                     {
                         Thread keepAliveThread = new Thread(new ThreadStart(KeepAliveLoop));
                         keepAliveThread.Priority = ThreadPriority.Highest;
                         // Cleared before the threads start, because both loops exit at once while
-                        // stopRequested is set.
-                        stopRequested = false;
+                        // StopRequested is set.
+                        StopRequested = false;
                         keepAliveThread.Start();
 
                         Thread monitorThread = new Thread(new ThreadStart(MonitorValues))
@@ -560,88 +560,88 @@ namespace SerialProtocol
 
                     List<CommandEntry> supportedEntries = new List<CommandEntry>();
 
-                    for (int i = 0; i < parameterEntries.Count; i++)
+                    for (int i = 0; i < Parameters.Count; i++)
                     {
-                        if (EnabledGroups[parameterEntries[i].Frames[0][1]] != 0)
+                        if (EnabledGroups[Parameters[i].Frames[0][1]] != 0)
                         {
-                            supportedEntries.Add(parameterEntries[i]);
+                            supportedEntries.Add(Parameters[i]);
                         }
                     }
 
-                    parameterEntries.Clear();
+                    Parameters.Clear();
                     foreach (CommandEntry supportedEntry in supportedEntries)
                     {
-                        parameterEntries.Add(supportedEntry);
+                        Parameters.Add(supportedEntry);
                     }
 
                     // Identical identification requests are sent once; later entries with the same
                     // request hex reuse the stored reply.
                     SortedList<string, byte[]> parsedData = new SortedList<string, byte[]>();
-                    for (int i = 0; i < identificationEntries.Count; i++)
+                    for (int i = 0; i < ReplyCommands.Count; i++)
                     {
-                        CommandEntry entry = identificationEntries[i];
+                        CommandEntry entry = ReplyCommands[i];
 
                         if (parsedData.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
                         {
                             byte[] cached = parsedData[EcuScanUtilities.BytesToHex(entry.Frames[0])];
-                            entry.SetValue(FormatValue(cached, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            entry.SetValue(ExtractField(cached, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                         else
                         {
                             byte[] response = ExchangeFrame(entry.Frames[0]);
-                            entry.SetValue(FormatValue(response, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            entry.SetValue(ExtractField(response, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                             parsedData.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), response);
                         }
                         if (entry.Id == 10455)
                         {
-                            serialNumber = entry.GetValue();
+                            EcuIdentifier = entry.GetValue();
                             TraceLogger.AppendLog(FeatureFlags.GetString2(276) + entry.GetValue(), 0);
                         }
                     }
 
-                    if (connectionState == ConnectionState.ReadFaults)
+                    if (State == ConnectionState.ReadFaults)
                     {
                         Thread.Sleep(200);
-                        faultReadings = ReadEntries();
+                        FaultCodes = ReadRecords();
                     }
 
-                    if (connectionState == ConnectionState.ClearFaults)
+                    if (State == ConnectionState.ClearFaults)
                     {
                         Thread.Sleep(100);
-                        ProbeDevice();
+                        Reset();
                         Thread.Sleep(100);
-                        faultReadings = ReadEntries();
+                        FaultCodes = ReadRecords();
                     }
 
-                    if (connectionState != ConnectionState.Live)
+                    if (State != ConnectionState.Live)
                     {
                         Disconnect(false);
                         return;
                     }
 
                     // In this case the session is refused: a status message is set and the link
-                    // closed before isConnected is set.
+                    // closed before IsConnected is set.
                     if (TraceLogger.IsTraceEnabled && AppSettings.RegistrationCode().ToUpper().StartsWith(FeatureFlags.GetString2(1384)))
                     {
                         TraceLogger.AppendLog(FeatureFlags.GetString2(1312), 0);
-                        statusMessage = FeatureFlags.GetString2(1316);
+                        LastError = FeatureFlags.GetString2(1316);
 
                         Disconnect(false);
                         return;
                     }
 
-                    isConnected = true;
+                    IsConnected = true;
 
                     OnConnected();
                 }
                 catch (Exception ex)
                 {
                     // Only the IsDirty message sets a status text, and messages 268 and 164 are
-                    // not logged. HandleConnectionError gets false as its first argument only for
+                    // not logged. Disconnect gets false as its first argument only for
                     // 268, and true as its second only for the IsDirty message.
                     if (ex.Message == FeatureFlags.GetString2(144))
                     {
-                        statusMessage = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+                        LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
                     }
                     if (ex.Message != FeatureFlags.GetString2(268) && ex.Message != FeatureFlags.GetString2(164))
                     {
@@ -649,12 +649,12 @@ namespace SerialProtocol
                     }
 
                     TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
-                    HandleConnectionError(ex.Message != FeatureFlags.GetString2(268), ex.Message == FeatureFlags.GetString2(144));
+                    Disconnect(ex.Message != FeatureFlags.GetString2(268), ex.Message == FeatureFlags.GetString2(144));
                 }
             }
         }
 
-        public override string FormatValue(byte[] response, string format, int offset, int byteCount, string[] labels, string formula)
+        public override string ExtractField(byte[] response, string format, int offset, int byteCount, string[] labels, string formula)
         {
             string result;
             int length = 0;
@@ -699,12 +699,12 @@ namespace SerialProtocol
 
             TraceLogger.AppendLog(FeatureFlags.GetString2(2536) + EcuScanUtilities.BytesToHex(value), 0);
 
-            result = ComputeValue(value, format, labels, formula);
+            result = FormatValue(value, format, labels, formula);
             return result;
         }
 
         /// <summary>
-        /// Serialises exchanges between the session, monitor and keep-alive threads through isBusy,
+        /// Serialises exchanges between the session, monitor and keep-alive threads through IsBusy,
         /// which both loops also check before starting a request. Any exception becomes an empty
         /// reply.
         /// </summary>
@@ -712,49 +712,49 @@ namespace SerialProtocol
         {
             try
             {
-                while (isBusy)
+                while (IsBusy)
                 {
                     Thread.Sleep(1);
                 }
-                isBusy = true;
+                IsBusy = true;
 
-                lastCommunicationTime = TraceLogger.ElapsedMillis();
+                LastActivity = TraceLogger.ElapsedMillis();
 
                 byte[] result = QueryDevice(bytes);
 
                 // Stamped again after the exchange, so keep-alive idle time is measured from its
                 // end.
-                lastCommunicationTime = TraceLogger.ElapsedMillis();
+                LastActivity = TraceLogger.ElapsedMillis();
 
                 // A success resets the count, so only consecutive failures add up.
-                communicationFailures = 0;
-                isBusy = false;
+                ErrorCount = 0;
+                IsBusy = false;
                 return result;
             }
             catch (Exception ex)
             {
                 // Failures after a stop request are not counted. The fourth consecutive failure
                 // closes the link with Disconnect(true).
-                if (!stopRequested)
+                if (!StopRequested)
                 {
                     TraceLogger.AppendLog(ex.Message + FeatureFlags.GetString2(472), 1);
-                    communicationFailures++;
-                    isBusy = false;
-                    if (communicationFailures > 3)
+                    ErrorCount++;
+                    IsBusy = false;
+                    if (ErrorCount > 3)
                     {
                         TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
                         Disconnect(true);
                     }
                 }
-                isBusy = false;
+                IsBusy = false;
                 return new byte[0];
             }
         }
 
-        public override void ProbeDevice()
+        public override void Reset()
         {
             // Without a device exchange, a status reply holding no codes (length 2, byte 1 = 67)
-            // is stored for ReadEntries.
+            // is stored for ReadRecords.
             if (TraceLogger.IsReady || TraceState.Alias != TraceState.Signature)
             {
                 FastStatusReply = new byte[3] { 2, 67, 0 };
@@ -770,7 +770,7 @@ namespace SerialProtocol
             }
         }
 
-        public override string ReadValue(byte[] request, string format, int offset, int byteCount, string[] labels, string formula)
+        public override string ParseResponse(byte[] request, string format, int offset, int byteCount, string[] labels, string formula)
         {
             // This format returns the whole reply as hex, length byte included, without slicing.
             if (format == FeatureFlags.GetString2(1104))
@@ -778,7 +778,7 @@ namespace SerialProtocol
                 byte[] rawResponse = ExchangeFrame(request);
                 return EcuScanUtilities.BytesToHex(rawResponse);
             }
-            return FormatValue(ExchangeFrame(request), format, offset, byteCount, labels, formula);
+            return ExtractField(ExchangeFrame(request), format, offset, byteCount, labels, formula);
         }
 
         /// <summary>
@@ -913,7 +913,7 @@ namespace SerialProtocol
         /// empty list when the reply holds no codes. MonitorValues keeps its previous summary on
         /// null.
         /// </summary>
-        public override List<Reading> ReadEntries()
+        public override List<Reading> ReadRecords()
         {
             List<Reading> bufferedData = null;
             byte[] bytes;
@@ -995,7 +995,7 @@ namespace SerialProtocol
             return text;
         }
 
-        public override void ApplyResults(List<Reading> readings, List<CommandEntry> updateData)
+        public override void ProcessResults(List<Reading> readings, List<CommandEntry> updateData)
         {
         }
 
@@ -1203,7 +1203,7 @@ namespace SerialProtocol
 
         /// <summary>
         /// Polls active parameters and, while TraceLogger.IsLocked, fault codes. Runs only when
-        /// FeatureFlags 860 is enabled. Ends when stopRequested is set or, outside
+        /// FeatureFlags 860 is enabled. Ends when StopRequested is set or, outside
         /// TraceLogger.IsReady, when the device object is gone.
         /// </summary>
         private void MonitorValues()
@@ -1217,14 +1217,14 @@ namespace SerialProtocol
                 long lastResponseTime = 0;
                 SortedList<string, byte[]> responses = new SortedList<string, byte[]>();
 
-                while (!stopRequested)
+                while (!StopRequested)
                 {
                     Thread.Sleep(40);
                     if (!TraceLogger.IsReady)
                     {
                         if (AppSettings.IsTaggedCode())
                         {
-                            if (passThruDevice == null)
+                            if (TcpSocket == null)
                             {
                                 TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
                                 return;
@@ -1232,7 +1232,7 @@ namespace SerialProtocol
                         }
                         else if (AppSettings.IsRawCode())
                         {
-                            if (usbDevice == null || usbReader == null)
+                            if (BleDevice == null || BleService == null)
                             {
                                 TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
                                 return;
@@ -1240,7 +1240,7 @@ namespace SerialProtocol
                         }
                         else
                         {
-                            if (serialPort == null || !serialPort.IsOpen)
+                            if (Port == null || !Port.IsOpen)
                             {
                                 TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
                                 return;
@@ -1249,7 +1249,7 @@ namespace SerialProtocol
                     }
                     // A cycle starts once Threshold ms have passed since the last cycle start,
                     // kept in TraceLogger.Retries, and no exchange is in progress.
-                    if (TraceLogger.ElapsedMillis() > TraceLogger.Retries + TraceLogger.Threshold && !isBusy)
+                    if (TraceLogger.ElapsedMillis() > TraceLogger.Retries + TraceLogger.Threshold && !IsBusy)
                     {
                         TraceLogger.Retries = TraceLogger.ElapsedMillis();
 
@@ -1261,9 +1261,9 @@ namespace SerialProtocol
                         }
                         else
                         {
-                            for (int i = 0; i < parameterEntries.Count; i++)
+                            for (int i = 0; i < Parameters.Count; i++)
                             {
-                                CommandEntry entry = parameterEntries[i];
+                                CommandEntry entry = Parameters[i];
                                 if (entry.IsSelected)
                                 {
                                     // While TraceLogger.IsEnabled an entry is polled only every
@@ -1273,7 +1273,7 @@ namespace SerialProtocol
                                     {
                                         if (TraceLogger.IsReady)
                                         {
-                                            entry.SetValue(random.Next(0, 100).ToString() ?? "");
+                                            entry.SetValue(Random.Next(0, 100).ToString() ?? "");
                                             Thread.Sleep(50);
                                         }
                                         else
@@ -1283,19 +1283,19 @@ namespace SerialProtocol
                                             if (responses.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
                                             {
                                                 byte[] response = responses[EcuScanUtilities.BytesToHex(entry.Frames[0])];
-                                                entry.SetValue(FormatValue(response, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(ExtractField(response, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             else
                                             {
                                                 byte[] response = ExchangeFrame(entry.Frames[0]);
-                                                entry.SetValue(FormatValue(response, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(ExtractField(response, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 responses.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), response);
                                                 if (response.Length != 0)
                                                 {
                                                     lastResponseTime = TraceLogger.ElapsedMillis();
                                                 }
                                                 // After 5 s without a non-empty reply,
-                                                // lastCommunicationTime is moved back by
+                                                // LastActivity is moved back by
                                                 // ResponseWindow, so the keep-alive loop sends its
                                                 // request at its next check. lastResponseTime starts
                                                 // at 0, so before the first reply the 5 s count from
@@ -1303,15 +1303,15 @@ namespace SerialProtocol
                                                 if (TraceLogger.ElapsedMillis() > lastResponseTime + 5000)
                                                 {
                                                     TraceLogger.AppendLog(FeatureFlags.GetString2(1052), 1);
-                                                    lastCommunicationTime -= ResponseWindow;
+                                                    LastActivity -= ResponseWindow;
 
-                                                    if (!stopRequested)
+                                                    if (!StopRequested)
                                                     {
                                                         Thread.Sleep(200);
                                                     }
                                                 }
                                             }
-                                            if (stopRequested)
+                                            if (StopRequested)
                                             {
                                                 TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
                                                 return;
@@ -1322,7 +1322,7 @@ namespace SerialProtocol
                             }
                             if (TraceLogger.IsLocked)
                             {
-                                List<Reading> readings = ReadEntries();
+                                List<Reading> readings = ReadRecords();
                                 // A null result keeps the previous summary.
                                 if (readings != null)
                                 {
@@ -1331,20 +1331,20 @@ namespace SerialProtocol
                                     {
                                         summary += readings[i].ToDisplayString() + FeatureFlags.GetString2(44);
                                     }
-                                    faultSummary = summary;
+                                    FaultSummary = summary;
                                 }
                             }
                             else
                             {
-                                faultSummary = "";
+                                FaultSummary = "";
                             }
 
                             if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
                             {
-                                TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, faultSummary);
+                                TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, FaultSummary);
                             }
 
-                            valuesUpdated = true;
+                            HasNewData = true;
 
                             // Mode tracks cycle duration. While TraceLogger.IsEnabled it only
                             // grows to the longest cycle. Otherwise it becomes the last cycle's
@@ -1385,13 +1385,13 @@ namespace SerialProtocol
 
             TraceLogger.AppendLog(FeatureFlags.GetString2(528), 1);
 
-            while (!stopRequested)
+            while (!StopRequested)
             {
                 Thread.Sleep(100);
 
                 if (AppSettings.IsTaggedCode())
                 {
-                    if (passThruDevice == null)
+                    if (TcpSocket == null)
                     {
                         TraceLogger.AppendLog(FeatureFlags.GetString2(532), 1);
                         TraceLogger.AppendLog(FeatureFlags.GetString2(1356), 1);
@@ -1402,7 +1402,7 @@ namespace SerialProtocol
                 }
                 else if (AppSettings.IsRawCode())
                 {
-                    if (usbDevice == null || usbReader == null)
+                    if (BleDevice == null || BleService == null)
                     {
                         TraceLogger.AppendLog(FeatureFlags.GetString2(532), 1);
                         TraceLogger.AppendLog(FeatureFlags.GetString2(1356), 1);
@@ -1413,7 +1413,7 @@ namespace SerialProtocol
                 }
                 else
                 {
-                    if (serialPort == null || !serialPort.IsOpen)
+                    if (Port == null || !Port.IsOpen)
                     {
                         TraceLogger.AppendLog(FeatureFlags.GetString2(532), 1);
                         TraceLogger.AppendLog(FeatureFlags.GetString2(1356), 1);
@@ -1423,7 +1423,7 @@ namespace SerialProtocol
                     }
                 }
 
-                if (TraceLogger.ElapsedMillis() > lastCommunicationTime + ResponseWindow && !isBusy)
+                if (TraceLogger.ElapsedMillis() > LastActivity + ResponseWindow && !IsBusy)
                 {
                     byte[] response = ExchangeFrame(KeepAliveRequest);
                     // With keepAliveDisabled the request is still sent, but its reply is not
@@ -1440,7 +1440,7 @@ namespace SerialProtocol
                                 response = ExchangeFrame(KeepAliveRequest);
                                 if (response.Length == 0)
                                 {
-                                    statusMessage = FeatureFlags.GetString2(1360);
+                                    LastError = FeatureFlags.GetString2(1360);
                                     TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
                                     Disconnect(true);
                                 }

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using Diagnostics.Ui;
 using dj;
 
 namespace di
@@ -14,6 +16,16 @@ namespace di
             sorted.Sort((a, b) => a.Value != b.Value ? a.Value.CompareTo(b.Value) : a.Index.CompareTo(b.Index));
             values.Clear();
             values.AddRange(sorted);
+        }
+
+        /// <summary>
+        /// Orders the rows by their entry's name; equal names keep their order.
+        /// </summary>
+        public static void Sort(List<TableDataRowP> rows)
+        {
+            List<TableDataRowP> sorted = rows.OrderBy(row => row.getDataItem().Name).ToList();
+            rows.Clear();
+            rows.AddRange(sorted);
         }
     }
 }

@@ -100,7 +100,7 @@ namespace App.Device
 
         private string receiveLogPrefix;
 
-        public override void Run()
+        public override void RunSession()
         {
             try
             {
@@ -212,26 +212,26 @@ namespace App.Device
                     }
                     TraceLogger.AppendLog(FeatureFlags.GetString2(148), 1);
                     this.EcuIdentifier = FeatureFlags.GetString2(4184);
-                    for (int k = 0; k < this.StartupItems.Count; k++)
+                    for (int k = 0; k < this.ReplyCommands.Count; k++)
                     {
-                        CommandEntry entry = this.StartupItems[k];
+                        CommandEntry entry = this.ReplyCommands[k];
                         // A first command byte of 0 marks an entry filled from the identifier
                         // instead of from a request.
                         if (entry.Frames[0][0] == 0)
                         {
-                            entry.SetValue(this.FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + this.EcuIdentifier), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            entry.SetValue(this.ExtractField(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + this.EcuIdentifier), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
-                        else if (this.ProtocolName == FeatureFlags.GetString2(2548))
+                        else if (this.ModuleID == FeatureFlags.GetString2(2548))
                         {
-                            entry.SetValue(this.FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2552)), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            entry.SetValue(this.ExtractField(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2552)), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                         else
                         {
-                            entry.SetValue(this.FormatValue(array2[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            entry.SetValue(this.ExtractField(array2[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                     }
-                    this.IsStopping = false;
-                    this.IsActive = true;
+                    this.StopRequested = false;
+                    this.IsConnected = true;
                     new Thread(new ThreadStart(this.PollLoop))
                     {
                         Priority = ThreadPriority.Highest
@@ -272,7 +272,7 @@ namespace App.Device
                 {
                     // Two protocols run at 9600 baud and all others at 4800, always 8N1 with no
                     // flow control.
-                    if (this.ProtocolName == FeatureFlags.GetString2(4188) || this.ProtocolName == FeatureFlags.GetString2(4192))
+                    if (this.ModuleID == FeatureFlags.GetString2(4188) || this.ModuleID == FeatureFlags.GetString2(4192))
                     {
                         this.Port = new SerialPort(AppSettings.PortName(), 9600, Parity.None, 8, StopBits.One);
                     }
@@ -301,23 +301,23 @@ namespace App.Device
                 }
                 // Timing is set per protocol after the port opens. A field not set here keeps the
                 // value it already had.
-                if (this.ProtocolName == FeatureFlags.GetString2(2560))
+                if (this.ModuleID == FeatureFlags.GetString2(2560))
                 {
                     this.initReadTimeout = 2050;
                     this.keepAliveInterval = 150;
                 }
-                else if (this.ProtocolName == FeatureFlags.GetString2(4196))
+                else if (this.ModuleID == FeatureFlags.GetString2(4196))
                 {
                     this.byteInterval = 5;
                     this.keepAliveInterval = 180;
                 }
-                else if (this.ProtocolName == FeatureFlags.GetString2(4188))
+                else if (this.ModuleID == FeatureFlags.GetString2(4188))
                 {
                     this.byteInterval = 10;
                     this.keepAliveInterval = 320;
                     this.requestInterval = 10;
                 }
-                else if (this.ProtocolName == FeatureFlags.GetString2(4192))
+                else if (this.ModuleID == FeatureFlags.GetString2(4192))
                 {
                     this.byteInterval = 10;
                     this.keepAliveInterval = 320;
@@ -332,12 +332,12 @@ namespace App.Device
                     {
                         BitArray bitArray = new BitArray(new byte[]
                         {
-                            this.InitAddress
+                            this.Address
                         });
                         this.LastActivity = TraceLogger.ElapsedMillis();
                         this.Port.ReadTimeout = 1;
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(this.InitAddress) + FeatureFlags.GetString2(852), 1);
-                        // Bit-bangs InitAddress onto the line at a slow fixed rate. Pass -1 holds
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(this.Address) + FeatureFlags.GetString2(852), 1);
+                        // Bit-bangs Address onto the line at a slow fixed rate. Pass -1 holds
                         // break for the start bit, then BitArray yields the address least
                         // significant bit first; a 0 bit is sent as break. With the first-try
                         // period of 200 ms, the nine steps take about 9 × 200 = 1800 ms.
@@ -434,21 +434,21 @@ namespace App.Device
                         // unit. Example: 0x8F becomes 0x70.
                         b9 ^= byte.MaxValue;
                         this.LastActivity = TraceLogger.ElapsedMillis();
-                        if (this.ProtocolName == FeatureFlags.GetString2(4196))
+                        if (this.ModuleID == FeatureFlags.GetString2(4196))
                         {
                             this.byteInterval = 20;
                         }
                         // On the last try (num == 1) the complement is not sent. The protocol
                         // named by string 2560 never sends it.
-                        if (this.ProtocolName != FeatureFlags.GetString2(2560) && num > 1)
+                        if (this.ModuleID != FeatureFlags.GetString2(2560) && num > 1)
                         {
                             TraceLogger.AppendLog(this.WriteEchoedByte(b9), 0);
                         }
-                        if (this.ProtocolName == FeatureFlags.GetString2(4196))
+                        if (this.ModuleID == FeatureFlags.GetString2(4196))
                         {
                             this.byteInterval = 5;
                         }
-                        if (this.ProtocolName != FeatureFlags.GetString2(2560) && num > 0)
+                        if (this.ModuleID != FeatureFlags.GetString2(2560) && num > 0)
                         {
                             // How the first reply after the complement is read depends on which
                             // attempt this is. Attempt 3 reads one raw byte. Attempts 2 and 1 use
@@ -542,7 +542,7 @@ namespace App.Device
                 // These two protocols take their keep-alive, fault-read and clear commands from
                 // strings. They skip the last payload byte in reply checksums and get two setup
                 // requests right after the wake-up.
-                if (this.ProtocolName == FeatureFlags.GetString2(2548) || this.ProtocolName == FeatureFlags.GetString2(2560))
+                if (this.ModuleID == FeatureFlags.GetString2(2548) || this.ModuleID == FeatureFlags.GetString2(2560))
                 {
                     this.keepAliveCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2564));
                     this.readFaultsCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2568));
@@ -551,7 +551,7 @@ namespace App.Device
                     this.SendRequest(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(4228)));
                     this.SendRequest(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(4232)));
                 }
-                if (this.ProtocolName == FeatureFlags.GetString2(2576))
+                if (this.ModuleID == FeatureFlags.GetString2(2576))
                 {
                     this.readFaultsCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2580));
                     this.clearFaultsCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2584));
@@ -563,21 +563,21 @@ namespace App.Device
                 {
                     Thread.Sleep(200);
                     // Waits 200 ms after the wake-up before the first fault read.
-                    this.FaultList = this.ReadRecords();
+                    this.FaultCodes = this.ReadRecords();
                 }
                 if (this.State == ConnectionState.ClearFaults)
                 {
                     Thread.Sleep(100);
-                    // Clears, then reads again so that FaultList shows what remains afterwards.
-                    this.Handshake();
+                    // Clears, then reads again so that FaultCodes shows what remains afterwards.
+                    this.Reset();
                     Thread.Sleep(100);
-                    this.FaultList = this.ReadRecords();
+                    this.FaultCodes = this.ReadRecords();
                 }
                 // Fault sessions end here. Only live data keeps the port and starts the worker
                 // threads.
                 if (this.State != ConnectionState.Live)
                 {
-                    this.Finish(false);
+                    this.Disconnect(false);
                 }
                 else
                 {
@@ -587,9 +587,9 @@ namespace App.Device
                     }
                     Thread thread = new Thread(new ThreadStart(this.KeepAliveLoop));
                     thread.Priority = ThreadPriority.Highest;
-                    // IsStopping must be false before either loop starts, or both would exit on
+                    // StopRequested must be false before either loop starts, or both would exit on
                     // their first pass.
-                    this.IsStopping = false;
+                    this.StopRequested = false;
                     thread.Start();
                     new Thread(new ThreadStart(this.PollLoop))
                     {
@@ -597,19 +597,19 @@ namespace App.Device
                     }.Start();
                     // These reads go through Exchange, so they wait their turn against the
                     // keep-alive and poll threads that are already running.
-                    for (int num5 = 0; num5 < this.StartupItems.Count; num5++)
+                    for (int num5 = 0; num5 < this.ReplyCommands.Count; num5++)
                     {
-                        CommandEntry entry2 = this.StartupItems[num5];
+                        CommandEntry entry2 = this.ReplyCommands[num5];
                         if (entry2.Frames[0][0] == 0)
                         {
-                            entry2.SetValue(this.FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + this.EcuIdentifier), entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
+                            entry2.SetValue(this.ExtractField(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + this.EcuIdentifier), entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
                         }
                         else
                         {
-                            entry2.SetValue(this.ReadItemValue(entry2.Frames[0], entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
+                            entry2.SetValue(this.ParseResponse(entry2.Frames[0], entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
                         }
                     }
-                    this.IsActive = true;
+                    this.IsConnected = true;
                     this.OnConnected();
                 }
             }
@@ -639,7 +639,7 @@ namespace App.Device
 
         /// <summary>
         /// Re-runs the wake-up on an open port. It gives up after five attempts in total, since
-        /// nothing in this class resets the counter, or if IsStopping is set during the 1.8 s wait.
+        /// nothing in this class resets the counter, or if StopRequested is set during the 1.8 s wait.
         /// </summary>
         private bool Reinitialize()
         {
@@ -650,7 +650,7 @@ namespace App.Device
             }
             for (int i = 0; i < 18; i++)
             {
-                if (this.IsStopping)
+                if (this.StopRequested)
                 {
                     return false;
                 }
@@ -658,13 +658,13 @@ namespace App.Device
             }
             // From the second re-initialisation on, these protocols keep alive every 160 ms
             // instead of 320 ms.
-            if (this.ProtocolName == FeatureFlags.GetString2(4188) && this.reconnectAttempts > 1)
+            if (this.ModuleID == FeatureFlags.GetString2(4188) && this.reconnectAttempts > 1)
             {
                 this.byteInterval = 10;
                 this.keepAliveInterval = 160;
                 this.requestInterval = 10;
             }
-            if (this.ProtocolName == FeatureFlags.GetString2(4192) && this.reconnectAttempts > 1)
+            if (this.ModuleID == FeatureFlags.GetString2(4192) && this.reconnectAttempts > 1)
             {
                 this.byteInterval = 10;
                 this.keepAliveInterval = 160;
@@ -674,11 +674,11 @@ namespace App.Device
             {
                 BitArray bitArray = new BitArray(new byte[]
                 {
-                    this.InitAddress
+                    this.Address
                 });
                 this.LastActivity = TraceLogger.ElapsedMillis();
                 this.Port.ReadTimeout = 1;
-                TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(this.InitAddress) + FeatureFlags.GetString2(852), 1);
+                TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(this.Address) + FeatureFlags.GetString2(852), 1);
                 for (int j = -1; j < bitArray.Length; j++)
                 {
                     if (j == -1)
@@ -749,21 +749,21 @@ namespace App.Device
                 byte b8 = b4;
                 b8 ^= byte.MaxValue;
                 this.LastActivity = TraceLogger.ElapsedMillis();
-                if (this.ProtocolName == FeatureFlags.GetString2(4196))
+                if (this.ModuleID == FeatureFlags.GetString2(4196))
                 {
                     this.byteInterval = 20;
                 }
                 // The complement is always sent here except for protocol 2560. The reply read
                 // after it is also skipped for 2548.
-                if (this.ProtocolName != FeatureFlags.GetString2(2560))
+                if (this.ModuleID != FeatureFlags.GetString2(2560))
                 {
                     TraceLogger.AppendLog(this.WriteEchoedByte(b8), 0);
                 }
-                if (this.ProtocolName == FeatureFlags.GetString2(4196))
+                if (this.ModuleID == FeatureFlags.GetString2(4196))
                 {
                     this.byteInterval = 5;
                 }
-                if (this.ProtocolName != FeatureFlags.GetString2(2560) && this.ProtocolName != FeatureFlags.GetString2(2548))
+                if (this.ModuleID != FeatureFlags.GetString2(2560) && this.ModuleID != FeatureFlags.GetString2(2548))
                 {
                     this.Port.ReadTimeout = 185;
                     try
@@ -788,7 +788,7 @@ namespace App.Device
                 }
                 return false;
             }
-            if (this.ProtocolName == FeatureFlags.GetString2(2548) || this.ProtocolName == FeatureFlags.GetString2(2560))
+            if (this.ModuleID == FeatureFlags.GetString2(2548) || this.ModuleID == FeatureFlags.GetString2(2560))
             {
                 this.keepAliveCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2564));
                 this.readFaultsCommand = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2568));
@@ -798,11 +798,11 @@ namespace App.Device
                 this.SendRequest(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(4232)));
             }
             // The first two re-initialisations pause 300 ms before traffic resumes.
-            if (this.ProtocolName == FeatureFlags.GetString2(4188) && this.reconnectAttempts < 3)
+            if (this.ModuleID == FeatureFlags.GetString2(4188) && this.reconnectAttempts < 3)
             {
                 Thread.Sleep(300);
             }
-            if (this.ProtocolName == FeatureFlags.GetString2(4192) && this.reconnectAttempts < 3)
+            if (this.ModuleID == FeatureFlags.GetString2(4192) && this.reconnectAttempts < 3)
             {
                 Thread.Sleep(300);
             }
@@ -812,15 +812,15 @@ namespace App.Device
         public override void Disconnect(bool error, bool cancelled)
         {
             // Does nothing once stopping. In the simulated mode it acts only on a cancel.
-            if (!this.IsStopping)
+            if (!this.StopRequested)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(288) + (error ? FeatureFlags.GetString2(292) : ""), 1);
                 if (!TraceLogger.IsReady || cancelled)
                 {
-                    // IsStopping goes up first so the worker loops, which check it every 20 and 60
+                    // StopRequested goes up first so the worker loops, which check it every 20 and 60
                     // ms, can leave within the 500 ms pause before the port closes.
-                    this.IsStopping = true;
-                    this.IsActive = false;
+                    this.StopRequested = true;
+                    this.IsConnected = false;
                     Thread.Sleep(500);
                     if (this.Port != null && this.Port.IsOpen)
                     {
@@ -1239,33 +1239,33 @@ namespace App.Device
         /// </summary>
         public override List<Reading> ReadRecords()
         {
-            if (this.ProtocolName == FeatureFlags.GetString2(884))
+            if (this.ModuleID == FeatureFlags.GetString2(884))
             {
                 return this.ReadDigitalInputs();
             }
-            if (this.ProtocolName == FeatureFlags.GetString2(888))
+            if (this.ModuleID == FeatureFlags.GetString2(888))
             {
                 return this.ReadFrameItems();
             }
-            if (this.ProtocolName == FeatureFlags.GetString2(2548))
+            if (this.ModuleID == FeatureFlags.GetString2(2548))
             {
                 return this.ReadSwitchStates();
             }
-            if (this.ProtocolName == FeatureFlags.GetString2(2560))
+            if (this.ModuleID == FeatureFlags.GetString2(2560))
             {
                 return this.ReadBitChannels();
             }
-            if (this.ProtocolName == FeatureFlags.GetString2(4188))
+            if (this.ModuleID == FeatureFlags.GetString2(4188))
             {
                 return this.ReadTripleItems();
             }
-            if (this.ProtocolName == FeatureFlags.GetString2(4192))
+            if (this.ModuleID == FeatureFlags.GetString2(4192))
             {
                 return this.ReadTripleItems();
             }
             List<Reading> list = new List<Reading>();
             byte[] array;
-            if (TraceLogger.IsReady && this.ProtocolName == FeatureFlags.GetString2(892))
+            if (TraceLogger.IsReady && this.ModuleID == FeatureFlags.GetString2(892))
             {
                 array = this.extendedResponse;
             }
@@ -1336,7 +1336,7 @@ namespace App.Device
                 // Generic records are 5 bytes apart, or 6 for protocol 892. Example: records at 2,
                 // 8, 14.
                 i += 5;
-                if (this.ProtocolName == FeatureFlags.GetString2(892))
+                if (this.ModuleID == FeatureFlags.GetString2(892))
                 {
                     i++;
                 }
@@ -1370,7 +1370,7 @@ namespace App.Device
             return result;
         }
 
-        public override void Handshake()
+        public override void Reset()
         {
             if (TraceLogger.IsReady)
             {
@@ -1429,11 +1429,11 @@ namespace App.Device
             {
                 flag = true;
             }
-            else if (this.ProtocolName == FeatureFlags.GetString2(4188) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(4236))
+            else if (this.ModuleID == FeatureFlags.GetString2(4188) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(4236))
             {
                 flag = false;
             }
-            else if (this.ProtocolName == FeatureFlags.GetString2(4188) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(4240))
+            else if (this.ModuleID == FeatureFlags.GetString2(4188) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(4240))
             {
                 flag = false;
             }
@@ -1502,7 +1502,7 @@ namespace App.Device
             this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
         }
 
-        public override string ReadItemValue(byte[] command, string format, int offset, int length, string[] labels, string unit)
+        public override string ParseResponse(byte[] command, string format, int offset, int length, string[] labels, string unit)
         {
             byte[] array = this.Exchange(command);
             // One retry on an empty reply. Format 1104 returns the raw reply as hex.
@@ -1514,7 +1514,7 @@ namespace App.Device
             {
                 return EcuScanUtilities.BytesToHex(array);
             }
-            return this.FormatValue(array, format, offset, length, labels, unit);
+            return this.ExtractField(array, format, offset, length, labels, unit);
         }
 
         private byte[] Exchange(byte[] request)
@@ -1533,7 +1533,7 @@ namespace App.Device
                 byte[] array = this.SendRequest(request);
                 int num = array.Length;
                 // For protocol 2560 the last byte of each block is dropped before it is collected.
-                if (this.ProtocolName == FeatureFlags.GetString2(2560))
+                if (this.ModuleID == FeatureFlags.GetString2(2560))
                 {
                     num--;
                 }
@@ -1542,7 +1542,7 @@ namespace App.Device
                     list.Add(array[i]);
                 }
                 int num3 = 10;
-                if (this.ProtocolName == FeatureFlags.GetString2(2548))
+                if (this.ModuleID == FeatureFlags.GetString2(2548))
                 {
                     num3 = 0;
                 }
@@ -1555,7 +1555,7 @@ namespace App.Device
                 {
                     array = this.SendRequest(this.keepAliveCommand);
                     num = array.Length;
-                    if (this.ProtocolName == FeatureFlags.GetString2(2560))
+                    if (this.ModuleID == FeatureFlags.GetString2(2560))
                     {
                         num--;
                     }
@@ -1612,7 +1612,7 @@ namespace App.Device
                 }
                 // Every protocol except 2548 and 2560 appends an 8-bit sum of the request bytes.
                 // Example: bytes 200 and 100 add 44.
-                if (this.ProtocolName != FeatureFlags.GetString2(2548) && this.ProtocolName != FeatureFlags.GetString2(2560))
+                if (this.ModuleID != FeatureFlags.GetString2(2548) && this.ModuleID != FeatureFlags.GetString2(2560))
                 {
                     text += this.WriteRequestByte(b);
                     array[request.Length] = b;
@@ -1626,7 +1626,7 @@ namespace App.Device
             }
             catch (Exception ex)
             {
-                if (!this.IsStopping)
+                if (!this.StopRequested)
                 {
                     if (text != "")
                     {
@@ -1641,11 +1641,11 @@ namespace App.Device
                     {
                         if (!this.TryReconnect())
                         {
-                            // IsBusy is cleared here as well so that Finish does not find the port
+                            // IsBusy is cleared here as well so that Disconnect does not find the port
                             // still claimed.
                             this.IsBusy = false;
                             TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
-                            this.Finish(true);
+                            this.Disconnect(true);
                         }
                         else
                         {
@@ -1694,7 +1694,7 @@ namespace App.Device
             return b;
         }
 
-        public override string FormatValue(byte[] response, string format, int offset, int length, string[] labels, string unit)
+        public override string ExtractField(byte[] response, string format, int offset, int length, string[] labels, string unit)
         {
             string text = "";
             // Byte 0 of a response is its length, so offset counts from byte 1. Example: a 6-byte
@@ -1715,7 +1715,7 @@ namespace App.Device
             {
                 array[i] = response[i + offset];
             }
-            string result = this.ConvertValue(array, format, labels, unit);
+            string result = this.FormatValue(array, format, labels, unit);
             return result;
         }
 
@@ -1851,7 +1851,7 @@ namespace App.Device
             TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
             TraceLogger.Retries = 0;
             int num = 0;
-            while (!this.IsStopping)
+            while (!this.StopRequested)
             {
                 Thread.Sleep(60);
                 if ((this.Port == null || !this.Port.IsOpen) && !TraceLogger.IsReady)
@@ -1874,9 +1874,9 @@ namespace App.Device
                         }
                         else
                         {
-                            for (int i = 0; i < this.PollItems.Count; i++)
+                            for (int i = 0; i < this.Parameters.Count; i++)
                             {
-                                CommandEntry entry = this.PollItems[i];
+                                CommandEntry entry = this.Parameters[i];
                                 if (entry.IsSelected)
                                 {
                                     // While TraceLogger.IsEnabled, an item is read only on cycles
@@ -1941,7 +1941,7 @@ namespace App.Device
                                                     19
                                                 }
                                             };
-                                            entry.SetValue(this.Rng.Next(0, 100).ToString() ?? "");
+                                            entry.SetValue(this.Random.Next(0, 100).ToString() ?? "");
                                             // The third command byte picks one of the fixed
                                             // replies, 1 through 6. Any other value reuses the
                                             // sixth. Other entries keep the random value set just
@@ -1950,43 +1950,43 @@ namespace App.Device
                                             {
                                                 if (entry.Frames[0][2] == 1)
                                                 {
-                                                    entry.SetValue(this.FormatValue(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else if (entry.Frames[0][2] == 2)
                                                 {
-                                                    entry.SetValue(this.FormatValue(array[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(array[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else if (entry.Frames[0][2] == 3)
                                                 {
-                                                    entry.SetValue(this.FormatValue(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else if (entry.Frames[0][2] == 4)
                                                 {
-                                                    entry.SetValue(this.FormatValue(array[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(array[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else if (entry.Frames[0][2] == 5)
                                                 {
-                                                    entry.SetValue(this.FormatValue(array[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(array[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else if (entry.Frames[0][2] == 6)
                                                 {
-                                                    entry.SetValue(this.FormatValue(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else
                                                 {
-                                                    entry.SetValue(this.FormatValue(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                             }
                                             else if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
                                             {
-                                                entry.SetValue(this.FormatValue(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             Thread.Sleep(this.simulationDelay);
                                         }
                                         else
                                         {
-                                            entry.SetValue(this.ReadItemValue(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
-                                            if (this.IsStopping)
+                                            entry.SetValue(this.ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                            if (this.StopRequested)
                                             {
                                                 TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
                                                 return;
@@ -2005,18 +2005,18 @@ namespace App.Device
                                     {
                                         text = text + list[j].ToDisplayString() + FeatureFlags.GetString2(44);
                                     }
-                                    this.RecordText = text;
+                                    this.FaultSummary = text;
                                 }
                             }
                             else
                             {
-                                this.RecordText = "";
+                                this.FaultSummary = "";
                             }
                             if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
                             {
-                                TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, this.RecordText);
+                                TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, this.FaultSummary);
                             }
-                            this.HasData = true;
+                            this.HasNewData = true;
                             // Mode only grows while TraceLogger.IsEnabled. Otherwise it follows
                             // the latest cycle time and becomes the next Threshold. Example: a 180
                             // ms cycle spaces the next start at least 180 ms out.
@@ -2043,7 +2043,7 @@ namespace App.Device
         private void KeepAliveLoop()
         {
             TraceLogger.AppendLog(FeatureFlags.GetString2(528), 1);
-            while (!this.IsStopping)
+            while (!this.StopRequested)
             {
                 Thread.Sleep(20);
                 if (this.Port == null || !this.Port.IsOpen)
@@ -2067,7 +2067,7 @@ namespace App.Device
                             if (array.Length == 0 && this.ErrorCount > 2)
                             {
                                 TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
-                                this.Finish(true);
+                                this.Disconnect(true);
                             }
                         }
                     }

@@ -51,7 +51,7 @@ namespace App.Modem
 
 		protected abstract void ReadData();
 
-		public override void Open()
+		public override void RunSession()
 		{
 			if (!FeatureFlags.IsEnabled(684))
 			{
@@ -76,13 +76,13 @@ namespace App.Modem
 				{
 					throw new Exception(FeatureFlags.GetString2(144));
 				}
-				auc(false);
+				Disconnect(false);
 			}
 			catch (Exception ex)
 			{
 				if (ex.Message == FeatureFlags.GetString2(144))
 				{
-					asr = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+					LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
 				}
 				TraceLogger.AppendLog(ex.Message, 2);
 				TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
@@ -93,8 +93,8 @@ namespace App.Modem
 
 		public override void Disconnect(bool withError, bool force)
 		{
-			// arx is set before anything closes, so a second call returns at once.
-			if (!FeatureFlags.IsEnabled(688) || arx)
+			// StopRequested is set before anything closes, so a second call returns at once.
+			if (!FeatureFlags.IsEnabled(688) || StopRequested)
 			{
 				return;
 			}
@@ -103,23 +103,23 @@ namespace App.Modem
 			{
 				return;
 			}
-			arx = true;
-			arw = false;
+			StopRequested = true;
+			IsConnected = false;
 			if (AppSettings.IsTaggedCode())
 			{
-				if (ata != null && ata.Connected)
+				if (TcpSocket != null && TcpSocket.Connected)
 				{
 					try
 					{
 						// A failed send is ignored so the link still gets closed.
-						rf(FeatureFlags.GetString2(1388));
+						SendCommand(FeatureFlags.GetString2(1388));
 					}
 					catch (Exception)
 					{
 					}
 					try
 					{
-						ata.Close();
+						TcpSocket.Close();
 					}
 					catch (Exception ex3)
 					{
@@ -129,19 +129,19 @@ namespace App.Modem
 					TraceLogger.AppendLog(FeatureFlags.GetString2(44), 1);
 				}
 			}
-			else if (asz != null && asz.IsOpen)
+			else if (Port != null && Port.IsOpen)
 			{
 				try
 				{
 					// Short timeout keeps the closing command from blocking on a silent port.
-					asz.ReadTimeout = 100;
+					Port.ReadTimeout = 100;
 					if (AppSettings.PortIndex() == 4)
 					{
-						rf(FeatureFlags.GetString2(1412));
+						SendCommand(FeatureFlags.GetString2(1412));
 					}
 					else
 					{
-						rf(FeatureFlags.GetString2(1388));
+						SendCommand(FeatureFlags.GetString2(1388));
 					}
 				}
 				catch (Exception)
@@ -149,7 +149,7 @@ namespace App.Modem
 				}
 				try
 				{
-					asz.Close();
+					Port.Close();
 					TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
 				}
 				catch (Exception ex)
@@ -159,10 +159,10 @@ namespace App.Modem
 				TraceLogger.AppendLog(FeatureFlags.GetString2(136), 1);
 				TraceLogger.AppendLog(FeatureFlags.GetString2(44), 1);
 			}
-			awc(force);
+			OnDisconnected(force);
 		}
 
-		public override List<Reading> GetPendingItems()
+		public override List<Reading> ReadRecords()
 		{
 			return new List<Reading>();
 		}
@@ -171,11 +171,11 @@ namespace App.Modem
 		{
 		}
 
-		public override void HandleBatch(List<Reading> readings, List<CommandEntry> commands)
+		public override void ProcessResults(List<Reading> readings, List<CommandEntry> commands)
 		{
 		}
 
-		protected override void HandleMessage(CommandEntry entry)
+		protected override void ProcessItem(CommandEntry entry)
 		{
 		}
 
@@ -189,7 +189,7 @@ namespace App.Modem
 			return new byte[0];
 		}
 
-		public override string ExtractResponse(byte[] data, string command, int offset, int length, string[] commandBytes, string frame_id)
+		public override string ExtractField(byte[] data, string command, int offset, int length, string[] commandBytes, string frame_id)
 		{
 			string result;
 			byte[] array = null;
@@ -214,7 +214,7 @@ namespace App.Modem
 			{
 				array[i] = data[i + offset];
 			}
-			result = aue(array, command, commandBytes, frame_id);
+			result = FormatValue(array, command, commandBytes, frame_id);
 			return result;
 		}
 
@@ -224,7 +224,7 @@ namespace App.Modem
 			{
 				return ReadNetworkResponse();
 			}
-			if (asz == null)
+			if (Port == null)
 			{
 				return "";
 			}
@@ -235,7 +235,7 @@ namespace App.Modem
 			{
 				// Each byte becomes one char, so non-ASCII bytes are not decoded as multi-byte
 				// text.
-				text += ((char)asz.ReadByte()).ToString();
+				text += ((char)Port.ReadByte()).ToString();
 			}
 			TraceLogger.AppendLog(FeatureFlags.GetString2(2368) + text, 0);
 			return text;
@@ -253,9 +253,9 @@ namespace App.Modem
 			}
 			while (!text.EndsWith(FeatureFlags.GetString2(496)) && !text.EndsWith(FeatureFlags.GetString2(1000)) && !text.EndsWith(FeatureFlags.GetString2(1268)) && text.Length < 250 && num2 > TraceLogger.ElapsedMillis())
 			{
-				if (ata.Client.Available > 0)
+				if (TcpSocket.Client.Available > 0)
 				{
-					num = ata.GetStream().ReadByte();
+					num = TcpSocket.GetStream().ReadByte();
 					if (num != -1)
 					{
 						text += ((char)num).ToString();

@@ -85,7 +85,7 @@ namespace App.Prompts
             footerLabel.Text = footer;
             // One button per choice, showing the text after the four request indexes. The flow
             // runs right to left, so the buttons are added last first and read in choice order.
-            for (int i = entry.Choices.Length - 1; i >= 0; i--)
+            for (int i = entry.Labels.Length - 1; i >= 0; i--)
             {
                 Button button = new Button();
                 button.AutoSize = true;
@@ -96,7 +96,7 @@ namespace App.Prompts
                 button.ImageIndex = i;
                 button.Size = new Size(200, 52);
                 button.Tag = FeatureFlags.GetString2(72) + i.ToString();
-                button.Text = entry.Choices[i].Substring(4);
+                button.Text = entry.Labels[i].Substring(4);
                 button.TextImageRelation = TextImageRelation.ImageBeforeText;
                 button.UseVisualStyleBackColor = false;
                 button.Click += OnOptionButtonClick;
@@ -280,7 +280,7 @@ namespace App.Prompts
             {
                 return;
             }
-            if (session != null && !session.IsAlive())
+            if (session != null && !session.IsOperational())
             {
                 Close();
             }
@@ -374,7 +374,7 @@ namespace App.Prompts
             commandPending = true;
             if (session != null)
             {
-                session.Execute(command);
+                session.StartCommandThread(command);
             }
         }
 

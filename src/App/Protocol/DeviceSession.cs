@@ -89,35 +89,35 @@ namespace App.Protocol
 					Thread.Sleep(100);
 				}
 				TraceLogger.AppendLog(FeatureFlags.GetString2(148), 1);
-				asq = FeatureFlags.GetString2(724);
-				for (int j = 0; j < asg.Count; j++)
+				EcuIdentifier = FeatureFlags.GetString2(724);
+				for (int j = 0; j < ReplyCommands.Count; j++)
 				{
-					CommandEntry entry = asg[j];
+					CommandEntry entry = ReplyCommands[j];
 					// Entries whose first request byte is 0 are not sent. Their value comes from
-					// the hex of string 2544 followed by asq.
+					// the hex of string 2544 followed by EcuIdentifier.
 					if (entry.Frames[0][0] == 0)
 					{
-						entry.SetValue(this.ConvertSegment(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + asq), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+						entry.SetValue(this.ExtractField(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + EcuIdentifier), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 					}
 					else
 					{
-						if (asb == FeatureFlags.GetString2(2548))
+						if (ModuleID == FeatureFlags.GetString2(2548))
 						{
-							entry.SetValue(this.ConvertSegment(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2552)), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+							entry.SetValue(this.ExtractField(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2552)), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 						}
 						else
 						{
-							 entry.SetValue(this.ConvertSegment(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+							 entry.SetValue(this.ExtractField(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 						}
 					}
 				}
-				arx = false;
-				arw = true;
+				StopRequested = false;
+				IsConnected = true;
 				new Thread(new ThreadStart(this.MonitorLoop))
 				{
 					Priority = ThreadPriority.Highest
 				}.Start();
-				this.awb();
+				this.OnConnected();
 				// This path always ends with the message-164 exception. RunSession treats that as
 				// a normal exit and does not log it as an error.
 				throw new Exception(FeatureFlags.GetString2(164));
@@ -133,8 +133,8 @@ namespace App.Protocol
 			try
 			{
 				TraceLogger.AppendLog(FeatureFlags.GetString2(1292), 0);
-				TraceLogger.AppendLog(FeatureFlags.GetString2(2556) + EcuScanUtilities.ByteToHex(arv), 0);
-				if (aub == ConnectionState.Live)
+				TraceLogger.AppendLog(FeatureFlags.GetString2(2556) + EcuScanUtilities.ByteToHex(Address), 0);
+				if (State == ConnectionState.Live)
 				{
 					// Live sessions wait 0.5 s first, and IsDirty aborts the wait.
 					for (int i = 0; i < 5; i++)
@@ -146,7 +146,7 @@ namespace App.Protocol
 						Thread.Sleep(100);
 					}
 				}
-				aue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(756)), FeatureFlags.GetString2(40), new string[]
+				FormatValue(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(756)), FeatureFlags.GetString2(40), new string[]
 				{
 					""
 				}, "");
@@ -164,73 +164,73 @@ namespace App.Protocol
 				}
                 // Variants 2548 and 2560 set all three requests. Variant 2576 sets only the read
                 // and clear requests, so keepAliveRequest keeps its earlier value.
-                if (asb == FeatureFlags.GetString2(2548) || asb == FeatureFlags.GetString2(2560))
+                if (ModuleID == FeatureFlags.GetString2(2548) || ModuleID == FeatureFlags.GetString2(2560))
 				{
                     keepAliveRequest = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2564));
                     readFaultsRequest = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2568));
 					clearFaultsRequest = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2572));
 					keepAliveInterval = 100;
 				}
-				if (asb == FeatureFlags.GetString2(2576))
+				if (ModuleID == FeatureFlags.GetString2(2576))
 				{
 					this.readFaultsRequest = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2580));
 					this.clearFaultsRequest = EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2584));
 					this.keepAliveInterval = 100;
 				}
-				if (aub == ConnectionState.Live)
+				if (State == ConnectionState.Live)
 				{
 					Thread thread = new Thread(new ThreadStart(this.KeepAliveLoop));
 					thread.Priority = ThreadPriority.Highest;
-					// arx is cleared before the threads start. Otherwise both loops would exit on
+					// StopRequested is cleared before the threads start. Otherwise both loops would exit on
 					// their first check.
-					this.arx = false;
+					this.StopRequested = false;
 					thread.Start();
 					new Thread(new ThreadStart(MonitorLoop))
 					{
 						Priority = ThreadPriority.Highest
 					}.Start();
 				}
-				for (int i = 0; i < asg.Count; i++)
+				for (int i = 0; i < ReplyCommands.Count; i++)
 				{
-					CommandEntry entry = asg[i];
+					CommandEntry entry = ReplyCommands[i];
 					if (entry.Frames[0][0] == 0)
 					{
-						entry.SetValue(this.ConvertSegment(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + asq), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+						entry.SetValue(this.ExtractField(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + EcuIdentifier), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 					}
 					else
 					{
-						entry.SetValue(this.ReadFieldText(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+						entry.SetValue(this.ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 					}
 				}
-				if (this.aub == ConnectionState.ReadFaults)
+				if (this.State == ConnectionState.ReadFaults)
 				{
 					Thread.Sleep(200);
-					this.asw = this.ReadRecords();
+					this.FaultCodes = this.ReadRecords();
 				}
-				if (this.aub == ConnectionState.ClearFaults)
+				if (this.State == ConnectionState.ClearFaults)
 				{
 					// Clears the fault codes, then reads them back so that any codes still present
 					// are shown.
 					Thread.Sleep(100);
-					this.VerifyConnection();
+					this.Reset();
 					Thread.Sleep(100);
-					this.asw = this.ReadRecords();
+					this.FaultCodes = this.ReadRecords();
 				}
 				// Only a live session keeps running after this point. Read and clear sessions end
 				// here.
-				if (aub != ConnectionState.Live)
+				if (State != ConnectionState.Live)
 				{
-					auc(false);
+					Disconnect(false);
 					return;
 				}
-				arw = true;
-				awb();
+				IsConnected = true;
+				OnConnected();
 			}
 			catch (Exception ex)
 			{
 				if (ex.Message == FeatureFlags.GetString2(144))
 				{
-					this.asr = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+					this.LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
 				}
 				// Messages 268 and 164 mark expected exits, so they are not logged as errors. Only
 				// message 268 is passed to r4 as not being a failure.
@@ -239,7 +239,7 @@ namespace App.Protocol
 					TraceLogger.AppendLog(ex.Message, 2);
 				}
 				TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
-				this.r4(ex.Message != FeatureFlags.GetString2(268), ex.Message == FeatureFlags.GetString2(144));
+				this.Disconnect(ex.Message != FeatureFlags.GetString2(268), ex.Message == FeatureFlags.GetString2(144));
 			}
 		}
 
@@ -573,19 +573,19 @@ namespace App.Protocol
 
 		public override List<Reading> ReadRecords()
 		{
-			if (this.asb == FeatureFlags.GetString2(884))
+			if (this.ModuleID == FeatureFlags.GetString2(884))
             {
 				return this.ParseDigitalInputs();
             }
-            else if (this.asb == FeatureFlags.GetString2(888))
+            else if (this.ModuleID == FeatureFlags.GetString2(888))
             {
 				return this.ParseDeviceTags();
             }
-            else if (this.asb == FeatureFlags.GetString2(2548))
+            else if (this.ModuleID == FeatureFlags.GetString2(2548))
             {
                 return this.ParseStatusBytes();
             }
-            else if (this.asb == FeatureFlags.GetString2(2560))
+            else if (this.ModuleID == FeatureFlags.GetString2(2560))
             {
                 return this.ParseIndexedInputs();
             }
@@ -593,7 +593,7 @@ namespace App.Protocol
             {
 				List<Reading> list = new List<Reading>();
 				byte[] array;
-				if (TraceLogger.IsReady && this.asb == FeatureFlags.GetString2(892))
+				if (TraceLogger.IsReady && this.ModuleID == FeatureFlags.GetString2(892))
 				{
 					array = this.simulatedContinentalRecords;
 				}
@@ -658,7 +658,7 @@ namespace App.Protocol
 						TraceLogger.AppendLog(FeatureFlags.GetString2(2588) + ex.Message, 0);
 					}
 					// Variant 892 uses a 6-byte stride: this increment plus the loop's 5.
-					if (this.asb == FeatureFlags.GetString2(892))
+					if (this.ModuleID == FeatureFlags.GetString2(892))
 					{
 						i++;
 					}
@@ -700,7 +700,7 @@ namespace App.Protocol
 			return ret;
 		}
 
-		public override void VerifyConnection()
+		public override void Reset()
 		{
 			if (TraceLogger.IsReady)
 			{
@@ -720,7 +720,7 @@ namespace App.Protocol
 			}
 		}
 
-		protected override void HandleRequest(CommandEntry entry)
+		protected override void ProcessItem(CommandEntry entry)
 		{
 			if (TraceLogger.IsReady)
 			{
@@ -731,11 +731,11 @@ namespace App.Protocol
 				}
 				if (entry.Format.Contains(FeatureFlags.GetString2(376)))
 				{
-					this.aul(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
+					this.ReportResult(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
 				}
 				else
 				{
-					this.aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+					this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
 				}
 				return;
 			}
@@ -771,7 +771,7 @@ namespace App.Protocol
 			if (flag)
 			{
 				string text = "";
-				this.aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), text);
+				this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), text);
 				// Each wait below is made of 100 ms steps that are skipped once IsDirty is set. On
 				// failure the wait is 1.8 s.
 				for (int i = 0; i < 18; i++)
@@ -824,10 +824,10 @@ namespace App.Protocol
 					}
 				}
 			}
-			this.aul(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+			this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
 		}
 
-		public override string ReadFieldText(byte[] request, string format, int offset, int length, string[] options, string defaultValue)
+		public override string ParseResponse(byte[] request, string format, int offset, int length, string[] options, string defaultValue)
 		{
 			// Format 1104 returns the whole reply as hex, and the offset and length are ignored.
 			byte[] param = Transmit(request);
@@ -835,7 +835,7 @@ namespace App.Protocol
 			{
 				return EcuScanUtilities.BytesToHex(param);
 			}
-			return this.ConvertSegment(param, format, offset, length, options, defaultValue);
+			return this.ExtractField(param, format, offset, length, options, defaultValue);
 		}
 
 		private byte[] SendChecksummed(byte[] s)
@@ -853,8 +853,8 @@ namespace App.Protocol
 					b += s[i];
 				}
 				array[array.Length - 1] = b;
-				rd(EcuScanUtilities.BytesToHex(array));
-				text = re();
+				WriteLine(EcuScanUtilities.BytesToHex(array));
+				text = ReceiveAdapterResponse();
 			}
 			if (text.Contains(FeatureFlags.GetString2(440)) || text.Contains(FeatureFlags.GetString2(444)))
 			{
@@ -877,7 +877,7 @@ namespace App.Protocol
 			if (!FeatureFlags.IsEnabled(888))
 			{
 				// Waits until requestInterval ms have passed since the last completed exchange.
-				while (TraceLogger.ElapsedMillis() < this.asa + requestInterval)
+				while (TraceLogger.ElapsedMillis() < this.LastActivity + requestInterval)
 				{
 					Thread.Sleep(1);
 				}
@@ -894,16 +894,16 @@ namespace App.Protocol
 					checksum += s[i];
 				}
 				// Variants 2548 and 2560 are sent without a checksum.
-				if (!(asb == FeatureFlags.GetString2(2548) || asb == FeatureFlags.GetString2(2560)))
+				if (!(ModuleID == FeatureFlags.GetString2(2548) || ModuleID == FeatureFlags.GetString2(2560)))
 				{
-					rd(EcuScanUtilities.BytesToHex(array) + EcuScanUtilities.ByteToHex(checksum));
+					WriteLine(EcuScanUtilities.BytesToHex(array) + EcuScanUtilities.ByteToHex(checksum));
 				}
 				else
 				{
-					rd(EcuScanUtilities.BytesToHex(array));
+					WriteLine(EcuScanUtilities.BytesToHex(array));
 				}
 			}
-			string text = re();
+			string text = ReceiveAdapterResponse();
 			if (text.Contains(FeatureFlags.GetString2(440)) || text.Contains(FeatureFlags.GetString2(444)))
 			{
 				return new byte[0];
@@ -918,7 +918,7 @@ namespace App.Protocol
 				}
 			}
 			string text2 = text.Substring(0, i2);
-			this.asa = TraceLogger.ElapsedMillis();
+			this.LastActivity = TraceLogger.ElapsedMillis();
 			return EcuScanUtilities.HexToBytes(text2);
 		}
 
@@ -938,7 +938,7 @@ namespace App.Protocol
 				{
 					return this.SendStripped(s);
 				}
-				while (TraceLogger.ElapsedMillis() < this.asa + requestInterval)
+				while (TraceLogger.ElapsedMillis() < this.LastActivity + requestInterval)
 				{
 					Thread.Sleep(1);
 				}
@@ -947,13 +947,13 @@ namespace App.Protocol
 			// followed by one byte, and 02 09.
 			if (!checksumOnly && AppSettings.IsSpecialModeB() && s.Length == 3 && s[0] == 255 && s[1] == 255)
 			{
-				rd(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(s[2]));
+				WriteLine(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(s[2]));
 			}
 			else
 			{
                 if (!checksumOnly && AppSettings.IsSpecialModeB() && s.Length == 2 && s[0] == 2 && s[1] == 9)
 				{
-					rd(FeatureFlags.GetString2(1252));
+					WriteLine(FeatureFlags.GetString2(1252));
 				}
 				else
 				{
@@ -963,22 +963,22 @@ namespace App.Protocol
 						{
 							b += s[j];
 						}
-						if (asb == FeatureFlags.GetString2(2548) || asb == FeatureFlags.GetString2(2560))
+						if (ModuleID == FeatureFlags.GetString2(2548) || ModuleID == FeatureFlags.GetString2(2560))
 						{
-							rd(EcuScanUtilities.BytesToHex(s) + FeatureFlags.GetString2(164));
+							WriteLine(EcuScanUtilities.BytesToHex(s) + FeatureFlags.GetString2(164));
 						}
 						else
 						{
-							rd(EcuScanUtilities.BytesToHex(s) + EcuScanUtilities.ByteToHex(b) + FeatureFlags.GetString2(164));
+							WriteLine(EcuScanUtilities.BytesToHex(s) + EcuScanUtilities.ByteToHex(b) + FeatureFlags.GetString2(164));
 						}
 					}
 					else
 					{
-						rd(EcuScanUtilities.BytesToHex(s));
+						WriteLine(EcuScanUtilities.BytesToHex(s));
 					}
 				}
 			}
-			string text = re();
+			string text = ReceiveAdapterResponse();
 			if (text.Contains(FeatureFlags.GetString2(440)) || text.Contains(FeatureFlags.GetString2(444)))
 			{
 				return new byte[0];
@@ -992,12 +992,12 @@ namespace App.Protocol
 				}
 			}
 			string text2 = text.Substring(0, i);
-			this.asa = TraceLogger.ElapsedMillis();
+			this.LastActivity = TraceLogger.ElapsedMillis();
 			return EcuScanUtilities.HexToBytes(text2);
 		}
 
 		/// <summary>
-		/// Only one exchange may be on the wire at a time. The ary flag is the lock: it is spun on
+		/// Only one exchange may be on the wire at a time. The IsBusy flag is the lock: it is spun on
 		/// here, and MonitorLoop and KeepAliveLoop both skip their turn while it is set. Every exit
 		/// path clears it again, and any failure returns an empty array, which callers treat as no
 		/// answer.
@@ -1007,17 +1007,17 @@ namespace App.Protocol
 			List<byte> list = new List<byte>();
 			try
 			{
-                while (this.ary)
+                while (this.IsBusy)
 				{
 					Thread.Sleep(1);
 				}
-				this.ary = true;
+				this.IsBusy = true;
 				byte[] array = this.SendFrame(s);
 				// The reply's trailing byte(s) are dropped before the data is kept: two for
 				// variant 2560 and one otherwise. For example, an 8-byte reply keeps its first 7
 				// bytes.
 				int num = array.Length;
-				if (asb == FeatureFlags.GetString2(2560))
+				if (ModuleID == FeatureFlags.GetString2(2560))
 				{
 					num -= 2;
 				}
@@ -1030,7 +1030,7 @@ namespace App.Protocol
 					list.Add(array[i]);
 				}
 				int num2 = 10;
-				if (asb == FeatureFlags.GetString2(2548))
+				if (ModuleID == FeatureFlags.GetString2(2548))
 				{
 					num2 = 0;
 				}
@@ -1048,7 +1048,7 @@ namespace App.Protocol
 					{
 						array = this.SendFrame(this.keepAliveRequest);
 						num = array.Length;
-						if (asb == FeatureFlags.GetString2(2560))
+						if (ModuleID == FeatureFlags.GetString2(2560))
 						{
 							num -= 2;
 						}
@@ -1066,26 +1066,26 @@ namespace App.Protocol
 						num2--;
 					}
 				}
-				this.asa = TraceLogger.ElapsedMillis();
-				this.ary = false;
+				this.LastActivity = TraceLogger.ElapsedMillis();
+				this.IsBusy = false;
 				TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(list.ToArray()), 0);
 				return list.ToArray();
 			}
 			catch (Exception ex)
 			{
-				if (!arx)
+				if (!StopRequested)
 				{
 					TraceLogger.AppendLog(ex.Message + FeatureFlags.GetString2(472), 1);
-					this.ary = false;
+					this.IsBusy = false;
 					TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
-					this.auc(true);
+					this.Disconnect(true);
 				}
-				this.ary = false;
+				this.IsBusy = false;
 				return new byte[0];
 			}
 		}
 
-		public override string ConvertSegment(byte[] data, string format, int offset, int length, string[] options, string defaultValue)
+		public override string ExtractField(byte[] data, string format, int offset, int length, string[] options, string defaultValue)
 		{
 			string ret = "";
 			byte[] array = null;
@@ -1111,7 +1111,7 @@ namespace App.Protocol
 			{
 				array[j] = data[j + offset];
 			}
-			ret = this.aue(array, format, options, defaultValue);
+			ret = this.FormatValue(array, format, options, defaultValue);
 			return ret;
 		}
 
@@ -1125,19 +1125,19 @@ namespace App.Protocol
 			TraceLogger.Retries = 0;
 			int num = 0;
 			SortedList<string, byte[]> sortedList = new SortedList<string, byte[]>();
-            while (!this.arx)
+            while (!this.StopRequested)
             {
                 Thread.Sleep(40);
                 // The loop stops when no adapter link of the configured kind is present: an open
                 // serial port, a tagged handle, or both raw handles.
-                if (!TraceLogger.IsReady && (!AppSettings.IsTaggedCode() && !AppSettings.IsRawCode() && (this.asz == null || !this.asz.IsOpen) || AppSettings.IsTaggedCode() && this.ata == null || !AppSettings.IsTaggedCode() && AppSettings.IsRawCode() && (this.atb == null || this.atc == null)))
+                if (!TraceLogger.IsReady && (!AppSettings.IsTaggedCode() && !AppSettings.IsRawCode() && (this.Port == null || !this.Port.IsOpen) || AppSettings.IsTaggedCode() && this.TcpSocket == null || !AppSettings.IsTaggedCode() && AppSettings.IsRawCode() && (this.BleDevice == null || this.BleService == null)))
                 {
                     TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
                     return;
                 }
                 // A cycle starts only after Threshold ms have passed since the previous cycle
                 // began, and never while an exchange is in progress.
-                if (TraceLogger.ElapsedMillis() > TraceLogger.Retries + TraceLogger.Threshold && !this.ary)
+                if (TraceLogger.ElapsedMillis() > TraceLogger.Retries + TraceLogger.Threshold && !this.IsBusy)
                 {
                     TraceLogger.Retries = TraceLogger.ElapsedMillis();
                     num++;
@@ -1148,9 +1148,9 @@ namespace App.Protocol
                     }
                     else
                     {
-                        for (int i = 0; i < this.asf.Count; i++)
+                        for (int i = 0; i < this.Parameters.Count; i++)
                         {
-                            CommandEntry entry = this.asf[i];
+                            CommandEntry entry = this.Parameters[i];
                             // With IsEnabled set, an entry is polled only on cycles whose count is
                             // a multiple of its Interval. Otherwise every flagged entry is polled on
                             // each cycle.
@@ -1213,48 +1213,48 @@ namespace App.Protocol
                                             19
                                         }
                                     };
-                                    entry.SetValue(this.asy.Next(0, 100).ToString() ?? "");
+                                    entry.SetValue(this.Random.Next(0, 100).ToString() ?? "");
                                     // The canned frame is picked by the third request byte, 1 to
                                     // 6. Any other value reuses the sixth frame.
                                     if (entry.Frames[0].Length == 3)
                                     {
                                         if (entry.Frames[0][2] == 1)
                                         {
-                                            entry.SetValue(this.ConvertSegment(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                            entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         }
                                         else
                                         {
                                             if (entry.Frames[0][2] == 2)
                                             {
-                                                entry.SetValue(this.ConvertSegment(array[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(this.ExtractField(array[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             else
                                             {
                                                 if (entry.Frames[0][2] == 3)
                                                 {
-                                                    entry.SetValue(this.ConvertSegment(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else
                                                 {
                                                     if (entry.Frames[0][2] == 4)
                                                     {
-                                                        entry.SetValue(this.ConvertSegment(array[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                        entry.SetValue(this.ExtractField(array[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                     }
                                                     else
                                                     {
                                                         if (entry.Frames[0][2] == 5)
                                                         {
-                                                            entry.SetValue(this.ConvertSegment(array[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                            entry.SetValue(this.ExtractField(array[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                         }
                                                         else
                                                         {
                                                             if (entry.Frames[0][2] == 6)
                                                             {
-                                                                entry.SetValue(this.ConvertSegment(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                                entry.SetValue(this.ExtractField(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                             }
                                                             else
                                                             {
-                                                                entry.SetValue(this.ConvertSegment(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                                entry.SetValue(this.ExtractField(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                             }
                                                         }
                                                     }
@@ -1266,7 +1266,7 @@ namespace App.Protocol
                                     {
                                         if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
                                         {
-                                            entry.SetValue(this.ConvertSegment(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                            entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         }
                                     }
                                     Thread.Sleep(requestInterval);
@@ -1279,15 +1279,15 @@ namespace App.Protocol
                                     if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
                                     {
                                         byte[] array2 = sortedList[EcuScanUtilities.BytesToHex(entry.Frames[0])];
-                                        entry.SetValue(this.ConvertSegment(array2, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                        entry.SetValue(this.ExtractField(array2, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                     }
                                     else
                                     {
                                         byte[] array2 = this.Transmit(entry.Frames[0]);
-                                        entry.SetValue(this.ConvertSegment(array2, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                        entry.SetValue(this.ExtractField(array2, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         sortedList.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), array2);
                                     }
-                                    if (this.arx)
+                                    if (this.StopRequested)
                                     {
                                         TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
                                         return;
@@ -1305,18 +1305,18 @@ namespace App.Protocol
                                 {
                                     text = text + list[k].ToDisplayString() + FeatureFlags.GetString2(44);
                                 }
-                                this.asv = text;
+                                this.FaultSummary = text;
                             }
                         }
                         else
                         {
-                            this.asv = "";
+                            this.FaultSummary = "";
                         }
                         if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
                         {
-                            TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, this.asv);
+                            TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, this.FaultSummary);
                         }
-                        this.asl = true;
+                        this.HasNewData = true;
                         // val is how long this cycle took, and Mode only grows while IsEnabled is
                         // set. When it is not set, Mode and Threshold follow the last cycle's
                         // duration. For example, a 180 ms cycle makes the next one wait at least
@@ -1346,27 +1346,27 @@ namespace App.Protocol
 			if (FeatureFlags.IsEnabled(904))
 			{
 				TraceLogger.AppendLog(FeatureFlags.GetString2(528), 1);
-				while (!this.arx)
+				while (!this.StopRequested)
 				{
 					Thread.Sleep(20);
-					if (!AppSettings.IsTaggedCode() && !AppSettings.IsRawCode() && (this.asz == null || !this.asz.IsOpen) || AppSettings.IsTaggedCode() && this.ata == null || !AppSettings.IsTaggedCode() && AppSettings.IsRawCode() && (this.atb == null || this.atc == null))
+					if (!AppSettings.IsTaggedCode() && !AppSettings.IsRawCode() && (this.Port == null || !this.Port.IsOpen) || AppSettings.IsTaggedCode() && this.TcpSocket == null || !AppSettings.IsTaggedCode() && AppSettings.IsRawCode() && (this.BleDevice == null || this.BleService == null))
 					{
 						TraceLogger.AppendLog(FeatureFlags.GetString2(532), 1);
 						return;
 					}
-					// Any exchange updates asa, so traffic from other threads postpones the
+					// Any exchange updates LastActivity, so traffic from other threads postpones the
 					// keep-alive. A reply whose second byte is 9 counts as acknowledged.
-					if (TraceLogger.ElapsedMillis() > this.asa + this.keepAliveInterval && !this.ary)
+					if (TraceLogger.ElapsedMillis() > this.LastActivity + this.keepAliveInterval && !this.IsBusy)
 					{
                         byte[] array = this.Transmit(this.keepAliveRequest);
 						if (array.Length < 2 || array[1] != 9)
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(536), 1);
-							// The link is dropped only when nothing came back and asm is above 1.
-							if (array.Length == 0 && this.asm > 1)
+							// The link is dropped only when nothing came back and ErrorCount is above 1.
+							if (array.Length == 0 && this.ErrorCount > 1)
 							{
                                 TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
-								this.auc(true);
+								this.Disconnect(true);
 							}
 						}
 					}

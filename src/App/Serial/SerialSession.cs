@@ -5,7 +5,7 @@ namespace App.Serial
 	/// <summary>
 	/// Session over a serial port, a TCP client or a buffered text stream, chosen per call by
 	/// AppSettings. While TraceLogger.IsReady is set, replies come from canned data and the port is
-	/// never touched. Port access is serialized through the portBusy flag.
+	/// never touched. Port access is serialized through the IsBusy flag.
 	/// </summary>
 	public abstract class SerialSession : Core.SessionBase
 	{
@@ -18,7 +18,7 @@ namespace App.Serial
 		private int initParam4;
 
 		/// <summary>
-		/// Minimum gap in milliseconds between the end of one exchange (lastCommandTime) and the
+		/// Minimum gap in milliseconds between the end of one exchange (LastActivity) and the
 		/// next send; SendCommand spins until it has passed.
 		/// </summary>
 		private int commandDelay;
@@ -91,21 +91,21 @@ namespace App.Serial
 					System.Threading.Thread.Sleep(100);
 				}
 				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(148), 1);
-				noValueText = Resources2.FeatureFlags.GetString2(2732);
-				for (int j = 0; j < initCommands.Count; j++)
+				EcuIdentifier = Resources2.FeatureFlags.GetString2(2732);
+				for (int j = 0; j < ReplyCommands.Count; j++)
 				{
-					Sessions2.CommandEntry entry = initCommands[j];
+					Sessions2.CommandEntry entry = ReplyCommands[j];
 					// A zero first request byte marks an entry with nothing to send; it shows
-					// noValueText instead.
+					// EcuIdentifier instead.
 					if (entry.Frames[0][0] == 0)
 					{
-						entry.SetValue(noValueText);
+						entry.SetValue(EcuIdentifier);
 						continue;
 					}
-					entry.SetValue(ExtractSegment(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+					entry.SetValue(ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 				}
-				stopRequested = false;
-				isConnected = true;
+				StopRequested = false;
+				IsConnected = true;
 				new System.Threading.Thread(PollLoop)
 				{
 					Priority = System.Threading.ThreadPriority.Highest
@@ -117,14 +117,14 @@ namespace App.Serial
 			}
 		}
 
-		public override void Execute()
+		public override void RunSession()
 		{
 			try
 			{
 				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(1292), 0);
-				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2736) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(ecuAddress), 0);
+				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2736) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(Address), 0);
 				// The settle delay applies only to a normal connect, not to a fault read or clear.
-				if (connectionState == af.ConnectionState.Live)
+				if (State == af.ConnectionState.Live)
 				{
 					for (int i = 0; i < 5; i++)
 					{
@@ -150,57 +150,57 @@ namespace App.Serial
 				}
 				// Keep-alive and polling threads start only for a normal session. Fault read and
 				// clear runs disconnect below without starting them.
-				if (connectionState == af.ConnectionState.Live)
+				if (State == af.ConnectionState.Live)
 				{
 					System.Threading.Thread thread = new System.Threading.Thread(KeepAliveLoop);
 					thread.Priority = System.Threading.ThreadPriority.Highest;
-					stopRequested = false;
+					StopRequested = false;
 					thread.Start();
 					new System.Threading.Thread(PollLoop)
 					{
 						Priority = System.Threading.ThreadPriority.Highest
 					}.Start();
 				}
-				for (int j = 0; j < initCommands.Count; j++)
+				for (int j = 0; j < ReplyCommands.Count; j++)
 				{
-					Sessions2.CommandEntry entry = initCommands[j];
+					Sessions2.CommandEntry entry = ReplyCommands[j];
 					if (entry.Frames[0][0] == 0)
 					{
-						entry.SetValue(noValueText);
+						entry.SetValue(EcuIdentifier);
 						continue;
 					}
-					entry.SetValue(ProcessReply(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+					entry.SetValue(ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 				}
 				// The short pauses before each fault exchange give the unit time between requests.
-				if (connectionState == af.ConnectionState.ReadFaults)
+				if (State == af.ConnectionState.ReadFaults)
 				{
 					System.Threading.Thread.Sleep(200);
-					faultCodes = ReadTags();
+					FaultCodes = ReadRecords();
 				}
-				if (connectionState == af.ConnectionState.ClearFaults)
+				if (State == af.ConnectionState.ClearFaults)
 				{
 					System.Threading.Thread.Sleep(100);
-					// Clearing is followed by a fresh read so faultCodes shows the state after the
+					// Clearing is followed by a fresh read so FaultCodes shows the state after the
 					// clear, not before it.
-					RunInitialization();
+					Reset();
 					System.Threading.Thread.Sleep(100);
-					faultCodes = ReadTags();
+					FaultCodes = ReadRecords();
 				}
-				if (connectionState != af.ConnectionState.Live)
+				if (State != af.ConnectionState.Live)
 				{
 					Disconnect(false);
 					return;
 				}
-				isConnected = true;
+				IsConnected = true;
 				OnConnected();
 			}
 			catch (Exception ex)
 			{
 				// Message 144 means cancel. It sets the status text and is passed as the second
-				// OnConnectFailed flag.
+				// Disconnect flag.
 				if (ex.Message == Resources2.FeatureFlags.GetString2(144))
 				{
-					statusMessage = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1320));
+					LastError = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1320));
 				}
 				if (ex.Message != Resources2.FeatureFlags.GetString2(268) && ex.Message != Resources2.FeatureFlags.GetString2(164))
 				{
@@ -208,7 +208,7 @@ namespace App.Serial
 				}
 				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(284), 1);
 				// Only message 268 clears the first flag.
-				OnConnectFailed(ex.Message != Resources2.FeatureFlags.GetString2(268), ex.Message == Resources2.FeatureFlags.GetString2(144));
+				Disconnect(ex.Message != Resources2.FeatureFlags.GetString2(268), ex.Message == Resources2.FeatureFlags.GetString2(144));
 			}
 		}
 
@@ -279,30 +279,30 @@ namespace App.Serial
 		}
 
 		/// <summary>
-		/// faultReadMode picks the request. Modes 2752 and 2756 both use faultRequestHex3. Any mode
+		/// ModuleID picks the request. Modes 2752 and 2756 both use faultRequestHex3. Any mode
 		/// not listed falls back to faultRequestHex.
 		/// </summary>
-		public override System.Collections.Generic.List<Protocol2.Reading> ReadTags()
+		public override System.Collections.Generic.List<Protocol2.Reading> ReadRecords()
 		{
-			if (faultReadMode == Resources2.FeatureFlags.GetString2(2744))
+			if (ModuleID == Resources2.FeatureFlags.GetString2(2744))
 			{
 				return ReadFaultBits();
 			}
 			System.Collections.Generic.List<Protocol2.Reading> list = new System.Collections.Generic.List<Protocol2.Reading>();
 			byte[] array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex);
-			if (faultReadMode == Resources2.FeatureFlags.GetString2(2748))
+			if (ModuleID == Resources2.FeatureFlags.GetString2(2748))
 			{
 				array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex2);
 			}
-			if (faultReadMode == Resources2.FeatureFlags.GetString2(2752))
+			if (ModuleID == Resources2.FeatureFlags.GetString2(2752))
 			{
 				array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex3);
 			}
-			if (faultReadMode == Resources2.FeatureFlags.GetString2(2756))
+			if (ModuleID == Resources2.FeatureFlags.GetString2(2756))
 			{
 				array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex3);
 			}
-			if (faultReadMode == Resources2.FeatureFlags.GetString2(2760))
+			if (ModuleID == Resources2.FeatureFlags.GetString2(2760))
 			{
 				array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex4);
 			}
@@ -376,7 +376,7 @@ namespace App.Serial
 			return list;
 		}
 
-		public override void RunInitialization()
+		public override void Reset()
 		{
 			if (App.Diagnostics2.TraceLogger.IsReady)
 			{
@@ -389,21 +389,21 @@ namespace App.Serial
 			{
 				// Waits until no other exchange holds the port, then claims it until the finally
 				// block.
-				while (portBusy)
+				while (IsBusy)
 				{
 					System.Threading.Thread.Sleep(1);
 				}
-				portBusy = true;
+				IsBusy = true;
 				SendCommand(new byte[1] { clearSequence[0] });
 				SendCommand(new byte[1] { clearSequence[1] });
-				SendText(Resources2.FeatureFlags.GetString2(1420));
+				WriteLine(Resources2.FeatureFlags.GetString2(1420));
 				// Resets the command clock. This defers keep-alive and starts the 32 s reply
 				// deadline.
-				lastCommandTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+				LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
 				string s = "";
 				// Collects the reply one character at a time until it ends with terminator 2768,
 				// the 32 s deadline passes, or the user cancels.
-				while (!s.EndsWith(Resources2.FeatureFlags.GetString2(2768)) && App.Diagnostics2.TraceLogger.ElapsedMillis() < lastCommandTime + 32000)
+				while (!s.EndsWith(Resources2.FeatureFlags.GetString2(2768)) && App.Diagnostics2.TraceLogger.ElapsedMillis() < LastActivity + 32000)
 				{
 					if (App.Diagnostics2.TraceLogger.IsDirty)
 					{
@@ -413,9 +413,9 @@ namespace App.Serial
 					{
 						if (Preferences.AppSettings.IsTaggedCode())
 						{
-							if (tcpClient.Client.Available > 0)
+							if (TcpSocket.Client.Available > 0)
 							{
-								int b = tcpClient.GetStream().ReadByte();
+								int b = TcpSocket.GetStream().ReadByte();
 								if (b != -1)
 								{
 									s += ((char)b).ToString();
@@ -424,15 +424,15 @@ namespace App.Serial
 						}
 						else if (Preferences.AppSettings.IsRawCode())
 						{
-							if (receiveBuffer.Length > 0)
+							if (ReceiveBuffer.Length > 0)
 							{
-								s += receiveBuffer[0].ToString();
-								receiveBuffer.Remove(0, 1);
+								s += ReceiveBuffer[0].ToString();
+								ReceiveBuffer.Remove(0, 1);
 							}
 						}
 						else
 						{
-							s += ((char)serialPort.ReadByte()).ToString();
+							s += ((char)Port.ReadByte()).ToString();
 						}
 						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(844) + s[s.Length - 1], 0);
 					}
@@ -441,8 +441,8 @@ namespace App.Serial
 					}
 				}
 				// The closing sends run whether or not the terminator arrived.
-				SendRaw("");
-				SendRaw(Resources2.FeatureFlags.GetString2(2612));
+				SendCommand("");
+				SendCommand(Resources2.FeatureFlags.GetString2(2612));
 				SendCommand(new byte[1] { clearSequence[2] });
 				// A missing terminator is only logged. The method does not report failure to its
 				// caller.
@@ -457,11 +457,11 @@ namespace App.Serial
 			}
 			finally
 			{
-				portBusy = false;
+				IsBusy = false;
 			}
 		}
 
-		protected override void SendOrDisplay(Sessions2.CommandEntry command)
+		protected override void ProcessItem(Sessions2.CommandEntry command)
 		{
 			if (App.Diagnostics2.TraceLogger.IsReady)
 			{
@@ -472,11 +472,11 @@ namespace App.Serial
 				}
 				if (command.Format.Contains(Resources2.FeatureFlags.GetString2(376)))
 				{
-					ShowResult(true, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(384)) + Resources2.FeatureFlags.GetString2(388));
+					ReportResult(true, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(384)) + Resources2.FeatureFlags.GetString2(388));
 				}
 				else
 				{
-					ShowResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
+					ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
 				}
 			}
 			else
@@ -491,25 +491,25 @@ namespace App.Serial
 			string text = "";
 			try
 			{
-				while (portBusy)
+				while (IsBusy)
 				{
 					System.Threading.Thread.Sleep(1);
 				}
-				portBusy = true;
+				IsBusy = true;
 				// The command needs three requests: a start request whose reply must begin with
 				// byte 170, the request that runs the action, and a closing one.
 				byte[] array = SendCommand(command.Frames[0]);
 				if (array.Length < 1 || array[0] != 170)
 				{
-					portBusy = false;
-					ShowResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(408)));
+					IsBusy = false;
+					ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(408)));
 					return;
 				}
 				SendCommand(command.Frames[1]);
-				SendText(Resources2.FeatureFlags.GetString2(1420));
-				lastCommandTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+				WriteLine(Resources2.FeatureFlags.GetString2(1420));
+				LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
 				// Waits up to 35 s for either terminator. Only 2768 counts as success below.
-				while (!text.EndsWith(Resources2.FeatureFlags.GetString2(2768)) && !text.EndsWith(Resources2.FeatureFlags.GetString2(2776)) && App.Diagnostics2.TraceLogger.ElapsedMillis() < lastCommandTime + 35000)
+				while (!text.EndsWith(Resources2.FeatureFlags.GetString2(2768)) && !text.EndsWith(Resources2.FeatureFlags.GetString2(2776)) && App.Diagnostics2.TraceLogger.ElapsedMillis() < LastActivity + 35000)
 				{
 					if (App.Diagnostics2.TraceLogger.IsDirty)
 					{
@@ -520,9 +520,9 @@ namespace App.Serial
 					{
 						if (Preferences.AppSettings.IsTaggedCode())
 						{
-							if (tcpClient.Client.Available > 0)
+							if (TcpSocket.Client.Available > 0)
 							{
-								int b = tcpClient.GetStream().ReadByte();
+								int b = TcpSocket.GetStream().ReadByte();
 								if (b != -1)
 								{
 									text += ((char)b).ToString();
@@ -531,15 +531,15 @@ namespace App.Serial
 						}
 						else if (Preferences.AppSettings.IsRawCode())
 						{
-							if (receiveBuffer.Length > 0)
+							if (ReceiveBuffer.Length > 0)
 							{
-								text += receiveBuffer[0].ToString();
-								receiveBuffer.Remove(0, 1);
+								text += ReceiveBuffer[0].ToString();
+								ReceiveBuffer.Remove(0, 1);
 							}
 						}
 						else
 						{
-							text += ((char)serialPort.ReadByte()).ToString();
+							text += ((char)Port.ReadByte()).ToString();
 						}
 						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(844) + text[text.Length - 1], 0);
 					}
@@ -548,30 +548,30 @@ namespace App.Serial
 					}
 				}
 				// The closing sends run even after a cancel or timeout.
-				SendRaw("");
-				SendRaw(Resources2.FeatureFlags.GetString2(2612));
+				SendCommand("");
+				SendCommand(Resources2.FeatureFlags.GetString2(2612));
 				SendCommand(command.Frames[2]);
 			}
 			finally
 			{
-				portBusy = false;
+				IsBusy = false;
 			}
 			// Results are shown only after the finally block has released the port.
 			if (flag)
 			{
-				ShowResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1156)), Resources2.FeatureFlags.GetString2(44));
+				ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1156)), Resources2.FeatureFlags.GetString2(44));
 			}
 			else if (text.EndsWith(Resources2.FeatureFlags.GetString2(2768)))
 			{
-				ShowResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
+				ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
 			}
 			else
 			{
-				ShowResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), "");
+				ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), "");
 			}
 		}
 
-		public override string ProcessReply(byte[] getReply, string formatType, int offset, int length, string[] arrayData, string dtcformatPos0bit)
+		public override string ParseResponse(byte[] getReply, string formatType, int offset, int length, string[] arrayData, string dtcformatPos0bit)
 		{
 			byte[] getReply2 = Transact(getReply);
 			// Format 1104 returns the whole reply as hex and ignores offset and length.
@@ -579,12 +579,12 @@ namespace App.Serial
 			{
 				return EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(getReply2);
 			}
-			return ExtractSegment(getReply2, formatType, offset, length, arrayData, dtcformatPos0bit);
+			return ExtractField(getReply2, formatType, offset, length, arrayData, dtcformatPos0bit);
 		}
 
 		private byte[] SendCommand(byte[] send)
 		{
-			while (App.Diagnostics2.TraceLogger.ElapsedMillis() < lastCommandTime + commandDelay)
+			while (App.Diagnostics2.TraceLogger.ElapsedMillis() < LastActivity + commandDelay)
 			{
 				System.Threading.Thread.Sleep(1);
 			}
@@ -592,11 +592,11 @@ namespace App.Serial
 			// text command carrying byte 4.
 			if (Preferences.AppSettings.IsSpecialModeB() && send.Length == 5 && send[1] == byte.MaxValue && send[2] == byte.MaxValue && send[3] == byte.MaxValue)
 			{
-				SendText(Resources2.FeatureFlags.GetString2(1248) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(send[4]));
+				WriteLine(Resources2.FeatureFlags.GetString2(1248) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(send[4]));
 			}
 			else if (Preferences.AppSettings.IsSpecialModeB() && send.Length == 1 && send[0] == 1)
 			{
-				SendText(Resources2.FeatureFlags.GetString2(1252));
+				WriteLine(Resources2.FeatureFlags.GetString2(1252));
 			}
 			else if (Preferences.AppSettings.IsSpecialModeB())
 			{
@@ -605,8 +605,8 @@ namespace App.Serial
 				byte[] array = new byte[send.Length];
 				for (int i = 0; i < send.Length; i++)
 				{
-					SendText(EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(send[i]) + Resources2.FeatureFlags.GetString2(164));
-					string text = ReadResponse();
+					WriteLine(EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(send[i]) + Resources2.FeatureFlags.GetString2(164));
+					string text = ReceiveAdapterResponse();
 					if (text.Contains(Resources2.FeatureFlags.GetString2(440)) || text.Contains(Resources2.FeatureFlags.GetString2(444)))
 					{
 						// Error replies 440 and 444 give an empty array. Callers treat that as
@@ -619,16 +619,16 @@ namespace App.Serial
 					{
 					}
 					string text2 = text.Substring(0, num);
-					lastCommandTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+					LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
 					array[i] = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(text2)[0];
 				}
 				return array;
 			}
 			else
 			{
-				SendText(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(send));
+				WriteLine(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(send));
 			}
-			string text3 = ReadResponse();
+			string text3 = ReceiveAdapterResponse();
 			if (text3.Contains(Resources2.FeatureFlags.GetString2(440)) || text3.Contains(Resources2.FeatureFlags.GetString2(444)))
 			{
 				return new byte[0];
@@ -638,7 +638,7 @@ namespace App.Serial
 			{
 			}
 			string text4 = text3.Substring(0, num2);
-			lastCommandTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+			LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
 			return EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(text4);
 		}
 
@@ -650,26 +650,26 @@ namespace App.Serial
 		{
 			try
 			{
-				while (portBusy)
+				while (IsBusy)
 				{
 					System.Threading.Thread.Sleep(1);
 				}
-				portBusy = true;
+				IsBusy = true;
 				byte[] array = SendCommand(indata);
-				portBusy = false;
+				IsBusy = false;
 				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(468) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(array), 0);
 				return array;
 			}
 			catch (Exception ex)
 			{
-				if (!stopRequested)
+				if (!StopRequested)
 				{
 					App.Diagnostics2.TraceLogger.AppendLog(ex.Message + Resources2.FeatureFlags.GetString2(472), 1);
-					portBusy = false;
+					IsBusy = false;
 					App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(476), 1);
 					Disconnect(true);
 				}
-				portBusy = false;
+				IsBusy = false;
 				return new byte[0];
 			}
 		}
@@ -678,7 +678,7 @@ namespace App.Serial
 		/// offset is 1-based. For a 6-byte reply, offset 3 and length 10, the index becomes 2, 4
 		/// bytes remain and bytes 2..5 are formatted. An offset past the end gives "".
 		/// </summary>
-		public override string ExtractSegment(byte[] getReply, string formatType, int offset, int length, string[] arrayData, string dtcformatPos0bit)
+		public override string ExtractField(byte[] getReply, string formatType, int offset, int length, string[] arrayData, string dtcformatPos0bit)
 		{
 			string result = "";
 			offset--;
@@ -707,14 +707,14 @@ namespace App.Serial
 			// Threshold ms have passed since then and the port is free.
 			App.Diagnostics2.TraceLogger.Retries = 0;
 			int num = 0;
-			while (!stopRequested)
+			while (!StopRequested)
 			{
 				System.Threading.Thread.Sleep(50);
 				if (!App.Diagnostics2.TraceLogger.IsReady)
 				{
 					if (Preferences.AppSettings.IsTaggedCode())
 					{
-						if (tcpClient == null)
+						if (TcpSocket == null)
 						{
 							App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(508), 1);
 							return;
@@ -722,19 +722,19 @@ namespace App.Serial
 					}
 					else if (Preferences.AppSettings.IsRawCode())
 					{
-						if (inputReader == null || outputWriter == null)
+						if (BleDevice == null || BleService == null)
 						{
 							App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(508), 1);
 							return;
 						}
 					}
-					else if (serialPort == null || !serialPort.IsOpen)
+					else if (Port == null || !Port.IsOpen)
 					{
 						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(508), 1);
 						return;
 					}
 				}
-				if (App.Diagnostics2.TraceLogger.ElapsedMillis() <= App.Diagnostics2.TraceLogger.Retries + App.Diagnostics2.TraceLogger.Threshold || portBusy)
+				if (App.Diagnostics2.TraceLogger.ElapsedMillis() <= App.Diagnostics2.TraceLogger.Retries + App.Diagnostics2.TraceLogger.Threshold || IsBusy)
 				{
 					continue;
 				}
@@ -748,9 +748,9 @@ namespace App.Serial
 					System.Threading.Thread.Sleep(100);
 					continue;
 				}
-				for (int i = 0; i < pollCommands.Count; i++)
+				for (int i = 0; i < Parameters.Count; i++)
 				{
-					Sessions2.CommandEntry entry = pollCommands[i];
+					Sessions2.CommandEntry entry = Parameters[i];
 					// When IsEnabled, an entry is polled only on cycles that are a multiple of its
 					// Interval. Otherwise it is polled every cycle.
 					if (!entry.IsSelected || (App.Diagnostics2.TraceLogger.IsEnabled && num % entry.Interval != 0))
@@ -771,16 +771,16 @@ namespace App.Serial
 						};
 						// The IsReady path shows a random 0..99. Formats starting with 800 are
 						// instead sliced from the first canned reply.
-						entry.SetValue(random.Next(0, 100).ToString() ?? "");
+						entry.SetValue(Random.Next(0, 100).ToString() ?? "");
 						if (entry.Format.StartsWith(Resources2.FeatureFlags.GetString2(800)))
 						{
-							entry.SetValue(ExtractSegment(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+							entry.SetValue(ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 						}
 						System.Threading.Thread.Sleep(commandDelay);
 						continue;
 					}
-					entry.SetValue(ProcessReply(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
-					if (stopRequested)
+					entry.SetValue(ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+					if (StopRequested)
 					{
 						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(520), 1);
 						return;
@@ -788,7 +788,7 @@ namespace App.Serial
 				}
 				if (App.Diagnostics2.TraceLogger.IsLocked)
 				{
-					System.Collections.Generic.List<Protocol2.Reading> list = ReadTags();
+					System.Collections.Generic.List<Protocol2.Reading> list = ReadRecords();
 					// A null result (bad reply) keeps the previous fault text.
 					if (list != null)
 					{
@@ -797,18 +797,18 @@ namespace App.Serial
 						{
 							text = text + list[j].ToDisplayString() + Resources2.FeatureFlags.GetString2(44);
 						}
-						faultCodesText = text;
+						FaultSummary = text;
 					}
 				}
 				else
 				{
-					faultCodesText = "";
+					FaultSummary = "";
 				}
 				if (App.Diagnostics2.TraceLogger.IsEnabled && App.Diagnostics2.TraceLogger.Records.Count > 0)
 				{
-					App.Diagnostics2.TraceLogger.CurrentRecord().AddSample(App.Diagnostics2.TraceLogger.Retries, faultCodesText);
+					App.Diagnostics2.TraceLogger.CurrentRecord().AddSample(App.Diagnostics2.TraceLogger.Retries, FaultSummary);
 				}
-				dataUpdated = true;
+				HasNewData = true;
 				// num2 is this cycle's duration. When IsEnabled, Mode keeps the longest cycle
 				// seen. When not, Mode and Threshold follow the latest cycle: a 120 ms cycle makes
 				// the next one wait 120 ms after this one's start.
@@ -832,12 +832,12 @@ namespace App.Serial
 		private void KeepAliveLoop()
 		{
 			App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(528), 1);
-			while (!stopRequested)
+			while (!StopRequested)
 			{
 				System.Threading.Thread.Sleep(20);
 				if (Preferences.AppSettings.IsTaggedCode())
 				{
-					if (tcpClient == null)
+					if (TcpSocket == null)
 					{
 						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(532), 1);
 						return;
@@ -845,27 +845,27 @@ namespace App.Serial
 				}
 				else if (Preferences.AppSettings.IsRawCode())
 				{
-					if (inputReader == null || outputWriter == null)
+					if (BleDevice == null || BleService == null)
 					{
 						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(532), 1);
 						return;
 					}
 				}
-				else if (serialPort == null || !serialPort.IsOpen)
+				else if (Port == null || !Port.IsOpen)
 				{
 					App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(532), 1);
 					return;
 				}
-				// SendCommand updates lastCommandTime, so any traffic postpones the keep-alive.
-				if (App.Diagnostics2.TraceLogger.ElapsedMillis() > lastCommandTime + keepAliveInterval && !portBusy)
+				// SendCommand updates LastActivity, so any traffic postpones the keep-alive.
+				if (App.Diagnostics2.TraceLogger.ElapsedMillis() > LastActivity + keepAliveInterval && !IsBusy)
 				{
 					byte[] array = Transact(keepAliveRequest);
 					if (array.Length < 1)
 					{
 						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(536), 1);
-						// One empty reply is only logged. The disconnect waits until errorCount
+						// One empty reply is only logged. The disconnect waits until ErrorCount
 						// exceeds 1.
-						if (array.Length == 0 && errorCount > 1)
+						if (array.Length == 0 && ErrorCount > 1)
 						{
 							App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(540), 1);
 							Disconnect(true);

@@ -47,7 +47,7 @@ namespace App.SerialDevice
         private string logReceivedPrefix;
 
         // Métodos
-        public override void Run()
+        public override void RunSession()
         {
             if (FeatureFlags.IsEnabled(1336))
             {
@@ -89,15 +89,15 @@ namespace App.SerialDevice
                     }
                     TraceLogger.AppendLog(FeatureFlags.GetString2(148), 1);
                     EcuIdentifier = FeatureFlags.GetString2(2600);
-                    for (int j = 0; j < InfoCommands.Count; j++)
+                    for (int j = 0; j < ReplyCommands.Count; j++)
                     {
-                        CommandEntry entry = InfoCommands[j];
+                        CommandEntry entry = ReplyCommands[j];
                         if (entry.Frames[0][0] == 0)
                         {
                             entry.SetValue(EcuIdentifier);
                             continue;
                         }
-                        entry.SetValue(ExtractAndEvaluate(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                        entry.SetValue(ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                     }
                     StopRequested = false;
                     IsConnected = true;
@@ -175,10 +175,10 @@ namespace App.SerialDevice
                 {
                     try
                     {
-                        BitArray bitArray = new BitArray(new byte[1] { EcuAddress });
+                        BitArray bitArray = new BitArray(new byte[1] { Address });
                         LastActivity = TraceLogger.ElapsedMillis();
                         Port.ReadTimeout = 1;
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(EcuAddress) + FeatureFlags.GetString2(852), 1);
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(Address) + FeatureFlags.GetString2(852), 1);
                         // The address byte is clocked out by hand. Step -1 holds break (line low)
                         // as the start bit. The eight bits then go out least significant first,
                         // with break set for each 0 bit. Each step lasts num ms, 200 by default,
@@ -308,7 +308,7 @@ namespace App.SerialDevice
                         }
                     }
                 }
-                if (ProtocolName == FeatureFlags.GetString2(2608))
+                if (ModuleID == FeatureFlags.GetString2(2608))
                 {
                     keepAliveInterval = 46;
                 }
@@ -316,20 +316,20 @@ namespace App.SerialDevice
                 if (State == ConnectionState.ReadFaults)
                 {
                     Thread.Sleep(200);
-                    Faults = GetChannels();
+                    FaultCodes = ReadRecords();
                 }
                 if (State == ConnectionState.ClearFaults)
                 {
                     Thread.Sleep(100);
-                    ProbeDevice();
+                    Reset();
                     Thread.Sleep(100);
-                    Faults = GetChannels();
+                    FaultCodes = ReadRecords();
                 }
                 // Only Monitor keeps the link open; the other states end the session after the
                 // reads above.
                 if (State != ConnectionState.Live)
                 {
-                    EndSession(false);
+                    Disconnect(false);
                     return;
                 }
                 if (TraceLogger.IsDirty)
@@ -345,15 +345,15 @@ namespace App.SerialDevice
                 // Info commands are read after the poll and keep-alive threads start, and
                 // Exchange's IsBusy flag keeps their requests from interleaving. A command whose
                 // first request expects zero reply bytes shows EcuIdentifier instead.
-                for (int n = 0; n < InfoCommands.Count; n++)
+                for (int n = 0; n < ReplyCommands.Count; n++)
                 {
-                    CommandEntry command = InfoCommands[n];
+                    CommandEntry command = ReplyCommands[n];
                     if (command.Frames[0][0] == 0)
                     {
                         command.SetValue(EcuIdentifier);
                         continue;
                     }
-                    command.SetValue(ReadFrame(command.Frames[0], command.Format, command.Offset, command.Length, command.Labels, command.Unit));
+                    command.SetValue(ParseResponse(command.Frames[0], command.Format, command.Offset, command.Length, command.Labels, command.Unit));
                 }
                 IsConnected = true;
                 OnConnected();
@@ -405,10 +405,10 @@ namespace App.SerialDevice
             }
             try
             {
-                BitArray bitArray = new BitArray(new byte[1] { EcuAddress });
+                BitArray bitArray = new BitArray(new byte[1] { Address });
                 LastActivity = TraceLogger.ElapsedMillis();
                 Port.ReadTimeout = 1;
-                TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(EcuAddress) + FeatureFlags.GetString2(852), 1);
+                TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(Address) + FeatureFlags.GetString2(852), 1);
                 // Same wake-up as in Run, but always a single attempt with the default 130/200 ms
                 // timing.
                 for (int j = -1; j < bitArray.Length; j++)
@@ -645,15 +645,15 @@ namespace App.SerialDevice
             return list;
         }
 
-        public override List<Reading> GetChannels()
+        public override List<Reading> ReadRecords()
         {
             // Protocol strings 2620 and 2608 select their own request lists; every other name uses
             // faultRequests.
-            if (ProtocolName == FeatureFlags.GetString2(2620))
+            if (ModuleID == FeatureFlags.GetString2(2620))
             {
                 return BuildChannelListAlt();
             }
-            if (ProtocolName == FeatureFlags.GetString2(2608))
+            if (ModuleID == FeatureFlags.GetString2(2608))
             {
                 return BuildChannelListLegacy();
             }
@@ -661,7 +661,7 @@ namespace App.SerialDevice
             var list2 = new List<byte>();
             for (int i = 0; i < faultRequests.Length; i++)
             {
-                // In simulation, simulatedFaultResponses, filled by ProbeDevice, must have at
+                // In simulation, simulatedFaultResponses, filled by Reset, must have at
                 // least as many entries as faultRequests, since it is indexed by request.
                 var array = (TraceLogger.IsReady ? EcuScanUtilities.HexToBytes(simulatedFaultResponses[i]) : Exchange(EcuScanUtilities.HexToBytes(faultRequests[i])));
                 // Each reply must be exactly 4 bytes. Byte 2 is a bitmap: each bit selected by
@@ -717,7 +717,7 @@ namespace App.SerialDevice
             return list;
         }
 
-        public override void ProbeDevice()
+        public override void Reset()
         {
             if (FeatureFlags.IsEnabled(1344))
             {
@@ -742,7 +742,7 @@ namespace App.SerialDevice
                 };
                 return;
             }
-            if (ProtocolName == FeatureFlags.GetString2(2608))
+            if (ModuleID == FeatureFlags.GetString2(2608))
             {
                 Exchange(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2632)));
                 Exchange(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2636)));
@@ -753,7 +753,7 @@ namespace App.SerialDevice
                 {
                     IsBusy = false;
                     TraceLogger.AppendLog(FeatureFlags.GetString2(2640), 1);
-                    EndSession(true);
+                    Disconnect(true);
                 }
                 IsBusy = false;
                 Exchange(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2644)));
@@ -783,7 +783,7 @@ namespace App.SerialDevice
                 {
                     Thread.Sleep(3000);
                 }
-                CompleteCommand(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+                ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
                 return;
             }
             ActivateCommand(entry);
@@ -801,10 +801,10 @@ namespace App.SerialDevice
                     Thread.Sleep(100);
                 }
             }
-            CompleteCommand(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+            ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
         }
 
-        public override string ReadFrame(byte[] request, string name, int offset, int length, string[] options, string formula)
+        public override string ParseResponse(byte[] request, string name, int offset, int length, string[] options, string formula)
         {
             var array = Exchange(request);
             // Retries once only on an empty reply; partial replies come back zero-padded and are
@@ -813,7 +813,7 @@ namespace App.SerialDevice
             {
                 array = Exchange(request);
             }
-            return ExtractAndEvaluate(array, name, offset, length, options, formula);
+            return ExtractField(array, name, offset, length, options, formula);
         }
 
         private byte[] Exchange(byte[] request)
@@ -880,7 +880,7 @@ namespace App.SerialDevice
                         {
                             IsBusy = false;
                             TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
-                            EndSession(true);
+                            Disconnect(true);
                         }
                         else
                         {
@@ -930,7 +930,7 @@ namespace App.SerialDevice
             return b;
         }
 
-        public override string ExtractAndEvaluate(byte[] data, string name, int offset, int length, string[] options, string formula)
+        public override string ExtractField(byte[] data, string name, int offset, int length, string[] options, string formula)
         {
             if (FeatureFlags.IsEnabled(1348))
             {
@@ -955,7 +955,7 @@ namespace App.SerialDevice
             {
                 array[i] = data[i + offset];
             }
-            text = EvaluateValue(array, name, options, formula);
+            text = FormatValue(array, name, options, formula);
             return text;
         }
 
@@ -982,11 +982,11 @@ namespace App.SerialDevice
             int num = TraceLogger.ElapsedMillis() - LastActivity;
             // LastActivity moves forward by a third of the echo delay, and the next byteDelay gap
             // counts from there. Example: written at 1000 and echo read at 1012 gives num 12, so
-            // LastActivity becomes 1004. An echo slower than 15 ms sets InterByteDelay to 25.
+            // LastActivity becomes 1004. An echo slower than 15 ms sets LatencyPadding to 25.
             LastActivity += num / 3;
             if (num > 15)
             {
-                InterByteDelay = 25;
+                LatencyPadding = 25;
             }
             if (value != b)
             {
@@ -1066,9 +1066,9 @@ namespace App.SerialDevice
                     Thread.Sleep(100);
                     continue;
                 }
-                for (int i = 0; i < LiveCommands.Count; i++)
+                for (int i = 0; i < Parameters.Count; i++)
                 {
-                    CommandEntry entry = LiveCommands[i];
+                    CommandEntry entry = Parameters[i];
                     // While TraceLogger.IsEnabled, an entry runs only on cycles where the counter
                     // is a multiple of its Interval, so Interval must not be 0 then. Example:
                     // Interval 3 runs on cycles 3, 6, 9.
@@ -1088,16 +1088,16 @@ namespace App.SerialDevice
             new byte[4] { 4, 251, 0, 128 },
             new byte[7] { 6, 90, 153, 32, 3, 7, 19 }
                         };
-                        entry.SetValue("" + Rng.Next(0, 100));
+                        entry.SetValue("" + Random.Next(0, 100));
                         if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
                         {
-                            entry.SetValue(ExtractAndEvaluate(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            entry.SetValue(ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                         Thread.Sleep(simulationDelay);
                     }
                     else
                     {
-                        entry.SetValue(ReadFrame(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                        entry.SetValue(ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         if (StopRequested)
                         {
                             TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
@@ -1109,7 +1109,7 @@ namespace App.SerialDevice
                 // the summary is cleared.
                 if (TraceLogger.IsLocked)
                 {
-                    var list = GetChannels();
+                    var list = ReadRecords();
                     if (list != null)
                     {
                         string text = "";
@@ -1181,7 +1181,7 @@ namespace App.SerialDevice
                                 if (array.Length == 0 && ErrorCount > 2)
                                 {
                                     TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
-                                    EndSession(true);
+                                    Disconnect(true);
                                 }
                             }
                         }

@@ -29,9 +29,9 @@ namespace App.Sync
 		/// <summary>
 		/// Only redraws the view; full is ignored.
 		/// </summary>
-		public override void Refresh(bool full, bool silent)
+		public override void Disconnect(bool error, bool cancelled)
 		{
-			RefreshView(silent);
+			OnDisconnected(cancelled);
 		}
 		/// <summary>
 		/// Writes the whole ConfigBlock once per component whose present bit is set, each time
@@ -82,7 +82,7 @@ namespace App.Sync
 				};
 				writeEntry.Key = "";
 				writeEntry.Id = 10455;
-				if (this.ModuleCode.StartsWith(FeatureFlags.GetString2(2096)))
+				if (this.ModuleID.StartsWith(FeatureFlags.GetString2(2096)))
 				{
 					ushort checksum = 0;
 					ushort lfsr = 1;
@@ -134,7 +134,7 @@ namespace App.Sync
 					byte mask = byte.Parse(parameter.Labels[0].Substring(0, 2), NumberStyles.HexNumber);
 					bool ok = true;
 					// Only components whose present bit is set are written, using the same mask
-					// and Offset rule as LoadAndAnalyze.
+					// and Offset rule as RunSession.
 					if ((this.presentMask[parameter.Offset - 1] & mask) != 0)
 					{
 						byte address = byte.Parse(parameter.Format.Substring(0, 2), NumberStyles.HexNumber);
@@ -146,37 +146,37 @@ namespace App.Sync
 						if (commandSuffix == FeatureFlags.GetString2(5060))
 						{
 							protocolKind = 3;
-							session = SessionBase.CreateSession(FeatureFlags.GetString2(16), this.Connection, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3776), null);
+							session = SessionBase.Create(FeatureFlags.GetString2(16), this.HeaderId, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3776), null);
 						}
 						else
 						{
 							if (commandSuffix == FeatureFlags.GetString2(5064))
 							{
 								protocolKind = 0;
-								session = SessionBase.CreateSession(FeatureFlags.GetString2(20), this.Connection, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3756), null);
+								session = SessionBase.Create(FeatureFlags.GetString2(20), this.HeaderId, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3756), null);
 							}
 							else
 							{
 								if (commandSuffix == FeatureFlags.GetString2(5068))
 								{
 									protocolKind = 5;
-									session = SessionBase.CreateSession(FeatureFlags.GetString2(2308), this.Connection, address, this.readValues, this.Parameters, FeatureFlags.GetString2(5072), null);
+									session = SessionBase.Create(FeatureFlags.GetString2(2308), this.HeaderId, address, this.readValues, this.Parameters, FeatureFlags.GetString2(5072), null);
 								}
 								else
 								{
 									protocolKind = 6;
 									if (preferPrimary)
 									{
-										session = SessionBase.CreateSession(FeatureFlags.GetString2(20), this.Connection, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3936), null);
+										session = SessionBase.Create(FeatureFlags.GetString2(20), this.HeaderId, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3936), null);
 									}
 									else
 									{
-										session = SessionBase.CreateSession(FeatureFlags.GetString2(20), this.Connection, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3756), null);
+										session = SessionBase.Create(FeatureFlags.GetString2(20), this.HeaderId, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3756), null);
 									}
 								}
 							}
 						}
-						session.ModuleID = this.ModuleCode;
+						session.ModuleID = this.ModuleID;
 						// The first written component sets the starting protocol kind. A later
 						// change prompts the user unless one of the two modes skips the prompt.
 						if (currentKind == -1)
@@ -216,7 +216,7 @@ namespace App.Sync
 											}
 										}
 									}
-									this.ShowPrompt(false, prompt, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(3944)));
+									this.ReportResult(false, prompt, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(3944)));
 									int wait = 600;
 									// Waits at most about 0.6 s (six 100 ms steps) and stops early
 									// once TraceLogger.IsCollecting is set.
@@ -228,8 +228,8 @@ namespace App.Sync
 								}
 							}
 						}
-						this.ShowPrompt(true, LocalizedTextLoader.GetTextTableValue(entry.Description), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5104)) + FeatureFlags.GetString2(44) + parameter.Name);
-						session.SendCommand(writeEntry);
+						this.ReportResult(true, LocalizedTextLoader.GetTextTableValue(entry.Description), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5104)) + FeatureFlags.GetString2(44) + parameter.Name);
+						session.QueueCommand(writeEntry);
 						// currentKind still differs here only when the switch prompt was skipped.
 						// In special mode B a kind-6 write is then retried with the alternate
 						// init, and preferPrimary stays false for all later kind-6 components.
@@ -242,17 +242,17 @@ namespace App.Sync
 									currentKind = protocolKind;
 									preferPrimary = false;
 									string retryPrompt = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(3940)), FeatureFlags.GetString2(5100));
-									this.ShowPrompt(false, retryPrompt, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(3944)));
+									this.ReportResult(false, retryPrompt, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(3944)));
 									int retryWait = 600;
 									while (retryWait > 0 && !TraceLogger.IsCollecting)
 									{
 										Thread.Sleep(100);
 										retryWait += -100;
 									}
-									this.ShowPrompt(true, LocalizedTextLoader.GetTextTableValue(entry.Description), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5104)) + FeatureFlags.GetString2(44) + parameter.Name);
-									session = SessionBase.CreateSession(FeatureFlags.GetString2(20), this.Connection, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3756), null);
-									session.ModuleID = this.ModuleCode;
-									session.SendCommand(writeEntry);
+									this.ReportResult(true, LocalizedTextLoader.GetTextTableValue(entry.Description), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5104)) + FeatureFlags.GetString2(44) + parameter.Name);
+									session = SessionBase.Create(FeatureFlags.GetString2(20), this.HeaderId, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3756), null);
+									session.ModuleID = this.ModuleID;
+									session.QueueCommand(writeEntry);
 								}
 							}
 						}
@@ -263,35 +263,35 @@ namespace App.Sync
 							Thread.Sleep(2000);
 							if (commandSuffix == FeatureFlags.GetString2(5060))
 							{
-								session = SessionBase.CreateSession(FeatureFlags.GetString2(16), this.Connection, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3776), null);
+								session = SessionBase.Create(FeatureFlags.GetString2(16), this.HeaderId, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3776), null);
 							}
 							else
 							{
 								if (commandSuffix == FeatureFlags.GetString2(5064))
 								{
-									session = SessionBase.CreateSession(FeatureFlags.GetString2(20), this.Connection, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3756), null);
+									session = SessionBase.Create(FeatureFlags.GetString2(20), this.HeaderId, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3756), null);
 								}
 								else
 								{
 									if (commandSuffix == FeatureFlags.GetString2(5068))
 									{
-										session = SessionBase.CreateSession(FeatureFlags.GetString2(2308), this.Connection, address, this.readValues, this.Parameters, FeatureFlags.GetString2(5072), null);
+										session = SessionBase.Create(FeatureFlags.GetString2(2308), this.HeaderId, address, this.readValues, this.Parameters, FeatureFlags.GetString2(5072), null);
 									}
 									else
 									{
 										if (preferPrimary)
 										{
-											session = SessionBase.CreateSession(FeatureFlags.GetString2(20), this.Connection, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3936), null);
+											session = SessionBase.Create(FeatureFlags.GetString2(20), this.HeaderId, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3936), null);
 										}
 										else
 										{
-											session = SessionBase.CreateSession(FeatureFlags.GetString2(20), this.Connection, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3756), null);
+											session = SessionBase.Create(FeatureFlags.GetString2(20), this.HeaderId, address, this.readValues, this.Parameters, FeatureFlags.GetString2(3756), null);
 										}
 									}
 								}
 							}
-							session.ModuleID = this.ModuleCode;
-							session.SendCommandRepeated(writeEntry, 1);
+							session.ModuleID = this.ModuleID;
+							session.QueueCommandAt(writeEntry, 1);
 						}
 						// A write fails when the status is still short or contains the first
 						// marker, unless it also contains the second marker. Only then is the raw
@@ -379,7 +379,7 @@ namespace App.Sync
 						}
 						else
 						{
-							// Only the first failing component's text reaches CompleteOperation;
+							// Only the first failing component's text reaches ReportResult;
 							// later failures are only logged.
 							if (firstError == "")
 							{
@@ -461,10 +461,10 @@ namespace App.Sync
 				// On failure the dialog detail is the first failure text; on success it is empty.
 				if (!allOk)
 				{
-					this.CompleteOperation(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), firstError);
+					this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), firstError);
 					return;
 				}
-				this.CompleteOperation(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+				this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
 			}
 		}
 		public override void Reset()
@@ -475,7 +475,7 @@ namespace App.Sync
 		/// operation, after a 3 s pause unless the command carries the marker. Otherwise one marker
 		/// starts the full write and another applies a single component's bits.
 		/// </summary>
-		protected override void HandleEntry(CommandEntry entry)
+		protected override void ProcessItem(CommandEntry entry)
 		{
 			if (FeatureFlags.IsEnabled(1640))
 			{
@@ -487,10 +487,10 @@ namespace App.Sync
 					}
 					if (entry.Format.Contains(FeatureFlags.GetString2(376)))
 					{
-						this.CompleteOperation(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
+						this.ReportResult(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
 						return;
 					}
-					this.CompleteOperation(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+					this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
 					return;
 				}
 				else
@@ -533,10 +533,10 @@ namespace App.Sync
 					this.ConfigBlock[index] = current;
 				}
 				Thread.Sleep(1000);
-				this.CompleteOperation(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+				this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
 			}
 		}
-		public override void LoadAndAnalyze()
+		public override void RunSession()
 		{
 			if (FeatureFlags.IsEnabled(1648))
 			{
@@ -544,13 +544,13 @@ namespace App.Sync
 			else
 			{
 				Thread.Sleep(500);
-				// Copies are kept because Parameters and Values are cleared later in the load and
+				// Copies are kept because Parameters and ReplyCommands are cleared later in the load and
 				// rebuilt from these.
 				foreach (CommandEntry parameter in this.Parameters)
 				{
 					this.sourceParameters.Add(parameter);
 				}
-				foreach (CommandEntry value in this.Values)
+				foreach (CommandEntry value in this.ReplyCommands)
 				{
 					this.readValues.Add(value);
 				}
@@ -576,8 +576,8 @@ namespace App.Sync
 							}
 						}
 					}
-					SessionBase session = SessionBase.CreateSession(this.ProtocolName, this.Connection, this.Address, this.readValues, this.Parameters, this.InitSequence, null);
-					session.ModuleID = this.ModuleCode;
+					SessionBase session = SessionBase.Create(this.ProtocolID, this.HeaderId, this.Address, this.readValues, this.Parameters, this.InitSequence, null);
+					session.ModuleID = this.ModuleID;
 					session.ReadParameters();
 					if (TraceLogger.IsDirty)
 					{
@@ -622,8 +622,8 @@ namespace App.Sync
 					}
 					if (valid)
 					{
-						SessionBase verifySession = SessionBase.CreateSession(this.ProtocolName, this.Connection, this.Address, this.readValues, this.Parameters, this.InitSequence, null);
-						verifySession.ModuleID = this.ModuleCode;
+						SessionBase verifySession = SessionBase.Create(this.ProtocolID, this.HeaderId, this.Address, this.readValues, this.Parameters, this.InitSequence, null);
+						verifySession.ModuleID = this.ModuleID;
 						verifySession.ReadParameters();
 						if (TraceLogger.IsDirty)
 						{
@@ -676,8 +676,8 @@ namespace App.Sync
 								}
 							}
 						}
-						SessionBase confirmSession = SessionBase.CreateSession(this.ProtocolName, this.Connection, this.Address, this.readValues, this.Parameters, this.InitSequence, null);
-						confirmSession.ModuleID = this.ModuleCode;
+						SessionBase confirmSession = SessionBase.Create(this.ProtocolID, this.HeaderId, this.Address, this.readValues, this.Parameters, this.InitSequence, null);
+						confirmSession.ModuleID = this.ModuleID;
 						confirmSession.ReadParameters();
 						if (TraceLogger.IsDirty)
 						{
@@ -727,33 +727,33 @@ namespace App.Sync
 					}
 					if (!valid)
 					{
-						if (this.ModuleCode.StartsWith(FeatureFlags.GetString2(2096)) && (AppSettings.PortIndex() == 2 || AppSettings.PortIndex() == 3 || AppSettings.PortIndex() == 8))
+						if (this.ModuleID.StartsWith(FeatureFlags.GetString2(2096)) && (AppSettings.PortIndex() == 2 || AppSettings.PortIndex() == 3 || AppSettings.PortIndex() == 8))
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(5244), 2);
-							this.ErrorText = FeatureFlags.GetString2(5244);
+							this.LastError = FeatureFlags.GetString2(5244);
 						}
 						else
 						{
 							if (this.ConfigBlock.Length < 10 && !allEmpty)
 							{
 								TraceLogger.AppendLog(FeatureFlags.GetString2(5248), 2);
-								this.ErrorText = FeatureFlags.GetString2(5248);
+								this.LastError = FeatureFlags.GetString2(5248);
 							}
 							else
 							{
 								if (allEmpty)
 								{
 									TraceLogger.AppendLog(FeatureFlags.GetString2(5252), 2);
-									this.ErrorText = FeatureFlags.GetString2(5252);
+									this.LastError = FeatureFlags.GetString2(5252);
 								}
 								else
 								{
 									TraceLogger.AppendLog(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5256)), 2);
-									this.ErrorText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5256));
+									this.LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5256));
 								}
 							}
 						}
-						// ErrorText is already set by this point, so the catch block does not log
+						// LastError is already set by this point, so the catch block does not log
 						// this message again.
 						throw new Exception(FeatureFlags.GetString2(164));
 					}
@@ -761,7 +761,7 @@ namespace App.Sync
 					TraceLogger.AppendLog(EcuScanUtilities.BytesToHex(this.blockB), 2);
 					TraceLogger.AppendLog(EcuScanUtilities.BytesToHex(this.blockC), 2);
 					TraceLogger.AppendLog(EcuScanUtilities.BytesToHex(this.ConfigBlock), 2);
-					if (this.ModuleCode.StartsWith(FeatureFlags.GetString2(2096)))
+					if (this.ModuleID.StartsWith(FeatureFlags.GetString2(2096)))
 					{
 						// Masks are read in reverse byte order: detectedMask[0] is blockC[47] and
 						// detectedMask[15] is blockC[32]. This layout needs blockC of at least 80
@@ -828,7 +828,7 @@ namespace App.Sync
 							this.ConfigBlock[33 + i] = this.blockC[24 + i];
 						}
 					}
-					if (this.ModuleCode.StartsWith(FeatureFlags.GetString2(5264)) || this.ModuleCode.StartsWith(FeatureFlags.GetString2(5268)))
+					if (this.ModuleID.StartsWith(FeatureFlags.GetString2(5264)) || this.ModuleID.StartsWith(FeatureFlags.GetString2(5268)))
 					{
 						byte bit4 = 16;
 						byte clearBit4 = 239;
@@ -845,7 +845,7 @@ namespace App.Sync
 							this.ConfigBlock[29] |= bit1;
 							this.ConfigBlock[37] |= bit1;
 						}
-						if (this.ModuleCode.StartsWith(FeatureFlags.GetString2(5264)))
+						if (this.ModuleID.StartsWith(FeatureFlags.GetString2(5264)))
 						{
 							this.ConfigBlock[29] |= setBit4;
 						}
@@ -874,7 +874,7 @@ namespace App.Sync
 					// ConfigBlock[39], [40], [33] and [35] are the written copies of
 					// detectedMask[1], [0], [7] and [5]. Each pair is set together so the list
 					// built below and the block written back agree.
-					if (this.ModuleCode.StartsWith(FeatureFlags.GetString2(5272)) || this.ModuleCode.StartsWith(FeatureFlags.GetString2(5276)))
+					if (this.ModuleID.StartsWith(FeatureFlags.GetString2(5272)) || this.ModuleID.StartsWith(FeatureFlags.GetString2(5276)))
 					{
 						byte setBit = 1;
 						byte testBit = 1;
@@ -884,7 +884,7 @@ namespace App.Sync
 							this.ConfigBlock[39] |= setBit;
 						}
 					}
-					if (this.ModuleCode.StartsWith(FeatureFlags.GetString2(5276)))
+					if (this.ModuleID.StartsWith(FeatureFlags.GetString2(5276)))
 					{
 						byte testBit = 1;
 						byte bit6 = 64;
@@ -897,7 +897,7 @@ namespace App.Sync
 							this.ConfigBlock[33] |= bit6;
 						}
 					}
-					if (this.ModuleCode.StartsWith(FeatureFlags.GetString2(5272)))
+					if (this.ModuleID.StartsWith(FeatureFlags.GetString2(5272)))
 					{
 						byte testBit = 4;
 						byte bit6 = 64;
@@ -915,7 +915,7 @@ namespace App.Sync
 					}
 					// The loop below iterates sourceParameters, the copy made at the start,
 					// because Parameters is emptied here.
-					this.Values.Clear();
+					this.ReplyCommands.Clear();
 					this.Parameters.Clear();
 					byte[][] emptyFrames = new byte[][]
 					{
@@ -939,7 +939,7 @@ namespace App.Sync
 						// list.
 						if (configured || detected || present || presentB)
 						{
-							this.Values.Add(new CommandEntry(emptyFrames, 1, 1, parameter.Name, "", "", "", noMasks, ""));
+							this.ReplyCommands.Add(new CommandEntry(emptyFrames, 1, 1, parameter.Name, "", "", "", noMasks, ""));
 							if (parameter.Name.Contains(FeatureFlags.GetString2(5280)) & detected)
 							{
 								this.HasFlaggedEntry = true;
@@ -960,7 +960,7 @@ namespace App.Sync
 									if (present && !presentB)
 									{
 										stateText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5288));
-										this.Values[this.Values.Count - 1].Command = FeatureFlags.GetString2(444);
+										this.ReplyCommands[this.ReplyCommands.Count - 1].Command = FeatureFlags.GetString2(444);
 									}
 									else
 									{
@@ -985,7 +985,7 @@ namespace App.Sync
 											stateText = stateText + FeatureFlags.GetString2(780) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5288));
 										}
 									}
-									this.Values[this.Values.Count - 1].Command = FeatureFlags.GetString2(444);
+									this.ReplyCommands[this.ReplyCommands.Count - 1].Command = FeatureFlags.GetString2(444);
 								}
 								else
 								{
@@ -993,11 +993,11 @@ namespace App.Sync
 									{
 										stateText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5300));
 										this.RemovedCount++;
-										this.Values[this.Values.Count - 1].Command = FeatureFlags.GetString2(444);
+										this.ReplyCommands[this.ReplyCommands.Count - 1].Command = FeatureFlags.GetString2(444);
 									}
 								}
 							}
-							this.Values[this.Values.Count - 1].SetValue(stateText);
+							this.ReplyCommands[this.ReplyCommands.Count - 1].SetValue(stateText);
 							TraceLogger.AppendLog(parameter.Name, 2);
 						}
 					}
@@ -1005,41 +1005,41 @@ namespace App.Sync
 					{
 						throw new Exception(FeatureFlags.GetString2(144));
 					}
-					this.IsLoaded = true;
-					this.OnLoaded();
+					this.IsConnected = true;
+					this.OnConnected();
 				}
 				catch (Exception ex)
 				{
 					if (ex.Message == FeatureFlags.GetString2(144))
 					{
-						this.ErrorText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+						this.LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
 					}
 					if (ex.Message != FeatureFlags.GetString2(268) && ex.Message != FeatureFlags.GetString2(164))
 					{
 						TraceLogger.AppendLog(ex.Message, 2);
 					}
 					TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
-					this.FinishLoad(false);
+					this.Disconnect(false);
 				}
 			}
 		}
-		public override List<Reading> CreateItemList()
+		public override List<Reading> ReadRecords()
 		{
 			return new List<Reading>();
 		}
 		/// <summary>
 		/// Ignores data and always reads from ConfigBlock.
 		/// </summary>
-		public override string ReadFromBuffer(byte[] data, string format, int start, int length, string[] options, string unit)
+		public override string ParseResponse(byte[] data, string format, int start, int length, string[] options, string unit)
 		{
-			return this.ReadSlice(this.ConfigBlock, format, start, length, options, unit);
+			return this.ExtractField(this.ConfigBlock, format, start, length, options, unit);
 		}
 		/// <summary>
 		/// start is 1-based and length is clamped to the bytes left, so 40 bytes with start 39 and
 		/// length 4 give 2 bytes. A start one past the end gives an empty slice; further past
 		/// returns "".
 		/// </summary>
-		public override string ReadSlice(byte[] data, string format, int start, int length, string[] options, string unit)
+		public override string ExtractField(byte[] data, string format, int start, int length, string[] options, string unit)
 		{
 			start--;
 			int count = data.Length - start;
@@ -1056,7 +1056,7 @@ namespace App.Sync
 			{
 				slice[i] = data[i + start];
 			}
-			return this.FormatBytes(slice, format, options, unit);
+			return this.FormatValue(slice, format, options, unit);
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace Connection.Handshake
 	/// </summary>
 	public sealed class HandshakeSession : ExtendedSessionBase
 	{
-		protected override void Execute()
+		protected override void Initialize()
 		{
 			// The handshake runs only when this flag is set. Otherwise nothing is opened.
 			if (FeatureFlags.IsEnabled(1532))
@@ -25,9 +25,9 @@ namespace Connection.Handshake
 				{
 					if (AppSettings.IsTaggedCode())
 					{
-						TcpConnection = new TcpClient();
-						TcpConnection.Connect(AppSettings.GetCodeKind(), AppSettings.GetCodeNumber());
-						if (!TcpConnection.Connected)
+						TcpSocket = new TcpClient();
+						TcpSocket.Connect(AppSettings.GetCodeKind(), AppSettings.GetCodeNumber());
+						if (!TcpSocket.Connected)
 						{
 							throw new Exception(FeatureFlags.GetString2(4088));
 						}
@@ -64,9 +64,9 @@ namespace Connection.Handshake
 						}
 					}
 					TraceLogger.AppendLog(FeatureFlags.GetString2(1004), 1);
-					WriteRaw(FeatureFlags.GetString2(180));
+					WriteLine(FeatureFlags.GetString2(180));
 					TraceLogger.AppendLog(FeatureFlags.GetString2(1008), 1);
-					if (!ReadReply().Contains(FeatureFlags.GetString2(1012)))
+					if (!ReceiveAdapterResponse().Contains(FeatureFlags.GetString2(1012)))
 					{
 						TraceLogger.AppendLog(FeatureFlags.GetString2(1016), 1);
 						throw new Exception(FeatureFlags.GetString2(1016));
@@ -74,7 +74,7 @@ namespace Connection.Handshake
 					if (AppSettings.PortIndex() == 4)
 					{
 						Port.ReadTimeout = 100;
-						WriteRaw(FeatureFlags.GetString2(1020));
+						WriteLine(FeatureFlags.GetString2(1020));
 						string text = ((char)Port.ReadByte()).ToString();
 						// The 20-character cap stops a reply without either marker from looping
 						// forever. Each ReadByte still throws after the 100 ms timeout.
@@ -108,29 +108,29 @@ namespace Connection.Handshake
 					SendCommand(FeatureFlags.GetString2(220));
 					SendCommand(FeatureFlags.GetString2(2428));
 					SendCommand(FeatureFlags.GetString2(232));
-                    // EcuAddress needs at least six characters. For "123456" this sends "456" here
+                    // HeaderId needs at least six characters. For "123456" this sends "456" here
                     // and "123" below; a shorter value throws and ends as the generic error.
-                    SendCommand(FeatureFlags.GetString2(600) + EcuAddress.Substring(3, 3));
-                    SendCommand(FeatureFlags.GetString2(1416) + EcuAddress.Substring(0, 3));
+                    SendCommand(FeatureFlags.GetString2(600) + HeaderId.Substring(3, 3));
+                    SendCommand(FeatureFlags.GetString2(1416) + HeaderId.Substring(0, 3));
 					SendCommand(FeatureFlags.GetString2(1244));
 					SendCommand(FeatureFlags.GetString2(4080));
 					SendCommand(FeatureFlags.GetString2(4296));
-                    SendCommand(FeatureFlags.GetString2(2436) + EcuAddress.Substring(0, 3));
+                    SendCommand(FeatureFlags.GetString2(2436) + HeaderId.Substring(0, 3));
 					SendCommand(FeatureFlags.GetString2(2332));
 					SendCommand(FeatureFlags.GetString2(2320));
 					SendCommand(FeatureFlags.GetString2(4272));
 					SendCommand(FeatureFlags.GetString2(456));
-					byte[] array = SendExtendedRequest(ExtendedSessionRequest);
+					byte[] array = IdentifyECU(IdentifyRequest);
 					// Length > 3 guards the read of array[3]. A reply with 127 (0x7F) at index 1
 					// and 18 (0x12) at index 3 moves on to the next request, with at most two
 					// retries.
 					if (array.Length > 3 && array[1] == 127 && array[3] == 18)
 					{
-						array = SendExtendedRequest(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2344)));
+						array = IdentifyECU(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2344)));
 					}
 					if (array.Length > 3 && array[1] == 127 && array[3] == 18)
 					{
-						array = SendExtendedRequest(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2440)));
+						array = IdentifyECU(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2440)));
 					}
 					// Success needs at least three bytes with 80 (0x50) at index 1.
 					if (array.Length < 3 || array[1] != 80)

@@ -15,7 +15,7 @@ namespace Connection.LegacyHandshake
 	/// </summary>
 	public sealed class LegacyHandshakeSession : ChecksumBase
 	{
-		protected override void Execute()
+		protected override void Initialize()
 		{
 			// Here the flag works the other way round: when it is set, the handshake is skipped.
 			if (FeatureFlags.IsEnabled(1536))
@@ -26,9 +26,9 @@ namespace Connection.LegacyHandshake
 			{
                 if (AppSettings.IsTaggedCode())
                 {
-                    TcpConnection = new TcpClient();
-                    TcpConnection.Connect(AppSettings.GetCodeKind(), AppSettings.GetCodeNumber());
-                    if (!TcpConnection.Connected)
+                    TcpSocket = new TcpClient();
+                    TcpSocket.Connect(AppSettings.GetCodeKind(), AppSettings.GetCodeNumber());
+                    if (!TcpSocket.Connected)
                     {
                         throw new Exception(FeatureFlags.GetString2(4088));
                     }
@@ -65,9 +65,9 @@ namespace Connection.LegacyHandshake
                     }
                 }
 				TraceLogger.AppendLog(FeatureFlags.GetString2(1004), 1);
-				WriteRaw(FeatureFlags.GetString2(180));
+				WriteLine(FeatureFlags.GetString2(180));
 				TraceLogger.AppendLog(FeatureFlags.GetString2(1008), 1);
-				if (!ReadReply().Contains(FeatureFlags.GetString2(1012)))
+				if (!ReceiveAdapterResponse().Contains(FeatureFlags.GetString2(1012)))
 				{
 					TraceLogger.AppendLog(FeatureFlags.GetString2(1016), 1);
 					throw new Exception(FeatureFlags.GetString2(1016));
@@ -75,7 +75,7 @@ namespace Connection.LegacyHandshake
 				if (AppSettings.PortIndex() == 4)
 				{
 					Port.ReadTimeout = 100;
-					WriteRaw(FeatureFlags.GetString2(1020));
+					WriteLine(FeatureFlags.GetString2(1020));
 					string text = ((char)Port.ReadByte()).ToString();
 					// The 20-character cap stops a reply without either marker from looping
 					// forever. Each ReadByte throws after the 100 ms timeout.
@@ -109,19 +109,19 @@ namespace Connection.LegacyHandshake
 				SendCommand(FeatureFlags.GetString2(220));
 				SendCommand(FeatureFlags.GetString2(2428));
 				SendCommand(FeatureFlags.GetString2(232));
-                // EcuAddress needs at least six characters. For "123456" this sends "456" here and
+                // HeaderId needs at least six characters. For "123456" this sends "456" here and
                 // "123" below; a shorter value throws and ends as the generic error.
-                SendCommand(FeatureFlags.GetString2(600) + EcuAddress.Substring(3, 3));
-                SendCommand(FeatureFlags.GetString2(1416) + EcuAddress.Substring(0, 3));
+                SendCommand(FeatureFlags.GetString2(600) + HeaderId.Substring(3, 3));
+                SendCommand(FeatureFlags.GetString2(1416) + HeaderId.Substring(0, 3));
 				SendCommand(FeatureFlags.GetString2(1244));
 				SendCommand(FeatureFlags.GetString2(4080));
 				SendCommand(FeatureFlags.GetString2(4296));
-                SendCommand(FeatureFlags.GetString2(2436) + EcuAddress.Substring(0, 3));
+                SendCommand(FeatureFlags.GetString2(2436) + HeaderId.Substring(0, 3));
 				SendCommand(FeatureFlags.GetString2(2332));
 				SendCommand(FeatureFlags.GetString2(2320));
 				SendCommand(FeatureFlags.GetString2(4272));
 				SendCommand(FeatureFlags.GetString2(456));
-				byte[] array2 = SendChecksumRequest(ChecksumSessionRequest);
+				byte[] array2 = IdentifyECU(IdentifyRequest);
 				// Success needs at least three bytes, with 80 (0x50) at index 1 and 146 (0x92) at
 				// index 2.
 				if (array2.Length < 3 || array2[1] != 80 || array2[2] != 146)

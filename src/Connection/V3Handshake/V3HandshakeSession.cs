@@ -16,7 +16,7 @@ namespace Connection.V3Handshake
 	/// </summary>
 	public sealed class V3HandshakeSession : FallbackStepBase
 	{
-		protected override void Execute()
+		protected override void Initialize()
 		{
 			// The handshake runs only when this flag is set.
 			if (FeatureFlags.IsEnabled(1540))
@@ -25,9 +25,9 @@ namespace Connection.V3Handshake
 				{
 					if (AppSettings.IsTaggedCode())
 					{
-						TcpConnection = new TcpClient();
-						TcpConnection.Connect(AppSettings.GetCodeKind(), AppSettings.GetCodeNumber());
-						if (!TcpConnection.Connected)
+						TcpSocket = new TcpClient();
+						TcpSocket.Connect(AppSettings.GetCodeKind(), AppSettings.GetCodeNumber());
+						if (!TcpSocket.Connected)
 						{
 							throw new Exception(FeatureFlags.GetString2(4088));
 						}
@@ -64,9 +64,9 @@ namespace Connection.V3Handshake
 						}
 					}
 					TraceLogger.AppendLog(FeatureFlags.GetString2(1004), 1);
-					WriteRaw(FeatureFlags.GetString2(180));
+					WriteLine(FeatureFlags.GetString2(180));
 					TraceLogger.AppendLog(FeatureFlags.GetString2(1008), 1);
-					if (!ReadReply().Contains(FeatureFlags.GetString2(1012)))
+					if (!ReceiveAdapterResponse().Contains(FeatureFlags.GetString2(1012)))
 					{
 						TraceLogger.AppendLog(FeatureFlags.GetString2(1016), 1);
 						throw new Exception(FeatureFlags.GetString2(1016));
@@ -74,7 +74,7 @@ namespace Connection.V3Handshake
 					if (AppSettings.PortIndex() == 4)
 					{
 						Port.ReadTimeout = 100;
-						WriteRaw(FeatureFlags.GetString2(1020));
+						WriteLine(FeatureFlags.GetString2(1020));
 						string text = ((char)Port.ReadByte()).ToString();
 						// The 20-character cap stops the loop even if neither marker ever arrives.
 						// ReadByte throws after 100 ms.
@@ -109,15 +109,15 @@ namespace Connection.V3Handshake
 					SendCommand(FeatureFlags.GetString2(232));
 					SendCommand(FeatureFlags.GetString2(456));
 					SendCommand(FeatureFlags.GetString2(4272));
-					// The same two addresses are sent in opposite orders: EcuAddress then the
+					// The same two addresses are sent in opposite orders: HeaderId then the
 					// tester byte as hex here, and the tester byte first below.
-					SendCommand(FeatureFlags.GetString2(2312) + EcuAddress + EcuScanUtilities.ByteToHex(TesterAddress));
-					SendCommand(FeatureFlags.GetString2(244) + EcuScanUtilities.ByteToHex(TesterAddress) + EcuAddress);
+					SendCommand(FeatureFlags.GetString2(2312) + HeaderId + EcuScanUtilities.ByteToHex(Address));
+					SendCommand(FeatureFlags.GetString2(244) + EcuScanUtilities.ByteToHex(Address) + HeaderId);
 					SendCommand(FeatureFlags.GetString2(252));
 					SendCommand(FeatureFlags.GetString2(256));
 					SendCommand(FeatureFlags.GetString2(2320));
 					SendCommand(FeatureFlags.GetString2(2336));
-					byte[] array = SendFallbackRequest(FallbackSessionRequest);
+					byte[] array = IdentifyECU(IdentifyRequest);
 					// Success needs at least three bytes, with 80 (0x50) at index 1 and 3 at index
 					// 2.
 					if (array.Length < 3 || array[1] != 80 || array[2] != 3)

@@ -61,7 +61,7 @@ namespace Device.Serial
             {
                 // Clears failures left from a previous session so the first frame does not go
                 // straight into the reconnect path.
-                RetryLimit = 0;
+                ErrorCount = 0;
                 int attempts;
                 // Test mode makes a single wake attempt and closes the link again after success.
                 // Normal mode first waits 0.5 s, checking for escape every 100 ms, then allows
@@ -86,21 +86,21 @@ namespace Device.Serial
                     byte[][] samples = new byte[][] { new byte[] { 26, 246, 95, 68, 53, 104, 95, 95, 65, 56, 95, 95, 65, 48, 52, 54, 52, 55, 51, 57, 56, 52, 51, 50, 57, 54 }, new byte[] { 26, 246, 95, 68, 53, 109, 95, 95, 65, 68, 95, 95, 66, 48, 52, 54, 53, 51, 52, 55, 48, 52, 51, 57, 57, 55, 69 }, new byte[] { 14, 246, 20, 7, 3, 22, 16, 16, 6, 0, 81, 113, 24, 22, 78 } };
                     Thread.Sleep(2000);
                     TraceLogger.AppendLog(FeatureFlags.GetString2(148), 1);
-                    Header = FeatureFlags.GetString2(724);
+                    EcuIdentifier = FeatureFlags.GetString2(724);
                     for (int i = 0; i < ReplyCommands.Count; i++)
                     {
                         CommandEntry entry = ReplyCommands[i];
                         if (entry.Frames[0][0] == 0)
                         {
-                            entry.SetValue(Header);
+                            entry.SetValue(EcuIdentifier);
                             continue;
                         }
-                        entry.SetValue(BuildRequest(samples[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                        entry.SetValue(ExtractField(samples[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                     }
-                    Stopped = false;
-                    Connected = true;
+                    StopRequested = false;
+                    IsConnected = true;
                     new Thread(this.PollLoop) { Priority = ThreadPriority.Highest }.Start();
-                    RaiseRefreshed();
+                    OnConnected();
                     throw new Exception(FeatureFlags.GetString2(164));
                 }
                 // Modes 4 and 5 run the serial handshake before the port is opened. Mode 5 adds
@@ -141,9 +141,9 @@ namespace Device.Serial
                 }
                 catch (Exception openError)
                 {
-                    // An open failure keeps the port's message in Prefix and leaves with message
-                    // 268, which leads to SetConnection(false) as a cancel does.
-                    Prefix = openError.Message;
+                    // An open failure keeps the port's message in LastError and leaves with message
+                    // 268, which leads to Disconnect(false) as a cancel does.
+                    LastError = openError.Message;
                     TraceLogger.AppendLog(openError.Message, 1);
                     throw new Exception(FeatureFlags.GetString2(268));
                 }
@@ -157,7 +157,7 @@ namespace Device.Serial
                     try
                     {
                         BitArray addressBits = new BitArray(new byte[] { Address });
-                        Timeout = TraceLogger.ElapsedMillis();
+                        LastActivity = TraceLogger.ElapsedMillis();
                         Port.ReadTimeout = 1;
                         TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(Address) + FeatureFlags.GetString2(852), 1);
                         // The address goes out as a slow pulse train: one start period with the
@@ -181,12 +181,12 @@ namespace Device.Serial
                             // keeps the coarse granularity of Thread.Sleep from stretching a bit
                             // period, so replacing the spin with a sleep would shift every later
                             // edge.
-                            while (Timeout + 130 > TraceLogger.ElapsedMillis())
+                            while (LastActivity + 130 > TraceLogger.ElapsedMillis())
                             {
                                 Thread.Sleep(10);
                             }
-                            while (Timeout + 200 > TraceLogger.ElapsedMillis()) { }
-                            Timeout = TraceLogger.ElapsedMillis();
+                            while (LastActivity + 200 > TraceLogger.ElapsedMillis()) { }
+                            LastActivity = TraceLogger.ElapsedMillis();
                         }
                         Port.RtsEnable = false;
                         Port.BreakState = false;
@@ -196,7 +196,7 @@ namespace Device.Serial
                         // responseTimeout bounds the wait for the sync byte; a read timeout throws
                         // into the retry path below.
                         Port.ReadTimeout = responseTimeout;
-                        Timeout = TraceLogger.ElapsedMillis();
+                        LastActivity = TraceLogger.ElapsedMillis();
                         TraceLogger.AppendLog(FeatureFlags.GetString2(856), 1);
 
                         // The wake reply is a sync byte that must be 0x55, then four key bytes,
@@ -229,12 +229,12 @@ namespace Device.Serial
                             TraceLogger.AppendLog(FeatureFlags.GetString2(868), 1);
                             throw new Exception(FeatureFlags.GetString2(872));
                         }
-                        // Header holds the four key bytes plus the check byte as hex. Reply
+                        // EcuIdentifier holds the four key bytes plus the check byte as hex. Reply
                         // entries whose first request byte is 0 receive this text instead of a
                         // query.
-                        Header = EcuScanUtilities.BytesToHex(new byte[] { key1, key2, key3, key4, last });
+                        EcuIdentifier = EcuScanUtilities.BytesToHex(new byte[] { key1, key2, key3, key4, last });
 
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(276) + Header, 2);
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(276) + EcuIdentifier, 2);
 
                         // The unit is answered with the complement of the second key byte, so 0x8A
                         // is answered with 0x75. WriteEchoByte also reads this byte's own echo and
@@ -242,7 +242,7 @@ namespace Device.Serial
                         byte inverted = key2;
                         inverted ^= 0xFF;
 
-                        Timeout = TraceLogger.ElapsedMillis();
+                        LastActivity = TraceLogger.ElapsedMillis();
                         TraceLogger.AppendLog(WriteEchoByte(inverted), 0);
                         // When only one attempt is left, which is always the case in test mode, a
                         // single reply byte is read; otherwise a full checksummed frame is
@@ -279,49 +279,49 @@ namespace Device.Serial
                 TraceLogger.AppendLog(FeatureFlags.GetString2(272), 1);
                 if (testOnly)
                 {
-                    SetConnection(false);
+                    Disconnect(false);
                     return;
                 }
                 if (prompt != null && prompt.EscapePressed) { throw new Exception(FeatureFlags.GetString2(144)); }
-                // Stopped is cleared before either thread starts, since both loops exit as soon as
+                // StopRequested is cleared before either thread starts, since both loops exit as soon as
                 // they see it set.
                 Thread keepAlive = new Thread(this.KeepAliveLoop);
                 keepAlive.Priority = ThreadPriority.Highest;
-                Stopped = false;
+                StopRequested = false;
                 keepAlive.Start();
                 new Thread(this.PollLoop) { Priority = ThreadPriority.Highest }.Start();
-                // These queries run while both loops are active, and Exchange's Ready flag keeps
+                // These queries run while both loops are active, and Exchange's IsBusy flag keeps
                 // them from overlapping the loops' traffic.
                 for (int i = 0; i < ReplyCommands.Count; i++)
                 {
                     CommandEntry entry = ReplyCommands[i];
                     if (entry.Frames[0][0] == 0)
                     {
-                        entry.SetValue(Header);
+                        entry.SetValue(EcuIdentifier);
                         continue;
                     }
                     entry.SetValue(ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                 }
-                Connected = true;
-                RaiseRefreshed();
+                IsConnected = true;
+                OnConnected();
                 return;
             }
             catch (Exception failure)
             {
                 // Messages 144 (escape), 164 (attempts exhausted, also raised at the end of the
-                // simulation branch) and 268 (port open failure) lead to SetConnection(false). Any
-                // other exception message leads to SetConnection(true).
+                // simulation branch) and 268 (port open failure) lead to Disconnect(false). Any
+                // other exception message leads to Disconnect(true).
                 if (failure.Message == FeatureFlags.GetString2(144))
                 {
-                    Prefix = FeatureFlags.GetString2(280);
+                    LastError = FeatureFlags.GetString2(280);
                 }
                 if (failure.Message == FeatureFlags.GetString2(164))
                 {
-                    Prefix = FeatureFlags.GetString2(876);
+                    LastError = FeatureFlags.GetString2(876);
                 }
                 TraceLogger.AppendLog(failure.Message, 2);
                 TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
-                SetConnection(failure.Message != FeatureFlags.GetString2(164) && failure.Message != FeatureFlags.GetString2(268) && failure.Message != FeatureFlags.GetString2(144));
+                Disconnect(failure.Message != FeatureFlags.GetString2(164) && failure.Message != FeatureFlags.GetString2(268) && failure.Message != FeatureFlags.GetString2(144));
             }
         }
 
@@ -337,14 +337,14 @@ namespace Device.Serial
             // driver is stopping.
             for (int i = 0; i < 18; i++)
             {
-                if (Stopped) { return false; }
+                if (StopRequested) { return false; }
                 Thread.Sleep(100);
             }
 
             try
             {
                 BitArray addressBits = new BitArray(new byte[] { Address });
-                Timeout = TraceLogger.ElapsedMillis();
+                LastActivity = TraceLogger.ElapsedMillis();
                 Port.ReadTimeout = 1;
                 TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(Address) + FeatureFlags.GetString2(852), 1);
                 for (int bit = -1; bit < addressBits.Length; bit++)
@@ -359,15 +359,15 @@ namespace Device.Serial
                         Port.RtsEnable = !addressBits[bit];
                         Port.BreakState = !addressBits[bit];
                     }
-                    while (Timeout + 130 > TraceLogger.ElapsedMillis()) { Thread.Sleep(10); }
-                    while (Timeout + 200 > TraceLogger.ElapsedMillis()) { }
-                    Timeout = TraceLogger.ElapsedMillis();
+                    while (LastActivity + 130 > TraceLogger.ElapsedMillis()) { Thread.Sleep(10); }
+                    while (LastActivity + 200 > TraceLogger.ElapsedMillis()) { }
+                    LastActivity = TraceLogger.ElapsedMillis();
                 }
                 Port.RtsEnable = false;
                 Port.BreakState = false;
                 try { Port.ReadExisting(); } catch (Exception) { }
                 Port.ReadTimeout = responseTimeout;
-                Timeout = TraceLogger.ElapsedMillis();
+                LastActivity = TraceLogger.ElapsedMillis();
                 TraceLogger.AppendLog(FeatureFlags.GetString2(856), 1);
 
                 byte sum = 0;
@@ -395,11 +395,11 @@ namespace Device.Serial
                     TraceLogger.AppendLog(FeatureFlags.GetString2(868), 1);
                     throw new Exception(FeatureFlags.GetString2(872));
                 }
-                Header = EcuScanUtilities.BytesToHex(new byte[] { key1, key2, key3, key4, last });
+                EcuIdentifier = EcuScanUtilities.BytesToHex(new byte[] { key1, key2, key3, key4, last });
                 byte inverted = key2;
                 inverted ^= 0xFF;
 
-                Timeout = TraceLogger.ElapsedMillis();
+                LastActivity = TraceLogger.ElapsedMillis();
                 TraceLogger.AppendLog(WriteEchoByte(inverted), 0);
                 // Unlike the first connect, a reconnect always expects a full frame after the
                 // complement byte.
@@ -417,18 +417,18 @@ namespace Device.Serial
             return true;
         }
 
-        public override void ApplyConnection(bool announce, bool force)
+        public override void Disconnect(bool announce, bool force)
         {
             // A second call after stopping neither logs nor raises the status event again.
-            if (Stopped) { return; }
+            if (StopRequested) { return; }
             TraceLogger.AppendLog(FeatureFlags.GetString2(288) + (announce ? FeatureFlags.GetString2(292) : ""), 1);
 
             // In simulation only a forced call tears the link down; otherwise only the log line is
             // written.
             if (TraceLogger.IsReady && !force) { return; }
-            Stopped = true;
-            Connected = false;
-            // Stopped is set first, and the half-second pause gives the poll and keep-alive loops
+            StopRequested = true;
+            IsConnected = false;
+            // StopRequested is set first, and the half-second pause gives the poll and keep-alive loops
             // time to leave before the port is closed. Those loops check the flag every 60 ms and
             // 20 ms respectively.
             Thread.Sleep(500);
@@ -446,7 +446,7 @@ namespace Device.Serial
                 TraceLogger.AppendLog(FeatureFlags.GetString2(136), 1);
                 TraceLogger.AppendLog(FeatureFlags.GetString2(44), 1);
             }
-            RaiseStatusChanged(force);
+            OnDisconnected(force);
         }
 
         public List<Reading> ReadStatusFlags()
@@ -602,15 +602,15 @@ namespace Device.Serial
             return readings;
         }
 
-        public override List<Reading> ReadValues()
+        public override List<Reading> ReadRecords()
         {
             // Two module identifiers use their own layouts; all others use the 5-byte record list
             // below.
-            if (ModuleIdentifier == FeatureFlags.GetString2(884))
+            if (ModuleID == FeatureFlags.GetString2(884))
             {
                 return ReadStatusFlags();
             }
-            if (ModuleIdentifier == FeatureFlags.GetString2(888))
+            if (ModuleID == FeatureFlags.GetString2(888))
             {
                 return ReadFrameItems();
             }
@@ -618,7 +618,7 @@ namespace Device.Serial
             List<Reading> readings = new List<Reading>();
             byte[] frame;
 
-            if (TraceLogger.IsReady && ModuleIdentifier == FeatureFlags.GetString2(892))
+            if (TraceLogger.IsReady && ModuleID == FeatureFlags.GetString2(892))
             {
                 frame = simulatedExtendedErrors;
             }
@@ -679,7 +679,7 @@ namespace Device.Serial
                 }
                 // Records for module 892 are 6 bytes wide, so offsets run 2, 8, 14. Only bytes +0,
                 // +1 and +4 of each record are read.
-                if (ModuleIdentifier == FeatureFlags.GetString2(892)) { offset++; }
+                if (ModuleID == FeatureFlags.GetString2(892)) { offset++; }
             }
             return readings;
         }
@@ -715,7 +715,7 @@ namespace Device.Serial
             }
         }
 
-        protected override void ExecuteCommand(CommandEntry command)
+        protected override void ProcessItem(CommandEntry command)
         {
             if (TraceLogger.IsReady)
             {
@@ -724,10 +724,10 @@ namespace Device.Serial
                 Thread.Sleep(3000);
                 if (command.Format.Contains(FeatureFlags.GetString2(376)))
                 {
-                    RaiseMessage(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
+                    ReportResult(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
                     return;
                 }
-                RaiseMessage(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+                ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
                 return;
             }
             RunActuatorCommand(command);
@@ -741,7 +741,7 @@ namespace Device.Serial
             if (reply.Length == 0 || (reply.Length > 1 && reply[1] != 0x09))
             {
                 string details = "";
-                RaiseMessage(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), details);
+                ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), details);
                 Thread.Sleep(1800);
             }
             else
@@ -770,7 +770,7 @@ namespace Device.Serial
                 {
                     Thread.Sleep(9000);
                 }
-                RaiseMessage(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+                ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
             }
         }
 
@@ -783,7 +783,7 @@ namespace Device.Serial
             {
                 reply = Exchange(request);
             }
-            return BuildRequest(reply, name, offset, length, values, unit);
+            return ExtractField(reply, name, offset, length, values, unit);
         }
 
         byte[] Exchange(byte[] request)
@@ -792,10 +792,10 @@ namespace Device.Serial
 
             try
             {
-                // Ready marks an exchange in progress, and the poll and keep-alive loops skip
+                // IsBusy marks an exchange in progress, and the poll and keep-alive loops skip
                 // their turn while it is set. The finally block clears it even when a send throws.
-                while (Ready) { Thread.Sleep(1); }
-                Ready = true;
+                while (IsBusy) { Thread.Sleep(1); }
+                IsBusy = true;
                 byte[] frame = SendFrame(request);
                 for (int i = 0; i < frame.Length; i++)
                 {
@@ -826,7 +826,7 @@ namespace Device.Serial
             }
             finally
             {
-                Ready = false;
+                IsBusy = false;
             }
 
             return result.ToArray();
@@ -842,7 +842,7 @@ namespace Device.Serial
 
                 // A frame starts no sooner than frameInterval after the last byte sent or
                 // received. Stale input is discarded so the echo check starts aligned.
-                while (TraceLogger.ElapsedMillis() < Timeout + frameInterval) { Thread.Sleep(1); }
+                while (TraceLogger.ElapsedMillis() < LastActivity + frameInterval) { Thread.Sleep(1); }
                 Port.ReadExisting();
 
                 byte first = request[0];
@@ -872,14 +872,14 @@ namespace Device.Serial
                 VerifyEcho(sent);
                 byte[] reply = ReadFrame();
                 // A successful frame resets the consecutive-failure counter.
-                RetryLimit = 0;
+                ErrorCount = 0;
                 return reply;
             }
             catch (Exception error)
             {
-                // Errors raised after Stopped is set are dropped without logging or recovery, and
+                // Errors raised after StopRequested is set are dropped without logging or recovery, and
                 // the empty array is returned.
-                if (!Stopped)
+                if (!StopRequested)
                 {
                     if (trace != "")
                     {
@@ -889,24 +889,24 @@ namespace Device.Serial
                     TraceLogger.AppendLog(error.Message + FeatureFlags.GetString2(472), 1);
                     // The first two consecutive failures only drain up to 20 stray bytes with a
                     // 100 ms timeout; the third triggers a new wake-up. After a good reconnect
-                    // RetryLimit stays at 2, so the next failure reconnects again. A failed
-                    // reconnect clears Ready and calls SetConnection(true).
-                    if (RetryLimit > 1)
+                    // ErrorCount stays at 2, so the next failure reconnects again. A failed
+                    // reconnect clears IsBusy and calls Disconnect(true).
+                    if (ErrorCount > 1)
                     {
                         if (!TryReconnect())
                         {
-                            Ready = false;
+                            IsBusy = false;
                             TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
-                            SetConnection(true);
+                            Disconnect(true);
                         }
                         else
                         {
-                            RetryLimit = 2;
+                            ErrorCount = 2;
                         }
                     }
                     else
                     {
-                        RetryLimit++;
+                        ErrorCount++;
                         Port.ReadTimeout = 100;
                         try
                         {
@@ -930,7 +930,7 @@ namespace Device.Serial
             return sum;
         }
 
-        public override string BuildRequest(byte[] data, string name, int offset, int length, string[] values, string unit)
+        public override string ExtractField(byte[] data, string name, int offset, int length, string[] values, string unit)
         {
             string result = "";
             // offset counts from the byte after the length byte. With data 04 FB 00 91, offset 1
@@ -948,7 +948,7 @@ namespace Device.Serial
                 slice[i] = data[i + offset];
             }
 
-            result = DecodeValue(slice, name, values, unit);
+            result = FormatValue(slice, name, values, unit);
             return result;
         }
 
@@ -956,22 +956,22 @@ namespace Device.Serial
         {
             string trace = "";
 
-            while (TraceLogger.ElapsedMillis() < Timeout + byteInterval) { }
+            while (TraceLogger.ElapsedMillis() < LastActivity + byteInterval) { }
             Port.Write(new byte[] { value }, 0, 1);
-            Timeout = TraceLogger.ElapsedMillis();
-            trace = logPrefix + Timeout.ToString() + logSent + EcuScanUtilities.ByteToHex(value);
+            LastActivity = TraceLogger.ElapsedMillis();
+            trace = logPrefix + LastActivity.ToString() + logSent + EcuScanUtilities.ByteToHex(value);
             // Every sent byte comes back on the line, so its echo has to be read and matched
             // before the unit's next byte.
             byte echo = (byte)Port.ReadByte();
-            int delay = TraceLogger.ElapsedMillis() - Timeout;
+            int delay = TraceLogger.ElapsedMillis() - LastActivity;
 
             // The timing reference moves by a third of the echo delay, so a 12 ms echo moves it 4
-            // ms past the write. An echo slower than 15 ms sets Level to 25.
-            Timeout += delay / 3;
-            if (delay > 15) { Level = 25; }
+            // ms past the write. An echo slower than 15 ms sets LatencyPadding to 25.
+            LastActivity += delay / 3;
+            if (delay > 15) { LatencyPadding = 25; }
             if (value != echo)
             {
-                trace += logPrefix + Timeout.ToString() + logReceived + EcuScanUtilities.ByteToHex(echo);
+                trace += logPrefix + LastActivity.ToString() + logReceived + EcuScanUtilities.ByteToHex(echo);
                 throw new Exception(echoErrorMessage);
             }
             return trace;
@@ -985,12 +985,12 @@ namespace Device.Serial
             {
                 return WriteEchoByte(value);
             }
-            while (TraceLogger.ElapsedMillis() < Timeout + byteInterval) { }
+            while (TraceLogger.ElapsedMillis() < LastActivity + byteInterval) { }
             Port.Write(new byte[] { value }, 0, 1);
             // The reference is set 1 ms past the write, so the next byte waits byteInterval + 1
             // ms.
-            Timeout = TraceLogger.ElapsedMillis() + 1;
-            return logPrefix + Timeout.ToString() + logSent + EcuScanUtilities.ByteToHex(value);
+            LastActivity = TraceLogger.ElapsedMillis() + 1;
+            return logPrefix + LastActivity.ToString() + logSent + EcuScanUtilities.ByteToHex(value);
         }
 
         void VerifyEcho(byte[] sent)
@@ -1009,10 +1009,10 @@ namespace Device.Serial
                     matches = false;
                 }
             }
-            // More than 25 ms between the last write and the end of the echoes sets Level to 25.
-            if (Timeout + 25 < TraceLogger.ElapsedMillis())
+            // More than 25 ms between the last write and the end of the echoes sets LatencyPadding to 25.
+            if (LastActivity + 25 < TraceLogger.ElapsedMillis())
             {
-                Level = 25;
+                LatencyPadding = 25;
             }
             if (!matches)
             {
@@ -1043,7 +1043,7 @@ namespace Device.Serial
             }
             byte check = (byte)Port.ReadByte();
             // Spacing for the next frame counts from the arrival of the check byte.
-            Timeout = TraceLogger.ElapsedMillis();
+            LastActivity = TraceLogger.ElapsedMillis();
             TraceLogger.AppendLog(logFrame + EcuScanUtilities.BytesToHex(frame), 0);
             if (sum != check)
             {
@@ -1056,10 +1056,10 @@ namespace Device.Serial
         void PollLoop()
         {
             TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
-            while (!Stopped)
+            while (!StopRequested)
             {
                 // Polls every 60 ms. A new cycle starts once Threshold ms have passed since the
-                // previous cycle started and no exchange holds Ready.
+                // previous cycle started and no exchange holds IsBusy.
                 Thread.Sleep(60);
                 if (Port == null || !Port.IsOpen)
                 {
@@ -1070,15 +1070,15 @@ namespace Device.Serial
                         return;
                     }
                 }
-                if (TraceLogger.ElapsedMillis() > TraceLogger.Retries + TraceLogger.Threshold && !Ready)
+                if (TraceLogger.ElapsedMillis() > TraceLogger.Retries + TraceLogger.Threshold && !IsBusy)
                 {
                     TraceLogger.Retries = TraceLogger.ElapsedMillis();
                     if (!TraceLogger.IsRunning) { Thread.Sleep(100); }
                     else
                     {
-                        for (int i = 0; i < PendingCommands.Count; i++)
+                        for (int i = 0; i < Parameters.Count; i++)
                         {
-                            CommandEntry command = PendingCommands[i];
+                            CommandEntry command = Parameters[i];
                             if (command.IsSelected)
                             {
                                 if (TraceLogger.IsReady)
@@ -1092,11 +1092,11 @@ namespace Device.Serial
                                     {
                                         byte selector = command.Frames[0][2];
                                         int index = selector >= 1 && selector <= 6 ? selector - 1 : 5;
-                                        command.SetValue(BuildRequest(samples[index], command.Format, command.Offset, command.Length, command.Labels, command.Unit));
+                                        command.SetValue(ExtractField(samples[index], command.Format, command.Offset, command.Length, command.Labels, command.Unit));
                                     }
                                     else if (command.Format.StartsWith(FeatureFlags.GetString2(800)))
                                     {
-                                        command.SetValue(BuildRequest(samples[0], command.Format, command.Offset, command.Length, command.Labels, command.Unit));
+                                        command.SetValue(ExtractField(samples[0], command.Format, command.Offset, command.Length, command.Labels, command.Unit));
                                     }
                                     Thread.Sleep(simulationDelay);
                                 }
@@ -1105,7 +1105,7 @@ namespace Device.Serial
                                     command.SetValue(ParseResponse(command.Frames[0], command.Format, command.Offset, command.Length, command.Labels, command.Unit));
                                     // Leaves mid-list as soon as an exchange returns while the
                                     // driver is stopping.
-                                    if (Stopped)
+                                    if (StopRequested)
                                     {
                                         TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
                                         return;
@@ -1115,21 +1115,21 @@ namespace Device.Serial
                         }
 
                         // While IsLocked, each cycle also reads the faults and publishes their
-                        // codes, joined by text 44, in Terminator; otherwise Terminator is
+                        // codes, joined by text 44, in FaultSummary; otherwise FaultSummary is
                         // cleared.
                         if (TraceLogger.IsLocked)
                         {
-                            List<Reading> readings = ReadValues();
+                            List<Reading> readings = ReadRecords();
                             string codes = "";
                             for (int j = 0; readings != null && j < readings.Count; j++)
                             {
                                 codes = codes + readings[j].ToDisplayString() + FeatureFlags.GetString2(44);
                             }
-                            Terminator = codes;
+                            FaultSummary = codes;
                         }
                         else
                         {
-                            Terminator = "";
+                            FaultSummary = "";
                         }
 
                         if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
@@ -1137,7 +1137,7 @@ namespace Device.Serial
                             TraceLogger.CurrentRecord().SetEndTime(TraceLogger.ElapsedMillis());
                         }
 
-                        Paused = true;
+                        HasNewData = true;
 
                         // Cycle time is measured from the cycle start. While IsEnabled, Mode only
                         // grows and keeps the slowest cycle. Otherwise Mode and Threshold both
@@ -1165,7 +1165,7 @@ namespace Device.Serial
         void KeepAliveLoop()
         {
             TraceLogger.AppendLog(FeatureFlags.GetString2(528), 1);
-            while (!Stopped)
+            while (!StopRequested)
             {
                 Thread.Sleep(20);
                 if (Port == null || !Port.IsOpen)
@@ -1175,8 +1175,8 @@ namespace Device.Serial
                 }
 
                 // A keep-alive goes out only after keepAliveInterval without traffic, measured
-                // from Timeout, and never during another exchange.
-                if (TraceLogger.ElapsedMillis() > Timeout + keepAliveInterval && !Ready)
+                // from LastActivity, and never during another exchange.
+                if (TraceLogger.ElapsedMillis() > LastActivity + keepAliveInterval && !IsBusy)
                 {
                     byte[] reply = Exchange(keepAliveRequest);
                     // The expected reply is a bare two-byte frame of type 0x09, and one failure is
@@ -1188,12 +1188,12 @@ namespace Device.Serial
                         {
                             TraceLogger.AppendLog(FeatureFlags.GetString2(536), 1);
 
-                            // Only an empty reply with RetryLimit above 2 reports the link as
+                            // Only an empty reply with ErrorCount above 2 reports the link as
                             // lost; other bad replies are only logged.
-                            if (reply.Length == 0 && RetryLimit > 2)
+                            if (reply.Length == 0 && ErrorCount > 2)
                             {
                                 TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
-                                SetConnection(true);
+                                Disconnect(true);
                             }
                         }
                     }

@@ -7,7 +7,7 @@ namespace Devices.Serial
 {
     /// <summary>
     /// Drives the unit over one SerialPort: a 1200 baud identity read, three echoed bytes, then
-    /// 7812 baud. The keep-alive and poll threads share the port by spinning on busBusy.
+    /// 7812 baud. The keep-alive and poll threads share the port by spinning on IsBusy.
     /// </summary>
     public sealed class SerialRelayBoard : Core.SessionBase
     {
@@ -36,15 +36,15 @@ namespace Devices.Serial
 
         /// <summary>
         /// Connection sequence. Every failure leaves as an exception caught at the bottom, which
-        /// sets lastError and the Disconnect flags.
+        /// sets LastError and the Disconnect flags.
         /// </summary>
-        public override void Run()
+        public override void RunSession()
         {
             try
             {
-                retryCount = 0;
+                ErrorCount = 0;
 
-                if (connectionState == af.ConnectionState.Live)
+                if (State == af.ConnectionState.Live)
                 {
                     // 0.5 s before a live connection, checking IsDirty every 100 ms so a cancel
                     // stops it early.
@@ -77,30 +77,30 @@ namespace Devices.Serial
 
                     App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(148), 1);
 
-                    ecuIdentifier = Resources2.FeatureFlags.GetString2(2732);
-                    for (int n = 0; n < identificationCommands.Count; n++)
+                    EcuIdentifier = Resources2.FeatureFlags.GetString2(2732);
+                    for (int n = 0; n < ReplyCommands.Count; n++)
                     {
-                        Sessions2.CommandEntry cmd = identificationCommands[n];
+                        Sessions2.CommandEntry cmd = ReplyCommands[n];
                         // A first request byte of 0 marks an entry that shows the identifier
                         // instead of a reply.
                         if (cmd.Frames[0][0] == 0)
                         {
-                            cmd.SetValue(ecuIdentifier);
+                            cmd.SetValue(EcuIdentifier);
                         }
                         else
                         {
-                            cmd.SetValue(ParseResponseSlice(init, cmd.Format, cmd.Offset, cmd.Length, cmd.Labels, cmd.Unit));
+                            cmd.SetValue(ExtractField(init, cmd.Format, cmd.Offset, cmd.Length, cmd.Labels, cmd.Unit));
                         }
                     }
 
-                    stopRequested = false;
-                    isConnected = true;
+                    StopRequested = false;
+                    IsConnected = true;
                     Thread poll = new Thread(PollLoop);
                     poll.Priority = ThreadPriority.Highest;
                     poll.Start();
 
                     OnConnected();
-                    // Throwing 164 jumps to the shared catch, which sets lastError to 876 and
+                    // Throwing 164 jumps to the shared catch, which sets LastError to 876 and
                     // calls Disconnect with error and aborted both false. Under IsReady,
                     // Disconnect returns early in that case, so the simulated session and its poll
                     // thread keep running.
@@ -141,17 +141,17 @@ namespace Devices.Serial
 
                 try
                 {
-                    serialPort = new SerialPort(Preferences.AppSettings.PortName(), 1200, Parity.None, 8, StopBits.One);
-                    serialPort.WriteBufferSize = 2;
-                    serialPort.WriteTimeout = 5000;
-                    serialPort.ReceivedBytesThreshold = 1000;
-                    serialPort.Handshake = Handshake.None;
-                    serialPort.Open();
+                    Port = new SerialPort(Preferences.AppSettings.PortName(), 1200, Parity.None, 8, StopBits.One);
+                    Port.WriteBufferSize = 2;
+                    Port.WriteTimeout = 5000;
+                    Port.ReceivedBytesThreshold = 1000;
+                    Port.Handshake = Handshake.None;
+                    Port.Open();
                     App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(172), 1);
                 }
                 catch (Exception e)
                 {
-                    lastError = e.Message;
+                    LastError = e.Message;
                     App.Diagnostics2.TraceLogger.AppendLog(e.Message, 1);
                     // An open failure is logged and rethrown as 268, which Disconnect does not
                     // treat as an error.
@@ -165,11 +165,11 @@ namespace Devices.Serial
 
                 // A valid identity frame must arrive within 8000 ms of here; a failed read retries
                 // after 10 ms.
-                lastActivityTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+                LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
                 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(856), 1);
-                serialPort.ReadTimeout = handshakeReadTimeout;
+                Port.ReadTimeout = handshakeReadTimeout;
 
-                while (App.Diagnostics2.TraceLogger.ElapsedMillis() < lastActivityTime + 8000)
+                while (App.Diagnostics2.TraceLogger.ElapsedMillis() < LastActivity + 8000)
                 {
                     try
                     {
@@ -179,7 +179,7 @@ namespace Devices.Serial
                         byte chk = 0;
 
                         // READ ID: Module responds with "U", ID1, ID2, ID3, ID4, checksum(7bits)
-                        byte uByte = (byte)serialPort.ReadByte();
+                        byte uByte = (byte)Port.ReadByte();
                         App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(4200) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(uByte), 0);
                         chk += uByte;
 
@@ -191,26 +191,26 @@ namespace Devices.Serial
                             throw new Exception(Resources2.FeatureFlags.GetString2(864));
                         }
 
-                        byte id1 = (byte)serialPort.ReadByte();
+                        byte id1 = (byte)Port.ReadByte();
                         App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(4204) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(id1), 0);
                         chk += id1;
 
-                        byte id2 = (byte)serialPort.ReadByte();
+                        byte id2 = (byte)Port.ReadByte();
                         App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(4208) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(id2), 0);
                         chk += id2;
 
-                        byte id3 = (byte)serialPort.ReadByte();
+                        byte id3 = (byte)Port.ReadByte();
                         App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(4248) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(id3), 0);
                         chk += id3;
 
-                        byte id4 = (byte)serialPort.ReadByte();
+                        byte id4 = (byte)Port.ReadByte();
                         App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(4252) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(id4), 0);
                         chk += id4;
                         
-                        byte checkByte = (byte)serialPort.ReadByte();
+                        byte checkByte = (byte)Port.ReadByte();
                         App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(4256) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(checkByte), 0);
 
-                        lastActivityTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+                        LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
 
                         byte receiveChecksum = checkByte;
                         checkByte = (byte)(checkByte & 0x7f);
@@ -222,8 +222,8 @@ namespace Devices.Serial
                         }
 
                         // The identifier keeps the unmasked check byte, giving five hex bytes.
-                        ecuIdentifier = EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(new byte[] { id1, id2, id3, id4, receiveChecksum });
-                        App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(276) + ecuIdentifier, 0);
+                        EcuIdentifier = EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(new byte[] { id1, id2, id3, id4, receiveChecksum });
+                        App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(276) + EcuIdentifier, 0);
 
                         break;
                     }
@@ -241,39 +241,39 @@ namespace Devices.Serial
                 // These additions push back the moment WriteEchoed may send. 0x0F goes out 550 ms
                 // after the identity frame. 0xAA and 0xCC each wait 110 ms more than writeDelay.
                 // Anything sent after the rate change waits an extra 115 ms.
-                lastActivityTime += 550;
+                LastActivity += 550;
                 WriteEchoed(0x0f);
-                lastActivityTime += 550 - 440;
+                LastActivity += 550 - 440;
                 WriteEchoed(0xaa);
-                lastActivityTime += 550 - 440;
+                LastActivity += 550 - 440;
                 WriteEchoed(0xcc);
-                lastActivityTime += 590 - 475;
+                LastActivity += 590 - 475;
 
                 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(272), 1);
                 // The rate changes only after the 0xCC echo arrived at 1200 baud; readTimeout then
                 // replaces handshakeReadTimeout.
-                serialPort.BaudRate = 7812;
-                serialPort.ReadTimeout = readTimeout;
+                Port.BaudRate = 7812;
+                Port.ReadTimeout = readTimeout;
 
                 // ReadFaults and ClearFaults read the faults once and disconnect without error;
                 // ClearFaults sends the reset sequence first. Only Live continues.
-                if (connectionState == af.ConnectionState.ReadFaults)
+                if (State == af.ConnectionState.ReadFaults)
                 {
                     Thread.Sleep(200);
-                    faultCodes = ReadChannelStates();
+                    FaultCodes = ReadRecords();
                 }
 
-                if (connectionState == af.ConnectionState.ClearFaults)
+                if (State == af.ConnectionState.ClearFaults)
                 {
                     Thread.Sleep(100);
-                    PerformHandshake();
+                    Reset();
                     Thread.Sleep(100);
-                    faultCodes = ReadChannelStates();
+                    FaultCodes = ReadRecords();
                 }
 
-                if (connectionState != af.ConnectionState.Live)
+                if (State != af.ConnectionState.Live)
                 {
-                    RequestDisconnect(false);
+                    Disconnect(false);
                     return;
                 }
 
@@ -282,32 +282,32 @@ namespace Devices.Serial
                     throw new Exception(Resources2.FeatureFlags.GetString2(144));
                 }
 
-                // stopRequested is cleared before either loop starts, since both exit as soon as
+                // StopRequested is cleared before either loop starts, since both exit as soon as
                 // it is true.
                 Thread thread = new Thread(KeepAliveLoop);
                 thread.Priority = ThreadPriority.Highest;
-                stopRequested = false;
+                StopRequested = false;
                 thread.Start();
 
                 Thread thread2 = new Thread(PollLoop);
                 thread2.Priority = ThreadPriority.Highest;
                 thread2.Start();
 
-                // These reads run after both loops started, so they compete with them for busBusy.
-                for (int n = 0; n < identificationCommands.Count; n++)
+                // These reads run after both loops started, so they compete with them for IsBusy.
+                for (int n = 0; n < ReplyCommands.Count; n++)
                 {
-                    Sessions2.CommandEntry cmd = identificationCommands[n];
+                    Sessions2.CommandEntry cmd = ReplyCommands[n];
                     if (cmd.Frames[0][0] == 0)
                     {
-                        cmd.SetValue(ecuIdentifier);
+                        cmd.SetValue(EcuIdentifier);
                     }
                     else
                     {
-                        cmd.SetValue(DecodeResponse(cmd.Frames[0], cmd.Format, cmd.Offset, cmd.Length, cmd.Labels, cmd.Unit));
+                        cmd.SetValue(ParseResponse(cmd.Frames[0], cmd.Format, cmd.Offset, cmd.Length, cmd.Labels, cmd.Unit));
                     }
                 }
 
-                isConnected = true;
+                IsConnected = true;
                 OnConnected();
             }
             catch (Exception e)
@@ -317,12 +317,12 @@ namespace Devices.Serial
                 // and 268 pass error=false; any other message counts as an error.
                 if (e.Message == Resources2.FeatureFlags.GetString2(144))
                 {
-                    lastError = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1320));
+                    LastError = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1320));
                 }
 
                 if (e.Message == Resources2.FeatureFlags.GetString2(164))
                 {
-                    lastError = Resources2.FeatureFlags.GetString2(876);
+                    LastError = Resources2.FeatureFlags.GetString2(876);
                 }
 
                 App.Diagnostics2.TraceLogger.AppendLog(e.Message, 2);
@@ -334,13 +334,13 @@ namespace Devices.Serial
         }
 
         /// <summary>
-        /// A second call returns at once while stopRequested is set. Under IsReady, only an abort
+        /// A second call returns at once while StopRequested is set. Under IsReady, only an abort
         /// ends the session. The 500 ms wait is longer than the loops' 20 ms and 60 ms sleeps, so
-        /// they can see stopRequested before the port closes.
+        /// they can see StopRequested before the port closes.
         /// </summary>
         public override void Disconnect(bool error, bool aborted)
         {
-            if (stopRequested)
+            if (StopRequested)
             {
                 return;
             }
@@ -349,15 +349,15 @@ namespace Devices.Serial
             if (App.Diagnostics2.TraceLogger.IsReady && !aborted)
                 return;
 
-            stopRequested = true;
-            isConnected = false;
+            StopRequested = true;
+            IsConnected = false;
 
             Thread.Sleep(500);
-            if (!((serialPort == null) || !serialPort.IsOpen))
+            if (!((Port == null) || !Port.IsOpen))
             {
                 try
                 {
-                    serialPort.Close();
+                    Port.Close();
                     App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(128), 1);
                 }
                 catch (Exception e)
@@ -446,21 +446,21 @@ namespace Devices.Serial
         /// first-half texts are used. Example: an 8-byte request gives length 4, and byte 1 pairs
         /// with byte 5. With an odd request length the last reply byte is not read.
         /// </summary>
-        public override List<Protocol2.Reading> ReadChannelStates()
+        public override List<Protocol2.Reading> ReadRecords()
         {
-            if (ecuVariant == Resources2.FeatureFlags.GetString2(2744))
+            if (ModuleID == Resources2.FeatureFlags.GetString2(2744))
                 return ReadSingleBankStates();
 
             var ids = new List<Protocol2.Reading>();
             byte[] bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestDefault);
 
-            if (ecuVariant == Resources2.FeatureFlags.GetString2(2748))
+            if (ModuleID == Resources2.FeatureFlags.GetString2(2748))
                 bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant1);
-            if (ecuVariant == Resources2.FeatureFlags.GetString2(2752))
+            if (ModuleID == Resources2.FeatureFlags.GetString2(2752))
                 bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant2);
-            if (ecuVariant == Resources2.FeatureFlags.GetString2(2756))
+            if (ModuleID == Resources2.FeatureFlags.GetString2(2756))
                 bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant2);
-            if (ecuVariant == Resources2.FeatureFlags.GetString2(2760))
+            if (ModuleID == Resources2.FeatureFlags.GetString2(2760))
                 bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant3);
 
             byte[] array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
@@ -539,7 +539,7 @@ namespace Devices.Serial
         /// fault reads return. Otherwise resetSequence[2] is always sent after waiting for the
         /// reply, and a reply other than 255 is only logged.
         /// </summary>
-        public override void PerformHandshake()
+        public override void Reset()
         {
             if (App.Diagnostics2.TraceLogger.IsReady)
             {
@@ -549,11 +549,11 @@ namespace Devices.Serial
 
             try
             {
-                while (busBusy)
+                while (IsBusy)
                 {
                     Thread.Sleep(1);
                 }
-                busBusy = true;
+                IsBusy = true;
 
                 Exchange(new byte[] { resetSequence[0] });
                 Exchange(new byte[] { resetSequence[1] });
@@ -563,10 +563,10 @@ namespace Devices.Serial
                 {
                     if (App.Diagnostics2.TraceLogger.IsDirty)
                         break;
-                    // Refreshing lastActivityTime on every attempt makes requestDelay and the
+                    // Refreshing LastActivity on every attempt makes requestDelay and the
                     // keep-alive count from the latest try. Each attempt lasts up to the port's
                     // ReadTimeout.
-                    lastActivityTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+                    LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
                     try
                     {
                         b = ReadResponseByte();
@@ -586,7 +586,7 @@ namespace Devices.Serial
             }
             finally
             {
-                busBusy = false;
+                IsBusy = false;
             }
         }
 
@@ -594,7 +594,7 @@ namespace Devices.Serial
         /// Under IsReady nothing is sent; the result 380 is reported after 3 s, or at once when the
         /// format contains string 1068.
         /// </summary>
-        protected override void SendCommand(Sessions2.CommandEntry entry)
+        protected override void ProcessItem(Sessions2.CommandEntry entry)
         {
             if (App.Diagnostics2.TraceLogger.IsReady)
             {
@@ -602,7 +602,7 @@ namespace Devices.Serial
                 {
                     Thread.Sleep(3000);
                 }
-                ReportCommandResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
+                ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
                 return;
             }
 
@@ -621,19 +621,19 @@ namespace Devices.Serial
 
             try
             {
-                while (busBusy)
+                while (IsBusy)
                 {
                     Thread.Sleep(1);
                 }
-                busBusy = true;
+                IsBusy = true;
 
                 byte[] array = Exchange(entry.Frames[0]);
                 // A failed exchange returns an empty array, so this one test covers both a lost
                 // link and a wrong reply.
                 if (array.Length < 1 || array[0] != 0xAA)
                 {
-                    busBusy = false;
-                    ReportCommandResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(408)));
+                    IsBusy = false;
+                    ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(408)));
                     return;
                 }
 
@@ -647,7 +647,7 @@ namespace Devices.Serial
                         break;
                     }
 
-                    lastActivityTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+                    LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
                     try
                     {
                         b = ReadResponseByte();
@@ -664,30 +664,30 @@ namespace Devices.Serial
             }
             finally
             {
-                busBusy = false;
+                IsBusy = false;
             }
 
             if (flag)
             {
-                ReportCommandResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1156)), Resources2.FeatureFlags.GetString2(44));
+                ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1156)), Resources2.FeatureFlags.GetString2(44));
                 return;
             }
 
             if (b == 255)
             {
-                ReportCommandResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
+                ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
                 return;
             }
 
             string text = "";
-            ReportCommandResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), text);
+            ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), text);
         }
 
         /// <summary>
         /// Retries once when the first exchange returns nothing. A still-empty reply gives "" for
         /// any offset of 1 or more.
         /// </summary>
-        public override string DecodeResponse(byte[] bytes, string format, int offset, int length, string[] options, string requestKey)
+        public override string ParseResponse(byte[] bytes, string format, int offset, int length, string[] options, string requestKey)
         {
             byte[] byteArr = ExchangeLocked(bytes);
             if (byteArr.Length == 0)
@@ -695,11 +695,11 @@ namespace Devices.Serial
                 byteArr = ExchangeLocked(bytes);
             }
 
-            return ParseResponseSlice(byteArr, format, offset, length, options, requestKey);
+            return ExtractField(byteArr, format, offset, length, options, requestKey);
         }
 
         /// <summary>
-        /// Spins until busBusy clears, holds it for one Exchange, and clears it in finally even if
+        /// Spins until IsBusy clears, holds it for one Exchange, and clears it in finally even if
         /// the exchange throws.
         /// </summary>
         byte[] ExchangeLocked(byte[] bytes)
@@ -707,16 +707,16 @@ namespace Devices.Serial
             byte[] result = new byte[0];
             try
             {
-                while (busBusy)
+                while (IsBusy)
                 {
                     Thread.Sleep(1);
                 }
-                busBusy = true;
+                IsBusy = true;
                 result = Exchange(bytes);
             }
             finally
             {
-                busBusy = false;
+                IsBusy = false;
             }
             return result;
         }
@@ -725,51 +725,51 @@ namespace Devices.Serial
         /// Waits requestDelay after the last activity and drops any unread input. It then sends
         /// each byte with its echo and reads one reply byte per byte sent, so a successful reply
         /// always has the request's length. Every failure returns an empty array. Three failures in
-        /// a row (retryCount 0→1→2, then &gt;1) request a disconnect; a success resets the count.
+        /// a row (ErrorCount 0→1→2, then &gt;1) request a disconnect; a success resets the count.
         /// </summary>
         byte[] Exchange(byte[] data)
         {
             try
             {
                 byte[] b = new byte[data.Length];
-                while (App.Diagnostics2.TraceLogger.ElapsedMillis() < lastActivityTime + requestDelay)
+                while (App.Diagnostics2.TraceLogger.ElapsedMillis() < LastActivity + requestDelay)
                 {
                     Thread.Sleep(1);
                 }
 
-                serialPort.ReadExisting();
+                Port.ReadExisting();
                 for (int i = 0; i < data.Length; i++)
                 {
                     WriteEchoed(data[i]);
                     b[i] = ReadResponseByte();
                 }
 
-                retryCount = 0;
+                ErrorCount = 0;
                 return b;
             }
             catch (Exception e)
             {
-                if (!stopRequested)
+                if (!StopRequested)
                 {
                     App.Diagnostics2.TraceLogger.AppendLog(e.Message + Resources2.FeatureFlags.GetString2(472), 1);
-                    if (retryCount > 1)
+                    if (ErrorCount > 1)
                     {
-                        busBusy = false;
+                        IsBusy = false;
                         App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(476), 1);
-                        RequestDisconnect(true);
+                        Disconnect(true);
                     }
                     else
                     {
-                        retryCount++;
+                        ErrorCount++;
                         try
                         {
-                            serialPort.ReadTimeout = 100;
+                            Port.ReadTimeout = 100;
                             // Reads up to ten stray bytes at 100 ms each to discard a partial
                             // reply, stopping at the first timeout, so the next exchange starts on
                             // a fresh reply.
                             for (int n = 0; n < 10; n++)
                             {
-                                serialPort.ReadByte();
+                                Port.ReadByte();
                             }
                         }
                         catch (Exception)
@@ -777,7 +777,7 @@ namespace Devices.Serial
                         }
                         try
                         {
-                            serialPort.ReadTimeout = handshakeReadTimeout;
+                            Port.ReadTimeout = handshakeReadTimeout;
                         }
                         catch (Exception)
                         {
@@ -804,7 +804,7 @@ namespace Devices.Serial
         /// Example: 4 bytes, offset 3, length 4 copies data[2] and data[3]. An offset past the end
         /// gives "".
         /// </summary>
-        public override string ParseResponseSlice(byte[] data, string format, int offset, int length, string[] options, string requestKey)
+        public override string ExtractField(byte[] data, string format, int offset, int length, string[] options, string requestKey)
         {
             string result = "";
             offset--;
@@ -838,23 +838,23 @@ namespace Devices.Serial
             do
             {
             }
-            while (App.Diagnostics2.TraceLogger.ElapsedMillis() < lastActivityTime + writeDelay);
+            while (App.Diagnostics2.TraceLogger.ElapsedMillis() < LastActivity + writeDelay);
 
-            serialPort.Write(new byte[] { b }, 0, 1);
-            lastActivityTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+            Port.Write(new byte[] { b }, 0, 1);
+            LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
             App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(924) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(b), 0);
 
-            byte ret = (byte)serialPort.ReadByte();
+            byte ret = (byte)Port.ReadByte();
 
-            // The echo round trip is measured, and lastActivityTime moves to a third of the way
-            // through it. For example, if the echo arrives after 30 ms, lastActivityTime becomes
-            // write time + 10 ms, and latencyCompensation is set to 25 because 30 > 15. This
+            // The echo round trip is measured, and LastActivity moves to a third of the way
+            // through it. For example, if the echo arrives after 30 ms, LastActivity becomes
+            // write time + 10 ms, and LatencyPadding is set to 25 because 30 > 15. This
             // method only ever raises it to 25.
-            int num = App.Diagnostics2.TraceLogger.ElapsedMillis() - lastActivityTime;
-            lastActivityTime += num / 3;
+            int num = App.Diagnostics2.TraceLogger.ElapsedMillis() - LastActivity;
+            LastActivity += num / 3;
             if (num > 15)
             {
-                latencyCompensation = 25;
+                LatencyPadding = 25;
             }
 
             if (b != ret)
@@ -871,16 +871,16 @@ namespace Devices.Serial
         byte ReadResponseByte()
         {
             byte b = 0;
-            b = (byte)serialPort.ReadByte();
+            b = (byte)Port.ReadByte();
 
-            lastActivityTime = App.Diagnostics2.TraceLogger.ElapsedMillis();
+            LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
             App.Diagnostics2.TraceLogger.AppendLog(receivedByteLogPrefix + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(b), 0);
             return b;
         }
 
         /// <summary>
         /// A cycle starts once Threshold ms have passed since the last cycle start and no exchange
-        /// holds busBusy. num counts cycles. While IsEnabled, an entry is read only when num is a
+        /// holds IsBusy. num counts cycles. While IsEnabled, an entry is read only when num is a
         /// multiple of its Interval, so Interval must not be 0. Example: a Interval of 3
         /// reads on cycles 3, 6 and 9.
         /// </summary>
@@ -890,11 +890,11 @@ namespace Devices.Serial
             App.Diagnostics2.TraceLogger.Retries = 0;
             int num = 0;
 
-            while (!stopRequested)
+            while (!StopRequested)
             {
                 Thread.Sleep(60);
                 // Under IsReady the loop keeps running with no open port.
-                if ((serialPort == null) || !serialPort.IsOpen)
+                if ((Port == null) || !Port.IsOpen)
                 {
                     if (!App.Diagnostics2.TraceLogger.IsReady)
                     {
@@ -903,7 +903,7 @@ namespace Devices.Serial
                     }
                 }
 
-                if (App.Diagnostics2.TraceLogger.ElapsedMillis() > App.Diagnostics2.TraceLogger.Retries + App.Diagnostics2.TraceLogger.Threshold && !busBusy)
+                if (App.Diagnostics2.TraceLogger.ElapsedMillis() > App.Diagnostics2.TraceLogger.Retries + App.Diagnostics2.TraceLogger.Threshold && !IsBusy)
                 {
                     App.Diagnostics2.TraceLogger.Retries = App.Diagnostics2.TraceLogger.ElapsedMillis();
                     num++;
@@ -914,9 +914,9 @@ namespace Devices.Serial
                     }
                     else
                     {
-                        for (int n = 0; n < parameterCommands.Count; n++)
+                        for (int n = 0; n < Parameters.Count; n++)
                         {
-                            Sessions2.CommandEntry oq = parameterCommands[n];
+                            Sessions2.CommandEntry oq = Parameters[n];
                             if (oq.IsSelected)
                             {
                                 if (!App.Diagnostics2.TraceLogger.IsEnabled || num % oq.Interval == 0)
@@ -933,20 +933,20 @@ namespace Devices.Serial
                                         list.Add(new byte[] { 0x06, 0x5a, 0x99, 0x20, 0x03, 0x07, 0x13 });
                                         // Values are random 0..99; formats starting with string
                                         // 800 are parsed from the first fixed reply instead.
-                                        oq.SetValue(random.Next(0, 100).ToString() ?? "");
+                                        oq.SetValue(Random.Next(0, 100).ToString() ?? "");
                                         if (oq.Format.StartsWith(Resources2.FeatureFlags.GetString2(800)))
                                         {
-                                            oq.SetValue(ParseResponseSlice(list[0], oq.Format, oq.Offset, oq.Length, oq.Labels, oq.Unit));
+                                            oq.SetValue(ExtractField(list[0], oq.Format, oq.Offset, oq.Length, oq.Labels, oq.Unit));
                                         }
                                         Thread.Sleep(demoDelay);
                                     }
                                     else
                                     {
-                                        oq.SetValue(DecodeResponse(oq.Frames[0], oq.Format, oq.Offset, oq.Length, oq.Labels, oq.Unit));
-                                        // A failed Exchange inside DecodeResponse can request a
-                                        // disconnect, so stopRequested is checked after every
+                                        oq.SetValue(ParseResponse(oq.Frames[0], oq.Format, oq.Offset, oq.Length, oq.Labels, oq.Unit));
+                                        // A failed Exchange inside ParseResponse can request a
+                                        // disconnect, so StopRequested is checked after every
                                         // read.
-                                        if (stopRequested)
+                                        if (StopRequested)
                                         {
                                             App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(520), 1);
                                             return;
@@ -958,7 +958,7 @@ namespace Devices.Serial
 
                         if (App.Diagnostics2.TraceLogger.IsLocked)
                         {
-                            List<Protocol2.Reading> list2 = ReadChannelStates();
+                            List<Protocol2.Reading> list2 = ReadRecords();
                             if (list2 != null)
                             {
                                 string text = "";
@@ -966,20 +966,20 @@ namespace Devices.Serial
                                 {
                                     text = text + list2[num2].ToDisplayString() + Resources2.FeatureFlags.GetString2(44);
                                 }
-                                faultText = text;
+                                FaultSummary = text;
                             }
                         }
                         else
                         {
-                            faultText = "";
+                            FaultSummary = "";
                         }
 
                         if (App.Diagnostics2.TraceLogger.IsEnabled && App.Diagnostics2.TraceLogger.Records.Count > 0)
                         {
-                            App.Diagnostics2.TraceLogger.CurrentRecord().AddSample(App.Diagnostics2.TraceLogger.Retries, faultText);
+                            App.Diagnostics2.TraceLogger.CurrentRecord().AddSample(App.Diagnostics2.TraceLogger.Retries, FaultSummary);
                         }
 
-                        dataUpdated = true;
+                        HasNewData = true;
                         // num3 is this cycle's duration, measured from its start in Retries. While
                         // IsEnabled, Mode only grows and Threshold is left alone. Otherwise Mode
                         // becomes exactly num3 and is copied to Threshold. For example, a 180 ms
@@ -1009,21 +1009,21 @@ namespace Devices.Serial
         /// <summary>
         /// Sends keepAliveRequest after handshakeReadTimeout ms without activity while no exchange
         /// runs, so regular polling traffic suppresses it. A failure gets one immediate retry, and
-        /// a disconnect is requested only when retryCount &gt; 2.
+        /// a disconnect is requested only when ErrorCount &gt; 2.
         /// </summary>
         void KeepAliveLoop()
         {
             App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(528), 1);
-            while (!stopRequested)
+            while (!StopRequested)
             {
                 Thread.Sleep(20);
-                if ((serialPort == null) || !serialPort.IsOpen)
+                if ((Port == null) || !Port.IsOpen)
                 {
                     App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(532), 1);
                     return;
                 }
 
-                if (App.Diagnostics2.TraceLogger.ElapsedMillis() > lastActivityTime + handshakeReadTimeout && !busBusy)
+                if (App.Diagnostics2.TraceLogger.ElapsedMillis() > LastActivity + handshakeReadTimeout && !IsBusy)
                 {
                     byte[] array = ExchangeLocked(keepAliveRequest);
 
@@ -1033,10 +1033,10 @@ namespace Devices.Serial
                         if (array.Length < 1)
                         {
                             App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(536), 1);
-                            if (array.Length == 0 && retryCount > 2)
+                            if (array.Length == 0 && ErrorCount > 2)
                             {
                                 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(540), 1);
-                                RequestDisconnect(true);
+                                Disconnect(true);
                             }
                         }
                     }

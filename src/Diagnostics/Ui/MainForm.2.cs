@@ -571,7 +571,7 @@ namespace Diagnostics.Ui
 			{
 				return;
 			}
-			if(!activeSession.avb())
+			if(!activeSession.IsOperational())
 			{
 				return;
 			}
@@ -589,7 +589,7 @@ namespace Diagnostics.Ui
 			}
 			try
 			{
-				List<Protocol2.Reading> readings=activeSession.r5();
+				List<Protocol2.Reading> readings=activeSession.ReadRecords();
 				if(readings==null)
 				{
 					TraceLogger.AppendLog(StringTable.GetString(129452),0);
@@ -606,7 +606,7 @@ namespace Diagnostics.Ui
 				{
 					if(activeSession!=null&&readings!=null)
 					{
-						activeSession.rc(readings,GroupNineRows);
+						activeSession.ProcessResults(readings,GroupNineRows);
 					}
 				}
 				if(readings!=null)
@@ -682,7 +682,7 @@ namespace Diagnostics.Ui
 			}
 			if(activeSession!=null)
 			{
-				activeSession.r6();
+				activeSession.Reset();
 			}
 			if(activeSession!=null)
 			{
@@ -838,7 +838,7 @@ namespace Diagnostics.Ui
 			confirmDialog=new CountdownPrompt(LocalizedTextLoader.GetTextTableValue(entry.Description),LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)),message,false,0);
 			// The entry is passed to the session before ShowDialog blocks, and the field is
 			// cleared afterwards so the next edit is not rejected.
-			activeSession.avu(entry);
+			activeSession.StartCommandThread(entry);
 			confirmDialog.ShowDialog();
 			confirmDialog=null;
 		}
@@ -879,7 +879,7 @@ namespace Diagnostics.Ui
 		void ExportRows(object sender,EventArgs e)
 		{
 			List<TableDataRowP> rows=EcuScanUtilities.ToTableRowsP(GroupTwoRows);
-			di.GridFormatter.bkr(rows);
+			di.GridFormatter.Sort(rows);
 			// Auto-sizing is turned off while the grid rebinds and turned back on afterwards, so
 			// rows are not measured one by one during the bind.
 			GridTwo.AutoSizeRowsMode=DataGridViewAutoSizeRowsMode.None;

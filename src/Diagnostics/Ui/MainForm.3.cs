@@ -37,13 +37,13 @@ namespace Diagnostics.Ui
 				// reached from the form. A control reached twice is just reassigned the same
 				// values.
 				List<Control> list = MainForm.CollectControls(this, 1);
-				list.AddRange(this.CollectControlsRecursive(this.infoTab));
-				list.AddRange(this.CollectControlsRecursive(this.pendingTab));
-				list.AddRange(this.CollectControlsRecursive(this.extendedTab));
-				list.AddRange(this.CollectControlsRecursive(this.dataTab));
-				list.AddRange(this.CollectControlsRecursive(this.auxTab));
-				list.AddRange(this.CollectControlsRecursive(this.hookTab));
-				list.AddRange(this.CollectControlsRecursive(this.homeTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.infoTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.pendingTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.extendedTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.dataTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.auxTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.hookTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.homeTab));
 				foreach (Control control in list)
 				{
 					bool flag7 = control.Tag != null;
@@ -607,16 +607,16 @@ namespace Diagnostics.Ui
 								}
 								else
 								{
-									this.activeSession = SessionBase.aup(protocolId, address, deviceType, this.GroupOneRows, this.GroupTwoRows, text2, this.GroupFourRows);
+									this.activeSession = SessionBase.Create(protocolId, address, deviceType, this.GroupOneRows, this.GroupTwoRows, text2, this.GroupFourRows);
 								}
 							}
 						}
 						this.activeSession.ModuleID = moduleId;
 						this.activeSession.ProtocolID = protocolId;
-						this.activeSession.elq += this.OnSampleReceived;
-						this.activeSession.elp += this.InvokeRefreshSafely;
-						this.activeSession.elr += this.OnStatusReceived;
-						this.activeSession.els += this.OnLogMessage;
+						this.activeSession.StatusChanged += this.OnSampleReceived;
+						this.activeSession.Refreshed += this.InvokeRefreshSafely;
+						this.activeSession.MessageReceived += this.OnStatusReceived;
+						this.activeSession.ErrorRaised += this.OnLogMessage;
 						bool flag49 = AppSettings.PortIndex() == 4 || AppSettings.PortIndex() == 5;
 						if (flag49)
 						{
@@ -727,7 +727,7 @@ namespace Diagnostics.Ui
 											flag59 = DeviceLink2.ConnectSecondary();
 										}
 										AppSettings.SetPortIndex(1);
-										this.activeSession = SessionBase.aup(protocolId, address, deviceType, this.GroupOneRows, this.GroupTwoRows, text2, this.GroupFourRows);
+										this.activeSession = SessionBase.Create(protocolId, address, deviceType, this.GroupOneRows, this.GroupTwoRows, text2, this.GroupFourRows);
 										bool flag63 = protocolId == StringTable.GetString(127685);
 										if (flag63)
 										{
@@ -750,10 +750,10 @@ namespace Diagnostics.Ui
 										// from it would not reach the form.
 										this.activeSession.ModuleID = moduleId;
 										this.activeSession.ProtocolID = protocolId;
-										this.activeSession.elq += this.OnSampleReceived;
-										this.activeSession.elp += this.InvokeRefreshSafely;
-										this.activeSession.elr += this.OnStatusReceived;
-										this.activeSession.els += this.OnLogMessage;
+										this.activeSession.StatusChanged += this.OnSampleReceived;
+										this.activeSession.Refreshed += this.InvokeRefreshSafely;
+										this.activeSession.MessageReceived += this.OnStatusReceived;
+										this.activeSession.ErrorRaised += this.OnLogMessage;
 										sessionReplaced = true;
 									}
 								}
@@ -787,7 +787,7 @@ namespace Diagnostics.Ui
 						}
 						// Starts the session only after every prompt and connection step above has
 						// passed.
-						this.activeSession.aud();
+						this.activeSession.Start();
 					}
 				}
 				catch (Exception ex2)
@@ -1054,7 +1054,7 @@ namespace Diagnostics.Ui
 				bool flag9 = this.mainTabs.SelectedTab != this.dataTab;
 				if (!flag9)
 				{
-					bool flag10 = TraceLogger.IsEnabled && this.activeSession != null && this.activeSession.auq();
+					bool flag10 = TraceLogger.IsEnabled && this.activeSession != null && this.activeSession.IsPaused();
 					if (flag10)
 					{
 						// EndTime / 1000 is an integer division, so any fraction is dropped before
@@ -1073,10 +1073,10 @@ namespace Diagnostics.Ui
 						this.gaugePanel.Invalidate();
 						TraceLogger.IsSealed = false;
 					}
-					bool flag11 = this.activeSession != null && this.activeSession.auq();
+					bool flag11 = this.activeSession != null && this.activeSession.IsPaused();
 					if (flag11)
 					{
-						this.activeSession.aur(false);
+						this.activeSession.SetPaused(false);
 						this.gaugePanel.Refresh();
 					}
 					// A sealed flag from elsewhere forces one more layout repaint and is then

@@ -157,7 +157,7 @@ namespace Diagnostics.Ui
             } // if (!TraceLogger.IsReady)
             // Success needs a session and avb() returning true. Otherwise the else branch explains
             // the failure.
-            if ((this.activeSession != null) && this.activeSession.avb())
+            if ((this.activeSession != null) && this.activeSession.IsOperational())
             {
                 bool id;
 
@@ -235,7 +235,7 @@ namespace Diagnostics.Ui
                     }
                     EnsureTabVisible(this.homeTab);
                     this.statusMessageLabel.ForeColor = Color.DarkGreen;
-                    this.statusMessageLabel.Text = string.Concat(TraceLogger.Session, FeatureFlags.GetString2(1136), TraceLogger.UserName, StringTable.GetString(128105), this.activeSession.auu(), FeatureFlags.GetString2(908));
+                    this.statusMessageLabel.Text = string.Concat(TraceLogger.Session, FeatureFlags.GetString2(1136), TraceLogger.UserName, StringTable.GetString(128105), this.activeSession.GetEcuCode(), FeatureFlags.GetString2(908));
                     TraceLogger.AppendLog((FeatureFlags.GetString2(4740) + TraceLogger.Title) + FeatureFlags.GetString2(4588), 2);
                     TraceLogger.AppendLog(DateTime.Now.ToString(), 2);
                     TraceLogger.AppendLog(TraceLogger.Session, 2);
@@ -251,13 +251,13 @@ namespace Diagnostics.Ui
                 {
                     TraceLogger.AppendLog((this.GroupOneRows[index].Name + FeatureFlags.GetString2(1344)) + this.GroupOneRows[index].GetValue(), 2);
                 }
-                // id marks the unit as known: its auu() value appears in messages, or one of the
+                // id marks the unit as known: its GetEcuCode() value appears in messages, or one of the
                 // listed conditions below holds. When id is false, the alert label and the
                 // confirmation prompt are shown.
                 id = false;
                 for (int messageIndex = 0; messageIndex < this.messages.Count; messageIndex++)
                 {
-                    if (this.messages[messageIndex] == this.activeSession.auu())
+                    if (this.messages[messageIndex] == this.activeSession.GetEcuCode())
                     {
                         id = true;
                         break;
@@ -268,7 +268,7 @@ namespace Diagnostics.Ui
                     moduleID.StartsWith(StringTable.GetString(128183)) ||
                     moduleID.StartsWith(StringTable.GetString(128188)) ||
                     moduleID.StartsWith(StringTable.GetString(128196)) ||
-                    (this.activeSession.auu() == "") || 
+                    (this.activeSession.GetEcuCode() == "") || 
                     TraceLogger.IsReady)
                 {
                     id = true;
@@ -281,7 +281,7 @@ namespace Diagnostics.Ui
                     // agrees, the notice from the last record with details remains. Links with no
                     // detail record are skipped.
                     DataRow[] linkRows = this.dataStore.LinkMappings.Select(
-                        StringTable.GetString(128243) + this.activeSession.auu() + FeatureFlags.GetString2(66600));
+                        StringTable.GetString(128243) + this.activeSession.GetEcuCode() + FeatureFlags.GetString2(66600));
                     foreach (DataRow linkRow in linkRows)
                     {
                         int recordId;
@@ -354,19 +354,19 @@ namespace Diagnostics.Ui
                         if (this.confirmDialog.NoPressed || this.confirmDialog.EscapePressed)
                         {
                             TraceLogger.AppendLog(StringTable.GetString(128295), 1);
-                            this.activeSession.auc(false);
+                            this.activeSession.Disconnect(false);
                         }
                     }
                     this.confirmDialog = null;
                 } // if (!id)
                 // Each of these checks retests activeSession, so they run in sequence, and every
-                // one that fires logs and calls auc(false) after its prompt.
+                // one that fires logs and calls Disconnect(false) after its prompt.
                 if (!TraceLogger.IsActive && !TraceLogger.IsTraceEnabled && (this.activeSession != null))
                 {
                     this.confirmDialog = new CountdownPrompt(StringTable.GetString(128337), StringTable.GetString(128357), StringTable.GetString(128368), true, 0xfa0);
                     this.confirmDialog.ShowDialog();
                     TraceLogger.AppendLog(StringTable.GetString(128376), 1);
-                    this.activeSession.auc(false);
+                    this.activeSession.Disconnect(false);
                     this.confirmDialog = null;
                 }
                 if (!TraceLogger.ExportPrefix.Contains(StringTable.GetString(128416)) && (this.activeSession != null))
@@ -375,7 +375,7 @@ namespace Diagnostics.Ui
                         StringTable.GetString(128463), StringTable.GetString(128508), StringTable.GetString(128534), true, 0xfa0);
                     this.confirmDialog.ShowDialog();
                     TraceLogger.AppendLog(StringTable.GetString(128541), 1);
-                    this.activeSession.auc(false);
+                    this.activeSession.Disconnect(false);
                     this.confirmDialog = null;
                 }
                 // The patch and sync reports below run only when this check does not fire.
@@ -387,7 +387,7 @@ namespace Diagnostics.Ui
                         StringTable.GetString(128553), StringTable.GetString(128594), StringTable.GetString(128606), true, 0xfa0);
                     this.confirmDialog.ShowDialog();
                     TraceLogger.AppendLog(StringTable.GetString(128635), 1);
-                    this.activeSession.auc(false);
+                    this.activeSession.Disconnect(false);
                     this.confirmDialog = null;
                 }
                 else if (this.activeSession != null)
@@ -480,7 +480,7 @@ namespace Diagnostics.Ui
                             {
                                 // Frames must have at least one element, or indexing it throws.
                                 entry.SetValue(
-                                    this.activeSession.r2(
+                                    this.activeSession.ParseResponse(
                                         entry.Frames[0], 
                                         StringTable.GetString(128977), 
                                         entry.Offset, 
@@ -579,7 +579,7 @@ namespace Diagnostics.Ui
 
             if (this.activeSession != null)
             {
-                if ((this.activeSession.aux() == FeatureFlags.GetString2(1360)) || (this.activeSession.aux() == FeatureFlags.GetString2(1100)))
+                if ((this.activeSession.GetStatus() == FeatureFlags.GetString2(1360)) || (this.activeSession.GetStatus() == FeatureFlags.GetString2(1100)))
                 {
                     this.confirmDialog = new CountdownPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67332)), "", "", false, 0xdac);
                     this.confirmDialog.ShowDialog();
@@ -634,11 +634,11 @@ namespace Diagnostics.Ui
             // connect.
             if ((this.lastProtocol == "") && (this.activeSession != null))
             {
-                this.lastProtocol = this.activeSession.aux();
+                this.lastProtocol = this.activeSession.GetStatus();
             }
             if ((this.lastResult == "") && (this.activeSession != null))
             {
-                this.lastResult = this.activeSession.auy();
+                this.lastResult = this.activeSession.GetResponse();
             }
             // The button and panel appear only above 20 log entries and above 50 trace entries
             // respectively.

@@ -143,6 +143,8 @@ namespace Diagnostics.Ui
         private SplitContainer upperSplit;
         private SplitContainer lowerSplit;
         private DataGridViewTextBoxColumn codeColumn;
+        private DataGridViewTextBoxColumn infoKeyColumn;
+        private SplitContainer pendingSplit;
         private DataGridViewTextBoxColumn lengthColumn;
         private DataGridViewTextBoxColumn descriptionColumn;
         private LayoutControls.BufferedTableLayoutPanel gaugeLayout;
@@ -382,7 +384,7 @@ namespace Diagnostics.Ui
                     e.Handled = true;
                     ExportPdfReport(null, null);
                 }
-                else if (e.KeyCode == Keys.F11 && !e.Alt && !e.Control && mainTabs.SelectedTab != diagTab && activeSession != null && activeSession.IsRunning())
+                else if (e.KeyCode == Keys.F11 && !e.Alt && !e.Control && mainTabs.SelectedTab != diagTab && activeSession != null && activeSession.IsOperational())
                 {
                     e.Handled = true;
                     if (connectButton.Enabled)
@@ -609,7 +611,7 @@ namespace Diagnostics.Ui
             statusMessageLabel.ForeColor = System.Drawing.Color.Red;
             if (activeSession != null)
             {
-                activeSession.Stop(false, true);
+                activeSession.Disconnect(false, true);
             }
             alertLabel.Visible = false;
         }

@@ -351,5 +351,18 @@ namespace EcuDiagnostics.Support
         {
             return false;
         }
+
+        /// <summary>
+        /// One grid row per entry, in the list's order.
+        /// </summary>
+        public static List<Diagnostics.Ui.TableDataRowP> ToTableRowsP(List<Sessions2.CommandEntry> entries)
+        {
+            return entries.ConvertAll(entry => new Diagnostics.Ui.TableDataRowP(entry));
+        }
+
+        public static List<Diagnostics.Ui.TableDataRowE> ToTableRowsE(List<Protocol2.Reading> readings)
+        {
+            return readings.ConvertAll(reading => new Diagnostics.Ui.TableDataRowE(reading));
+        }
     }
 }

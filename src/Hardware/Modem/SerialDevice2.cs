@@ -67,25 +67,25 @@ namespace Hardware.Modem
                         } };
                         Thread.Sleep(0x7d0);
                         TraceLogger.AppendLog(FeatureFlags.GetString2(148), 1);
-                        Header = FeatureFlags.GetString2(724);
+                        EcuIdentifier = FeatureFlags.GetString2(724);
                         for (int index = 0; index < ReplyCommands.Count; index++)
                         {
                             CommandEntry entry = ReplyCommands[index];
                             if (entry.Frames[0][0] == 0)
                             {
-                                entry.SetValue(Header);
+                                entry.SetValue(EcuIdentifier);
                             }
                             else
                             {
-                                entry.SetValue(BuildRequest(simulated[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                entry.SetValue(ExtractField(simulated[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                             }
                         }
-                        Stopped = false;
-                        Connected = true;
+                        StopRequested = false;
+                        IsConnected = true;
                         new Thread(PollLoop) { Priority = ThreadPriority.Highest }.Start();
-                        RaiseRefreshed();
+                        OnConnected();
                         // The simulated connection deliberately leaves through the outer catch,
-                        // which logs this message and calls SetConnection.
+                        // which logs this message and calls Disconnect.
                         throw new Exception(FeatureFlags.GetString2(164));
                     }
                     try
@@ -133,7 +133,7 @@ namespace Hardware.Modem
                     {
                         TraceLogger.AppendLog(error.Message, 1);
                         // The real cause is logged here and replaced by message 268. The outer
-                        // catch compares against it, so setup failures pass false to SetConnection
+                        // catch compares against it, so setup failures pass false to Disconnect
                         // and all other failures pass true.
                         throw new Exception(FeatureFlags.GetString2(268));
                     }
@@ -147,32 +147,32 @@ namespace Hardware.Modem
                     Thread keepAlive = new Thread(KeepAliveLoop);
                     keepAlive.Priority = ThreadPriority.Highest;
                     // Must be cleared before the loops start, because both loops exit as soon as
-                    // Stopped is set.
-                    Stopped = false;
+                    // StopRequested is set.
+                    StopRequested = false;
                     keepAlive.Start();
                     new Thread(PollLoop) { Priority = ThreadPriority.Highest }.Start();
                     for (int index = 0; index < ReplyCommands.Count; index++)
                     {
                         CommandEntry entry = ReplyCommands[index];
-                        // Entries whose first request starts with 0 get the Header instead of an
+                        // Entries whose first request starts with 0 get the EcuIdentifier instead of an
                         // adapter request.
                         if (entry.Frames[0][0] == 0)
                         {
-                            entry.SetValue(Header);
+                            entry.SetValue(EcuIdentifier);
                         }
                         else
                         {
                             entry.SetValue(ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                     }
-                    Connected = true;
-                    RaiseRefreshed();
+                    IsConnected = true;
+                    OnConnected();
                 }
                 catch (Exception failure)
                 {
                     TraceLogger.AppendLog(failure.Message, 2);
                     TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
-                    SetConnection(failure.Message != FeatureFlags.GetString2(268));
+                    Disconnect(failure.Message != FeatureFlags.GetString2(268));
                 }
             }
         }
@@ -180,7 +180,7 @@ namespace Hardware.Modem
 		 * Stops the communications.
 		 * @param byError Stop caused by an error ?
 		 */
-		public override void ApplyConnection(bool byError, bool force)
+		public override void Disconnect(bool byError, bool force)
 		{
             if (FeatureFlags.IsEnabled(164))
             {
@@ -188,22 +188,22 @@ namespace Hardware.Modem
             }
             // Prevents a second shutdown, which would resend the closing line and raise the status
             // again.
-            if (Stopped)
+            if (StopRequested)
             {
                 // Already stopped
                 return;
             }
             TraceLogger.AppendLog(FeatureFlags.GetString2(288) + (byError ? FeatureFlags.GetString2(292) : ""), 1);
-            // In simulation only a forced stop proceeds; otherwise Stopped stays false and the
+            // In simulation only a forced stop proceeds; otherwise StopRequested stays false and the
             // loops keep running.
             if (TraceLogger.IsReady && !force)
             {
                 return;
             }
-            Stopped = true;
-            Connected = false;
+            StopRequested = true;
+            IsConnected = false;
             // Gives the poll loop (50 ms tick) and keep-alive loop (20 ms tick) time to see
-            // Stopped before the port closes.
+            // StopRequested before the port closes.
             Thread.Sleep(500);
             if (Port != null && Port.IsOpen)
             {
@@ -220,12 +220,12 @@ namespace Hardware.Modem
                 TraceLogger.AppendLog(FeatureFlags.GetString2(136), 1);
                 TraceLogger.AppendLog(FeatureFlags.GetString2(44), 1);
             }
-            RaiseStatusChanged(force);
+            OnDisconnected(force);
         }
 		/**
 		 * Retrieves the communication status.
 		 */
-		public override List<Reading> ReadValues()
+		public override List<Reading> ReadRecords()
 		{
             if (FeatureFlags.IsEnabled(168))
             {
@@ -321,7 +321,7 @@ namespace Hardware.Modem
 		{
 			if (TraceLogger.IsReady)
 			{
-                // The simulated status becomes the header alone, {2, 0xfc}, which ReadValues turns
+                // The simulated status becomes the header alone, {2, 0xfc}, which ReadRecords turns
                 // into an empty list.
                 simulatedStatus = new byte[] { 2, 0xfc };
             }
@@ -335,18 +335,18 @@ namespace Hardware.Modem
                 }
             }
 		}
-		protected override void ExecuteCommand(CommandEntry entry)
+		protected override void ProcessItem(CommandEntry entry)
 		{
 			if (TraceLogger.IsReady)
 			{
                 Thread.Sleep(3000);
                 if (entry.Format.Contains(FeatureFlags.GetString2(376)))
                 {
-                    RaiseMessage(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
+                    ReportResult(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
                 }
                 else
                 {
-                    RaiseMessage(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+                    ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
                 }
             }
             else
@@ -366,7 +366,7 @@ namespace Hardware.Modem
             if (response.Length == 0 || (response.Length > 1 && response[1] != 0x9))
             {
                 string details = "";
-                RaiseMessage(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), details);
+                ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), details);
                 Thread.Sleep(0x708);
                 return;
             }
@@ -394,14 +394,14 @@ namespace Hardware.Modem
             {
                 Thread.Sleep(0x2328);
             }
-            RaiseMessage(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+            ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
         }
 		#endregion
 		public override string ParseResponse(byte[] data, string name, int offset, int length, string[] labels, string format)
 		{
 			byte[] response = Exchange(data);
-			// A failed exchange returns an empty array, which BuildRequest turns into "".
-			return BuildRequest(response, name, offset, length, labels, format);
+			// A failed exchange returns an empty array, which ExtractField turns into "".
+			return ExtractField(response, name, offset, length, labels, format);
 		}
         byte[] Transfer(byte[] request)
         {
@@ -429,41 +429,41 @@ namespace Hardware.Modem
         }
         /// <summary>
         /// Serializes all adapter traffic from the poll loop, the keep-alive loop and commands.
-        /// Ready acts as a busy flag: wait until it clears, then claim it. Timeout is stamped
+        /// IsBusy acts as a busy flag: wait until it clears, then claim it. LastActivity is stamped
         /// before and after the transfer, so the keep-alive interval counts from the last traffic.
         /// </summary>
         byte[] Exchange(byte[] request)
         {
             try
             {
-                while (Ready)
+                while (IsBusy)
                 {
                     Thread.Sleep(1);
                 }
-                Ready = true;
-                Timeout = TraceLogger.ElapsedMillis();
+                IsBusy = true;
+                LastActivity = TraceLogger.ElapsedMillis();
                 byte[] response = Transfer(request);
-                Timeout = TraceLogger.ElapsedMillis();
-                Ready = false;
+                LastActivity = TraceLogger.ElapsedMillis();
+                IsBusy = false;
                 return response;
             }
             catch (Exception error)
             {
                 // Errors raised while shutting down are expected, so connection loss is reported
-                // only when not Stopped. Every failure returns an empty array, and callers treat
+                // only when not StopRequested. Every failure returns an empty array, and callers treat
                 // length 0 as failure.
-                if (!Stopped)
+                if (!StopRequested)
                 {
                     TraceLogger.AppendLog(error.Message + FeatureFlags.GetString2(472), 1);
-                    Ready = false;
+                    IsBusy = false;
                     TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
-                    SetConnection(true);
+                    Disconnect(true);
                 }
-                Ready = false;
+                IsBusy = false;
                 return new byte[0];
             }
         }
-        public override string BuildRequest(byte[] data, string name, int offset, int length, string[] labels, string format)
+        public override string ExtractField(byte[] data, string name, int offset, int length, string[] labels, string format)
         {
             string result;
             byte[] value = null;
@@ -490,7 +490,7 @@ namespace Hardware.Modem
             {
                 value[index] = data[index + offset];
             }
-            result = DecodeValue(value, name, labels, format);
+            result = FormatValue(value, name, labels, format);
             return result;
         }
         string SendLine(string command)
@@ -526,7 +526,7 @@ namespace Hardware.Modem
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
                 TraceLogger.Retries = 0;
-                while (!Stopped)
+                while (!StopRequested)
                 {
                     Thread.Sleep(50);
                     int length;
@@ -542,7 +542,7 @@ namespace Hardware.Modem
                     }
                     // Retries holds the start time of the last cycle. A new cycle starts only
                     // after Threshold ms have passed and no exchange is in progress.
-                    if (TraceLogger.ElapsedMillis() > TraceLogger.Retries + (TraceLogger.Threshold) && !Ready)
+                    if (TraceLogger.ElapsedMillis() > TraceLogger.Retries + (TraceLogger.Threshold) && !IsBusy)
                     {
                         TraceLogger.Retries = TraceLogger.ElapsedMillis();
                         if (!TraceLogger.IsRunning)
@@ -551,9 +551,9 @@ namespace Hardware.Modem
                         }
                         else
                         {
-                            for (int index = 0; index < PendingCommands.Count; index++)
+                            for (int index = 0; index < Parameters.Count; index++)
                             {
-                                CommandEntry entry = PendingCommands[index];
+                                CommandEntry entry = Parameters[index];
                                 if (entry.IsSelected)
                                 {
                                     if (TraceLogger.IsReady)
@@ -576,36 +576,36 @@ namespace Hardware.Modem
                                         {
                                             if (entry.Frames[0][2] == 1)
                                             {
-                                                entry.SetValue(BuildRequest(simulated[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(ExtractField(simulated[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             else if (entry.Frames[0][2] == 2)
                                             {
-                                                entry.SetValue(BuildRequest(simulated[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(ExtractField(simulated[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             else if (entry.Frames[0][2] == 3)
                                             {
-                                                entry.SetValue(BuildRequest(simulated[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(ExtractField(simulated[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             else if (entry.Frames[0][2] == 4)
                                             {
-                                                entry.SetValue(BuildRequest(simulated[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(ExtractField(simulated[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             else if (entry.Frames[0][2] == 5)
                                             {
-                                                entry.SetValue(BuildRequest(simulated[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(ExtractField(simulated[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             else if (entry.Frames[0][2] == 6)
                                             {
-                                                entry.SetValue(BuildRequest(simulated[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(ExtractField(simulated[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             else
                                             {
-                                                entry.SetValue(BuildRequest(simulated[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(ExtractField(simulated[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                         }
                                         else if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
                                         {
-                                            entry.SetValue(BuildRequest(simulated[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                            entry.SetValue(ExtractField(simulated[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         }
                                         Thread.Sleep(simulatedDelay);
                                     }
@@ -614,7 +614,7 @@ namespace Hardware.Modem
                                         entry.SetValue(ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         // Checked after each request, so a stop during the cycle
                                         // ends the loop without touching the remaining entries.
-                                        if (Stopped)
+                                        if (StopRequested)
                                         {
                                             TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
                                             return;
@@ -624,23 +624,23 @@ namespace Hardware.Modem
                             }
                             if (TraceLogger.IsLocked)
                             {
-                                List<Reading> readings = ReadValues();
+                                List<Reading> readings = ReadRecords();
                                 string summary = "";
                                 for (int index = 0; readings != null && index < readings.Count; index++)
                                 {
                                     summary += readings[index].ToDisplayString() + FeatureFlags.GetString2(44);
                                 }
-                                Terminator = summary;
+                                FaultSummary = summary;
                             }
                             else
                             {
-                                Terminator = "";
+                                FaultSummary = "";
                             }
                             if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
                             {
                                 TraceLogger.CurrentRecord().SetEndTime(TraceLogger.ElapsedMillis());
                             }
-                            Paused = true;
+                            HasNewData = true;
                             // Duration of this cycle.
                             length = TraceLogger.ElapsedMillis() - TraceLogger.Retries;
                             if (length > TraceLogger.Mode)
@@ -671,7 +671,7 @@ namespace Hardware.Modem
             if (FeatureFlags.IsEnabled(188))
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(528), 1);
-                while (!Stopped)
+                while (!StopRequested)
                 {
                     Thread.Sleep(20);
                     if (Port == null || !Port.IsOpen)
@@ -681,7 +681,7 @@ namespace Hardware.Modem
                     }
                     // A keep-alive is sent only after keepAliveInterval ms without any exchange,
                     // and never while one is in progress.
-                    if (TraceLogger.ElapsedMillis() > Timeout + (keepAliveInterval) && !Ready)
+                    if (TraceLogger.ElapsedMillis() > LastActivity + (keepAliveInterval) && !IsBusy)
                     {
                         byte[] response = Exchange(keepAliveRequest);
                         if (response.Length < 2 || response[1] != 0x9)
@@ -689,11 +689,11 @@ namespace Hardware.Modem
                             TraceLogger.AppendLog(FeatureFlags.GetString2(536), 1);
                             // A reply with the wrong content is only logged. Only an empty reply
                             // from a failed exchange drops the connection, and only when
-                            // RetryLimit is above 1.
-                            if (response.Length == 0 && RetryLimit > 1)
+                            // ErrorCount is above 1.
+                            if (response.Length == 0 && ErrorCount > 1)
                             {
                                 TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
-                                SetConnection(true);
+                                Disconnect(true);
                             }
                         }
                     }

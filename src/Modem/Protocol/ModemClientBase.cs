@@ -37,7 +37,7 @@ namespace Modem.Protocol
             try
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(1292), 0);
-                TraceLogger.AppendLog(FeatureFlags.GetString2(2420) + asd + FeatureFlags.GetString2(32) + ase, 0);
+                TraceLogger.AppendLog(FeatureFlags.GetString2(2420) + HeaderId + FeatureFlags.GetString2(32) + InitSequence, 0);
                 // Waits 500 ms in 100 ms steps, and stops at once if IsDirty is set.
                 for (int i = 0; i < 5; i++)
                 {
@@ -45,11 +45,11 @@ namespace Modem.Protocol
                     Thread.Sleep(100);
                 }
                 SendInitCommands();
-                rf(FeatureFlags.GetString2(2284));
-                rf(FeatureFlags.GetString2(2288));
-                rf(FeatureFlags.GetString2(2292));
-                rf(FeatureFlags.GetString2(2320));
-                rd(FeatureFlags.GetString2(1420));
+                SendCommand(FeatureFlags.GetString2(2284));
+                SendCommand(FeatureFlags.GetString2(2288));
+                SendCommand(FeatureFlags.GetString2(2292));
+                SendCommand(FeatureFlags.GetString2(2320));
+                WriteLine(FeatureFlags.GetString2(1420));
                 string line = "";
                 int validCount = 0;
                 int start = TraceLogger.ElapsedMillis();
@@ -57,38 +57,38 @@ namespace Modem.Protocol
                 {
                     for (int i = 0; i < 5; i++)
                     {
-                        line = auf();
+                        line = ReadLine();
                         if (line.Length > 3 && !line.Contains(FeatureFlags.GetString2(444)) && !line.Contains(FeatureFlags.GetString2(2300)) && !line.Contains(FeatureFlags.GetString2(2304))) { validCount++; }
                         if (TraceLogger.ElapsedMillis() > start + 5000) { break; }
                     }
                 }
                 catch (Exception) { }
-                rd("");
-                try { re(); }
+                WriteLine("");
+                try { ReceiveAdapterResponse(); }
                 catch (Exception) { }
                 if (TraceLogger.IsDirty) { throw new Exception(FeatureFlags.GetString2(144)); }
                 if (validCount > 2)
                 {
-                    rf(FeatureFlags.GetString2(220));
-                    rf(FeatureFlags.GetString2(220));
-                    string unitId = asd;
-                    if (asd == FeatureFlags.GetString2(2424)) { rf(FeatureFlags.GetString2(2428)); }
-                    else if (asd == FeatureFlags.GetString2(2432)) { rf(FeatureFlags.GetString2(228)); }
-                    foreach (ListEntry entry in asx)
+                    SendCommand(FeatureFlags.GetString2(220));
+                    SendCommand(FeatureFlags.GetString2(220));
+                    string unitId = HeaderId;
+                    if (HeaderId == FeatureFlags.GetString2(2424)) { SendCommand(FeatureFlags.GetString2(2428)); }
+                    else if (HeaderId == FeatureFlags.GetString2(2432)) { SendCommand(FeatureFlags.GetString2(228)); }
+                    foreach (ListEntry entry in EcuList)
                     {
                         if (entry.Protocol != unitId) { continue; }
-                        if (entry.Interface != ase && AppSettings.IsSpecialModeB()) { continue; }
+                        if (entry.Interface != InitSequence && AppSettings.IsSpecialModeB()) { continue; }
                         if (entry.Protocol != unitId) { continue; }
-                        if (entry.Interface != ase && AppSettings.PortIndex() != 15) { continue; }
+                        if (entry.Interface != InitSequence && AppSettings.PortIndex() != 15) { continue; }
                         // Bus must have at least 6 characters. Otherwise Substring throws and the
                         // outer catch ends the whole session.
-                        rf(FeatureFlags.GetString2(600) + entry.Bus.Substring(3, 3));
-                        rf(FeatureFlags.GetString2(1416) + entry.Bus.Substring(0, 3));
-                        rf(FeatureFlags.GetString2(2320));
-                        rf(FeatureFlags.GetString2(2436) + entry.Bus.Substring(0, 3));
-                        rf(FeatureFlags.GetString2(2328));
-                        rf(FeatureFlags.GetString2(2332));
-                        rf(FeatureFlags.GetString2(548));
+                        SendCommand(FeatureFlags.GetString2(600) + entry.Bus.Substring(3, 3));
+                        SendCommand(FeatureFlags.GetString2(1416) + entry.Bus.Substring(0, 3));
+                        SendCommand(FeatureFlags.GetString2(2320));
+                        SendCommand(FeatureFlags.GetString2(2436) + entry.Bus.Substring(0, 3));
+                        SendCommand(FeatureFlags.GetString2(2328));
+                        SendCommand(FeatureFlags.GetString2(2332));
+                        SendCommand(FeatureFlags.GetString2(548));
                         UseCompactFormat = false; UseExtendedFormat = false;
                         byte[] response = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2340)));
                         if (TraceLogger.IsDirty) { throw new Exception(FeatureFlags.GetString2(144)); }
@@ -106,12 +106,12 @@ namespace Modem.Protocol
                         // byte [1] is 80. Otherwise the next entry is tried.
                         if (response.Length <= 2) { continue; }
                         if (response[1] != 80) { continue; }
-                        asd = entry.Bus;
-                        arv = entry.Address;
+                        HeaderId = entry.Bus;
+                        Address = entry.Address;
                         SortedList<string, byte[]> cache = new SortedList<string, byte[]>();
-                        for (int i = 0; i < asg.Count; i++)
+                        for (int i = 0; i < ReplyCommands.Count; i++)
                         {
-                            CommandEntry command = asg[i];
+                            CommandEntry command = ReplyCommands[i];
                             // Commands whose Name starts with GetString2(2448) run only for the
                             // unit whose Bus equals GetString2(2444). Those with the 2452 or 2456
                             // prefixes run only in the compact or the extended format
@@ -127,12 +127,12 @@ namespace Modem.Protocol
                             if (cache.ContainsKey(EcuScanUtilities.BytesToHex(command.Frames[0])))
                             {
                                 byte[] cached = cache[EcuScanUtilities.BytesToHex(command.Frames[0])];
-                                command.SetValue(DecodeText(cached, command.Format, command.Offset, command.Length, command.Labels, command.Unit));
+                                command.SetValue(ExtractField(cached, command.Format, command.Offset, command.Length, command.Labels, command.Unit));
                             }
                             else
                             {
                                 byte[] reply = SendPduWithRetry(command.Frames[0]);
-                                command.SetValue(DecodeText(reply, command.Format, command.Offset, command.Length, command.Labels, command.Unit));
+                                command.SetValue(ExtractField(reply, command.Format, command.Offset, command.Length, command.Labels, command.Unit));
                                 // For command 10455 with format 2376, some exact replies trigger
                                 // up to three fallback requests. Each replaces reply and
                                 // re-decodes with fixed offsets and lengths. The checks run in
@@ -142,17 +142,17 @@ namespace Modem.Protocol
                                     if (EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2060) || EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2036))
                                     {
                                         reply = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2064)));
-                                        command.SetValue(DecodeText(reply, FeatureFlags.GetString2(2376), 2, 2, command.Labels, command.Unit));
+                                        command.SetValue(ExtractField(reply, FeatureFlags.GetString2(2376), 2, 2, command.Labels, command.Unit));
                                     }
                                     if (EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2380))
                                     {
                                         reply = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2384)));
-                                        command.SetValue(DecodeText(reply, FeatureFlags.GetString2(24), 1, 10, command.Labels, command.Unit));
+                                        command.SetValue(ExtractField(reply, FeatureFlags.GetString2(24), 1, 10, command.Labels, command.Unit));
                                     }
                                     if (EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2060) || EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2036))
                                     {
                                         reply = SendPduWithRetry(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2388)));
-                                        command.SetValue(DecodeText(reply, FeatureFlags.GetString2(2376), 5, 1, command.Labels, command.Unit));
+                                        command.SetValue(ExtractField(reply, FeatureFlags.GetString2(2376), 5, 1, command.Labels, command.Unit));
                                     }
                                 }
                                 // The reply stored here is the last one sent, so for command 10455
@@ -160,36 +160,36 @@ namespace Modem.Protocol
                                 // request decode that fallback reply with their own parameters.
                                 cache.Add(EcuScanUtilities.BytesToHex(command.Frames[0]), reply);
                             }
-                            // asq takes the decoded value of the last command 10455 that passed
+                            // EcuIdentifier takes the decoded value of the last command 10455 that passed
                             // the filters.
-                            if (command.Id == 10455) { asq = command.GetValue(); }
+                            if (command.Id == 10455) { EcuIdentifier = command.GetValue(); }
                         }
                         // Stored codes are read only while connected, after a 200 ms pause.
-                        if (aub == ConnectionState.ReadFaults)
+                        if (State == ConnectionState.ReadFaults)
                         {
                             Thread.Sleep(200);
-                            entry.Faults = ReadStoredMessages();
+                            entry.Faults = ReadRecords();
                         }
-                        entry.EcuCode = asq;
-                        entry.Commands = asg;
+                        entry.EcuCode = EcuIdentifier;
+                        entry.Commands = ReplyCommands;
                         TraceLogger.AppendLog(FeatureFlags.GetString2(2348) + entry.Category + FeatureFlags.GetString2(780) + entry.Title, 0);
                         TraceLogger.AppendLog(unitId + FeatureFlags.GetString2(2352) + EcuScanUtilities.ByteToHex(entry.Address) + FeatureFlags.GetString2(2352) + entry.Bus, 0);
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(2356) + asq, 0);
-                        aui(entry);
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(2356) + EcuIdentifier, 0);
+                        OnEcuFound(entry);
                     }
                 }
             }
             catch (Exception em)
             {
-                // GetString2(144) is used as the abort message, and only that message sets asr.
-                // auc(false) runs after both success and a caught failure.
-                if (em.Message == FeatureFlags.GetString2(144)) { asr = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320)); }
+                // GetString2(144) is used as the abort message, and only that message sets LastError.
+                // Disconnect(false) runs after both success and a caught failure.
+                if (em.Message == FeatureFlags.GetString2(144)) { LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320)); }
                 TraceLogger.AppendLog(em.Message, 2);
                 TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
             }
-            auc(false);
+            Disconnect(false);
         }
-        public override List<Reading> ReadStoredMessages()
+        public override List<Reading> ReadRecords()
         {
             if (UseCompactFormat) { return ParseCompactEntries(); }
             List<Reading> z = new List<Reading>();
@@ -323,21 +323,21 @@ namespace Modem.Protocol
             else if ((o & 96) == 96) { h = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(660)); }
             return h;
         }
-        public override void ClearState() { }
-        public override void OnEntriesUpdated(List<Reading> er, List<CommandEntry> ex) { }
-        protected override void OnSegmentSent(CommandEntry s) { }
-        public override string DecodeResponse(byte[] g, string l, int y, int z, string[] d, string extra)
+        public override void Reset() { }
+        public override void ProcessResults(List<Reading> er, List<CommandEntry> ex) { }
+        protected override void ProcessItem(CommandEntry s) { }
+        public override string ParseResponse(byte[] g, string l, int y, int z, string[] d, string extra)
         {
             byte[] reply = SendPduWithRetry(g);
             // Format GetString2(1104) returns the raw reply as hex, length byte included.
             if (l == FeatureFlags.GetString2(1104)) { return EcuScanUtilities.BytesToHex(reply); }
-            return DecodeText(reply, l, y, z, d, extra);
+            return ExtractField(reply, l, y, z, d, extra);
         }
         byte[] ExchangeFrames(byte[] m)
         {
             if (UseCompactFormat) { return ExchangeFramesCompact(m); }
-            // Discards bytes already waiting on asz so that they are not parsed as this reply.
-            if (asz != null && asz.BytesToRead > 0) { asz.ReadExisting(); }
+            // Discards bytes already waiting on Port so that they are not parsed as this reply.
+            if (Port != null && Port.BytesToRead > 0) { Port.ReadExisting(); }
             List<byte> s = new List<byte>();
             if (m.Length < 2) { return new byte[0]; }
             List<byte[]> p = new List<byte[]>();
@@ -382,44 +382,44 @@ namespace Modem.Protocol
             }
             if (p.Count > 1)
             {
-                if (AppSettings.IsSpecialModeB()) { rf(FeatureFlags.GetString2(1512)); }
+                if (AppSettings.IsSpecialModeB()) { SendCommand(FeatureFlags.GetString2(1512)); }
                 else
                 {
-                    rf(FeatureFlags.GetString2(428));
-                    rf(FeatureFlags.GetString2(1244));
-                    rf(FeatureFlags.GetString2(432));
+                    SendCommand(FeatureFlags.GetString2(428));
+                    SendCommand(FeatureFlags.GetString2(1244));
+                    SendCommand(FeatureFlags.GetString2(432));
                 }
-                rd(EcuScanUtilities.BytesToHex(p[0]));
+                WriteLine(EcuScanUtilities.BytesToHex(p[0]));
             }
-            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0xff) { rd(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(p[0][1])); }
-            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0x3e && p[0][1] == 0) { rd(FeatureFlags.GetString2(1252)); }
-            else { rd(EcuScanUtilities.BytesToHex(p[0])); }
-            asa = TraceLogger.ElapsedMillis();
+            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0xff) { WriteLine(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(p[0][1])); }
+            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0x3e && p[0][1] == 0) { WriteLine(FeatureFlags.GetString2(1252)); }
+            else { WriteLine(EcuScanUtilities.BytesToHex(p[0])); }
+            LastActivity = TraceLogger.ElapsedMillis();
             if (p.Count > 1)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(436), 0);
-                string ack = re();
+                string ack = ReceiveAdapterResponse();
                 // If the first frame's acknowledgement contains GetString2(440), the frame is
                 // resent once after 150 ms, rf(572) and 100 ms. Any other bad acknowledgement ends
                 // the exchange with an empty array.
                 if (ack.Contains(FeatureFlags.GetString2(440)))
                 {
                     Thread.Sleep(150);
-                    rf(FeatureFlags.GetString2(572));
+                    SendCommand(FeatureFlags.GetString2(572));
                     Thread.Sleep(100);
-                    rd(EcuScanUtilities.BytesToHex(p[0]));
-                    asa = TraceLogger.ElapsedMillis();
+                    WriteLine(EcuScanUtilities.BytesToHex(p[0]));
+                    LastActivity = TraceLogger.ElapsedMillis();
                     TraceLogger.AppendLog(FeatureFlags.GetString2(2396), 0);
-                    ack = re();
+                    ack = ReceiveAdapterResponse();
                 }
                 if (ack.Contains(FeatureFlags.GetString2(440)) || ack.Contains(FeatureFlags.GetString2(444)) || ack.Contains(FeatureFlags.GetString2(448)) || !ack.StartsWith(FeatureFlags.GetString2(452)))
                 {
-                    rf(FeatureFlags.GetString2(2400));
-                    if (AppSettings.IsSpecialModeB()) { rf(FeatureFlags.GetString2(1524)); }
+                    SendCommand(FeatureFlags.GetString2(2400));
+                    if (AppSettings.IsSpecialModeB()) { SendCommand(FeatureFlags.GetString2(1524)); }
                     else
                     {
-                        rf(FeatureFlags.GetString2(456));
-                        rf(FeatureFlags.GetString2(1244));
+                        SendCommand(FeatureFlags.GetString2(456));
+                        SendCommand(FeatureFlags.GetString2(1244));
                     }
                     return new byte[0];
                 }
@@ -427,26 +427,26 @@ namespace Modem.Protocol
                 {
                     if (i == p.Count - 1)
                     {
-                        rf(FeatureFlags.GetString2(2400));
-                        rd(EcuScanUtilities.BytesToHex(p[i]));
+                        SendCommand(FeatureFlags.GetString2(2400));
+                        WriteLine(EcuScanUtilities.BytesToHex(p[i]));
                     }
-                    else { rd(EcuScanUtilities.BytesToHex(p[i])); }
-                    asa = TraceLogger.ElapsedMillis();
-                    if (i < p.Count - 1) { re(); }
+                    else { WriteLine(EcuScanUtilities.BytesToHex(p[i])); }
+                    LastActivity = TraceLogger.ElapsedMillis();
+                    if (i < p.Count - 1) { ReceiveAdapterResponse(); }
                 }
             }
-            string reply = re();
+            string reply = ReceiveAdapterResponse();
             reply = reply.TrimStart(trimChars);
             // The multi-frame setup is undone before the reply is parsed. It is also undone on the
             // early failure return, so the adapter is put back on every multi-frame exit after
             // sending.
             if (p.Count > 1)
             {
-                if (AppSettings.IsSpecialModeB()) { rf(FeatureFlags.GetString2(1524)); }
+                if (AppSettings.IsSpecialModeB()) { SendCommand(FeatureFlags.GetString2(1524)); }
                 else
                 {
-                    rf(FeatureFlags.GetString2(456));
-                    rf(FeatureFlags.GetString2(1244));
+                    SendCommand(FeatureFlags.GetString2(456));
+                    SendCommand(FeatureFlags.GetString2(1244));
                 }
             }
             if (reply.Contains(FeatureFlags.GetString2(440)) || reply.Contains(FeatureFlags.GetString2(444)) || reply.Contains(FeatureFlags.GetString2(448))) { return new byte[0]; }
@@ -518,7 +518,7 @@ namespace Modem.Protocol
         }
         byte[] ExchangeFramesCompact(byte[] m)
         {
-            if (asz != null && asz.BytesToRead > 0) { asz.ReadExisting(); }
+            if (Port != null && Port.BytesToRead > 0) { Port.ReadExisting(); }
             List<byte> s = new List<byte>();
             if (m.Length < 2) { return new byte[0]; }
             List<byte[]> p = new List<byte[]>();
@@ -552,31 +552,31 @@ namespace Modem.Protocol
             }
             if (p.Count > 1)
             {
-                if (AppSettings.IsSpecialModeB()) { rf(FeatureFlags.GetString2(1512)); }
+                if (AppSettings.IsSpecialModeB()) { SendCommand(FeatureFlags.GetString2(1512)); }
                 else
                 {
-                    rf(FeatureFlags.GetString2(428));
-                    rf(FeatureFlags.GetString2(1244));
-                    rf(FeatureFlags.GetString2(432));
+                    SendCommand(FeatureFlags.GetString2(428));
+                    SendCommand(FeatureFlags.GetString2(1244));
+                    SendCommand(FeatureFlags.GetString2(432));
                 }
-                rd(EcuScanUtilities.BytesToHex(p[0]));
+                WriteLine(EcuScanUtilities.BytesToHex(p[0]));
             }
-            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0xff) { rd(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(p[0][1])); }
-            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0x3e && p[0][1] == 0) { rd(FeatureFlags.GetString2(1252)); }
-            else { rd(EcuScanUtilities.BytesToHex(p[0])); }
-            asa = TraceLogger.ElapsedMillis();
+            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0xff) { WriteLine(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(p[0][1])); }
+            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0x3e && p[0][1] == 0) { WriteLine(FeatureFlags.GetString2(1252)); }
+            else { WriteLine(EcuScanUtilities.BytesToHex(p[0])); }
+            LastActivity = TraceLogger.ElapsedMillis();
             if (p.Count > 1)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(436), 0);
-                string ack = re();
+                string ack = ReceiveAdapterResponse();
                 if (ack.Contains(FeatureFlags.GetString2(440)) || ack.Contains(FeatureFlags.GetString2(444)) || ack.Contains(FeatureFlags.GetString2(448)) || !ack.StartsWith(FeatureFlags.GetString2(452)))
                 {
-                    rf(FeatureFlags.GetString2(2400));
-                    if (AppSettings.IsSpecialModeB()) { rf(FeatureFlags.GetString2(1524)); }
+                    SendCommand(FeatureFlags.GetString2(2400));
+                    if (AppSettings.IsSpecialModeB()) { SendCommand(FeatureFlags.GetString2(1524)); }
                     else
                     {
-                        rf(FeatureFlags.GetString2(456));
-                        rf(FeatureFlags.GetString2(1244));
+                        SendCommand(FeatureFlags.GetString2(456));
+                        SendCommand(FeatureFlags.GetString2(1244));
                     }
                     return new byte[0];
                 }
@@ -584,23 +584,23 @@ namespace Modem.Protocol
                 {
                     if (i == p.Count - 1)
                     {
-                        rf(FeatureFlags.GetString2(2400));
-                        rd(EcuScanUtilities.BytesToHex(p[i]));
+                        SendCommand(FeatureFlags.GetString2(2400));
+                        WriteLine(EcuScanUtilities.BytesToHex(p[i]));
                     }
-                    else { rd(EcuScanUtilities.BytesToHex(p[i])); }
-                    asa = TraceLogger.ElapsedMillis() ;
-                    if (i < p.Count - 1) { re(); }
+                    else { WriteLine(EcuScanUtilities.BytesToHex(p[i])); }
+                    LastActivity = TraceLogger.ElapsedMillis() ;
+                    if (i < p.Count - 1) { ReceiveAdapterResponse(); }
                 }
             }
-            string reply = re();
+            string reply = ReceiveAdapterResponse();
             reply = reply.TrimStart(trimChars);
             if (p.Count > 1)
             {
-                if (AppSettings.IsSpecialModeB()) { rf(FeatureFlags.GetString2(1524)); }
+                if (AppSettings.IsSpecialModeB()) { SendCommand(FeatureFlags.GetString2(1524)); }
                 else
                 {
-                    rf(FeatureFlags.GetString2(456));
-                    rf(FeatureFlags.GetString2(1244));
+                    SendCommand(FeatureFlags.GetString2(456));
+                    SendCommand(FeatureFlags.GetString2(1244));
                 }
             }
             if (reply.Contains(FeatureFlags.GetString2(440)) || reply.Contains(FeatureFlags.GetString2(444)) || reply.Contains(FeatureFlags.GetString2(448))) { return new byte[0]; }
@@ -669,11 +669,11 @@ namespace Modem.Protocol
             if (UseCompactFormat) { return SendPduWithRetryAlt(m); }
             try
             {
-                // ary is spun on and then held for the whole exchange. It is cleared on success
+                // IsBusy is spun on and then held for the whole exchange. It is cleared on success
                 // and on every exception path, so a stuck true value would block all later sends.
-                while (ary) { Thread.Sleep(1); }
-                ary = true;
-                asa = TraceLogger.ElapsedMillis() ;
+                while (IsBusy) { Thread.Sleep(1); }
+                IsBusy = true;
+                LastActivity = TraceLogger.ElapsedMillis() ;
                 byte[] s = ExchangeFrames(m);
                 if (m.Length > 1 && (m[1] == 20 || m[1] == 25 || m[1] == 34) && s.Length == 0 || s.Length > 3 && s[1] == 127 && s[3] == 33)
                 {
@@ -685,25 +685,25 @@ namespace Modem.Protocol
                     Thread.Sleep(100);
                     s = ExchangeFrames(m);
                 }
-                asa = TraceLogger.ElapsedMillis();
-                asm = 0;
-                ary = false;
+                LastActivity = TraceLogger.ElapsedMillis();
+                ErrorCount = 0;
+                IsBusy = false;
                 return s;
             }
             catch (Exception ex)
             {
-                if (!arx)
+                if (!StopRequested)
                 {
                     TraceLogger.AppendLog(ex.Message + FeatureFlags.GetString2(472), 1);
-                    asm++;
-                    ary = false;
-                    if (asm > 3)
+                    ErrorCount++;
+                    IsBusy = false;
+                    if (ErrorCount > 3)
                     {
                         TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
-                        auc(true);
+                        Disconnect(true);
                     }
                 }
-                ary = false;
+                IsBusy = false;
                 return new byte[0];
             }
         }
@@ -711,9 +711,9 @@ namespace Modem.Protocol
         {
             try
             {
-                while (ary) { Thread.Sleep(1); }
-                ary = true;
-                asa = TraceLogger.ElapsedMillis();
+                while (IsBusy) { Thread.Sleep(1); }
+                IsBusy = true;
+                LastActivity = TraceLogger.ElapsedMillis();
                 byte[] s = ExchangeFrames(m);
                 // Unlike the main path, any empty reply is retried unless m[1] is 0x10. The first
                 // retry comes at once and the second after 100 ms.
@@ -723,29 +723,29 @@ namespace Modem.Protocol
                     Thread.Sleep(100);
                     s = ExchangeFrames(m);
                 }
-                asa = TraceLogger.ElapsedMillis();
-                asm = 0;
-                ary = false;
+                LastActivity = TraceLogger.ElapsedMillis();
+                ErrorCount = 0;
+                IsBusy = false;
                 return s;
             }
             catch (Exception ex)
             {
-                if (!arx)
+                if (!StopRequested)
                 {
                     TraceLogger.AppendLog(ex.Message + FeatureFlags.GetString2(472), 1);
-                    asm++;
-                    ary = false;
-                    if (asm > 3)
+                    ErrorCount++;
+                    IsBusy = false;
+                    if (ErrorCount > 3)
                     {
                         TraceLogger.AppendLog(FeatureFlags.GetString2(476), 1);
-                        auc(true);
+                        Disconnect(true);
                     }
                 }
-                ary = false;
+                IsBusy = false;
                 return new byte[0];
             }
         }
-        public override string DecodeText(byte[] m, string l, int y, int z, string[] d, string extra)
+        public override string ExtractField(byte[] m, string l, int y, int z, string[] d, string extra)
         {
             if (UseCompactFormat) { return DecodeTextShort(m, l, y, z, d, extra); }
             string s = "";
@@ -759,13 +759,13 @@ namespace Modem.Protocol
             if (z < j) { j = z; }
             byte[] v = new byte[j];
             for (int i = 0; i < v.Length; i++) { v[i] = m[i + y]; }
-            s = aue(v, l, d, extra);
+            s = FormatValue(v, l, d, extra);
             return s;
         }
         public string DecodeTextShort(byte[] m, string l, int y, int z, string[] d, string extra)
         {
             string s = "";
-            // The compact format starts data one byte earlier than DecodeText.
+            // The compact format starts data one byte earlier than ExtractField.
             y += 2;
             if (m.Length <= y) { return s; }
             if (m[1] == 0x7f && l != FeatureFlags.GetString2(48)) { return s; }
@@ -773,7 +773,7 @@ namespace Modem.Protocol
             if (z < j) { j = z; }
             byte[] v = new byte[j];
             for (int i = 0; i < v.Length; i++) { v[i] = m[i + y]; }
-            s = aue(v, l, d, extra);
+            s = FormatValue(v, l, d, extra);
             return s;
         }
         protected ModemClientBase()

@@ -64,13 +64,13 @@ namespace App.Device.Session
 					Thread.Sleep(100);
 				}
 				TraceLogger.AppendLog(FeatureFlags.GetString2(148), 1);
-				this.IdentificationText = FeatureFlags.GetString2(2600);
-				for (int j = 0; j < this.InfoCommands.Count; j++)
+				this.EcuIdentifier = FeatureFlags.GetString2(2600);
+				for (int j = 0; j < this.ReplyCommands.Count; j++)
 				{
-					CommandEntry entry = this.InfoCommands[j];
+					CommandEntry entry = this.ReplyCommands[j];
 					if (entry.Frames[0][0] == 0)
 					{
-						entry.SetValue(this.IdentificationText);
+						entry.SetValue(this.EcuIdentifier);
 					}
 					else
 					{
@@ -92,7 +92,7 @@ namespace App.Device.Session
 			}
 		}
 
-		public override void Execute()
+		public override void RunSession()
 		{
 			if (FeatureFlags.IsEnabled(916)) { }
 			else
@@ -100,10 +100,10 @@ namespace App.Device.Session
 				try
 				{
 					TraceLogger.AppendLog(FeatureFlags.GetString2(1292), 0);
-					TraceLogger.AppendLog(FeatureFlags.GetString2(2604) + EcuScanUtilities.ByteToHex(this.EcuAddress), 0);
-					// SessionMode 0 is the live monitoring session. The other modes do one fault
+					TraceLogger.AppendLog(FeatureFlags.GetString2(2604) + EcuScanUtilities.ByteToHex(this.Address), 0);
+					// State 0 is the live monitoring session. The other modes do one fault
 					// job and then disconnect.
-					if (this.SessionMode == 0)
+					if (this.State == 0)
 					{
 						for (int i = 0; i < 5; i++)
 						{
@@ -131,12 +131,12 @@ namespace App.Device.Session
 						throw new Exception(FeatureFlags.GetString2(144));
 					}
 					// This variant gets a 26 ms keep-alive interval and no delay between commands.
-					if (this.EcuVariant == FeatureFlags.GetString2(2608))
+					if (this.ModuleID == FeatureFlags.GetString2(2608))
 					{
 						this.keepAliveInterval = 26;
 						this.commandDelay = 0;
 					}
-					if (this.SessionMode == 0)
+					if (this.State == 0)
 					{
 						Thread thread = new Thread(new ThreadStart(this.KeepAliveLoop));
 						thread.Priority = ThreadPriority.Highest;
@@ -147,33 +147,33 @@ namespace App.Device.Session
 							Priority = ThreadPriority.AboveNormal
 						}.Start();
 					}
-					for (int j = 0; j < this.InfoCommands.Count; j++)
+					for (int j = 0; j < this.ReplyCommands.Count; j++)
 					{
-						CommandEntry entry = this.InfoCommands[j];
+						CommandEntry entry = this.ReplyCommands[j];
 						// A first command byte of 0 marks an entry that shows the identification
 						// text instead of querying the ECU.
 						if (entry.Frames[0][0] == 0)
 						{
-							entry.SetValue(this.IdentificationText);
+							entry.SetValue(this.EcuIdentifier);
 						}
 						else
 						{
-							entry.SetValue(this.DecodeReply(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+							entry.SetValue(this.ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 						}
 					}
-					if (this.SessionMode == ConnectionState.ReadFaults)
+					if (this.State == ConnectionState.ReadFaults)
 					{
 						Thread.Sleep(200);
-						this.FaultReadings = this.ReadValues();
+						this.FaultCodes = this.ReadRecords();
 					}
-					if (this.SessionMode == ConnectionState.ClearFaults)
+					if (this.State == ConnectionState.ClearFaults)
 					{
 						Thread.Sleep(100);
-						this.PrepareDevice();
+						this.Reset();
 						Thread.Sleep(100);
-						this.FaultReadings = this.ReadValues();
+						this.FaultCodes = this.ReadRecords();
 					}
-					if (this.SessionMode != 0)
+					if (this.State != 0)
 					{
 						this.Disconnect(false);
 					}
@@ -186,10 +186,10 @@ namespace App.Device.Session
 				catch (Exception ex)
 				{
 					// Message 144 is the abort raised when IsDirty is set during a wait. It gets a
-					// localized error text and is passed to OnSessionFailed as its own case.
+					// localized error text and is passed to Disconnect as its own case.
 					if (ex.Message == FeatureFlags.GetString2(144))
 					{
-						this.ErrorMessage = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
+						this.LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
 					}
 					// Messages 268 and 164 end the session without an error log line.
 					if (ex.Message != FeatureFlags.GetString2(268) && ex.Message != FeatureFlags.GetString2(164))
@@ -197,7 +197,7 @@ namespace App.Device.Session
 						TraceLogger.AppendLog(ex.Message, 2);
 					}
 					TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
-					this.OnSessionFailed(ex.Message != FeatureFlags.GetString2(268), ex.Message == FeatureFlags.GetString2(144));
+					this.Disconnect(ex.Message != FeatureFlags.GetString2(268), ex.Message == FeatureFlags.GetString2(144));
 				}
 			}
 		}
@@ -228,7 +228,7 @@ namespace App.Device.Session
 				}
 				Thread.Sleep(100);
 			}
-			string text = this.QueryText(FeatureFlags.GetString2(2612));
+			string text = this.SendCommand(FeatureFlags.GetString2(2612));
 			return text.Contains(FeatureFlags.GetString2(2616));
 		}
 
@@ -371,13 +371,13 @@ namespace App.Device.Session
 		/// <summary>
 		/// The ECU variant picks the query set; any other variant uses faultQueryCommands.
 		/// </summary>
-		public override List<Reading> ReadValues()
+		public override List<Reading> ReadRecords()
 		{
-			if (this.EcuVariant == FeatureFlags.GetString2(2620))
+			if (this.ModuleID == FeatureFlags.GetString2(2620))
 			{
 				return this.BuildAltReadings();
 			}
-			if (this.EcuVariant == FeatureFlags.GetString2(2608))
+			if (this.ModuleID == FeatureFlags.GetString2(2608))
 			{
 				return this.BuildHexReadings();
 			}
@@ -454,7 +454,7 @@ namespace App.Device.Session
 			return list;
 		}
 
-		public override void PrepareDevice()
+		public override void Reset()
 		{
 			if (FeatureFlags.IsEnabled(920)) { }
 			else
@@ -478,7 +478,7 @@ namespace App.Device.Session
 					};
 					return;
 				}
-				if (this.EcuVariant == FeatureFlags.GetString2(2608))
+				if (this.ModuleID == FeatureFlags.GetString2(2608))
 				{
 					this.SendCommand(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2632)));
 					this.SendCommand(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2636)));
@@ -511,7 +511,7 @@ namespace App.Device.Session
 			}
 		}
 
-		protected override void ProcessPollItem(CommandEntry entry)
+		protected override void ProcessItem(CommandEntry entry)
 		{
 			if (TraceLogger.IsReady)
 			{
@@ -548,7 +548,7 @@ namespace App.Device.Session
 			this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
 		}
 
-		public override string DecodeReply(byte[] command, string format, int offset, int length, string[] labels, string unit)
+		public override string ParseResponse(byte[] command, string format, int offset, int length, string[] labels, string unit)
 		{
 			byte[] array = this.SendCommand(command);
 			// This format skips field extraction and returns the whole reply as hex.
@@ -582,7 +582,7 @@ namespace App.Device.Session
 				}
 				// Keeps at least commandDelay ms between the end of one exchange and the next
 				// send.
-				while (TraceLogger.ElapsedMillis() < this.LastCommandTime + this.commandDelay)
+				while (TraceLogger.ElapsedMillis() < this.LastActivity + this.commandDelay)
 				{
 					Thread.Sleep(1);
 				}
@@ -591,21 +591,21 @@ namespace App.Device.Session
 			// text command carrying only byte 4.
 			if (!skipPreparation && AppSettings.IsSpecialModeB() && packet.Length == 5 && packet[1] == byte.MaxValue && packet[2] == byte.MaxValue && packet[3] == byte.MaxValue)
 			{
-				this.SendText(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(packet[4]));
+				this.WriteLine(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(packet[4]));
 			}
 			else if ((skipPreparation || (AppSettings.IsSpecialModeB() && packet.Length == 5 && packet[1] == 3)) && packet[2] == 252 && packet[3] == 0 && packet[4] == byte.MaxValue)
 			{
-				this.SendText(FeatureFlags.GetString2(1252));
+				this.WriteLine(FeatureFlags.GetString2(1252));
 			}
 			else if (AppSettings.IsSpecialModeB())
 			{
-				this.SendText(EcuScanUtilities.BytesToHex(array) + FeatureFlags.GetString2(164));
+				this.WriteLine(EcuScanUtilities.BytesToHex(array) + FeatureFlags.GetString2(164));
 			}
 			else
 			{
-				this.SendText(EcuScanUtilities.BytesToHex(array));
+				this.WriteLine(EcuScanUtilities.BytesToHex(array));
 			}
-			text = this.ReadReply();
+			text = this.ReceiveAdapterResponse();
 			// Either marker in the reply becomes an exception, which SendCommand catches and turns
 			// into a recovery attempt.
 			if (text.Contains(FeatureFlags.GetString2(440)) | text.Contains(FeatureFlags.GetString2(444)))
@@ -617,9 +617,9 @@ namespace App.Device.Session
 			{
 			}
 			string text2 = text.Substring(0, num);
-			// LastCommandTime moves only after a reply was parsed; the keep-alive timer depends on
+			// LastActivity moves only after a reply was parsed; the keep-alive timer depends on
 			// it.
-			this.LastCommandTime = TraceLogger.ElapsedMillis();
+			this.LastActivity = TraceLogger.ElapsedMillis();
 			return EcuScanUtilities.HexToBytes(text2);
 		}
 
@@ -715,7 +715,7 @@ namespace App.Device.Session
 					{
 						if (AppSettings.IsTaggedCode())
 						{
-							if (this.PrimaryLink == null)
+							if (this.TcpSocket == null)
 							{
 								TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
 								return;
@@ -723,13 +723,13 @@ namespace App.Device.Session
 						}
 						else if (AppSettings.IsRawCode())
 						{
-							if (this.RawReader == null || this.RawWriter == null)
+							if (this.BleDevice == null || this.BleService == null)
 							{
 								TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
 								return;
 							}
 						}
-						else if (this.SerialPort == null || !this.SerialPort.IsOpen)
+						else if (this.Port == null || !this.Port.IsOpen)
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(508), 1);
 							return;
@@ -747,9 +747,9 @@ namespace App.Device.Session
 					}
 					else
 					{
-						for (int i = 0; i < this.ParameterCommands.Count; i++)
+						for (int i = 0; i < this.Parameters.Count; i++)
 						{
-							CommandEntry entry = this.ParameterCommands[i];
+							CommandEntry entry = this.Parameters[i];
 							if (entry.IsSelected)
 							{
 								// When IsEnabled is set, an entry is read only on every
@@ -815,7 +815,7 @@ namespace App.Device.Session
 												19
 											}
 										};
-										entry.SetValue(this.SimulationRandom.Next(0, 100).ToString() ?? "");
+										entry.SetValue(this.Random.Next(0, 100).ToString() ?? "");
 										if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
 										{
 											entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
@@ -824,7 +824,7 @@ namespace App.Device.Session
 									}
 									else
 									{
-										entry.SetValue(this.DecodeReply(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+										entry.SetValue(this.ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 										if (this.StopRequested)
 										{
 											TraceLogger.AppendLog(FeatureFlags.GetString2(520), 1);
@@ -836,7 +836,7 @@ namespace App.Device.Session
 						}
 						if (TraceLogger.IsLocked)
 						{
-							List<Reading> list = this.ReadValues();
+							List<Reading> list = this.ReadRecords();
 							if (list != null)
 							{
 								string text = "";
@@ -844,18 +844,18 @@ namespace App.Device.Session
 								{
 									text = text + list[j].ToDisplayString() + FeatureFlags.GetString2(44);
 								}
-								this.FaultCodesText = text;
+								this.FaultSummary = text;
 							}
 						}
 						else
 						{
-							this.FaultCodesText = "";
+							this.FaultSummary = "";
 						}
 						if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
 						{
-							TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, this.FaultCodesText);
+							TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, this.FaultSummary);
 						}
-						this.ValuesUpdated = true;
+						this.HasNewData = true;
 						// num2 is this cycle's duration. Mode keeps the largest value while
 						// IsEnabled is set. When it is not, Mode and Threshold follow the last
 						// cycle: cycles of 120 ms then 80 ms leave Threshold at 80.
@@ -888,7 +888,7 @@ namespace App.Device.Session
 					Thread.Sleep(10);
 					if (AppSettings.IsTaggedCode())
 					{
-						if (this.PrimaryLink == null)
+						if (this.TcpSocket == null)
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(532), 1);
 							return;
@@ -896,28 +896,28 @@ namespace App.Device.Session
 					}
 					else if (AppSettings.IsRawCode())
 					{
-						if (this.RawReader == null || this.RawWriter == null)
+						if (this.BleDevice == null || this.BleService == null)
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(532), 1);
 							return;
 						}
 					}
-					else if (this.SerialPort == null || !this.SerialPort.IsOpen)
+					else if (this.Port == null || !this.Port.IsOpen)
 					{
 						TraceLogger.AppendLog(FeatureFlags.GetString2(532), 1);
 						return;
 					}
 					// A keep-alive goes out only after keepAliveInterval ms without traffic and
 					// while the link is idle.
-					if (TraceLogger.ElapsedMillis() > this.LastCommandTime + this.keepAliveInterval && !this.IsBusy)
+					if (TraceLogger.ElapsedMillis() > this.LastActivity + this.keepAliveInterval && !this.IsBusy)
 					{
 						byte[] array = this.SendCommand(this.keepAliveCommand);
 						// A valid keep-alive reply has at least 4 bytes and a zero first byte.
-						// Only an empty reply with RetryCount above 1 disconnects.
+						// Only an empty reply with ErrorCount above 1 disconnects.
 						if (array.Length < 4 || array[0] != 0)
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(536), 1);
-							if (array.Length == 0 && this.RetryCount > 1)
+							if (array.Length == 0 && this.ErrorCount > 1)
 							{
 								TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
 								this.Disconnect(true);

@@ -31,9 +31,9 @@ namespace App.Modem.Profile1
             int limit = 1600;
             List<string> keyPoints = new List<string>();
             //+0
-            keyPoints.Add(StringTable.GetString(175531) + HeaderId + EcuScanUtilities.ByteToHex(TargetAddress) + StringTable.GetString(175557) + EcuScanUtilities.ByteToHex(TargetAddress) + HeaderId + StringTable.GetString(175596));
+            keyPoints.Add(StringTable.GetString(175531) + HeaderId + EcuScanUtilities.ByteToHex(Address) + StringTable.GetString(175557) + EcuScanUtilities.ByteToHex(Address) + HeaderId + StringTable.GetString(175596));
             //+ 1
-            keyPoints.Add(EcuScanUtilities.BytesToHex(StartDiagnosticRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
+            keyPoints.Add(EcuScanUtilities.BytesToHex(IdentifyRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
             //+2
             keyPoints.Add(StringTable.GetString(175616));
             //+3
@@ -50,9 +50,9 @@ namespace App.Modem.Profile1
 
             // In any other scan mode only the eight fixed entries are uploaded and no entry
             // payload changes.
-            if (this.ScanMode == 0)
+            if (this.State == 0)
             {
-                foreach (CommandEntry entry in ParameterEntries)
+                foreach (CommandEntry entry in Parameters)
                 {
                     // Parameter entries stop at 101 table entries or when fewer than 80 characters
                     // remain. This keeps budget for the status entries that follow.
@@ -104,7 +104,7 @@ namespace App.Modem.Profile1
                     }
                 }
 
-                foreach (CommandEntry entry in StatusEntries)
+                foreach (CommandEntry entry in ActuatorCommands)
                 {
                     // Stopping once the table has more than 250 entries keeps every index within
                     // one byte. At most 252 entries can exist, so the last index is 251.
@@ -158,7 +158,7 @@ namespace App.Modem.Profile1
             return DeviceLink2.BuildFramedPacket(keyPoints);
         }
 
-        protected override void ConnectAndVerify()
+        protected override void Initialize()
         {
             if (FeatureFlags.IsEnabled(1120))
             {
@@ -173,7 +173,7 @@ namespace App.Modem.Profile1
                     SendCommand(StringTable.GetString(175787)); SendCommand(StringTable.GetString(175818)); SendCommand(StringTable.GetString(175823)); SendCommand(StringTable.GetString(175860));
                     // The shorter timeout is set only after the prompt returns, so the prompt wait
                     // still runs under 3500 ms.
-                    WriteCommand(FeatureFlags.GetString2(180)); WaitForPrompt(); if (Port != null) { if (AppSettings.HasExtendedMode()) { this.Port.ReadTimeout = 2000; } else { this.Port.ReadTimeout = 1800; } }
+                    WriteLine(FeatureFlags.GetString2(180)); ReceiveAdapterResponse(); if (Port != null) { if (AppSettings.HasExtendedMode()) { this.Port.ReadTimeout = 2000; } else { this.Port.ReadTimeout = 1800; } }
                     // The upload fails unless its reply contains the expected text. key starts as
                     // that same text.
                     string key = FeatureFlags.GetString2(484); if (!UploadCommandTable(data).Contains(FeatureFlags.GetString2(484))) { throw new Exception(StringTable.GetString(175885)); }
@@ -181,7 +181,7 @@ namespace App.Modem.Profile1
                     SendCommand(StringTable.GetString(175923));
                     // For this adapter version key keeps its preset text, so the key check below
                     // passes without a query.
-                    if (AdapterVersion == FeatureFlags.GetString2(3756)) { key = FeatureFlags.GetString2(484); } else { key = SendCommand(StringTable.GetString(175926)); }
+                    if (InitSequence == FeatureFlags.GetString2(3756)) { key = FeatureFlags.GetString2(484); } else { key = SendCommand(StringTable.GetString(175926)); }
                     string check = SendCommand(StringTable.GetString(175963));
                     byte[] bytes = SendRequest(EcuScanUtilities.HexToBytes(StringTable.GetString(176008)));
                     // A single retry through an extra command. It happens only after an empty

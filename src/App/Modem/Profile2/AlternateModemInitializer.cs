@@ -29,14 +29,14 @@ namespace App.Modem.Profile2
             // 1600 - 9 = 1591.
             int limit = 1600;
         // Computed once here and prefixed to every request longer than four characters.
-        string canhex = EcuScanUtilities.ByteToHex(TargetAddress);
+        string canhex = EcuScanUtilities.ByteToHex(Address);
         string allID = FeatureFlags.GetString2(3764);
         string flow = FeatureFlags.GetString2(3768);
             List<string> keyPoints = new List<string>();
             //+0
             keyPoints.Add(StringTable.GetString(177930) + HeaderId + StringTable.GetString(177942));
             //+ 1
-            keyPoints.Add(canhex + EcuScanUtilities.BytesToHex(AlternateStartRequest).Replace(FeatureFlags.GetString2(44), ""));  
+            keyPoints.Add(canhex + EcuScanUtilities.BytesToHex(IdentifyRequest).Replace(FeatureFlags.GetString2(44), ""));  
             //+2
             keyPoints.Add(StringTable.GetString(177957));
             //+3
@@ -53,9 +53,9 @@ namespace App.Modem.Profile2
 
             // For any other scan mode only the fixed entries are uploaded and payloads stay as
             // they are.
-            if (this.ScanMode == 0)
+            if (this.State == 0)
             {
-                foreach (CommandEntry entry in ParameterEntries)
+                foreach (CommandEntry entry in Parameters)
                 {
                     // Parameter entries stop above 100 table entries or below 80 characters of
                     // budget. The remainder goes to the status entries.
@@ -117,7 +117,7 @@ namespace App.Modem.Profile2
                     }
                 }
 
-                foreach (CommandEntry entry in StatusEntries)
+                foreach (CommandEntry entry in ActuatorCommands)
                 {
                     // The 250-entry stop keeps every index within one byte, at most 251.
                     if (keyPoints.Count > 250)
@@ -178,7 +178,7 @@ namespace App.Modem.Profile2
         /// <summary>
         /// Skipped entirely while feature 1124 is enabled.
         /// </summary>
-        protected override void ConnectAndVerifyAlternate()
+        protected override void Initialize()
         {
             if (FeatureFlags.IsEnabled(1124))
             {
@@ -193,21 +193,21 @@ namespace App.Modem.Profile2
                 ResetAdapter(); if (Port != null) { this.Port.ReadTimeout = 3500; }
             SendCommand(StringTable.GetString(178083)); SendCommand(StringTable.GetString(178132)); SendCommand(StringTable.GetString(178146)); SendCommand(StringTable.GetString(178158));
                 // The timeout drops to 2000 or 1800 ms only after the prompt.
-                WriteCommand(FeatureFlags.GetString2(180)); WaitForPrompt(); if (Port != null) { if (AppSettings.HasExtendedMode()) { this.Port.ReadTimeout = 2000; } else { this.Port.ReadTimeout = 1800; } }
+                WriteLine(FeatureFlags.GetString2(180)); ReceiveAdapterResponse(); if (Port != null) { if (AppSettings.HasExtendedMode()) { this.Port.ReadTimeout = 2000; } else { this.Port.ReadTimeout = 1800; } }
                 // The upload reply must contain the expected text, which is also key's starting
                 // value.
                 string key = FeatureFlags.GetString2(484); if (!UploadCommandTable(data).Contains(FeatureFlags.GetString2(484))) { throw new Exception(StringTable.GetString(178165)); }
                 SendCommand(StringTable.GetString(178169));
                 // For the matching adapter version key is not queried, so it keeps the preset text
                 // and passes the key check.
-                if (AdapterVersion == FeatureFlags.GetString2(3776)) {SendCommand(StringTable.GetString(178170));} else{ key = SendCommand(StringTable.GetString(178217)); }
+                if (InitSequence == FeatureFlags.GetString2(3776)) {SendCommand(StringTable.GetString(178170));} else{ key = SendCommand(StringTable.GetString(178217)); }
                 
                 string check = SendCommand(StringTable.GetString(178264));
                 // Set before the request below, so it is already in effect when that request is
                 // sent.
                 ResponseHeader = StringTable.GetString(178285);
                 SendCommand(StringTable.GetString(178323));
-                byte[] bytes = SendAlternateRequest(EcuScanUtilities.HexToBytes(StringTable.GetString(178337)));
+                byte[] bytes = IdentifyECU(EcuScanUtilities.HexToBytes(StringTable.GetString(178337)));
                 // Length is checked first so the index reads stay in range. The reply must have 80
                 // as its second byte and 129 as its third.
                 if (((bytes.Length < 3) || ((bytes[1] != 80) || ((bytes[2] != 129) || (key.Contains(FeatureFlags.GetString2(484)) == false))) || (check.Contains(FeatureFlags.GetString2(3760)) == false)))

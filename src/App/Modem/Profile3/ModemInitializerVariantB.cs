@@ -30,9 +30,9 @@ namespace App.Modem.Profile3
 
             List<string> keyPoints = new List<string>();
             //+0
-            keyPoints.Add(StringTable.GetString(180065) + HeaderId + EcuScanUtilities.ByteToHex(TargetAddress) + StringTable.GetString(180077) + EcuScanUtilities.ByteToHex(TargetAddress) + HeaderId + StringTable.GetString(180087));
+            keyPoints.Add(StringTable.GetString(180065) + HeaderId + EcuScanUtilities.ByteToHex(Address) + StringTable.GetString(180077) + EcuScanUtilities.ByteToHex(Address) + HeaderId + StringTable.GetString(180087));
             //+ 1
-            keyPoints.Add(EcuScanUtilities.BytesToHex(StartDiagnosticRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
+            keyPoints.Add(EcuScanUtilities.BytesToHex(IdentifyRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
             //+2
             keyPoints.Add(StringTable.GetString(180092));
             //+3
@@ -48,9 +48,9 @@ namespace App.Modem.Profile3
             keyPoints.Add(StringTable.GetString(180225));
 
             // Other scan modes upload only the fixed entries and leave payloads untouched.
-            if (this.ScanMode == 0)
+            if (this.State == 0)
             {
-                foreach (CommandEntry entry in ParameterEntries)
+                foreach (CommandEntry entry in Parameters)
                 {
                     // The parameter loop stops above 100 entries or below 80 characters of budget,
                     // leaving room for the status entries.
@@ -95,7 +95,7 @@ namespace App.Modem.Profile3
                     }
                 }
 
-                foreach (CommandEntry entry in StatusEntries)
+                foreach (CommandEntry entry in ActuatorCommands)
                 {
                     // Stopping above 250 entries bounds the table at 252, so every index fits the
                     // byte cast.
@@ -141,7 +141,7 @@ namespace App.Modem.Profile3
             return DeviceLink2.BuildFramedPacket(keyPoints);
         }
 
-        protected override void ConnectAndVerifyVariantB()
+        protected override void Initialize()
         {
             if (!FeatureFlags.IsEnabled(1128))
             {
@@ -154,7 +154,7 @@ namespace App.Modem.Profile3
                     ResetAdapter(); if (Port != null) { this.Port.ReadTimeout = 3500; }
                 SendCommand(StringTable.GetString(180253)); SendCommand(StringTable.GetString(180287)); SendCommand(StringTable.GetString(180299)); SendCommand(StringTable.GetString(180342));
                     // The shorter timeout takes effect only after the prompt wait.
-                    WriteCommand(FeatureFlags.GetString2(180)); WaitForPrompt(); if (Port != null) { if (AppSettings.HasExtendedMode()) { this.Port.ReadTimeout = 2000; } else { this.Port.ReadTimeout = 1800; } }
+                    WriteLine(FeatureFlags.GetString2(180)); ReceiveAdapterResponse(); if (Port != null) { if (AppSettings.HasExtendedMode()) { this.Port.ReadTimeout = 2000; } else { this.Port.ReadTimeout = 1800; } }
                 // The upload reply must contain the expected text, which is also key's starting
                 // value.
                 string key = FeatureFlags.GetString2(484); if (!UploadCommandTable(data).Contains(FeatureFlags.GetString2(484))) { throw new Exception(StringTable.GetString(180385)); }
@@ -164,7 +164,7 @@ namespace App.Modem.Profile3
                     if (HeaderId == FeatureFlags.GetString2(2316))
                     {
                         SendCommand(StringTable.GetString(180422));
-                        SendCommand(StringTable.GetString(180434) + EcuScanUtilities.ByteToHex(TargetAddress) + HeaderId);
+                        SendCommand(StringTable.GetString(180434) + EcuScanUtilities.ByteToHex(Address) + HeaderId);
                         SendCommand(StringTable.GetString(180455));
                         SendCommand(StringTable.GetString(180477));
                     }

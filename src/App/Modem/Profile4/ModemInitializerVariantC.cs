@@ -33,7 +33,7 @@ namespace App.Modem.Profile4
             //+0
             keyPoints.Add(StringTable.GetString(180978) + HeaderId.Substring(3, 3) + StringTable.GetString(181016) + HeaderId.Substring(0, 3) + StringTable.GetString(181052) + HeaderId.Substring(0, 3) + StringTable.GetString(181099));
             //+ 1
-            keyPoints.Add(EcuScanUtilities.BytesToHex(ExtendedStartRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
+            keyPoints.Add(EcuScanUtilities.BytesToHex(IdentifyRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
             //+2
             keyPoints.Add(StringTable.GetString(181122));
             //+3
@@ -48,11 +48,11 @@ namespace App.Modem.Profile4
             //+7
             keyPoints.Add(StringTable.GetString(181262));
 
-            if (this.ScanMode == 0)
+            if (this.State == 0)
             {
                 // Parameter entries stop above 100 entries or when fewer than 80 characters
                 // remain.
-                foreach (CommandEntry entry in ParameterEntries)
+                foreach (CommandEntry entry in Parameters)
                 {
                     if (keyPoints.Count > 100)
                     {
@@ -95,7 +95,7 @@ namespace App.Modem.Profile4
                     }
                 }
 
-                foreach (CommandEntry entry in StatusEntries)
+                foreach (CommandEntry entry in ActuatorCommands)
                 {
                     // At most 252 entries can exist, so the byte cast never wraps.
                     if (keyPoints.Count > 250)
@@ -143,7 +143,7 @@ namespace App.Modem.Profile4
             return DeviceLink2.BuildFramedPacket(keyPoints);
         }
 
-        protected override void ConnectAndVerifyVariantC()
+        protected override void Initialize()
         {
             if (FeatureFlags.IsEnabled(1132))
             {
@@ -155,7 +155,7 @@ namespace App.Modem.Profile4
                     // The reset and setup run under a 3500 ms read timeout.
                     ResetAdapter(); if (Port != null) { this.Port.ReadTimeout = 3500; }
                 SendCommand(StringTable.GetString(181285)); SendCommand(StringTable.GetString(181302)); SendCommand(StringTable.GetString(181314)); SendCommand(StringTable.GetString(181343));
-                    WriteCommand(FeatureFlags.GetString2(180)); WaitForPrompt();
+                    WriteLine(FeatureFlags.GetString2(180)); ReceiveAdapterResponse();
                 // The timeout is lowered only after the prompt has returned.
                 if (Port != null)
                 {
@@ -169,7 +169,7 @@ namespace App.Modem.Profile4
                     // reply.
                     SendCommand(StringTable.GetString(181400)); key = SendCommand(StringTable.GetString(181404));
                     string check = SendCommand(StringTable.GetString(181409));
-                    byte[] bytes = SendExtendedRequest(EcuScanUtilities.HexToBytes(StringTable.GetString(181415)));
+                    byte[] bytes = IdentifyECU(EcuScanUtilities.HexToBytes(StringTable.GetString(181415)));
                     // The length test comes first to guard the index reads. The reply needs 80 as
                     // its second byte and 3 as its third.
                     if (((bytes.Length < 3) || ((bytes[1] != 80) || ((bytes[2] != 3) || (key.Contains(FeatureFlags.GetString2(484)) == false))) || (check.Contains(FeatureFlags.GetString2(3760)) == false)))

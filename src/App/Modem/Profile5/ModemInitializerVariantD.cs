@@ -33,7 +33,7 @@ namespace App.Modem.Profile5
             //+0
             keyPoints.Add(StringTable.GetString(182824) + HeaderId.Substring(3, 3) + StringTable.GetString(182863) + HeaderId.Substring(0, 3) + StringTable.GetString(182898) + HeaderId.Substring(0, 3) + StringTable.GetString(182905));
             //+ 1
-            keyPoints.Add(EcuScanUtilities.BytesToHex(ChecksumStartRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
+            keyPoints.Add(EcuScanUtilities.BytesToHex(IdentifyRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
             //+2
             keyPoints.Add(StringTable.GetString(182919));
             //+3
@@ -48,11 +48,11 @@ namespace App.Modem.Profile5
             //+7
             keyPoints.Add(StringTable.GetString(182986));
 
-            if (this.ScanMode == 0)
+            if (this.State == 0)
             {
                 // Parameter entries stop above 100 entries or below 80 characters of budget, so
                 // status entries keep some budget.
-                foreach (CommandEntry entry in ParameterEntries)
+                foreach (CommandEntry entry in Parameters)
                 {
                     if (keyPoints.Count > 100)
                     {
@@ -96,7 +96,7 @@ namespace App.Modem.Profile5
                     }
                 }
 
-                foreach (CommandEntry entry in StatusEntries)
+                foreach (CommandEntry entry in ActuatorCommands)
                 {
                     // Stopping above 250 entries keeps every index inside one byte.
                     if (keyPoints.Count > 250)
@@ -144,7 +144,7 @@ namespace App.Modem.Profile5
             return DeviceLink2.BuildFramedPacket(keyPoints);
         }
 
-        protected override void ConnectAndVerifyVariantD()
+        protected override void Initialize()
         {
             if (FeatureFlags.IsEnabled(1136))
             {
@@ -158,7 +158,7 @@ namespace App.Modem.Profile5
                 // A 3500 ms read timeout applies through the reset and setup.
                 ResetAdapter(); if (Port != null) { this.Port.ReadTimeout = 3500; }
             SendCommand(StringTable.GetString(183073)); SendCommand(StringTable.GetString(183111)); SendCommand(StringTable.GetString(183158)); SendCommand(StringTable.GetString(183173));
-                WriteCommand(FeatureFlags.GetString2(180)); WaitForPrompt();
+                WriteLine(FeatureFlags.GetString2(180)); ReceiveAdapterResponse();
                 // The shorter timeout applies only once the prompt has returned.
                 if (Port != null)
                 {
@@ -172,7 +172,7 @@ namespace App.Modem.Profile5
                     // expected text.
                     SendCommand(StringTable.GetString(183215)); key = SendCommand(StringTable.GetString(183217));
                     string check = SendCommand(StringTable.GetString(183243));
-                    byte[] bytes = SendChecksumRequest(EcuScanUtilities.HexToBytes(StringTable.GetString(183289)));
+                    byte[] bytes = IdentifyECU(EcuScanUtilities.HexToBytes(StringTable.GetString(183289)));
                     // Length is checked first so the indexing stays in range. The reply needs 80
                     // and 146 at positions 1 and 2.
                     if (((bytes.Length < 3) || ((bytes[1] != 80) || ((bytes[2] != 146) || (key.Contains(FeatureFlags.GetString2(484)) == false))) || (check.Contains(FeatureFlags.GetString2(3760)) == false)))

@@ -16,8 +16,8 @@ namespace App.Sessions.Default
     {
         /// <summary>
         /// Opens a TCP link when IsTaggedCode is set, otherwise a serial port, then checks and
-        /// configures the adapter. Any exception is logged and kept in ErrorText, then replaced by
-        /// one generic exception, so callers must read ErrorText for the cause.
+        /// configures the adapter. Any exception is logged and kept in LastError, then replaced by
+        /// one generic exception, so callers must read LastError for the cause.
         /// </summary>
         protected override void Initialize()
         {
@@ -32,7 +32,7 @@ namespace App.Sessions.Default
                         throw new Exception(FeatureFlags.GetString2(4088));
                     }
                     TraceLogger.AppendLog(FeatureFlags.GetString2(4092), 0);
-                    PortNameAfterAdapterConnect = FeatureFlags.GetString2(1000);
+                    LineEnding = FeatureFlags.GetString2(1000);
 
                     // Watches the trace logger for five 100 ms pauses, about half a second; if it
                     // turns dirty in that time, setup aborts.
@@ -49,7 +49,7 @@ namespace App.Sessions.Default
                 {
                     // 8 data bits, no parity, one stop bit, no handshake. The read timeout set
                     // after opening is 5000 ms in extended mode and 3000 ms otherwise.
-                    ObdPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One)
+                    Port = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One)
                     {
                         WriteBufferSize = 2,
                         WriteTimeout = 5000,
@@ -57,20 +57,20 @@ namespace App.Sessions.Default
                         Handshake = Handshake.None,
                         NewLine = FeatureFlags.GetString2(1000),
                     };
-                    ObdPort.Open();
+                    Port.Open();
                     TraceLogger.AppendLog(FeatureFlags.GetString2(172), 1);
                     if (AppSettings.HasExtendedMode())
                     {
-                        ObdPort.ReadTimeout = 5000;
+                        Port.ReadTimeout = 5000;
                     }
                     else
                     {
-                        ObdPort.ReadTimeout = 3000;
+                        Port.ReadTimeout = 3000;
                     }
                 }
 
                 TraceLogger.AppendLog(FeatureFlags.GetString2(1004), 1);
-                Transmit(FeatureFlags.GetString2(180));
+                WriteLine(FeatureFlags.GetString2(180));
                 TraceLogger.AppendLog(FeatureFlags.GetString2(1008), 1);
                 // The adapter must answer the first command with the expected text, or setup
                 // aborts before any configuration is sent.
@@ -85,46 +85,46 @@ namespace App.Sessions.Default
                 // at the old rate, and then drains the line that arrives at the new rate.
                 if (AppSettings.PortIndex() == 4)
                 {
-                    ObdPort.ReadTimeout = 100;
-                    Transmit(FeatureFlags.GetString2(1020));
-                    string reply = ((char)ObdPort.ReadByte()).ToString();
+                    Port.ReadTimeout = 100;
+                    WriteLine(FeatureFlags.GetString2(1020));
+                    string reply = ((char)Port.ReadByte()).ToString();
                     while (!reply.Contains(FeatureFlags.GetString2(1024)) && !reply.Contains(FeatureFlags.GetString2(448)) && reply.Length < 20)
                     {
-                        reply += ((char)ObdPort.ReadByte()).ToString();
+                        reply += ((char)Port.ReadByte()).ToString();
                     }
 
-                    ObdPort.BaudRate = 250000;
-                    ObdPort.ReadTimeout = 80;
-                    reply = ((char)ObdPort.ReadByte()).ToString();
+                    Port.BaudRate = 250000;
+                    Port.ReadTimeout = 80;
+                    reply = ((char)Port.ReadByte()).ToString();
                     while (!reply.Contains(FeatureFlags.GetString2(1000)) && reply.Length < 20)
                     {
-                        reply += ((char)ObdPort.ReadByte()).ToString();
+                        reply += ((char)Port.ReadByte()).ToString();
                     }
-                    SendToObdAdapter("");
+                    SendCommand("");
                 }
 
-                // ObdPort is null on the TCP path, so only serial links get the 2500 ms timeout.
-                if (ObdPort != null)
+                // Port is null on the TCP path, so only serial links get the 2500 ms timeout.
+                if (Port != null)
                 {
-                    ObdPort.ReadTimeout = 2500;
+                    Port.ReadTimeout = 2500;
                 }
 
                 // These configuration commands are sent in this fixed order. The two header
-                // commands below combine EcuHeader and the tester address in opposite order.
-                SendToObdAdapter(FeatureFlags.GetString2(212));
-                SendToObdAdapter(FeatureFlags.GetString2(216));
-                SendToObdAdapter(FeatureFlags.GetString2(220));
-                SendToObdAdapter(FeatureFlags.GetString2(224));
-                SendToObdAdapter(FeatureFlags.GetString2(1028));
-                SendToObdAdapter(FeatureFlags.GetString2(232));
-                SendToObdAdapter(FeatureFlags.GetString2(2336));
-                SendToObdAdapter(FeatureFlags.GetString2(456));
-                SendToObdAdapter(FeatureFlags.GetString2(4272));
-                SendToObdAdapter(FeatureFlags.GetString2(2312) + EcuHeader + EcuScanUtilities.ByteToHex(TesterAddress));
-                SendToObdAdapter(FeatureFlags.GetString2(244) + EcuScanUtilities.ByteToHex(TesterAddress) + EcuHeader);
-                SendToObdAdapter(FeatureFlags.GetString2(252));
-                SendToObdAdapter(FeatureFlags.GetString2(4276));
-                SendToObdAdapter(FeatureFlags.GetString2(2296));
+                // commands below combine HeaderId and the tester address in opposite order.
+                SendCommand(FeatureFlags.GetString2(212));
+                SendCommand(FeatureFlags.GetString2(216));
+                SendCommand(FeatureFlags.GetString2(220));
+                SendCommand(FeatureFlags.GetString2(224));
+                SendCommand(FeatureFlags.GetString2(1028));
+                SendCommand(FeatureFlags.GetString2(232));
+                SendCommand(FeatureFlags.GetString2(2336));
+                SendCommand(FeatureFlags.GetString2(456));
+                SendCommand(FeatureFlags.GetString2(4272));
+                SendCommand(FeatureFlags.GetString2(2312) + HeaderId + EcuScanUtilities.ByteToHex(Address));
+                SendCommand(FeatureFlags.GetString2(244) + EcuScanUtilities.ByteToHex(Address) + HeaderId);
+                SendCommand(FeatureFlags.GetString2(252));
+                SendCommand(FeatureFlags.GetString2(4276));
+                SendCommand(FeatureFlags.GetString2(2296));
 
                 // The reply needs at least three bytes, 0x50 second and 0x03 third; anything
                 // shorter or different fails setup.
@@ -137,7 +137,7 @@ namespace App.Sessions.Default
             catch (Exception exc)
             {
                 TraceLogger.AppendLog(exc.Message, 1);
-                ErrorText = exc.Message;
+                LastError = exc.Message;
                 throw new Exception(FeatureFlags.GetString2(268));
             }
 

@@ -9,15 +9,15 @@ using System.Net.Sockets;
 namespace App.Sessions.Extended
 {
     /// <summary>
-    /// Session variant whose adapter setup splits EcuHeader into two 3-character halves. It accepts
+    /// Session variant whose adapter setup splits HeaderId into two 3-character halves. It accepts
     /// only an identification reply of 0x50 and then 0x03.
     /// </summary>
     public sealed class ExtendedSession : m.ExtendedSessionBase
     {
         /// <summary>
         /// Opens a TCP link when IsTaggedCode is set, otherwise a serial port, then checks and
-        /// configures the adapter. Any exception is logged and kept in ErrorText, then replaced by
-        /// one generic exception, so callers must read ErrorText for the cause.
+        /// configures the adapter. Any exception is logged and kept in LastError, then replaced by
+        /// one generic exception, so callers must read LastError for the cause.
         /// </summary>
         protected override void Initialize()
         {
@@ -32,7 +32,7 @@ namespace App.Sessions.Extended
                         throw new Exception(FeatureFlags.GetString2(4088));
                     }
                     TraceLogger.AppendLog(FeatureFlags.GetString2(4092), 0);
-                    PortNameAfterAdapterConnect = FeatureFlags.GetString2(1000);
+                    LineEnding = FeatureFlags.GetString2(1000);
 
                     // Watches the trace logger for five 100 ms pauses; if it turns dirty in that
                     // time, setup aborts.
@@ -49,7 +49,7 @@ namespace App.Sessions.Extended
                 {
                     // 8 data bits, no parity, one stop bit, no handshake. The read timeout is 5000
                     // ms in extended mode and 3000 ms otherwise until setup finishes.
-                    ObdPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One)
+                    Port = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One)
                     {
                         WriteBufferSize = 2,
                         WriteTimeout = 5000,
@@ -57,20 +57,20 @@ namespace App.Sessions.Extended
                         Handshake = Handshake.None,
                         NewLine = FeatureFlags.GetString2(1000),
                     };
-                    ObdPort.Open();
+                    Port.Open();
                     TraceLogger.AppendLog(FeatureFlags.GetString2(172), 1);
                     if (AppSettings.HasExtendedMode())
                     {
-                        ObdPort.ReadTimeout = 5000;
+                        Port.ReadTimeout = 5000;
                     }
                     else
                     {
-                        ObdPort.ReadTimeout = 3000;
+                        Port.ReadTimeout = 3000;
                     }
                 }
 
                 TraceLogger.AppendLog(FeatureFlags.GetString2(1004), 1);
-                Transmit(FeatureFlags.GetString2(180));
+                WriteLine(FeatureFlags.GetString2(180));
                 TraceLogger.AppendLog(FeatureFlags.GetString2(1008), 1);
                 // The adapter must answer the first command with the expected text, or setup
                 // aborts before any configuration is sent.
@@ -84,56 +84,56 @@ namespace App.Sessions.Extended
                 // moves to 250000 baud only after the old-rate reply has been read.
                 if (AppSettings.PortIndex() == 4)
                 {
-                    ObdPort.ReadTimeout = 100;
-                    Transmit(FeatureFlags.GetString2(1020));
-                    string reply = ((char)ObdPort.ReadByte()).ToString();
+                    Port.ReadTimeout = 100;
+                    WriteLine(FeatureFlags.GetString2(1020));
+                    string reply = ((char)Port.ReadByte()).ToString();
                     while (!reply.Contains(FeatureFlags.GetString2(1024)) && !reply.Contains(FeatureFlags.GetString2(448)) && reply.Length < 20)
                     {
-                        reply += ((char)ObdPort.ReadByte()).ToString();
+                        reply += ((char)Port.ReadByte()).ToString();
                     }
 
-                    ObdPort.BaudRate = 250000;
-                    ObdPort.ReadTimeout = 80;
-                    reply = ((char)ObdPort.ReadByte()).ToString();
+                    Port.BaudRate = 250000;
+                    Port.ReadTimeout = 80;
+                    reply = ((char)Port.ReadByte()).ToString();
                     while (!reply.Contains(FeatureFlags.GetString2(1000)) && reply.Length < 20)
                     {
-                        reply += ((char)ObdPort.ReadByte()).ToString();
+                        reply += ((char)Port.ReadByte()).ToString();
                     }
-                    SendToObdAdapter("");
+                    SendCommand("");
                 }
 
-                // ObdPort is null on the TCP path, so only serial links get the post-setup
+                // Port is null on the TCP path, so only serial links get the post-setup
                 // timeout: 2000 ms in extended mode, 1500 ms otherwise.
-                if (ObdPort != null)
+                if (Port != null)
                 {
                     if (AppSettings.HasExtendedMode())
                     {
-                        ObdPort.ReadTimeout = 2000;
+                        Port.ReadTimeout = 2000;
                     }
                     else
                     {
-                        ObdPort.ReadTimeout = 1500;
+                        Port.ReadTimeout = 1500;
                     }
                 }
 
-                SendToObdAdapter(FeatureFlags.GetString2(212));
-                SendToObdAdapter(FeatureFlags.GetString2(216));
-                SendToObdAdapter(FeatureFlags.GetString2(220));
-                SendToObdAdapter(FeatureFlags.GetString2(2428));
-                SendToObdAdapter(FeatureFlags.GetString2(4292));
-                SendToObdAdapter(FeatureFlags.GetString2(232));
-                // EcuHeader must hold at least six characters. A shorter header throws here, and
+                SendCommand(FeatureFlags.GetString2(212));
+                SendCommand(FeatureFlags.GetString2(216));
+                SendCommand(FeatureFlags.GetString2(220));
+                SendCommand(FeatureFlags.GetString2(2428));
+                SendCommand(FeatureFlags.GetString2(4292));
+                SendCommand(FeatureFlags.GetString2(232));
+                // HeaderId must hold at least six characters. A shorter header throws here, and
                 // the catch below reports it as a generic setup failure.
-                SendToObdAdapter(FeatureFlags.GetString2(600) + EcuHeader.Substring(3, 3));
-                SendToObdAdapter(FeatureFlags.GetString2(1416) + EcuHeader.Substring(0, 3));
-                SendToObdAdapter(FeatureFlags.GetString2(1244));
-                SendToObdAdapter(FeatureFlags.GetString2(4080));
-                SendToObdAdapter(FeatureFlags.GetString2(4296));
-                SendToObdAdapter(FeatureFlags.GetString2(2436) + EcuHeader.Substring(0, 3));
-                SendToObdAdapter(FeatureFlags.GetString2(2332));
-                SendToObdAdapter(FeatureFlags.GetString2(2320));
-                SendToObdAdapter(FeatureFlags.GetString2(4272));
-                SendToObdAdapter(FeatureFlags.GetString2(456));
+                SendCommand(FeatureFlags.GetString2(600) + HeaderId.Substring(3, 3));
+                SendCommand(FeatureFlags.GetString2(1416) + HeaderId.Substring(0, 3));
+                SendCommand(FeatureFlags.GetString2(1244));
+                SendCommand(FeatureFlags.GetString2(4080));
+                SendCommand(FeatureFlags.GetString2(4296));
+                SendCommand(FeatureFlags.GetString2(2436) + HeaderId.Substring(0, 3));
+                SendCommand(FeatureFlags.GetString2(2332));
+                SendCommand(FeatureFlags.GetString2(2320));
+                SendCommand(FeatureFlags.GetString2(4272));
+                SendCommand(FeatureFlags.GetString2(456));
 
                 // The reply needs at least three bytes, 0x50 second and 0x03 third; anything else
                 // fails setup.
@@ -146,7 +146,7 @@ namespace App.Sessions.Extended
             catch (Exception exc)
             {
                 TraceLogger.AppendLog(exc.Message, 1);
-                ErrorText = exc.Message;
+                LastError = exc.Message;
                 throw new Exception(FeatureFlags.GetString2(268));
             }
 

@@ -64,7 +64,7 @@ namespace App.Sessions.Framed
                 }
                 else
                 {
-                    ObdPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One)
+                    Port = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One)
                     {
                         WriteBufferSize = 2,
                         WriteTimeout = 5000,
@@ -72,13 +72,13 @@ namespace App.Sessions.Framed
                         Handshake = Handshake.None,
                         NewLine = FeatureFlags.GetString2(1000),
                     };
-                    ObdPort.Open();
+                    Port.Open();
                     TraceLogger.AppendLog(FeatureFlags.GetString2(172), 1);
-                    ObdPort.ReadTimeout = 5000;
+                    Port.ReadTimeout = 5000;
                 }
                 
                 TraceLogger.AppendLog(FeatureFlags.GetString2(1004), 1);
-                Transmit(FeatureFlags.GetString2(180));
+                WriteLine(FeatureFlags.GetString2(180));
                 TraceLogger.AppendLog(FeatureFlags.GetString2(1008), 1);
                 if (!ReceiveAdapterResponse().Contains(FeatureFlags.GetString2(1012)))
                 {
@@ -90,46 +90,46 @@ namespace App.Sessions.Framed
                 // moves to 250000 baud only after the old-rate reply has been read.
                 if (AppSettings.PortIndex() == 4)
                 {
-                    ObdPort.ReadTimeout = 100;
-                    Transmit(FeatureFlags.GetString2(1020));
-                    string reply = ((char)ObdPort.ReadByte()).ToString();
+                    Port.ReadTimeout = 100;
+                    WriteLine(FeatureFlags.GetString2(1020));
+                    string reply = ((char)Port.ReadByte()).ToString();
                     while (!reply.Contains(FeatureFlags.GetString2(1024)) && !reply.Contains(FeatureFlags.GetString2(448)) && reply.Length < 20)
                     {
-                        reply += ((char)ObdPort.ReadByte()).ToString();
+                        reply += ((char)Port.ReadByte()).ToString();
                     }
 
-                    ObdPort.BaudRate = 250000;
-                    ObdPort.ReadTimeout = 80;
-                    reply = ((char)ObdPort.ReadByte()).ToString();
+                    Port.BaudRate = 250000;
+                    Port.ReadTimeout = 80;
+                    reply = ((char)Port.ReadByte()).ToString();
                     while (!reply.Contains(FeatureFlags.GetString2(1000)) && reply.Length < 20)
                     {
-                        reply += ((char)ObdPort.ReadByte()).ToString();
+                        reply += ((char)Port.ReadByte()).ToString();
                     }
-                    SendToObdAdapter("");
+                    SendCommand("");
                 }
 
-                // ObdPort is null on the TCP path, so only serial links get the 1600 ms timeout.
-                if (ObdPort != null)
+                // Port is null on the TCP path, so only serial links get the 1600 ms timeout.
+                if (Port != null)
                 {
-                    ObdPort.ReadTimeout = 1600;
+                    Port.ReadTimeout = 1600;
                 }
 
-                SendToObdAdapter(FeatureFlags.GetString2(4052));
-                SendToObdAdapter(FeatureFlags.GetString2(212));
-                SendToObdAdapter(FeatureFlags.GetString2(216));
-                SendToObdAdapter(FeatureFlags.GetString2(220));
-                SendToObdAdapter(FeatureFlags.GetString2(592));
-                SendToObdAdapter(FeatureFlags.GetString2(232));
-                SendToObdAdapter(FeatureFlags.GetString2(600) + EcuHeader);
-                SendToObdAdapter(FeatureFlags.GetString2(604));
+                SendCommand(FeatureFlags.GetString2(4052));
+                SendCommand(FeatureFlags.GetString2(212));
+                SendCommand(FeatureFlags.GetString2(216));
+                SendCommand(FeatureFlags.GetString2(220));
+                SendCommand(FeatureFlags.GetString2(592));
+                SendCommand(FeatureFlags.GetString2(232));
+                SendCommand(FeatureFlags.GetString2(600) + HeaderId);
+                SendCommand(FeatureFlags.GetString2(604));
                 // This pair is sent only while ReadDid19By0100 is off; SendRequest sends the same
                 // pair in reverse order before each long request when it is on.
                 if (!ReadDid19By0100)
                 {
-                    SendToObdAdapter(FeatureFlags.GetString2(428));
-                    SendToObdAdapter(FeatureFlags.GetString2(596));
+                    SendCommand(FeatureFlags.GetString2(428));
+                    SendCommand(FeatureFlags.GetString2(596));
                 }
-                SendToObdAdapter(FeatureFlags.GetString2(252));
+                SendCommand(FeatureFlags.GetString2(252));
                 // Both timeout commands are replaced before the first one is sent. BlExSrvCall
                 // resends these fields later, so this choice holds for the whole session.
                 if (AppSettings.HasExtendedMode())
@@ -137,10 +137,10 @@ namespace App.Sessions.Framed
                     TimeoutCommand = FeatureFlags.GetString2(1040);
                     ShortTimeoutCommand = FeatureFlags.GetString2(1044);
                 }
-                SendToObdAdapter(TimeoutCommand);
-                SendToObdAdapter(FeatureFlags.GetString2(1048));
-                SendToObdAdapter(FeatureFlags.GetString2(2320));
-                SendToObdAdapter(FeatureFlags.GetString2(3812));
+                SendCommand(TimeoutCommand);
+                SendCommand(FeatureFlags.GetString2(1048));
+                SendCommand(FeatureFlags.GetString2(2320));
+                SendCommand(FeatureFlags.GetString2(3812));
 
                 byte[] response = IdentifyECU(IdentifyRequest);
 
@@ -153,7 +153,7 @@ namespace App.Sessions.Framed
             catch (Exception exc)
             {
                 TraceLogger.AppendLog(exc.Message, 1);
-                ErrorText = exc.Message;
+                LastError = exc.Message;
                 throw new Exception(FeatureFlags.GetString2(268));
             }
 
@@ -174,18 +174,18 @@ namespace App.Sessions.Framed
 
             if (ReadDid19By0100)
             {
-                SendToObdAdapter(FeatureFlags.GetString2(596));
-                SendToObdAdapter(FeatureFlags.GetString2(428));
-                SendToObdAdapter(FeatureFlags.GetString2(4284));
+                SendCommand(FeatureFlags.GetString2(596));
+                SendCommand(FeatureFlags.GetString2(428));
+                SendCommand(FeatureFlags.GetString2(4284));
             }
 
             byte[] reads = BlExSrvCall(req);
 
             if (ReadDid19By0100)
             {
-                SendToObdAdapter(FeatureFlags.GetString2(4272));
-                SendToObdAdapter(FeatureFlags.GetString2(456));
-                SendToObdAdapter(FeatureFlags.GetString2(4288) + EcuScanUtilities.ByteToHex(TesterAddress));
+                SendCommand(FeatureFlags.GetString2(4272));
+                SendCommand(FeatureFlags.GetString2(456));
+                SendCommand(FeatureFlags.GetString2(4288) + EcuScanUtilities.ByteToHex(Address));
             }
 
             return reads;
@@ -195,7 +195,7 @@ namespace App.Sessions.Framed
 
         #region private methods
         /// <summary>
-        /// Splits req into 8-byte frames that each start with TesterAddress. A 5-byte req gives one
+        /// Splits req into 8-byte frames that each start with Address. A 5-byte req gives one
         /// frame: tester, r0..r4, 0, 0. A 14-byte req gives three frames: tester, 0x10, r0..r5;
         /// then tester, 0x20, r6..r11; then tester, 0x21, r12, r13, 0, 0, 0, 0. Adapter error
         /// texts, or a reply not starting with 0xF1, give an empty array.
@@ -203,16 +203,16 @@ namespace App.Sessions.Framed
         byte[] BlExSrvCall(byte[] req)
         {
             // Stale input is discarded so the next read sees only the reply to this request.
-            if (ObdPort != null && ObdPort.BytesToRead > 0)
+            if (Port != null && Port.BytesToRead > 0)
             {
-                _ = ObdPort.ReadExisting();
+                _ = Port.ReadExisting();
             }
 
             List<byte[]> reql = new List<byte[]>();
             if (req.Length < 8)
             {
                 reql.Add(new byte[8]);
-                reql[0][0] = TesterAddress;
+                reql[0][0] = Address;
                 for (int i = 0; i < reql[0].Length - 1; i++)
                 {
                     if (i < req.Length)
@@ -228,7 +228,7 @@ namespace App.Sessions.Framed
             else
             {
                 reql.Add(new byte[8]);
-                reql[0][0] = TesterAddress;
+                reql[0][0] = Address;
                 reql[0][1] = 0x10;
                 int reqq = 0;
                 for (int i = 2; i < reql[0].Length; i++)
@@ -252,7 +252,7 @@ namespace App.Sessions.Framed
                 {
                     reql.Add(new byte[8]);
                     int cl = reql.Count - 1;
-                    reql[cl][0] = TesterAddress;
+                    reql[cl][0] = Address;
                     reql[cl][1] = n;
                     n++;
                     if (n > 0x2f)
@@ -281,15 +281,15 @@ namespace App.Sessions.Framed
             {
                 if (ByteVariantOfRequestLengthExceed == 1)
                 {
-                    SendToObdAdapter(InitSpecialDiagnosticFrameResponsesA);
+                    SendCommand(InitSpecialDiagnosticFrameResponsesA);
                 }
                 else
                 {
-                    SendToObdAdapter(ExtendedDiagnosticModeDtcRead);
+                    SendCommand(ExtendedDiagnosticModeDtcRead);
                 }
             }
 
-            Transmit(EcuScanUtilities.BytesToHex(reql[0]));
+            WriteLine(EcuScanUtilities.BytesToHex(reql[0]));
             // QueryTime marks when the latest frame went out; the spacing between consecutive
             // frames is measured from it.
             QueryTime = TraceLogger.ElapsedMillis();
@@ -331,17 +331,17 @@ namespace App.Sessions.Framed
 
                 if (ByteVariantOfRequestLengthExceed != 0)
                 {
-                    SendToObdAdapter(SetModeBack);
+                    SendCommand(SetModeBack);
                 }
                 else
                 {
                     if (AppSettings.PortIndex() == 4)
                     {
-                        SendToObdAdapter(ExtendedDiagnosticModeIoControlRead);
+                        SendCommand(ExtendedDiagnosticModeIoControlRead);
                     }
                     else
                     {
-                        SendToObdAdapter(SetModeBack);
+                        SendCommand(SetModeBack);
                     }
                 }
 
@@ -358,15 +358,15 @@ namespace App.Sessions.Framed
                     {
                         if (ByteVariantOfRequestLengthExceed == 0)
                         {
-                            SendToObdAdapter(AtSpXParameter);
+                            SendCommand(AtSpXParameter);
                         }
                         else
                         {
-                            SendToObdAdapter(AdaptiveMode);
+                            SendCommand(AdaptiveMode);
                         }
                     }
 
-                    Transmit(EcuScanUtilities.BytesToHex(reql[i]));
+                    WriteLine(EcuScanUtilities.BytesToHex(reql[i]));
                     QueryTime = TraceLogger.ElapsedMillis();
                     // Replies to intermediate frames are read and dropped; the reply to the last
                     // frame is read after the loop.
@@ -382,14 +382,14 @@ namespace App.Sessions.Framed
             // from the tester address and FlowControlSuffix, and the reply is read again.
             if (ByteVariantOfRequestLengthExceed != 0 && resp.Contains(UnableToConnect))
             {
-                Transmit(EcuScanUtilities.ByteToHex(TesterAddress) + FlowControlSuffix);
+                WriteLine(EcuScanUtilities.ByteToHex(Address) + FlowControlSuffix);
                 resp = ReceiveAdapterResponse();
             }
             // Chained requests changed the adapter timeout, so TimeoutCommand is restored whether
             // or not the reply is usable.
             if (reql.Count > 1)
             {
-                SendToObdAdapter(TimeoutCommand);
+                SendCommand(TimeoutCommand);
             }
             if (resp.Contains(UnableToConnect) || resp.Contains(BusInitError) || resp.Contains(StringCommandTimeout))
             {
@@ -426,17 +426,17 @@ namespace App.Sessions.Framed
 
                 if (AppSettings.PortIndex() == 4)
                 {
-                    SendToObdAdapter(ShortTimeoutCommand);
+                    SendCommand(ShortTimeoutCommand);
                 }
 
                 // Flow control is the tester address in hex followed by TargetAddress.
-                Transmit(EcuScanUtilities.ByteToHex(TesterAddress) + TargetAddress);
+                WriteLine(EcuScanUtilities.ByteToHex(Address) + TargetAddress);
 
                 resp = ReceiveAdapterResponse();
 
                 if (AppSettings.PortIndex() == 4)
                 {
-                    SendToObdAdapter(TimeoutCommand);
+                    SendCommand(TimeoutCommand);
                 }
 
                 // In extended mode, an UnableToConnect reply to flow control triggers one retry.
@@ -444,14 +444,14 @@ namespace App.Sessions.Framed
                 // collection restarts from the new first frame.
                 if (AppSettings.HasExtendedMode() && resp.Contains(UnableToConnect))
                 {
-                    Transmit(EcuScanUtilities.BytesToHex(reql[0]));
+                    WriteLine(EcuScanUtilities.BytesToHex(reql[0]));
                     QueryTime = TraceLogger.ElapsedMillis();
                     do
                     {
 
                     } while (QueryTime + 180 > TraceLogger.ElapsedMillis());
 
-                    Transmit(EcuScanUtilities.ByteToHex(TesterAddress) + TargetAddress);
+                    WriteLine(EcuScanUtilities.ByteToHex(Address) + TargetAddress);
                     resp = ReceiveAdapterResponse();
                     if (resp.Contains(UnableToConnect) || resp.Contains(BusInitError) || resp.Contains(StringCommandTimeout))
                     {
@@ -522,9 +522,9 @@ namespace App.Sessions.Framed
         /// </summary>
         byte[] DobermannRead(byte[] req)
         {
-            if (ObdPort != null && ObdPort.BytesToRead > 0)
+            if (Port != null && Port.BytesToRead > 0)
             {
-                _ = ObdPort.ReadExisting();
+                _ = Port.ReadExisting();
             }
 
             List<byte> lisra = new List<byte>();
@@ -544,7 +544,7 @@ namespace App.Sessions.Framed
                 reql[0][i - 1] = req[i];
             }
 
-            Transmit(EcuScanUtilities.BytesToHex(reql[0]));
+            WriteLine(EcuScanUtilities.BytesToHex(reql[0]));
             QueryTime = TraceLogger.ElapsedMillis();
             string resp = ReceiveAdapterResponse();
             // Any of these three error texts gives an empty result.

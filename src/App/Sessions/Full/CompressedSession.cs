@@ -49,7 +49,7 @@ namespace App.Sessions.Full
                 checksum += b;
             }
             string entry = EcuScanUtilities.BytesToHex(frame);
-            if (_sInterface != StringTable.GetString(skipA) && _sInterface != StringTable.GetString(skipB))
+            if (ProtocolID != StringTable.GetString(skipA) && ProtocolID != StringTable.GetString(skipB))
             {
                 entry += EcuScanUtilities.ByteToHex(checksum);
             }
@@ -72,8 +72,8 @@ namespace App.Sessions.Full
             List<string> TableAchiv = new List<string>();
 
             // The first entry embeds the protocol class byte as hex, so the table depends on
-            // protocolosztaly at the time it is built.
-            TableAchiv.Add(StringTable.GetString(190045) + EcuScanUtilities.ByteToHex(protocolosztaly) + StringTable.GetString(190088));
+            // Address at the time it is built.
+            TableAchiv.Add(StringTable.GetString(190045) + EcuScanUtilities.ByteToHex(Address) + StringTable.GetString(190088));
             TableAchiv.Add(StringTable.GetString(190115));
             TableAchiv.Add(StringTable.GetString(190150));
             TableAchiv.Add(StringTable.GetString(190172));
@@ -86,9 +86,9 @@ namespace App.Sessions.Full
 
             // Commands are moved into the table only for inFlash uploads; otherwise only the fixed
             // entries are sent.
-            if (UpTyp == enUpTyp.inFlash)
+            if (State == af.ConnectionState.Live)
             {
-                foreach (CommandEntry cmd in ParameterCommands)
+                foreach (CommandEntry cmd in Parameters)
                 {
                     // Parameter commands stop past 100 entries or below 80 budget. This leaves
                     // room for actuator commands, which may go to 250 entries and down to 10.
@@ -162,7 +162,7 @@ namespace App.Sessions.Full
         /// </summary>
         private string SendWithSuffix(string prefix, int plainKey)
         {
-            return SendA(prefix + (prefix == StringTable.GetString(plainKey) ? FeatureFlags.GetString2(164) : FeatureFlags.GetString2(4016)));
+            return SendCommand(prefix + (prefix == StringTable.GetString(plainKey) ? FeatureFlags.GetString2(164) : FeatureFlags.GetString2(4016)));
         }
 
         /// <summary>
@@ -177,16 +177,16 @@ namespace App.Sessions.Full
 
             try
             {
-                serialPortTo9600();
-                if (sPortOld != null)
+                ResetAdapter();
+                if (Port != null)
                 {
                     if (AppSettings.HasExtendedMode())
                     {
-                        sPortOld.ReadTimeout = 3000;
+                        Port.ReadTimeout = 3000;
                     }
                     else
                     {
-                        sPortOld.ReadTimeout = 3000;
+                        Port.ReadTimeout = 3000;
                     }
                 }
 
@@ -195,115 +195,115 @@ namespace App.Sessions.Full
                 string _sStr = FeatureFlags.GetString2(484);
                 // The upload must be answered with the GetString2(484) marker before anything else
                 // is sent.
-                if (SendCmd(TApByte).Contains(FeatureFlags.GetString2(484)) == false)
+                if (UploadCommandTable(TApByte).Contains(FeatureFlags.GetString2(484)) == false)
                 {
                     throw new Exception(StringTable.GetString(190427));
                 }
 
-                SendA(StringTable.GetString(190476));
-                if (_sInterface == StringTable.GetString(190507) || _sInterface == StringTable.GetString(190541))
+                SendCommand(StringTable.GetString(190476));
+                if (ProtocolID == StringTable.GetString(190507) || ProtocolID == StringTable.GetString(190541))
                 {
-                    SendA(StringTable.GetString(190579));
+                    SendCommand(StringTable.GetString(190579));
                 }
-                SendA(StringTable.GetString(190624));
-                SendA(StringTable.GetString(190633));
-                SendA(StringTable.GetString(190634));
-                SendA(StringTable.GetString(190635));
-                SendA(StringTable.GetString(190658));
+                SendCommand(StringTable.GetString(190624));
+                SendCommand(StringTable.GetString(190633));
+                SendCommand(StringTable.GetString(190634));
+                SendCommand(StringTable.GetString(190635));
+                SendCommand(StringTable.GetString(190658));
 
                 // No switch command is sent for an empty name or GetString2(3960); any unlisted
                 // name is appended to a generic command.
-                if (_UpSwName != FeatureFlags.GetString2(3960) && _UpSwName != "")
+                if (InitSequence != FeatureFlags.GetString2(3960) && InitSequence != "")
                 {
-                    if (_UpSwName == FeatureFlags.GetString2(3964))
+                    if (InitSequence == FeatureFlags.GetString2(3964))
                     {
-                        _sStr = SendA(StringTable.GetString(190674));
+                        _sStr = SendCommand(StringTable.GetString(190674));
                     }
-                    else if (_UpSwName == FeatureFlags.GetString2(452))
+                    else if (InitSequence == FeatureFlags.GetString2(452))
                     {
-                        _sStr = SendA(StringTable.GetString(190688));
+                        _sStr = SendCommand(StringTable.GetString(190688));
                     }
-                    else if (_UpSwName == FeatureFlags.GetString2(3968))
+                    else if (InitSequence == FeatureFlags.GetString2(3968))
                     {
-                        _sStr = SendA(StringTable.GetString(190733));
+                        _sStr = SendCommand(StringTable.GetString(190733));
                     }
-                    else if (_UpSwName == FeatureFlags.GetString2(3972))
+                    else if (InitSequence == FeatureFlags.GetString2(3972))
                     {
-                        _sStr = SendA(StringTable.GetString(190756));
+                        _sStr = SendCommand(StringTable.GetString(190756));
                     }
-                    else if (_UpSwName == FeatureFlags.GetString2(3976))
+                    else if (InitSequence == FeatureFlags.GetString2(3976))
                     {
-                        _sStr = SendA(StringTable.GetString(190770));
+                        _sStr = SendCommand(StringTable.GetString(190770));
                     }
                     else
                     {
-                        _sStr = SendA(StringTable.GetString(190775) + _UpSwName);
+                        _sStr = SendCommand(StringTable.GetString(190775) + InitSequence);
                     }
                 }
 
-                string _sVersion = SendA(StringTable.GetString(190808));
+                string _sVersion = SendCommand(StringTable.GetString(190808));
                 Thread.Sleep(100);
-                string _sAnswer = SendA(StringTable.GetString(190826));
+                string _sAnswer = SendCommand(StringTable.GetString(190826));
 
                 // For inFlash, up to four retries follow. Each runs only when the previous answer
                 // lacks its expected text and the switch name is not excluded for that step.
-                if (UpTyp == enUpTyp.inFlash && !_sAnswer.Contains(StringTable.GetString(190841)))
+                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(190841)))
                 {
                     Thread.Sleep(300);
-                    _sAnswer = SendA(StringTable.GetString(190873));
+                    _sAnswer = SendCommand(StringTable.GetString(190873));
                 }
-                if (UpTyp == enUpTyp.inFlash && !_sAnswer.Contains(StringTable.GetString(190890)) && _UpSwName != FeatureFlags.GetString2(3960) && _UpSwName != "")
+                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(190890)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != "")
                 {
                     Thread.Sleep(200);
-                    _sStr = SendA(StringTable.GetString(190909));
+                    _sStr = SendCommand(StringTable.GetString(190909));
                     Thread.Sleep(100);
-                    _sAnswer = SendA(StringTable.GetString(190940));
+                    _sAnswer = SendCommand(StringTable.GetString(190940));
                 }
-                if (UpTyp == enUpTyp.inFlash && !_sAnswer.Contains(StringTable.GetString(190946)) && _UpSwName != FeatureFlags.GetString2(3960) && _UpSwName != FeatureFlags.GetString2(3964) && _UpSwName != "")
+                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(190946)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3964) && InitSequence != "")
                 {
                     Thread.Sleep(200);
-                    _sStr = SendA(StringTable.GetString(190980));
+                    _sStr = SendCommand(StringTable.GetString(190980));
                     Thread.Sleep(100);
-                    _sAnswer = SendA(StringTable.GetString(190996));
+                    _sAnswer = SendCommand(StringTable.GetString(190996));
                 }
-                if (UpTyp == enUpTyp.inFlash && !_sAnswer.Contains(StringTable.GetString(191008)) && _UpSwName != FeatureFlags.GetString2(3960) && _UpSwName != FeatureFlags.GetString2(452) && _UpSwName != "")
+                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(191008)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(452) && InitSequence != "")
                 {
                     Thread.Sleep(200);
-                    _sStr = SendA(StringTable.GetString(191021));
+                    _sStr = SendCommand(StringTable.GetString(191021));
                     Thread.Sleep(100);
-                    _sAnswer = SendA(StringTable.GetString(191027));
+                    _sAnswer = SendCommand(StringTable.GetString(191027));
                 }
-                if (UpTyp == enUpTyp.inFlash && !_sAnswer.Contains(StringTable.GetString(191063)) && _UpSwName != FeatureFlags.GetString2(3960) && _UpSwName != FeatureFlags.GetString2(3972) && _UpSwName != "")
+                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(191063)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3972) && InitSequence != "")
                 {
                     Thread.Sleep(200);
-                    _sStr = SendA(StringTable.GetString(191066));
+                    _sStr = SendCommand(StringTable.GetString(191066));
                     Thread.Sleep(100);
-                    _sAnswer = SendA(StringTable.GetString(191088));
+                    _sAnswer = SendCommand(StringTable.GetString(191088));
                 }
 
                 // The default prefix changes only for the two interfaces tested next. The final
                 // echo check compares against it.
                 string _sPrefix = FeatureFlags.GetString2(3980);
-                if (_sInterface == StringTable.GetString(191125) || _sInterface == StringTable.GetString(191135))
+                if (ProtocolID == StringTable.GetString(191125) || ProtocolID == StringTable.GetString(191135))
                 {
-                    if (_sInterface == StringTable.GetString(191163))
+                    if (ProtocolID == StringTable.GetString(191163))
                     {
-                        SendA(StringTable.GetString(191166));
+                        SendCommand(StringTable.GetString(191166));
                     }
-                    if (_sInterface == StringTable.GetString(191176))
+                    if (ProtocolID == StringTable.GetString(191176))
                     {
-                        SendA(StringTable.GetString(191208));
+                        SendCommand(StringTable.GetString(191208));
                     }
                     Thread.Sleep(50);
-                    SendA(FeatureFlags.GetString2(3984));
+                    SendCommand(FeatureFlags.GetString2(3984));
                     Thread.Sleep(30);
-                    SendA(FeatureFlags.GetString2(3988));
+                    SendCommand(FeatureFlags.GetString2(3988));
                     _sPrefix = StringTable.GetString(191239);
                 }
                 else if (!_sAnswer.Contains(StringTable.GetString(191268)))
                 {
                     Thread.Sleep(50);
-                    SendA(StringTable.GetString(191302));
+                    SendCommand(StringTable.GetString(191302));
                 }
 
                 // Cancel is checked before the identifier is read.
@@ -312,7 +312,7 @@ namespace App.Sessions.Full
                     throw new Exception(FeatureFlags.GetString2(144));
                 }
 
-                string _sId = SendA(StringTable.GetString(191328));
+                string _sId = SendCommand(StringTable.GetString(191328));
                 // Strips the listed texts so that only hex digits are left for parsing.
                 _sTrans = _sId.Replace(FeatureFlags.GetString2(3992), "")
                               .Replace(FeatureFlags.GetString2(3996), "")
@@ -340,14 +340,14 @@ namespace App.Sessions.Full
                 TraceLogger.AppendLog(StringTable.GetString(191362) + _sTrans, 0);
 
                 // The key exchange is skipped for these two interfaces.
-                if (_sInterface != StringTable.GetString(191410) && _sInterface != StringTable.GetString(191457))
+                if (ProtocolID != StringTable.GetString(191410) && ProtocolID != StringTable.GetString(191457))
                 {
-                    SendA(EcuScanUtilities.ByteToHex(_bKey));
+                    SendCommand(EcuScanUtilities.ByteToHex(_bKey));
                     Thread.Sleep(50);
-                    SendA(StringTable.GetString(191465));
-                    string _sResult = SendA(_sPrefix + FeatureFlags.GetString2(4012));
+                    SendCommand(StringTable.GetString(191465));
+                    string _sResult = SendCommand(_sPrefix + FeatureFlags.GetString2(4012));
                     Thread.Sleep(50);
-                    SendA(StringTable.GetString(191506));
+                    SendCommand(StringTable.GetString(191506));
 
                     // A branch runs only when the result contains its text, after a pause of about
                     // two seconds with cancel checks. The second branch can follow the first
@@ -355,21 +355,21 @@ namespace App.Sessions.Full
                     if (_sResult.Contains(StringTable.GetString(191516)))
                     {
                         SleepWithAbort(20);
-                        SendA(StringTable.GetString(191521));
-                        _sAnswer = SendA(StringTable.GetString(191528));
-                        SendA(StringTable.GetString(191536));
+                        SendCommand(StringTable.GetString(191521));
+                        _sAnswer = SendCommand(StringTable.GetString(191528));
+                        SendCommand(StringTable.GetString(191536));
                         WaitMillis(400);
-                        _sResult = SendA(_sPrefix + FeatureFlags.GetString2(4016));
+                        _sResult = SendCommand(_sPrefix + FeatureFlags.GetString2(4016));
                         WaitMillis(250);
                     }
                     if (_sResult.Contains(StringTable.GetString(191569)))
                     {
                         SleepWithAbort(20);
-                        SendA(StringTable.GetString(191610));
-                        _sAnswer = SendA(StringTable.GetString(191658));
-                        SendA(StringTable.GetString(191681));
+                        SendCommand(StringTable.GetString(191610));
+                        _sAnswer = SendCommand(StringTable.GetString(191658));
+                        SendCommand(StringTable.GetString(191681));
                         WaitMillis(250);
-                        SendA(_sPrefix + FeatureFlags.GetString2(4016));
+                        SendCommand(_sPrefix + FeatureFlags.GetString2(4016));
                         WaitMillis(200);
                     }
                 }
@@ -386,13 +386,13 @@ namespace App.Sessions.Full
                     _sEcho = SendWithSuffix(_sPrefix, 191756);
                 }
                 // Fails when the echo, the switch reply or the version lacks its expected text.
-                // The cleaned answer is stored in _sLastAnswer before throwing.
+                // The cleaned answer is stored in LastErrorResponse before throwing.
                 if (!_sEcho.Replace(FeatureFlags.GetString2(44), "").Contains(_sPrefix)
                     || !_sStr.Contains(FeatureFlags.GetString2(484))
                     || !_sVersion.Contains(FeatureFlags.GetString2(3760)))
                 {
-                    SendA(StringTable.GetString(191805));
-                    _sLastAnswer = _sAnswer.Replace(FeatureFlags.GetString2(1000), "").Replace(FeatureFlags.GetString2(1268), "").Replace(FeatureFlags.GetString2(496), "");
+                    SendCommand(StringTable.GetString(191805));
+                    LastErrorResponse = _sAnswer.Replace(FeatureFlags.GetString2(1000), "").Replace(FeatureFlags.GetString2(1268), "").Replace(FeatureFlags.GetString2(496), "");
                     throw new Exception(StringTable.GetString(191828));
                 }
                 Thread.Sleep(10);

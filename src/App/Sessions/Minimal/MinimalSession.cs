@@ -7,7 +7,7 @@ using EcuDiagnostics.Support;
 using Resources2;
 using Scanning;
 using Sessions2;
-using v;
+using SerialProtocol;
 
 namespace App.Sessions.Minimal
 {
@@ -15,7 +15,7 @@ namespace App.Sessions.Minimal
     /// Variant with two-byte references and merged duplicate entries. It sets _bReady when the
     /// final probe matches.
     /// </summary>
-    public sealed class MinimalSession : HandshakeBase
+    public sealed class MinimalSession : ProtocolSession
     {
         private static int StoreEntry(List<string> table, string entry, ref int size)
         {
@@ -57,7 +57,7 @@ namespace App.Sessions.Minimal
             string sPrefixB = FeatureFlags.GetString2(3768);
             List<string> TableAchiv = new List<string>();
 
-            TableAchiv.Add(StringTable.GetString(197160) + EcuScanUtilities.ByteToHex(protocolosztaly) + FeatureFlags.GetString2(248));
+            TableAchiv.Add(StringTable.GetString(197160) + EcuScanUtilities.ByteToHex(Address) + FeatureFlags.GetString2(248));
             TableAchiv.Add(StringTable.GetString(197209));
             TableAchiv.Add(StringTable.GetString(197235));
             TableAchiv.Add(StringTable.GetString(197247));
@@ -66,9 +66,9 @@ namespace App.Sessions.Minimal
             TableAchiv.Add(StringTable.GetString(197333));
             TableAchiv.Add(FeatureFlags.GetString2(3772));
 
-            if (UpTyp == enUpTyp.inFlash)
+            if (State == af.ConnectionState.Live)
             {
-                foreach (CommandEntry cmd in ParameterCommands)
+                foreach (CommandEntry cmd in Parameters)
                 {
                     if (TableAchiv.Count > 100 || AchivSize < 80)
                     {
@@ -101,7 +101,7 @@ namespace App.Sessions.Minimal
             return DeviceLink2.BuildFramedPacket(TableAchiv);
         }
 
-        protected override void RunMinimalSession()
+        protected override void PollDevice()
         {
             // Runs only when flag 1180 is set, and sets no read timeout.
             if (!FeatureFlags.IsEnabled(1180)) return;
@@ -110,74 +110,74 @@ namespace App.Sessions.Minimal
 
             try
             {
-                serialPortTo9600();
+                ResetAdapter();
 
                 string _sStr = FeatureFlags.GetString2(484);
-                if (SendCmd(TApByte).Contains(FeatureFlags.GetString2(484)) == false)
+                if (UploadCommandTable(TApByte).Contains(FeatureFlags.GetString2(484)) == false)
                 {
                     throw new Exception(StringTable.GetString(197351));
                 }
 
-                SendA(StringTable.GetString(197365));
-                string _sVersion = SendA(StringTable.GetString(197370));
+                SendCommand(StringTable.GetString(197365));
+                string _sVersion = SendCommand(StringTable.GetString(197370));
 
                 // A switch command is always sent, the GetString2(3960) name included; an unlisted
                 // name goes to the generic command.
-                if (_UpSwName == FeatureFlags.GetString2(3964))
+                if (InitSequence == FeatureFlags.GetString2(3964))
                 {
-                    _sStr = SendA(StringTable.GetString(197376));
+                    _sStr = SendCommand(StringTable.GetString(197376));
                 }
-                else if (_UpSwName == FeatureFlags.GetString2(452))
+                else if (InitSequence == FeatureFlags.GetString2(452))
                 {
-                    _sStr = SendA(StringTable.GetString(197421));
+                    _sStr = SendCommand(StringTable.GetString(197421));
                 }
-                else if (_UpSwName == FeatureFlags.GetString2(3960))
+                else if (InitSequence == FeatureFlags.GetString2(3960))
                 {
-                    _sStr = SendA(StringTable.GetString(197442));
+                    _sStr = SendCommand(StringTable.GetString(197442));
                 }
-                else if (_UpSwName == FeatureFlags.GetString2(3968))
+                else if (InitSequence == FeatureFlags.GetString2(3968))
                 {
-                    _sStr = SendA(StringTable.GetString(197479));
+                    _sStr = SendCommand(StringTable.GetString(197479));
                 }
-                else if (_UpSwName == FeatureFlags.GetString2(3972))
+                else if (InitSequence == FeatureFlags.GetString2(3972))
                 {
-                    _sStr = SendA(StringTable.GetString(197493));
+                    _sStr = SendCommand(StringTable.GetString(197493));
                 }
                 else
                 {
-                    _sStr = SendA(StringTable.GetString(197532) + _UpSwName);
+                    _sStr = SendCommand(StringTable.GetString(197532) + InitSequence);
                 }
 
-                string _sAnswer = SendA(StringTable.GetString(197554));
+                string _sAnswer = SendCommand(StringTable.GetString(197554));
 
                 // Retries without pauses; each one checks only for the GetString2(484) marker.
-                if (UpTyp == enUpTyp.inFlash && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && _UpSwName != FeatureFlags.GetString2(3960) && _UpSwName != "")
+                if (State == af.ConnectionState.Live && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != "")
                 {
-                    _sStr = SendA(StringTable.GetString(197576));
-                    _sAnswer = SendA(StringTable.GetString(197601));
+                    _sStr = SendCommand(StringTable.GetString(197576));
+                    _sAnswer = SendCommand(StringTable.GetString(197601));
                 }
-                if (UpTyp == enUpTyp.inFlash && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && _UpSwName != FeatureFlags.GetString2(3960) && _UpSwName != FeatureFlags.GetString2(3964) && _UpSwName != "")
+                if (State == af.ConnectionState.Live && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3964) && InitSequence != "")
                 {
-                    _sStr = SendA(StringTable.GetString(197638));
-                    _sAnswer = SendA(StringTable.GetString(197641));
+                    _sStr = SendCommand(StringTable.GetString(197638));
+                    _sAnswer = SendCommand(StringTable.GetString(197641));
                 }
-                if (UpTyp == enUpTyp.inFlash && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && _UpSwName != FeatureFlags.GetString2(3960) && _UpSwName != FeatureFlags.GetString2(3972) && _UpSwName != "")
+                if (State == af.ConnectionState.Live && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3972) && InitSequence != "")
                 {
-                    _sStr = SendA(StringTable.GetString(197688));
-                    _sAnswer = SendA(StringTable.GetString(197737));
+                    _sStr = SendCommand(StringTable.GetString(197688));
+                    _sAnswer = SendCommand(StringTable.GetString(197737));
                 }
-                if (UpTyp == enUpTyp.inFlash && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && _UpSwName != FeatureFlags.GetString2(3960) && _UpSwName != FeatureFlags.GetString2(3968) && _UpSwName != "")
+                if (State == af.ConnectionState.Live && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3968) && InitSequence != "")
                 {
-                    _sStr = SendA(StringTable.GetString(197754));
-                    _sAnswer = SendA(StringTable.GetString(197764));
+                    _sStr = SendCommand(StringTable.GetString(197754));
+                    _sAnswer = SendCommand(StringTable.GetString(197764));
                 }
 
                 // The GetString2(748) probe is sent only when the answer has the marker, because
                 // && short-circuits. _bReady is only ever set here, never cleared.
                 if (_sAnswer.Contains(FeatureFlags.GetString2(484))
-                    && SendA(FeatureFlags.GetString2(748)).Replace(FeatureFlags.GetString2(44), "").Contains(FeatureFlags.GetString2(4040)))
+                    && SendCommand(FeatureFlags.GetString2(748)).Replace(FeatureFlags.GetString2(44), "").Contains(FeatureFlags.GetString2(4040)))
                 {
-                    SendA(StringTable.GetString(197775) + EcuScanUtilities.ByteToHex(protocolosztaly) + FeatureFlags.GetString2(248));
+                    SendCommand(StringTable.GetString(197775) + EcuScanUtilities.ByteToHex(Address) + FeatureFlags.GetString2(248));
                     _bReady = true;
                 }
 
@@ -185,16 +185,16 @@ namespace App.Sessions.Minimal
                     || !_sStr.Contains(FeatureFlags.GetString2(484))
                     || !_sVersion.Contains(FeatureFlags.GetString2(3760)))
                 {
-                    _sLastAnswer = _sAnswer.Replace(FeatureFlags.GetString2(1000), "").Replace(FeatureFlags.GetString2(1268), "").Replace(FeatureFlags.GetString2(496), "");
+                    LastErrorResponse = _sAnswer.Replace(FeatureFlags.GetString2(1000), "").Replace(FeatureFlags.GetString2(1268), "").Replace(FeatureFlags.GetString2(496), "");
                     throw new Exception(StringTable.GetString(197788));
                 }
             }
             catch (Exception ex)
             {
-                // The original message is kept in _sError before it is wrapped in the generic
+                // The original message is kept in LastError before it is wrapped in the generic
                 // exception.
                 TraceLogger.AppendLog(ex.Message, 1);
-                _sError = ex.Message;
+                LastError = ex.Message;
                 throw new Exception(FeatureFlags.GetString2(268));
             }
             TraceLogger.AppendLog(StringTable.GetString(197789), 1);

@@ -33,7 +33,7 @@ namespace App.Sessions.Scan
             int AchivSize = 1600;
             List<string> TableAchiv = new List<string>();
 
-            TableAchiv.Add(StringTable.GetString(193704) + EcuScanUtilities.ByteToHex(protocolosztaly) + StringTable.GetString(193719));
+            TableAchiv.Add(StringTable.GetString(193704) + EcuScanUtilities.ByteToHex(Address) + StringTable.GetString(193719));
             TableAchiv.Add(StringTable.GetString(193740));
             TableAchiv.Add(StringTable.GetString(193784));
             TableAchiv.Add(StringTable.GetString(193810));
@@ -43,9 +43,9 @@ namespace App.Sessions.Scan
             TableAchiv.Add(FeatureFlags.GetString2(4028));
             TableAchiv.Add(StringTable.GetString(193891));
 
-            if (UpTyp == enUpTyp.inFlash)
+            if (State == af.ConnectionState.Live)
             {
-                foreach (CommandEntry cmd in ParameterCommands)
+                foreach (CommandEntry cmd in Parameters)
                 {
                     if (TableAchiv.Count > 100 || AchivSize < 80)
                     {
@@ -102,40 +102,40 @@ namespace App.Sessions.Scan
 
             try
             {
-                serialPortTo9600();
-                if (sPortOld != null)
+                ResetAdapter();
+                if (Port != null)
                 {
                     if (AppSettings.HasExtendedMode())
                     {
-                        sPortOld.ReadTimeout = 3000;
+                        Port.ReadTimeout = 3000;
                     }
                     else
                     {
-                        sPortOld.ReadTimeout = 3000;
+                        Port.ReadTimeout = 3000;
                     }
                 }
 
                 string _sStr = FeatureFlags.GetString2(484);
-                if (SendCmd(TApByte).Contains(FeatureFlags.GetString2(484)) == false)
+                if (UploadCommandTable(TApByte).Contains(FeatureFlags.GetString2(484)) == false)
                 {
                     throw new Exception(StringTable.GetString(193947));
                 }
 
-                SendA(StringTable.GetString(193949));
-                // A missing marker here is only recorded in _sError. The final check then fails on
+                SendCommand(StringTable.GetString(193949));
+                // A missing marker here is only recorded in LastError. The final check then fails on
                 // the same _sStr.
-                _sStr = SendA(StringTable.GetString(193985));
+                _sStr = SendCommand(StringTable.GetString(193985));
                 if (!_sStr.Contains(FeatureFlags.GetString2(484)))
                 {
-                    _sError = StringTable.GetString(194021);
+                    LastError = StringTable.GetString(194021);
                 }
 
-                string _sVersion = SendA(StringTable.GetString(194068));
+                string _sVersion = SendCommand(StringTable.GetString(194068));
                 Thread.Sleep(100);
-                SendA(StringTable.GetString(194108));
+                SendCommand(StringTable.GetString(194108));
                 // Sent without waiting for a reply, because the loop below collects the reply byte
                 // by byte.
-                SendNoAnswer(StringTable.GetString(194142));
+                WriteLine(StringTable.GetString(194142));
 
                 _tStart = TraceLogger.ElapsedMillis();
                 string _sAnswer = "";
@@ -155,9 +155,9 @@ namespace App.Sessions.Scan
                         // are ignored and polling continues.
                         if (AppSettings.IsTaggedCode())
                         {
-                            if (tcpDevice.Client.Available > 0)
+                            if (TcpSocket.Client.Available > 0)
                             {
-                                int rx = tcpDevice.GetStream().ReadByte();
+                                int rx = TcpSocket.GetStream().ReadByte();
                                 if (rx > 32)
                                 {
                                     _sAnswer += ((char)rx).ToString();
@@ -171,10 +171,10 @@ namespace App.Sessions.Scan
                         }
                         else if (AppSettings.IsRawCode())
                         {
-                            if (sbRawBuffer.Length > 0)
+                            if (ReceiveBuffer.Length > 0)
                             {
-                                _sAnswer += sbRawBuffer[0].ToString();
-                                sbRawBuffer.Remove(0, 1);
+                                _sAnswer += ReceiveBuffer[0].ToString();
+                                ReceiveBuffer.Remove(0, 1);
                             }
                             else
                             {
@@ -183,7 +183,7 @@ namespace App.Sessions.Scan
                         }
                         else
                         {
-                            byte rx = (byte)sPortOld.ReadByte();
+                            byte rx = (byte)Port.ReadByte();
                             if (rx > 32)
                             {
                                 _sAnswer += ((char)rx).ToString();
@@ -217,8 +217,8 @@ namespace App.Sessions.Scan
                     }
                 }
 
-                SendA("");
-                SendA(StringTable.GetString(194237));
+                SendCommand("");
+                SendCommand(StringTable.GetString(194237));
                 // Half a second in 100 ms steps; unlike the read loop, cancel here throws.
                 for (int i = 0; i < 5; i++)
                 {
@@ -228,17 +228,17 @@ namespace App.Sessions.Scan
                     }
                     Thread.Sleep(100);
                 }
-                SendA(StringTable.GetString(194245));
+                SendCommand(StringTable.GetString(194245));
                 SpinWait(100);
-                SendA(StringTable.GetString(194294));
+                SendCommand(StringTable.GetString(194294));
                 SpinWait(100);
-                SendA(FeatureFlags.GetString2(4036));
-                SendA(StringTable.GetString(194322));
+                SendCommand(FeatureFlags.GetString2(4036));
+                SendCommand(StringTable.GetString(194322));
                 Thread.Sleep(120);
 
                 // Fails when the reply to the GetString2(4028) command contains the 194341 text,
                 // or when an earlier reply lacks its marker.
-                if (SendA(FeatureFlags.GetString2(4028)).Contains(StringTable.GetString(194341))
+                if (SendCommand(FeatureFlags.GetString2(4028)).Contains(StringTable.GetString(194341))
                     || !_sStr.Contains(FeatureFlags.GetString2(484))
                     || !_sVersion.Contains(FeatureFlags.GetString2(3760)))
                 {

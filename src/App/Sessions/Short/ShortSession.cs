@@ -35,7 +35,7 @@ namespace App.Sessions.Short
             int AchivSize = 1600;
             List<string> TableAchiv = new List<string>();
 
-            TableAchiv.Add(StringTable.GetString(196275) + EcuScanUtilities.ByteToHex(protocolosztaly) + StringTable.GetString(196310));
+            TableAchiv.Add(StringTable.GetString(196275) + EcuScanUtilities.ByteToHex(Address) + StringTable.GetString(196310));
             TableAchiv.Add(StringTable.GetString(196344));
             TableAchiv.Add(StringTable.GetString(196376));
             TableAchiv.Add(StringTable.GetString(196385));
@@ -45,9 +45,9 @@ namespace App.Sessions.Short
             TableAchiv.Add(StringTable.GetString(196519));
             TableAchiv.Add(StringTable.GetString(196547));
 
-            if (UpTyp == enUpTyp.inFlash)
+            if (State == af.ConnectionState.Live)
             {
-                foreach (CommandEntry cmd in ParameterCommands)
+                foreach (CommandEntry cmd in Parameters)
                 {
                     if (TableAchiv.Count > 100 || AchivSize < 80)
                     {
@@ -92,72 +92,72 @@ namespace App.Sessions.Short
 
             try
             {
-                serialPortTo9600();
-                if (sPortOld != null)
+                ResetAdapter();
+                if (Port != null)
                 {
                     if (AppSettings.HasExtendedMode())
                     {
-                        sPortOld.ReadTimeout = 3000;
+                        Port.ReadTimeout = 3000;
                     }
                     else
                     {
-                        sPortOld.ReadTimeout = 3000;
+                        Port.ReadTimeout = 3000;
                     }
                 }
 
                 string _sStr = FeatureFlags.GetString2(484);
-                if (SendCmd(TApByte).Contains(FeatureFlags.GetString2(484)) == false)
+                if (UploadCommandTable(TApByte).Contains(FeatureFlags.GetString2(484)) == false)
                 {
                     throw new Exception(StringTable.GetString(196582));
                 }
 
-                SendA(StringTable.GetString(196587));
+                SendCommand(StringTable.GetString(196587));
 
                 // No switch command is sent for an empty name or GetString2(3960); an unlisted
                 // name goes to the generic command.
-                if (_UpSwName != FeatureFlags.GetString2(3960) && _UpSwName != "")
+                if (InitSequence != FeatureFlags.GetString2(3960) && InitSequence != "")
                 {
-                    if (_UpSwName == FeatureFlags.GetString2(3964))
+                    if (InitSequence == FeatureFlags.GetString2(3964))
                     {
-                        _sStr = SendA(StringTable.GetString(196602));
+                        _sStr = SendCommand(StringTable.GetString(196602));
                     }
-                    else if (_UpSwName == FeatureFlags.GetString2(452))
+                    else if (InitSequence == FeatureFlags.GetString2(452))
                     {
-                        _sStr = SendA(StringTable.GetString(196646));
+                        _sStr = SendCommand(StringTable.GetString(196646));
                     }
-                    else if (_UpSwName == FeatureFlags.GetString2(3968))
+                    else if (InitSequence == FeatureFlags.GetString2(3968))
                     {
-                        _sStr = SendA(StringTable.GetString(196657));
+                        _sStr = SendCommand(StringTable.GetString(196657));
                     }
-                    else if (_UpSwName == FeatureFlags.GetString2(3972))
+                    else if (InitSequence == FeatureFlags.GetString2(3972))
                     {
-                        _sStr = SendA(StringTable.GetString(196664));
+                        _sStr = SendCommand(StringTable.GetString(196664));
                     }
                     else
                     {
-                        _sStr = SendA(StringTable.GetString(196710) + _UpSwName);
+                        _sStr = SendCommand(StringTable.GetString(196710) + InitSequence);
                     }
                 }
 
-                string _sVersion = SendA(StringTable.GetString(196716));
+                string _sVersion = SendCommand(StringTable.GetString(196716));
                 Thread.Sleep(100);
-                string _sAnswer = SendA(StringTable.GetString(196718));
+                string _sAnswer = SendCommand(StringTable.GetString(196718));
 
                 // Up to two inFlash retries, each only when the answer lacks its text and the name
                 // is not excluded.
-                if (UpTyp == enUpTyp.inFlash && !_sAnswer.Contains(StringTable.GetString(196751)) && _UpSwName != FeatureFlags.GetString2(3960) && _UpSwName != "")
+                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(196751)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != "")
                 {
                     Thread.Sleep(200);
-                    _sStr = SendA(StringTable.GetString(196799));
+                    _sStr = SendCommand(StringTable.GetString(196799));
                     Thread.Sleep(100);
-                    _sAnswer = SendA(StringTable.GetString(196834));
+                    _sAnswer = SendCommand(StringTable.GetString(196834));
                 }
-                if (UpTyp == enUpTyp.inFlash && !_sAnswer.Contains(StringTable.GetString(196851)) && _UpSwName != FeatureFlags.GetString2(3960) && _UpSwName != FeatureFlags.GetString2(452) && _UpSwName != "")
+                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(196851)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(452) && InitSequence != "")
                 {
                     Thread.Sleep(200);
-                    _sStr = SendA(StringTable.GetString(196873));
+                    _sStr = SendCommand(StringTable.GetString(196873));
                     Thread.Sleep(100);
-                    _sAnswer = SendA(StringTable.GetString(196921));
+                    _sAnswer = SendCommand(StringTable.GetString(196921));
                 }
 
                 // Failing here means the identifier is never read.
@@ -168,7 +168,7 @@ namespace App.Sessions.Short
                     throw new Exception(StringTable.GetString(196991));
                 }
 
-                string _sId = SendA(StringTable.GetString(197036));
+                string _sId = SendCommand(StringTable.GetString(197036));
                 _sTrans = _sId.Replace(FeatureFlags.GetString2(3992), "")
                               .Replace(FeatureFlags.GetString2(3996), "")
                               .Replace(FeatureFlags.GetString2(4000), "")
@@ -188,7 +188,7 @@ namespace App.Sessions.Short
                 TraceLogger.AppendLog(StringTable.GetString(197072) + _sTrans, 0);
 
                 // Adds a 100 ms pause for every interface except this one.
-                if (_sInterface != StringTable.GetString(197074))
+                if (ProtocolID != StringTable.GetString(197074))
                 {
                     Thread.Sleep(100);
                 }
