@@ -85,7 +85,7 @@ namespace App.Serial
 				{
 					if (App.Diagnostics2.TraceLogger.IsDirty)
 					{
-						// Message 144 is what Execute's catch recognises as a user cancel.
+						// Message 144 is what RunSession's catch recognises as a user cancel.
 						throw new Exception(Resources2.FeatureFlags.GetString2(144));
 					}
 					System.Threading.Thread.Sleep(100);
@@ -111,7 +111,7 @@ namespace App.Serial
 					Priority = System.Threading.ThreadPriority.Highest
 				}.Start();
 				OnConnected();
-				// Leaves Execute through its catch. Message 164 is one of the two the catch does
+				// Leaves RunSession through its catch. Message 164 is one of the two the catch does
 				// not log as an error.
 				throw new Exception(Resources2.FeatureFlags.GetString2(164));
 			}

@@ -960,7 +960,7 @@ namespace App.Sync
 									if (present && !presentB)
 									{
 										stateText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5288));
-										this.ReplyCommands[this.ReplyCommands.Count - 1].Command = FeatureFlags.GetString2(444);
+										this.ReplyCommands[this.ReplyCommands.Count - 1].Format = FeatureFlags.GetString2(444);
 									}
 									else
 									{
@@ -985,7 +985,7 @@ namespace App.Sync
 											stateText = stateText + FeatureFlags.GetString2(780) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5288));
 										}
 									}
-									this.ReplyCommands[this.ReplyCommands.Count - 1].Command = FeatureFlags.GetString2(444);
+									this.ReplyCommands[this.ReplyCommands.Count - 1].Format = FeatureFlags.GetString2(444);
 								}
 								else
 								{
@@ -993,7 +993,7 @@ namespace App.Sync
 									{
 										stateText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5300));
 										this.RemovedCount++;
-										this.ReplyCommands[this.ReplyCommands.Count - 1].Command = FeatureFlags.GetString2(444);
+										this.ReplyCommands[this.ReplyCommands.Count - 1].Format = FeatureFlags.GetString2(444);
 									}
 								}
 							}

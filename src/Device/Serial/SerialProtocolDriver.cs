@@ -8,7 +8,7 @@ using Devices;
 using EcuDiagnostics.Support;
 using Localization;
 using Preferences;
-using Prompts;
+using af;
 using Protocol2;
 using Resources2;
 using Scanning;
@@ -55,7 +55,7 @@ namespace Device.Serial
         string echoErrorMessage;
         string logFrame;
 
-        public override void SendCommand(CountdownPrompt prompt, bool testOnly)
+        public override void RunSession()
         {
             try
             {
@@ -66,12 +66,12 @@ namespace Device.Serial
                 // Test mode makes a single wake attempt and closes the link again after success.
                 // Normal mode first waits 0.5 s, checking for escape every 100 ms, then allows
                 // four attempts.
-                if (testOnly) { attempts = 1; }
+                if (State != ConnectionState.Live) { attempts = 1; }
                 else
                 {
                     for (int i = 0; i < 5; i++)
                     {
-                        if (prompt != null && prompt.EscapePressed)
+                        if (TraceLogger.IsDirty)
                         {
                             throw new Exception(FeatureFlags.GetString2(144));
                         }
@@ -111,7 +111,7 @@ namespace Device.Serial
                     {
                         for (int i = 0; i < 25; i++)
                         {
-                            if (prompt != null && prompt.EscapePressed) { throw new Exception(FeatureFlags.GetString2(144)); }
+                            if (TraceLogger.IsDirty) { throw new Exception(FeatureFlags.GetString2(144)); }
                             Thread.Sleep(100);
                         }
                     }
@@ -121,7 +121,7 @@ namespace Device.Serial
                     {
                         for (int i = 0; i < 35; i++)
                         {
-                            if (prompt != null && prompt.EscapePressed) { throw new Exception(FeatureFlags.GetString2(144)); }
+                            if (TraceLogger.IsDirty) { throw new Exception(FeatureFlags.GetString2(144)); }
                             Thread.Sleep(100);
                         }
                     }
@@ -147,7 +147,7 @@ namespace Device.Serial
                     TraceLogger.AppendLog(openError.Message, 1);
                     throw new Exception(FeatureFlags.GetString2(268));
                 }
-                if (prompt != null && prompt.EscapePressed)
+                if (TraceLogger.IsDirty)
                 {
                     throw new Exception(FeatureFlags.GetString2(144));
                 }
@@ -272,17 +272,17 @@ namespace Device.Serial
                         {
                             throw new Exception(FeatureFlags.GetString2(164));
                         }
-                        if (prompt != null && prompt.EscapePressed) { throw new Exception(FeatureFlags.GetString2(144)); }
+                        if (TraceLogger.IsDirty) { throw new Exception(FeatureFlags.GetString2(144)); }
                         Thread.Sleep(2500);
                     }
                 }
                 TraceLogger.AppendLog(FeatureFlags.GetString2(272), 1);
-                if (testOnly)
+                if (State != ConnectionState.Live)
                 {
                     Disconnect(false);
                     return;
                 }
-                if (prompt != null && prompt.EscapePressed) { throw new Exception(FeatureFlags.GetString2(144)); }
+                if (TraceLogger.IsDirty) { throw new Exception(FeatureFlags.GetString2(144)); }
                 // StopRequested is cleared before either thread starts, since both loops exit as soon as
                 // they see it set.
                 Thread keepAlive = new Thread(this.KeepAliveLoop);

@@ -731,7 +731,7 @@ namespace Diagnostics.Ui
 										bool flag63 = protocolId == StringTable.GetString(127685);
 										if (flag63)
 										{
-											this.activeSession = new ThirdProtocolSession(deviceType, this.GroupOneRows, this.GroupTwoRows);
+											this.activeSession = new Devices.Serial.SerialRelayBoard(deviceType, this.GroupOneRows, this.GroupTwoRows);
 										}
 										else
 										{
@@ -742,7 +742,7 @@ namespace Diagnostics.Ui
 											}
 											else
 											{
-												this.activeSession = new FifthProtocolSession(deviceType, this.GroupOneRows, this.GroupTwoRows);
+												this.activeSession = new App.SerialDevice.SerialProtocolClient(deviceType, this.GroupOneRows, this.GroupTwoRows);
 											}
 										}
 										// The replacement session needs the same IDs and handlers

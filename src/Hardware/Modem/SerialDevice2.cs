@@ -35,7 +35,7 @@ namespace Hardware.Modem
 		 * Starts the communications.
 		 * @param prompt The cancellation event that can be triggered by the user.
 		 */
-		public override void SendCommand(CountdownPrompt prompt, bool force)
+		public override void RunSession()
 		{
             if (FeatureFlags.IsEnabled(160))
             {
@@ -45,7 +45,7 @@ namespace Hardware.Modem
                     // opened.
                     for (int attempt = 0; attempt < 5; attempt++)
                     {
-                        if (prompt != null && prompt.EscapePressed)
+                        if (TraceLogger.IsDirty)
                         {
                             throw new Exception(FeatureFlags.GetString2(144));
                         }
@@ -140,7 +140,7 @@ namespace Hardware.Modem
                     TraceLogger.AppendLog(FeatureFlags.GetString2(272), 1);
                     // Cancellation is checked again after the port setup and before any background
                     // thread starts.
-                    if (prompt != null && prompt.EscapePressed)
+                    if (TraceLogger.IsDirty)
                     {
                         throw new Exception(FeatureFlags.GetString2(144));
                     }

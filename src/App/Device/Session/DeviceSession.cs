@@ -86,8 +86,8 @@ namespace App.Device.Session
 					Priority = ThreadPriority.Highest
 				}.Start();
 				this.OnConnected();
-				// Message 164 ends Execute through its catch without an error log line. The rest
-				// of Execute is then skipped after the demo poll thread has started.
+				// Message 164 ends RunSession through its catch without an error log line. The rest
+				// of RunSession is then skipped after the demo poll thread has started.
 				throw new Exception(FeatureFlags.GetString2(164));
 			}
 		}
