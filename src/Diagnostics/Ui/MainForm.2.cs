@@ -879,7 +879,7 @@ namespace Diagnostics.Ui
 		void ExportRows(object sender,EventArgs e)
 		{
 			List<TableDataRowP> rows=EcuScanUtilities.ToTableRowsP(GroupTwoRows);
-			di.GridFormatter.bkr(rows);
+			di.GridFormatter.Sort(rows);
 			// Auto-sizing is turned off while the grid rebinds and turned back on afterwards, so
 			// rows are not measured one by one during the bind.
 			GridTwo.AutoSizeRowsMode=DataGridViewAutoSizeRowsMode.None;

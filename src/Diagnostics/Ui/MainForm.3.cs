@@ -10,8 +10,8 @@ using App.Diagnostics2;
 using App.Messages;
 using App.Patching;
 using App.Sync;
-using bw;
-using bx;
+using Devices.Serial;
+using App.SerialDevice;
 using Core;
 using EcuDiagnostics.Support;
 using eh;
@@ -37,13 +37,13 @@ namespace Diagnostics.Ui
 				// reached from the form. A control reached twice is just reassigned the same
 				// values.
 				List<Control> list = MainForm.CollectControls(this, 1);
-				list.AddRange(this.CollectControlsRecursive(this.infoTab));
-				list.AddRange(this.CollectControlsRecursive(this.pendingTab));
-				list.AddRange(this.CollectControlsRecursive(this.extendedTab));
-				list.AddRange(this.CollectControlsRecursive(this.dataTab));
-				list.AddRange(this.CollectControlsRecursive(this.auxTab));
-				list.AddRange(this.CollectControlsRecursive(this.hookTab));
-				list.AddRange(this.CollectControlsRecursive(this.homeTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.infoTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.pendingTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.extendedTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.dataTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.auxTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.hookTab));
+				list.AddRange(MainForm.CollectControlsRecursive(this.homeTab));
 				foreach (Control control in list)
 				{
 					bool flag7 = control.Tag != null;

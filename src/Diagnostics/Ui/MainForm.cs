@@ -143,6 +143,8 @@ namespace Diagnostics.Ui
         private SplitContainer upperSplit;
         private SplitContainer lowerSplit;
         private DataGridViewTextBoxColumn codeColumn;
+        private DataGridViewTextBoxColumn infoKeyColumn;
+        private SplitContainer pendingSplit;
         private DataGridViewTextBoxColumn lengthColumn;
         private DataGridViewTextBoxColumn descriptionColumn;
         private LayoutControls.BufferedTableLayoutPanel gaugeLayout;
