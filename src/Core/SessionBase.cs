@@ -428,8 +428,8 @@ namespace Core
         /// (UNSURE: or SerialRelayBoard; the main window creates both itself);
         /// adapter (PortIndex 2 or 3): 0 -> CompressedSession, 8 and 4 -> null;
         /// 20 with init 3756 -> DefaultSession, or ModemInitializer in special mode B (it compares 3756);
-        /// 16 with init 3776 -> AlternateModemInitializer in special mode B (it compares 3776), else
-        /// null: FramedSession is not in the build yet;
+        /// 16 with init 3776 -> FramedSession, or AlternateModemInitializer in special mode B (it
+        /// compares 3776; both derive from g.ArchiveStep);
         /// 20 with init 3936 -> ExtendedSession / ModemInitializerVariantC (UNSURE, by elimination);
         /// 2308 with init 5072 -> VariantSession / ModemInitializerVariantD (UNSURE, by elimination);
         /// anything else (protocol 12 included) -> null.
@@ -466,7 +466,7 @@ namespace Core
             }
             else if (protocol == FeatureFlags.GetString2(16) && initSequence == FeatureFlags.GetString2(3776))
             {
-                session = AppSettings.IsSpecialModeB() ? new App.Modem.Profile2.AlternateModemInitializer() : null;
+                session = AppSettings.IsSpecialModeB() ? (SessionBase)new App.Modem.Profile2.AlternateModemInitializer() : new App.Sessions.Framed.FramedSession();
             }
             else if (protocol == FeatureFlags.GetString2(20) && initSequence == FeatureFlags.GetString2(3936))
             {

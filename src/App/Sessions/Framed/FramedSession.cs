@@ -290,9 +290,9 @@ namespace App.Sessions.Framed
             }
 
             WriteLine(EcuScanUtilities.BytesToHex(reql[0]));
-            // QueryTime marks when the latest frame went out; the spacing between consecutive
+            // LastActivity marks when the latest frame went out; the spacing between consecutive
             // frames is measured from it.
-            QueryTime = TraceLogger.ElapsedMillis();
+            LastActivity = TraceLogger.ElapsedMillis();
             string resp;
             if (reql.Count > 1)
             {
@@ -349,7 +349,7 @@ namespace App.Sessions.Framed
                 {
                     // Spins until the gap has passed since the previous frame; with a gap of 0 it
                     // moves on at once.
-                    while (QueryTime + respln > TraceLogger.ElapsedMillis())
+                    while (LastActivity + respln > TraceLogger.ElapsedMillis())
                     {
                     }
                     // Only the last frame is preceded by an adapter command, and the variant
@@ -367,7 +367,7 @@ namespace App.Sessions.Framed
                     }
 
                     WriteLine(EcuScanUtilities.BytesToHex(reql[i]));
-                    QueryTime = TraceLogger.ElapsedMillis();
+                    LastActivity = TraceLogger.ElapsedMillis();
                     // Replies to intermediate frames are read and dropped; the reply to the last
                     // frame is read after the loop.
                     if (i < reql.Count - 1)
@@ -379,10 +379,10 @@ namespace App.Sessions.Framed
 
             resp = ReceiveAdapterResponse();
             // With a nonzero variant, an UnableToConnect reply gets one flow-control frame built
-            // from the tester address and FlowControlSuffix, and the reply is read again.
+            // from the tester address and TargetAddress, and the reply is read again.
             if (ByteVariantOfRequestLengthExceed != 0 && resp.Contains(UnableToConnect))
             {
-                WriteLine(EcuScanUtilities.ByteToHex(Address) + FlowControlSuffix);
+                WriteLine(EcuScanUtilities.ByteToHex(Address) + TargetAddress);
                 resp = ReceiveAdapterResponse();
             }
             // Chained requests changed the adapter timeout, so TimeoutCommand is restored whether
@@ -445,11 +445,11 @@ namespace App.Sessions.Framed
                 if (AppSettings.HasExtendedMode() && resp.Contains(UnableToConnect))
                 {
                     WriteLine(EcuScanUtilities.BytesToHex(reql[0]));
-                    QueryTime = TraceLogger.ElapsedMillis();
+                    LastActivity = TraceLogger.ElapsedMillis();
                     do
                     {
 
-                    } while (QueryTime + 180 > TraceLogger.ElapsedMillis());
+                    } while (LastActivity + 180 > TraceLogger.ElapsedMillis());
 
                     WriteLine(EcuScanUtilities.ByteToHex(Address) + TargetAddress);
                     resp = ReceiveAdapterResponse();
@@ -545,7 +545,7 @@ namespace App.Sessions.Framed
             }
 
             WriteLine(EcuScanUtilities.BytesToHex(reql[0]));
-            QueryTime = TraceLogger.ElapsedMillis();
+            LastActivity = TraceLogger.ElapsedMillis();
             string resp = ReceiveAdapterResponse();
             // Any of these three error texts gives an empty result.
             if (resp.Contains(FeatureFlags.GetString2(440)) || resp.Contains(FeatureFlags.GetString2(444)) || resp.Contains(FeatureFlags.GetString2(448)))
