@@ -53,6 +53,7 @@ namespace App.Sessions.Framed
                         throw new Exception(FeatureFlags.GetString2(4088));
                     }
                     TraceLogger.AppendLog(FeatureFlags.GetString2(4092), 0);
+                    LineEnding = FeatureFlags.GetString2(1000);
                     for (int i = 0; i < 5; i++)
                     {
                         if (TraceLogger.IsDirty)
