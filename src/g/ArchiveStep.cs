@@ -18,7 +18,7 @@ namespace g
 
         /// <summary>
         /// The error texts and the first frame's acknowledgement checked in the reply, in the
-        /// order of ModemClientBase.cs:413 and FramedSession.cs:551 (440, 444, 448; 452).
+        /// order of ModemClientBase.cs:413 and FramedSession.cs:552 (440, 444, 448; 452).
         /// </summary>
         protected string UnableToConnect = FeatureFlags.GetString2(440);
         protected string BusInitError = FeatureFlags.GetString2(444);
@@ -32,7 +32,7 @@ namespace g
         protected string WaitRequestChainMessage = FeatureFlags.GetString2(436);
 
         /// <summary>
-        /// Logged before the collected reply, as ModemClientBase.cs:504 and FramedSession.cs:619
+        /// Logged before the collected reply, as ModemClientBase.cs:504 and FramedSession.cs:620
         /// log 468.
         /// </summary>
         protected string ReceivedDataLabel = FeatureFlags.GetString2(468);
@@ -50,7 +50,7 @@ namespace g
         protected string AtSpXParameter = FeatureFlags.GetString2(1528);
 
         /// <summary>
-        /// The replies' frames start with the tester byte F1 (FramedSession.cs:405, :491), so each
+        /// The replies' frames start with the tester byte F1 (FramedSession.cs:406, :492), so each
         /// consecutive-frame line starts with its hex.
         /// </summary>
         protected string ConsecutiveFramePrefix = EcuScanUtilities.ByteToHex(0xF1);
@@ -58,7 +58,7 @@ namespace g
         /// <summary>
         /// The adapter's timeout and the shorter one sent around the flow control in mode 4.
         /// UNSURE: no sibling sends such a pair, so the default values are not derivable; these
-        /// are the only values the code gives them (extended mode, FramedSession.cs:137-138).
+        /// are the only values the code gives them (extended mode, FramedSession.cs:138-139).
         /// </summary>
         protected string TimeoutCommand = FeatureFlags.GetString2(1040);
         protected string ShortTimeoutCommand = FeatureFlags.GetString2(1044);
