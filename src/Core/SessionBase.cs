@@ -420,7 +420,9 @@ namespace Core
         /// <summary>
         /// The caller must handle null: it means no session class handles this protocol, init
         /// variant and adapter mode. Protocol and init variant are compared as the markers of
-        /// their ids. The mapping (first match wins):
+        /// their ids; an empty init variant, with which DeviceLink2.DetectDevice asks whether any
+        /// class handles the protocol (DeviceLink2.cs:1985, :2031), matches every variant. The
+        /// mapping (first match wins):
         /// flag 0 -> CompressedSession, ahead of every mode and name;
         /// 66156 (ECU scan; header 20/16/2308, ModemResetSequence compares it) -> ModemResetSequence;
         /// 66180 (ECU scan; header 2424/2432) -> null, no concrete ModemClientBase exists;
@@ -460,11 +462,11 @@ namespace Core
             {
                 session = new App.Sessions.Full.CompressedSession();
             }
-            else if (protocol == FeatureFlags.GetString2(20) && initSequence == FeatureFlags.GetString2(3756))
+            else if (protocol == FeatureFlags.GetString2(20) && (initSequence == FeatureFlags.GetString2(3756) || initSequence == ""))
             {
                 session = AppSettings.IsSpecialModeB() ? (SessionBase)new App.Modem.Profile1.ModemInitializer() : new App.Sessions.Default.DefaultSession();
             }
-            else if (protocol == FeatureFlags.GetString2(16) && initSequence == FeatureFlags.GetString2(3776))
+            else if (protocol == FeatureFlags.GetString2(16) && (initSequence == FeatureFlags.GetString2(3776) || initSequence == ""))
             {
                 session = AppSettings.IsSpecialModeB() ? new App.Modem.Profile2.AlternateModemInitializer() : null;
             }
@@ -472,7 +474,7 @@ namespace Core
             {
                 session = AppSettings.IsSpecialModeB() ? (SessionBase)new App.Modem.Profile4.ModemInitializerVariantC() : new App.Sessions.Extended.ExtendedSession();
             }
-            else if (protocol == FeatureFlags.GetString2(2308) && initSequence == FeatureFlags.GetString2(5072))
+            else if (protocol == FeatureFlags.GetString2(2308) && (initSequence == FeatureFlags.GetString2(5072) || initSequence == ""))
             {
                 session = AppSettings.IsSpecialModeB() ? (SessionBase)new App.Modem.Profile5.ModemInitializerVariantD() : new App.Sessions.Variant.VariantSession();
             }

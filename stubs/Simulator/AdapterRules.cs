@@ -36,6 +36,7 @@ namespace Simulator
 		{
 			// First command after opening the link; the reply must contain 1012, else 1016 is
 			// thrown (Connection/V3Handshake/V3HandshakeSession.cs:66-72, App/Sessions/Default/DefaultSession.cs:73-77,
+			// App/Sessions/Extended/ExtendedSession.cs:73-80, App/Sessions/Variant/VariantSession.cs:73-80,
 			// Scanning/DeviceLink2.cs:79-86). SerialDevice2 checks the same reply for 188
 			// (Hardware/Modem/SerialDevice2.cs:104-110).
 			[180] = "#1012" + Cr + "#188",
@@ -151,7 +152,11 @@ namespace Simulator
 			}
 			if (IsHex(command))
 			{
-				return FormatReply(Request(ParseHex(command)), false) + Cr + Terminator;
+				// No ECU at the selected header: no reply at all; the sessions read nothing until their
+				// timeout and take the empty reply as no answer (Core/SessionBase.cs ReceiveAdapterResponse,
+				// i/FallbackStepBase.cs ReadReply).
+				byte[] reply = Request(ParseHex(command));
+				return reply == null ? null : FormatReply(reply, false) + Cr + Terminator;
 			}
 			// Anything else the code may send (e.g. an uploaded command table) is acknowledged.
 			return Ok + Cr + Cr + Terminator;
@@ -190,9 +195,8 @@ namespace Simulator
 
 		/// <summary>
 		/// Reply bytes as the sessions parse them with headers and echo off: one line of hex, or for
-		/// a CAN ECU and more than 7 bytes the ELM multi-frame form "0LL" then "N: ..." lines
-		/// (ModemSession.cs:816-838). No reply: an empty data line, which the code reads as no
-		/// answer (ModemSession.cs:842).
+		/// more than 7 bytes (the simulated ECUs are on CAN) the ELM multi-frame form "0LL" then
+		/// "N: ..." lines (ModemSession.cs:816-838; i/FallbackStepBase.cs ReadReply).
 		/// </summary>
 		string FormatReply(byte[] reply, bool elm)
 		{
@@ -208,7 +212,7 @@ namespace Simulator
 			{
 				return FormatWithHeaders(reply);
 			}
-			if (selected != null && selected.Definition.Can && reply.Length > 7)
+			if (reply.Length > 7)
 			{
 				StringBuilder sb = new StringBuilder();
 				sb.Append(reply.Length.ToString("X3")).Append(Cr);
@@ -244,16 +248,12 @@ namespace Simulator
 		void Select(string suffix)
 		{
 			string upper = suffix.ToUpperInvariant();
-			SimulatedEcu match = owner.Ecus
+			selected = owner.Ecus
 				.SelectMany(e => e.Definition.Addresses.Select(a => new { e, a }))
 				.Where(x => upper.Contains(x.a))
 				.OrderByDescending(x => x.a.Length)
 				.Select(x => x.e)
 				.FirstOrDefault();
-			if (match != null)
-			{
-				selected = match;
-			}
 		}
 
 		// ---- plain ELM327 commands (ProbeForm.cs literals: ATZ, ATI, ATDP, ATRA, ATMA, ATE1, ATCFC0,

@@ -210,7 +210,7 @@ namespace Simulator
 		void Reply(AdapterRules rules, Action<byte[]> send, string line, bool markerForm)
 		{
 			string reply = rules.Answer(line, markerForm);
-			Log?.Invoke("<< " + line + "\n>> " + (reply ?? "(monitor)").Replace("\r", "\\r"));
+			Log?.Invoke("<< " + line + "\n>> " + (reply ?? "(nothing)").Replace("\r", "\\r"));
 			if (reply != null)
 			{
 				send(reply.Select(ch => (byte)ch).ToArray());
