@@ -72,8 +72,7 @@ namespace EcuDiagnostics.Tests
                 Assert.True(Connect(session, ends));
                 Assert.True(session.IsOperational());
                 // The identification row (10455) is read from the part number the simulated ECU reports.
-                Assert.NotEmpty(session.GetEcuCode());
-                Assert.Contains(session.GetEcuCode(), "SMPEXT0001");
+                Assert.Equal("SMPEXT0001", session.GetEcuCode());
                 session.Disconnect(false, true);
                 Assert.Equal(new List<bool> { true }, ends);
                 Assert.False(session.IsOperational());
