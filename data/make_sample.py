@@ -24,21 +24,21 @@ MODELS = [  # model id | brand id (DataLoader's fixed brands) | name | years
 ]
 
 # ECU rows: row id | model | system (DataLoader's fixed systems) | name | module id | protocol |
-# address (hex) | header | flag (#164: usable in the trial) | pin (variant * 100 + timing) | link id;
+# address (hex) | header | flag (1, the form of #164: usable in the trial) | pin (variant * 100 + timing) | link id;
 # then the ECU code the simulated ECU reports and the item style. Protocol and pin select the
 # session class (MainForm.ExecuteCommand gives the init variant, SessionBase.Create the class).
 ECUS = [
-    (1, 101, 1, "Engine control (CAN)", "SMP-EXT", "#20", "10", "7E07E8", "#164", 600, 1, "SMPEXT0001", "uds"),
-    (2, 101, 2, "ABS (CAN)", "SMP-VAR", "#2308", "28", "7E17E9", "#164", 500, 2, "SMPVAR0002", "uds"),
-    (3, 102, 1, "Engine control (K-line)", "SMP-DEF", "#20", "11", "", "#164", 0, 3, "SMPDEF0003", "kwp"),
-    (4, 102, 2, "Transmission (framed)", "SMP-FRM", "#16", "12", "", "#164", 0, 4, "SMPFRM0004", "uds"),
-    (5, 201, 1, "Engine control (adapter)", "SMP-ELM", "#0", "13", "", "#164", 0, 5, "SMPELM0005", "obd"),
-    (6, 201, 3, "Airbag (adapter)", "SMP-ELS", "#0", "15", "#66192", "#164", 0, 6, "SMPELS0006", "kwp"),
-    (7, 301, 3, "Airbag (adapter, slow)", "SMP-ELC", "#0", "16", "#66200", "#164", 0, 7, "SMPELC0007", "kwp"),
-    (8, 301, 1, "Engine control (minimal)", "SMP-MIN", "#0", "17", "", "#164", 103, 8, "SMPMIN0008", "obd"),
-    (9, 301, 2, "Body (K-line scan)", "SMP-MRS", "#66156", "18", "#20", "#164", 600, 9, "SMPMRS0009", "kwp"),
-    (10, 201, 4, "Cable K-line", "SMP-RAW", "#4", "19", "", "#164", 0, 10, "SMPRAW0010", "kwp"),
-    (11, 301, 4, "Module configuration", "#127462-SYNC", "#127503", "1A", "", "#164", 0, 11, "SMPSYN0011", "sync"),
+    (1, 101, 1, "Engine control (CAN)", "SMP-EXT", "#20", "10", "7E07E8", 1, 600, 1, "SMPEXT0001", "uds"),
+    (2, 101, 2, "ABS (CAN)", "SMP-VAR", "#2308", "28", "7E17E9", 1, 500, 2, "SMPVAR0002", "uds"),
+    (3, 102, 1, "Engine control (K-line)", "SMP-DEF", "#20", "11", "", 1, 0, 3, "SMPDEF0003", "kwp"),
+    (4, 102, 2, "Transmission (framed)", "SMP-FRM", "#16", "12", "", 1, 0, 4, "SMPFRM0004", "uds"),
+    (5, 201, 1, "Engine control (adapter)", "SMP-ELM", "#0", "13", "", 1, 0, 5, "SMPELM0005", "obd"),
+    (6, 201, 3, "Airbag (adapter)", "SMP-ELS", "#0", "15", "#66192", 1, 0, 6, "SMPELS0006", "kwp"),
+    (7, 301, 3, "Airbag (adapter, slow)", "SMP-ELC", "#0", "16", "#66200", 1, 0, 7, "SMPELC0007", "kwp"),
+    (8, 301, 1, "Engine control (minimal)", "SMP-MIN", "#0", "17", "", 1, 103, 8, "SMPMIN0008", "obd"),
+    (9, 301, 2, "Body (K-line scan)", "SMP-MRS", "#66156", "18", "#20", 1, 600, 9, "SMPMRS0009", "kwp"),
+    (10, 201, 4, "Cable K-line", "SMP-RAW", "#4", "19", "", 1, 0, 10, "SMPRAW0010", "kwp"),
+    (11, 301, 4, "Module configuration", "#127462-SYNC", "#127503", "1A", "", 1, 0, 11, "SMPSYN0011", "sync"),
 ]
 
 # Items: screen type (1 identification, 2 live value, 3 actuator test, 4 adjustment/coding) |

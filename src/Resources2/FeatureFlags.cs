@@ -5,8 +5,9 @@ using System.IO;
 namespace Resources2
 {
     /// <summary>
-    /// The program's hidden strings and switches. GetString2 gives the marker "#" + id for every id
-    /// outside DataLoader's three record loops: the texts themselves are not part of this source.
+    /// The program's hidden strings and switches. GetString2 gives the marker "#" + id (or its form in
+    /// marker-forms.tsv) for every id outside DataLoader's three record loops: the texts themselves
+    /// are not part of this source.
     /// </summary>
     public static class FeatureFlags
     {
@@ -41,7 +42,7 @@ namespace Resources2
                 string value;
                 return records.TryGetValue(id, out value) ? value : "";
             }
-            return "#" + id;
+            return App.Messages.StringTable.GetMarker("G", id);
         }
 
         public static bool IsEnabled(int id)

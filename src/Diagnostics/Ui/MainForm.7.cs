@@ -50,6 +50,16 @@ namespace Diagnostics.Ui
             this.logFilePath = "";
             this.failureMessage = "";
             this.InitializeComponents();
+            // Mono draws no cell text that is taller than its row, and does not grow the rows to
+            // their font (AutoSizeRowsMode) as .NET does: the grids' rows get their font's height.
+            foreach (Control control in MainForm.CollectControlsRecursive(this))
+            {
+                DataGridView grid = control as DataGridView;
+                if (grid != null)
+                {
+                    grid.RowTemplate.Height = Math.Max(grid.RowTemplate.Height, (grid.RowTemplate.DefaultCellStyle.Font ?? grid.DefaultCellStyle.Font).Height + 6);
+                }
+            }
         }
         /// <summary>
         /// The start runs once the window is shown: the progress overlay covers the tabs until
