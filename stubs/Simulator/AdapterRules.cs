@@ -135,6 +135,14 @@ namespace Simulator
 						// 1000, then an empty command (V3HandshakeSession.cs:74-92).
 						return "#1024#1000";
 					}
+					if (id == 162521)
+					{
+						// The serial monitor's last command: after it the monitor only reads whatever
+						// comes until it is stopped (Serial/Monitor/SerialMonitorForm.cs:177-188), as
+						// ATMA streams the bus.
+						StartMonitor("");
+						return null;
+					}
 					if (id == 4308)
 					{
 						// Pass-through start: the code waits for byte 0x06 and then writes 03 03

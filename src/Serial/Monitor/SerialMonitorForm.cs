@@ -107,7 +107,8 @@ namespace Serial.Monitor
                 {
                     WriteBufferSize = 2,
                     WriteTimeout = 2000,
-                    ReceivedBytesThreshold = 1000,
+                    // No ReceivedBytesThreshold = 1000: Mono's SerialPort throws NotImplementedException
+                    // on setting it, and it only tunes the DataReceived event, which this port does not use.
                     Handshake = Handshake.None
                 };
                 if (interfaceType == 4 || interfaceType == 5)
