@@ -138,7 +138,7 @@ namespace Simulator
 					if (id == 162521)
 					{
 						// The serial monitor's last command: after it the monitor only reads whatever
-						// comes until it is stopped (Serial/Monitor/SerialMonitorForm.cs:177-188), as
+						// comes until it is stopped (Serial/Monitor/SerialMonitorForm.cs:177-189), as
 						// ATMA streams the bus.
 						StartMonitor("");
 						return null;
