@@ -9,7 +9,8 @@
 // machine has no Bluetooth adapter: a watcher starts and stops and hears nothing,
 // FromBluetoothAddressAsync completes with null, and GATT calls complete with
 // GattCommunicationStatus.Unreachable, as the real API does when no device answers. A simulated
-// adapter implements WindowsBluetooth.IBluetoothAdapter and is set there.
+// adapter implements WindowsBluetooth.IBluetoothAdapter and is set there: SimulatorAdapter.cs,
+// which the environment variable BLE_SIMULATOR_PORT gives the machine.
 
 using System;
 using System.Collections.Generic;
@@ -48,6 +49,11 @@ namespace WindowsBluetooth
 		/// ValueChanged on that characteristic of the same service once notifications are on.
 		/// </summary>
 		bool Write(ulong address, Guid characteristic, byte[] value, Action<Guid, byte[]> notify);
+
+		/// <summary>
+		/// Ends the connection to the device at the address (the program disposes the device).
+		/// </summary>
+		void Disconnect(ulong address);
 	}
 
 	public static class StandIn
@@ -55,7 +61,7 @@ namespace WindowsBluetooth
 		/// <summary>
 		/// The machine's Bluetooth adapter; null when it has none.
 		/// </summary>
-		public static IBluetoothAdapter Adapter;
+		public static IBluetoothAdapter Adapter = SimulatorAdapter.FromEnvironment();
 
 		internal static IAsyncOperation<T> Done<T>(T result)
 		{
@@ -168,6 +174,7 @@ namespace Windows.Devices.Bluetooth
 
 		public void Dispose()
 		{
+			StandIn.Adapter?.Disconnect(Address);
 		}
 	}
 }
