@@ -194,6 +194,10 @@ namespace Diagnostics.Ui
                 if (this.mainTabs.SelectedTab == this.diagTab)
                 {
                     this.RemoveOptionalTabs(true);
+                    // Mono moves the focus out of a removed last page to the TabControl, whose
+                    // SelectedTab then throws for the index left past its pages; the focus is
+                    // moved there first.
+                    this.mainTabs.Focus();
                     this.mainTabs.TabPages.Remove(this.diagTab);
                     if (!moduleID.StartsWith(StringTable.GetString(128062)))
                     {
