@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO.Ports;
 using System.Net.Sockets;
+using System.Runtime.InteropServices.WindowsRuntime;
 using System.Text;
 using System.Threading;
+using Windows.Devices.Bluetooth;
+using Windows.Devices.Bluetooth.GenericAttributeProfile;
 using af;
 using CommandEntry = Sessions2.CommandEntry;
 using Reading = Protocol2.Reading;
@@ -30,6 +34,7 @@ namespace Core
         protected TcpClient TcpSocket = null;
         protected Windows.Devices.Bluetooth.BluetoothLEDevice BleDevice = null;
         protected Windows.Devices.Bluetooth.GenericAttributeProfile.GattDeviceService BleService = null;
+        protected GattCharacteristic BleWriter = null;
         protected StringBuilder ReceiveBuffer = new StringBuilder();
         protected string LineEnding = "";
         protected byte[] ConfigBlock;
@@ -199,9 +204,10 @@ namespace Core
             }
             else if (AppSettings.IsRawCode())
             {
-                // The write belongs to BleService's GATT characteristic, which nothing opens yet
-                // (the Bluetooth LE issue); until then only the reply buffer is reset.
+                // As DeviceLink2.SendGatt: one write of the line and LineEnding; the reply comes
+                // notified into ReceiveBuffer.
                 this.ReceiveBuffer.Clear();
+                this.BleWriter.WriteValueWithResultAsync(Encoding.ASCII.GetBytes(text + this.LineEnding).AsBuffer()).AsTask().GetAwaiter().GetResult();
             }
             else
             {
@@ -304,6 +310,31 @@ namespace Core
             char next = this.ReceiveBuffer[0];
             this.ReceiveBuffer.Remove(0, 1);
             return next;
+        }
+
+        /// <summary>
+        /// Opens the Bluetooth LE adapter whose address DeviceLink2 saved (AppSettings.Code) as
+        /// DeviceLink2.ConnectToTarget does: service SecondaryName, whose TertiaryName
+        /// characteristic notifies the replies and whose QuaternaryName characteristic takes the
+        /// commands.
+        /// </summary>
+        protected void OpenBluetooth()
+        {
+            this.BleDevice = BluetoothLEDevice.FromBluetoothAddressAsync(ulong.Parse(AppSettings.Code(), NumberStyles.HexNumber)).AsTask().GetAwaiter().GetResult();
+            this.BleService = this.BleDevice.GetGattServicesForUuidAsync(Guid.Parse(AppSettings.SecondaryName), BluetoothCacheMode.Uncached).AsTask().GetAwaiter().GetResult().Services[0];
+            foreach (GattCharacteristic characteristic in this.BleService.GetCharacteristicsAsync().AsTask().GetAwaiter().GetResult().Characteristics)
+            {
+                if (characteristic.Uuid == Guid.Parse(AppSettings.TertiaryName))
+                {
+                    characteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask().GetAwaiter().GetResult();
+                    characteristic.ValueChanged += (sender, args) => this.ReceiveBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray()));
+                }
+                if (characteristic.Uuid == Guid.Parse(AppSettings.QuaternaryName))
+                {
+                    this.BleWriter = characteristic;
+                }
+            }
+            this.LineEnding = FeatureFlags.GetString2(1000);
         }
 
         /// <summary>

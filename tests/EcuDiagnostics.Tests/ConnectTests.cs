@@ -35,7 +35,7 @@ namespace EcuDiagnostics.Tests
             return SessionBase.Create(FeatureFlags.GetString2(20), header, 0x10, Items(1), Items(2), FeatureFlags.GetString2(3936), Items(4));
         }
 
-        static List<CommandEntry> Items(int type)
+        internal static List<CommandEntry> Items(int type)
         {
             return new ItemDatabase("SMP-EXT").Table.Rows.Cast<DataRow>().Where(r => EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5452)]) == type).Select(r => new CommandEntry
             {
@@ -49,7 +49,7 @@ namespace EcuDiagnostics.Tests
 
         // Starts the session as the main window does and waits until it has connected or ended;
         // the disconnect reports (their cancel flags) go to ends.
-        static bool Connect(SessionBase session, List<bool> ends)
+        internal static bool Connect(SessionBase session, List<bool> ends)
         {
             ManualResetEvent done = new ManualResetEvent(false);
             bool connected = false;
