@@ -15,9 +15,10 @@ namespace App.Sessions.Variant
     public sealed class VariantSession : o.ChecksumBase
     {
         /// <summary>
-        /// Opens a TCP link when IsTaggedCode is set, otherwise a serial port, then checks and
-        /// configures the adapter. Any exception is logged and kept in LastError, then replaced by
-        /// one generic exception, so callers must read LastError for the cause.
+        /// Opens a TCP link when IsTaggedCode is set, Bluetooth LE when IsRawCode is, otherwise a
+        /// serial port, then checks and configures the adapter. Any exception is logged and kept
+        /// in LastError, then replaced by one generic exception, so callers must read LastError
+        /// for the cause.
         /// </summary>
         protected override void Initialize()
         {
@@ -44,6 +45,10 @@ namespace App.Sessions.Variant
                         }
                         System.Threading.Thread.Sleep(100);
                     }
+                }
+                else if (AppSettings.IsRawCode())
+                {
+                    OpenBluetooth();
                 }
                 else
                 {
