@@ -43,7 +43,11 @@ ECUS = [
 
 # Items: screen type (1 identification, 2 live value, 3 actuator test, 4 adjustment/coding) |
 # request frames (hex, length byte first) | offset | byte count | name | format | unit |
-# description (prompt) | options | key text | text id (10455: the ECU code) | second number
+# description (prompt) | options | key text | text id (10455: the ECU code) | second number.
+# Actuator tests and adjustments: their frames run in turn (F10), or one per choice of the
+# options, "<four 1-based frame indexes><text>" parted by "," (PromptForm; the last choice
+# closes it). #130097 in the format asks yes/no first (MainForm.EditSelectedRecord); the
+# injector test (10 09) is one the simulated ECU does not know and refuses.
 STYLES = {
     "obd": [
         (1, "02 09 02", 2, 17, "VIN", "#24", "", "", "", "", 10455, 0),
@@ -71,9 +75,10 @@ STYLES = {
         (2, "03 22 F4 0C", 1, 2, "Engine speed", "#52,0,0.25,0", "rpm", "", "", "", 11, 0),
         (2, "03 22 F4 05", 1, 1, "Coolant temperature", "#52,0,1,-40", "C", "", "", "", 12, 0),
         (2, "03 22 F4 42", 1, 2, "Module voltage", "#52,0,0.001,0", "V", "", "", "", 14, 0),
-        (3, "05 2F 10 01 03 01", 1, 1, "Pump motor test", "#392", "", "Listen for the pump", "", "", 21, 0),
-        (3, "05 2F 10 02 03 01", 1, 1, "Inlet valve test", "#392", "", "Listen for the valve", "", "", 22, 0),
-        (4, "05 2E 01 10 00 01", 1, 1, "Coding: option A", "#392", "", "Write the coding?", "", "", 31, 0),
+        (3, "05 2F 10 01 03 01,04 2F 10 01 00", 1, 1, "Pump motor test", "#392#130097", "", "Listen for the pump", "1000Start,2000Stop", "", 21, 0),
+        (3, "05 2F 10 02 03 01,04 2F 10 02 00", 1, 1, "Inlet valve test", "#392", "", "Listen for the valve", "1000Open,2000Close", "", 22, 0),
+        (3, "05 2F 10 09 03 01", 1, 1, "Injector test", "#392", "", "Listen for the injector", "1000Start,1000Stop", "", 23, 0),
+        (4, "05 2E 01 10 00 01,05 2E 01 10 00 02,03 22 01 10", 1, 2, "Coding: option A", "#392", "", "Write the coding?", "1000Variant 1,2000Variant 2,3000Read", "", 31, 0),
     ],
     # ModuleSyncSession: three configuration blocks (key #5228/#5232/#5236, over 25 bytes), then
     # the components as "<address hex><suffix>" with the mask byte first in the options.

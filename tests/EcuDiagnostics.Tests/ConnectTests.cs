@@ -25,7 +25,7 @@ namespace EcuDiagnostics.Tests
         // 600, for which the main window passes init 3936; its items from the sample item file.
         // The adapter is the TCP one of the settings dialog (interface 9, address host + 2852 +
         // port), which the main window's connect first looks for with DetectDevice.
-        static SessionBase CreateSample(int port, string header, bool adapterFound)
+        internal static SessionBase CreateSample(int port, string header, bool adapterFound)
         {
             AppSettings.SetBasePath(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
             AppSettings.SetChannelNumber(0, 9);
@@ -35,7 +35,7 @@ namespace EcuDiagnostics.Tests
             return SessionBase.Create(FeatureFlags.GetString2(20), header, 0x10, Items(1), Items(2), FeatureFlags.GetString2(3936), Items(4));
         }
 
-        static List<CommandEntry> Items(int type)
+        internal static List<CommandEntry> Items(int type)
         {
             return new ItemDatabase("SMP-EXT").Table.Rows.Cast<DataRow>().Where(r => EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5452)]) == type).Select(r => new CommandEntry
             {
@@ -43,13 +43,14 @@ namespace EcuDiagnostics.Tests
                 Offset = EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5464)]),
                 Length = EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5468)]),
                 Format = EcuScanUtilities.ToStringOrEmpty(r[FeatureFlags.GetString2(5476)]),
+                Labels = EcuScanUtilities.SplitShortRecords(EcuScanUtilities.ToStringOrEmpty(r[FeatureFlags.GetString2(5488)])),
                 Id = EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5496)]),
             }).ToList();
         }
 
         // Starts the session as the main window does and waits until it has connected or ended;
         // the disconnect reports (their cancel flags) go to ends.
-        static bool Connect(SessionBase session, List<bool> ends)
+        internal static bool Connect(SessionBase session, List<bool> ends)
         {
             ManualResetEvent done = new ManualResetEvent(false);
             bool connected = false;
