@@ -1,7 +1,10 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using App.Prompts;
+using Diagnostics.Ui;
 using Core;
 using EcuDiagnostics.Support;
 using Resources2;
@@ -22,6 +25,30 @@ namespace EcuDiagnostics.Tests
             session.MessageReceived += (sender, e) => { results.Add(e); reported.Set(); };
             Assert.True(ConnectTests.Connect(session, new List<bool>()));
             return session;
+        }
+
+        // The aux and hook grids show their items' names: their name columns bind TableDataRowP by
+        // DataPropertyName markers that marker-forms.tsv makes one.
+        [Fact]
+        public void AuxAndHookGridsShowTheItemNames()
+        {
+            using (MainForm form = new MainForm())
+            {
+                IntPtr handle = form.Handle;
+                foreach (string[] grid in new[] { new[] { "GridThree", "fieldColumn", "3" }, new[] { "GridFour", "sortColumn", "4" } })
+                {
+                    DataGridView view = (DataGridView)Field(form, grid[0]);
+                    List<CommandEntry> items = ConnectTests.Items(int.Parse(grid[2]));
+                    items[0].Name = "item";
+                    view.DataSource = EcuScanUtilities.ToTableRowsP(items);
+                    Assert.Equal("item", view.Rows[0].Cells[((DataGridViewColumn)Field(form, grid[1])).Name].Value);
+                }
+            }
+        }
+
+        static object Field(MainForm form, string name)
+        {
+            return typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
         // An actuator test of the aux tab (F10, EditSelectedRecord): the session sends each of its
