@@ -75,10 +75,10 @@ STYLES = {
         (2, "03 22 F4 0C", 1, 2, "Engine speed", "#52,0,0.25,0", "rpm", "", "", "", 11, 0),
         (2, "03 22 F4 05", 1, 1, "Coolant temperature", "#52,0,1,-40", "C", "", "", "", 12, 0),
         (2, "03 22 F4 42", 1, 2, "Module voltage", "#52,0,0.001,0", "V", "", "", "", 14, 0),
-        (3, "05 2F 10 01 03 01,04 2F 10 01 00", 1, 1, "Pump motor test", "#392#130097", "", "Listen for the pump", "1000Start,2000Stop", "", 21, 0),
-        (3, "05 2F 10 02 03 01,04 2F 10 02 00", 1, 1, "Inlet valve test", "#392", "", "Listen for the valve", "1000Open,2000Close", "", 22, 0),
-        (3, "05 2F 10 09 03 01", 1, 1, "Injector test", "#392", "", "Listen for the injector", "1000Start,1000Stop", "", 23, 0),
-        (4, "05 2E 01 10 00 01,05 2E 01 10 00 02,03 22 01 10", 1, 2, "Coding: option A", "#392", "", "Write the coding?", "1000Variant 1,2000Variant 2,3000Read", "", 31, 0),
+        (3, "05 2F 10 01 03 01,04 2F 10 01 00", 1, 1, "Pump motor test", "#392#130097", "", "Listen for the pump", "1000Start,2000Stop", "Runs the fuel pump until stopped.", 21, 0),
+        (3, "05 2F 10 02 03 01,04 2F 10 02 00", 1, 1, "Inlet valve test", "#392", "", "Listen for the valve", "1000Open,2000Close", "Opens the inlet valve until closed.", 22, 0),
+        (3, "05 2F 10 09 03 01", 1, 1, "Injector test", "#392", "", "Listen for the injector", "1000Start,1000Stop", "Pulses injector 1.", 23, 0),
+        (4, "05 2E 01 10 00 01,05 2E 01 10 00 02,03 22 01 10", 1, 2, "Coding: option A", "#392", "", "Write the coding?", "1000Variant 1,2000Variant 2,3000Read", "Equipment variant (DID 0110).", 31, 0),
     ],
     # ModuleSyncSession: three configuration blocks (key #5228/#5232/#5236, over 25 bytes), then
     # the components as "<address hex><suffix>" with the mask byte first in the options.
