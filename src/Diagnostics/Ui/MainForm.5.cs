@@ -613,6 +613,9 @@ namespace Diagnostics.Ui
             {
                 this.actionPanel.Visible = true;
                 this.mainTabs.TabPages.Insert(0, this.diagTab);
+                // Mono keeps the selected index on an insert there, so the page inserted at it
+                // stays hidden and selecting it would be no change; no page is selected first.
+                this.mainTabs.SelectedIndex = -1;
                 this.mainTabs.SelectedTab = this.diagTab;
             } // if (!this.mainTabs.TabPages.Contains(this.diagTab))
 
