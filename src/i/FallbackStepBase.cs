@@ -375,6 +375,27 @@ namespace i
                 fault.IsActive = (fault.Status & 1) == 1;
                 // The top two bits of the first code byte pick the prefix, as in ModemSession.
                 fault.DisplayCode = FeatureFlags.GetString2(304 + 4 * (data[pos] >> 6)) + EcuScanUtilities.BytesToHex(new byte[] { (byte)(data[pos] & 63), data[pos + 1] }).Replace(FeatureFlags.GetString2(44), FeatureFlags.GetString2(58)) + FeatureFlags.GetString2(2152) + EcuScanUtilities.ByteToHex(data[pos + 2]);
+                // The state texts, as in ModemSession: bit 3 without bit 0 (stored) or bit 0
+                // (active), then bit 7 (warning lamp).
+                if ((fault.Status & 9) == 8)
+                {
+                    fault.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)) + FeatureFlags.GetString2(44);
+                    fault.StatusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
+                }
+                else if ((fault.Status & 1) == 1)
+                {
+                    fault.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)) + FeatureFlags.GetString2(44);
+                    fault.StatusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                }
+                if ((fault.Status & 128) == 0)
+                {
+                    fault.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(328)) + FeatureFlags.GetString2(44);
+                }
+                else
+                {
+                    fault.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(332)) + FeatureFlags.GetString2(44);
+                    fault.CountText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(368));
+                }
                 faults.Add(fault);
             }
             return faults;

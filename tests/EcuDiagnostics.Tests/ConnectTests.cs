@@ -24,15 +24,16 @@ namespace EcuDiagnostics.Tests
         // The sample ECU SMP-EXT (data/make_sample.py): protocol 20, address 10, header 7E07E8, pin
         // 600, for which the main window passes init 3936; its items from the sample item file.
         // The adapter is the TCP one of the settings dialog (interface 9, address host + 2852 +
-        // port), which the main window's connect first looks for with DetectDevice.
-        static SessionBase CreateSample(int port, string header, bool adapterFound)
+        // port), which the main window's connect first looks for with DetectDevice. SMP-VAR:
+        // protocol 2308, header 7E17E9, init 5072 (its items are those of SMP-EXT).
+        internal static SessionBase CreateSample(int port, string header, bool adapterFound, int protocol = 20, int init = 3936)
         {
             AppSettings.SetBasePath(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
             AppSettings.SetChannelNumber(0, 9);
             AppSettings.SetChannelLabel(0, FeatureFlags.GetString2(4448) + "127.0.0.1" + FeatureFlags.GetString2(2852) + port);
             AppSettings.SetChannelNumber(1, 0);
-            Assert.Equal(adapterFound, DeviceLink2.DetectDevice(FeatureFlags.GetString2(20)));
-            return SessionBase.Create(FeatureFlags.GetString2(20), header, 0x10, Items(1), Items(2), FeatureFlags.GetString2(3936), Items(4));
+            Assert.Equal(adapterFound, DeviceLink2.DetectDevice(FeatureFlags.GetString2(protocol)));
+            return SessionBase.Create(FeatureFlags.GetString2(protocol), header, 0x10, Items(1), Items(2), FeatureFlags.GetString2(init), Items(4));
         }
 
         static List<CommandEntry> Items(int type)
@@ -49,7 +50,7 @@ namespace EcuDiagnostics.Tests
 
         // Starts the session as the main window does and waits until it has connected or ended;
         // the disconnect reports (their cancel flags) go to ends.
-        static bool Connect(SessionBase session, List<bool> ends)
+        internal static bool Connect(SessionBase session, List<bool> ends)
         {
             ManualResetEvent done = new ManualResetEvent(false);
             bool connected = false;
