@@ -65,10 +65,13 @@ namespace EcuDiagnostics.Tests
                     Assert.Equal("01 00", ((TableDataRowE)grid.Rows[0].DataBoundItem).getDataItem().Code);
                     Assert.EndsWith(FeatureFlags.GetString2(1136) + "Air mass sensor circuit", (string)grid.Rows[0].Cells[0].Value);
                     Assert.Equal(FeatureFlags.GetString2(360), grid.Rows[0].Cells[2].Value);
+                    Button clearButton = (Button)Field("clearButton").GetValue(form);
+                    Assert.True(clearButton.Enabled);
 
                     Call(form, "RunProtocolSetup", null, EventArgs.Empty);
                     Assert.Empty(simulator.Ecus[0].FaultCodes);
                     Assert.Equal(0, Tick(form).Rows.Count);
+                    Assert.False(clearButton.Enabled);
                     session.Disconnect(false, true);
                 }
             }

@@ -271,6 +271,8 @@ namespace Diagnostics.Ui
                     }
                     this.checkGrid.DataSource = EcuScanUtilities.ToTableRowsE(readings);
                     this.checkGrid.Invalidate();
+                    // StartScan disables the clear button; a list with faults enables it.
+                    this.clearButton.Enabled = readings.Count > 0;
                     this.ecuName = signature;
                 }
             }
