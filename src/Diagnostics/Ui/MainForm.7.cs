@@ -271,6 +271,9 @@ namespace Diagnostics.Ui
                     }
                     this.checkGrid.DataSource = EcuScanUtilities.ToTableRowsE(readings);
                     this.checkGrid.Invalidate();
+                    // Mono does not size the AllCellsExceptHeader columns again to a rebound
+                    // list's cells, as .NET does.
+                    this.checkGrid.AutoResizeColumns();
                     // StartScan disables the clear button; a list with faults enables it.
                     this.clearButton.Enabled = readings.Count > 0;
                     this.ecuName = signature;
