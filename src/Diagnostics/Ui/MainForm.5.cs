@@ -194,6 +194,10 @@ namespace Diagnostics.Ui
                 if (this.mainTabs.SelectedTab == this.diagTab)
                 {
                     this.RemoveOptionalTabs(true);
+                    // Mono moves the focus out of a removed last page to the TabControl, whose
+                    // SelectedTab then throws for the index left past its pages; the focus is
+                    // moved there first.
+                    this.mainTabs.Focus();
                     this.mainTabs.TabPages.Remove(this.diagTab);
                     if (!moduleID.StartsWith(StringTable.GetString(128062)))
                     {
@@ -609,6 +613,9 @@ namespace Diagnostics.Ui
             {
                 this.actionPanel.Visible = true;
                 this.mainTabs.TabPages.Insert(0, this.diagTab);
+                // Mono keeps the selected index on an insert there, so the page inserted at it
+                // stays hidden and selecting it would be no change; no page is selected first.
+                this.mainTabs.SelectedIndex = -1;
                 this.mainTabs.SelectedTab = this.diagTab;
             } // if (!this.mainTabs.TabPages.Contains(this.diagTab))
 
