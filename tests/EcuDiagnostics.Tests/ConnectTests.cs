@@ -36,7 +36,7 @@ namespace EcuDiagnostics.Tests
             return SessionBase.Create(FeatureFlags.GetString2(protocol), header, 0x10, Items(1), Items(2), FeatureFlags.GetString2(init), Items(4));
         }
 
-        static List<CommandEntry> Items(int type)
+        internal static List<CommandEntry> Items(int type)
         {
             return new ItemDatabase("SMP-EXT").Table.Rows.Cast<DataRow>().Where(r => EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5452)]) == type).Select(r => new CommandEntry
             {
@@ -44,6 +44,7 @@ namespace EcuDiagnostics.Tests
                 Offset = EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5464)]),
                 Length = EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5468)]),
                 Format = EcuScanUtilities.ToStringOrEmpty(r[FeatureFlags.GetString2(5476)]),
+                Labels = EcuScanUtilities.SplitShortRecords(EcuScanUtilities.ToStringOrEmpty(r[FeatureFlags.GetString2(5488)])),
                 Id = EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5496)]),
             }).ToList();
         }
