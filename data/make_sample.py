@@ -41,6 +41,14 @@ ECUS = [
     (11, 301, 4, "Module configuration", "#127462-SYNC", "#127503", "1A", "", 1, 0, 11, "SMPSYN0011", "sync"),
 ]
 
+# ECU codes as the scan window reads them (src/eh/ScanForm.cs: 22 F1 A5, 5 bytes in hex format),
+# mapped to the link ids of the ECU rows above: module id | ECU code | link id. Written from id
+# 60000 on, apart from the ECU rows' ids.
+SCAN_CODES = [
+    ("SMP-VAR", "53 4D 50 30 32", 2),
+    ("SMP-MRS", "53 4D 50 30 39", 9),
+]
+
 # Items: screen type (1 identification, 2 live value, 3 actuator test, 4 adjustment/coding) |
 # request frames (hex, length byte first) | offset | byte count | name | format | unit |
 # description (prompt) | options | key text | text id (10455: the ECU code) | second number
@@ -96,7 +104,7 @@ FAULTS = [  # module id (#6400: every module) | code as BytesToHex gives it | de
     ("SMP-ELS", "91 00", "Driver airbag resistance too high", "Check the clock spring", 9100),
     ("SMP-ELC", "91 10", "Passenger airbag circuit", "Open circuit", 9110),
     ("SMP-MIN", "01 71", "System too lean, bank 1", "Check for intake leaks", 171),
-    ("SMP-MRS", "12", "Fuel level sensor", "Signal implausible", 12),
+    ("SMP-MRS", "00 12", "Fuel level sensor", "Signal implausible", 12),
     ("SMP-RAW", "13", "Door switch", "Signal implausible", 13),
     ("#127462-SYNC", "C1 00", "Lost communication with engine control", "No reply on the bus", 4100),
     ("#6400", "FF FF", "Unknown fault code", "", 0),
@@ -155,6 +163,8 @@ def main():
     for i, e in enumerate(ECUS):
         values[20864 + 4 * i] = "|".join(str(f) for f in e[:11])
         values[49720 + 4 * i] = line((e[4], e[11], e[10]))
+    for i, c in enumerate(SCAN_CODES):
+        values[60000 + 4 * i] = line(c)
     with open(os.path.join(HERE, "sample-db.tsv"), "w", newline="\n") as f:
         f.writelines("%d\t%s\n" % (i, values[i]) for i in sorted(values))
     items = bytearray(8191)

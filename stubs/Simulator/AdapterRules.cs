@@ -76,6 +76,8 @@ namespace Simulator
 		readonly AdapterSimulator owner;
 		readonly Action<byte[]> sendRaw;
 		SimulatedEcu selected;
+		// The last header command named a K-line address of the scan (see EcuTable.Scanned).
+		bool onKLineBus;
 		// ELM327 state for the literal commands (ProbeForm): echo is on after reset, linefeeds,
 		// headers off, spaces on.
 		bool echo = true, linefeeds, headers, spaces = true;
@@ -119,9 +121,11 @@ namespace Simulator
 				foreach (int addressId in AddressCommands.OrderByDescending(a => a.ToString().Length))
 				{
 					string marker = "#" + addressId;
-					if (command.Length > marker.Length && command.StartsWith(marker) && AllHex(command.Substring(marker.Length)))
+					string suffix = command.Substring(Math.Min(marker.Length, command.Length));
+					if (command.Length > marker.Length && command.StartsWith(marker) && (AllHex(suffix) || suffix.Replace(EcuTable.KLineBus, "").Length < suffix.Length && AllHex(suffix.Replace(EcuTable.KLineBus, ""))))
 					{
-						Select(command.Substring(marker.Length));
+						Select(suffix);
+						onKLineBus = suffix.Contains(EcuTable.KLineBus);
 						break;
 					}
 				}
@@ -134,6 +138,14 @@ namespace Simulator
 						// Mode 4 only: read until 1024 (or 448), switch to 250000 baud, read until
 						// 1000, then an empty command (V3HandshakeSession.cs:74-92).
 						return "#1024#1000";
+					}
+					if (id == 1420)
+					{
+						// Bus monitor of the scanners (Modem/ModemSession.cs:60-73, Modem/Protocol/ModemClientBase.cs:49-60):
+						// lines ending with 1000 until the next command, more than two of them longer
+						// than 3 characters without 444, 2300 or 2304.
+						StartBusStream();
+						return null;
 					}
 					if (id == 4308)
 					{
@@ -156,6 +168,12 @@ namespace Simulator
 				// timeout and take the empty reply as no answer (Core/SessionBase.cs ReceiveAdapterResponse,
 				// i/FallbackStepBase.cs ReadReply).
 				byte[] reply = Request(ParseHex(command));
+				if (reply == null && onKLineBus)
+				{
+					// The scan's K-line addresses without a unit: the adapter's failed reply at once
+					// (448, as above), so that a scan does not wait out every empty address.
+					return "#448" + Cr + Cr + Terminator;
+				}
 				return reply == null ? null : FormatReply(reply, false) + Cr + Terminator;
 			}
 			// Anything else the code may send (e.g. an uploaded command table) is acknowledged.
@@ -360,6 +378,24 @@ namespace Simulator
 					sendRaw(Encoding.ASCII.GetBytes(Eol(line)));
 					System.Threading.Thread.Sleep(100);
 					n++;
+				}
+			}) { IsBackground = true }.Start();
+		}
+
+		/// <summary>True while the scanners' bus monitor (1420) streams; the next command stops it and is answered.</summary>
+		public volatile bool Streaming;
+
+		/// <summary>The scan bus: each K-line unit's frames (its tester-present reply) in turn.</summary>
+		void StartBusStream()
+		{
+			Streaming = true;
+			SimulatedEcu[] units = owner.Ecus.Where(e => e.Definition.Addresses.Any(a => a.Contains(EcuTable.KLineBus))).ToArray();
+			new System.Threading.Thread(() =>
+			{
+				for (int n = 0; Streaming && units.Length > 0 && n < 600; n++)
+				{
+					sendRaw(Encoding.ASCII.GetBytes(Hex(units[n % units.Length].Handle(new byte[] { 0x3E, 0x00 })) + "#1000"));
+					System.Threading.Thread.Sleep(100);
 				}
 			}) { IsBackground = true }.Start();
 		}

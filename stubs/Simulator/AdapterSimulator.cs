@@ -164,6 +164,7 @@ namespace Simulator
 					for (int i = 0; i < n; i++)
 					{
 						char c = (char)buffer[i];
+						rules.Streaming = false;
 						if (rules.Monitoring)
 						{
 							// Any byte ends ATMA and is dropped, as on an ELM327.

@@ -42,8 +42,31 @@ namespace Simulator
 		public static List<EcuDefinition> Ecus = new List<EcuDefinition>
 		{
 			Uds("SMP-EXT Engine control (CAN)", "7E0", "7E8", "SMPEXT0001", new byte[] { 0x01, 0x00, 0x00, 0x08 }),
-			Uds("SMP-VAR ABS (CAN)", "7E1", "7E9", "SMPVAR0002", new byte[] { 0x50, 0x35, 0x00, 0x08 }),
+			Scanned(Uds("SMP-VAR ABS (CAN)", "7E1", "7E9", "SMPVAR0002", new byte[] { 0x50, 0x35, 0x00, 0x08 }), "28", "SMP02"),
+			Scanned(new EcuDefinition { Name = "SMP-MRS Body (K-line scan)", Addresses = new string[0], FaultCodes = { new byte[] { 0x00, 0x12, 0x00, 0x08 } } }, "18", "SMP09"),
 		};
+
+		/// <summary>
+		/// The K-line units the scan window reaches (src/eh/ScanForm.cs ScanAll): its table gives
+		/// them protocol 20 on bus 2316 with an address, and both the scanner (Modem/ModemSession.cs:106-107)
+		/// and their own DefaultSession (App/Sessions/Default/DefaultSession.cs:123-124) send 2312 + bus +
+		/// hex(address) and 244 + hex(address) + bus. The scan reads the identification of
+		/// ScanForm's default list (22 F1 A5 as the ECU code in hex, F190-F195) and the faults.
+		/// </summary>
+		static EcuDefinition Scanned(EcuDefinition ecu, string address, string code)
+		{
+			ecu.Addresses = ecu.Addresses.Concat(new[] { KLineBus + address, address + KLineBus }).ToArray();
+			ecu.Identification[0xF1A5] = Ascii(code);
+			ecu.Identification[0xF190] = Ascii(ecu.Name.Substring(0, 7) + "-PART-01");
+			ecu.Identification[0xF192] = Ascii("HW-" + address);
+			ecu.Identification[0xF193] = new byte[] { 0x01 };
+			ecu.Identification[0xF194] = Ascii("SW-" + address);
+			ecu.Identification[0xF195] = new byte[] { 0x02, 0x10 };
+			return ecu;
+		}
+
+		/// <summary>The bus marker of the scan table's K-line units (ScanForm.cs:819-828).</summary>
+		public const string KLineBus = "#2316";
 
 		static EcuDefinition Uds(string name, string requestId, string responseId, string code, byte[] fault) => new EcuDefinition
 		{
