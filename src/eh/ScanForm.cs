@@ -99,11 +99,14 @@
 					private System.Windows.Forms.Panel pdfPanel;
 					/// <summary>
 					/// readFaults is the caller's licence state. The lists and the loader are made
-					/// here, before the scan needs them.
+					/// here, before the scan needs them. IsDirty, the cancel flag that the last
+					/// closing left set, is cleared here, as the prompt windows clear it when
+					/// they open, or every session of this scan would stop at once.
 					/// </summary>
 					public ScanForm(bool readFaults)
 					{
 						InitializeComponent();
+						App.Diagnostics2.TraceLogger.IsDirty = false;
 						this.readFaults = readFaults;
 						faultyEntries = new System.Collections.Generic.List<dh.ListEntry>();
 						foundKeys = new System.Collections.Generic.List<string>();

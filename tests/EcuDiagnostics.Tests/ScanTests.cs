@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using App.Diagnostics2;
+using Localization;
+using Preferences;
+using Resources2;
+using Simulator;
+using Xunit;
+
+namespace EcuDiagnostics.Tests
+{
+    [Collection("AppSettings")]
+    public class ScanTests
+    {
+        static object Field(eh.ScanForm form, string name)
+        {
+            return typeof(eh.ScanForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        // Runs the UI until the window's worker has finished and handed its end to the form.
+        static void Pump(eh.ScanForm form, Func<bool> done)
+        {
+            DateTime limit = DateTime.Now.AddSeconds(120);
+            while (!done() && DateTime.Now < limit)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        // The scan as the window runs it once shown (the registered user's window, which reads the
+        // faults), over the TCP adapter of the settings against the simulated car: its K-line units
+        // SMP-MRS (address 18) and SMP-VAR (28), each with a stored fault. The rest of the table's
+        // units do not answer.
+        static string Scan(AdapterSimulator simulator, eh.ScanForm form)
+        {
+            AppSettings.SetBasePath(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
+            AppSettings.SetChannelNumber(0, 9);
+            AppSettings.SetChannelLabel(0, FeatureFlags.GetString2(4448) + "127.0.0.1" + FeatureFlags.GetString2(2852) + simulator.Port);
+            AppSettings.SetChannelNumber(1, 0);
+            form.Show();
+            Pump(form, () => (bool)Field(form, "scanFinished") && !((Control)Field(form, "progressBar")).Visible);
+            return (string)Field(form, "logText");
+        }
+
+        static int Count(string text, string part)
+        {
+            return Regex.Matches(text, Regex.Escape(part)).Count;
+        }
+
+        // The window lists the units that answer, with the description and module the sample
+        // database gives their ECU code, their identification and their faults with the fault
+        // file's texts; the table's units that answer nothing are left out.
+        [Fact]
+        public void ScanListsTheCarsUnitsWithIdentificationAndFaultTexts()
+        {
+            AdapterSimulator simulator = new AdapterSimulator(0).Start();
+            try
+            {
+                using (eh.ScanForm form = new eh.ScanForm(true))
+                {
+                    string text = Scan(simulator, form);
+                    Assert.Equal(2, Count(text, "53 4D 50 30"));
+                    Assert.Contains("Body (K-line scan)" + Environment.NewLine, text);
+                    Assert.Contains("SMP-MRS-PART-01", text);
+                    Assert.Contains("Fuel level sensor", text);
+                    Assert.Contains("ABS (CAN)" + Environment.NewLine, text);
+                    Assert.Contains("SMP-VAR-PART-01", text);
+                    Assert.Contains("Left front wheel speed sensor", text);
+                    Assert.True(((Control)Field(form, "clearFaultsButton")).Visible);
+                }
+            }
+            finally
+            {
+                TraceLogger.IsDirty = false;
+                simulator.Stop();
+            }
+        }
+
+        // F10 after the scan clears every unit that had faults and reads them again: the
+        // simulated units forget theirs, and the window says so for each.
+        [Fact]
+        public void ClearAllEmptiesTheFaults()
+        {
+            AdapterSimulator simulator = new AdapterSimulator(0).Start();
+            try
+            {
+                using (eh.ScanForm form = new eh.ScanForm(true))
+                {
+                    Scan(simulator, form);
+                    typeof(eh.ScanForm).GetMethod("ScanForm_KeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, new KeyEventArgs(Keys.F10) });
+                    Pump(form, () => (bool)Field(form, "scanFinished") && ((Control)Field(form, "pdfPanel")).Visible);
+                    Assert.All(simulator.Ecus.Where(ecu => ecu.Definition.Addresses.Any(a => a.Contains(EcuTable.KLineBus))), ecu => Assert.Empty(ecu.FaultCodes));
+                    string text = (string)Field(form, "logText");
+                    string cleared = text.Substring(text.IndexOf(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66144))));
+                    Assert.Equal(2, Count(cleared, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5160)) + Environment.NewLine));
+                }
+            }
+            finally
+            {
+                TraceLogger.IsDirty = false;
+                simulator.Stop();
+            }
+        }
+
+        // A unit that refuses the diagnostic session is not listed; the scan goes on to the next.
+        [Fact]
+        public void RefusedIdentifyLeavesTheUnitOut()
+        {
+            AdapterSimulator simulator = new AdapterSimulator(0).Start();
+            try
+            {
+                simulator.Ecus.Single(ecu => ecu.Definition.Name.StartsWith("SMP-MRS")).Refused.Add(0x10);
+                using (eh.ScanForm form = new eh.ScanForm(true))
+                {
+                    string text = Scan(simulator, form);
+                    Assert.DoesNotContain("Body (K-line scan)", text);
+                    Assert.Contains("ABS (CAN)" + Environment.NewLine, text);
+                }
+            }
+            finally
+            {
+                TraceLogger.IsDirty = false;
+                simulator.Stop();
+            }
+        }
+    }
+}
