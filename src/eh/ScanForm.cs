@@ -115,10 +115,16 @@
 					}
 					/// <summary>
 					/// The scan starts once the window exists, because its end is handed to the
-					/// form through Invoke.
+					/// form through Invoke. With no interface in the settings (kind 0 in the first
+					/// slot), ScanProgressForm first waits for one to be plugged in; the port it
+					/// finds becomes the first slot (DeviceLink2.SelectFirstPort).
 					/// </summary>
 					private void ScanForm_Shown(object sender, System.EventArgs e)
 					{
+						if (Preferences.AppSettings.GetChannelNumber(0) == 0)
+						{
+							new ScanForms.ScanProgressForm().ShowDialog();
+						}
 						new System.Threading.Thread(new System.Threading.ThreadStart(ScanAll)).Start();
 					}
 					/// <summary>
