@@ -139,6 +139,14 @@ namespace Simulator
 						// 1000, then an empty command (V3HandshakeSession.cs:74-92).
 						return "#1024#1000";
 					}
+					if (id == 162521)
+					{
+						// The serial monitor's last command: after it the monitor only reads whatever
+						// comes until it is stopped (Serial/Monitor/SerialMonitorForm.cs:177-189), as
+						// ATMA streams the bus.
+						StartMonitor("");
+						return null;
+					}
 					if (id == 1420)
 					{
 						// Bus monitor of the scanners (Modem/ModemSession.cs:60-73, Modem/Protocol/ModemClientBase.cs:49-60):
