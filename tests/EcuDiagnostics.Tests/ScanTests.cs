@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using App.Diagnostics2;
+using App.Messages;
 using Localization;
 using Preferences;
 using Resources2;
@@ -66,7 +67,7 @@ namespace EcuDiagnostics.Tests
                 using (eh.ScanForm form = new eh.ScanForm(true))
                 {
                     string text = Scan(simulator, form);
-                    Assert.Equal(2, Count(text, "53 4D 50 30"));
+                    Assert.Equal(2, Count(text, LocalizedTextLoader.GetCodedText(10455, StringTable.GetString(122327))));
                     Assert.Contains("Body (K-line scan)" + Environment.NewLine, text);
                     Assert.Contains("SMP-MRS-PART-01", text);
                     Assert.Contains("Fuel level sensor", text);
