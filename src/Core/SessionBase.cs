@@ -360,7 +360,7 @@ namespace Core
                 this.Port = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One);
                 this.Port.WriteBufferSize = 2;
                 this.Port.WriteTimeout = 5000;
-                this.Port.ReceivedBytesThreshold = 1000;
+                // Not set: Mono's SerialPort throws NotImplementedException for ReceivedBytesThreshold, and no DataReceived handler uses it.
                 this.Port.Handshake = Handshake.None;
                 this.Port.NewLine = FeatureFlags.GetString2(1000);
                 this.Port.Open();

@@ -40,10 +40,10 @@ namespace Simulator
 			// Scanning/DeviceLink2.cs:79-86). SerialDevice2 checks the same reply for 188
 			// (Hardware/Modem/SerialDevice2.cs:104-110).
 			[180] = "#1012" + Cr + "#188",
-			// Adapter identification during detection: 188 or 4468 means a plain adapter
-			// (DeviceLink2.cs:1076-1080, :1476; DeviceDetection/PortDetectionForm.cs:271). It must not
-			// contain 1012, which would make it mode 4/5 (DeviceLink2.cs:1586).
-			[4052] = "#188",
+			// Adapter identification during detection: every check of it takes 4468 for a plain
+			// adapter (DeviceLink2.cs:1078, :1478, :1625; DeviceDetection/PortDetectionForm.cs:299, :573).
+			// It must not contain 1012, which would make it mode 4/5 (DeviceLink2.cs:1586).
+			[4052] = "#4468",
 			// Version query: without 4540 the adapter counts as the standard kind
 			// (PortDetectionForm.cs:271-272; DeviceLink2.cs:1599). 448 is one of the markers the code
 			// treats as a failed reply (ModemSession.cs:748, :789).
@@ -55,6 +55,8 @@ namespace Simulator
 			[4376] = "#448",
 			// Port test: 484 or 448 counts as an answer (DeviceLink2.cs:283-286).
 			[4336] = Ok,
+			// CompressedSession's version query: its reply must contain 3760 (App/Sessions/Full/CompressedSession.cs:389).
+			[190808] = "#3760",
 		};
 
 		/// <summary>
@@ -129,6 +131,10 @@ namespace Simulator
 						break;
 					}
 				}
+				if (Table.Entries != null && (command == "#191328" || command.StartsWith(Prefix)))
+				{
+					return TableAdapterAnswer(command);
+				}
 				string digits = new string(command.Skip(1).TakeWhile(char.IsDigit).ToArray());
 				// Exact marker: fixed reply, 1020, 4308 or the success marker.
 				if (digits.Length == command.Length - 1 && int.TryParse(digits, out int id))
@@ -175,6 +181,10 @@ namespace Simulator
 				// No ECU at the selected header: no reply at all; the sessions read nothing until their
 				// timeout and take the empty reply as no answer (Core/SessionBase.cs ReceiveAdapterResponse,
 				// i/FallbackStepBase.cs ReadReply).
+				if (Table.Entries != null)
+				{
+					return KLineAnswer(ParseHex(command));
+				}
 				byte[] reply = Request(ParseHex(command));
 				if (reply == null && onKLineBus)
 				{
@@ -280,6 +290,69 @@ namespace Simulator
 				.OrderByDescending(x => x.a.Length)
 				.Select(x => x.e)
 				.FirstOrDefault();
+		}
+
+		// ---- the table adapter of CompressedSession (CommandTableAdapter.cs), once a table came ----
+
+		/// <summary>The uploaded command table of this connection.</summary>
+		public readonly CommandTable Table = new CommandTable();
+		// The K-line ECU at the table's address; the init waits for its key; the key was right.
+		KLineEcu kline;
+		bool awaitingKey, linked;
+		/// <summary>The default prefix of the link check commands (G3980, CompressedSession.cs:292).</summary>
+		const string Prefix = "#3980";
+
+		/// <summary>
+		/// A whole table came: its first entry is S190045 + hex(Address) + S190088
+		/// (CompressedSession.cs:76), which names the ECU; the upload must be answered with 484
+		/// (CompressedSession.cs:204).
+		/// </summary>
+		public string TableUploaded()
+		{
+			string first = Table.Entries.FirstOrDefault() ?? "";
+			kline = KLineEcu.Ecus.FirstOrDefault(e => first == "#190045" + e.Address.ToString("X2") + "#190088");
+			awaitingKey = linked = false;
+			return (Table.Entries.Count > 0 ? Ok : "#448") + Cr + Cr + Terminator;
+		}
+
+		/// <summary>
+		/// S191328 runs the 5-baud init: the reply is the ECU's two key bytes as hex, of which the
+		/// session sends the second inverted as its next line (CompressedSession.cs:330-345); no
+		/// ECU at the address, no bytes. The link check commands (the 3980 prefix and a suffix)
+		/// are echoed once the key was right; the session wants its prefix back
+		/// (CompressedSession.cs:373-386), else 448, the adapter's failed reply.
+		/// </summary>
+		string TableAdapterAnswer(string command)
+		{
+			if (command == "#191328")
+			{
+				awaitingKey = kline != null;
+				return (kline == null ? "" : Hex(kline.KeyBytes)) + Cr + Terminator;
+			}
+			return (linked ? command + Cr + Ok : "#448") + Cr + Cr + Terminator;
+		}
+
+		/// <summary>
+		/// Hex lines after the table: first the key (a right one is answered with the ECU's address
+		/// inverted), then requests to the ECU, plain or FF FF i for entry i of the table
+		/// (CompressedSession.cs:108-111): its frame in hex with the checksum last and 164 after it
+		/// (EncodeFrame, :41-60). No ECU or no link: an empty reply.
+		/// </summary>
+		string KLineAnswer(byte[] bytes)
+		{
+			if (awaitingKey)
+			{
+				awaitingKey = false;
+				linked = bytes.Length == 1 && bytes[0] == kline.Key;
+				return (linked ? Hex(new[] { (byte)~kline.Address }) : "") + Cr + Terminator;
+			}
+			if (bytes.Length == 3 && bytes[0] == 0xFF && bytes[1] == 0xFF && bytes[2] < Table.Entries.Count)
+			{
+				byte[] entry = ParseHex(Table.Entries[bytes[2]].Replace("#164", ""));
+				bytes = entry.Take(entry.Length - 1).ToArray();
+			}
+			byte[] reply = linked ? kline.Handle(bytes) : null;
+			return (reply == null ? "" : Hex(reply)) + Cr + Terminator;
 		}
 
 		// ---- plain ELM327 commands (ProbeForm.cs literals: ATZ, ATI, ATDP, ATRA, ATMA, ATE1, ATCFC0,

@@ -162,7 +162,15 @@ namespace Simulator
 					{
 						break;
 					}
-					for (int i = 0; i < n; i++)
+					// A command table upload (CommandTableAdapter.cs) is taken whole, before any line.
+					int start = rules.Table.Take(buffer, n, text.Length == 0);
+					if (start > 0 && !rules.Table.Pending)
+					{
+						string reply = rules.TableUploaded();
+						Log?.Invoke("<< (command table)\n>> " + reply.Replace("\r", "\\r"));
+						send(reply.Select(ch => (byte)ch).ToArray());
+					}
+					for (int i = start; i < n; i++)
 					{
 						char c = (char)buffer[i];
 						rules.Streaming = false;
