@@ -230,12 +230,12 @@ namespace Simulator
 
 	public static class Program
 	{
-		/// <summary>Simulator.exe PORT [PTY-PATH]: listens on 127.0.0.1:PORT (and serves PTY-PATH through socat) until killed.</summary>
+		/// <summary>Simulator.exe PORT [PTY-PATH [KLINE-PTY-PATH]]: listens on 127.0.0.1:PORT (and serves PTY-PATH through socat, and a raw K-line unit on KLINE-PTY-PATH) until killed.</summary>
 		public static int Main(string[] args)
 		{
 			if (args.Length < 1 || !int.TryParse(args[0], out int port))
 			{
-				Console.Error.WriteLine("usage: Simulator.exe PORT [PTY-PATH]");
+				Console.Error.WriteLine("usage: Simulator.exe PORT [PTY-PATH [KLINE-PTY-PATH]]");
 				return 2;
 			}
 			AdapterSimulator simulator = new AdapterSimulator(port) { Log = Console.WriteLine }.Start();
@@ -244,6 +244,12 @@ namespace Simulator
 			{
 				simulator.ServePty(args[1]);
 				Console.WriteLine("Pseudo-terminal: " + args[1]);
+			}
+			if (args.Length > 2)
+			{
+				// The raw K-line cable's unit (KLineCable.cs) on a pseudo-terminal of its own.
+				new KLineCable(port + 1) { Log = Console.WriteLine }.Start().ServePty(args[2]);
+				Console.WriteLine("K-line cable pseudo-terminal: " + args[2]);
 			}
 			foreach (SimulatedEcu ecu in simulator.Ecus)
 			{

@@ -43,7 +43,7 @@ namespace EcuDiagnostics.Tests
             return session;
         }
 
-        static List<CommandEntry> Items(string module, int type)
+        internal static List<CommandEntry> Items(string module, int type)
         {
             return new ItemDatabase(module).Table.Rows.Cast<DataRow>().Where(r => EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5452)]) == type).Select(r => new CommandEntry
             {

@@ -48,6 +48,11 @@ namespace App.SerialDevice
 
         public SerialProtocolClient(byte address, List<CommandEntry> identification, List<CommandEntry> parameters) : base(address, identification, parameters)
         {
+            // The sync byte's wait after the wake-up: the unit sends it 20 to 300 ms after its
+            // address (ISO 9141's W1).
+            readTimeout = 300;
+            // One mask per bit of a fault reply's bitmap byte, bit j adding code base + j + 1.
+            bitMasks = new byte[] { 1, 2, 4, 8, 16, 32, 64, 128 };
         }
 
         // Métodos
@@ -150,7 +155,7 @@ namespace App.SerialDevice
                     Port = new SerialPort(AppSettings.PortName(), 1200, Parity.None, 8, StopBits.One);
                     Port.WriteBufferSize = 2;
                     Port.WriteTimeout = 5000;
-                    Port.ReceivedBytesThreshold = 1000;
+                    // Not set: Mono's SerialPort throws NotImplementedException for ReceivedBytesThreshold, and no DataReceived handler uses it.
                     Port.Handshake = Handshake.None;
                     Port.Open();
                     TraceLogger.AppendLog(FeatureFlags.GetString2(172), 1);
@@ -850,7 +855,9 @@ namespace App.SerialDevice
                 {
                     Thread.Sleep(1);
                 }
-                Port.ReadExisting();
+                // Mono's ReadExisting waits ReadTimeout and throws when nothing is buffered, so the
+                // buffer is discarded instead.
+                Port.DiscardInBuffer();
                 // request[0] is the number of reply bytes to read, not a byte to send; only
                 // request[1..] go on the wire. Example: {4, 0x10, 0x20} sends two bytes and reads
                 // four.

@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Core;
+using Preferences;
+using Resources2;
+using Scanning;
+using Simulator;
+using Xunit;
+
+namespace EcuDiagnostics.Tests
+{
+    [Collection("AppSettings")]
+    public class RawCableTests
+    {
+        // The raw cable sample ECU SMP-RAW (data/make_sample.py: protocol 4, address 19) with
+        // interface 1 on a pseudo-terminal that the simulator's byte-level K-line unit serves: the
+        // factory gives SerialProtocolClient, whose wake-up the unit answers with its sync and key
+        // bytes, which the session keeps as the ECU code.
+        static SessionBase CreateSample(KLineCable cable)
+        {
+            string pty = Path.Combine(Path.GetTempPath(), "i20-kline-" + cable.Port);
+            cable.ServePty(pty);
+            for (int i = 0; i < 50 && !File.Exists(pty); i++)
+            {
+                Thread.Sleep(100);
+            }
+            AppSettings.SetBasePath(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
+            AppSettings.SetChannelNumber(0, 1);
+            AppSettings.SetChannelLabel(0, pty);
+            AppSettings.SetChannelBaudRate(0, 1200);
+            AppSettings.SetChannelNumber(1, 0);
+            // The detection of interface 1 wants the echo of a 0 byte.
+            Assert.True(DeviceLink2.DetectDevice(FeatureFlags.GetString2(4)));
+            // The detection's close ends the pty's socat; the session opens its new one.
+            Thread.Sleep(500);
+            SessionBase session = SessionBase.Create(FeatureFlags.GetString2(4), "", 0x19, CompressedSessionTests.Items("SMP-RAW", 1), CompressedSessionTests.Items("SMP-RAW", 2), FeatureFlags.GetString2(3960), CompressedSessionTests.Items("SMP-RAW", 4));
+            Assert.IsType<App.SerialDevice.SerialProtocolClient>(session);
+            session.ModuleID = "SMP-RAW";
+            session.ProtocolID = FeatureFlags.GetString2(4);
+            return session;
+        }
+
+        [Fact]
+        public void RawCableEcuAnswersTheWakeUpAndConnects()
+        {
+            KLineCable cable = new KLineCable(0).Start();
+            try
+            {
+                SessionBase session = CreateSample(cable);
+                List<bool> ends = new List<bool>();
+                Assert.True(ConnectTests.Connect(session, ends));
+                // The key bytes and their sum (55 + 01 + 8A + 00 + 10).
+                Assert.Equal("01 8A 00 10 F0", session.GetEcuCode());
+                session.Disconnect(false, true);
+            }
+            finally
+            {
+                cable.Stop();
+            }
+        }
+
+        // No sync byte after the wake-up: the one attempt of an identification fails with the
+        // session's no-answer exit (164), reported as a disconnect without error or cancel.
+        [Fact]
+        public void NoInitAnswerEndsTheIdentification()
+        {
+            KLineCable cable = new KLineCable(0) { AnswersInit = false }.Start();
+            try
+            {
+                SessionBase session = CreateSample(cable);
+                List<bool> ends = new List<bool>();
+                session.StatusChanged += (sender, e) => ends.Add(e.Flag());
+                session.Identify();
+                Assert.Equal(new List<bool> { false }, ends);
+                Assert.Equal("", session.GetEcuCode());
+            }
+            finally
+            {
+                cable.Stop();
+            }
+        }
+    }
+}
