@@ -248,7 +248,7 @@ namespace Simulator
 			if (args.Length > 2)
 			{
 				// The raw K-line cable's unit (KLineCable.cs) on a pseudo-terminal of its own.
-				new KLineCable(port + 1) { Log = Console.WriteLine }.Start().ServePty(args[2]);
+				new KLineCable(0) { Log = Console.WriteLine }.Start().ServePty(args[2]);
 				Console.WriteLine("K-line cable pseudo-terminal: " + args[2]);
 			}
 			foreach (SimulatedEcu ecu in simulator.Ecus)

@@ -1,7 +1,7 @@
 // Stand-in part (DESIGN.md, "Stand-ins"): a control unit on a raw K-line cable (interface 1), at
 // the byte level, on a pseudo-terminal of its own: the K-line sessions write and read the port
 // byte by byte (src/App/SerialDevice/SerialProtocolClient.cs). Start: Simulator.exe PORT PTY KLINE-PTY
-// (it listens on PORT + 1 for the socat of KLINE-PTY). Rules from the code, cited at each one.
+// (it listens on a free port of its own for the socat of KLINE-PTY). Rules from the code, cited at each one.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -41,6 +41,8 @@ namespace Simulator
 			["1A91"] = new byte[] { 0x5A, 0x91 }.Concat(EcuTable.Ascii("SMPRAW0010")).ToArray(),
 			["1A94"] = new byte[] { 0x5A, 0x94 }.Concat(EcuTable.Ascii("V1.00.00")).ToArray(),
 			["2101"] = new byte[] { 0x61, 0x01, 0x04, 0xB0, 0x82, 0x8A },
+			// The keep-alive (SerialProtocolClient's constructor): at least 4 bytes, the first 0 (:1176-1180).
+			["03FC00FF"] = new byte[] { 0x00, 0xFC, 0x00, 0xFF },
 		};
 
 		/// <summary>

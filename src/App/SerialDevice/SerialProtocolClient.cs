@@ -53,6 +53,10 @@ namespace App.SerialDevice
             readTimeout = 300;
             // One mask per bit of a fault reply's bitmap byte, bit j adding code base + j + 1.
             bitMasks = new byte[] { 1, 2, 4, 8, 16, 32, 64, 128 };
+            // The keep-alive: four reply bytes, and the request its ELM twin sends as the
+            // keep-alive (App.Device.Session.DeviceSession, special mode B's 1252 command).
+            keepAliveRequest = new byte[] { 4, 0x03, 0xFC, 0x00, 0xFF };
+            keepAliveInterval = 500;
         }
 
         // Métodos
