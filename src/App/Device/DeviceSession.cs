@@ -285,9 +285,7 @@ namespace App.Device
                     }
                     this.Port.WriteBufferSize = 2;
                     this.Port.WriteTimeout = 5000;
-                    // A threshold of 1000 means DataReceived events are effectively never raised;
-                    // all input is read by polling.
-                    this.Port.ReceivedBytesThreshold = 1000;
+                    // Not set: Mono's SerialPort throws NotImplementedException for ReceivedBytesThreshold, and no DataReceived handler uses it.
                     this.Port.Handshake = System.IO.Ports.Handshake.None;
                     this.Port.Open();
                     TraceLogger.AppendLog(FeatureFlags.GetString2(172), 1);
