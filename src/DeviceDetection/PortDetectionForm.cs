@@ -2,6 +2,7 @@ using Preferences;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Management;
 using System.Net.Sockets;
 using System.Text;
@@ -227,6 +228,14 @@ namespace DeviceDetection
                     }
                     catch (Exception)
                     {
+                    }
+                    // Mono has no WMI (the query above throws): the ports this code names,
+                    // GetString2(4744) + number, are the files of that name in the working
+                    // directory (the simulator's pseudo-terminal, README).
+                    foreach (string file in Directory.GetFiles(".", FeatureFlags.GetString2(4744) + "*"))
+                    {
+                        this.portCandidates.Add(Path.GetFileName(file));
+                        this.portDescriptions.Add(Path.GetFileName(file));
                     }
                     if (this.cancelRequested)
                     {
@@ -454,7 +463,7 @@ namespace DeviceDetection
                                             // The first rate gets 1000 ms timeouts, and later
                                             // rates get 500 ms.
                                             this.serialPort.WriteTimeout = ((n == 0) ? 1000 : 500);
-                                            this.serialPort.ReceivedBytesThreshold = 1000;
+                                            // Not set: Mono's SerialPort throws NotImplementedException for ReceivedBytesThreshold, and no DataReceived handler uses it.
                                             this.serialPort.Handshake = System.IO.Ports.Handshake.None;
                                             this.serialPort.NewLine = FeatureFlags.GetString2(1000);
                                             // portOpened is raised before Open and lowered only
@@ -931,7 +940,7 @@ namespace DeviceDetection
                                             this.serialPort = new System.IO.Ports.SerialPort(port, baud, System.IO.Ports.Parity.None, 8, System.IO.Ports.StopBits.One);
                                             this.serialPort.WriteBufferSize = 2;
                                             this.serialPort.WriteTimeout = 1000;
-                                            this.serialPort.ReceivedBytesThreshold = 1000;
+                                            // Not set: Mono's SerialPort throws NotImplementedException for ReceivedBytesThreshold, and no DataReceived handler uses it.
                                             this.serialPort.Handshake = System.IO.Ports.Handshake.None;
                                             // The text path overwrites NewLine before it sends any
                                             // command, so commands use the value set below.

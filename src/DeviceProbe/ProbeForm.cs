@@ -238,7 +238,7 @@ namespace DeviceProbe
                     serialPort = new SerialPort(portName, baudRate, Parity.None, 8, StopBits.One);
                     serialPort.WriteBufferSize = 2;
                     serialPort.WriteTimeout = 2000;
-                    serialPort.ReceivedBytesThreshold = 1000;
+                    // Not set: Mono's SerialPort throws NotImplementedException for ReceivedBytesThreshold, and no DataReceived handler uses it.
                     serialPort.Handshake = Handshake.None;
                     if (interfaceType == 4 || interfaceType == 5)
                     {
@@ -583,7 +583,7 @@ namespace DeviceProbe
                     serialPort = new SerialPort(portName, baudRate, Parity.None, 8, StopBits.One);
                     serialPort.WriteBufferSize = 2;
                     serialPort.WriteTimeout = 1000;
-                    serialPort.ReceivedBytesThreshold = 1000;
+                    // Not set: Mono's SerialPort throws NotImplementedException for ReceivedBytesThreshold, and no DataReceived handler uses it.
                     serialPort.Handshake = Handshake.None;
                     serialPort.NewLine = "\r";
                     serialPort.Open();
@@ -691,7 +691,7 @@ namespace DeviceProbe
                 serialPort = new SerialPort(portName, baudRate, Parity.None, 8, StopBits.One);
                 serialPort.WriteBufferSize = 2;
                 serialPort.WriteTimeout = 2000;
-                serialPort.ReceivedBytesThreshold = 1000;
+                // Not set: Mono's SerialPort throws NotImplementedException for ReceivedBytesThreshold, and no DataReceived handler uses it.
                 serialPort.Handshake = Handshake.None;
                 serialPort.Open();
                 serialPort.ReadTimeout = 100;
@@ -762,7 +762,7 @@ namespace DeviceProbe
                 serialPort = new SerialPort(portName, 1200, Parity.None, 8, StopBits.One);
                 serialPort.WriteBufferSize = 2;
                 serialPort.WriteTimeout = 2000;
-                serialPort.ReceivedBytesThreshold = 1000;
+                // Not set: Mono's SerialPort throws NotImplementedException for ReceivedBytesThreshold, and no DataReceived handler uses it.
                 serialPort.Handshake = Handshake.None;
                 serialPort.Open();
                 // Each byte may wait 250 ms. A missing byte throws and skips the remaining

@@ -11,7 +11,9 @@ namespace PortSettings {
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing;
+    using System.IO;
     using System.IO.Ports;
+    using System.Linq;
     using System.Management;
     using System.Media;
     using System.Threading;
@@ -267,7 +269,10 @@ namespace PortSettings {
 
             List<string> retPorts = new List<string>();
             bool found = false;
-            string[] portNames = SerialPort.GetPortNames();
+            // Mono has no WMI (the query above throws) and its GetPortNames lists only /dev/tty*:
+            // the ports this code names, GetString2(4744) + number, are the files of that name in
+            // the working directory (the simulator's pseudo-terminal, README).
+            string[] portNames = SerialPort.GetPortNames().Concat(Directory.GetFiles(".", FeatureFlags.GetString2(4744) + "*").Select(Path.GetFileName)).ToArray();
 
             // Merge pass, also counting 250 down to 1, so retPorts ends up in descending port
             // order. Ports numbered above 250 are never listed.

@@ -27,6 +27,12 @@ namespace Simulator
 		/// '\r', '\n' and '>' (Modem/ModemSession.cs:804, :825; Modem/Protocol/ModemClientBase.cs:783 trims '\r', '\n', ' ').
 		/// </summary>
 		const string Cr = "\r";
+		/// <summary>
+		/// PortDetectionForm's serial reader ends a reply at the byte '>' (the ELM prompt), not at
+		/// the terminator (PortDetectionForm.cs:1218-1232): the adapter's own replies carry it before
+		/// the line end, and SendSerialCommand drops the rest with ReadExisting (:114).
+		/// </summary>
+		const string Prompt = ">";
 
 		/// <summary>
 		/// Marker commands with a fixed reply (id → reply text before the terminator). Every other
@@ -40,12 +46,12 @@ namespace Simulator
 			// Scanning/DeviceLink2.cs:79-86). SerialDevice2 checks the same reply for 188
 			// (Hardware/Modem/SerialDevice2.cs:104-110).
 			[180] = "#1012" + Cr + "#188",
-			// Adapter identification during detection: 188 or 4468 means a plain adapter
-			// (DeviceLink2.cs:1076-1080, :1476; DeviceDetection/PortDetectionForm.cs:271). It must not
-			// contain 1012, which would make it mode 4/5 (DeviceLink2.cs:1586).
-			[4052] = "#188",
+			// Adapter identification during detection: every check of it takes 4468 for a plain
+			// adapter (DeviceLink2.cs:1078, :1478, :1625; DeviceDetection/PortDetectionForm.cs:298, :572).
+			// It must not contain 1012, which would make it mode 4/5 (DeviceLink2.cs:1586).
+			[4052] = "#4468",
 			// Version query: without 4540 the adapter counts as the standard kind
-			// (PortDetectionForm.cs:271-272; DeviceLink2.cs:1599). 448 is one of the markers the code
+			// (PortDetectionForm.cs:298-299; DeviceLink2.cs:1599). 448 is one of the markers the code
 			// treats as a failed reply (ModemSession.cs:748, :789).
 			[4536] = "#448",
 			// A reply containing 448 makes a TCP adapter mode 9, the plain one (DeviceLink2.cs:1476-1492).
@@ -91,9 +97,6 @@ namespace Simulator
 		}
 
 		public SimulatedEcu Selected => selected;
-
-		/// <summary>True while ATMA runs; any received byte stops it.</summary>
-		public volatile bool Monitoring;
 
 		/// <summary>
 		/// Answers one command line. markerLineEnd: the line ended with a marker line end (#1000 or
@@ -141,14 +144,15 @@ namespace Simulator
 						// (DeviceLink2.cs:90-106). The raw K-line after it is not simulated.
 						return "\u0006";
 					}
-					return (FixedReplies.TryGetValue(id, out string fixedReply) ? fixedReply : Ok) + Cr + Cr + Terminator;
+					return (FixedReplies.TryGetValue(id, out string fixedReply) ? fixedReply : Ok) + Prompt + Cr + Cr + Terminator;
 				}
-				return Ok + Cr + Cr + Terminator;
+				return Ok + Prompt + Cr + Cr + Terminator;
 			}
 			if (command.Length == 0)
 			{
-				// An empty line (SendCommand("") after the mode-4 baud switch, V3HandshakeSession.cs:92).
-				return Ok + Cr + Cr + Terminator;
+				// An empty line (SendCommand("") after the mode-4 baud switch, V3HandshakeSession.cs:92;
+				// PortDetectionForm's first command, :565).
+				return Ok + Prompt + Cr + Cr + Terminator;
 			}
 			if (IsHex(command))
 			{
@@ -159,7 +163,7 @@ namespace Simulator
 				return reply == null ? null : FormatReply(reply, false) + Cr + Terminator;
 			}
 			// Anything else the code may send (e.g. an uploaded command table) is acknowledged.
-			return Ok + Cr + Cr + Terminator;
+			return Ok + Prompt + Cr + Cr + Terminator;
 		}
 
 		/// <summary>
@@ -274,8 +278,7 @@ namespace Simulator
 				}
 				if (upper == "ATMA")
 				{
-					StartMonitor(echoed);
-					return null;
+					return echoed + Monitor();
 				}
 			}
 			else if (upper.Length == 0)
@@ -345,31 +348,20 @@ namespace Simulator
 			return "?";
 		}
 
-		/// <summary>ATMA: bus frames until any byte arrives, then "STOPPED" and the prompt (ProbeForm.cs:941, :972 read until "STOPPED").</summary>
-		void StartMonitor(string echoed)
+		/// <summary>
+		/// ATMA: the compatibility check wants "OK" in its reply (ProbeForm.cs:322), the STN check
+		/// reads bus frames until "STOPPED" (ProbeForm.cs ReadMonitor, ReadTcpMonitor): "OK", five
+		/// frames of the selected ECU, then "STOPPED" and the prompt; the monitor ends by itself.
+		/// </summary>
+		string Monitor()
 		{
-			Monitoring = true;
-			sendRaw(Encoding.ASCII.GetBytes(echoed));
-			new System.Threading.Thread(() =>
+			StringBuilder text = new StringBuilder(Eol("OK"));
+			for (int n = 0; n < 5; n++)
 			{
-				int n = 0;
-				while (Monitoring && n < 600)
-				{
-					byte[] frame = selected?.Handle(new byte[] { 0x3E, 0x00 }) ?? new byte[] { 0x7E, 0x00 };
-					string line = (headers ? "7E8" + (spaces ? " " : "") : "") + Hex(new[] { (byte)frame.Length }.Concat(frame));
-					sendRaw(Encoding.ASCII.GetBytes(Eol(line)));
-					System.Threading.Thread.Sleep(100);
-					n++;
-				}
-			}) { IsBackground = true }.Start();
-		}
-
-		/// <summary>Ends ATMA (the byte that stops it is dropped, as an ELM327 does).</summary>
-		public void StopMonitor()
-		{
-			Monitoring = false;
-			System.Threading.Thread.Sleep(150);
-			sendRaw(Encoding.ASCII.GetBytes("STOPPED" + Eol("") + Eol("") + ">"));
+				byte[] frame = selected?.Handle(new byte[] { 0x3E, 0x00 }) ?? new byte[] { 0x7E, 0x00 };
+				text.Append(Eol((headers ? "7E8" + (spaces ? " " : "") : "") + Hex(new[] { (byte)frame.Length }.Concat(frame))));
+			}
+			return text + Eol("STOPPED") + Eol("") + ">";
 		}
 
 		// ---- hex helpers (data format, not hidden text) ----

@@ -164,12 +164,6 @@ namespace Simulator
 					for (int i = 0; i < n; i++)
 					{
 						char c = (char)buffer[i];
-						if (rules.Monitoring)
-						{
-							// Any byte ends ATMA and is dropped, as on an ELM327.
-							rules.StopMonitor();
-							continue;
-						}
 						if (buffer[i] >= 0x80 && text.Length == 0)
 						{
 							// K-line cable echo test: 0xAA bytes come back unchanged (ProbeForm.cs:678-689, WriteEcho).
