@@ -110,8 +110,9 @@ namespace DeviceDetection
         private void SendSerialCommand(string command)
         {
             // Input left over from an earlier exchange is discarded first, so the next
-            // ReadSerialResponse sees only the reply to this command.
-            this.serialPort.ReadExisting();
+            // ReadSerialResponse sees only the reply to this command. Mono's ReadExisting waits
+            // ReadTimeout and throws when nothing is buffered, so the buffer is discarded instead.
+            this.serialPort.DiscardInBuffer();
             // The command is written one character at a time, followed by the port's NewLine.
             for (int i = 0; i < command.Length; i++)
             {

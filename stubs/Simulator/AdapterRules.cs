@@ -29,8 +29,8 @@ namespace Simulator
 		const string Cr = "\r";
 		/// <summary>
 		/// PortDetectionForm's serial reader ends a reply at the byte '>' (the ELM prompt), not at
-		/// the terminator (PortDetectionForm.cs:1218-1232): the adapter's own replies carry it before
-		/// the line end, and SendSerialCommand drops the rest with ReadExisting (:114).
+		/// the terminator (PortDetectionForm.cs:1219-1233): the adapter's own replies carry it before
+		/// the line end, and SendSerialCommand discards the rest (:115).
 		/// </summary>
 		const string Prompt = ">";
 
@@ -47,11 +47,11 @@ namespace Simulator
 			// (Hardware/Modem/SerialDevice2.cs:104-110).
 			[180] = "#1012" + Cr + "#188",
 			// Adapter identification during detection: every check of it takes 4468 for a plain
-			// adapter (DeviceLink2.cs:1078, :1478, :1625; DeviceDetection/PortDetectionForm.cs:298, :572).
+			// adapter (DeviceLink2.cs:1078, :1478, :1625; DeviceDetection/PortDetectionForm.cs:299, :573).
 			// It must not contain 1012, which would make it mode 4/5 (DeviceLink2.cs:1586).
 			[4052] = "#4468",
 			// Version query: without 4540 the adapter counts as the standard kind
-			// (PortDetectionForm.cs:298-299; DeviceLink2.cs:1599). 448 is one of the markers the code
+			// (PortDetectionForm.cs:299-300; DeviceLink2.cs:1599). 448 is one of the markers the code
 			// treats as a failed reply (ModemSession.cs:748, :789).
 			[4536] = "#448",
 			// A reply containing 448 makes a TCP adapter mode 9, the plain one (DeviceLink2.cs:1476-1492).
@@ -151,7 +151,7 @@ namespace Simulator
 			if (command.Length == 0)
 			{
 				// An empty line (SendCommand("") after the mode-4 baud switch, V3HandshakeSession.cs:92;
-				// PortDetectionForm's first command, :565).
+				// PortDetectionForm's first command, :566).
 				return Ok + Prompt + Cr + Cr + Terminator;
 			}
 			if (IsHex(command))
