@@ -98,6 +98,9 @@ namespace Simulator
 
 		public SimulatedEcu Selected => selected;
 
+		/// <summary>True while ATMA runs; any received byte stops it.</summary>
+		public volatile bool Monitoring;
+
 		/// <summary>
 		/// Answers one command line. markerLineEnd: the line ended with a marker line end (#1000 or
 		/// #168), so the reply takes the marker form; otherwise ELM form ('\r' line end, '>' prompt).
@@ -137,6 +140,14 @@ namespace Simulator
 						// Mode 4 only: read until 1024 (or 448), switch to 250000 baud, read until
 						// 1000, then an empty command (V3HandshakeSession.cs:74-92).
 						return "#1024#1000";
+					}
+					if (id == 162521)
+					{
+						// The serial monitor's last command: after it the monitor only reads whatever
+						// comes until it is stopped (Serial/Monitor/SerialMonitorForm.cs:177-189), as
+						// ATMA streams the bus.
+						StartMonitor("");
+						return null;
 					}
 					if (id == 4308)
 					{
@@ -362,6 +373,33 @@ namespace Simulator
 				text.Append(Eol((headers ? "7E8" + (spaces ? " " : "") : "") + Hex(new[] { (byte)frame.Length }.Concat(frame))));
 			}
 			return text + Eol("STOPPED") + Eol("") + ">";
+		}
+
+		/// <summary>The serial monitor's stream after 162521: bus frames until any byte arrives, then "STOPPED" and the prompt.</summary>
+		void StartMonitor(string echoed)
+		{
+			Monitoring = true;
+			sendRaw(Encoding.ASCII.GetBytes(echoed));
+			new System.Threading.Thread(() =>
+			{
+				int n = 0;
+				while (Monitoring && n < 600)
+				{
+					byte[] frame = selected?.Handle(new byte[] { 0x3E, 0x00 }) ?? new byte[] { 0x7E, 0x00 };
+					string line = (headers ? "7E8" + (spaces ? " " : "") : "") + Hex(new[] { (byte)frame.Length }.Concat(frame));
+					sendRaw(Encoding.ASCII.GetBytes(Eol(line)));
+					System.Threading.Thread.Sleep(100);
+					n++;
+				}
+			}) { IsBackground = true }.Start();
+		}
+
+		/// <summary>Ends ATMA (the byte that stops it is dropped, as an ELM327 does).</summary>
+		public void StopMonitor()
+		{
+			Monitoring = false;
+			System.Threading.Thread.Sleep(150);
+			sendRaw(Encoding.ASCII.GetBytes("STOPPED" + Eol("") + Eol("") + ">"));
 		}
 
 		// ---- hex helpers (data format, not hidden text) ----
