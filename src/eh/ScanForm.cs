@@ -99,11 +99,14 @@
 					private System.Windows.Forms.Panel pdfPanel;
 					/// <summary>
 					/// readFaults is the caller's licence state. The lists and the loader are made
-					/// here, before the scan needs them.
+					/// here, before the scan needs them. IsDirty, the cancel flag that the last
+					/// closing left set, is cleared here, as the prompt windows clear it when
+					/// they open, or every session of this scan would stop at once.
 					/// </summary>
 					public ScanForm(bool readFaults)
 					{
 						InitializeComponent();
+						App.Diagnostics2.TraceLogger.IsDirty = false;
 						this.readFaults = readFaults;
 						faultyEntries = new System.Collections.Generic.List<dh.ListEntry>();
 						foundKeys = new System.Collections.Generic.List<string>();
@@ -112,10 +115,16 @@
 					}
 					/// <summary>
 					/// The scan starts once the window exists, because its end is handed to the
-					/// form through Invoke.
+					/// form through Invoke. With no interface in the settings (kind 0 in the first
+					/// slot), ScanProgressForm first waits for one to be plugged in; the port it
+					/// finds becomes the first slot (DeviceLink2.SelectFirstPort).
 					/// </summary>
 					private void ScanForm_Shown(object sender, System.EventArgs e)
 					{
+						if (Preferences.AppSettings.GetChannelNumber(0) == 0)
+						{
+							new ScanForms.ScanProgressForm().ShowDialog();
+						}
 						new System.Threading.Thread(new System.Threading.ThreadStart(ScanAll)).Start();
 					}
 					/// <summary>
