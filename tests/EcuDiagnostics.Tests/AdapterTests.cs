@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -19,8 +20,9 @@ namespace EcuDiagnostics.Tests
             return form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
-        // The detection the settings dialog's detect button opens: it probes the serial ports (none
-        // in the tests' folder) and the network adapter at G4508:35000, the simulator here.
+        // The detection the settings dialog's detect button opens: it probes the serial ports, the
+        // files #4744N of the working directory (README), and the network adapter at
+        // G4508:35000.
         static PortDetectionForm Detect()
         {
             PortDetectionForm form = new PortDetectionForm();
@@ -32,21 +34,31 @@ namespace EcuDiagnostics.Tests
             return form;
         }
 
+        // The simulator on TCP port 35000 and on the pseudo-terminal #47441: the network adapter
+        // (kind 9) and the serial one, which answers at every speed (kind 3).
         [Fact]
-        public void DetectionFindsTheSimulatorOnTcp()
+        public void DetectionFindsTheSimulatorOnTcpAndOnItsPseudoTerminal()
         {
+            string pty = Path.Combine(Environment.CurrentDirectory, FeatureFlags.GetString2(4744) + "1");
             AdapterSimulator simulator = new AdapterSimulator(35000).Start();
+            simulator.ServePty(pty);
             try
             {
+                for (int i = 0; i < 50 && !File.Exists(pty); i++)
+                {
+                    Thread.Sleep(100);
+                }
                 using (PortDetectionForm form = Detect())
                 {
-                    Assert.Equal(new[] { 9 }, form.resultKinds);
-                    Assert.Equal(new[] { StringTable.GetString(106098) }, form.resultPorts);
+                    Assert.Equal(new[] { 9, 3 }, form.resultKinds);
+                    Assert.Equal(new[] { StringTable.GetString(106098), FeatureFlags.GetString2(4744) + "1" }, form.resultPorts);
                 }
             }
             finally
             {
                 simulator.Stop();
+                // socat, killed, leaves its link.
+                File.Delete(pty);
             }
         }
 
