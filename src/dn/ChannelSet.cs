@@ -61,18 +61,13 @@ namespace dn
         }
 
         /// <summary>
-        /// Marks the sample taken at the given time with a text (the fault codes read then).
+        /// Takes a sample as SetEndTime does and marks it with a text (the fault codes read in
+        /// that cycle): the sessions whose poll cycle reads the faults record through this.
         /// </summary>
         public void AddSample(int time, string marker)
         {
-            for (int i = this.Records.Count - 1; i >= 0; i--)
-            {
-                if (this.Records[i].Time == time)
-                {
-                    this.Records[i].Marker = marker;
-                    return;
-                }
-            }
+            this.SetEndTime(time);
+            this.SetMarker(marker);
         }
 
         public void SetLabel(string label)

@@ -151,6 +151,11 @@ namespace i
                             entry.SetValue(ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                     }
+                    // A running recording takes the cycle's values, as the sibling sessions do.
+                    if (TraceLogger.IsEnabled && TraceLogger.Records.Count > 0)
+                    {
+                        TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, FaultSummary);
+                    }
                     HasNewData = true;
                 }
             }
