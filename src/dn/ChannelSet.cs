@@ -18,7 +18,9 @@ namespace dn
         // Per channel, whether each of the four charts shows it.
         public List<bool[]> ChannelFlags = new List<bool[]>();
         public List<ChannelRecord> Records = new List<ChannelRecord>();
-        public int LayoutIndex;
+        // The number of chart rows the set is shown with (LayoutSelector's item); a set the main
+        // window does not lay out itself, as an imported one, takes the one-row layout.
+        public int LayoutIndex = 1;
         public int EndTime;
 
         public ChannelSet(string name, List<CommandEntry> entries)

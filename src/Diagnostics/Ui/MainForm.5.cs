@@ -194,6 +194,9 @@ namespace Diagnostics.Ui
                 if (this.mainTabs.SelectedTab == this.diagTab)
                 {
                     this.RemoveOptionalTabs(true);
+                    // Mono keeps the selected index on a TabControl whose last page is removed
+                    // and then reads that page when the control takes the focus: none is selected.
+                    this.mainTabs.SelectedIndex = -1;
                     this.mainTabs.TabPages.Remove(this.diagTab);
                     if (!moduleID.StartsWith(StringTable.GetString(128062)))
                     {
