@@ -111,11 +111,12 @@ namespace Diagnostics.Ui
                 return;
             }
             // The sessions poll live values only while IsRunning is set, that is while the data
-            // tab is shown; on the other tabs the port is free for fault reads and commands.
-            TraceLogger.IsRunning = (this.mainTabs.SelectedTab == this.dataTab);
+            // tab or the extended tab (its value column and value list) is shown; on the other
+            // tabs the port is free for fault reads and commands.
+            TraceLogger.IsRunning = (this.mainTabs.SelectedTab == this.dataTab || this.mainTabs.SelectedTab == this.extendedTab);
             // The data tab shows the entries chosen on the extended tab: its last set takes them
             // (a recording keeps its own), with the rates the session's cycle allows.
-            if (TraceLogger.IsRunning && !TraceLogger.IsEnabled)
+            if (this.mainTabs.SelectedTab == this.dataTab && !TraceLogger.IsEnabled)
             {
                 this.RebuildSessionView(true, true);
             }
