@@ -880,13 +880,12 @@ namespace Diagnostics.Ui
 		{
 			List<TableDataRowP> rows=EcuScanUtilities.ToTableRowsP(GroupTwoRows);
 			di.GridFormatter.Sort(rows);
-			// Auto-sizing is turned off while the grid rebinds and turned back on afterwards, so
-			// rows are not measured one by one during the bind.
+			// Auto-sizing is turned off while the grid rebinds and stays off: Mono sizes every row
+			// to its default height, too low for the grid's font to be drawn.
 			GridTwo.AutoSizeRowsMode=DataGridViewAutoSizeRowsMode.None;
 			GridTwo.DataSource=rows;
 			GridTwo.Invalidate();
 			GridTwo.Focus();
-			GridTwo.AutoSizeRowsMode=DataGridViewAutoSizeRowsMode.AllCells;
 		}
 		void ActivateTooltip(object sender,EventArgs e)
 		{

@@ -243,13 +243,12 @@ namespace Diagnostics.Ui
 						list.Add(new TableDataRowP(entry2));
 					}
 				}
-				// Sizing is off during the rebind and set to AllCells afterwards, so rows are
-				// sized once against the new data.
+				// Sizing is off during the rebind and stays off: Mono sizes every row to its
+				// default height, too low for the grid's font to be drawn.
 				this.GridTwo.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.None;
 				this.GridTwo.DataSource = list;
 				this.GridTwo.Invalidate();
 				this.GridTwo.Focus();
-				this.GridTwo.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
 			}
 		}
 

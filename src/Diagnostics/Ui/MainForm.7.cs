@@ -390,11 +390,12 @@ namespace Diagnostics.Ui
             {
                 return;
             }
+            // Sizing stays off after the rebind: Mono sizes every row to its default height, too
+            // low for the grid's font to be drawn.
             this.GridTwo.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.None;
             this.GridTwo.DataSource = EcuScanUtilities.ToTableRowsP(this.GroupTwoRows);
             this.GridTwo.Invalidate();
             this.GridTwo.Focus();
-            this.GridTwo.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
         }
         private void OnRowPrePaint(object sender, DataGridViewRowPrePaintEventArgs e)
         {
