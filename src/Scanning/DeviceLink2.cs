@@ -2136,7 +2136,7 @@ namespace Scanning
 
 								serialPort.WriteTimeout = 5000;
 
-								serialPort.ReceivedBytesThreshold = 1000;
+								// Not set: Mono's SerialPort throws NotImplementedException for ReceivedBytesThreshold, and no DataReceived handler uses it.
 
 								serialPort.Handshake = Handshake.None;
 
