@@ -10,12 +10,12 @@ namespace EcuDiagnostics.Tests
     [Collection("AppSettings")]
     public class StartTests
     {
-        static T Field<T>(MainForm form, string name)
+        internal static T Field<T>(MainForm form, string name)
         {
             return (T)typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
-        static void Choose(DataGridView grid, int row)
+        internal static void Choose(DataGridView grid, int row)
         {
             grid.ClearSelection();
             grid.Rows[row].Selected = true;
@@ -51,7 +51,29 @@ namespace EcuDiagnostics.Tests
             }
         }
 
-        static object[] Values(DataGridView grid, string column)
+        // The brand 999 lists the models of the last connects (AppSettings.AppendRecentValue, which
+        // StartScan calls on a connect), each once.
+        [Fact]
+        public void RecentEntryListsTheModelsLastConnected()
+        {
+            AppSettings.SetVisibleOnStart(false);
+            using (MainForm form = new MainForm())
+            {
+                IntPtr handle = form.Handle;
+                typeof(MainForm).GetMethod("ReloadIfFlagged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                DataGridView brands = Field<DataGridView>(form, "SubGrid");
+                AppSettings.SetRecentValues("");
+                AppSettings.AppendRecentValue(201);
+                AppSettings.AppendRecentValue(102);
+                AppSettings.AppendRecentValue(201);
+                Choose(brands, Array.IndexOf(Values(brands, "SubIdColumn"), 999));
+                object[] models = Values(Field<DataGridView>(form, "ParameterGrid"), "ParameterNameColumn");
+                Array.Sort(models);
+                Assert.Equal(new object[] { "Sample Alpha 2.0 TD", "Sample Beta" }, models);
+            }
+        }
+
+        internal static object[] Values(DataGridView grid, string column)
         {
             string name = ((DataGridViewColumn)typeof(MainForm).GetField(column, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid.FindForm())).Name;
             object[] values = new object[grid.Rows.Count];

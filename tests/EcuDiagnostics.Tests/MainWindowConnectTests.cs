@@ -1,0 +1,72 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Diagnostics.Ui;
+using Preferences;
+using Resources2;
+using Simulator;
+using Xunit;
+using static EcuDiagnostics.Tests.StartTests;
+
+namespace EcuDiagnostics.Tests
+{
+    [Collection("AppSettings")]
+    public class MainWindowConnectTests
+    {
+        static void Run(MainForm form, string handler)
+        {
+            typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, null });
+        }
+
+        // The connect button with the sample ECU SMP-EXT chosen on the first tab and the TCP adapter
+        // of the settings: StartScan waits on its prompt while ExecuteCommand connects, then the
+        // information tab shows the identification the simulated ECU reports; the disconnect
+        // button ends the session and brings the first tab and its buttons back.
+        [Fact]
+        public void ChosenEcuConnectsShowsItsIdentificationAndDisconnects()
+        {
+            AdapterSimulator simulator = new AdapterSimulator(0).Start();
+            try
+            {
+                AppSettings.SetVisibleOnStart(false);
+                using (MainForm form = new MainForm())
+                {
+                    IntPtr handle = form.Handle;
+                    typeof(MainForm).GetMethod("ReloadIfFlagged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                    AppSettings.SetBasePath(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
+                    AppSettings.SetChannelNumber(0, 9);
+                    AppSettings.SetChannelLabel(0, FeatureFlags.GetString2(4448) + "127.0.0.1" + FeatureFlags.GetString2(2852) + simulator.Port);
+                    AppSettings.SetChannelNumber(1, 0);
+                    Choose(Field<DataGridView>(form, "SubGrid"), 0);
+                    Choose(Field<DataGridView>(form, "ParameterGrid"), 0);
+                    Choose(Field<DataGridView>(form, "DetailGrid"), 0);
+                    DataGridView ecus = Field<DataGridView>(form, "MainGrid");
+                    Assert.Equal(new object[] { "SMP-EXT" }, Values(ecus, "ModuleIdColumn"));
+                    Choose(ecus, 0);
+
+                    Run(form, "StartScan");
+                    TabControl tabs = Field<TabControl>(form, "mainTabs");
+                    Assert.Same(Field<TabPage>(form, "infoTab"), tabs.SelectedTab);
+                    DataGridView info = Field<DataGridView>(form, "GridOne");
+                    Assert.Equal(new object[] { "Part number", "Software version" }, Values(info, "lengthColumn"));
+                    Assert.Equal("SMPEXT0001", Values(info, "descriptionColumn")[0]);
+
+                    Run(form, "ShowScanError");
+                    Stopwatch wait = Stopwatch.StartNew();
+                    while (Field<object>(form, "activeSession") != null && wait.ElapsedMilliseconds < 10000)
+                    {
+                        Application.DoEvents();
+                    }
+                    Assert.Same(Field<TabPage>(form, "diagTab"), tabs.SelectedTab);
+                    Assert.True(Field<Button>(form, "stopButton").Enabled);
+                }
+            }
+            finally
+            {
+                simulator.Stop();
+            }
+        }
+    }
+}
