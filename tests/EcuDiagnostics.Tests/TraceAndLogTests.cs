@@ -13,7 +13,14 @@ using Xunit;
 
 namespace EcuDiagnostics.Tests
 {
-    [Collection("AppSettings")]
+    // Alone: other tests' item files clear the registered flag (ItemDatabase's check) and use the
+    // settings and the log.
+    [CollectionDefinition("TraceAndLog", DisableParallelization = true)]
+    public class TraceAndLogCollection
+    {
+    }
+
+    [Collection("TraceAndLog")]
     public class TraceAndLogTests
     {
         static void Run(MainForm form, string handler, params object[] arguments)
@@ -44,10 +51,10 @@ namespace EcuDiagnostics.Tests
                 TraceLogger.ResetTraceBuffers();
                 TraceLogger.Session = "SMP-EXT";
                 TraceLogger.AppendLog("SMPEXT0001 identification", 2);
-                TraceLogger.IsTraceEnabled = registered;
                 using (MainForm form = new MainForm())
                 {
                     IntPtr handle = form.Handle;
+                    TraceLogger.IsTraceEnabled = registered;
                     Run(form, "StopScan", true);
                 }
                 string[] files = Directory.GetFiles(folder);
