@@ -96,8 +96,8 @@ namespace EcuDiagnostics.Tests
         }
 
         // The send-log button (ShowProgressAndLoad) opens the timed prompt as progressDialog; the
-        // upload thread reports into it and closes it. Its FTP address is a hidden string here, so
-        // the upload fails and the prompt shows the failure that the code reports.
+        // upload thread reports into it and closes it. No FTP stand-in listens at its address here,
+        // so the upload fails and the prompt shows the failure that the code reports.
         [Fact]
         public void TimedPromptShowsTheUploadProgress()
         {
