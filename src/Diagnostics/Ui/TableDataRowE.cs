@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using App.Messages;
 using Protocol2;
 
@@ -13,11 +12,13 @@ namespace Diagnostics.Ui
     {
         private Reading dataItem;
 
-        // Added here rather than by TypeDescriptionProviderAttribute, which Mono's TypeDescriptor
-        // does not read.
         static TableDataRowE()
         {
-            TypeDescriptor.AddProvider(new MarkerNames(), typeof(TableDataRowE));
+            MarkerColumns.Register(
+                new MarkerColumns.Column<TableDataRowE>(StringTable.GetString(138998), typeof(string), row => row.dataItem.Details),
+                new MarkerColumns.Column<TableDataRowE>(StringTable.GetString(139087), typeof(string), row => row.dataItem.ToDisplayString()),
+                new MarkerColumns.Column<TableDataRowE>(StringTable.GetString(139150), typeof(string), row => row.dataItem.StatusText),
+                new MarkerColumns.Column<TableDataRowE>(StringTable.GetString(139179), typeof(string), row => row.dataItem.CountText));
         }
 
         public TableDataRowE(Reading dataItem)
@@ -28,52 +29,6 @@ namespace Diagnostics.Ui
         public Reading getDataItem()
         {
             return this.dataItem;
-        }
-
-        private class MarkerNames : TypeDescriptionProvider
-        {
-            public override ICustomTypeDescriptor GetTypeDescriptor(Type objectType, object instance)
-            {
-                return new Columns();
-            }
-        }
-
-        private class Columns : CustomTypeDescriptor
-        {
-            public override PropertyDescriptorCollection GetProperties()
-            {
-                return new PropertyDescriptorCollection(new PropertyDescriptor[]
-                {
-                    new Column(StringTable.GetString(138998), reading => reading.Details),
-                    new Column(StringTable.GetString(139087), reading => reading.ToDisplayString()),
-                    new Column(StringTable.GetString(139150), reading => reading.StatusText),
-                    new Column(StringTable.GetString(139179), reading => reading.CountText),
-                });
-            }
-
-            public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
-            {
-                return GetProperties();
-            }
-        }
-
-        private class Column : PropertyDescriptor
-        {
-            private Func<Reading, string> get;
-
-            public Column(string name, Func<Reading, string> get) : base(name, null)
-            {
-                this.get = get;
-            }
-
-            public override Type ComponentType { get { return typeof(TableDataRowE); } }
-            public override Type PropertyType { get { return typeof(string); } }
-            public override bool IsReadOnly { get { return true; } }
-            public override bool CanResetValue(object component) { return false; }
-            public override void ResetValue(object component) { }
-            public override bool ShouldSerializeValue(object component) { return false; }
-            public override object GetValue(object component) { return get(((TableDataRowE)component).dataItem); }
-            public override void SetValue(object component, object value) { }
         }
     }
 }
