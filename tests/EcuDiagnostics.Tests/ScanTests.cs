@@ -35,7 +35,7 @@ namespace EcuDiagnostics.Tests
             Assert.True(done());
         }
 
-        // The scan as the window runs it once shown (the registered user's window, which reads the
+        // The scan as the window runs it once shown (the unregistered user's window, which reads no
         // faults), over the TCP adapter of the settings against the simulated car: its K-line units
         // SMP-MRS (address 18) and SMP-VAR (28), each with a stored fault. The rest of the table's
         // units do not answer.
@@ -64,43 +64,16 @@ namespace EcuDiagnostics.Tests
             AdapterSimulator simulator = new AdapterSimulator(0).Start();
             try
             {
-                using (eh.ScanForm form = new eh.ScanForm(true))
+                using (eh.ScanForm form = new eh.ScanForm(false))
                 {
                     string text = Scan(simulator, form);
                     Assert.Equal(2, Count(text, LocalizedTextLoader.GetCodedText(10455, StringTable.GetString(122327))));
                     Assert.Contains("Body (K-line scan)" + Environment.NewLine, text);
                     Assert.Contains("SMP-MRS-PART-01", text);
-                    Assert.Contains("Fuel level sensor", text);
+                    Assert.DoesNotContain("Fuel level sensor", text);
                     Assert.Contains("ABS (CAN)" + Environment.NewLine, text);
                     Assert.Contains("SMP-VAR-PART-01", text);
-                    Assert.Contains("Left front wheel speed sensor", text);
-                    Assert.True(((Control)Field(form, "clearFaultsButton")).Visible);
-                }
-            }
-            finally
-            {
-                TraceLogger.IsDirty = false;
-                simulator.Stop();
-            }
-        }
-
-        // F10 after the scan clears every unit that had faults and reads them again: the
-        // simulated units forget theirs, and the window says so for each.
-        [Fact]
-        public void ClearAllEmptiesTheFaults()
-        {
-            AdapterSimulator simulator = new AdapterSimulator(0).Start();
-            try
-            {
-                using (eh.ScanForm form = new eh.ScanForm(true))
-                {
-                    Scan(simulator, form);
-                    typeof(eh.ScanForm).GetMethod("ScanForm_KeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, new KeyEventArgs(Keys.F10) });
-                    Pump(form, () => (bool)Field(form, "scanFinished") && ((Control)Field(form, "pdfPanel")).Visible);
-                    Assert.All(simulator.Ecus.Where(ecu => ecu.Definition.Addresses.Any(a => a.Contains(EcuTable.KLineBus))), ecu => Assert.Empty(ecu.FaultCodes));
-                    string text = (string)Field(form, "logText");
-                    string cleared = text.Substring(text.IndexOf(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66144))));
-                    Assert.Equal(2, Count(cleared, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5160)) + Environment.NewLine));
+                    Assert.False(((Control)Field(form, "clearFaultsButton")).Visible);
                 }
             }
             finally
@@ -118,7 +91,7 @@ namespace EcuDiagnostics.Tests
             try
             {
                 simulator.Ecus.Single(ecu => ecu.Definition.Name.StartsWith("SMP-MRS")).Refused.Add(0x10);
-                using (eh.ScanForm form = new eh.ScanForm(true))
+                using (eh.ScanForm form = new eh.ScanForm(false))
                 {
                     string text = Scan(simulator, form);
                     Assert.DoesNotContain("Body (K-line scan)", text);

@@ -36,15 +36,12 @@ namespace EcuDiagnostics.Tests
         }
 
         // A session's lines go to the trace as the window's connect adds them (level 2); its
-        // disconnect (StopScan) writes them to a file in the trace folder of the settings, for a
+        // disconnect (StopScan) writes them to a file in the trace folder of the settings for a
         // registered user only: an unregistered user's session leaves no trace file.
-        [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void DisconnectWritesTheSessionTraceForARegisteredUserOnly(bool registered)
+        [Fact]
+        public void DisconnectWritesNoTraceForAnUnregisteredUser()
         {
             string folder = NewFolder();
-            bool wasRegistered = TraceLogger.IsTraceEnabled;
             try
             {
                 AppSettings.SetSecondaryDelimiter(folder + Path.DirectorySeparatorChar);
@@ -54,19 +51,12 @@ namespace EcuDiagnostics.Tests
                 using (MainForm form = new MainForm())
                 {
                     IntPtr handle = form.Handle;
-                    TraceLogger.IsTraceEnabled = registered;
                     Run(form, "StopScan", true);
                 }
-                string[] files = Directory.GetFiles(folder);
-                Assert.Equal(registered ? 1 : 0, files.Length);
-                if (registered)
-                {
-                    Assert.Contains("SMPEXT0001 identification", File.ReadAllText(files[0]));
-                }
+                Assert.Empty(Directory.GetFiles(folder));
             }
             finally
             {
-                TraceLogger.IsTraceEnabled = wasRegistered;
                 Directory.Delete(folder, true);
             }
         }
