@@ -18,7 +18,9 @@ namespace dn
         // Per channel, whether each of the four charts shows it.
         public List<bool[]> ChannelFlags = new List<bool[]>();
         public List<ChannelRecord> Records = new List<ChannelRecord>();
-        public int LayoutIndex;
+        // The number of chart rows the set is shown with (LayoutSelector's item); a set the main
+        // window does not lay out itself, as an imported one, takes the one-row layout.
+        public int LayoutIndex = 1;
         public int EndTime;
 
         public ChannelSet(string name, List<CommandEntry> entries)
@@ -61,18 +63,13 @@ namespace dn
         }
 
         /// <summary>
-        /// Marks the sample taken at the given time with a text (the fault codes read then).
+        /// Takes a sample as SetEndTime does and marks it with a text (the fault codes read in
+        /// that cycle): the sessions whose poll cycle reads the faults record through this.
         /// </summary>
         public void AddSample(int time, string marker)
         {
-            for (int i = this.Records.Count - 1; i >= 0; i--)
-            {
-                if (this.Records[i].Time == time)
-                {
-                    this.Records[i].Marker = marker;
-                    return;
-                }
-            }
+            this.SetEndTime(time);
+            this.SetMarker(marker);
         }
 
         public void SetLabel(string label)

@@ -111,8 +111,15 @@ namespace Diagnostics.Ui
                 return;
             }
             // The sessions poll live values only while IsRunning is set, that is while the data
-            // tab is shown; on the other tabs the port is free for fault reads and commands.
-            TraceLogger.IsRunning = (this.mainTabs.SelectedTab == this.dataTab);
+            // tab or the extended tab (its value column and value list) is shown; on the other
+            // tabs the port is free for fault reads and commands.
+            TraceLogger.IsRunning = (this.mainTabs.SelectedTab == this.dataTab || this.mainTabs.SelectedTab == this.extendedTab);
+            // The data tab shows the entries chosen on the extended tab: its last set takes them
+            // (a recording keeps its own), with the rates the session's cycle allows.
+            if (this.mainTabs.SelectedTab == this.dataTab && !TraceLogger.IsEnabled)
+            {
+                this.RebuildSessionView(true, true);
+            }
         }
         private void OnMainKeyDown(object sender, KeyEventArgs e)
         {
@@ -388,11 +395,12 @@ namespace Diagnostics.Ui
             {
                 return;
             }
+            // Sizing stays off after the rebind: Mono sizes every row to its default height, too
+            // low for the grid's font to be drawn.
             this.GridTwo.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.None;
             this.GridTwo.DataSource = EcuScanUtilities.ToTableRowsP(this.GroupTwoRows);
             this.GridTwo.Invalidate();
             this.GridTwo.Focus();
-            this.GridTwo.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
         }
         private void OnRowPrePaint(object sender, DataGridViewRowPrePaintEventArgs e)
         {
