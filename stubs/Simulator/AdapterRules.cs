@@ -61,7 +61,7 @@ namespace Simulator
 			[4376] = "#448",
 			// Port test: 484 or 448 counts as an answer (DeviceLink2.cs:283-286).
 			[4336] = Ok,
-			// CompressedSession's version query: its reply must contain 3760 (App/Sessions/Full/CompressedSession.cs:389).
+			// CompressedSession's version query: its reply must contain 3760 (App/Sessions/Full/CompressedSession.cs:244, :390-392).
 			[190808] = "#3760",
 		};
 
@@ -306,13 +306,13 @@ namespace Simulator
 		// The K-line ECU at the table's address; the init waits for its key; the key was right.
 		KLineEcu kline;
 		bool awaitingKey, linked;
-		/// <summary>The default prefix of the link check commands (G3980, CompressedSession.cs:292).</summary>
+		/// <summary>The default prefix of the link check commands (G3980, CompressedSession.cs:286).</summary>
 		const string Prefix = "#3980";
 
 		/// <summary>
 		/// A whole table came: its first entry is S190045 + hex(Address) + S190088
 		/// (CompressedSession.cs:76), which names the ECU; the upload must be answered with 484
-		/// (CompressedSession.cs:204).
+		/// (CompressedSession.cs:198).
 		/// </summary>
 		public string TableUploaded()
 		{
@@ -324,10 +324,10 @@ namespace Simulator
 
 		/// <summary>
 		/// S191328 runs the 5-baud init: the reply is the ECU's two key bytes as hex, of which the
-		/// session sends the second inverted as its next line (CompressedSession.cs:330-345); no
+		/// session sends the second inverted as its next line (CompressedSession.cs:315-345); no
 		/// ECU at the address, no bytes. The link check commands (the 3980 prefix and a suffix)
 		/// are echoed once the key was right; the session wants its prefix back
-		/// (CompressedSession.cs:373-386), else 448, the adapter's failed reply.
+		/// (CompressedSession.cs:379-394), else 448, the adapter's failed reply.
 		/// </summary>
 		string TableAdapterAnswer(string command)
 		{
@@ -342,8 +342,8 @@ namespace Simulator
 		/// <summary>
 		/// Hex lines after the table: first the key (a right one is answered with the ECU's address
 		/// inverted), then requests to the ECU, plain or FF FF i for entry i of the table
-		/// (CompressedSession.cs:108-111): its frame in hex with the checksum last and 164 after it
-		/// (EncodeFrame, :41-60). No ECU or no link: an empty reply.
+		/// (CompressedSession.cs:100-119): its frame in hex with the checksum last and 164 after it
+		/// (EncodeFrame, :44-62). No ECU or no link: an empty reply.
 		/// </summary>
 		string KLineAnswer(byte[] bytes)
 		{

@@ -105,13 +105,13 @@ namespace Simulator
 	/// <summary>
 	/// A protocol 0 sample ECU (data/make_sample.py: SMP-ELM, SMP-ELS, SMP-ELC, SMP-MIN) on the
 	/// K-line behind the table adapter. It answers the adapter's 5-baud init with its two key bytes
-	/// and takes the inverted second one as the key (CompressedSession.cs:437-444). A request is
+	/// and takes the inverted second one as the key (CompressedSession.cs:315-345). A request is
 	/// [length, service, parameter...] (the items' frames, the length byte first); the reply is
 	/// [length, service + 0x40, parameter, data..., checksum]: App/Protocol/DeviceSession.cs drops the
-	/// last byte (Transmit, :1017-1030) and reads an item's data from its offset + 1
-	/// (ExtractField, :1093), so with the items' offset 2 the data starts after the parameter.
+	/// last byte (Transmit, :1016-1030) and reads an item's data from its offset + 1
+	/// (ExtractField, :1098), so with the items' offset 2 the data starts after the parameter.
 	/// A reply of 6 bytes or more is a block the session asks the rest of with its keep-alive
-	/// request until a block with 09 (acknowledge) as its second byte (:1039-1064).
+	/// request until a block with 09 (acknowledge) as its second byte (:1037-1065).
 	/// </summary>
 	public sealed class KLineEcu
 	{

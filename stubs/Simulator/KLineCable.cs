@@ -24,7 +24,7 @@ namespace Simulator
 		/// <summary>
 		/// The unit's four key bytes after the sync byte 0x55; the fifth byte of its init frame is
 		/// their sum with the sync byte, of which the session compares the low 7 bits
-		/// (SerialProtocolClient.cs:253-270). A test may change them.
+		/// (SerialProtocolClient.cs:246-270). A test may change them.
 		/// </summary>
 		public byte[] KeyBytes = { 0x01, 0x8A, 0x00, 0x10 };
 
@@ -33,7 +33,7 @@ namespace Simulator
 
 		/// <summary>
 		/// Replies by request (the bytes on the wire, after the length byte the session keeps,
-		/// SerialProtocolClient.cs:852-859): the sample unit SMP-RAW (data/make_sample.py, "kwp"
+		/// SerialProtocolClient.cs:866-873): the sample unit SMP-RAW (data/make_sample.py, "kwp"
 		/// items: 1A 91 part number, 1A 94 software version, 21 01 live values).
 		/// </summary>
 		public readonly Dictionary<string, byte[]> Replies = new Dictionary<string, byte[]>
@@ -41,20 +41,20 @@ namespace Simulator
 			["1A91"] = new byte[] { 0x5A, 0x91 }.Concat(EcuTable.Ascii("SMPRAW0010")).ToArray(),
 			["1A94"] = new byte[] { 0x5A, 0x94 }.Concat(EcuTable.Ascii("V1.00.00")).ToArray(),
 			["2101"] = new byte[] { 0x61, 0x01, 0x04, 0xB0, 0x82, 0x8A },
-			// The keep-alive (SerialProtocolClient's constructor): at least 4 bytes, the first 0 (:1176-1180).
+			// The keep-alive (SerialProtocolClient's constructor): at least 4 bytes, the first 0 (:1189-1193).
 			["03FC00FF"] = new byte[] { 0x00, 0xFC, 0x00, 0xFF },
 		};
 
 		/// <summary>
 		/// The wake-up the session clocks out with the break line (address at 5 bit/s, 9 bits of
-		/// 200 ms: SerialProtocolClient.cs:163-198) cannot be seen through a pseudo-terminal; the
+		/// 200 ms: SerialProtocolClient.cs:193-222) cannot be seen through a pseudo-terminal; the
 		/// unit answers this long after the port was opened (socat's wait-slave connects then),
-		/// after the session has dropped what came during its wake-up (:203) and while it waits
+		/// after the session has dropped what came during its wake-up (:231) and while it waits
 		/// for the sync byte.
 		/// </summary>
 		public int InitDelayMillis = 1900;
 
-		/// <summary>A request is complete once no byte followed for this long (the session waits for each echo, :976-991).</summary>
+		/// <summary>A request is complete once no byte followed for this long (the session waits for each echo, :988-1013).</summary>
 		const int QuietMillis = 30;
 
 		public KLineCable(int port)
@@ -139,7 +139,7 @@ namespace Simulator
 						initSent = true;
 						if (AnswersInit)
 						{
-							// 55, the key bytes, and their sum (:238-270).
+							// 55, the key bytes, and their sum (:246-270).
 							byte[] frame = new byte[] { 0x55 }.Concat(KeyBytes).ToArray();
 							Send(socket, frame.Concat(new[] { (byte)frame.Sum(b => b) }).ToArray());
 						}
@@ -164,7 +164,7 @@ namespace Simulator
 						break;
 					}
 					// Every byte on the K-line comes back to the cable: the session reads the echo of
-					// each byte it writes (:976-991), the detection of interface 1 the echo of 0
+					// each byte it writes (:988-1013), the detection of interface 1 the echo of 0
 					// (Scanning/DeviceLink2.cs, slot value 1).
 					Send(socket, buffer.Take(n).ToArray());
 					request.AddRange(buffer.Take(n));
