@@ -217,6 +217,7 @@ namespace Diagnostics.Ui
 
 		private void HandleKeyDown(object sender, KeyEventArgs e)
 		{
+			this.HandleShortcutKeys(sender, e);
 		}
 
 		private void RefreshTableRows(object sender, EventArgs e)

@@ -3372,6 +3372,7 @@ namespace Diagnostics.Ui {
 			this.Icon=
 				((global::System.Drawing.Icon)(resources.GetObject(global::App.Messages.StringTable.GetString(145328)))
 			);
+			this.KeyPreview=true;
 			this.MainMenuStrip=mainMenu;
 			this.MinimumSize=new global::System.Drawing.Size(800,500);
 			Name=global::App.Messages.StringTable.GetString(145363);
