@@ -10,12 +10,12 @@ namespace EcuDiagnostics.Tests
     [Collection("AppSettings")]
     public class StartTests
     {
-        static T Field<T>(MainForm form, string name)
+        internal static T Field<T>(MainForm form, string name)
         {
             return (T)typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
-        static void Choose(DataGridView grid, int row)
+        internal static void Choose(DataGridView grid, int row)
         {
             grid.ClearSelection();
             grid.Rows[row].Selected = true;
@@ -51,7 +51,7 @@ namespace EcuDiagnostics.Tests
             }
         }
 
-        static object[] Values(DataGridView grid, string column)
+        internal static object[] Values(DataGridView grid, string column)
         {
             string name = ((DataGridViewColumn)typeof(MainForm).GetField(column, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid.FindForm())).Name;
             object[] values = new object[grid.Rows.Count];
