@@ -27,6 +27,12 @@ namespace Simulator
 		/// '\r', '\n' and '>' (Modem/ModemSession.cs:804, :825; Modem/Protocol/ModemClientBase.cs:783 trims '\r', '\n', ' ').
 		/// </summary>
 		const string Cr = "\r";
+		/// <summary>
+		/// PortDetectionForm's serial reader ends a reply at the byte '>' (the ELM prompt), not at
+		/// the terminator (PortDetectionForm.cs:1219-1233): the adapter's own replies carry it before
+		/// the line end, and SendSerialCommand discards the rest (:115).
+		/// </summary>
+		const string Prompt = ">";
 
 		/// <summary>
 		/// Marker commands with a fixed reply (id → reply text before the terminator). Every other
@@ -40,12 +46,12 @@ namespace Simulator
 			// Scanning/DeviceLink2.cs:79-86). SerialDevice2 checks the same reply for 188
 			// (Hardware/Modem/SerialDevice2.cs:104-110).
 			[180] = "#1012" + Cr + "#188",
-			// Adapter identification during detection: 188 or 4468 means a plain adapter
-			// (DeviceLink2.cs:1076-1080, :1476; DeviceDetection/PortDetectionForm.cs:271). It must not
-			// contain 1012, which would make it mode 4/5 (DeviceLink2.cs:1586).
-			[4052] = "#188",
+			// Adapter identification during detection: every check of it takes 4468 for a plain
+			// adapter (DeviceLink2.cs:1078, :1478, :1625; DeviceDetection/PortDetectionForm.cs:299, :573).
+			// It must not contain 1012, which would make it mode 4/5 (DeviceLink2.cs:1586).
+			[4052] = "#4468",
 			// Version query: without 4540 the adapter counts as the standard kind
-			// (PortDetectionForm.cs:271-272; DeviceLink2.cs:1599). 448 is one of the markers the code
+			// (PortDetectionForm.cs:299-300; DeviceLink2.cs:1599). 448 is one of the markers the code
 			// treats as a failed reply (ModemSession.cs:748, :789).
 			[4536] = "#448",
 			// A reply containing 448 makes a TCP adapter mode 9, the plain one (DeviceLink2.cs:1476-1492).
@@ -76,6 +82,8 @@ namespace Simulator
 		readonly AdapterSimulator owner;
 		readonly Action<byte[]> sendRaw;
 		SimulatedEcu selected;
+		// The last header command named a K-line address of the scan (see EcuTable.Scanned).
+		bool onKLineBus;
 		// ELM327 state for the literal commands (ProbeForm): echo is on after reset, linefeeds,
 		// headers off, spaces on.
 		bool echo = true, linefeeds, headers, spaces = true;
@@ -119,9 +127,11 @@ namespace Simulator
 				foreach (int addressId in AddressCommands.OrderByDescending(a => a.ToString().Length))
 				{
 					string marker = "#" + addressId;
-					if (command.Length > marker.Length && command.StartsWith(marker) && AllHex(command.Substring(marker.Length)))
+					string suffix = command.Substring(Math.Min(marker.Length, command.Length));
+					if (command.Length > marker.Length && command.StartsWith(marker) && (AllHex(suffix) || suffix.Replace(EcuTable.KLineBus, "").Length < suffix.Length && AllHex(suffix.Replace(EcuTable.KLineBus, ""))))
 					{
-						Select(command.Substring(marker.Length));
+						Select(suffix);
+						onKLineBus = suffix.Contains(EcuTable.KLineBus);
 						break;
 					}
 				}
@@ -143,20 +153,29 @@ namespace Simulator
 						StartMonitor("");
 						return null;
 					}
+					if (id == 1420)
+					{
+						// Bus monitor of the scanners (Modem/ModemSession.cs:60-73, Modem/Protocol/ModemClientBase.cs:49-60):
+						// lines ending with 1000 until the next command, more than two of them longer
+						// than 3 characters without 444, 2300 or 2304.
+						StartBusStream();
+						return null;
+					}
 					if (id == 4308)
 					{
 						// Pass-through start: the code waits for byte 0x06 and then writes 03 03
 						// (DeviceLink2.cs:90-106). The raw K-line after it is not simulated.
 						return "\u0006";
 					}
-					return (FixedReplies.TryGetValue(id, out string fixedReply) ? fixedReply : Ok) + Cr + Cr + Terminator;
+					return (FixedReplies.TryGetValue(id, out string fixedReply) ? fixedReply : Ok) + Prompt + Cr + Cr + Terminator;
 				}
-				return Ok + Cr + Cr + Terminator;
+				return Ok + Prompt + Cr + Cr + Terminator;
 			}
 			if (command.Length == 0)
 			{
-				// An empty line (SendCommand("") after the mode-4 baud switch, V3HandshakeSession.cs:92).
-				return Ok + Cr + Cr + Terminator;
+				// An empty line (SendCommand("") after the mode-4 baud switch, V3HandshakeSession.cs:92;
+				// PortDetectionForm's first command, :566).
+				return Ok + Prompt + Cr + Cr + Terminator;
 			}
 			if (IsHex(command))
 			{
@@ -164,10 +183,16 @@ namespace Simulator
 				// timeout and take the empty reply as no answer (Core/SessionBase.cs ReceiveAdapterResponse,
 				// i/FallbackStepBase.cs ReadReply).
 				byte[] reply = Request(ParseHex(command));
+				if (reply == null && onKLineBus)
+				{
+					// The scan's K-line addresses without a unit: the adapter's failed reply at once
+					// (448, as above), so that a scan does not wait out every empty address.
+					return "#448" + Cr + Cr + Terminator;
+				}
 				return reply == null ? null : FormatReply(reply, false) + Cr + Terminator;
 			}
 			// Anything else the code may send (e.g. an uploaded command table) is acknowledged.
-			return Ok + Cr + Cr + Terminator;
+			return Ok + Prompt + Cr + Cr + Terminator;
 		}
 
 		/// <summary>
@@ -282,8 +307,7 @@ namespace Simulator
 				}
 				if (upper == "ATMA")
 				{
-					StartMonitor(echoed);
-					return null;
+					return echoed + Monitor();
 				}
 			}
 			else if (upper.Length == 0)
@@ -353,7 +377,23 @@ namespace Simulator
 			return "?";
 		}
 
-		/// <summary>ATMA: bus frames until any byte arrives, then "STOPPED" and the prompt (ProbeForm.cs:941, :972 read until "STOPPED").</summary>
+		/// <summary>
+		/// ATMA: the compatibility check wants "OK" in its reply (ProbeForm.cs:322), the STN check
+		/// reads bus frames until "STOPPED" (ProbeForm.cs ReadMonitor, ReadTcpMonitor): "OK", five
+		/// frames of the selected ECU, then "STOPPED" and the prompt; the monitor ends by itself.
+		/// </summary>
+		string Monitor()
+		{
+			StringBuilder text = new StringBuilder(Eol("OK"));
+			for (int n = 0; n < 5; n++)
+			{
+				byte[] frame = selected?.Handle(new byte[] { 0x3E, 0x00 }) ?? new byte[] { 0x7E, 0x00 };
+				text.Append(Eol((headers ? "7E8" + (spaces ? " " : "") : "") + Hex(new[] { (byte)frame.Length }.Concat(frame))));
+			}
+			return text + Eol("STOPPED") + Eol("") + ">";
+		}
+
+		/// <summary>The serial monitor's stream after 162521: bus frames until any byte arrives, then "STOPPED" and the prompt.</summary>
 		void StartMonitor(string echoed)
 		{
 			Monitoring = true;
@@ -368,6 +408,24 @@ namespace Simulator
 					sendRaw(Encoding.ASCII.GetBytes(Eol(line)));
 					System.Threading.Thread.Sleep(100);
 					n++;
+				}
+			}) { IsBackground = true }.Start();
+		}
+
+		/// <summary>True while the scanners' bus monitor (1420) streams; the next command stops it and is answered.</summary>
+		public volatile bool Streaming;
+
+		/// <summary>The scan bus: each K-line unit's frames (its tester-present reply) in turn.</summary>
+		void StartBusStream()
+		{
+			Streaming = true;
+			SimulatedEcu[] units = owner.Ecus.Where(e => e.Definition.Addresses.Any(a => a.Contains(EcuTable.KLineBus))).ToArray();
+			new System.Threading.Thread(() =>
+			{
+				for (int n = 0; Streaming && units.Length > 0 && n < 600; n++)
+				{
+					sendRaw(Encoding.ASCII.GetBytes(Hex(units[n % units.Length].Handle(new byte[] { 0x3E, 0x00 })) + "#1000"));
+					System.Threading.Thread.Sleep(100);
 				}
 			}) { IsBackground = true }.Start();
 		}

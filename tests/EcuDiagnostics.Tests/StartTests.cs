@@ -51,6 +51,28 @@ namespace EcuDiagnostics.Tests
             }
         }
 
+        // The brand 999 lists the models of the last connects (AppSettings.AppendRecentValue, which
+        // StartScan calls on a connect), each once.
+        [Fact]
+        public void RecentEntryListsTheModelsLastConnected()
+        {
+            AppSettings.SetVisibleOnStart(false);
+            using (MainForm form = new MainForm())
+            {
+                IntPtr handle = form.Handle;
+                typeof(MainForm).GetMethod("ReloadIfFlagged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                DataGridView brands = Field<DataGridView>(form, "SubGrid");
+                AppSettings.SetRecentValues("");
+                AppSettings.AppendRecentValue(201);
+                AppSettings.AppendRecentValue(102);
+                AppSettings.AppendRecentValue(201);
+                Choose(brands, Array.IndexOf(Values(brands, "SubIdColumn"), 999));
+                object[] models = Values(Field<DataGridView>(form, "ParameterGrid"), "ParameterNameColumn");
+                Array.Sort(models);
+                Assert.Equal(new object[] { "Sample Alpha 2.0 TD", "Sample Beta" }, models);
+            }
+        }
+
         internal static object[] Values(DataGridView grid, string column)
         {
             string name = ((DataGridViewColumn)typeof(MainForm).GetField(column, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid.FindForm())).Name;
