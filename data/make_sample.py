@@ -38,7 +38,8 @@ ECUS = [
     (8, 301, 1, "Engine control (minimal)", "SMP-MIN", "#0", "17", "", 1, 103, 8, "SMPMIN0008", "obd"),
     (9, 301, 2, "Body (K-line scan)", "SMP-MRS", "#66156", "18", "#20", 1, 600, 9, "SMPMRS0009", "kwp"),
     (10, 201, 4, "Cable K-line", "SMP-RAW", "#4", "19", "", 1, 0, 10, "SMPRAW0010", "kwp"),
-    (11, 301, 4, "Module configuration", "#127462-SYNC", "#127503", "1A", "", 1, 0, 11, "SMPSYN0011", "sync"),
+    (11, 301, 4, "Module configuration", "#127462-SYNC", "#20", "1A", "7E27EA", 1, 600, 11, "SMPSYN0011", "sync"),
+    (12, 301, 4, "Module patch", "#127445-PATCH", "#20", "1B", "7E37EB", 1, 600, 12, "SMPPAT0012", "sync"),
 ]
 
 # ECU codes as the scan window reads them (src/eh/ScanForm.cs: 22 F1 A5, 5 bytes in hex format),
@@ -88,15 +89,18 @@ STYLES = {
         (3, "05 2F 10 09 03 01", 1, 1, "Injector test", "#392", "", "Listen for the injector", "1000Start,1000Stop", "Pulses injector 1.", 23, 0),
         (4, "05 2E 01 10 00 01,05 2E 01 10 00 02,03 22 01 10", 1, 2, "Coding: option A", "#392", "", "Write the coding?", "1000Variant 1,2000Variant 2,3000Read", "Equipment variant (DID 0110).", 31, 0),
     ],
-    # ModuleSyncSession: three configuration blocks (key #5228/#5232/#5236, over 25 bytes), then
-    # the components as "<address hex><suffix>" with the mask byte first in the options.
+    # ModuleSyncSession: three configuration blocks of 80 bytes (key #5228/#5232/#5236; the
+    # layout with 16-byte masks needs 80), then the components as "<address hex><suffix>" (no
+    # suffix: the session writes through ExtendedSession) with the mask byte first in the options,
+    # and the write of the block (#5220 in the format), an actuator test on the aux tab.
     "sync": [
-        (1, "03 22 20 23", 3, 32, "Configuration block", "#36", "", "", "", "#5228", 10455, 0),
-        (1, "03 22 20 24", 3, 32, "Detected modules", "#36", "", "", "", "#5232", 1, 0),
-        (1, "03 22 20 25", 3, 32, "Present modules", "#36", "", "", "", "#5236", 2, 0),
-        (2, "", 1, 1, "Engine control", "10#5064", "", "", "01", "", 11, 0),
-        (2, "", 1, 1, "ABS", "28#5060", "", "", "02", "", 12, 0),
-        (2, "", 1, 1, "Airbag", "15#5068", "", "", "04", "", 13, 0),
+        (1, "03 22 20 23", 1, 80, "Configuration block", "#36", "", "", "", "#5228", 10455, 0),
+        (1, "03 22 20 24", 1, 80, "Detected modules", "#36", "", "", "", "#5232", 1, 0),
+        (1, "03 22 20 25", 1, 80, "Present modules", "#36", "", "", "", "#5236", 2, 0),
+        (2, "", 1, 1, "Engine control", "10", "", "", "01", "", 11, 0),
+        (2, "", 1, 1, "ABS", "28", "", "", "02", "", 12, 0),
+        (2, "", 1, 1, "Airbag", "15", "", "", "04", "", 13, 0),
+        (3, "", 1, 1, "Write configuration", "#5220", "", "Write the configuration block?", "", "", 21, 0),
     ],
 }
 

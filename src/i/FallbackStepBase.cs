@@ -74,6 +74,15 @@ namespace i
                         EcuIdentifier = entry.GetValue();
                     }
                 }
+                // A command queued with QueueCommand goes out after the identification; the
+                // reply to its last request, as hex, is the status GetStatus returns.
+                if (CurrentCommand != null)
+                {
+                    foreach (byte[] frame in CurrentCommand.Frames)
+                    {
+                        LastError = EcuScanUtilities.BytesToHex(IdentifyECU(frame));
+                    }
+                }
                 if (State == ConnectionState.ReadFaults)
                 {
                     Thread.Sleep(100);

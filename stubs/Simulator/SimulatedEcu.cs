@@ -44,6 +44,8 @@ namespace Simulator
 			Uds("SMP-EXT Engine control (CAN)", "7E0", "7E8", "SMPEXT0001", new byte[] { 0x01, 0x00, 0x00, 0x08 }),
 			Scanned(Uds("SMP-VAR ABS (CAN)", "7E1", "7E9", "SMPVAR0002", new byte[] { 0x50, 0x35, 0x00, 0x08 }), "28", "SMP02"),
 			Scanned(new EcuDefinition { Name = "SMP-MRS Body (K-line scan)", Addresses = new string[0], FaultCodes = { new byte[] { 0x00, 0x12, 0x00, 0x08 } } }, "18", "SMP09"),
+			ModuleCar.Module("#127462-SYNC Module configuration", "7E2", "7EA"),
+			ModuleCar.Module("#127445-PATCH Module patch", "7E3", "7EB"),
 		};
 
 		/// <summary>

@@ -36,9 +36,9 @@ namespace EcuDiagnostics.Tests
             return SessionBase.Create(FeatureFlags.GetString2(protocol), header, 0x10, Items(1), Items(2), FeatureFlags.GetString2(init), Items(4));
         }
 
-        internal static List<CommandEntry> Items(int type)
+        internal static List<CommandEntry> Items(int type, string module = "SMP-EXT")
         {
-            return new ItemDatabase("SMP-EXT").Table.Rows.Cast<DataRow>().Where(r => EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5452)]) == type).Select(r => new CommandEntry
+            return new ItemDatabase(module).Table.Rows.Cast<DataRow>().Where(r => EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5452)]) == type).Select(r => new CommandEntry
             {
                 Frames = EcuScanUtilities.ParseHexByteGroups(EcuScanUtilities.ToStringOrEmpty(r[FeatureFlags.GetString2(5460)])),
                 Offset = EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5464)]),
@@ -46,6 +46,8 @@ namespace EcuDiagnostics.Tests
                 Format = EcuScanUtilities.ToStringOrEmpty(r[FeatureFlags.GetString2(5476)]),
                 Labels = EcuScanUtilities.SplitShortRecords(EcuScanUtilities.ToStringOrEmpty(r[FeatureFlags.GetString2(5488)])),
                 Id = EcuScanUtilities.ToIntOrZero(r[FeatureFlags.GetString2(5496)]),
+                Name = EcuScanUtilities.ToStringOrEmpty(r[FeatureFlags.GetString2(5472)]),
+                Key = EcuScanUtilities.ToStringOrEmpty(r[FeatureFlags.GetString2(5492)]),
             }).ToList();
         }
 

@@ -24,14 +24,14 @@ namespace App.Sync
 	/// </summary>
 	public sealed class ModuleSyncSession : SessionBase
 	{
-		private List<CommandEntry> sourceParameters;
-		private List<CommandEntry> readValues;private byte[] blockB;private byte[] blockC;private byte[] detectedMask;private byte[] configuredMask;private byte[] presentMask;private byte[] configuredMaskB;private byte[] presentMaskB;public int AddedCount;public int RemovedCount;public bool BlocksMatch;public bool HasFlaggedEntry;private byte[] checksumBits;
+		private List<CommandEntry> sourceParameters = new List<CommandEntry>();
+		private List<CommandEntry> readValues;private byte[] blockB;private byte[] blockC;private byte[] detectedMask = new byte[16];private byte[] configuredMask = new byte[16];private byte[] presentMask = new byte[16];private byte[] configuredMaskB = new byte[16];private byte[] presentMaskB = new byte[16];public int AddedCount;public int RemovedCount;public bool BlocksMatch;public bool HasFlaggedEntry;private byte[] checksumBits = { 1, 2, 4, 8, 16, 32, 64, 128 };
 		public ModuleSyncSession(string protocol, byte address, string header, List<CommandEntry> identification, List<CommandEntry> parameters, string initSequence) : base(address, identification, parameters)
 		{
 			this.ProtocolID = protocol;
 			this.HeaderId = header;
 			this.InitSequence = initSequence;
-			this.readValues = identification;
+			this.readValues = new List<CommandEntry>();
 		}
 		/// <summary>
 		/// Only redraws the view; error is ignored.

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using App.Device;
 using App.Diagnostics2;
 using App.Messages;
-using App.Patching;
 using App.Sync;
 using Devices.Serial;
 using App.SerialDevice;
@@ -589,7 +588,7 @@ namespace Diagnostics.Ui
 						bool flag46 = moduleId.StartsWith(StringTable.GetString(127445)) && protocolId == StringTable.GetString(127448);
 						if (flag46)
 						{
-							this.activeSession = new PatchInstaller(deviceType, address, this.GroupOneRows, this.GroupTwoRows, text2);
+							this.activeSession = new ModuleSyncSession(protocolId, deviceType, address, this.GroupOneRows, this.GroupTwoRows, text2);
 						}
 						else
 						{

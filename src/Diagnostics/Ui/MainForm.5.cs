@@ -13,7 +13,6 @@ namespace Diagnostics.Ui
     using Windows.Foundation;
     using Core;
     using App.Sync;
-    using App.Patching;
     using App.Data;
     using Protocol2;
     using Sessions2;
@@ -399,11 +398,11 @@ namespace Diagnostics.Ui
                     if (moduleID.StartsWith(StringTable.GetString(128674)) && (protocolID == StringTable.GetString(128717)))
                     {
                         // A hard cast: for this prefix and protocol the session must be a
-                        // PatchInstaller, or an InvalidCastException is thrown.
-                        PatchInstaller patchInstaller = (PatchInstaller) this.activeSession;
+                        // ModuleSyncSession, or an InvalidCastException is thrown.
+                        ModuleSyncSession patchInstaller = (ModuleSyncSession) this.activeSession;
                         // Counts of 0 to 2 stay silent, and 3 or more show the prompt. The same
                         // threshold applies to the other counts below.
-                        if (patchInstaller.ModifiedCount > 2)
+                        if (patchInstaller.AddedCount > 2)
                         {
                             TraceLogger.AppendLog((LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)) + FeatureFlags.GetString2(1344)) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67292)), 2);
                             this.confirmDialog = new CountdownPrompt(
@@ -411,8 +410,8 @@ namespace Diagnostics.Ui
                                 LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(3944)), true, 0);
                             this.confirmDialog.ShowDialog();
                             this.confirmDialog = null;
-                        } // if (patchInstaller.ModifiedCount > 2)
-                        if (patchInstaller.FailedCount > 2)
+                        } // if (patchInstaller.AddedCount > 2)
+                        if (patchInstaller.RemovedCount > 2)
                         {
                             TraceLogger.AppendLog((LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)) + FeatureFlags.GetString2(1344)) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67296)), 2);
                             this.confirmDialog = new CountdownPrompt(
@@ -420,8 +419,8 @@ namespace Diagnostics.Ui
                                 LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(3944)), true, 0);
                             this.confirmDialog.ShowDialog();
                             this.confirmDialog = null;
-                        } // if (patchInstaller.FailedCount > 2)
-                        if (patchInstaller.IntegrityOk)
+                        } // if (patchInstaller.RemovedCount > 2)
+                        if (patchInstaller.BlocksMatch)
                         {
                             TraceLogger.AppendLog((LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)) + FeatureFlags.GetString2(1344)) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67300)), 2);
                             this.confirmDialog = new CountdownPrompt(
@@ -429,7 +428,7 @@ namespace Diagnostics.Ui
                                 LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(3944)), true, 0);
                             this.confirmDialog.ShowDialog();
                             this.confirmDialog = null;
-                        } // if (patchInstaller.IntegrityOk)
+                        } // if (patchInstaller.BlocksMatch)
                     }
                     else if (moduleID.StartsWith(StringTable.GetString(128747)))
                     {
