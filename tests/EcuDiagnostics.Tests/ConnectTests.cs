@@ -109,7 +109,7 @@ namespace EcuDiagnostics.Tests
                 }
                 // The cancel comes while the session starts, as the user's cancel sets IsDirty.
                 simulator.Log = line => TraceLogger.IsDirty |= failure == "cancelled" && line.StartsWith("<< 10 03");
-                SessionBase session = CreateSample(simulator.Port, failure == "no ECU" ? "7E27EA" : "7E07E8", failure != "port closed");
+                SessionBase session = CreateSample(simulator.Port, failure == "no ECU" ? "7E57ED" : "7E07E8", failure != "port closed");
                 List<bool> ends = new List<bool>();
                 Assert.False(Connect(session, ends));
                 Assert.Equal(new List<bool> { failure == "cancelled" }, ends);
