@@ -13,8 +13,8 @@ using Xunit;
 
 namespace EcuDiagnostics.Tests
 {
-    // Alone: other tests' item files clear the registered flag (ItemDatabase's check) and use the
-    // settings and the log.
+    // Alone: these tests use the settings, the log and the FTP stand-in's port, which the send
+    // button's test in WindowTests expects unused.
     [CollectionDefinition("TraceAndLog", DisableParallelization = true)]
     public class TraceAndLogCollection
     {
