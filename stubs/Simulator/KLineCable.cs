@@ -83,7 +83,8 @@ namespace Simulator
 					socat.Kill();
 				}
 			}
-			catch (InvalidOperationException)
+			// socat may end between HasExited and Kill (Win32Exception) or before (InvalidOperationException).
+			catch (SystemException)
 			{
 			}
 		}
