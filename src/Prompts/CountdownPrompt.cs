@@ -81,13 +81,6 @@ namespace Prompts
 		{
 			// KeyPreview is on, so the form sees these keys before the focused button. ESC only
 			// sets the flag; the timer closes the form only when an auto-close time is set.
-			// Alt+F4 closes it as Windows closes any window (Mono does not without a window
-			// manager), which ends a prompt that waits for neither key nor time.
-			if (e.KeyCode == Keys.F4 && e.Alt)
-			{
-				this.Close();
-				return;
-			}
 			if (e.KeyCode == Keys.Escape && !e.Alt && !e.Control)
 			{
 				e.Handled = true;
