@@ -442,7 +442,7 @@ namespace i
                     return;
                 }
             }
-            ReportResult(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), "");
+            ReportResult(true, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(380)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(388));
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Diagnostics.Ui;
 using Preferences;
+using Prompts;
 using Resources2;
 using Simulator;
 using Xunit;
@@ -52,6 +53,32 @@ namespace EcuDiagnostics.Tests
                     DataGridView info = Field<DataGridView>(form, "GridOne");
                     Assert.Equal(new object[] { "Part number", "Software version" }, Values(info, "lengthColumn"));
                     Assert.Equal("SMPEXT0001", Values(info, "descriptionColumn")[0]);
+
+                    // An actuator test of the aux tab (its write button), confirmed in its first
+                    // prompt: the session's result reaches the next prompt through BroadcastMessage
+                    // with its buttons on, so the prompt's yes button closes it.
+                    Field<DataGridView>(form, "GridThree").Rows[0].Selected = true;
+                    bool answered = false;
+                    Stopwatch shown = Stopwatch.StartNew();
+                    Timer answer = new Timer { Interval = 200 };
+                    answer.Tick += (sender, e) =>
+                    {
+                        CountdownPrompt prompt = Field<CountdownPrompt>(form, "confirmDialog");
+                        if (prompt != null && (prompt.PrimaryText == FeatureFlags.GetString2(66616) || prompt.PrimaryText == FeatureFlags.GetString2(380)))
+                        {
+                            answered = prompt.PrimaryText == FeatureFlags.GetString2(380);
+                            ((Button)typeof(CountdownPrompt).GetField("buttonYes", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(prompt)).PerformClick();
+                        }
+                        if (prompt != null && shown.ElapsedMilliseconds > 15000)
+                        {
+                            prompt.Close();
+                        }
+                    };
+                    answer.Start();
+                    Run(form, "EditSelectedRecord");
+                    answer.Stop();
+                    Assert.True(answered);
+                    Assert.True(shown.ElapsedMilliseconds < 15000);
 
                     Run(form, "ShowScanError");
                     Stopwatch wait = Stopwatch.StartNew();

@@ -1049,8 +1049,9 @@ namespace Diagnostics.Ui
 						TraceLogger.AppendLog(StringTable.GetString(129780), 0);
 					}
 				}
-				// Gauges are refreshed only while the data tab is shown.
-				bool flag9 = this.mainTabs.SelectedTab != this.dataTab;
+				// Gauges are refreshed only while the data tab is shown. Mono's TabControl keeps its
+				// selected index when the Close above disposes its pages, and SelectedTab then throws.
+				bool flag9 = base.IsDisposed || this.mainTabs.SelectedTab != this.dataTab;
 				if (!flag9)
 				{
 					bool flag10 = TraceLogger.IsEnabled && this.activeSession != null && this.activeSession.IsPaused();

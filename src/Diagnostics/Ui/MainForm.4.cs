@@ -31,11 +31,11 @@ namespace Diagnostics.Ui
             // the form is already disposed, is logged and not rethrown.
             try
             {
-                // A non-empty text goes to every open dialog through WriteCommandAll, with the
-                // extra heading chosen by Success(). An empty one sends only Message() to WriteToReaders.
+                // A non-empty text goes to BroadcastMessage, with the extra heading chosen by
+                // Success(). An empty one sends only Message() to WriteToReaders.
                 if (e.Detail() != "")
                 {
-                    Invoke(new TimedMessageHandler(WriteCommandAll), e.Message(), e.Success() ? Localization.LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)) : "", e.Detail(), false, 0);
+                    Invoke(new StatusUpdateHandler(BroadcastMessage), e.Message(), e.Success() ? Localization.LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)) : "", e.Detail());
                 }
                 else
                 {

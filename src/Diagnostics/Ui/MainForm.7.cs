@@ -685,5 +685,13 @@ namespace Diagnostics.Ui
             {
             }
         }
+        /// <summary>
+        /// A session's result: shown in every open dialog as WriteCommandAll does, with its buttons
+        /// on, so the result prompt closes on Y, N or its buttons.
+        /// </summary>
+        private void BroadcastMessage(string message1, string message2, string message3)
+        {
+            this.WriteCommandAll(message1, message2, message3, true, 0);
+        }
     }
 }
