@@ -1,8 +1,11 @@
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Windows.Forms;
+using ChecksumDialogs;
 using App.Messages;
 using App.Sync;
+using EcuDiagnostics.Support;
 using Resources2;
 using Sessions2;
 using Simulator;
@@ -61,6 +64,38 @@ namespace EcuDiagnostics.Tests
                 Assert.True(second.BlocksMatch);
                 Assert.Equal(0, second.AddedCount);
                 Assert.Equal(0, second.RemovedCount);
+            }
+            finally
+            {
+                simulator.Stop();
+            }
+        }
+
+        // The coding editor (Ctrl+Alt+C on the hook tab, MainForm.cs:439-454) opens for this module:
+        // the block the sync read, edited as hex in ChecksumEditorForm and set with SetCodingData,
+        // is what the aux tab's write sends, and the next sync reads it back changed.
+        [Fact]
+        public void BlockEditedInTheCodingEditorIsWrittenAndReadBack()
+        {
+            AdapterSimulator simulator = new AdapterSimulator(0).Start();
+            try
+            {
+                ModuleSyncSession first = Sync(simulator.Port, "#127462-SYNC", "7E27EA");
+                first.RunSession();
+                Assert.StartsWith(StringTable.GetString(125529), first.ModuleID);
+                string edited;
+                using (ChecksumEditorForm editor = new ChecksumEditorForm(EcuScanUtilities.BytesToHex(first.GetCodingData())))
+                {
+                    TextBox hex = editor.Controls.OfType<TextBox>().Single();
+                    hex.Text = "AB" + hex.Text.Substring(2);
+                    edited = editor.GetResultText();
+                }
+                first.SetCodingData(EcuScanUtilities.HexToBytes(edited));
+                Write(first);
+                ModuleSyncSession second = Sync(simulator.Port, "#127462-SYNC", "7E27EA");
+                second.RunSession();
+                Assert.Equal(0xAB, StoredBlock(simulator)[0]);
+                Assert.Equal(edited, EcuScanUtilities.BytesToHex(second.GetCodingData()));
             }
             finally
             {
