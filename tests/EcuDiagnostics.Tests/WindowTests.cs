@@ -91,7 +91,7 @@ namespace EcuDiagnostics.Tests
                 simulator.Stop();
             }
             Assert.Contains("#162569#180", shown);
-            Assert.Contains("#162596#1012\r#188", shown);
+            Assert.Contains("#162596#1012\n#188", shown);
             Assert.Contains("02 7E 00", shown);
         }
 

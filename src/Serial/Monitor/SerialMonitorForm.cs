@@ -51,7 +51,11 @@ namespace Serial.Monitor
             if (!logDisplayed)
             {
                 logDisplayed = true;
-                textBoxInfo.Text = logText;
+                // A TextBox takes a bare '\r' for no line end, so the adapter's messages (each ended by
+                // one) stay one line. Mono's measures that line again from its start for every character
+                // and never wraps it (its measure takes the '\r' for a line break), and the window stalls
+                // as the stream grows; the box gets each '\r' as a line end.
+                textBoxInfo.Text = logText.Replace('\r', '\n');
                 textBoxInfo.SelectionStart = textBoxInfo.Text.Length;
                 textBoxInfo.ScrollToCaret();
             }
