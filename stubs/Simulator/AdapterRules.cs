@@ -466,21 +466,19 @@ namespace Simulator
 			return text + Eol("STOPPED") + Eol("") + ">";
 		}
 
-		/// <summary>The serial monitor's stream after 162521: bus frames until any byte arrives, then "STOPPED" and the prompt.</summary>
+		/// <summary>The serial monitor's stream after 162521: bus frames until any byte arrives, then "STOPPED" and the prompt, or until the connection ends.</summary>
 		void StartMonitor(string echoed)
 		{
 			Monitoring = true;
 			sendRaw(Encoding.ASCII.GetBytes(echoed));
 			new System.Threading.Thread(() =>
 			{
-				int n = 0;
-				while (Monitoring && n < 600)
+				while (Monitoring)
 				{
 					byte[] frame = selected?.Handle(new byte[] { 0x3E, 0x00 }) ?? new byte[] { 0x7E, 0x00 };
 					string line = (headers ? "7E8" + (spaces ? " " : "") : "") + Hex(new[] { (byte)frame.Length }.Concat(frame));
 					sendRaw(Encoding.ASCII.GetBytes(Eol(line)));
 					System.Threading.Thread.Sleep(100);
-					n++;
 				}
 			}) { IsBackground = true }.Start();
 		}

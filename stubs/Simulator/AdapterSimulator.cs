@@ -210,6 +210,7 @@ namespace Simulator
 			}
 			finally
 			{
+				rules.Monitoring = false;
 				lock (clients)
 				{
 					clients.Remove(client);
