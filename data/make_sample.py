@@ -92,7 +92,8 @@ STYLES = {
     # ModuleSyncSession: three configuration blocks of 80 bytes (key #5228/#5232/#5236; the
     # layout with 16-byte masks needs 80), then the components as "<address hex><suffix>" (no
     # suffix: the session writes through ExtendedSession) with the mask byte first in the options,
-    # and the write of the block (#5220 in the format), an actuator test on the aux tab.
+    # the write of the block (#5220 in the format), an actuator test on the aux tab, and the block
+    # on the hook tab, where the coding editor opens (MainForm.cs:436-456).
     "sync": [
         (1, "03 22 20 23", 1, 80, "Configuration block", "#36", "", "", "", "#5228", 10455, 0),
         (1, "03 22 20 24", 1, 80, "Detected modules", "#36", "", "", "", "#5232", 1, 0),
@@ -101,6 +102,7 @@ STYLES = {
         (2, "", 1, 1, "ABS", "28", "", "", "02", "", 12, 0),
         (2, "", 1, 1, "Airbag", "15", "", "", "04", "", 13, 0),
         (3, "", 1, 1, "Write configuration", "#5220", "", "Write the configuration block?", "", "", 21, 0),
+        (4, "03 22 20 23", 1, 80, "Configuration block", "#392", "", "Read the configuration block?", "1000Read", "The configuration block (DID 2023); Ctrl+Alt+C edits it.", 31, 0),
     ],
 }
 
