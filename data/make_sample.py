@@ -37,7 +37,7 @@ ECUS = [
     (7, 301, 3, "Airbag (adapter, slow)", "SMP-ELC", "#0", "16", "#66200", 1, 0, 7, "SMPELC0007", "kwp"),
     (8, 301, 1, "Engine control (minimal)", "SMP-MIN", "#0", "17", "", 1, 103, 8, "SMPMIN0008", "obd"),
     (9, 301, 2, "Body (K-line scan)", "SMP-MRS", "#66156", "18", "#20", 1, 600, 9, "SMPMRS0009", "kwp"),
-    (10, 201, 4, "Cable K-line", "SMP-RAW", "#4", "19", "", 1, 0, 10, "SMPRAW0010", "kwp"),
+    (10, 201, 4, "Cable K-line", "SMP-RAW", "#4", "19", "", 1, 0, 10, "SMPRAW0010", "raw"),
     (11, 301, 4, "Module configuration", "#127462-SYNC", "#20", "1A", "7E27EA", 1, 600, 11, "SMPSYN0011", "sync"),
     (12, 301, 4, "Module patch", "#127445-PATCH", "#20", "1B", "7E37EB", 1, 600, 12, "SMPPAT0012", "sync"),
 ]
@@ -103,6 +103,15 @@ STYLES = {
         (3, "", 1, 1, "Write configuration", "#5220", "", "Write the configuration block?", "", "", 21, 0),
     ],
 }
+# The raw cable's session (SerialProtocolClient) sends the bytes after the first and reads as many
+# reply bytes as the first says; the unit's reply starts with its length byte, which the offsets skip.
+STYLES["raw"] = [
+    (1, "0D 1A 91", 2, 10, "Part number", "#24", "", "", "", "", 10455, 0),
+    (1, "0B 1A 94", 2, 8, "Software version", "#24", "", "", "", "", 1, 0),
+    (2, "07 21 01", 2, 2, "Engine speed", "#52,0,1,0", "rpm", "", "", "", 11, 0),
+    (2, "07 21 01", 4, 1, "Coolant temperature", "#52,0,1,-40", "C", "", "", "", 12, 0),
+    (2, "07 21 01", 5, 1, "Battery voltage", "#52,0,0.1,0", "V", "", "", "", 13, 0),
+] + STYLES["kwp"][5:]
 
 FAULTS = [  # module id (#6400: every module) | code as BytesToHex gives it | description | detail | text id
     ("SMP-EXT", "01 00", "Air mass sensor circuit", "Signal out of range", 100),

@@ -32,18 +32,24 @@ namespace Simulator
 		public bool AnswersInit = true;
 
 		/// <summary>
-		/// Replies by request (the bytes on the wire, after the length byte the session keeps,
-		/// SerialProtocolClient.cs:866-873): the sample unit SMP-RAW (data/make_sample.py, "kwp"
-		/// items: 1A 91 part number, 1A 94 software version, 21 01 live values).
+		/// Replies by request (the bytes on the wire, after the reply length the session keeps,
+		/// SerialProtocolClient.cs:865-868), by the seconds since the unit started: the sample unit
+		/// SMP-RAW (data/make_sample.py, "raw" items: 1A 91 part number, 1A 94 software version,
+		/// 21 01 live values). A reply starts with the number of bytes after it, which the session's
+		/// offsets skip (:958) as in its own reply { 6, 0x5A, 0x99, ... } (:1104).
 		/// </summary>
-		public readonly Dictionary<string, byte[]> Replies = new Dictionary<string, byte[]>
+		public readonly Dictionary<string, Func<double, byte[]>> Replies = new Dictionary<string, Func<double, byte[]>>
 		{
-			["1A91"] = new byte[] { 0x5A, 0x91 }.Concat(EcuTable.Ascii("SMPRAW0010")).ToArray(),
-			["1A94"] = new byte[] { 0x5A, 0x94 }.Concat(EcuTable.Ascii("V1.00.00")).ToArray(),
-			["2101"] = new byte[] { 0x61, 0x01, 0x04, 0xB0, 0x82, 0x8A },
+			["1A91"] = t => new byte[] { 12, 0x5A, 0x91 }.Concat(EcuTable.Ascii("SMPRAW0010")).ToArray(),
+			["1A94"] = t => new byte[] { 10, 0x5A, 0x94 }.Concat(EcuTable.Ascii("V1.00.00")).ToArray(),
+			// Engine speed (rpm): 800..1600, period 10 s; coolant (°C + 40): 20 °C to 90 °C over
+			// 70 s; battery (0.1 V): 13.6..14.0 V.
+			["2101"] = t => new byte[] { 6, 0x61, 0x01 }.Concat(EcuTable.Word((int)(1200 + 400 * Math.Sin(t * Math.PI / 5)))).Concat(new[] { (byte)(40 + Math.Min(90, 20 + t)), (byte)(138 + 2 * Math.Sin(t)) }).ToArray(),
 			// The keep-alive (SerialProtocolClient's constructor): at least 4 bytes, the first 0 (:1189-1193).
-			["03FC00FF"] = new byte[] { 0x00, 0xFC, 0x00, 0xFF },
+			["03FC00FF"] = t => new byte[] { 0x00, 0xFC, 0x00, 0xFF },
 		};
+
+		readonly Stopwatch clock = Stopwatch.StartNew();
 
 		/// <summary>
 		/// The wake-up the session clocks out with the break line (address at 5 bit/s, 9 bits of
@@ -152,9 +158,9 @@ namespace Simulator
 							// The line is quiet: the request is complete.
 							string key = string.Concat(request.Select(b => b.ToString("X2")));
 							request.Clear();
-							if (initSent && AnswersInit && Replies.TryGetValue(key, out byte[] reply))
+							if (initSent && AnswersInit && Replies.TryGetValue(key, out Func<double, byte[]> reply))
 							{
-								Send(socket, reply);
+								Send(socket, reply(clock.Elapsed.TotalSeconds));
 							}
 						}
 						continue;

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Core;
 using Preferences;
 using Resources2;
 using Scanning;
+using Sessions2;
 using Simulator;
 using Xunit;
 
@@ -18,7 +20,7 @@ namespace EcuDiagnostics.Tests
         // interface 1 on a pseudo-terminal that the simulator's byte-level K-line unit serves: the
         // factory gives SerialProtocolClient, whose wake-up the unit answers with its sync and key
         // bytes, which the session keeps as the ECU code.
-        static SessionBase CreateSample(KLineCable cable)
+        static SessionBase CreateSample(KLineCable cable, List<CommandEntry> identification = null)
         {
             string pty = Path.Combine(Path.GetTempPath(), "i20-kline-" + cable.Port);
             cable.ServePty(pty);
@@ -35,7 +37,7 @@ namespace EcuDiagnostics.Tests
             Assert.True(DeviceLink2.DetectDevice(FeatureFlags.GetString2(4)));
             // The detection's close ends the pty's socat; the session opens its new one.
             Thread.Sleep(500);
-            SessionBase session = SessionBase.Create(FeatureFlags.GetString2(4), "", 0x19, CompressedSessionTests.Items("SMP-RAW", 1), CompressedSessionTests.Items("SMP-RAW", 2), FeatureFlags.GetString2(3960), CompressedSessionTests.Items("SMP-RAW", 4));
+            SessionBase session = SessionBase.Create(FeatureFlags.GetString2(4), "", 0x19, identification ?? CompressedSessionTests.Items("SMP-RAW", 1), CompressedSessionTests.Items("SMP-RAW", 2), FeatureFlags.GetString2(3960), CompressedSessionTests.Items("SMP-RAW", 4));
             Assert.IsType<App.SerialDevice.SerialProtocolClient>(session);
             session.ModuleID = "SMP-RAW";
             session.ProtocolID = FeatureFlags.GetString2(4);
@@ -48,11 +50,14 @@ namespace EcuDiagnostics.Tests
             KLineCable cable = new KLineCable(0).Start();
             try
             {
-                SessionBase session = CreateSample(cable);
+                List<CommandEntry> identification = CompressedSessionTests.Items("SMP-RAW", 1);
+                SessionBase session = CreateSample(cable, identification);
                 List<bool> ends = new List<bool>();
                 Assert.True(ConnectTests.Connect(session, ends));
                 // The key bytes and their sum (55 + 01 + 8A + 00 + 10).
                 Assert.Equal("01 8A 00 10 F0", session.GetEcuCode());
+                // The part number and software version the unit reports.
+                Assert.Equal(new[] { "SMPRAW0010", "V1.00.00" }, identification.Select(c => c.GetValue()));
                 session.Disconnect(false, true);
             }
             finally
