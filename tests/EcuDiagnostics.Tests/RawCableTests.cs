@@ -20,7 +20,7 @@ namespace EcuDiagnostics.Tests
         // interface 1 on a pseudo-terminal that the simulator's byte-level K-line unit serves: the
         // factory gives SerialProtocolClient, whose wake-up the unit answers with its sync and key
         // bytes, which the session keeps as the ECU code.
-        static SessionBase CreateSample(KLineCable cable, List<CommandEntry> identification = null)
+        static SessionBase CreateSample(KLineCable cable, out List<CommandEntry> identification)
         {
             string pty = Path.Combine(Path.GetTempPath(), "i20-kline-" + cable.Port);
             cable.ServePty(pty);
@@ -37,7 +37,8 @@ namespace EcuDiagnostics.Tests
             Assert.True(DeviceLink2.DetectDevice(FeatureFlags.GetString2(4)));
             // The detection's close ends the pty's socat; the session opens its new one.
             Thread.Sleep(500);
-            SessionBase session = SessionBase.Create(FeatureFlags.GetString2(4), "", 0x19, identification ?? CompressedSessionTests.Items("SMP-RAW", 1), CompressedSessionTests.Items("SMP-RAW", 2), FeatureFlags.GetString2(3960), CompressedSessionTests.Items("SMP-RAW", 4));
+            identification = CompressedSessionTests.Items("SMP-RAW", 1);
+            SessionBase session = SessionBase.Create(FeatureFlags.GetString2(4), "", 0x19, identification, CompressedSessionTests.Items("SMP-RAW", 2), FeatureFlags.GetString2(3960), CompressedSessionTests.Items("SMP-RAW", 4));
             Assert.IsType<App.SerialDevice.SerialProtocolClient>(session);
             session.ModuleID = "SMP-RAW";
             session.ProtocolID = FeatureFlags.GetString2(4);
@@ -50,8 +51,7 @@ namespace EcuDiagnostics.Tests
             KLineCable cable = new KLineCable(0).Start();
             try
             {
-                List<CommandEntry> identification = CompressedSessionTests.Items("SMP-RAW", 1);
-                SessionBase session = CreateSample(cable, identification);
+                SessionBase session = CreateSample(cable, out List<CommandEntry> identification);
                 List<bool> ends = new List<bool>();
                 Assert.True(ConnectTests.Connect(session, ends));
                 // The key bytes and their sum (55 + 01 + 8A + 00 + 10).
@@ -74,7 +74,7 @@ namespace EcuDiagnostics.Tests
             KLineCable cable = new KLineCable(0) { AnswersInit = false }.Start();
             try
             {
-                SessionBase session = CreateSample(cable);
+                SessionBase session = CreateSample(cable, out _);
                 List<bool> ends = new List<bool>();
                 session.StatusChanged += (sender, e) => ends.Add(e.Flag());
                 session.Identify();
