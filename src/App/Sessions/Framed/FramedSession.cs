@@ -69,7 +69,7 @@ namespace App.Sessions.Framed
                     {
                         WriteBufferSize = 2,
                         WriteTimeout = 5000,
-                        ReceivedBytesThreshold = 1000,
+                        // ReceivedBytesThreshold not set: Mono's SerialPort throws NotImplementedException for it, and no DataReceived handler uses it.
                         Handshake = Handshake.None,
                         NewLine = FeatureFlags.GetString2(1000),
                     };
