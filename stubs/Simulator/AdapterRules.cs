@@ -192,6 +192,12 @@ namespace Simulator
 				{
 					return KLineAnswer(ParseHex(command));
 				}
+				byte[] frame = ParseHex(command);
+				SimulatedEcu framed = owner.Ecus.FirstOrDefault(e => e.Definition.FrameAddress != 0 && frame.Length == 8 && frame[0] == e.Definition.FrameAddress && frame[1] < 0x10);
+				if (framed != null)
+				{
+					return FramedAnswer(framed, frame);
+				}
 				byte[] reply = Request(ParseHex(command));
 				if (reply == null && onKLineBus)
 				{
@@ -200,6 +206,13 @@ namespace Simulator
 					return "#448" + Cr + Cr + Terminator;
 				}
 				return reply == null ? null : FormatReply(reply, false) + Cr + Terminator;
+			}
+			if (consecutiveFrames != null && command == frameAddress + "#1036")
+			{
+				// FramedSession's flow control: hex(Address) + G1036 (FramedSession.cs BlExSrvCall, TargetAddress).
+				string rest = consecutiveFrames;
+				consecutiveFrames = null;
+				return rest + Terminator;
 			}
 			// Anything else the code may send (e.g. an uploaded command table) is acknowledged.
 			return Ok + Prompt + Cr + Cr + Terminator;
@@ -235,6 +248,34 @@ namespace Simulator
 		}
 
 		static readonly byte[] FirstFrameAck = new byte[0];
+
+		// The consecutive frames of FramedSession's last reply, sent on its flow control.
+		string consecutiveFrames, frameAddress;
+
+		/// <summary>
+		/// FramedSession frames a request itself: 8 bytes, the unit's address, the count byte, the
+		/// request, zeros (FramedSession.cs BlExSrvCall). The reply frames start with the tester
+		/// byte F1: a single frame F1 + count + bytes, or a first frame F1 1x count + 5 bytes whose
+		/// consecutive frames F1 21.. (6 bytes each) follow the flow control; the code keeps what
+		/// the count byte covers.
+		/// </summary>
+		string FramedAnswer(SimulatedEcu ecu, byte[] frame)
+		{
+			selected = ecu;
+			byte[] reply = ecu.Handle(frame.Skip(2).Take(frame[1]).ToArray());
+			frameAddress = Hex(new[] { frame[0] });
+			if (reply.Length <= 6)
+			{
+				return Hex(new byte[] { 0xF1, (byte)reply.Length }.Concat(reply)) + Cr + Terminator;
+			}
+			StringBuilder rest = new StringBuilder();
+			for (int i = 5, seq = 1; i < reply.Length; i += 6, seq++)
+			{
+				rest.Append(Hex(new[] { (byte)0xF1, (byte)(0x20 | seq & 0x0F) }.Concat(reply.Skip(i).Take(6)))).Append(Cr);
+			}
+			consecutiveFrames = rest.ToString();
+			return Hex(new byte[] { 0xF1, (byte)(0x10 | reply.Length >> 8), (byte)reply.Length }.Concat(reply.Take(5))) + Cr + Terminator;
+		}
 
 		/// <summary>
 		/// Reply bytes as the sessions parse them with headers and echo off: one line of hex, or for

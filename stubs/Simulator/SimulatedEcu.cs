@@ -16,6 +16,8 @@ namespace Simulator
 		/// header commands, see AdapterRules): the request and the response id of its header.
 		/// </summary>
 		public string[] Addresses;
+		/// <summary>The first byte of each frame when the session frames its requests itself (FramedSession); 0 for none.</summary>
+		public byte FrameAddress;
 		/// <summary>Identification: DID (22 xx xx) → data bytes.</summary>
 		public Dictionary<int, byte[]> Identification = new Dictionary<int, byte[]>();
 		/// <summary>Stored fault codes: 3 bytes + status.</summary>
@@ -34,8 +36,10 @@ namespace Simulator
 	/// init 5072 -> VariantSession; MainForm.ExecuteCommand gives init 3936 for pin variant 6 and
 	/// 5072 for variant 5). Both send 600 + header[3..6], 1416 + header[0..3] and 2436 +
 	/// header[0..3] (App/Sessions/Extended/ExtendedSession.cs:127-132, Variant/VariantSession.cs:127-132),
-	/// so each is keyed by the two halves of its header. Items: the "uds" style of make_sample.py.
-	/// The other sample ECUs get no session over TCP (see README, "Stand-ins").
+	/// so each is keyed by the two halves of its header. SMP-DEF and SMP-FRM (protocol 20 with
+	/// init 3756 -> DefaultSession, 16 with 3776 -> FramedSession; the window's inits for
+	/// protocols 20 and 16 of pin 0) are keyed by their addresses. Items: the "uds" style of
+	/// make_sample.py. The other sample ECUs get no session over TCP (see README, "Stand-ins").
 	/// </summary>
 	public static class EcuTable
 	{
@@ -44,6 +48,12 @@ namespace Simulator
 			Uds("SMP-EXT Engine control (CAN)", "7E0", "7E8", "SMPEXT0001", new byte[] { 0x01, 0x00, 0x00, 0x08 }),
 			Scanned(Uds("SMP-VAR ABS (CAN)", "7E1", "7E9", "SMPVAR0002", new byte[] { 0x50, 0x35, 0x00, 0x08 }), "28", "SMP02"),
 			Scanned(new EcuDefinition { Name = "SMP-MRS Body (K-line scan)", Addresses = new string[0], FaultCodes = { new byte[] { 0x00, 0x12, 0x00, 0x08 } } }, "18", "SMP09"),
+			// DefaultSession names its unit by address alone: 2312 + header + hex(address) and 244 +
+			// hex(address) + header, the sample header being empty (App/Sessions/Default/DefaultSession.cs:123-124).
+			Uds("SMP-DEF Engine control (K-line)", "11", "11", "SMPDEF0003", new byte[] { 0x01, 0x15, 0x00, 0x08 }),
+			// FramedSession sends 600 + the empty header and puts the address first in each frame
+			// (App/Sessions/Framed/FramedSession.cs:123, BlExSrvCall).
+			Framed(Uds("SMP-FRM Transmission (framed)", "", "", "SMPFRM0004", new byte[] { 0x07, 0x00, 0x00, 0x08 }), 0x12),
 			ModuleCar.Module("#127462-SYNC Module configuration", "7E2", "7EA"),
 			ModuleCar.Module("#127445-PATCH Module patch", "7E3", "7EB"),
 		};
@@ -64,6 +74,13 @@ namespace Simulator
 			ecu.Identification[0xF193] = new byte[] { 0x01 };
 			ecu.Identification[0xF194] = Ascii("SW-" + address);
 			ecu.Identification[0xF195] = new byte[] { 0x02, 0x10 };
+			return ecu;
+		}
+
+		static EcuDefinition Framed(EcuDefinition ecu, byte address)
+		{
+			ecu.Addresses = new string[0];
+			ecu.FrameAddress = address;
 			return ecu;
 		}
 
