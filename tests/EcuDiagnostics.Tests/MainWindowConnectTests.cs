@@ -20,12 +20,17 @@ namespace EcuDiagnostics.Tests
             typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, null });
         }
 
-        // The connect button with the sample ECU SMP-EXT chosen on the first tab and the TCP adapter
-        // of the settings: StartScan waits on its prompt while ExecuteCommand connects, then the
+        // The connect button with a sample ECU chosen on the first tab and the TCP adapter of the
+        // settings: StartScan waits on its prompt while ExecuteCommand connects, then the
         // information tab shows the identification the simulated ECU reports; the disconnect
-        // button ends the session and brings the first tab and its buttons back.
-        [Fact]
-        public void ChosenEcuConnectsShowsItsIdentificationAndDisconnects()
+        // button ends the session and brings the first tab and its buttons back. The window's
+        // init picks the session: SMP-EXT (pin variant 6) ExtendedSession, SMP-DEF (protocol 20,
+        // init 3756) DefaultSession, SMP-FRM (protocol 16, init 3776) FramedSession.
+        [Theory]
+        [InlineData(0, 0, "SMP-EXT", "SMPEXT0001")]
+        [InlineData(1, 0, "SMP-DEF", "SMPDEF0003")]
+        [InlineData(1, 1, "SMP-FRM", "SMPFRM0004")]
+        public void ChosenEcuConnectsShowsItsIdentificationAndDisconnects(int model, int system, string module, string code)
         {
             AdapterSimulator simulator = new AdapterSimulator(0).Start();
             try
@@ -40,10 +45,10 @@ namespace EcuDiagnostics.Tests
                     AppSettings.SetChannelLabel(0, FeatureFlags.GetString2(4448) + "127.0.0.1" + FeatureFlags.GetString2(2852) + simulator.Port);
                     AppSettings.SetChannelNumber(1, 0);
                     Choose(Field<DataGridView>(form, "SubGrid"), 0);
-                    Choose(Field<DataGridView>(form, "ParameterGrid"), 0);
-                    Choose(Field<DataGridView>(form, "DetailGrid"), 0);
+                    Choose(Field<DataGridView>(form, "ParameterGrid"), model);
+                    Choose(Field<DataGridView>(form, "DetailGrid"), system);
                     DataGridView ecus = Field<DataGridView>(form, "MainGrid");
-                    Assert.Equal(new object[] { "SMP-EXT" }, Values(ecus, "ModuleIdColumn"));
+                    Assert.Equal(new object[] { module }, Values(ecus, "ModuleIdColumn"));
                     Choose(ecus, 0);
 
                     Run(form, "StartScan");
@@ -51,7 +56,7 @@ namespace EcuDiagnostics.Tests
                     Assert.Same(Field<TabPage>(form, "infoTab"), tabs.SelectedTab);
                     DataGridView info = Field<DataGridView>(form, "GridOne");
                     Assert.Equal(new object[] { "Part number", "Software version" }, Values(info, "lengthColumn"));
-                    Assert.Equal("SMPEXT0001", Values(info, "descriptionColumn")[0]);
+                    Assert.Equal(code, Values(info, "descriptionColumn")[0]);
 
                     Run(form, "ShowScanError");
                     Stopwatch wait = Stopwatch.StartNew();
