@@ -31,7 +31,7 @@ ECUS = [
     (1, 101, 1, "Engine control (CAN)", "SMP-EXT", "#20", "10", "7E07E8", 1, 600, 1, "SMPEXT0001", "uds"),
     (2, 101, 2, "ABS (CAN)", "SMP-VAR", "#2308", "28", "7E17E9", 1, 500, 2, "SMPVAR0002", "uds"),
     (3, 102, 1, "Engine control (K-line)", "SMP-DEF", "#20", "11", "", 1, 0, 3, "SMPDEF0003", "uds"),
-    (4, 102, 2, "Transmission (framed)", "SMP-FRM", "#16", "12", "", 1, 0, 4, "SMPFRM0004", "uds"),
+    (4, 102, 2, "Transmission (framed)", "SMP-FRM", "#16", "12", "7E4", 1, 0, 4, "SMPFRM0004", "uds"),
     (5, 201, 1, "Engine control (adapter)", "SMP-ELM", "#0", "13", "", 1, 0, 5, "SMPELM0005", "obd"),
     (6, 201, 3, "Airbag (adapter)", "SMP-ELS", "#0", "15", "#66192", 1, 0, 6, "SMPELS0006", "kwp"),
     (7, 301, 3, "Airbag (adapter, slow)", "SMP-ELC", "#0", "16", "#66200", 1, 0, 7, "SMPELC0007", "kwp"),

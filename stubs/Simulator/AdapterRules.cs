@@ -193,10 +193,9 @@ namespace Simulator
 					return KLineAnswer(ParseHex(command));
 				}
 				byte[] frame = ParseHex(command);
-				SimulatedEcu framed = owner.Ecus.FirstOrDefault(e => e.Definition.FrameAddress != 0 && frame.Length == 8 && frame[0] == e.Definition.FrameAddress && frame[1] < 0x10);
-				if (framed != null)
+				if (selected != null && selected.Definition.FrameAddress != 0 && frame.Length == 8 && frame[0] == selected.Definition.FrameAddress && frame[1] < 0x10)
 				{
-					return FramedAnswer(framed, frame);
+					return FramedAnswer(selected, frame);
 				}
 				byte[] reply = Request(ParseHex(command));
 				if (reply == null && onKLineBus)
@@ -261,7 +260,6 @@ namespace Simulator
 		/// </summary>
 		string FramedAnswer(SimulatedEcu ecu, byte[] frame)
 		{
-			selected = ecu;
 			byte[] reply = ecu.Handle(frame.Skip(2).Take(frame[1]).ToArray());
 			frameAddress = Hex(new[] { frame[0] });
 			if (reply.Length <= 6)

@@ -51,9 +51,9 @@ namespace Simulator
 			// DefaultSession names its unit by address alone: 2312 + header + hex(address) and 244 +
 			// hex(address) + header, the sample header being empty (App/Sessions/Default/DefaultSession.cs:123-124).
 			Uds("SMP-DEF Engine control (K-line)", "11", "11", "SMPDEF0003", new byte[] { 0x01, 0x15, 0x00, 0x08 }),
-			// FramedSession sends 600 + the empty header and puts the address first in each frame
+			// FramedSession sends 600 + its header and puts the address first in each frame
 			// (App/Sessions/Framed/FramedSession.cs:123, BlExSrvCall).
-			Framed(Uds("SMP-FRM Transmission (framed)", "", "", "SMPFRM0004", new byte[] { 0x07, 0x00, 0x00, 0x08 }), 0x12),
+			Framed(Uds("SMP-FRM Transmission (framed)", "7E4", "7E4", "SMPFRM0004", new byte[] { 0x07, 0x00, 0x00, 0x08 }), 0x12),
 			ModuleCar.Module("#127462-SYNC Module configuration", "7E2", "7EA"),
 			ModuleCar.Module("#127445-PATCH Module patch", "7E3", "7EB"),
 		};
@@ -79,7 +79,6 @@ namespace Simulator
 
 		static EcuDefinition Framed(EcuDefinition ecu, byte address)
 		{
-			ecu.Addresses = new string[0];
 			ecu.FrameAddress = address;
 			return ecu;
 		}
