@@ -27,15 +27,19 @@ MODELS = [  # model id | brand id (DataLoader's fixed brands) | name | years
 # address (hex) | header | flag (1, the form of #164: usable in the trial) | pin (variant * 100 + timing) | link id;
 # then the ECU code the simulated ECU reports and the item style. Protocol and pin select the
 # session class (MainForm.ExecuteCommand gives the init variant, SessionBase.Create the class).
+# The protocol 0 ECUs carry module ids their sessions set requests for (G2564/2568/2572,
+# App/Protocol/DeviceSession.cs:164-176): #2560 also sets the raw cable's timing
+# (App/Device/DeviceSession.cs:311-315) and reads faults as bit channels; #2548 reads them as
+# status bytes and runs through the table adapter only.
 ECUS = [
     (1, 101, 1, "Engine control (CAN)", "SMP-EXT", "#20", "10", "7E07E8", 1, 600, 1, "SMPEXT0001", "uds"),
     (2, 101, 2, "ABS (CAN)", "SMP-VAR", "#2308", "28", "7E17E9", 1, 500, 2, "SMPVAR0002", "uds"),
     (3, 102, 1, "Engine control (K-line)", "SMP-DEF", "#20", "11", "", 1, 0, 3, "SMPDEF0003", "kwp"),
     (4, 102, 2, "Transmission (framed)", "SMP-FRM", "#16", "12", "", 1, 0, 4, "SMPFRM0004", "uds"),
-    (5, 201, 1, "Engine control (adapter)", "SMP-ELM", "#0", "13", "", 1, 0, 5, "SMPELM0005", "obd"),
-    (6, 201, 3, "Airbag (adapter)", "SMP-ELS", "#0", "15", "#66192", 1, 0, 6, "SMPELS0006", "kwp"),
-    (7, 301, 3, "Airbag (adapter, slow)", "SMP-ELC", "#0", "16", "#66200", 1, 0, 7, "SMPELC0007", "kwp"),
-    (8, 301, 1, "Engine control (minimal)", "SMP-MIN", "#0", "17", "", 1, 103, 8, "SMPMIN0008", "obd"),
+    (5, 201, 1, "Engine control (adapter)", "#2560", "#0", "13", "", 1, 0, 5, "SMPELM0005", "obd"),
+    (6, 201, 3, "Airbag (adapter)", "#2548", "#0", "15", "#66192", 1, 0, 6, "SMPELS0006", "kwp"),
+    (7, 301, 3, "Airbag (adapter, slow)", "#2548", "#0", "16", "#66200", 1, 0, 7, "SMPELC0007", "kwp"),
+    (8, 301, 1, "Engine control (minimal)", "#2560", "#0", "17", "", 1, 103, 8, "SMPMIN0008", "obd"),
     (9, 301, 2, "Body (K-line scan)", "SMP-MRS", "#66156", "18", "#20", 1, 600, 9, "SMPMRS0009", "kwp"),
     (10, 201, 4, "Cable K-line", "SMP-RAW", "#4", "19", "", 1, 0, 10, "SMPRAW0010", "kwp"),
     (11, 301, 4, "Module configuration", "#127462-SYNC", "#20", "1A", "7E27EA", 1, 600, 11, "SMPSYN0011", "sync"),
@@ -104,15 +108,15 @@ STYLES = {
     ],
 }
 
-FAULTS = [  # module id (#6400: every module) | code as BytesToHex gives it | description | detail | text id
+FAULTS = [  # module id (#6400: every module) | code as the session's fault read gives it | description | detail | text id
     ("SMP-EXT", "01 00", "Air mass sensor circuit", "Signal out of range", 100),
     ("SMP-VAR", "50 35", "Left front wheel speed sensor", "No signal", 5035),
     ("SMP-DEF", "01 15", "Coolant temperature sensor circuit", "Open or short circuit", 115),
     ("SMP-FRM", "07 00", "Transmission control fault", "Check the gear selector", 700),
-    ("SMP-ELM", "03 01", "Cylinder 1 misfire detected", "Check plug, coil and injector", 301),
-    ("SMP-ELS", "91 00", "Driver airbag resistance too high", "Check the clock spring", 9100),
-    ("SMP-ELC", "91 10", "Passenger airbag circuit", "Open circuit", 9110),
-    ("SMP-MIN", "01 71", "System too lean, bank 1", "Check for intake leaks", 171),
+    ("#2560", "31", "Cylinder 1 misfire detected", "Check plug, coil and injector", 301),
+    ("#2548", "02", "Driver airbag resistance too high", "Check the clock spring", 9100),
+    ("#2548", "04", "Passenger airbag circuit", "Open circuit", 9110),
+    ("#2560", "17", "System too lean, bank 1", "Check for intake leaks", 171),
     ("SMP-MRS", "00 12", "Fuel level sensor", "Signal implausible", 12),
     ("SMP-RAW", "13", "Door switch", "Signal implausible", 13),
     ("#127462-SYNC", "C1 00", "Lost communication with engine control", "No reply on the bus", 4100),

@@ -103,15 +103,20 @@ namespace Simulator
 	}
 
 	/// <summary>
-	/// A protocol 0 sample ECU (data/make_sample.py: SMP-ELM, SMP-ELS, SMP-ELC, SMP-MIN) on the
-	/// K-line behind the table adapter. It answers the adapter's 5-baud init with its two key bytes
-	/// and takes the inverted second one as the key (CompressedSession.cs:315-345). A request is
-	/// [length, service, parameter...] (the items' frames, the length byte first); the reply is
-	/// [length, service + 0x40, parameter, data..., checksum]: App/Protocol/DeviceSession.cs drops the
-	/// last byte (Transmit, :1016-1030) and reads an item's data from its offset + 1
-	/// (ExtractField, :1098), so with the items' offset 2 the data starts after the parameter.
-	/// A reply of 6 bytes or more is a block the session asks the rest of with its keep-alive
-	/// request until a block with 09 (acknowledge) as its second byte (:1037-1065).
+	/// A protocol 0 sample ECU (data/make_sample.py: SMP-ELM and SMP-MIN with module id #2560, SMP-ELS
+	/// and SMP-ELC with #2548) on the K-line, behind the table adapter or on the raw cable
+	/// (KLineCable.Unit). It answers the adapter's 5-baud init with its two key bytes and takes the
+	/// inverted second one as the key (CompressedSession.cs:315-345). A request is [length,
+	/// service, parameter...] (the items' frames, the length byte first), or one the sessions set
+	/// for these module ids from markers, HexToBytes of each (App/Protocol/DeviceSession.cs:164-176,
+	/// App/Device/DeviceSession.cs:552-558): keep-alive G2564, fault read G2568, clear G2572, and
+	/// the cable's two setup requests G4228, G4232. A reply is a block [n, title, data..., 03] and
+	/// a check byte, the sum of the block without its trailer 03; n counts the block
+	/// (App/Device/DeviceSession.cs ReadResponse, skipLastChecksumByte). The sessions drop the trailer
+	/// and check (Transmit, App/Protocol/DeviceSession.cs:1016-1030; Exchange) and read an item's data
+	/// from its offset + 1 (ExtractField), so with the items' offset 2 the data starts after the
+	/// parameter. A block whose title is not 09 (acknowledge) is followed by keep-alives that fetch
+	/// the rest, each answered with an acknowledge (Transmit :1037-1065; Exchange).
 	/// </summary>
 	public sealed class KLineEcu
 	{
@@ -120,40 +125,57 @@ namespace Simulator
 		public byte[] KeyBytes;
 		/// <summary>Request (service, parameter) → data, as a function of seconds since start.</summary>
 		public Dictionary<int, Func<double, byte[]>> Replies = new Dictionary<int, Func<double, byte[]>>();
+		/// <summary>
+		/// The fault read's title and data: #2560 reads channels (title AF, App/Protocol/DeviceSession.cs
+		/// ParseIndexedInputs, App/Device/DeviceSession.cs ReadBitChannels: group i's stored bits at data
+		/// byte 2, 5, .. 29, code i and the bit's number); #2548 status bytes (ParseStatusBytes: data
+		/// byte k nonzero gives code 0k). A clear zeroes the data.
+		/// </summary>
+		public byte[] Faults;
 		readonly Stopwatch clock = Stopwatch.StartNew();
 
 		public static readonly List<KLineEcu> Ecus = new List<KLineEcu>
 		{
-			Obd("SMP-ELM", 0x13, "SMPELM0005"),
-			Kwp("SMP-ELS", 0x15, "SMPELS0006"),
-			Kwp("SMP-ELC", 0x16, "SMPELC0007"),
-			Obd("SMP-MIN", 0x17, "SMPMIN0008"),
+			Obd("SMP-ELM", 0x13, "SMPELM0005", 3, 0),
+			Kwp("SMP-ELS", 0x15, "SMPELS0006", 2),
+			Kwp("SMP-ELC", 0x16, "SMPELC0007", 4),
+			Obd("SMP-MIN", 0x17, "SMPMIN0008", 1, 6),
 		};
 
-		// The "obd" items: 09 02 (VIN, the ECU code row), 09 0A, 01 0C, 01 05, 01 0D.
-		static KLineEcu Obd(string name, byte address, string code) => new KLineEcu
+		// The "obd" items: 09 02 (VIN, the ECU code row), 09 0A, 01 0C, 01 05, 01 0D; one stored
+		// fault, code group and bit + 1 (58 data bytes: the reads take bytes up to 2 + 57).
+		static KLineEcu Obd(string name, byte address, string code, int group, int bit)
 		{
-			Name = name,
-			Address = address,
-			KeyBytes = new byte[] { 0x08, 0x08 },
-			Key = 0xF7,
-			Replies =
+			byte[] faults = new byte[59];
+			faults[0] = 0xAF;
+			faults[1 + 2 + 3 * group] = (byte)(1 << bit);
+			return new KLineEcu
 			{
-				[0x0902] = t => EcuTable.Ascii(code),
-				[0x090A] = t => EcuTable.Ascii(name),
-				[0x010C] = t => EcuTable.Word((int)((1200 + 400 * Math.Sin(t * Math.PI / 5)) * 4)),
-				[0x0105] = t => new[] { (byte)(40 + Math.Min(90, 20 + t)) },
-				[0x010D] = t => new byte[] { 0 },
-			},
-		};
+				Name = name,
+				Address = address,
+				KeyBytes = new byte[] { 0x08, 0x08 },
+				Key = 0xF7,
+				Faults = faults,
+				Replies =
+				{
+					[0x0902] = t => EcuTable.Ascii(code),
+					[0x090A] = t => EcuTable.Ascii(name),
+					[0x010C] = t => EcuTable.Word((int)((1200 + 400 * Math.Sin(t * Math.PI / 5)) * 4)),
+					[0x0105] = t => new[] { (byte)(40 + Math.Min(90, 20 + t)) },
+					[0x010D] = t => new byte[] { 0 },
+				},
+			};
+		}
 
-		// The "kwp" items: 1A 91 (part number, the ECU code row), 1A 94, 21 01 (speed, temperature, voltage).
-		static KLineEcu Kwp(string name, byte address, string code) => new KLineEcu
+		// The "kwp" items: 1A 91 (part number, the ECU code row), 1A 94, 21 01 (speed, temperature,
+		// voltage); eight status bytes, one stored fault.
+		static KLineEcu Kwp(string name, byte address, string code, int fault) => new KLineEcu
 		{
 			Name = name,
 			Address = address,
 			KeyBytes = new byte[] { 0x01, 0x8A },
 			Key = 0x75,
+			Faults = new byte[] { 0xFC, 0, 0, 0, 0, 0, 0, 0, 0 }.Select((b, i) => i == fault ? (byte)1 : b).ToArray(),
 			Replies =
 			{
 				[0x1A91] = t => EcuTable.Ascii(code),
@@ -165,12 +187,21 @@ namespace Simulator
 		/// <summary>The key the ECU takes: the second key byte inverted (a test may make it want another).</summary>
 		public byte Key;
 
-		/// <summary>The reply block to a request (length byte first, no checksum), or null when it knows none.</summary>
+		/// <summary>The reply block and check byte to a request, or null when it knows none.</summary>
 		public byte[] Handle(byte[] request)
 		{
-			if (request.Length == 2 && request[1] == 0x09)
+			string hex = string.Concat(request.Select(b => b.ToString("X2")));
+			if (hex == "2572")
+			{
+				Faults = Faults.Select((b, i) => i == 0 ? b : (byte)0).ToArray();
+			}
+			if (hex == "2564" || hex == "2572" || hex == "4228" || hex == "4232")
 			{
 				return Frame(new byte[] { 0x09 });
+			}
+			if (hex == "2568")
+			{
+				return Frame(Faults);
 			}
 			if (request.Length < 3 || !Replies.TryGetValue(request[1] << 8 | request[2], out Func<double, byte[]> data))
 			{
@@ -181,8 +212,8 @@ namespace Simulator
 
 		static byte[] Frame(byte[] body)
 		{
-			byte[] frame = new[] { (byte)body.Length }.Concat(body).ToArray();
-			return frame.Concat(new[] { (byte)frame.Sum(b => b) }).ToArray();
+			byte[] block = new[] { (byte)(body.Length + 2) }.Concat(body).ToArray();
+			return block.Concat(new byte[] { 0x03, (byte)block.Sum(b => b) }).ToArray();
 		}
 	}
 }

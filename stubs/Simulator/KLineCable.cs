@@ -46,6 +46,14 @@ namespace Simulator
 		};
 
 		/// <summary>
+		/// The protocol 0 unit App.Device.DeviceSession talks to on this cable (interface 1): the
+		/// wake-up's address cannot be seen here (below), so it is the #2560 sample ECU SMP-ELM, the
+		/// module id whose timing that session sets (App/Device/DeviceSession.cs:311-315). It takes
+		/// the requests Replies does not know, as sent (length byte first, no check byte for #2560).
+		/// </summary>
+		public KLineEcu Unit = KLineEcu.Ecus.Single(e => e.Name == "SMP-ELM");
+
+		/// <summary>
 		/// The wake-up the session clocks out with the break line (address at 5 bit/s, 9 bits of
 		/// 200 ms: SerialProtocolClient.cs:193-222) cannot be seen through a pseudo-terminal; the
 		/// unit answers this long after the port was opened (socat's wait-slave connects then),
@@ -151,8 +159,9 @@ namespace Simulator
 						{
 							// The line is quiet: the request is complete.
 							string key = string.Concat(request.Select(b => b.ToString("X2")));
+							byte[] bytes = request.ToArray();
 							request.Clear();
-							if (initSent && AnswersInit && Replies.TryGetValue(key, out byte[] reply))
+							if (initSent && AnswersInit && (Replies.TryGetValue(key, out byte[] reply) || (reply = Unit.Handle(bytes)) != null))
 							{
 								Send(socket, reply);
 							}

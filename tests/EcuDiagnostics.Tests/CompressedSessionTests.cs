@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using App.Diagnostics2;
 using Core;
 using EcuDiagnostics.Support;
 using GameData;
@@ -55,15 +57,74 @@ namespace EcuDiagnostics.Tests
             }).ToList();
         }
 
-        // The session connects once the adapter has taken its table, the ECU its key (the second
-        // key byte of the init inverted) and the link check echoes the prefix: it then reads the
-        // identification. An ECU that wants another key, or no ECU answering the init, ends the
-        // connect in the session's one failure (268) with one disconnect report, not cancelled.
+        // The protected item lists of a session (the window keeps its own references to them).
+        internal static List<CommandEntry> Entries(SessionBase session, string name)
+        {
+            return (List<CommandEntry>)typeof(Devices.DeviceProtocolBase).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(session);
+        }
+
+        // A connected protocol 0 session of the #2560 sample ECU SMP-ELM (address 13, data/make_sample.py)
+        // runs its jobs: the identification, the engine speed the ECU varies (polled with the live
+        // data running), its stored fault 31 (channel group 3, bit 1) and the clear that erases it.
+        internal static void RunsItsJobs(SessionBase session, KLineEcu ecu)
+        {
+            byte[] faults = ecu.Faults;
+            try
+            {
+                Assert.True(ConnectTests.Connect(session, new List<bool>()));
+                Assert.Equal("SMPELM0005", Entries(session, "ReplyCommands")[0].GetValue());
+                CommandEntry speed = Entries(session, "Parameters")[0];
+                speed.IsSelected = true;
+                TraceLogger.IsRunning = true;
+                string first = Wait(speed.GetValue, v => v != null && v != "");
+                Wait(speed.GetValue, v => v != first);
+                Assert.Equal("31", session.ReadRecords().Single().Code);
+                session.Reset();
+                Assert.Empty(session.ReadRecords());
+                session.Disconnect(false, true);
+            }
+            finally
+            {
+                TraceLogger.IsRunning = false;
+                ecu.Faults = faults;
+            }
+        }
+
+        static string Wait(Func<string> read, Func<string, bool> done)
+        {
+            for (int i = 0; i < 100 && !done(read()); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.True(done(read()));
+            return read();
+        }
+
+        // Through the table adapter the table's address entry names the ECU; the requests of its
+        // module id (keep-alive, fault read and clear) and the live values as references into the
+        // uploaded table reach it.
+        [Fact]
+        public void ProtocolZeroEcuRunsThroughTheUploadedTable()
+        {
+            AdapterSimulator simulator = new AdapterSimulator(0).Start();
+            try
+            {
+                RunsItsJobs(CreateSample(simulator, "#2560", 0x13, 3960), KLineEcu.Ecus.Single(e => e.Name == "SMP-ELM"));
+            }
+            finally
+            {
+                simulator.Stop();
+            }
+        }
+
+        // The session connects only once the adapter has taken its table, the ECU its key (the
+        // second key byte of the init inverted) and the link check echoes the prefix. An ECU that
+        // wants another key, or no ECU answering the init, ends the connect in the session's one
+        // failure (268) with one disconnect report, not cancelled, before any request to the ECU.
         [Theory]
-        [InlineData("connects")]
         [InlineData("wrong key")]
         [InlineData("no init answer")]
-        public void ProtocolZeroEcuConnectsThroughTheUploadedTable(string outcome)
+        public void ProtocolZeroEcuWithoutLinkDoesNotConnect(string outcome)
         {
             AdapterSimulator simulator = new AdapterSimulator(0).Start();
             List<string> log = new List<string>();
@@ -72,17 +133,13 @@ namespace EcuDiagnostics.Tests
             ecu.Key = (byte)(outcome == "wrong key" ? 0x76 : 0x75);
             try
             {
-                SessionBase session = CreateSample(simulator, "SMP-ELS", (byte)(outcome == "no init answer" ? 0x14 : 0x15), 3960);
+                SessionBase session = CreateSample(simulator, "#2548", (byte)(outcome == "no init answer" ? 0x14 : 0x15), 3960);
                 List<bool> ends = new List<bool>();
-                bool connected = ConnectTests.Connect(session, ends);
+                Assert.False(ConnectTests.Connect(session, ends));
+                Assert.Equal(new List<bool> { false }, ends);
                 lock (log)
                 {
-                    Assert.Equal(outcome == "connects", log.Any(l => l.StartsWith("<< 02 1A 91")));
-                }
-                if (outcome != "connects")
-                {
-                    Assert.False(connected);
-                    Assert.Equal(new List<bool> { false }, ends);
+                    Assert.DoesNotContain(log, l => l.StartsWith("<< 02 1A 91"));
                 }
                 session.Disconnect(false, true);
             }

@@ -18,7 +18,7 @@ namespace EcuDiagnostics.Tests
         // interface 1 on a pseudo-terminal that the simulator's byte-level K-line unit serves: the
         // factory gives SerialProtocolClient, whose wake-up the unit answers with its sync and key
         // bytes, which the session keeps as the ECU code.
-        static SessionBase CreateSample(KLineCable cable)
+        static SessionBase CreateSample(KLineCable cable, int protocol = 4, byte address = 0x19, string module = "SMP-RAW")
         {
             string pty = Path.Combine(Path.GetTempPath(), "i20-kline-" + cable.Port);
             cable.ServePty(pty);
@@ -32,14 +32,31 @@ namespace EcuDiagnostics.Tests
             AppSettings.SetChannelBaudRate(0, 1200);
             AppSettings.SetChannelNumber(1, 0);
             // The detection of interface 1 wants the echo of a 0 byte.
-            Assert.True(DeviceLink2.DetectDevice(FeatureFlags.GetString2(4)));
+            Assert.True(DeviceLink2.DetectDevice(FeatureFlags.GetString2(protocol)));
             // The detection's close ends the pty's socat; the session opens its new one.
             Thread.Sleep(500);
-            SessionBase session = SessionBase.Create(FeatureFlags.GetString2(4), "", 0x19, CompressedSessionTests.Items("SMP-RAW", 1), CompressedSessionTests.Items("SMP-RAW", 2), FeatureFlags.GetString2(3960), CompressedSessionTests.Items("SMP-RAW", 4));
-            Assert.IsType<App.SerialDevice.SerialProtocolClient>(session);
-            session.ModuleID = "SMP-RAW";
-            session.ProtocolID = FeatureFlags.GetString2(4);
+            SessionBase session = SessionBase.Create(FeatureFlags.GetString2(protocol), "", address, CompressedSessionTests.Items(module, 1), CompressedSessionTests.Items(module, 2), FeatureFlags.GetString2(3960), CompressedSessionTests.Items(module, 4));
+            Assert.IsType(protocol == 4 ? typeof(App.SerialDevice.SerialProtocolClient) : typeof(App.Device.DeviceSession), session);
+            session.ModuleID = module;
+            session.ProtocolID = FeatureFlags.GetString2(protocol);
             return session;
+        }
+
+        // A protocol 0 ECU on the cable: the factory gives App.Device.DeviceSession, which wakes the
+        // #2560 sample ECU SMP-ELM, takes the sync, key bytes and check byte, and runs its jobs with
+        // the requests and timing of its module id.
+        [Fact]
+        public void ProtocolZeroEcuRunsOnTheCable()
+        {
+            KLineCable cable = new KLineCable(0).Start();
+            try
+            {
+                CompressedSessionTests.RunsItsJobs(CreateSample(cable, 0, 0x13, "#2560"), cable.Unit);
+            }
+            finally
+            {
+                cable.Stop();
+            }
         }
 
         [Fact]

@@ -101,6 +101,12 @@ namespace App.Device
 
         public DeviceSession(byte address, List<CommandEntry> identification, List<CommandEntry> parameters) : base(address, identification, parameters)
         {
+            // ReadBitChannels' tables, as App.Protocol.DeviceSession's bitMasks, activeOffsets,
+            // storedOffsets and pendingOffsets for the same reply (ParseIndexedInputs).
+            this.bitMasks = new byte[] { 1, 2, 4, 8, 16, 32, 64, 128 };
+            this.firstOffsets = new int[] { 0, 1, 3, 4, 6, 7, 9, 10, 12, 13 };
+            this.secondOffsets = new int[] { 2, 5, 8, 11, 14, 17, 20, 23, 26, 29 };
+            this.thirdOffsets = new int[] { 30, 33, 36, 39, 42, 45, 48, 51, 54, 57 };
         }
 
         public override void RunSession()
@@ -1598,8 +1604,10 @@ namespace App.Device
                 {
                     Thread.Sleep(1);
                 }
-                // Clears stale input so the echo and reply reads line up with this request.
-                this.Port.ReadExisting();
+                // Clears stale input so the echo and reply reads line up with this request. Mono's
+                // ReadExisting waits ReadTimeout and throws when nothing is buffered, so the buffer
+                // is discarded instead.
+                this.Port.DiscardInBuffer();
                 byte b2 = request[0];
                 text = this.WriteRequestByte(b2);
                 b += b2;
@@ -1617,6 +1625,11 @@ namespace App.Device
                 {
                     text += this.WriteRequestByte(b);
                     array[request.Length] = b;
+                }
+                else
+                {
+                    // No check byte went out, so VerifyEcho waits for no echo of it.
+                    Array.Resize(ref array, request.Length);
                 }
                 TraceLogger.AppendLog(text, 0);
                 text = "";
