@@ -84,8 +84,12 @@ namespace Simulator
 
 		/// <summary>
 		/// Serves the same dialogue on a pseudo-terminal at ptyPath for the serial paths: socat
-		/// (Debian package) links the pty to this listener, and is restarted whenever the program
-		/// closes the port (socat connects at once, so it also ends with this listener).
+		/// (Debian package) links the pty to this listener when the program opens the port
+		/// (wait-slave, checked every 10 ms), ends when it closes it and is then started again, so
+		/// that each opening meets the adapter as a port does: without wait-slave socat outlived the
+		/// close, its pty kept what the adapter sent meanwhile for the next opening to read, and the
+		/// connection's state went on (a monitor still running took the first byte of the next
+		/// detection as the byte that stops it).
 		/// </summary>
 		public void ServePty(string ptyPath)
 		{
@@ -93,7 +97,7 @@ namespace Simulator
 			{
 				while (running)
 				{
-					socat = Process.Start(new ProcessStartInfo("socat", "PTY,link=" + ptyPath + ",raw,echo=0 TCP:127.0.0.1:" + Port) { UseShellExecute = false });
+					socat = Process.Start(new ProcessStartInfo("socat", "PTY,link=" + ptyPath + ",raw,echo=0,wait-slave,pty-interval=0.01 TCP:127.0.0.1:" + Port) { UseShellExecute = false });
 					socat.WaitForExit();
 					Thread.Sleep(200);
 				}
