@@ -30,13 +30,15 @@ MODELS = [  # model id | brand id (DataLoader's fixed brands) | name | years
 # The protocol 0 ECUs carry module ids their sessions set requests for (G2564/2568/2572,
 # App/Protocol/DeviceSession.cs:164-176): #2560 also sets the raw cable's timing
 # (App/Device/DeviceSession.cs:311-315) and reads faults as bit channels; #2548 reads them as
-# status bytes and runs through the table adapter only.
+# status bytes and runs through the table adapter only. SMP-ELM's ECU code is the one the raw
+# cable's session keeps, the cable unit's key bytes and check byte (KLineCable.KeyBytes); the
+# table adapter's session keeps none.
 ECUS = [
     (1, 101, 1, "Engine control (CAN)", "SMP-EXT", "#20", "10", "7E07E8", 1, 600, 1, "SMPEXT0001", "uds"),
     (2, 101, 2, "ABS (CAN)", "SMP-VAR", "#2308", "28", "7E17E9", 1, 500, 2, "SMPVAR0002", "uds"),
     (3, 102, 1, "Engine control (K-line)", "SMP-DEF", "#20", "11", "", 1, 0, 3, "SMPDEF0003", "kwp"),
     (4, 102, 2, "Transmission (framed)", "SMP-FRM", "#16", "12", "", 1, 0, 4, "SMPFRM0004", "uds"),
-    (5, 201, 1, "Engine control (adapter)", "#2560", "#0", "13", "", 1, 0, 5, "SMPELM0005", "obd"),
+    (5, 201, 1, "Engine control (adapter)", "#2560", "#0", "13", "", 1, 0, 5, "01 8A 00 10 F0", "obd"),
     (6, 201, 3, "Airbag (adapter)", "#2548", "#0", "15", "#66192", 1, 0, 6, "SMPELS0006", "kwp"),
     (7, 301, 3, "Airbag (adapter, slow)", "#2548", "#0", "16", "#66200", 1, 0, 7, "SMPELC0007", "kwp"),
     (8, 301, 1, "Engine control (minimal)", "#2560", "#0", "17", "", 1, 103, 8, "SMPMIN0008", "obd"),
