@@ -1799,7 +1799,7 @@ namespace App.Device
             if (AppSettings.LoggingEnabled())
             {
                 bool flag = true;
-                // Reads one echo per element of sent, including its last slot. It keeps reading
+                // Reads one echo per byte sent, the check byte included. It keeps reading
                 // after a mismatch so that no echo bytes are left in the buffer, and throws only
                 // at the end.
                 for (int i = 0; i < sent.Length; i++)
