@@ -29,8 +29,8 @@ MODELS = [  # model id | brand id (DataLoader's fixed brands) | name | years
 # session class (MainForm.ExecuteCommand gives the init variant, SessionBase.Create the class).
 # The protocol 0 ECUs carry module ids their sessions set requests for (G2564/2568/2572,
 # App/Protocol/DeviceSession.cs:164-176): #2560 also sets the raw cable's timing
-# (App/Device/DeviceSession.cs:311-315) and reads faults as bit channels; #2548 reads them as
-# status bytes and runs through the table adapter only. SMP-ELM's ECU code is the one the raw
+# (App/Device/DeviceSession.cs:315-319) and reads faults as bit channels; #2548 reads them as
+# status bytes. SMP-ELM's ECU code is the one the raw
 # cable's session keeps, the cable unit's key bytes and check byte (KLineCable.KeyBytes); the
 # table adapter's session keeps none.
 ECUS = [

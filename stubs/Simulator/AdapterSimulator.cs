@@ -236,12 +236,12 @@ namespace Simulator
 
 	public static class Program
 	{
-		/// <summary>Simulator.exe PORT [PTY-PATH [KLINE-PTY-PATH]]: listens on 127.0.0.1:PORT (and serves PTY-PATH through socat, and a raw K-line unit on KLINE-PTY-PATH) until killed.</summary>
+		/// <summary>Simulator.exe PORT [PTY-PATH [KLINE-PTY-PATH [UNIT]]]: listens on 127.0.0.1:PORT (and serves PTY-PATH through socat, and a raw K-line unit on KLINE-PTY-PATH, as the protocol 0 sample ECU UNIT) until killed.</summary>
 		public static int Main(string[] args)
 		{
 			if (args.Length < 1 || !int.TryParse(args[0], out int port))
 			{
-				Console.Error.WriteLine("usage: Simulator.exe PORT [PTY-PATH [KLINE-PTY-PATH]]");
+				Console.Error.WriteLine("usage: Simulator.exe PORT [PTY-PATH [KLINE-PTY-PATH [UNIT]]]");
 				return 2;
 			}
 			AdapterSimulator simulator = new AdapterSimulator(port) { Log = Console.WriteLine }.Start();
@@ -254,8 +254,13 @@ namespace Simulator
 			if (args.Length > 2)
 			{
 				// The raw K-line cable's unit (KLineCable.cs) on a pseudo-terminal of its own.
-				new KLineCable(0) { Log = Console.WriteLine }.Start().ServePty(args[2]);
-				Console.WriteLine("K-line cable pseudo-terminal: " + args[2]);
+				KLineCable cable = new KLineCable(0) { Log = Console.WriteLine };
+				if (args.Length > 3)
+				{
+					cable.Unit = KLineEcu.Ecus.Single(e => e.Name == args[3]);
+				}
+				cable.Start().ServePty(args[2]);
+				Console.WriteLine("K-line cable pseudo-terminal: " + args[2] + " (" + cable.Unit.Name + ")");
 			}
 			foreach (SimulatedEcu ecu in simulator.Ecus)
 			{

@@ -109,7 +109,7 @@ namespace Simulator
 	/// inverted second one as the key (CompressedSession.cs:315-345). A request is [length,
 	/// service, parameter...] (the items' frames, the length byte first), or one the sessions set
 	/// for these module ids from markers, HexToBytes of each (App/Protocol/DeviceSession.cs:164-176,
-	/// App/Device/DeviceSession.cs:552-558): keep-alive G2564, fault read G2568, clear G2572, and
+	/// App/Device/DeviceSession.cs:556-562): keep-alive G2564, fault read G2568, clear G2572, and
 	/// the cable's two setup requests G4228, G4232. A reply is a block [n, title, data..., 03] and
 	/// a check byte, the sum of the block without its trailer 03; n counts the block
 	/// (App/Device/DeviceSession.cs ReadResponse, skipLastChecksumByte). The sessions drop the trailer
@@ -175,6 +175,7 @@ namespace Simulator
 			Address = address,
 			KeyBytes = new byte[] { 0x01, 0x8A },
 			Key = 0x75,
+			StatusBytes = true,
 			Faults = new byte[] { 0xFC, 0, 0, 0, 0, 0, 0, 0, 0 }.Select((b, i) => i == fault ? (byte)1 : b).ToArray(),
 			Replies =
 			{
@@ -187,33 +188,45 @@ namespace Simulator
 		/// <summary>The key the ECU takes: the second key byte inverted (a test may make it want another).</summary>
 		public byte Key;
 
+		/// <summary>
+		/// A #2548 ECU (faults as status bytes). On the raw cable App.Device.DeviceSession keeps each
+		/// block whole, reads one block per request for #2548 (Exchange :1556-1559) and takes every
+		/// byte after the title as a status (ReadSwitchStates), so there it sends its blocks
+		/// without the trailer 03 (Handle's trailer).
+		/// </summary>
+		public bool StatusBytes;
+
 		/// <summary>The reply block and check byte to a request, or null when it knows none.</summary>
-		public byte[] Handle(byte[] request)
+		public byte[] Handle(byte[] request, bool trailer = true)
 		{
 			string hex = string.Concat(request.Select(b => b.ToString("X2")));
 			if (hex == "2572")
 			{
 				Faults = Faults.Select((b, i) => i == 0 ? b : (byte)0).ToArray();
 			}
-			if (hex == "2564" || hex == "2572" || hex == "4228" || hex == "4232")
+			// The key alone: the cable's session writes it after the init frame and reads a block in
+			// answer (App/Device/DeviceSession.cs:456-486; never for #2560).
+			if (hex == "2564" || hex == "2572" || hex == "4228" || hex == "4232" || request.Length == 1 && request[0] == Key)
 			{
-				return Frame(new byte[] { 0x09 });
+				return Frame(new byte[] { 0x09 }, trailer);
 			}
 			if (hex == "2568")
 			{
-				return Frame(Faults);
+				return Frame(Faults, trailer);
 			}
 			if (request.Length < 3 || !Replies.TryGetValue(request[1] << 8 | request[2], out Func<double, byte[]> data))
 			{
 				return null;
 			}
-			return Frame(new[] { (byte)(request[1] + 0x40), request[2] }.Concat(data(clock.Elapsed.TotalSeconds)).ToArray());
+			return Frame(new[] { (byte)(request[1] + 0x40), request[2] }.Concat(data(clock.Elapsed.TotalSeconds)).ToArray(), trailer);
 		}
 
-		static byte[] Frame(byte[] body)
+		// The check leaves out the block's last byte, the trailer or else the last data byte
+		// (skipLastChecksumByte).
+		static byte[] Frame(byte[] body, bool trailer)
 		{
-			byte[] block = new[] { (byte)(body.Length + 2) }.Concat(body).ToArray();
-			return block.Concat(new byte[] { 0x03, (byte)block.Sum(b => b) }).ToArray();
+			byte[] block = new[] { (byte)(body.Length + (trailer ? 2 : 1)) }.Concat(body).Concat(trailer ? new byte[] { 0x03 } : new byte[0]).ToArray();
+			return block.Concat(new[] { (byte)block.Take(block.Length - 1).Sum(b => b) }).ToArray();
 		}
 	}
 }

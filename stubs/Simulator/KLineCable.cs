@@ -1,7 +1,7 @@
 // Stand-in part (DESIGN.md, "Stand-ins"): a control unit on a raw K-line cable (interface 1), at
 // the byte level, on a pseudo-terminal of its own: the K-line sessions write and read the port
 // byte by byte (src/App/SerialDevice/SerialProtocolClient.cs). Start: Simulator.exe PORT PTY KLINE-PTY
-// (it listens on a free port of its own for the socat of KLINE-PTY). Rules from the code, cited at each one.
+// [UNIT] (UNIT: the protocol 0 sample ECU it is, below; it listens on a free port of its own for the socat of KLINE-PTY). Rules from the code, cited at each one.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -53,9 +53,9 @@ namespace Simulator
 
 		/// <summary>
 		/// The protocol 0 unit App.Device.DeviceSession talks to on this cable (interface 1): the
-		/// wake-up's address cannot be seen here (below), so it is the #2560 sample ECU SMP-ELM, the
-		/// module id whose timing that session sets (App/Device/DeviceSession.cs:311-315). It takes
-		/// the requests Replies does not know, as sent (length byte first, no check byte for #2560).
+		/// wake-up's address cannot be seen here (below), so it is the sample ECU the simulator was
+		/// started as, SMP-ELM when none is named. It takes the requests Replies does not know, as
+		/// sent (length byte first, no check byte for #2560 and #2548).
 		/// </summary>
 		public KLineEcu Unit = KLineEcu.Ecus.Single(e => e.Name == "SMP-ELM");
 
@@ -167,7 +167,7 @@ namespace Simulator
 							string key = string.Concat(request.Select(b => b.ToString("X2")));
 							byte[] bytes = request.ToArray();
 							request.Clear();
-							if (initSent && AnswersInit && (Replies.TryGetValue(key, out Func<double, byte[]> reply) ? reply(clock.Elapsed.TotalSeconds) : Unit.Handle(bytes)) is byte[] answer)
+							if (initSent && AnswersInit && (Replies.TryGetValue(key, out Func<double, byte[]> reply) ? reply(clock.Elapsed.TotalSeconds) : Unit.Handle(bytes, !Unit.StatusBytes)) is byte[] answer)
 							{
 								Send(socket, answer);
 							}

@@ -65,20 +65,21 @@ namespace EcuDiagnostics.Tests
 
         // A connected protocol 0 session of the #2560 sample ECU SMP-ELM (address 13, data/make_sample.py)
         // runs its jobs: the identification, the engine speed the ECU varies (polled with the live
-        // data running), its stored fault 31 (channel group 3, bit 1) and the clear that erases it.
-        internal static void RunsItsJobs(SessionBase session, KLineEcu ecu)
+        // data running), its stored fault 31 (channel group 3, bit 1) and the clear that erases it;
+        // or another ECU's code and fault.
+        internal static void RunsItsJobs(SessionBase session, KLineEcu ecu, string code = "SMPELM0005", string fault = "31")
         {
             byte[] faults = ecu.Faults;
             try
             {
                 Assert.True(ConnectTests.Connect(session, new List<bool>()));
-                Assert.Equal("SMPELM0005", Entries(session, "ReplyCommands")[0].GetValue());
+                Assert.Equal(code, Entries(session, "ReplyCommands")[0].GetValue());
                 CommandEntry speed = Entries(session, "Parameters")[0];
                 speed.IsSelected = true;
                 TraceLogger.IsRunning = true;
                 string first = Wait(speed.GetValue, v => v != null && v != "");
                 Wait(speed.GetValue, v => v != first);
-                Assert.Equal("31", session.ReadRecords().Single().Code);
+                Assert.Equal(fault, session.ReadRecords().Single().Code);
                 session.Reset();
                 Assert.Empty(session.ReadRecords());
                 session.Disconnect(false, true);

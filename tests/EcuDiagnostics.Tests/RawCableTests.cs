@@ -46,15 +46,19 @@ namespace EcuDiagnostics.Tests
         }
 
         // A protocol 0 ECU on the cable: the factory gives App.Device.DeviceSession, which wakes the
-        // #2560 sample ECU SMP-ELM, takes the sync, key bytes and check byte, and runs its jobs with
-        // the requests and timing of its module id.
-        [Fact]
-        public void ProtocolZeroEcuRunsOnTheCable()
+        // unit, takes the sync, key bytes and check byte, and runs its jobs with the requests and
+        // timing of its module id: the #2560 sample ECU SMP-ELM, and the #2548 SMP-ELS, which takes
+        // the wake-up timing every module starts with and reads its fault 02 as a status byte.
+        [Theory]
+        [InlineData(0x13, "#2560", "SMP-ELM", "SMPELM0005", "31")]
+        [InlineData(0x15, "#2548", "SMP-ELS", "SMPELS0006", "2")]
+        public void ProtocolZeroEcuRunsOnTheCable(byte address, string module, string unit, string code, string fault)
         {
-            KLineCable cable = new KLineCable(0).Start();
+            KLineCable cable = new KLineCable(0) { Unit = KLineEcu.Ecus.Single(e => e.Name == unit) }.Start();
             try
             {
-                CompressedSessionTests.RunsItsJobs(CreateSample(cable, out _, 0, 0x13, "#2560"), cable.Unit);
+                // A status byte's code below 10 has the prefix 268 (App/Device/DeviceSession.cs ReadSwitchStates).
+                CompressedSessionTests.RunsItsJobs(CreateSample(cable, out _, 0, address, module), cable.Unit, code, module == "#2548" ? FeatureFlags.GetString2(268) + fault : fault);
             }
             finally
             {

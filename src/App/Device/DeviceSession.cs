@@ -107,6 +107,10 @@ namespace App.Device
             this.firstOffsets = new int[] { 0, 1, 3, 4, 6, 7, 9, 10, 12, 13 };
             this.secondOffsets = new int[] { 2, 5, 8, 11, 14, 17, 20, 23, 26, 29 };
             this.thirdOffsets = new int[] { 30, 33, 36, 39, 42, 45, 48, 51, 54, 57 };
+            // The wake-up timing every module starts with (RunSession sets it per module): that of
+            // 2560, the one module whose reply wait and keep-alive period are both given.
+            this.initReadTimeout = 2050;
+            this.keepAliveInterval = 150;
         }
 
         public override void RunSession()
