@@ -30,9 +30,8 @@ MODELS = [  # model id | brand id (DataLoader's fixed brands) | name | years
 # The protocol 0 ECUs carry module ids their sessions set requests for (G2564/2568/2572,
 # App/Protocol/DeviceSession.cs:164-176): #2560 also sets the raw cable's timing
 # (App/Device/DeviceSession.cs:315-319) and reads faults as bit channels; #2548 reads them as
-# status bytes. SMP-ELM's ECU code is the one the raw
-# cable's session keeps, the cable unit's key bytes and check byte (KLineCable.KeyBytes); the
-# table adapter's session keeps none.
+# status bytes. SMP-ELM's ECU code is the one the raw cable's session keeps, the cable unit's key
+# bytes and check byte (KLineCable.KeyBytes); the table adapter's session keeps none.
 ECUS = [
     (1, 101, 1, "Engine control (CAN)", "SMP-EXT", "#20", "10", "7E07E8", 1, 600, 1, "SMPEXT0001", "uds"),
     (2, 101, 2, "ABS (CAN)", "SMP-VAR", "#2308", "28", "7E17E9", 1, 500, 2, "SMPVAR0002", "uds"),

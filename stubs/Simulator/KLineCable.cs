@@ -1,7 +1,8 @@
 // Stand-in part (DESIGN.md, "Stand-ins"): a control unit on a raw K-line cable (interface 1), at
 // the byte level, on a pseudo-terminal of its own: the K-line sessions write and read the port
 // byte by byte (src/App/SerialDevice/SerialProtocolClient.cs). Start: Simulator.exe PORT PTY KLINE-PTY
-// [UNIT] (UNIT: the protocol 0 sample ECU it is, below; it listens on a free port of its own for the socat of KLINE-PTY). Rules from the code, cited at each one.
+// [UNIT] (UNIT: the protocol 0 sample ECU it is, below; it listens on a free port of its own for
+// the socat of KLINE-PTY). Rules from the code, cited at each one.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
