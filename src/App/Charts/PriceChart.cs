@@ -236,7 +236,7 @@ namespace App.Charts {
               channelSelector.Items.Add(channels.Names[j]);
               channelSignature = channelSignature + channels.Names[j] + Resources2.FeatureFlags.GetString2(67916);
               if (channels.Names[j] == selectedName) {
-                selectedIndex = j;
+                selectedIndex = j + 1;
               }
             }
           }
