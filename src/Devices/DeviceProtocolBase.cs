@@ -27,6 +27,7 @@ namespace Devices
         protected bool IsConnected;
         protected bool StopRequested;
         protected bool IsBusy;
+        private readonly object busyLock = new object();
         protected int LastActivity = 0;
         public string ModuleID { get; set; }
         protected List<CommandEntry> Parameters;
@@ -62,6 +63,27 @@ namespace Devices
         public void Disconnect(bool error)
         {
             this.Disconnect(error, false);
+        }
+
+        /// <summary>
+        /// Waits until no other exchange holds the port, then claims it by setting IsBusy. The
+        /// test and the set are one step under a lock, so two threads that wait together (the
+        /// poll and the keep-alive) never both send.
+        /// </summary>
+        protected void ClaimBusy()
+        {
+            while (true)
+            {
+                lock (this.busyLock)
+                {
+                    if (!this.IsBusy)
+                    {
+                        this.IsBusy = true;
+                        return;
+                    }
+                }
+                Thread.Sleep(1);
+            }
         }
 
         /// <summary>

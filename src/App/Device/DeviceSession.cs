@@ -1004,7 +1004,7 @@ namespace App.Device
             }
             for (int i = 0; i < this.secondOffsets.Length; i++)
             {
-                if (array.Length >= this.thirdOffsets[this.thirdOffsets.Length - 1])
+                if (array.Length > 2 + this.thirdOffsets[this.thirdOffsets.Length - 1])
                 {
                     for (int j = 0; j < 8; j++)
                     {
@@ -1098,7 +1098,7 @@ namespace App.Device
                 {
                     // Records are 5 bytes: code, status, two unused bytes, then count. A code
                     // already listed is skipped.
-                    for (int i = 2; i < array.Length - 5; i += 5)
+                    for (int i = 2; i <= array.Length - 5; i += 5)
                     {
                         try
                         {
@@ -1536,11 +1536,7 @@ namespace App.Device
             {
                 // IsBusy is the only gate between the poll thread, the keep-alive thread and
                 // startup reads, so that their requests do not interleave on the port.
-                while (this.IsBusy)
-                {
-                    Thread.Sleep(1);
-                }
-                this.IsBusy = true;
+                this.ClaimBusy();
                 byte[] array = this.SendRequest(request);
                 int num = array.Length;
                 // For protocol 2560 the last byte of each block is dropped before it is collected.
