@@ -633,11 +633,7 @@ namespace App.Device.Session
 			byte[] result;
 			try
 			{
-				while (this.IsBusy)
-				{
-					Thread.Sleep(1);
-				}
-				this.IsBusy = true;
+				this.ClaimBusy();
 				byte[] array = this.Transmit(command);
 				this.IsBusy = false;
 				TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(array), 0);
