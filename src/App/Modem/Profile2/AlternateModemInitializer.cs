@@ -79,9 +79,8 @@ namespace App.Modem.Profile2
 
                         
                         // Taken from the raw hex before the address prefix is added, so the prefix
-                        // tests look at the original request. The hex string must have at least
-                        // three characters here, or Substring throws ArgumentOutOfRangeException.
-                        string before = input.Substring(3);
+                        // tests look at the original request. Shorter hex strings leave it empty.
+                        string before = input.Length > 3 ? input.Substring(3) : "";
                         // Requests of four characters or fewer get no address prefix.
                         if (input.Length > 4)
                         {
@@ -138,7 +137,7 @@ namespace App.Modem.Profile2
                             continue;
                         }
 
-                        string before = input.Substring(3);
+                        string before = input.Length > 3 ? input.Substring(3) : "";
                         if (input.Length > 4)
                         {
                             input = canhex + input.Replace(FeatureFlags.GetString2(44), "");
