@@ -270,9 +270,9 @@ namespace App.Prompts
             }
             // Counting happens before the visibility check, so hidden prompts still time out. With
             // the 400 ms interval, elapsedMs passes 120000 on the 301st tick (120400 ms). Only
-            // ApplyMessage resets it, so the last choice is picked again on every later tick.
+            // ApplyMessage resets it, so the last choice is picked only once until then.
             elapsedMs += refreshTimer.Interval;
-            if (elapsedMs > 120000)
+            if (elapsedMs > 120000 && elapsedMs - refreshTimer.Interval <= 120000)
             {
                 SelectOption(entry.Labels.Length - 1);
             }
