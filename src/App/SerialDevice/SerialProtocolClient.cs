@@ -836,11 +836,7 @@ namespace App.SerialDevice
             {
                 // IsBusy serialises port use between the caller, PollLoop and KeepAliveLoop. The
                 // finally clears it even when SendAndReceive throws.
-                while (IsBusy)
-                {
-                    Thread.Sleep(1);
-                }
-                IsBusy = true;
+                ClaimBusy();
                 array = SendAndReceive(request);
             }
             finally
