@@ -772,12 +772,9 @@ namespace DeviceDetection
                         {
                             this.AppendLine(string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66108)), AppSettings.Options[6], port, detectedBaud));
                             this.AppendLine("");
-                            if (TraceLogger.IsSuspended)
-                            {
-                                this.resultKinds.Add(6);
-                                this.resultPorts.Add(port);
-                                this.resultBaudRates.Add(detectedBaud);
-                            }
+                            this.resultKinds.Add(6);
+                            this.resultPorts.Add(port);
+                            this.resultBaudRates.Add(detectedBaud);
                         }
                     }
                 }
@@ -1191,12 +1188,9 @@ namespace DeviceDetection
                         {
                             this.AppendLine(string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66108)), AppSettings.Options[6], port, detectedBaud));
                             this.AppendLine("");
-                            if (TraceLogger.IsSuspended)
-                            {
-                                this.resultKinds.Add(6);
-                                this.resultPorts.Add(port);
-                                this.resultBaudRates.Add(detectedBaud);
-                            }
+                            this.resultKinds.Add(6);
+                            this.resultPorts.Add(port);
+                            this.resultBaudRates.Add(detectedBaud);
                         }
                     }
                 }
