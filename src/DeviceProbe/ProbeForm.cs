@@ -63,6 +63,8 @@ namespace DeviceProbe
         /// </summary>
         protected StringBuilder receivedBuffer;
 
+        private readonly object receivedBufferLock = new object();
+
         private IContainer components;
 
         private TextBox outputTextBox;
@@ -849,11 +851,14 @@ namespace DeviceProbe
         {
             TraceLogger.AppendLog("Send request..." + command, 0);
             byte[] bytes = Encoding.ASCII.GetBytes(command + "\r");
-            if (receivedBuffer.Length > 0)
+            lock (receivedBufferLock)
             {
-                TraceLogger.AppendLog("Clearing " + receivedBuffer.ToString() + " remainin bytes in ASCII decoded buffer", 0);
+                if (receivedBuffer.Length > 0)
+                {
+                    TraceLogger.AppendLog("Clearing " + receivedBuffer.ToString() + " remainin bytes in ASCII decoded buffer", 0);
+                }
+                receivedBuffer.Clear();
             }
-            receivedBuffer.Clear();
             writeCharacteristic.WriteValueWithResultAsync(bytes.AsBuffer()).AsTask<GattWriteResult>().GetAwaiter()
                 .GetResult();
         }
@@ -1063,10 +1068,9 @@ namespace DeviceProbe
             long num = TraceLogger.ElapsedMillis() + 3500;
             while (!result.EndsWith(">") && num > TraceLogger.ElapsedMillis() && result.Length < 6000)
             {
-                if (receivedBuffer.Length > 0)
+                if (TryTakeReceivedChar(out char c))
                 {
-                    result += receivedBuffer[0].ToString();
-                    receivedBuffer.Remove(0, 1);
+                    result += c.ToString();
                     num = TraceLogger.ElapsedMillis() + 2500;
                 }
                 else
@@ -1093,10 +1097,9 @@ namespace DeviceProbe
             long num = TraceLogger.ElapsedMillis() + 3500;
             while (!result.EndsWith("STOPPED") && num > TraceLogger.ElapsedMillis() && result.Length < 8000)
             {
-                if (receivedBuffer.Length > 0)
+                if (TryTakeReceivedChar(out char c))
                 {
-                    text2 += receivedBuffer[0].ToString();
-                    receivedBuffer.Remove(0, 1);
+                    text2 += c.ToString();
                     num = TraceLogger.ElapsedMillis() + 2500;
                 }
                 else
@@ -1198,12 +1201,35 @@ namespace DeviceProbe
         /// </summary>
         private void OnElmValueChanged(GattCharacteristic sender, GattValueChangedEventArgs args)
         {
-            receivedBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray()));
+            string text = Encoding.ASCII.GetString(args.CharacteristicValue.ToArray());
+            lock (receivedBufferLock)
+            {
+                receivedBuffer.Append(text);
+            }
+        }
+
+        private bool TryTakeReceivedChar(out char c)
+        {
+            lock (receivedBufferLock)
+            {
+                if (receivedBuffer.Length > 0)
+                {
+                    c = receivedBuffer[0];
+                    receivedBuffer.Remove(0, 1);
+                    return true;
+                }
+            }
+            c = '\0';
+            return false;
         }
 
         private void OnStnValueChanged(GattCharacteristic sender, GattValueChangedEventArgs args)
         {
-            receivedBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray()));
+            string text = Encoding.ASCII.GetString(args.CharacteristicValue.ToArray());
+            lock (receivedBufferLock)
+            {
+                receivedBuffer.Append(text);
+            }
         }
 
         /// <summary>
