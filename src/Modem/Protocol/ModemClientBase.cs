@@ -204,7 +204,7 @@ namespace Modem.Protocol
             int count = s[2];
             // Records are 4 bytes starting at index 4, and a count of 0 in s[2] yields an empty
             // list. Byte j+2 is the status and j+3 holds the flags.
-            for (int j = 4; count > 0 && j < s.Length - 2; j += 4)
+            for (int j = 4; count > 0 && j < s.Length - 3; j += 4)
             {
                 Reading b = new Reading();
                 b.Code = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
