@@ -119,6 +119,7 @@ namespace ScanForms
 
 		private void OnFormClosing(object sender, FormClosingEventArgs e)
 		{
+			this.stopRequested = true;
 			this.progressTimer.Enabled = false;
 		}
 
