@@ -472,7 +472,7 @@ namespace Scanning
 
 								gattCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask();
 
-								gattCharacteristic.ValueChanged += (sender, args) => notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray()));
+								gattCharacteristic.ValueChanged += (sender, args) => { lock (notifyBuffer) { notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
 
 								for (int k = 0; k < 5; k++)
 								{
@@ -1131,7 +1131,7 @@ namespace Scanning
 
 								gattCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask();
 
-								gattCharacteristic.ValueChanged += (sender, args) => notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray()));
+								gattCharacteristic.ValueChanged += (sender, args) => { lock (notifyBuffer) { notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
 
 								for (int j = 0; j < 5; j++)
 								{
@@ -2655,7 +2655,7 @@ namespace Scanning
 
 						gattCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask();
 
-						gattCharacteristic.ValueChanged += (sender, args) => notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray()));
+						gattCharacteristic.ValueChanged += (sender, args) => { lock (notifyBuffer) { notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
 
 						for (int i = 0; i < 5; i++)
 						{
@@ -2874,7 +2874,7 @@ namespace Scanning
 
 							gattCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask();
 
-							gattCharacteristic.ValueChanged += (sender, args) => notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray()));
+							gattCharacteristic.ValueChanged += (sender, args) => { lock (notifyBuffer) { notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
 
 							for (int j = 0; j < 5; j++)
 							{
@@ -3680,9 +3680,12 @@ namespace Scanning
 				{
 					// Takes one character at a time from the shared buffer that the ValueChanged
 					// handlers fill on another thread.
-					text += notifyBuffer[0].ToString();
+					lock (notifyBuffer)
+					{
+						text += notifyBuffer[0].ToString();
 
-					notifyBuffer.Remove(0, 1);
+						notifyBuffer.Remove(0, 1);
+					}
 
 					num = TraceLogger.ElapsedMillis() + 2500;
 				}
