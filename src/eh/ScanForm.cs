@@ -323,7 +323,10 @@
 						logTextShown = false;
 						progressValue++;
 						scanFinished = true;
-						this.Invoke(new FinishedDelegate(OnClearFinished));
+						if (!formClosed)
+						{
+							this.Invoke(new FinishedDelegate(OnClearFinished));
+						}
 					}
 					/// <summary>
 					/// The bar is resized to the number of faulty units, and progressValue and
