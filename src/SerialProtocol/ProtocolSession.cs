@@ -713,11 +713,7 @@ namespace SerialProtocol
         {
             try
             {
-                while (IsBusy)
-                {
-                    Thread.Sleep(1);
-                }
-                IsBusy = true;
+                ClaimBusy();
 
                 LastActivity = TraceLogger.ElapsedMillis();
 

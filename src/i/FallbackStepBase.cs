@@ -180,11 +180,7 @@ namespace i
         {
             try
             {
-                while (IsBusy)
-                {
-                    Thread.Sleep(1);
-                }
-                IsBusy = true;
+                ClaimBusy();
                 LastActivity = TraceLogger.ElapsedMillis();
                 byte[] reply = SendRequest(request);
                 if (reply.Length > 3 && reply[1] == 0x7f && reply[3] == 0x21)

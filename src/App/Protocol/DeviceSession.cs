@@ -1007,11 +1007,7 @@ namespace App.Protocol
 			List<byte> list = new List<byte>();
 			try
 			{
-                while (this.IsBusy)
-				{
-					Thread.Sleep(1);
-				}
-				this.IsBusy = true;
+				this.ClaimBusy();
 				byte[] array = this.SendFrame(s);
 				// The reply's trailing byte(s) are dropped before the data is kept: two for
 				// variant 2560 and one otherwise. For example, an 8-byte reply keeps its first 7

@@ -389,11 +389,7 @@ namespace App.Serial
 			{
 				// Waits until no other exchange holds the port, then claims it until the finally
 				// block.
-				while (IsBusy)
-				{
-					System.Threading.Thread.Sleep(1);
-				}
-				IsBusy = true;
+				ClaimBusy();
 				SendCommand(new byte[1] { clearSequence[0] });
 				SendCommand(new byte[1] { clearSequence[1] });
 				WriteLine(Resources2.FeatureFlags.GetString2(1420));
@@ -491,11 +487,7 @@ namespace App.Serial
 			string text = "";
 			try
 			{
-				while (IsBusy)
-				{
-					System.Threading.Thread.Sleep(1);
-				}
-				IsBusy = true;
+				ClaimBusy();
 				// The command needs three requests: a start request whose reply must begin with
 				// byte 170, the request that runs the action, and a closing one.
 				byte[] array = SendCommand(command.Frames[0]);
@@ -650,11 +642,7 @@ namespace App.Serial
 		{
 			try
 			{
-				while (IsBusy)
-				{
-					System.Threading.Thread.Sleep(1);
-				}
-				IsBusy = true;
+				ClaimBusy();
 				byte[] array = SendCommand(indata);
 				IsBusy = false;
 				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(468) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(array), 0);

@@ -794,8 +794,7 @@ namespace Device.Serial
             {
                 // IsBusy marks an exchange in progress, and the poll and keep-alive loops skip
                 // their turn while it is set. The finally block clears it even when a send throws.
-                while (IsBusy) { Thread.Sleep(1); }
-                IsBusy = true;
+                ClaimBusy();
                 byte[] frame = SendFrame(request);
                 for (int i = 0; i < frame.Length; i++)
                 {

@@ -553,11 +553,7 @@ namespace Devices.Serial
 
             try
             {
-                while (IsBusy)
-                {
-                    Thread.Sleep(1);
-                }
-                IsBusy = true;
+                ClaimBusy();
 
                 Exchange(new byte[] { resetSequence[0] });
                 Exchange(new byte[] { resetSequence[1] });
@@ -625,11 +621,7 @@ namespace Devices.Serial
 
             try
             {
-                while (IsBusy)
-                {
-                    Thread.Sleep(1);
-                }
-                IsBusy = true;
+                ClaimBusy();
 
                 byte[] array = Exchange(entry.Frames[0]);
                 // A failed exchange returns an empty array, so this one test covers both a lost
@@ -711,11 +703,7 @@ namespace Devices.Serial
             byte[] result = new byte[0];
             try
             {
-                while (IsBusy)
-                {
-                    Thread.Sleep(1);
-                }
-                IsBusy = true;
+                ClaimBusy();
                 result = Exchange(bytes);
             }
             finally

@@ -436,11 +436,7 @@ namespace Hardware.Modem
         {
             try
             {
-                while (IsBusy)
-                {
-                    Thread.Sleep(1);
-                }
-                IsBusy = true;
+                ClaimBusy();
                 LastActivity = TraceLogger.ElapsedMillis();
                 byte[] response = Transfer(request);
                 LastActivity = TraceLogger.ElapsedMillis();

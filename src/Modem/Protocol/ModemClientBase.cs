@@ -669,8 +669,7 @@ namespace Modem.Protocol
             {
                 // IsBusy is spun on and then held for the whole exchange. It is cleared on success
                 // and on every exception path, so a stuck true value would block all later sends.
-                while (IsBusy) { Thread.Sleep(1); }
-                IsBusy = true;
+                ClaimBusy();
                 LastActivity = TraceLogger.ElapsedMillis() ;
                 byte[] s = ExchangeFrames(m);
                 if (m.Length > 1 && (m[1] == 20 || m[1] == 25 || m[1] == 34) && s.Length == 0 || s.Length > 3 && s[1] == 127 && s[3] == 33)
@@ -709,8 +708,7 @@ namespace Modem.Protocol
         {
             try
             {
-                while (IsBusy) { Thread.Sleep(1); }
-                IsBusy = true;
+                ClaimBusy();
                 LastActivity = TraceLogger.ElapsedMillis();
                 byte[] s = ExchangeFrames(m);
                 // Unlike the main path, any empty reply is retried unless m[1] is 0x10. The first
