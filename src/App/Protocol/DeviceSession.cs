@@ -506,7 +506,7 @@ namespace App.Protocol
 				}
 				// Records are 5 bytes long and start at index 2. Each holds the code at +0, the
 				// status at +1 and the value at +4.
-				for (int j = 2; j < array.Length - 5; j += 5)
+				for (int j = 2; j <= array.Length - 5; j += 5)
 				{
 					try
 					{

@@ -546,7 +546,7 @@ namespace Device.Serial
                     return null;
                 }
 
-                for (int offset = 2; offset < frame.Length - 5; offset += 5)
+                for (int offset = 2; offset <= frame.Length - 5; offset += 5)
                 {
                     try
                     {
