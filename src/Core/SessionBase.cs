@@ -307,9 +307,13 @@ namespace Core
             {
                 return -1;
             }
-            char next = this.ReceiveBuffer[0];
-            this.ReceiveBuffer.Remove(0, 1);
-            return next;
+            // The Bluetooth notifications append to ReceiveBuffer on another thread.
+            lock (this.ReceiveBuffer)
+            {
+                char next = this.ReceiveBuffer[0];
+                this.ReceiveBuffer.Remove(0, 1);
+                return next;
+            }
         }
 
         /// <summary>
@@ -327,7 +331,7 @@ namespace Core
                 if (characteristic.Uuid == Guid.Parse(AppSettings.TertiaryName))
                 {
                     characteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask().GetAwaiter().GetResult();
-                    characteristic.ValueChanged += (sender, args) => this.ReceiveBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray()));
+                    characteristic.ValueChanged += (sender, args) => { lock (this.ReceiveBuffer) { this.ReceiveBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
                 }
                 if (characteristic.Uuid == Guid.Parse(AppSettings.QuaternaryName))
                 {

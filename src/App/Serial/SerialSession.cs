@@ -422,8 +422,11 @@ namespace App.Serial
 						{
 							if (ReceiveBuffer.Length > 0)
 							{
-								s += ReceiveBuffer[0].ToString();
-								ReceiveBuffer.Remove(0, 1);
+								lock (ReceiveBuffer)
+								{
+									s += ReceiveBuffer[0].ToString();
+									ReceiveBuffer.Remove(0, 1);
+								}
 							}
 						}
 						else
@@ -525,8 +528,11 @@ namespace App.Serial
 						{
 							if (ReceiveBuffer.Length > 0)
 							{
-								text += ReceiveBuffer[0].ToString();
-								ReceiveBuffer.Remove(0, 1);
+								lock (ReceiveBuffer)
+								{
+									text += ReceiveBuffer[0].ToString();
+									ReceiveBuffer.Remove(0, 1);
+								}
 							}
 						}
 						else

@@ -173,8 +173,11 @@ namespace App.Sessions.Scan
                         {
                             if (ReceiveBuffer.Length > 0)
                             {
-                                _sAnswer += ReceiveBuffer[0].ToString();
-                                ReceiveBuffer.Remove(0, 1);
+                                lock (ReceiveBuffer)
+                                {
+                                    _sAnswer += ReceiveBuffer[0].ToString();
+                                    ReceiveBuffer.Remove(0, 1);
+                                }
                             }
                             else
                             {
