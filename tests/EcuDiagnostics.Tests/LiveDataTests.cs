@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using App.Charts;
 using App.Details;
 using App.Diagnostics2;
 using Diagnostics.Ui;
@@ -192,6 +194,28 @@ namespace EcuDiagnostics.Tests
             {
                 Directory.Delete(Path.GetDirectoryName(file), true);
             }
+        }
+
+        // The chart plots against the channel chosen in its selector (its first entry is the time
+        // plot); when the recording's channel list changes, that channel stays chosen.
+        [Fact]
+        public void ChartKeepsTheChosenChannelWhenTheChannelsChange()
+        {
+            ChannelSet recorded = Recording();
+            TraceLogger.Records.Clear();
+            TraceLogger.RecordIndex = 0;
+            TraceLogger.Records.Add(recorded);
+            using (PriceChart chart = new PriceChart(0) { Size = new Size(600, 200) })
+            {
+                ComboBox selector = (ComboBox)typeof(PriceChart).GetField("channelSelector", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(chart);
+                selector.SelectedItem = "Coolant temperature";
+                CommandEntry voltage = new CommandEntry { Name = "Battery voltage", DisplayUnit = "V", Format = FeatureFlags.GetString2(52) };
+                TraceLogger.Records[0] = new ChannelSet("run", recorded.Entries.Concat(new[] { voltage }).ToList());
+                typeof(PriceChart).GetMethod("DrawGraph", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chart, new object[] { Graphics.FromImage(new Bitmap(600, 200)) });
+                Assert.Equal(4, selector.Items.Count);
+                Assert.Equal("Coolant temperature", selector.SelectedItem);
+            }
+            TraceLogger.Records.Clear();
         }
 
         // A value is read from the reply bytes after the count byte, the service and the
