@@ -506,7 +506,7 @@ namespace App.Protocol
 				}
 				// Records are 5 bytes long and start at index 2. Each holds the code at +0, the
 				// status at +1 and the value at +4.
-				for (int j = 2; j < array.Length - 5; j += 5)
+				for (int j = 2; j <= array.Length - 5; j += 5)
 				{
 					try
 					{
@@ -1007,11 +1007,7 @@ namespace App.Protocol
 			List<byte> list = new List<byte>();
 			try
 			{
-                while (this.IsBusy)
-				{
-					Thread.Sleep(1);
-				}
-				this.IsBusy = true;
+				this.ClaimBusy();
 				byte[] array = this.SendFrame(s);
 				// The reply's trailing byte(s) are dropped before the data is kept: two for
 				// variant 2560 and one otherwise. For example, an 8-byte reply keeps its first 7

@@ -204,7 +204,7 @@ namespace Modem.Protocol
             int count = s[2];
             // Records are 4 bytes starting at index 4, and a count of 0 in s[2] yields an empty
             // list. Byte j+2 is the status and j+3 holds the flags.
-            for (int j = 4; count > 0 && j < s.Length - 2; j += 4)
+            for (int j = 4; count > 0 && j < s.Length - 3; j += 4)
             {
                 Reading b = new Reading();
                 b.Code = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
@@ -669,8 +669,7 @@ namespace Modem.Protocol
             {
                 // IsBusy is spun on and then held for the whole exchange. It is cleared on success
                 // and on every exception path, so a stuck true value would block all later sends.
-                while (IsBusy) { Thread.Sleep(1); }
-                IsBusy = true;
+                ClaimBusy();
                 LastActivity = TraceLogger.ElapsedMillis() ;
                 byte[] s = ExchangeFrames(m);
                 if (m.Length > 1 && (m[1] == 20 || m[1] == 25 || m[1] == 34) && s.Length == 0 || s.Length > 3 && s[1] == 127 && s[3] == 33)
@@ -709,8 +708,7 @@ namespace Modem.Protocol
         {
             try
             {
-                while (IsBusy) { Thread.Sleep(1); }
-                IsBusy = true;
+                ClaimBusy();
                 LastActivity = TraceLogger.ElapsedMillis();
                 byte[] s = ExchangeFrames(m);
                 // Unlike the main path, any empty reply is retried unless m[1] is 0x10. The first
