@@ -27,8 +27,7 @@ namespace Diagnostics.Ui
 	{
 		private void ApplyLocalization()
 		{
-			bool flag6 = !FeatureFlags.IsEnabled(1976);
-			if (!flag6)
+			if (FeatureFlags.IsEnabled(1976))
 			{
 				Cursor.Current = Cursors.WaitCursor;
 				// Children are collected before their parent. The optional tabs are also walked
@@ -45,43 +44,36 @@ namespace Diagnostics.Ui
 				list.AddRange(MainForm.CollectControlsRecursive(this.homeTab));
 				foreach (Control control in list)
 				{
-					bool flag7 = control.Tag != null;
-					if (flag7)
+					if (control.Tag != null)
 					{
 						string text = LocalizedTextLoader.GetTextTableValue(control.Tag.ToString());
 						// A non-empty tooltip entry is used only for buttons, check boxes and
 						// combo boxes, and each literal marker in it becomes a line break.
 						string text2 = LocalizedTextLoader.GetTextTableValue(control.Tag.ToString() + FeatureFlags.GetString2(66664));
-						bool flag8 = text2 != null && text2 != "";
-						if (flag8)
+						if (text2 != null && text2 != "")
 						{
-							bool flag9 = control is Button || control is CheckBox || control is ComboBox;
-							if (flag9)
+							if (control is Button || control is CheckBox || control is ComboBox)
 							{
 								this.tooltip.SetToolTip(control, text2.Replace(FeatureFlags.GetString2(66668), Environment.NewLine));
 							}
 						}
 						// A missing entry keeps the designer text, while an empty one blanks it.
 						// Combo boxes take a tooltip here but never text.
-						bool flag10 = text != null;
-						if (flag10)
+						if (text != null)
 						{
-							bool flag11 = control is Label;
-							if (flag11)
+							if (control is Label)
 							{
 								((Label)control).Text = text;
 							}
 							else
 							{
-								bool flag12 = control is Button;
-								if (flag12)
+								if (control is Button)
 								{
 									((Button)control).Text = text;
 								}
 								else
 								{
-									bool flag13 = control is CheckBox;
-									if (flag13)
+									if (control is CheckBox)
 									{
 										((CheckBox)control).Text = text;
 									}
@@ -92,32 +84,27 @@ namespace Diagnostics.Ui
 				}
 				foreach (Control control2 in list)
 				{
-					bool flag14 = control2 is Button;
-					if (flag14)
+					if (control2 is Button)
 					{
 						Button button = (Button)control2;
 						// These two buttons keep their own font.
-						bool flag15 = button.Name != this.loadButton.Name && button.Name != this.browseButton.Name;
-						if (flag15)
+						if (button.Name != this.loadButton.Name && button.Name != this.browseButton.Name)
 						{
 							button.Font = AppSettings.SubHeaderFont();
 						}
 					}
 					else
 					{
-						bool flag16 = control2 is CheckBox;
-						if (flag16)
+						if (control2 is CheckBox)
 						{
 							((CheckBox)control2).Font = AppSettings.SubHeaderFont();
 						}
 						else
 						{
-							bool flag17 = control2 is DataGridView;
-							if (flag17)
+							if (control2 is DataGridView)
 							{
 								DataGridView dataGridView = (DataGridView)control2;
-								bool flag18 = dataGridView.Tag == null || dataGridView.Tag.ToString() != FeatureFlags.GetString2(66672);
-								if (flag18)
+								if (dataGridView.Tag == null || dataGridView.Tag.ToString() != FeatureFlags.GetString2(66672))
 								{
 									dataGridView.RowTemplate.DefaultCellStyle.Font = AppSettings.HeaderFont();
 									foreach (DataGridViewRow row in dataGridView.Rows)
@@ -128,20 +115,17 @@ namespace Diagnostics.Ui
 							}
 							else
 							{
-								bool flag19 = control2 is ComboBox;
-								if (flag19)
+								if (control2 is ComboBox)
 								{
 									ComboBox comboBox = (ComboBox)control2;
-									bool flag20 = (comboBox.Tag == null || comboBox.Tag.ToString() != FeatureFlags.GetString2(66672)) && (comboBox.Tag == null || comboBox.Tag.ToString() != FeatureFlags.GetString2(66676)) && (comboBox.Tag == null || !comboBox.Tag.ToString().StartsWith(FeatureFlags.GetString2(5060)));
-									if (flag20)
+									if ((comboBox.Tag == null || comboBox.Tag.ToString() != FeatureFlags.GetString2(66672)) && (comboBox.Tag == null || comboBox.Tag.ToString() != FeatureFlags.GetString2(66676)) && (comboBox.Tag == null || !comboBox.Tag.ToString().StartsWith(FeatureFlags.GetString2(5060))))
 									{
 										comboBox.Font = AppSettings.SubHeaderFont();
 									}
 								}
 								else
 								{
-									bool flag21 = control2 is Label;
-									if (flag21)
+									if (control2 is Label)
 									{
 										Label label = (Label)control2;
 										// Labels and text boxes take only the font family, keeping
@@ -150,8 +134,7 @@ namespace Diagnostics.Ui
 									}
 									else
 									{
-										bool flag22 = control2 is TextBox;
-										if (flag22)
+										if (control2 is TextBox)
 										{
 											TextBox textBox = (TextBox)control2;
 											textBox.Font = new Font(AppSettings.SubHeaderFont().FontFamily, textBox.Font.Size, textBox.Font.Style);
@@ -178,8 +161,7 @@ namespace Diagnostics.Ui
 				{
 					TabPage tabPage = list2[i];
 					string text3 = LocalizedTextLoader.GetTextTableValue((i + 1).ToString() + FeatureFlags.GetString2(66680));
-					bool flag23 = text3 != null;
-					if (flag23)
+					if (text3 != null)
 					{
 						tabPage.Text = text3;
 					}
@@ -194,18 +176,15 @@ namespace Diagnostics.Ui
 		{
 			// Closed dialogs are also nulled, so the null checks elsewhere skip them and
 			// ExecuteCommand treats a null confirmDialog as a cancel.
-			bool flag = this.confirmDialog != null;
-			if (flag)
+			if (this.confirmDialog != null)
 			{
 				this.confirmDialog.Close();
 			}
-			bool flag2 = this.progressDialog != null;
-			if (flag2)
+			if (this.progressDialog != null)
 			{
 				this.progressDialog.Close();
 			}
-			bool flag3 = this.detailDialog != null;
-			if (flag3)
+			if (this.detailDialog != null)
 			{
 				this.detailDialog.Close();
 			}
@@ -221,8 +200,7 @@ namespace Diagnostics.Ui
 
 		private void RefreshTableRows(object sender, EventArgs e)
 		{
-			bool flag22 = !FeatureFlags.IsEnabled(1980);
-			if (!flag22)
+			if (FeatureFlags.IsEnabled(1980))
 			{
 				// Two passes list changed entries (IsSelected set) first, each group keeping its original
 				// order.
@@ -237,8 +215,7 @@ namespace Diagnostics.Ui
 				}
 				foreach (CommandEntry entry2 in this.GroupTwoRows)
 				{
-					bool flag = !entry2.IsSelected;
-					if (flag)
+					if (!entry2.IsSelected)
 					{
 						list.Add(new TableDataRowP(entry2));
 					}
@@ -276,8 +253,7 @@ namespace Diagnostics.Ui
 
 		private void ExecuteCommand(string protocolId, string moduleId, string moduleName, string address, byte deviceType, int variant, int timing)
 		{
-			bool flag = !FeatureFlags.IsEnabled(1984);
-			if (!flag)
+			if (FeatureFlags.IsEnabled(1984))
 			{
 				int num = TraceLogger.ElapsedMillis();
 				// Calls into the form go through Invoke and the waits below sleep the calling
@@ -285,8 +261,7 @@ namespace Diagnostics.Ui
 				// outer catch, which logs it and stops the scan.
 				try
 				{
-					bool flag2 = LocalizedTextLoader.MatchText(protocolId, FeatureFlags.GetString2(66684) + protocolId, false) || LocalizedTextLoader.MatchText(moduleId, FeatureFlags.GetString2(66688) + moduleId, true);
-					if (flag2)
+					if (LocalizedTextLoader.MatchText(protocolId, FeatureFlags.GetString2(66684) + protocolId, false) || LocalizedTextLoader.MatchText(moduleId, FeatureFlags.GetString2(66688) + moduleId, true))
 					{
 						this.UploadReportToFtp();
 					}
@@ -302,19 +277,16 @@ namespace Diagnostics.Ui
 						base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
 						return;
 					}
-					bool flag4 = !flag3;
-					if (flag4)
+					if (!flag3)
 					{
 						this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66692));
-						bool flag5 = protocolId.Contains(FeatureFlags.GetString2(4352));
-						if (flag5)
+						if (protocolId.Contains(FeatureFlags.GetString2(4352)))
 						{
 							this.lastResult = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66696));
 						}
 						else
 						{
-							bool flag6 = protocolId == StringTable.GetString(127052) || protocolId == StringTable.GetString(127071) || protocolId == StringTable.GetString(127083);
-							if (flag6)
+							if (protocolId == StringTable.GetString(127052) || protocolId == StringTable.GetString(127071) || protocolId == StringTable.GetString(127083))
 							{
 								this.lastResult = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66700));
 							}
@@ -333,15 +305,13 @@ namespace Diagnostics.Ui
 						string text = "";
 						// The bounds check keeps Mode() a valid index into Options; Mode() 0 or
 						// out of range leaves the text empty.
-						bool flag7 = AppSettings.PortIndex() > 0 && AppSettings.PortIndex() < AppSettings.Options.Length;
-						if (flag7)
+						if (AppSettings.PortIndex() > 0 && AppSettings.PortIndex() < AppSettings.Options.Length)
 						{
 							text = AppSettings.Options[AppSettings.PortIndex()];
 						}
 						TraceLogger.IsCollecting = false;
 						this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), text, false, 0);
-						bool flag8 = !TraceLogger.IsReady;
-						if (flag8)
+						if (!TraceLogger.IsReady)
 						{
 							base.Invoke(new MainForm.PlainHandler(this.UpdateStatusLabel));
 						}
@@ -438,8 +408,7 @@ namespace Diagnostics.Ui
 						{
 							text2 = FeatureFlags.GetString2(66252);
 						}
-						bool flag30 = AppSettings.AutoConnect();
-						if (flag30)
+						if (AppSettings.AutoConnect())
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(66708), 0);
 							bool dxs = TraceLogger.IsSuspended;
@@ -447,50 +416,43 @@ namespace Diagnostics.Ui
 							string text3 = "";
 							// Under IsSuspended only variant 9 still prompts; variants 3, 5 and 6
 							// also skip the prompt when Mode() is 15.
-							bool flag32 = variant == 1 && !dxs;
-							if (flag32)
+							if (variant == 1 && !dxs)
 							{
 								text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66712)), timing);
 							}
 							else
 							{
-								bool flag33 = variant == 2 && !dxs;
-								if (flag33)
+								if (variant == 2 && !dxs)
 								{
 									text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66716)), timing);
 								}
 								else
 								{
-									bool flag34 = variant == 3 && !dxs && !flag31;
-									if (flag34)
+									if (variant == 3 && !dxs && !flag31)
 									{
 										text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5084)), timing);
 									}
 									else
 									{
-										bool flag35 = variant == 4 && !dxs;
-										if (flag35)
+										if (variant == 4 && !dxs)
 										{
 											text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66720)), timing);
 										}
 										else
 										{
-											bool flag36 = variant == 5 && !dxs && !flag31;
-											if (flag36)
+											if (variant == 5 && !dxs && !flag31)
 											{
 												text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5092)), timing);
 											}
 											else
 											{
-												bool flag37 = variant == 6 && !dxs && !flag31;
-												if (flag37)
+												if (variant == 6 && !dxs && !flag31)
 												{
 													text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(3940)), timing);
 												}
 												else
 												{
-													bool flag38 = variant == 9;
-													if (flag38)
+													if (variant == 9)
 													{
 														text3 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66724));
 													}
@@ -501,8 +463,7 @@ namespace Diagnostics.Ui
 								}
 							}
 							string text4 = "";
-							bool flag39 = text3 != "";
-							if (flag39)
+							if (text3 != "")
 							{
 								TraceLogger.IsCollecting = false;
 								TraceLogger.IsDirty = false;
@@ -517,8 +478,7 @@ namespace Diagnostics.Ui
 									num3--;
 									Thread.Sleep(100);
 								}
-								bool flag40 = !TraceLogger.IsCollecting;
-								if (flag40)
+								if (!TraceLogger.IsCollecting)
 								{
 									this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
 									base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
@@ -526,8 +486,7 @@ namespace Diagnostics.Ui
 								}
 							}
 						}
-						bool flag41 = protocolId == StringTable.GetString(127346);
-						if (flag41)
+						if (protocolId == StringTable.GetString(127346))
 						{
 							TraceLogger.IsCollecting = false;
 							TraceLogger.IsDirty = false;
@@ -538,16 +497,14 @@ namespace Diagnostics.Ui
 								num4--;
 								Thread.Sleep(100);
 							}
-							bool flag42 = !TraceLogger.IsCollecting;
-							if (flag42)
+							if (!TraceLogger.IsCollecting)
 							{
 								this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
 								base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
 								return;
 							}
 						}
-						bool flag43 = protocolId == StringTable.GetString(127354) && moduleId == StringTable.GetString(127396);
-						if (flag43)
+						if (protocolId == StringTable.GetString(127354) && moduleId == StringTable.GetString(127396))
 						{
 							TraceLogger.IsCollecting = false;
 							TraceLogger.IsDirty = false;
@@ -558,8 +515,7 @@ namespace Diagnostics.Ui
 								num5--;
 								Thread.Sleep(100);
 							}
-							bool flag44 = !TraceLogger.IsCollecting;
-							if (flag44)
+							if (!TraceLogger.IsCollecting)
 							{
 								this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
 								base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
@@ -575,8 +531,7 @@ namespace Diagnostics.Ui
 								num5--;
 								Thread.Sleep(100);
 							}
-							bool flag45 = !TraceLogger.IsCollecting;
-							if (flag45)
+							if (!TraceLogger.IsCollecting)
 							{
 								this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
 								base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
@@ -585,22 +540,19 @@ namespace Diagnostics.Ui
 						}
 						TraceLogger.IsCollecting = false;
 						this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66740)), false, 0);
-						bool flag46 = moduleId.StartsWith(StringTable.GetString(127445)) && protocolId == StringTable.GetString(127448);
-						if (flag46)
+						if (moduleId.StartsWith(StringTable.GetString(127445)) && protocolId == StringTable.GetString(127448))
 						{
 							this.activeSession = new ModuleSyncSession(protocolId, deviceType, address, this.GroupOneRows, this.GroupTwoRows, text2);
 						}
 						else
 						{
-							bool flag47 = moduleId.StartsWith(StringTable.GetString(127462)) && protocolId == StringTable.GetString(127503);
-							if (flag47)
+							if (moduleId.StartsWith(StringTable.GetString(127462)) && protocolId == StringTable.GetString(127503))
 							{
 								this.activeSession = new ModuleSyncSession(protocolId, deviceType, address, this.GroupOneRows, this.GroupTwoRows, text2);
 							}
 							else
 							{
-								bool flag48 = moduleId.StartsWith(StringTable.GetString(127541)) && protocolId == StringTable.GetString(127584);
-								if (flag48)
+								if (moduleId.StartsWith(StringTable.GetString(127541)) && protocolId == StringTable.GetString(127584))
 								{
 									this.activeSession = new ModuleSyncSession(protocolId, deviceType, address, this.GroupOneRows, this.GroupTwoRows, text2);
 								}
@@ -616,22 +568,18 @@ namespace Diagnostics.Ui
 						this.activeSession.Refreshed += this.InvokeRefreshSafely;
 						this.activeSession.MessageReceived += this.OnStatusReceived;
 						this.activeSession.ErrorRaised += this.OnLogMessage;
-						bool flag49 = AppSettings.PortIndex() == 4 || AppSettings.PortIndex() == 5;
-						if (flag49)
+						if (AppSettings.PortIndex() == 4 || AppSettings.PortIndex() == 5)
 						{
-							bool flag50 = !TraceLogger.IsReady;
-							if (flag50)
+							if (!TraceLogger.IsReady)
 							{
-								bool flag51 = AppSettings.PortIndex() == 5 || AppSettings.PortIndex() == 10;
-								if (flag51)
+								if (AppSettings.PortIndex() == 5 || AppSettings.PortIndex() == 10)
 								{
 									// 30 rounds of 100 ms give the user about 3 s to cancel; a
 									// null or cancelled confirmDialog stops the scan.
 									int i = 0;
 									while (i < 30)
 									{
-										bool flag52 = this.confirmDialog == null || this.confirmDialog.EscapePressed;
-										if (flag52)
+										if (this.confirmDialog == null || this.confirmDialog.EscapePressed)
 										{
 											base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
 											this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
@@ -641,8 +589,7 @@ namespace Diagnostics.Ui
 										i++;
 									}
 								}
-								bool flag53 = !DeviceLink2.TestDefaultSerialPort() && this.confirmDialog != null;
-								if (flag53)
+								if (!DeviceLink2.TestDefaultSerialPort() && this.confirmDialog != null)
 								{
 									TraceLogger.IsCollecting = false;
 									this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66580)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66584)), false, 0);
@@ -655,8 +602,7 @@ namespace Diagnostics.Ui
 										num6--;
 										Thread.Sleep(100);
 									}
-									bool flag54 = num6 == 0;
-									if (flag54)
+									if (num6 == 0)
 									{
 										base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
 										this.lastProtocol = StringTable.GetString(127590);
@@ -668,15 +614,13 @@ namespace Diagnostics.Ui
 									// Cancel window after connecting: 10 rounds (about 1 s), or 40
 									// (about 4 s) when Mode() is 5 or 10.
 									int num7 = 10;
-									bool flag55 = AppSettings.PortIndex() == 5 || AppSettings.PortIndex() == 10;
-									if (flag55)
+									if (AppSettings.PortIndex() == 5 || AppSettings.PortIndex() == 10)
 									{
 										num7 = 40;
 									}
 									for (int j = 0; j < num7; j++)
 									{
-										bool flag56 = this.confirmDialog == null || this.confirmDialog.EscapePressed;
-										if (flag56)
+										if (this.confirmDialog == null || this.confirmDialog.EscapePressed)
 										{
 											base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
 											this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
@@ -687,14 +631,12 @@ namespace Diagnostics.Ui
 								}
 							}
 						}
-						bool flag57 = AppSettings.IsSpecialModeB() && !TraceLogger.IsReady;
-						if (flag57)
+						if (AppSettings.IsSpecialModeB() && !TraceLogger.IsReady)
 						{
 							// 15 rounds of 100 ms, about 1.5 s, to cancel before connecting.
 							for (int k = 0; k < 15; k++)
 							{
-								bool flag58 = this.confirmDialog == null || this.confirmDialog.EscapePressed;
-								if (flag58)
+								if (this.confirmDialog == null || this.confirmDialog.EscapePressed)
 								{
 									base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
 									this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
@@ -707,17 +649,14 @@ namespace Diagnostics.Ui
 							bool dyj = TraceLogger.IsFrozen;
 							if (dyj)
 							{
-								bool flag60 = protocolId == StringTable.GetString(127630) || protocolId == StringTable.GetString(127631) || protocolId == StringTable.GetString(127660);
-								if (flag60)
+								if (protocolId == StringTable.GetString(127630) || protocolId == StringTable.GetString(127631) || protocolId == StringTable.GetString(127660))
 								{
 									// Only these two timing values take the frozen path: 452
 									// connects through ConnectTertiary, 3960 through
 									// ConnectSecondary.
-									bool flag61 = text2 == FeatureFlags.GetString2(3960) || text2 == FeatureFlags.GetString2(452);
-									if (flag61)
+									if (text2 == FeatureFlags.GetString2(3960) || text2 == FeatureFlags.GetString2(452))
 									{
-										bool flag62 = text2 == FeatureFlags.GetString2(452);
-										if (flag62)
+										if (text2 == FeatureFlags.GetString2(452))
 										{
 											flag59 = DeviceLink2.ConnectTertiary();
 										}
@@ -727,15 +666,13 @@ namespace Diagnostics.Ui
 										}
 										AppSettings.SetPortIndex(1);
 										this.activeSession = SessionBase.Create(protocolId, address, deviceType, this.GroupOneRows, this.GroupTwoRows, text2, this.GroupFourRows);
-										bool flag63 = protocolId == StringTable.GetString(127685);
-										if (flag63)
+										if (protocolId == StringTable.GetString(127685))
 										{
 											this.activeSession = new Devices.Serial.SerialRelayBoard(deviceType, this.GroupOneRows, this.GroupTwoRows);
 										}
 										else
 										{
-											bool flag64 = protocolId == StringTable.GetString(127718);
-											if (flag64)
+											if (protocolId == StringTable.GetString(127718))
 											{
 												this.activeSession = new DeviceSession(deviceType, this.GroupOneRows, this.GroupTwoRows);
 											}
@@ -763,8 +700,7 @@ namespace Diagnostics.Ui
 							{
 								flag59 = DeviceLink2.ConnectPrimary();
 							}
-							bool flag65 = !flag59;
-							if (flag65)
+							if (!flag59)
 							{
 								this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66744));
 								while (2000 + num > TraceLogger.ElapsedMillis() && !TraceLogger.IsDirty)
@@ -778,8 +714,7 @@ namespace Diagnostics.Ui
 							TraceLogger.AppendLog(FeatureFlags.GetString2(66748) + (flag66 ? FeatureFlags.GetString2(5540) : FeatureFlags.GetString2(66752)), 0);
 							// IsPaused is only set here when the check fails; nothing in this
 							// method clears it.
-							bool flag67 = !flag66;
-							if (flag67)
+							if (!flag66)
 							{
 								TraceLogger.IsPaused = !flag66;
 							}
@@ -800,13 +735,11 @@ namespace Diagnostics.Ui
 
 		private void UpdateStatusLabel()
 		{
-			bool flag3 = !FeatureFlags.IsEnabled(1988);
-			if (!flag3)
+			if (FeatureFlags.IsEnabled(1988))
 			{
 				// Mode() 0 shows no user text. Mode() also indexes Options, and an out-of-range
 				// value throws and is caught, leaving the label empty.
-				bool flag = AppSettings.PortIndex() == 0;
-				if (flag)
+				if (AppSettings.PortIndex() == 0)
 				{
 					this.userLabel.Text = "";
 				}
@@ -815,24 +748,21 @@ namespace Diagnostics.Ui
 					try
 					{
 						this.userLabel.Text = AppSettings.Options[AppSettings.PortIndex()];
-						bool flag2 = AppSettings.IsSpecialModeB();
-						if (flag2)
+						if (AppSettings.IsSpecialModeB())
 						{
 							Label label = this.userLabel;
 							label.Text = label.Text + FeatureFlags.GetString2(2848) + AppSettings.Comment + FeatureFlags.GetString2(44);
 						}
 						// Plain mode and raw code are exclusive: plain mode appends RawCode() and
 						// skips the raw-code suffix.
-						bool flag4 = AppSettings.IsPlainMode();
-						if (flag4)
+						if (AppSettings.IsPlainMode())
 						{
 							Label label2 = this.userLabel;
 							label2.Text = label2.Text + FeatureFlags.GetString2(66756) + AppSettings.PortName();
 						}
 						else
 						{
-							bool flag5 = AppSettings.IsRawCode();
-							if (flag5)
+							if (AppSettings.IsRawCode())
 							{
 								this.userLabel.Text += StringTable.GetString(125505);
 							}
@@ -856,8 +786,7 @@ namespace Diagnostics.Ui
 			this.mainTabs.TabPages.Remove(this.dataTab);
 			this.mainTabs.TabPages.Remove(this.auxTab);
 			this.mainTabs.TabPages.Remove(this.hookTab);
-			bool flag = removeHome;
-			if (flag)
+			if (removeHome)
 			{
 				this.mainTabs.TabPages.Remove(this.homeTab);
 			}
@@ -869,21 +798,18 @@ namespace Diagnostics.Ui
 
 		private void FormatRowColors(object sender, DataGridViewRowPrePaintEventArgs e)
 		{
-			bool flag3 = !FeatureFlags.IsEnabled(1992);
-			if (!flag3)
+			if (FeatureFlags.IsEnabled(1992))
 			{
 				bool flag = false;
 				// Rows turn red only for sessions whose module ID has this prefix and whose item
 				// matches the marker; every other row is reset to navy. Setting the selection
 				// color too keeps the color unchanged when the row is selected.
-				bool flag2 = this.activeSession != null && this.activeSession.ModuleID.StartsWith(StringTable.GetString(130210));
-				if (flag2)
+				if (this.activeSession != null && this.activeSession.ModuleID.StartsWith(StringTable.GetString(130210)))
 				{
 					flag = true;
 				}
 				// Every bound row must be a TableDataRowP, or the cast throws during painting.
-				bool flag4 = flag && ((TableDataRowP)this.GridFour.Rows[e.RowIndex].DataBoundItem).getDataItem().Format.Contains(StringTable.GetString(130212));
-				if (flag4)
+				if (flag && ((TableDataRowP)this.GridFour.Rows[e.RowIndex].DataBoundItem).getDataItem().Format.Contains(StringTable.GetString(130212)))
 				{
 					this.GridFour.Rows[e.RowIndex].DefaultCellStyle.ForeColor = Color.Red;
 					this.GridFour.Rows[e.RowIndex].DefaultCellStyle.SelectionForeColor = Color.Red;
@@ -898,11 +824,9 @@ namespace Diagnostics.Ui
 
 		private void WriteToReaders(string message)
 		{
-			bool flag = !FeatureFlags.IsEnabled(1996);
-			if (!flag)
+			if (FeatureFlags.IsEnabled(1996))
 			{
-				bool flag2 = this.confirmDialog != null;
-				if (flag2)
+				if (this.confirmDialog != null)
 				{
 					// Each open dialog keeps its current title and subtitle; only the message
 					// changes, with buttons off and progress 0.
@@ -910,15 +834,13 @@ namespace Diagnostics.Ui
 					string text2 = this.confirmDialog.SecondaryText;
 					this.confirmDialog.ShowPrompt(text, text2, message, false, 0);
 				}
-				bool flag3 = this.progressDialog != null;
-				if (flag3)
+				if (this.progressDialog != null)
 				{
 					string text3 = this.progressDialog.GetHeaderText();
 					string text4 = this.progressDialog.GetDetailText();
 					this.progressDialog.ShowMessage(text3, text4, message, false, 0);
 				}
-				bool flag4 = this.detailDialog != null;
-				if (flag4)
+				if (this.detailDialog != null)
 				{
 					string text5 = this.detailDialog.GetHeadline();
 					string text6 = this.detailDialog.GetMessage();
@@ -932,8 +854,7 @@ namespace Diagnostics.Ui
 			// Recursion stops at depth 10. Starting at 1, controls nested deeper than that are
 			// left out.
 			List<Control> list = new List<Control>();
-			bool flag = depth < 10;
-			if (flag)
+			if (depth < 10)
 			{
 				foreach (Control control in parent.Controls)
 				{
@@ -946,24 +867,20 @@ namespace Diagnostics.Ui
 
 		private void FilterDataByRow(object sender, EventArgs e)
 		{
-			bool flag5 = FeatureFlags.IsEnabled(2000);
-			if (!flag5)
+			if (!FeatureFlags.IsEnabled(2000))
 			{
 				// With no selection the filter uses -1. 999 switches to the history filter only
 				// when History() is non-empty, and otherwise filters on 999 like any other id.
 				int num = -1;
-				bool flag = this.SubGrid.SelectedRows.Count > 0;
-				if (flag)
+				if (this.SubGrid.SelectedRows.Count > 0)
 				{
 					// The selected id cell must hold a boxed int, or this cast throws.
 					num = (int)this.SubGrid.SelectedRows[0].Cells[this.SubIdColumn.Name].Value;
 				}
 				DataView dataView = (DataView)this.ParameterGrid.DataSource;
-				bool flag2 = dataView == null;
-				if (!flag2)
+				if (!(dataView == null))
 				{
-					bool flag3 = num == 999 && AppSettings.RecentValues().Length > 0;
-					if (flag3)
+					if (num == 999 && AppSettings.RecentValues().Length > 0)
 					{
 						dataView.RowFilter = StringTable.GetString(125650) + AppSettings.RecentValues() + FeatureFlags.GetString2(4588);
 					}
@@ -979,8 +896,7 @@ namespace Diagnostics.Ui
 
 		private void ShowSelectedRowText(object sender, EventArgs e)
 		{
-			bool flag = this.GridFour.SelectedRows.Count > 0;
-			if (flag)
+			if (this.GridFour.SelectedRows.Count > 0)
 			{
 				this.inputBox.Text = ((TableDataRowP)this.GridFour.SelectedRows[0].DataBoundItem).getDataItem().Key;
 			}
@@ -997,21 +913,18 @@ namespace Diagnostics.Ui
 			{
 				// The close threshold is above the warning threshold below, so the warning
 				// normally appears first; both are skipped while IsTraceEnabled is set.
-				bool flag2 = !TraceLogger.IsTraceEnabled && TraceLogger.ElapsedMillis() > 1202018;
-				if (flag2)
+				if (!TraceLogger.IsTraceEnabled && TraceLogger.ElapsedMillis() > 1202018)
 				{
 					this.SearchTimer.Enabled = false;
 					this.refreshTimer.Enabled = false;
 					MessageBox.Show(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66760)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					base.Close();
 				}
-				bool flag3 = !TraceLogger.IsTraceEnabled && TraceLogger.ElapsedMillis() > 1134982 && !this.isScanning;
-				if (flag3)
+				if (!TraceLogger.IsTraceEnabled && TraceLogger.ElapsedMillis() > 1134982 && !this.isScanning)
 				{
 					this.SearchTimer.Enabled = false;
 					MessageBox.Show(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66764)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-					bool flag4 = this.isScanning;
-					if (flag4)
+					if (this.isScanning)
 					{
 						base.Close();
 					}
@@ -1020,8 +933,7 @@ namespace Diagnostics.Ui
 				}
 				// The search message stays for retryCount more ticks and is cleared once the count
 				// reaches zero.
-				bool flag5 = this.retryCount > 0;
-				if (flag5)
+				if (this.retryCount > 0)
 				{
 					this.retryCount--;
 				}
@@ -1032,18 +944,15 @@ namespace Diagnostics.Ui
 				}
 				// Moving Indices[3] away from 3 means this block runs at most once; when it ends
 				// at 9 the trace toggle is skipped.
-				bool flag6 = TraceLogger.IsTraceEnabled && AppSettings.Indices[3] == 3 && TraceLogger.ElapsedMillis() > 50984;
-				if (flag6)
+				if (TraceLogger.IsTraceEnabled && AppSettings.Indices[3] == 3 && TraceLogger.ElapsedMillis() > 50984)
 				{
 					AppSettings.Indices[3] = 5;
 					string text = EcuScanUtilities.GetProcessModuleName().ToLower();
-					bool flag7 = text == StringTable.GetString(129711) || text == StringTable.GetString(129735);
-					if (flag7)
+					if (text == StringTable.GetString(129711) || text == StringTable.GetString(129735))
 					{
 						AppSettings.Indices[3] = 9;
 					}
-					bool flag8 = AppSettings.Indices[3] < 9;
-					if (flag8)
+					if (AppSettings.Indices[3] < 9)
 					{
 						TraceLogger.IsTraceEnabled = !TraceLogger.IsTraceEnabled;
 						TraceLogger.AppendLog(StringTable.GetString(129780), 0);
@@ -1051,11 +960,9 @@ namespace Diagnostics.Ui
 				}
 				// Gauges are refreshed only while the data tab is shown. Mono's TabControl keeps its
 				// selected index when the Close above disposes its pages, and SelectedTab then throws.
-				bool flag9 = base.IsDisposed || this.mainTabs.SelectedTab != this.dataTab;
-				if (!flag9)
+				if (!(base.IsDisposed || this.mainTabs.SelectedTab != this.dataTab))
 				{
-					bool flag10 = TraceLogger.IsEnabled && this.activeSession != null && this.activeSession.IsPaused();
-					if (flag10)
+					if (TraceLogger.IsEnabled && this.activeSession != null && this.activeSession.IsPaused())
 					{
 						// EndTime / 1000 is an integer division, so any fraction is dropped before
 						// formatting.
@@ -1073,8 +980,7 @@ namespace Diagnostics.Ui
 						this.gaugePanel.Invalidate();
 						TraceLogger.IsSealed = false;
 					}
-					bool flag11 = this.activeSession != null && this.activeSession.IsPaused();
-					if (flag11)
+					if (this.activeSession != null && this.activeSession.IsPaused())
 					{
 						this.activeSession.SetPaused(false);
 						this.gaugePanel.Refresh();
@@ -1094,18 +1000,15 @@ namespace Diagnostics.Ui
 		private void WriteCommandAll(string title, string subtitle, string message, bool showButtons, int progress)
 		{
 			// Sends the same content to every open dialog; null ones are skipped.
-			bool flag = this.confirmDialog != null;
-			if (flag)
+			if (this.confirmDialog != null)
 			{
 				this.confirmDialog.ShowPrompt(title, subtitle, message, showButtons, progress);
 			}
-			bool flag2 = this.progressDialog != null;
-			if (flag2)
+			if (this.progressDialog != null)
 			{
 				this.progressDialog.ShowMessage(title, subtitle, message, showButtons, progress);
 			}
-			bool flag3 = this.detailDialog != null;
-			if (flag3)
+			if (this.detailDialog != null)
 			{
 				this.detailDialog.ShowMessage(title, subtitle, message, showButtons, progress);
 			}
@@ -1136,18 +1039,15 @@ namespace Diagnostics.Ui
 		private void ResetReaders()
 		{
 			// Same teardown as DisposeReaders: close, then null all three references.
-			bool flag = this.confirmDialog != null;
-			if (flag)
+			if (this.confirmDialog != null)
 			{
 				this.confirmDialog.Close();
 			}
-			bool flag2 = this.progressDialog != null;
-			if (flag2)
+			if (this.progressDialog != null)
 			{
 				this.progressDialog.Close();
 			}
-			bool flag3 = this.detailDialog != null;
-			if (flag3)
+			if (this.detailDialog != null)
 			{
 				this.detailDialog.Close();
 			}
@@ -1158,8 +1058,7 @@ namespace Diagnostics.Ui
 
 		private void InitializeSession()
 		{
-			bool flag58 = !FeatureFlags.IsEnabled(2008);
-			if (!flag58)
+			if (FeatureFlags.IsEnabled(2008))
 			{
 				TraceLogger.AppendLog(StringTable.GetString(124857), 0);
 				base.WindowState = FormWindowState.Maximized;
@@ -1170,8 +1069,7 @@ namespace Diagnostics.Ui
 				int minor = version.Minor;
 				int major = version.Major;
 				string text = major.ToString() + FeatureFlags.GetString2(92) + minor.ToString() + FeatureFlags.GetString2(66772);
-				bool flag = revision > 0;
-				if (flag)
+				if (revision > 0)
 				{
 					text = text + FeatureFlags.GetString2(66776) + revision.ToString();
 				}
@@ -1199,8 +1097,7 @@ namespace Diagnostics.Ui
 				AppSettings.LoadChannelData();
 				TraceLogger.AppendLog(StringTable.GetString(124956), 0);
 				// The online state is set from VisibleOnStart() only when no note is stored.
-				bool flag2 = AppSettings.Note().Length == 0;
-				if (flag2)
+				if (AppSettings.Note().Length == 0)
 				{
 					AppSettings.SetOnlineState(AppSettings.VisibleOnStart());
 				}
@@ -1214,8 +1111,7 @@ namespace Diagnostics.Ui
 
 		private void DecodeRecord(CommandEntry entry)
 		{
-			bool flag = !FeatureFlags.IsEnabled(2012);
-			if (!flag)
+			if (FeatureFlags.IsEnabled(2012))
 			{
 				// Both fields must be at least 6 characters: the first 6 are a numeric code and
 				// the rest is passed on. ToIntOrZero turns a non-numeric prefix into 0.
@@ -1227,8 +1123,7 @@ namespace Diagnostics.Ui
 				entry.DisplayUnit = LocalizedTextLoader.GetTextOrDefault(entry.DisplayUnit, entry.DisplayUnit);
 				// Needs Labels to hold at least one element; only Labels[0] is split and the result
 				// replaces the whole array.
-				bool flag2 = entry.Format.ToLower() == StringTable.GetString(126500) || entry.Format.ToLower().Contains(StringTable.GetString(126542));
-				if (flag2)
+				if (entry.Format.ToLower() == StringTable.GetString(126500) || entry.Format.ToLower().Contains(StringTable.GetString(126542)))
 				{
 					entry.Labels = EcuScanUtilities.SplitDecodedRecords(entry.Labels[0]);
 				}
