@@ -269,10 +269,10 @@ namespace App.Charts {
 
         // waarde = grafiek gebied = client gebied - linker en rechter aslabel - border
 
-        float plotWidth = g.VisibleClipBounds.Width - 60f - 4f;
+        float plotWidth = g.VisibleClipBounds.Width - LeftMargin - BorderX;
         // The plot area is the clip area minus the 60 px label margin and a 4 px border, plus a 20
         // px bottom margin for the height. For example, a 500 x 300 clip gives a 436 x 276 plot.
-        float plotHeight = g.VisibleClipBounds.Height - 20f - 4f;
+        float plotHeight = g.VisibleClipBounds.Height - BottomMargin - BorderY;
         float zoom = scrollFactor;
         // Zoom is divided into below, so a zero zoom ends the paint before any scrollbar or
         // drawing work.
@@ -407,21 +407,21 @@ namespace App.Charts {
         plotPanel.BackColor = AppSettings.BackgroundColor();
         Pen pen = new Pen(AppSettings.BorderColor());
         pen.DashStyle = DashStyle.Dot;
-        g.DrawLine(pen, 60f, 4f, 60f, plotHeight + 4f);
-        g.DrawLine(pen, plotWidth + 60f, 4f, plotWidth + 60f, plotHeight + 4f);
+        g.DrawLine(pen, LeftMargin, BorderY, LeftMargin, plotHeight + BorderY);
+        g.DrawLine(pen, plotWidth + LeftMargin, BorderY, plotWidth + LeftMargin, plotHeight + BorderY);
         // Vertical grid lines run every 40 px, starting one step right of the plot's left edge.
         // The borders are drawn separately.
-        for (int m = 100; (float)m < plotWidth + 60f; m += 40) {
-          g.DrawLine(pen, m, 4f, m, plotHeight + 4f);
+        for (int m = 100; (float)m < plotWidth + LeftMargin; m += 40) {
+          g.DrawLine(pen, m, BorderY, m, plotHeight + BorderY);
         }
 
-        g.DrawLine(pen, 60f, 4f, plotWidth + 60f, 4f);
-        g.DrawLine(pen, 60f, plotHeight + 4f, plotWidth + 60f, plotHeight + 4f);
+        g.DrawLine(pen, LeftMargin, BorderY, plotWidth + LeftMargin, BorderY);
+        g.DrawLine(pen, LeftMargin, plotHeight + BorderY, plotWidth + LeftMargin, plotHeight + BorderY);
         {
           // Horizontal grid lines run every 40 px upward from the bottom border, stopping before
           // the top border.
-          for (int y = (int)(plotHeight + 4f - (float)tel1000ms); (float)y > 4f; y -= tel1000ms) {
-            g.DrawLine(pen, 60f, y, plotWidth + 60f, y);
+          for (int y = (int)(plotHeight + BorderY - (float)tel1000ms); (float)y > BorderY; y -= tel1000ms) {
+            g.DrawLine(pen, LeftMargin, y, plotWidth + LeftMargin, y);
           }
 
           Font tinyFont = AppSettings.SmallFont();
@@ -431,9 +431,9 @@ namespace App.Charts {
           for (int n = 0; n < scales.Count; n++) {
             SolidBrush axisBrush = new SolidBrush(colors[n]);
             int labelY;
-            for (labelY = (int)(plotHeight + 4f); (float)labelY > 4f; labelY -= tel1000ms) {
+            for (labelY = (int)(plotHeight + BorderY); (float)labelY > BorderY; labelY -= tel1000ms) {
               string format = Resources2.FeatureFlags.GetString2(67932);
-              double value = decimal.ToSingle(minimums[n]) + (plotHeight + 4f - (float)labelY) / scales[n];
+              double value = decimal.ToSingle(minimums[n]) + (plotHeight + BorderY - (float)labelY) / scales[n];
               // Later checks override earlier ones, so the format for the largest magnitude
               // exceeded is the one used.
               if (Math.Abs(value) > 10.0) {
@@ -464,7 +464,7 @@ namespace App.Charts {
           for (int k = 0; k < channels.Names.Count; k++) {
             if (channels.ChannelFlags[k][scrollPosition]) {
               SolidBrush legendBrush = new SolidBrush(AppSettings.GetColor(k));
-              g.DrawString(channels.Names[k], headingFont, legendBrush, 60f + plotWidth - 3f, legendY, farFormat);
+              g.DrawString(channels.Names[k], headingFont, legendBrush, LeftMargin + plotWidth - 3f, legendY, farFormat);
               legendY += legendLineHeight;
             }
           }
@@ -499,12 +499,12 @@ namespace App.Charts {
               start = channels.Records.Count;
             }
 
-            float x0 = 60f;
-            float y0 = plotHeight + 4f;
+            float x0 = LeftMargin;
+            float y0 = plotHeight + BorderY;
             // x1 starts one step left of the plot edge, so the first drawn record lands exactly at
             // x = 60. pointCount 0 skips the line from this start point.
-            float x1 = 60f - zoom;
-            float y1 = plotHeight + 4f;
+            float x1 = LeftMargin - zoom;
+            float y1 = plotHeight + BorderY;
             int pointCount = 0;
             float channelScale = 1f;
             decimal channelMinimum = default;
@@ -525,7 +525,7 @@ namespace App.Charts {
               x1 += zoom;
               // A value equal to its axis minimum lies on the bottom border at plotHeight + 4.
               // Larger values rise by channelScale pixels per unit.
-              y1 = plotHeight + 4f - decimal.ToSingle(channels.Records[rec].Values[channel] - channelMinimum) * channelScale;
+              y1 = plotHeight + BorderY - decimal.ToSingle(channels.Records[rec].Values[channel] - channelMinimum) * channelScale;
               if (pointCount > 0) {
                 g.DrawLine(linePen, x0, y0, x1, y1);
               }
@@ -533,7 +533,7 @@ namespace App.Charts {
               // A time label is placed where the line crosses each vertical grid line at 100, 140,
               // 180 and so on. The record time is shown divided by 1000.
               if (x1 >= (float)nextTimeLabel && x0 < (float)nextTimeLabel) {
-                g.DrawString(string.Format(Resources2.FeatureFlags.GetString2(67940), (float)channels.Records[rec].Time / 1000.0), smallFont, textBrush, x1, plotHeight + 4f + 3f, centerFormat);
+                g.DrawString(string.Format(Resources2.FeatureFlags.GetString2(67940), (float)channels.Records[rec].Time / 1000.0), smallFont, textBrush, x1, plotHeight + BorderY + 3f, centerFormat);
                 nextTimeLabel += 40;
               }
 
@@ -545,15 +545,15 @@ namespace App.Charts {
               // text differs from the previous record's. A run of equal markers therefore gets one
               // line. No markers appear when channel 0 is hidden.
               if (channels.Records[rec].Marker != null && channels.Records[rec].Marker.Length > 0 && (rec < 1 || channels.Records[rec].Marker != channels.Records[rec - 1].Marker) && channel == 0) {
-                g.DrawString(channels.Records[rec].Marker, tinyFont, markerBrush, x1, plotHeight + 4f - (float)tinyHeight - 2f, nearFormat);
-                g.DrawLine(markerPen, x1, 4f, x1, plotHeight + 4f);
+                g.DrawString(channels.Records[rec].Marker, tinyFont, markerBrush, x1, plotHeight + BorderY - (float)tinyHeight - 2f, nearFormat);
+                g.DrawLine(markerPen, x1, BorderY, x1, plotHeight + BorderY);
               }
 
               // The cursor is shown only when not logging, when the cursor x lies within half a
               // step of this record's x, and when it is at or right of the plot's left edge at 60.
               // It then snaps to this record's x, so later channels match at the same x and the
               // vertical line passes through the samples.
-              if (!TraceLogger.IsEnabled && !((float)scrollRange <= x1 - zoom / 2f) && !((float)scrollRange >= x1 + zoom / 2f) && !((float)scrollRange < 60f)) {
+              if (!TraceLogger.IsEnabled && !((float)scrollRange <= x1 - zoom / 2f) && !((float)scrollRange >= x1 + zoom / 2f) && !((float)scrollRange < LeftMargin)) {
                 decimal cursorValue = channels.Records[rec].Values[channel];
                 string cursorFormat = Resources2.FeatureFlags.GetString2(67932);
                 if (Math.Abs(cursorValue) > 10m) {
@@ -582,7 +582,7 @@ namespace App.Charts {
           if (cursorShown) {
             pen = new Pen(AppSettings.TextColor());
             pen.DashStyle = DashStyle.Dash;
-            g.DrawLine(pen, scrollRange, 4f, scrollRange, plotHeight + 4f);
+            g.DrawLine(pen, scrollRange, BorderY, scrollRange, plotHeight + BorderY);
           }
         }
       }
@@ -596,8 +596,8 @@ namespace App.Charts {
     //     The graphics handle
     private void DrawXyGraph(Graphics g) {
       if (Resources2.FeatureFlags.IsEnabled(2404)) {
-        float plotWidth = g.VisibleClipBounds.Width - 60f - 4f;
-        float plotHeight = g.VisibleClipBounds.Height - 20f - 4f;
+        float plotWidth = g.VisibleClipBounds.Width - LeftMargin - BorderX;
+        float plotHeight = g.VisibleClipBounds.Height - BottomMargin - BorderY;
         dn.ChannelSet channels = TraceLogger.CurrentRecord();
         if (channels == null) {
           return;
@@ -740,16 +740,16 @@ namespace App.Charts {
         plotPanel.BackColor = AppSettings.BackgroundColor();
         Pen pen = new Pen(AppSettings.BorderColor());
         pen.DashStyle = DashStyle.Dot;
-        g.DrawLine(pen, 60f, 4f, 60f, plotHeight + 4f);
-        g.DrawLine(pen, plotWidth + 60f, 4f, plotWidth + 60f, plotHeight + 4f);
-        for (int tel1000ms = 100; (float)tel1000ms < plotWidth + 60f; tel1000ms += tel500ms) {
-          g.DrawLine(pen, tel1000ms, 4f, tel1000ms, plotHeight + 4f);
+        g.DrawLine(pen, LeftMargin, BorderY, LeftMargin, plotHeight + BorderY);
+        g.DrawLine(pen, plotWidth + LeftMargin, BorderY, plotWidth + LeftMargin, plotHeight + BorderY);
+        for (int tel1000ms = 100; (float)tel1000ms < plotWidth + LeftMargin; tel1000ms += tel500ms) {
+          g.DrawLine(pen, tel1000ms, BorderY, tel1000ms, plotHeight + BorderY);
         }
 
-        g.DrawLine(pen, 60f, 4f, plotWidth + 60f, 4f);
-        g.DrawLine(pen, 60f, plotHeight + 4f, plotWidth + 60f, plotHeight + 4f);
-        for (int y = (int)(plotHeight + 4f - (float)rowStep); (float)y > 4f; y -= rowStep) {
-          g.DrawLine(pen, 60f, y, plotWidth + 60f, y);
+        g.DrawLine(pen, LeftMargin, BorderY, plotWidth + LeftMargin, BorderY);
+        g.DrawLine(pen, LeftMargin, plotHeight + BorderY, plotWidth + LeftMargin, plotHeight + BorderY);
+        for (int y = (int)(plotHeight + BorderY - (float)rowStep); (float)y > BorderY; y -= rowStep) {
+          g.DrawLine(pen, LeftMargin, y, plotWidth + LeftMargin, y);
         }
 
         Font tinyFont = AppSettings.SmallFont();
@@ -758,9 +758,9 @@ namespace App.Charts {
         for (int m = 0; m < scales.Count; m++) {
           SolidBrush axisBrush = new SolidBrush(colors[m]);
           int labelY;
-          for (labelY = (int)(plotHeight + 4f); (float)labelY > 4f; labelY -= rowStep) {
+          for (labelY = (int)(plotHeight + BorderY); (float)labelY > BorderY; labelY -= rowStep) {
             string format = Resources2.FeatureFlags.GetString2(67932);
-            double value = decimal.ToSingle(minimums[m]) + (plotHeight + 4f - (float)labelY) / scales[m];
+            double value = decimal.ToSingle(minimums[m]) + (plotHeight + BorderY - (float)labelY) / scales[m];
             if (Math.Abs(value) > 10.0) {
               format = Resources2.FeatureFlags.GetString2(67936);
             }
@@ -785,7 +785,7 @@ namespace App.Charts {
         for (int n = 0; n < channels.Names.Count; n++) {
           if (channels.ChannelFlags[n][scrollPosition]) {
             SolidBrush legendBrush = new SolidBrush(AppSettings.GetColor(n));
-            g.DrawString(channels.Names[n], headingFont, legendBrush, 60f + plotWidth - 3f, legendY, farFormat);
+            g.DrawString(channels.Names[n], headingFont, legendBrush, LeftMargin + plotWidth - 3f, legendY, farFormat);
             legendY += legendLineHeight;
           }
         }
@@ -796,7 +796,7 @@ namespace App.Charts {
         SolidBrush textBrush = new SolidBrush(AppSettings.TextColor());
         // X axis labels are placed every 40 px from the plot's left edge and centred under each
         // position.
-        for (float offset = 0f; offset < plotWidth; offset += 40f) {
+        for (float offset = 0f; offset < plotWidth; offset += GridStep) {
           float axisValue = decimal.ToSingle(xMinimum) + xStep * offset;
           string axisFormat = Resources2.FeatureFlags.GetString2(67932);
           if (Math.Abs(axisValue) > 10f) {
@@ -811,7 +811,7 @@ namespace App.Charts {
             axisFormat = Resources2.FeatureFlags.GetString2(3752);
           }
 
-          g.DrawString(string.Format(axisFormat, axisValue), smallFont, textBrush, 60f + offset, plotHeight + 4f + 3f, centerFormat);
+          g.DrawString(string.Format(axisFormat, axisValue), smallFont, textBrush, LeftMargin + offset, plotHeight + BorderY + 3f, centerFormat);
         }
 
         Font cursorFont = AppSettings.MediumFont();
@@ -837,10 +837,10 @@ namespace App.Charts {
           Pen linePen = new Pen(AppSettings.GetColor(channel), AppSettings.LineWidth());
           // Unlike the time plot, x starts at the plot edge itself. The first point only sets the
           // start, because p = 0 draws no line.
-          float x0 = 60f;
-          float y0 = plotHeight + 4f;
-          float x1 = 60f;
-          float y1 = plotHeight + 4f;
+          float x0 = LeftMargin;
+          float y0 = plotHeight + BorderY;
+          float x1 = LeftMargin;
+          float y1 = plotHeight + BorderY;
           float channelScale = 1f;
           decimal channelMinimum = default;
           for (int u = 0; u < units.Count; u++) {
@@ -855,15 +855,15 @@ namespace App.Charts {
             int recordIndex = sorted[p].Index;
             x0 = x1;
             y0 = y1;
-            x1 = 60f + decimal.ToSingle(channels.Records[recordIndex].Values[xChannel] - xMinimum) * xScale;
-            y1 = plotHeight + 4f - decimal.ToSingle(channels.Records[recordIndex].Values[channel] - channelMinimum) * channelScale;
+            x1 = LeftMargin + decimal.ToSingle(channels.Records[recordIndex].Values[xChannel] - xMinimum) * xScale;
+            y1 = plotHeight + BorderY - decimal.ToSingle(channels.Records[recordIndex].Values[channel] - channelMinimum) * channelScale;
             if (p > 0) {
               g.DrawLine(linePen, x0, y0, x1, y1);
             }
 
             // The cursor marks the segment whose x range strictly contains the cursor x. The value
             // shown is the one at the segment's right end, and the cursor snaps to that x.
-            if (TraceLogger.IsEnabled || (float)scrollRange <= x0 || (float)scrollRange >= x1 || (float)scrollRange < 60f) {
+            if (TraceLogger.IsEnabled || (float)scrollRange <= x0 || (float)scrollRange >= x1 || (float)scrollRange < LeftMargin) {
               continue;
             }
 
@@ -891,7 +891,7 @@ namespace App.Charts {
         if (cursorShown) {
           pen = new Pen(AppSettings.TextColor());
           pen.DashStyle = DashStyle.Dash;
-          g.DrawLine(pen, scrollRange, 4f, scrollRange, plotHeight + 4f);
+          g.DrawLine(pen, scrollRange, BorderY, scrollRange, plotHeight + BorderY);
         }
       }
     }
