@@ -411,7 +411,7 @@ namespace App.Charts {
         g.DrawLine(pen, plotWidth + LeftMargin, BorderY, plotWidth + LeftMargin, plotHeight + BorderY);
         // Vertical grid lines run every 40 px, starting one step right of the plot's left edge.
         // The borders are drawn separately.
-        for (int m = 100; (float)m < plotWidth + LeftMargin; m += 40) {
+        for (int m = 100; m < plotWidth + LeftMargin; m += 40) {
           g.DrawLine(pen, m, BorderY, m, plotHeight + BorderY);
         }
 
@@ -420,7 +420,7 @@ namespace App.Charts {
         {
           // Horizontal grid lines run every 40 px upward from the bottom border, stopping before
           // the top border.
-          for (int y = (int)(plotHeight + BorderY - (float)tel1000ms); (float)y > BorderY; y -= tel1000ms) {
+          for (int y = (int)(plotHeight + BorderY - tel1000ms); y > BorderY; y -= tel1000ms) {
             g.DrawLine(pen, LeftMargin, y, plotWidth + LeftMargin, y);
           }
 
@@ -431,9 +431,9 @@ namespace App.Charts {
           for (int n = 0; n < scales.Count; n++) {
             SolidBrush axisBrush = new SolidBrush(colors[n]);
             int labelY;
-            for (labelY = (int)(plotHeight + BorderY); (float)labelY > BorderY; labelY -= tel1000ms) {
+            for (labelY = (int)(plotHeight + BorderY); labelY > BorderY; labelY -= tel1000ms) {
               string format = Resources2.FeatureFlags.GetString2(67932);
-              double value = decimal.ToSingle(minimums[n]) + (plotHeight + BorderY - (float)labelY) / scales[n];
+              double value = decimal.ToSingle(minimums[n]) + (plotHeight + BorderY - labelY) / scales[n];
               // Later checks override earlier ones, so the format for the largest magnitude
               // exceeded is the one used.
               if (Math.Abs(value) > 10.0) {
@@ -532,7 +532,7 @@ namespace App.Charts {
 
               // A time label is placed where the line crosses each vertical grid line at 100, 140,
               // 180 and so on. The record time is shown divided by 1000.
-              if (x1 >= (float)nextTimeLabel && x0 < (float)nextTimeLabel) {
+              if (x1 >= nextTimeLabel && x0 < nextTimeLabel) {
                 g.DrawString(string.Format(Resources2.FeatureFlags.GetString2(67940), (float)channels.Records[rec].Time / 1000.0), smallFont, textBrush, x1, plotHeight + BorderY + 3f, centerFormat);
                 nextTimeLabel += 40;
               }
@@ -545,7 +545,7 @@ namespace App.Charts {
               // text differs from the previous record's. A run of equal markers therefore gets one
               // line. No markers appear when channel 0 is hidden.
               if (channels.Records[rec].Marker != null && channels.Records[rec].Marker.Length > 0 && (rec < 1 || channels.Records[rec].Marker != channels.Records[rec - 1].Marker) && channel == 0) {
-                g.DrawString(channels.Records[rec].Marker, tinyFont, markerBrush, x1, plotHeight + BorderY - (float)tinyHeight - 2f, nearFormat);
+                g.DrawString(channels.Records[rec].Marker, tinyFont, markerBrush, x1, plotHeight + BorderY - tinyHeight - 2f, nearFormat);
                 g.DrawLine(markerPen, x1, BorderY, x1, plotHeight + BorderY);
               }
 
@@ -553,7 +553,7 @@ namespace App.Charts {
               // step of this record's x, and when it is at or right of the plot's left edge at 60.
               // It then snaps to this record's x, so later channels match at the same x and the
               // vertical line passes through the samples.
-              if (!TraceLogger.IsEnabled && !((float)scrollRange <= x1 - zoom / 2f) && !((float)scrollRange >= x1 + zoom / 2f) && !((float)scrollRange < LeftMargin)) {
+              if (!TraceLogger.IsEnabled && !(scrollRange <= x1 - zoom / 2f) && !(scrollRange >= x1 + zoom / 2f) && !(scrollRange < LeftMargin)) {
                 decimal cursorValue = channels.Records[rec].Values[channel];
                 string cursorFormat = Resources2.FeatureFlags.GetString2(67932);
                 if (Math.Abs(cursorValue) > 10m) {
@@ -742,13 +742,13 @@ namespace App.Charts {
         pen.DashStyle = DashStyle.Dot;
         g.DrawLine(pen, LeftMargin, BorderY, LeftMargin, plotHeight + BorderY);
         g.DrawLine(pen, plotWidth + LeftMargin, BorderY, plotWidth + LeftMargin, plotHeight + BorderY);
-        for (int tel1000ms = 100; (float)tel1000ms < plotWidth + LeftMargin; tel1000ms += tel500ms) {
+        for (int tel1000ms = 100; tel1000ms < plotWidth + LeftMargin; tel1000ms += tel500ms) {
           g.DrawLine(pen, tel1000ms, BorderY, tel1000ms, plotHeight + BorderY);
         }
 
         g.DrawLine(pen, LeftMargin, BorderY, plotWidth + LeftMargin, BorderY);
         g.DrawLine(pen, LeftMargin, plotHeight + BorderY, plotWidth + LeftMargin, plotHeight + BorderY);
-        for (int y = (int)(plotHeight + BorderY - (float)rowStep); (float)y > BorderY; y -= rowStep) {
+        for (int y = (int)(plotHeight + BorderY - rowStep); y > BorderY; y -= rowStep) {
           g.DrawLine(pen, LeftMargin, y, plotWidth + LeftMargin, y);
         }
 
@@ -758,9 +758,9 @@ namespace App.Charts {
         for (int m = 0; m < scales.Count; m++) {
           SolidBrush axisBrush = new SolidBrush(colors[m]);
           int labelY;
-          for (labelY = (int)(plotHeight + BorderY); (float)labelY > BorderY; labelY -= rowStep) {
+          for (labelY = (int)(plotHeight + BorderY); labelY > BorderY; labelY -= rowStep) {
             string format = Resources2.FeatureFlags.GetString2(67932);
-            double value = decimal.ToSingle(minimums[m]) + (plotHeight + BorderY - (float)labelY) / scales[m];
+            double value = decimal.ToSingle(minimums[m]) + (plotHeight + BorderY - labelY) / scales[m];
             if (Math.Abs(value) > 10.0) {
               format = Resources2.FeatureFlags.GetString2(67936);
             }
@@ -863,7 +863,7 @@ namespace App.Charts {
 
             // The cursor marks the segment whose x range strictly contains the cursor x. The value
             // shown is the one at the segment's right end, and the cursor snaps to that x.
-            if (TraceLogger.IsEnabled || (float)scrollRange <= x0 || (float)scrollRange >= x1 || (float)scrollRange < LeftMargin) {
+            if (TraceLogger.IsEnabled || scrollRange <= x0 || scrollRange >= x1 || scrollRange < LeftMargin) {
               continue;
             }
 
