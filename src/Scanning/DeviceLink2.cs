@@ -91,15 +91,15 @@ namespace Scanning
 
 				serialPort.ReadTimeout = 500;
 
-				byte b2 = 0;
+				byte received = 0;
 
 				// Reads one byte at a time until 6 arrives. If nothing arrives for 500 ms, the
 				// read throws, the handshake is abandoned, and the port is closed.
-				while (b2 != 6)
+				while (received != 6)
 				{
-					b2 = (byte)serialPort.ReadByte();
+					received = (byte)serialPort.ReadByte();
 
-					TraceLogger.AppendLog(FeatureFlags.GetString2(844) + EcuScanUtilities.ByteToHex(b2), 0);
+					TraceLogger.AppendLog(FeatureFlags.GetString2(844) + EcuScanUtilities.ByteToHex(received), 0);
 				}
 
 				serialPort.Write(new byte[1] { 3 }, 0, 1);
@@ -126,9 +126,9 @@ namespace Scanning
 
 						TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
 					}
-					catch (Exception ex2)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(FeatureFlags.GetString2(132) + ex2.Message, 1);
+						TraceLogger.AppendLog(FeatureFlags.GetString2(132) + ex.Message, 1);
 					}
 
 					TraceLogger.AppendLog(FeatureFlags.GetString2(136), 1);
@@ -209,9 +209,9 @@ namespace Scanning
 
 						TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
 					}
-					catch (Exception ex2)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(FeatureFlags.GetString2(132) + ex2.Message, 1);
+						TraceLogger.AppendLog(FeatureFlags.GetString2(132) + ex.Message, 1);
 					}
 
 					TraceLogger.AppendLog(FeatureFlags.GetString2(136), 1);
@@ -280,18 +280,18 @@ namespace Scanning
 					serialPort.ReadTimeout = 200;
 				}
 
-				string b = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4336));
+				string reply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4336));
 
 				// Either marker counts as an answer.
-				result = (b.Contains(FeatureFlags.GetString2(484)) || b.Contains(FeatureFlags.GetString2(448)));
+				result = (reply.Contains(FeatureFlags.GetString2(484)) || reply.Contains(FeatureFlags.GetString2(448)));
 
 				TraceLogger.AppendLog(FeatureFlags.GetString2(4340) + (result ? FeatureFlags.GetString2(4348) : FeatureFlags.GetString2(4344)), 1);
 
 				TraceLogger.AppendLog(FeatureFlags.GetString2(4316), 1);
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
-				TraceLogger.AppendLog(ex3.Message, 1);
+				TraceLogger.AppendLog(ex.Message, 1);
 
 				TraceLogger.AppendLog(FeatureFlags.GetString2(4320), 1);
 			}
@@ -305,9 +305,9 @@ namespace Scanning
 
 						TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
 					}
-					catch (Exception ex4)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(FeatureFlags.GetString2(132) + ex4.Message, 1);
+						TraceLogger.AppendLog(FeatureFlags.GetString2(132) + ex.Message, 1);
 					}
 
 					TraceLogger.AppendLog(FeatureFlags.GetString2(136), 1);
@@ -356,7 +356,7 @@ namespace Scanning
 
 			GattDeviceService gattDeviceService = null;
 
-			bool flag2 = false;
+			bool found = false;
 
 			for (int i = 0; i < 2; i++)
 			{
@@ -378,7 +378,7 @@ namespace Scanning
 			// nothing.
 			if (TraceLogger.IsSuspended && TraceLogger.IsTraceEnabled)
 			{
-				string left = "";
+				string triedPort = "";
 
 				if (AppSettings.IsSpecialModeB())
 				{
@@ -417,7 +417,7 @@ namespace Scanning
 
 							if (SendAndReceive(null, tcpClient, null, null, FeatureFlags.GetString2(4376)).Contains(FeatureFlags.GetString2(4380)))
 							{
-								flag2 = true;
+								found = true;
 							}
 						}
 						else if (AppSettings.IsRawCode())
@@ -430,38 +430,38 @@ namespace Scanning
 
 							TraceLogger.AppendLog(FeatureFlags.GetString2(4396), 0);
 
-							GattDeviceServicesResult result = bluetoothLEDevice.GetGattServicesForUuidAsync(Guid.Parse(AppSettings.SecondaryName), BluetoothCacheMode.Uncached).AsTask().GetAwaiter().GetResult();
+							GattDeviceServicesResult servicesResult = bluetoothLEDevice.GetGattServicesForUuidAsync(Guid.Parse(AppSettings.SecondaryName), BluetoothCacheMode.Uncached).AsTask().GetAwaiter().GetResult();
 
-							if (result.Status == GattCommunicationStatus.Success)
+							if (servicesResult.Status == GattCommunicationStatus.Success)
 							{
 								TraceLogger.AppendLog(FeatureFlags.GetString2(4400), 0);
 
 								// Only the first service returned for the UUID is used.
-								gattDeviceService = result.Services[0];
+								gattDeviceService = servicesResult.Services[0];
 
-								GattCharacteristic gattCharacteristic = null;
+								GattCharacteristic receiveCharacteristic = null;
 
-								GattCharacteristic gattCharacteristic2 = null;
+								GattCharacteristic sendCharacteristic = null;
 
-								GattCharacteristicsResult result2 = gattDeviceService.GetCharacteristicsAsync().AsTask().GetAwaiter().GetResult();
+								GattCharacteristicsResult characteristicsResult = gattDeviceService.GetCharacteristicsAsync().AsTask().GetAwaiter().GetResult();
 
-								if (result2.Status == GattCommunicationStatus.Success)
+								if (characteristicsResult.Status == GattCommunicationStatus.Success)
 								{
-									foreach (GattCharacteristic gattCharacteristic3 in result2.Characteristics)
+									foreach (GattCharacteristic characteristic in characteristicsResult.Characteristics)
 									{
-										if (gattCharacteristic3.Uuid == Guid.Parse(AppSettings.TertiaryName))
+										if (characteristic.Uuid == Guid.Parse(AppSettings.TertiaryName))
 										{
-											gattCharacteristic = gattCharacteristic3;
+											receiveCharacteristic = characteristic;
 										}
 
-										if (gattCharacteristic3.Uuid == Guid.Parse(AppSettings.QuaternaryName))
+										if (characteristic.Uuid == Guid.Parse(AppSettings.QuaternaryName))
 										{
-											gattCharacteristic2 = gattCharacteristic3;
+											sendCharacteristic = characteristic;
 										}
 									}
 								}
 
-								if (gattCharacteristic2 == null || gattCharacteristic == null)
+								if (sendCharacteristic == null || receiveCharacteristic == null)
 								{
 									TraceLogger.AppendLog(FeatureFlags.GetString2(4404), 0);
 								}
@@ -470,9 +470,9 @@ namespace Scanning
 									TraceLogger.AppendLog(FeatureFlags.GetString2(4408), 0);
 								}
 
-								gattCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask();
+								receiveCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask();
 
-								gattCharacteristic.ValueChanged += (sender, args) => { lock (notifyBuffer) { notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
+								receiveCharacteristic.ValueChanged += (sender, args) => { lock (notifyBuffer) { notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
 
 								for (int k = 0; k < 5; k++)
 								{
@@ -484,15 +484,15 @@ namespace Scanning
 									Thread.Sleep(100);
 								}
 
-								if (SendAndReceive(null, null, gattCharacteristic2, gattCharacteristic, FeatureFlags.GetString2(4376)).Contains(FeatureFlags.GetString2(4380)))
+								if (SendAndReceive(null, null, sendCharacteristic, receiveCharacteristic, FeatureFlags.GetString2(4376)).Contains(FeatureFlags.GetString2(4380)))
 								{
-									flag2 = true;
+									found = true;
 								}
 							}
 						}
 						else
 						{
-							left = AppSettings.PortName();
+							triedPort = AppSettings.PortName();
 
 							serialPort = new SerialPort(AppSettings.PortName(), AppSettings.BaudRate(), Parity.None, 8, StopBits.One);
 
@@ -524,7 +524,7 @@ namespace Scanning
 
 							if (SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4376)).Contains(FeatureFlags.GetString2(4380)))
 							{
-								flag2 = true;
+								found = true;
 							}
 						}
 					}
@@ -542,9 +542,9 @@ namespace Scanning
 
 								TraceLogger.AppendLog(FeatureFlags.GetString2(128), 0);
 							}
-							catch (Exception ex2)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex2.Message), 0);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex.Message), 0);
 							}
 						}
 
@@ -554,9 +554,9 @@ namespace Scanning
 							{
 								tcpClient.Close();
 							}
-							catch (Exception ex3)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex3.Message), 1);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex.Message), 1);
 							}
 						}
 
@@ -572,9 +572,9 @@ namespace Scanning
 
 									TraceLogger.AppendLog(FeatureFlags.GetString2(1396), 0);
 								}
-								catch (Exception ex4)
+								catch (Exception ex)
 								{
-									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1400), ex4.Message), 1);
+									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1400), ex.Message), 1);
 								}
 							}
 
@@ -584,9 +584,9 @@ namespace Scanning
 
 								TraceLogger.AppendLog(FeatureFlags.GetString2(1404), 0);
 							}
-							catch (Exception ex5)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1408), ex5.Message), 1);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1408), ex.Message), 1);
 							}
 						}
 					}
@@ -599,7 +599,7 @@ namespace Scanning
 
 				// Slot 0 is tried only when nothing has answered yet, it is not the port just
 				// tried above, its name does not carry the Bluetooth tag, and its value is 6.
-				if (!flag2 && AppSettings.GetChannelLabel(0) != left && !AppSettings.GetChannelLabel(0).StartsWith(FeatureFlags.GetString2(4420)) && AppSettings.GetChannelNumber(0) == 6)
+				if (!found && AppSettings.GetChannelLabel(0) != triedPort && !AppSettings.GetChannelLabel(0).StartsWith(FeatureFlags.GetString2(4420)) && AppSettings.GetChannelNumber(0) == 6)
 				{
 					try
 					{
@@ -641,12 +641,12 @@ namespace Scanning
 
 							AppSettings.SetBaudRate(AppSettings.GetChannelBaudRate(0));
 
-							flag2 = true;
+							found = true;
 						}
 					}
-					catch (Exception ex6)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex6.Message), 0);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex.Message), 0);
 					}
 					finally
 					{
@@ -658,9 +658,9 @@ namespace Scanning
 
 								TraceLogger.AppendLog(FeatureFlags.GetString2(128), 0);
 							}
-							catch (Exception ex7)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex7.Message), 0);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex.Message), 0);
 							}
 						}
 					}
@@ -671,11 +671,11 @@ namespace Scanning
 					throw new Exception(FeatureFlags.GetString2(144));
 				}
 
-				if (!flag2)
+				if (!found)
 				{
 					try
 					{
-						string text = FindDevicePortName();
+						string portName = FindDevicePortName();
 
 						if (TraceLogger.IsDirty)
 						{
@@ -683,11 +683,11 @@ namespace Scanning
 						}
 
 						// An empty name means no port was found, and this step is skipped.
-						if (text != "")
+						if (portName != "")
 						{
-							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4432), text, FeatureFlags.GetString2(4428)), 0);
+							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4432), portName, FeatureFlags.GetString2(4428)), 0);
 
-							serialPort = new SerialPort(text, 115200, Parity.None, 8, StopBits.One);
+							serialPort = new SerialPort(portName, 115200, Parity.None, 8, StopBits.One);
 
 							serialPort.WriteBufferSize = 2;
 
@@ -703,11 +703,11 @@ namespace Scanning
 
 							serialPort.Open();
 
-							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4436), text), 0);
+							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4436), portName), 0);
 
-							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4412), text, FeatureFlags.GetString2(4416)), 0);
+							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4412), portName, FeatureFlags.GetString2(4416)), 0);
 
-							AppSettings.SetChannelLabel(0, text);
+							AppSettings.SetChannelLabel(0, portName);
 
 							AppSettings.SetChannelBaudRate(0, 115200);
 
@@ -719,12 +719,12 @@ namespace Scanning
 
 							// Success here needs only that the port opens. No query is sent, and
 							// slot 0 is overwritten with this port at 115200.
-							flag2 = true;
+							found = true;
 						}
 					}
-					catch (Exception ex8)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex8.Message), 0);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex.Message), 0);
 					}
 					finally
 					{
@@ -736,9 +736,9 @@ namespace Scanning
 
 								TraceLogger.AppendLog(FeatureFlags.GetString2(128), 0);
 							}
-							catch (Exception ex9)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex9.Message), 0);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex.Message), 0);
 							}
 						}
 					}
@@ -749,7 +749,7 @@ namespace Scanning
 					throw new Exception(FeatureFlags.GetString2(144));
 				}
 
-				if (!flag2)
+				if (!found)
 				{
 					try
 					{
@@ -778,9 +778,9 @@ namespace Scanning
 
 						// The Bluetooth scan waits at most 10 seconds and stops early at the first
 						// advertisement whose name matches.
-						long num4 = TraceLogger.ElapsedMillis() + 10000;
+						long deadline = TraceLogger.ElapsedMillis() + 10000;
 
-						while (foundBLEDeviceID == "" && num4 > TraceLogger.ElapsedMillis())
+						while (foundBLEDeviceID == "" && deadline > TraceLogger.ElapsedMillis())
 						{
 							Thread.Sleep(50);
 						}
@@ -801,16 +801,16 @@ namespace Scanning
 
 							AppSettings.SetPortName(AppSettings.GetChannelLabel(0));
 
-							flag2 = true;
+							found = true;
 						}
 					}
-					catch (Exception ex10)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex10.Message), 0);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex.Message), 0);
 					}
 				}
 
-				if (!flag2)
+				if (!found)
 				{
 					try
 					{
@@ -828,18 +828,18 @@ namespace Scanning
 
 						tcpClient.ReceiveTimeout = 2000;
 
-						bool flag3 = tcpClient.BeginConnect(targetHost, targetPort, null, null).AsyncWaitHandle.WaitOne(2000);
+						bool connected = tcpClient.BeginConnect(targetHost, targetPort, null, null).AsyncWaitHandle.WaitOne(2000);
 
 						if (TraceLogger.IsDirty)
 						{
 							throw new Exception(FeatureFlags.GetString2(144));
 						}
 
-						if (!flag3 || !tcpClient.Connected)
+						if (!connected || !tcpClient.Connected)
 						{
-							string text2 = targetHost;
+							string savedHost = targetHost;
 
-							int num5 = targetPort;
+							int savedPort = targetPort;
 
 							// The subnet scan reports success by making targetHost non-empty. It
 							// must therefore start cleared, and the saved host and port are put
@@ -854,18 +854,18 @@ namespace Scanning
 							}
 							catch (Exception)
 							{
-								targetHost = text2;
+								targetHost = savedHost;
 
-								targetPort = num5;
+								targetPort = savedPort;
 
 								throw;
 							}
 
 							if (targetHost == "")
 							{
-								targetHost = text2;
+								targetHost = savedHost;
 
-								targetPort = num5;
+								targetPort = savedPort;
 							}
 							else
 							{
@@ -884,11 +884,11 @@ namespace Scanning
 
 								tcpClient.ReceiveTimeout = 2000;
 
-								flag3 = tcpClient.BeginConnect(targetHost, targetPort, null, null).AsyncWaitHandle.WaitOne(2000);
+								connected = tcpClient.BeginConnect(targetHost, targetPort, null, null).AsyncWaitHandle.WaitOne(2000);
 							}
 						}
 
-						if (!flag3 || !tcpClient.Connected)
+						if (!connected || !tcpClient.Connected)
 						{
 							throw new Exception(FeatureFlags.GetString2(4088));
 						}
@@ -917,12 +917,12 @@ namespace Scanning
 
 							AppSettings.SetPortName(AppSettings.GetChannelLabel(1));
 
-							flag2 = true;
+							found = true;
 						}
 					}
-					catch (Exception ex11)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex11.Message), 0);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex.Message), 0);
 					}
 					finally
 					{
@@ -932,9 +932,9 @@ namespace Scanning
 							{
 								tcpClient.Close();
 							}
-							catch (Exception ex12)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex12.Message), 1);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex.Message), 1);
 							}
 						}
 					}
@@ -945,11 +945,11 @@ namespace Scanning
 					throw new Exception(FeatureFlags.GetString2(144));
 				}
 
-				if (!flag2)
+				if (!found)
 				{
 					try
 					{
-						string[] array = FindLinkedPortNames();
+						string[] linkedPorts = FindLinkedPortNames();
 
 						if (TraceLogger.IsDirty)
 						{
@@ -958,13 +958,13 @@ namespace Scanning
 
 						// Ports are tried in the order returned. The first that answers is saved
 						// to slot 0 at 115200, and the loop stops.
-						foreach (string text3 in array)
+						foreach (string portName in linkedPorts)
 						{
-							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4452), text3, FeatureFlags.GetString2(4428)), 0);
+							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4452), portName, FeatureFlags.GetString2(4428)), 0);
 
 							try
 							{
-								serialPort = new SerialPort(text3, 115200, Parity.None, 8, StopBits.One);
+								serialPort = new SerialPort(portName, 115200, Parity.None, 8, StopBits.One);
 
 								serialPort.WriteBufferSize = 2;
 
@@ -980,7 +980,7 @@ namespace Scanning
 
 								serialPort.Open();
 
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4456), text3, FeatureFlags.GetString2(4416)), 0);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4456), portName, FeatureFlags.GetString2(4416)), 0);
 
 								for (int p = 0; p < 5; p++)
 								{
@@ -994,9 +994,9 @@ namespace Scanning
 
 								if (SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4376)).Contains(FeatureFlags.GetString2(4380)))
 								{
-									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4460), text3), 0);
+									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4460), portName), 0);
 
-									AppSettings.SetChannelLabel(0, text3);
+									AppSettings.SetChannelLabel(0, portName);
 
 									AppSettings.SetChannelBaudRate(0, 115200);
 
@@ -1006,14 +1006,14 @@ namespace Scanning
 
 									AppSettings.SetBaudRate(AppSettings.GetChannelBaudRate(0));
 
-									flag2 = true;
+									found = true;
 
 									break;
 								}
 							}
-							catch (Exception ex13)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex13.Message), 0);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex.Message), 0);
 							}
 							finally
 							{
@@ -1025,9 +1025,9 @@ namespace Scanning
 
 										TraceLogger.AppendLog(FeatureFlags.GetString2(128), 0);
 									}
-									catch (Exception ex14)
+									catch (Exception ex)
 									{
-										TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex14.Message), 0);
+										TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex.Message), 0);
 									}
 								}
 							}
@@ -1073,11 +1073,11 @@ namespace Scanning
 								Thread.Sleep(100);
 							}
 
-							string text4 = SendAndReceive(null, tcpClient, null, null, FeatureFlags.GetString2(4052));
+							string reply = SendAndReceive(null, tcpClient, null, null, FeatureFlags.GetString2(4052));
 
-							if (text4.Contains(FeatureFlags.GetString2(188)) || text4.Contains(FeatureFlags.GetString2(4468)))
+							if (reply.Contains(FeatureFlags.GetString2(188)) || reply.Contains(FeatureFlags.GetString2(4468)))
 							{
-								flag2 = true;
+								found = true;
 							}
 						}
 						else if (AppSettings.IsRawCode())
@@ -1098,29 +1098,29 @@ namespace Scanning
 
 								gattDeviceService = gattDeviceServicesResult.Services[0];
 
-								GattCharacteristic gattCharacteristic = null;
+								GattCharacteristic receiveCharacteristic = null;
 
-								GattCharacteristic gattCharacteristic2 = null;
+								GattCharacteristic sendCharacteristic = null;
 
 								GattCharacteristicsResult gattCharacteristicsResult = gattDeviceService.GetCharacteristicsAsync().AsTask().GetAwaiter().GetResult();
 
 								if (gattCharacteristicsResult.Status == GattCommunicationStatus.Success)
 								{
-									foreach (GattCharacteristic gattCharacteristic3 in gattCharacteristicsResult.Characteristics)
+									foreach (GattCharacteristic characteristic in gattCharacteristicsResult.Characteristics)
 									{
-										if (gattCharacteristic3.Uuid == Guid.Parse(AppSettings.SenaryName))
+										if (characteristic.Uuid == Guid.Parse(AppSettings.SenaryName))
 										{
-											gattCharacteristic = gattCharacteristic3;
+											receiveCharacteristic = characteristic;
 										}
 
-										if (gattCharacteristic3.Uuid == Guid.Parse(AppSettings.SeptenaryName))
+										if (characteristic.Uuid == Guid.Parse(AppSettings.SeptenaryName))
 										{
-											gattCharacteristic2 = gattCharacteristic3;
+											sendCharacteristic = characteristic;
 										}
 									}
 								}
 
-								if (gattCharacteristic2 == null || gattCharacteristic == null)
+								if (sendCharacteristic == null || receiveCharacteristic == null)
 								{
 									TraceLogger.AppendLog(FeatureFlags.GetString2(4404), 0);
 								}
@@ -1129,9 +1129,9 @@ namespace Scanning
 									TraceLogger.AppendLog(FeatureFlags.GetString2(4408), 0);
 								}
 
-								gattCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask();
+								receiveCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask();
 
-								gattCharacteristic.ValueChanged += (sender, args) => { lock (notifyBuffer) { notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
+								receiveCharacteristic.ValueChanged += (sender, args) => { lock (notifyBuffer) { notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
 
 								for (int j = 0; j < 5; j++)
 								{
@@ -1143,11 +1143,11 @@ namespace Scanning
 									Thread.Sleep(100);
 								}
 
-								string text4 = SendAndReceive(null, null, gattCharacteristic2, gattCharacteristic, FeatureFlags.GetString2(4052));
+								string reply = SendAndReceive(null, null, sendCharacteristic, receiveCharacteristic, FeatureFlags.GetString2(4052));
 
-								if (text4.Contains(FeatureFlags.GetString2(188)) || text4.Contains(FeatureFlags.GetString2(4468)))
+								if (reply.Contains(FeatureFlags.GetString2(188)) || reply.Contains(FeatureFlags.GetString2(4468)))
 								{
-									flag2 = true;
+									found = true;
 								}
 							}
 						}
@@ -1192,13 +1192,13 @@ namespace Scanning
 
 									serialPort.Write(new byte[1], 0, 1);
 
-									byte b = (byte)serialPort.ReadByte();
+									byte firstEcho = (byte)serialPort.ReadByte();
 
 									serialPort.Write(new byte[1] { 165 }, 0, 1);
 
-									byte b2 = (byte)serialPort.ReadByte();
+									byte secondEcho = (byte)serialPort.ReadByte();
 
-									byte b3 = 55;
+									byte lastByte = 55;
 
 									serialPort.BreakState = true;
 
@@ -1206,7 +1206,7 @@ namespace Scanning
 
 									for (int k = 1; k < 10; k++)
 									{
-										b3++;
+										lastByte++;
 									}
 
 									serialPort.BreakState = false;
@@ -1215,11 +1215,11 @@ namespace Scanning
 
 									// 55 marks "nothing read". A device whose last byte is 55
 									// therefore fails this check just as if it had been silent.
-									b3 = 55;
+									lastByte = 55;
 
 									try
 									{
-										b3 = (byte)serialPort.ReadByte();
+										lastByte = (byte)serialPort.ReadByte();
 									}
 									catch (Exception)
 									{
@@ -1230,44 +1230,44 @@ namespace Scanning
 									serialPort.RtsEnable = false;
 
 									// Any mismatch throws into the empty handler below. That
-									// leaves flag2 false, so the text query is tried next.
-									if (b != 0 || b2 != 165 || b3 == 55)
+									// leaves found false, so the text query is tried next.
+									if (firstEcho != 0 || secondEcho != 165 || lastByte == 55)
 									{
 										throw new Exception(FeatureFlags.GetString2(4480));
 									}
 
 									TraceLogger.AppendLog(FeatureFlags.GetString2(4484), 0);
 
-									flag2 = true;
+									found = true;
 								}
 								catch (Exception)
 								{
 								}
 							}
 
-							if (!flag2)
+							if (!found)
 							{
 								serialPort.ReadTimeout = 1000;
 
-								string text4 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
+								string reply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
 
 								// When the first reply contains this marker, the query is sent
 								// once more and only the second reply is judged.
-								if (text4.Contains(FeatureFlags.GetString2(448)))
+								if (reply.Contains(FeatureFlags.GetString2(448)))
 								{
-									text4 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
+									reply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
 								}
 
-								if (text4.Contains(FeatureFlags.GetString2(188)) || text4.Contains(FeatureFlags.GetString2(4468)) || text4.Contains(FeatureFlags.GetString2(3828)))
+								if (reply.Contains(FeatureFlags.GetString2(188)) || reply.Contains(FeatureFlags.GetString2(4468)) || reply.Contains(FeatureFlags.GetString2(3828)))
 								{
-									flag2 = true;
+									found = true;
 								}
 							}
 						}
 					}
-					catch (Exception ex16)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex16.Message), 0);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex.Message), 0);
 					}
 					finally
 					{
@@ -1279,9 +1279,9 @@ namespace Scanning
 
 								TraceLogger.AppendLog(FeatureFlags.GetString2(128), 0);
 							}
-							catch (Exception ex17)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex17.Message), 0);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex.Message), 0);
 							}
 						}
 
@@ -1291,9 +1291,9 @@ namespace Scanning
 							{
 								tcpClient.Close();
 							}
-							catch (Exception ex18)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex18.Message), 1);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex.Message), 1);
 							}
 						}
 
@@ -1309,9 +1309,9 @@ namespace Scanning
 
 									TraceLogger.AppendLog(FeatureFlags.GetString2(1396), 0);
 								}
-								catch (Exception ex19)
+								catch (Exception ex)
 								{
-									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1400), ex19.Message), 1);
+									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1400), ex.Message), 1);
 								}
 							}
 
@@ -1321,9 +1321,9 @@ namespace Scanning
 
 								TraceLogger.AppendLog(FeatureFlags.GetString2(1404), 0);
 							}
-							catch (Exception ex20)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1408), ex20.Message), 1);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1408), ex.Message), 1);
 							}
 						}
 					}
@@ -1334,7 +1334,7 @@ namespace Scanning
 					throw new Exception(FeatureFlags.GetString2(144));
 				}
 
-				if (!flag2)
+				if (!found)
 				{
 					try
 					{
@@ -1364,9 +1364,9 @@ namespace Scanning
 
 						// This scan allows 8 seconds and checks for cancellation on every 50 ms
 						// poll.
-						long num6 = TraceLogger.ElapsedMillis() + 8000;
+						long deadline = TraceLogger.ElapsedMillis() + 8000;
 
-						while (foundBLEDeviceID == "" && num6 > TraceLogger.ElapsedMillis())
+						while (foundBLEDeviceID == "" && deadline > TraceLogger.ElapsedMillis())
 						{
 							if (TraceLogger.IsDirty)
 							{
@@ -1399,12 +1399,12 @@ namespace Scanning
 
 							AppSettings.SetPortName(string.Concat(FeatureFlags.GetString2(4420), foundBLEDeviceID));
 
-							flag2 = true;
+							found = true;
 						}
 					}
-					catch (Exception ex21)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex21.Message), 0);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex.Message), 0);
 					}
 				}
 
@@ -1413,13 +1413,13 @@ namespace Scanning
 					throw new Exception(FeatureFlags.GetString2(144));
 				}
 
-				if (!flag2)
+				if (!found)
 				{
 					try
 					{
-						string text5 = FeatureFlags.GetString2(4500);
+						string attemptLabel = FeatureFlags.GetString2(4500);
 
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4504), text5, FeatureFlags.GetString2(4388)), 0);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4504), attemptLabel, FeatureFlags.GetString2(4388)), 0);
 
 						tcpClient = new TcpClient();
 
@@ -1427,20 +1427,20 @@ namespace Scanning
 
 						tcpClient.ReceiveTimeout = 2000;
 
-						bool flag3 = tcpClient.BeginConnect(FeatureFlags.GetString2(4508), 35000, null, null).AsyncWaitHandle.WaitOne(2000);
+						bool connected = tcpClient.BeginConnect(FeatureFlags.GetString2(4508), 35000, null, null).AsyncWaitHandle.WaitOne(2000);
 
 						if (TraceLogger.IsDirty)
 						{
 							throw new Exception(FeatureFlags.GetString2(144));
 						}
 
-						// Both attempts connect to the same host and port. text5 only records
+						// Both attempts connect to the same host and port. attemptLabel only records
 						// which attempt succeeded, and the mode below depends on it.
-						if (!flag3 || !tcpClient.Connected)
+						if (!connected || !tcpClient.Connected)
 						{
-							text5 = FeatureFlags.GetString2(4512);
+							attemptLabel = FeatureFlags.GetString2(4512);
 
-							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4516), text5, FeatureFlags.GetString2(4388)), 0);
+							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4516), attemptLabel, FeatureFlags.GetString2(4388)), 0);
 
 							tcpClient = new TcpClient();
 
@@ -1448,10 +1448,10 @@ namespace Scanning
 
 							tcpClient.ReceiveTimeout = 2000;
 
-							flag3 = tcpClient.BeginConnect(FeatureFlags.GetString2(4508), 35000, null, null).AsyncWaitHandle.WaitOne(2000);
+							connected = tcpClient.BeginConnect(FeatureFlags.GetString2(4508), 35000, null, null).AsyncWaitHandle.WaitOne(2000);
 						}
 
-						if (!flag3 || !tcpClient.Connected)
+						if (!connected || !tcpClient.Connected)
 						{
 							throw new Exception(FeatureFlags.GetString2(4088));
 						}
@@ -1468,20 +1468,20 @@ namespace Scanning
 							Thread.Sleep(100);
 						}
 
-						string text6 = SendAndReceive(null, tcpClient, null, null, FeatureFlags.GetString2(4052));
+						string firstReply = SendAndReceive(null, tcpClient, null, null, FeatureFlags.GetString2(4052));
 
-						string text7 = SendAndReceive(null, tcpClient, null, null, FeatureFlags.GetString2(4520));
+						string secondReply = SendAndReceive(null, tcpClient, null, null, FeatureFlags.GetString2(4520));
 
 						// Modes are chosen in this order. A success on the second attempt gives
 						// 10. Otherwise a second reply longer than 6 characters without the marker
 						// gives 12, and anything else gives 9.
-						if (text6.Contains(FeatureFlags.GetString2(188)) || text6.Contains(FeatureFlags.GetString2(4468)))
+						if (firstReply.Contains(FeatureFlags.GetString2(188)) || firstReply.Contains(FeatureFlags.GetString2(4468)))
 						{
-							if (text5 == FeatureFlags.GetString2(4512))
+							if (attemptLabel == FeatureFlags.GetString2(4512))
 							{
 								AppSettings.SetPortIndex(10);
 							}
-							else if (text7.Length > 6 && !text7.Contains(FeatureFlags.GetString2(448)))
+							else if (secondReply.Length > 6 && !secondReply.Contains(FeatureFlags.GetString2(448)))
 							{
 								AppSettings.SetPortIndex(12);
 							}
@@ -1490,14 +1490,14 @@ namespace Scanning
 								AppSettings.SetPortIndex(9);
 							}
 
-							AppSettings.SetPortName(string.Concat(FeatureFlags.GetString2(4448), text5));
+							AppSettings.SetPortName(string.Concat(FeatureFlags.GetString2(4448), attemptLabel));
 
-							flag2 = true;
+							found = true;
 						}
 					}
-					catch (Exception ex22)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex22.Message), 0);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex.Message), 0);
 					}
 					finally
 					{
@@ -1507,9 +1507,9 @@ namespace Scanning
 							{
 								tcpClient.Close();
 							}
-							catch (Exception ex23)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex23.Message), 1);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex.Message), 1);
 							}
 						}
 					}
@@ -1520,7 +1520,7 @@ namespace Scanning
 					throw new Exception(FeatureFlags.GetString2(144));
 				}
 
-				if (!flag2)
+				if (!found)
 				{
 					try
 					{
@@ -1532,16 +1532,16 @@ namespace Scanning
 							}
 
 							// Each candidate is a two-character tag followed by the port name.
-							// flag4 records which tag it carried.
-							string text8 = candidate.Substring(2);
+							// usbConverter records which tag it carried.
+							string portName = candidate.Substring(2);
 
-							bool flag4 = candidate.StartsWith(FeatureFlags.GetString2(4524));
+							bool usbConverter = candidate.StartsWith(FeatureFlags.GetString2(4524));
 
-							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4528), text8, FeatureFlags.GetString2(4428)), 0);
+							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4528), portName, FeatureFlags.GetString2(4428)), 0);
 
 							try
 							{
-								serialPort = new SerialPort(text8, 115200, Parity.None, 8, StopBits.One);
+								serialPort = new SerialPort(portName, 115200, Parity.None, 8, StopBits.One);
 
 								serialPort.WriteBufferSize = 2;
 
@@ -1557,7 +1557,7 @@ namespace Scanning
 
 								serialPort.Open();
 
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4476), text8, FeatureFlags.GetString2(4532)), 0);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4476), portName, FeatureFlags.GetString2(4532)), 0);
 
 								for (int k = 0; k < 5; k++)
 								{
@@ -1569,75 +1569,75 @@ namespace Scanning
 									Thread.Sleep(100);
 								}
 
-								string text9 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
+								string firstReply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
 
-								if (text9.Contains(FeatureFlags.GetString2(448)))
+								if (firstReply.Contains(FeatureFlags.GetString2(448)))
 								{
-									text9 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
+									firstReply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
 								}
 
-								string text10 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4536));
+								string secondReply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4536));
 
-								string text11 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4520));
+								string thirdReply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4520));
 
 								// Replies are matched in a fixed order and the first match decides
 								// the mode. Reordering these tests changes which mode a reply that
 								// contains several markers gets.
-								if (text9.Contains(FeatureFlags.GetString2(1012)))
+								if (firstReply.Contains(FeatureFlags.GetString2(1012)))
 								{
-									AppSettings.SetPortIndex(flag4 ? 5 : 4);
+									AppSettings.SetPortIndex(usbConverter ? 5 : 4);
 
-									AppSettings.SetPortName(text8);
+									AppSettings.SetPortName(portName);
 
 									AppSettings.SetBaudRate(115200);
 
-									flag2 = true;
+									found = true;
 
 									break;
 								}
 
-								if (text10.Contains(FeatureFlags.GetString2(4540)))
+								if (secondReply.Contains(FeatureFlags.GetString2(4540)))
 								{
-									if (text11.Contains(FeatureFlags.GetString2(4488)))
+									if (thirdReply.Contains(FeatureFlags.GetString2(4488)))
 									{
 										AppSettings.SetPortIndex(15);
 
-										AppSettings.SetPortName(text8);
+										AppSettings.SetPortName(portName);
 
 										AppSettings.SetBaudRate(115200);
 
-										flag2 = true;
+										found = true;
 
 										break;
 									}
 
 									AppSettings.SetPortIndex(7);
 
-									AppSettings.SetPortName(text8);
+									AppSettings.SetPortName(portName);
 
 									AppSettings.SetBaudRate(115200);
 
-									flag2 = true;
+									found = true;
 
 									break;
 								}
 
-								if (text9.Contains(FeatureFlags.GetString2(4544)) || text9.Contains(FeatureFlags.GetString2(4468)) || text9.Contains(FeatureFlags.GetString2(3828)))
+								if (firstReply.Contains(FeatureFlags.GetString2(4544)) || firstReply.Contains(FeatureFlags.GetString2(4468)) || firstReply.Contains(FeatureFlags.GetString2(3828)))
 								{
-									AppSettings.SetPortIndex(flag4 ? 3 : 2);
+									AppSettings.SetPortIndex(usbConverter ? 3 : 2);
 
-									AppSettings.SetPortName(text8);
+									AppSettings.SetPortName(portName);
 
 									AppSettings.SetBaudRate(115200);
 
-									flag2 = true;
+									found = true;
 
 									break;
 								}
 							}
-							catch (Exception ex24)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex24.Message), 0);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex.Message), 0);
 							}
 							finally
 							{
@@ -1649,16 +1649,16 @@ namespace Scanning
 
 										TraceLogger.AppendLog(FeatureFlags.GetString2(128), 0);
 									}
-									catch (Exception ex25)
+									catch (Exception ex)
 									{
-										TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex25.Message), 0);
+										TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex.Message), 0);
 									}
 								}
 							}
 
-							// Ports with the flag4 tag are tried only at 115200. The others also
+							// Ports with the usbConverter tag are tried only at 115200. The others also
 							// get 38400 and then 9600.
-							if (!flag4)
+							if (!usbConverter)
 							{
 								if (TraceLogger.IsDirty)
 								{
@@ -1667,7 +1667,7 @@ namespace Scanning
 
 								try
 								{
-									serialPort = new SerialPort(text8, 38400, Parity.None, 8, StopBits.One);
+									serialPort = new SerialPort(portName, 38400, Parity.None, 8, StopBits.One);
 
 									serialPort.WriteBufferSize = 2;
 
@@ -1683,7 +1683,7 @@ namespace Scanning
 
 									serialPort.Open();
 
-									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4476), text8, FeatureFlags.GetString2(4548)), 0);
+									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4476), portName, FeatureFlags.GetString2(4548)), 0);
 
 									Thread.Sleep(50);
 
@@ -1693,13 +1693,13 @@ namespace Scanning
 
 										serialPort.Write(new byte[1], 0, 1);
 
-										byte b4 = (byte)serialPort.ReadByte();
+										byte firstEcho = (byte)serialPort.ReadByte();
 
 										serialPort.Write(new byte[1] { 165 }, 0, 1);
 
-										byte b5 = (byte)serialPort.ReadByte();
+										byte secondEcho = (byte)serialPort.ReadByte();
 
-										byte b6 = 55;
+										byte lastByte = 55;
 
 										serialPort.BreakState = true;
 
@@ -1707,18 +1707,18 @@ namespace Scanning
 
 										for (int k = 1; k < 10; k++)
 										{
-											b6++;
+											lastByte++;
 										}
 
 										serialPort.BreakState = false;
 
 										serialPort.RtsEnable = false;
 
-										b6 = 55;
+										lastByte = 55;
 
 										try
 										{
-											b6 = (byte)serialPort.ReadByte();
+											lastByte = (byte)serialPort.ReadByte();
 										}
 										catch (Exception)
 										{
@@ -1728,7 +1728,7 @@ namespace Scanning
 
 										serialPort.RtsEnable = false;
 
-										if (b4 != 0 || b5 != 165 || b6 == 55)
+										if (firstEcho != 0 || secondEcho != 165 || lastByte == 55)
 										{
 											throw new Exception(FeatureFlags.GetString2(4480));
 										}
@@ -1737,13 +1737,13 @@ namespace Scanning
 
 										AppSettings.SetPortIndex(1);
 
-										AppSettings.SetPortName(text8);
+										AppSettings.SetPortName(portName);
 
 										// A port that passes the byte-echo check at 38400 is saved
 										// at 10400, not at the speed it was opened with.
 										AppSettings.SetBaudRate(10400);
 
-										flag2 = true;
+										found = true;
 
 										break;
 									}
@@ -1753,9 +1753,9 @@ namespace Scanning
 
 									serialPort.ReadTimeout = 1000;
 
-									string text9 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
+									string firstReply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
 
-									if (text9.Contains(FeatureFlags.GetString2(448)))
+									if (firstReply.Contains(FeatureFlags.GetString2(448)))
 									{
 										try
 										{
@@ -1768,68 +1768,68 @@ namespace Scanning
 										{
 										}
 
-										text9 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
+										firstReply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
 									}
 
-									string text10 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4536));
+									string secondReply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4536));
 
-									string text11 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4520));
+									string thirdReply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4520));
 
-									if (text9.Contains(FeatureFlags.GetString2(1012)))
+									if (firstReply.Contains(FeatureFlags.GetString2(1012)))
 									{
-										AppSettings.SetPortIndex(flag4 ? 5 : 4);
+										AppSettings.SetPortIndex(usbConverter ? 5 : 4);
 
-										AppSettings.SetPortName(text8);
+										AppSettings.SetPortName(portName);
 
 										AppSettings.SetBaudRate(38400);
 
-										flag2 = true;
+										found = true;
 
 										break;
 									}
 
-									if (text10.Contains(FeatureFlags.GetString2(4540)))
+									if (secondReply.Contains(FeatureFlags.GetString2(4540)))
 									{
-										if (text11.Contains(FeatureFlags.GetString2(4488)))
+										if (thirdReply.Contains(FeatureFlags.GetString2(4488)))
 										{
 											AppSettings.SetPortIndex(15);
 
-											AppSettings.SetPortName(text8);
+											AppSettings.SetPortName(portName);
 
 											AppSettings.SetBaudRate(38400);
 
-											flag2 = true;
+											found = true;
 
 											break;
 										}
 
 										AppSettings.SetPortIndex(7);
 
-										AppSettings.SetPortName(text8);
+										AppSettings.SetPortName(portName);
 
 										AppSettings.SetBaudRate(38400);
 
-										flag2 = true;
+										found = true;
 
 										break;
 									}
 
-									if (text9.Contains(FeatureFlags.GetString2(4544)) || text9.Contains(FeatureFlags.GetString2(4468)) || text9.Contains(FeatureFlags.GetString2(3828)))
+									if (firstReply.Contains(FeatureFlags.GetString2(4544)) || firstReply.Contains(FeatureFlags.GetString2(4468)) || firstReply.Contains(FeatureFlags.GetString2(3828)))
 									{
-										AppSettings.SetPortIndex(flag4 ? 3 : 2);
+										AppSettings.SetPortIndex(usbConverter ? 3 : 2);
 
-										AppSettings.SetPortName(text8);
+										AppSettings.SetPortName(portName);
 
 										AppSettings.SetBaudRate(38400);
 
-										flag2 = true;
+										found = true;
 
 										break;
 									}
 								}
-								catch (Exception ex26)
+								catch (Exception ex)
 								{
-									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex26.Message), 0);
+									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex.Message), 0);
 								}
 								finally
 								{
@@ -1841,9 +1841,9 @@ namespace Scanning
 
 											TraceLogger.AppendLog(FeatureFlags.GetString2(128), 0);
 										}
-										catch (Exception ex29)
+										catch (Exception ex)
 										{
-											TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex29.Message), 0);
+											TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex.Message), 0);
 										}
 									}
 								}
@@ -1855,7 +1855,7 @@ namespace Scanning
 
 								try
 								{
-									serialPort = new SerialPort(text8, 9600, Parity.None, 8, StopBits.One);
+									serialPort = new SerialPort(portName, 9600, Parity.None, 8, StopBits.One);
 
 									serialPort.WriteBufferSize = 2;
 
@@ -1871,17 +1871,17 @@ namespace Scanning
 
 									serialPort.Open();
 
-									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4476), text8, FeatureFlags.GetString2(4552)), 0);
+									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(4476), portName, FeatureFlags.GetString2(4552)), 0);
 
 									Thread.Sleep(50);
 
 									// An empty line goes out first and its reply is discarded.
 									// Only the replies that follow are judged.
-									string text12 = SendAndReceive(serialPort, null, null, null, "");
+									string firstReply = SendAndReceive(serialPort, null, null, null, "");
 
-									text12 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
+									firstReply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
 
-									if (text12.Contains(FeatureFlags.GetString2(448)))
+									if (firstReply.Contains(FeatureFlags.GetString2(448)))
 									{
 										Thread.Sleep(100);
 
@@ -1893,68 +1893,68 @@ namespace Scanning
 										{
 										}
 
-										text12 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
+										firstReply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4052));
 									}
 
-									string text13 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4536));
+									string secondReply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4536));
 
-									string text14 = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4520));
+									string thirdReply = SendAndReceive(serialPort, null, null, null, FeatureFlags.GetString2(4520));
 
-									if (text12.Contains(FeatureFlags.GetString2(1012)))
+									if (firstReply.Contains(FeatureFlags.GetString2(1012)))
 									{
-										AppSettings.SetPortIndex(flag4 ? 5 : 4);
+										AppSettings.SetPortIndex(usbConverter ? 5 : 4);
 
-										AppSettings.SetPortName(text8);
+										AppSettings.SetPortName(portName);
 
 										AppSettings.SetBaudRate(9600);
 
-										flag2 = true;
+										found = true;
 
 										break;
 									}
 
-									if (text13.Contains(FeatureFlags.GetString2(4540)))
+									if (secondReply.Contains(FeatureFlags.GetString2(4540)))
 									{
-										if (text14.Contains(FeatureFlags.GetString2(4488)))
+										if (thirdReply.Contains(FeatureFlags.GetString2(4488)))
 										{
 											AppSettings.SetPortIndex(15);
 
-											AppSettings.SetPortName(text8);
+											AppSettings.SetPortName(portName);
 
 											AppSettings.SetBaudRate(9600);
 
-											flag2 = true;
+											found = true;
 
 											break;
 										}
 
 										AppSettings.SetPortIndex(7);
 
-										AppSettings.SetPortName(text8);
+										AppSettings.SetPortName(portName);
 
 										AppSettings.SetBaudRate(9600);
 
-										flag2 = true;
+										found = true;
 
 										break;
 									}
 
-									if (text12.Contains(FeatureFlags.GetString2(4544)) || text12.Contains(FeatureFlags.GetString2(4468)) || text12.Contains(FeatureFlags.GetString2(3828)))
+									if (firstReply.Contains(FeatureFlags.GetString2(4544)) || firstReply.Contains(FeatureFlags.GetString2(4468)) || firstReply.Contains(FeatureFlags.GetString2(3828)))
 									{
-										AppSettings.SetPortIndex(flag4 ? 3 : 2);
+										AppSettings.SetPortIndex(usbConverter ? 3 : 2);
 
-										AppSettings.SetPortName(text8);
+										AppSettings.SetPortName(portName);
 
 										AppSettings.SetBaudRate(9600);
 
-										flag2 = true;
+										found = true;
 
 										break;
 									}
 								}
-								catch (Exception ex31)
+								catch (Exception ex)
 								{
-									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex31.Message), 0);
+									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex.Message), 0);
 								}
 								finally
 								{
@@ -1966,9 +1966,9 @@ namespace Scanning
 
 											TraceLogger.AppendLog(FeatureFlags.GetString2(128), 0);
 										}
-										catch (Exception ex32)
+										catch (Exception ex)
 										{
-											TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex32.Message), 0);
+											TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex.Message), 0);
 										}
 									}
 								}
@@ -1982,9 +1982,9 @@ namespace Scanning
 
 				// In this branch a found adapter is also checked by opening a session. A null
 				// session turns the result back into failure.
-				if (flag2 && SessionBase.Create(deviceStr, "", 0, null, null, "", null) == null)
+				if (found && SessionBase.Create(deviceStr, "", 0, null, null, "", null) == null)
 				{
-					flag2 = false;
+					found = false;
 
 					TraceLogger.AppendLog(FeatureFlags.GetString2(4556), 0);
 				}
@@ -1993,9 +1993,9 @@ namespace Scanning
 			// Last resort: each saved slot with a nonzero value is loaded into the current
 			// settings and tested in turn. The settings stay at the last slot tried, even when
 			// every slot fails.
-			if (!flag2 && AppSettings.GetChannelNumber(0) != 16)
+			if (!found && AppSettings.GetChannelNumber(0) != 16)
 			{
-				string[] array3 = ListCandidatePorts();
+				string[] candidates = ListCandidatePorts();
 
 				for (int slot = 0; slot < 2; slot++)
 				{
@@ -2009,12 +2009,12 @@ namespace Scanning
 
 						bool found_usb_convter = false;
 
-						foreach (string text10 in array3)
+						foreach (string candidate in candidates)
 						{
-							// A slot whose port appears in the candidate list with the flag4 tag
+							// A slot whose port appears in the candidate list with the usbConverter tag
 							// gets a 2-second wait before opening and a 2.5-second wait after
 							// closing.
-							if (text10 == string.Concat(FeatureFlags.GetString2(4524), AppSettings.PortName()))
+							if (candidate == string.Concat(FeatureFlags.GetString2(4524), AppSettings.PortName()))
 							{
 								found_usb_convter = true;
 
@@ -2047,16 +2047,16 @@ namespace Scanning
 
 								tcpClient.ReceiveTimeout = 2000;
 
-								bool flag5 = tcpClient.BeginConnect(targetHost, targetPort, null, null).AsyncWaitHandle.WaitOne(2000);
+								bool connected = tcpClient.BeginConnect(targetHost, targetPort, null, null).AsyncWaitHandle.WaitOne(2000);
 
 								if (TraceLogger.IsDirty)
 								{
 									throw new Exception(FeatureFlags.GetString2(144));
 								}
 
-								if (flag5 && tcpClient.Connected)
+								if (connected && tcpClient.Connected)
 								{
-									flag2 = true;
+									found = true;
 
 									TraceLogger.AppendLog(FeatureFlags.GetString2(4316), 0);
 								}
@@ -2085,9 +2085,9 @@ namespace Scanning
 
 									watcher.Start();
 
-									long num8 = TraceLogger.ElapsedMillis() + 10000;
+									long deadline = TraceLogger.ElapsedMillis() + 10000;
 
-									while (foundBLEDeviceID == "" && num8 > TraceLogger.ElapsedMillis())
+									while (foundBLEDeviceID == "" && deadline > TraceLogger.ElapsedMillis())
 									{
 										Thread.Sleep(50);
 
@@ -2107,12 +2107,12 @@ namespace Scanning
 
 										AppSettings.SetPortName(string.Concat(FeatureFlags.GetString2(4420), foundBLEDeviceID));
 
-										flag2 = true;
+										found = true;
 									}
 								}
-								catch (Exception ex33)
+								catch (Exception ex)
 								{
-									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex33.Message), 0);
+									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(2772), ex.Message), 0);
 								}
 							}
 							else
@@ -2165,23 +2165,23 @@ namespace Scanning
 
 									// A timeout on this first read is not caught here, so the slot
 									// fails. Only the repeated read is allowed to come back empty.
-									string text17 = ReadResponse(serialPort, null, null);
+									string reply = ReadResponse(serialPort, null, null);
 
-									if (text17.Contains(FeatureFlags.GetString2(448)))
+									if (reply.Contains(FeatureFlags.GetString2(448)))
 									{
 										SendLine(serialPort, null, null, FeatureFlags.GetString2(4052));
 
 										try
 										{
-											text17 = ReadResponse(serialPort, null, null);
+											reply = ReadResponse(serialPort, null, null);
 										}
 										catch (Exception)
 										{
-											text17 = "";
+											reply = "";
 										}
 									}
 
-									if (!text17.Contains(FeatureFlags.GetString2(3308)) && !text17.Contains(FeatureFlags.GetString2(4468)))
+									if (!reply.Contains(FeatureFlags.GetString2(3308)) && !reply.Contains(FeatureFlags.GetString2(4468)))
 									{
 										throw new Exception(FeatureFlags.GetString2(4576));
 									}
@@ -2194,34 +2194,34 @@ namespace Scanning
 
 									SendLine(serialPort, null, null, FeatureFlags.GetString2(4052));
 
-									string text18 = "";
+									string reply = "";
 
 									try
 									{
-										text18 = ReadResponse(serialPort, null, null);
+										reply = ReadResponse(serialPort, null, null);
 									}
 									catch (Exception)
 									{
-										text18 = "";
+										reply = "";
 									}
 
-									if (text18.Contains(FeatureFlags.GetString2(448)))
+									if (reply.Contains(FeatureFlags.GetString2(448)))
 									{
 										SendLine(serialPort, null, null, FeatureFlags.GetString2(4052));
 
 										try
 										{
-											text18 = ReadResponse(serialPort, null, null);
+											reply = ReadResponse(serialPort, null, null);
 										}
 										catch (Exception)
 										{
-											text18 = "";
+											reply = "";
 										}
 									}
 
 									// An empty reply here does not mean failure. The port is
 									// flushed and must echo byte 1 within 50 ms instead.
-									if (text18 == "")
+									if (reply == "")
 									{
 										TraceLogger.AppendLog(FeatureFlags.GetString2(4580), 0);
 
@@ -2231,14 +2231,14 @@ namespace Scanning
 
 										serialPort.Write(new byte[1] { 1 }, 0, 1);
 
-										byte b = (byte)serialPort.ReadByte();
+										byte echo = (byte)serialPort.ReadByte();
 
-										if (b != 1)
+										if (echo != 1)
 										{
-											throw new Exception(string.Concat(FeatureFlags.GetString2(4584), EcuScanUtilities.ByteToHex(b), FeatureFlags.GetString2(4588)));
+											throw new Exception(string.Concat(FeatureFlags.GetString2(4584), EcuScanUtilities.ByteToHex(echo), FeatureFlags.GetString2(4588)));
 										}
 									}
-									else if (!text18.Contains(FeatureFlags.GetString2(3828)))
+									else if (!reply.Contains(FeatureFlags.GetString2(3828)))
 									{
 										throw new Exception(FeatureFlags.GetString2(4592));
 									}
@@ -2251,32 +2251,32 @@ namespace Scanning
 
 									SendLine(serialPort, null, null, FeatureFlags.GetString2(180));
 
-									string text19 = "";
+									string reply = "";
 
 									try
 									{
-										text19 = ReadResponse(serialPort, null, null);
+										reply = ReadResponse(serialPort, null, null);
 									}
 									catch (Exception)
 									{
-										text19 = "";
+										reply = "";
 									}
 
-									if (text19.Contains(FeatureFlags.GetString2(448)))
+									if (reply.Contains(FeatureFlags.GetString2(448)))
 									{
 										SendLine(serialPort, null, null, FeatureFlags.GetString2(180));
 
 										try
 										{
-											text19 = ReadResponse(serialPort, null, null);
+											reply = ReadResponse(serialPort, null, null);
 										}
 										catch (Exception)
 										{
-											text19 = "";
+											reply = "";
 										}
 									}
 
-									if (text19 == "")
+									if (reply == "")
 									{
 										TraceLogger.AppendLog(FeatureFlags.GetString2(4580), 0);
 
@@ -2286,14 +2286,14 @@ namespace Scanning
 
 										serialPort.Write(new byte[1] { 1 }, 0, 1);
 
-										byte b8 = (byte)serialPort.ReadByte();
+										byte echo = (byte)serialPort.ReadByte();
 
-										if (b8 != 1)
+										if (echo != 1)
 										{
-											throw new Exception(string.Concat(FeatureFlags.GetString2(4596), EcuScanUtilities.ByteToHex(b8), FeatureFlags.GetString2(4588)));
+											throw new Exception(string.Concat(FeatureFlags.GetString2(4596), EcuScanUtilities.ByteToHex(echo), FeatureFlags.GetString2(4588)));
 										}
 									}
-									else if (!text19.Contains(FeatureFlags.GetString2(1012)))
+									else if (!reply.Contains(FeatureFlags.GetString2(1012)))
 									{
 										throw new Exception(FeatureFlags.GetString2(4600));
 									}
@@ -2304,22 +2304,22 @@ namespace Scanning
 
 									serialPort.Write(new byte[1], 0, 1);
 
-									byte b7 = (byte)serialPort.ReadByte();
+									byte echo = (byte)serialPort.ReadByte();
 
-									if (b7 != 0)
+									if (echo != 0)
 									{
-										throw new Exception(string.Concat(FeatureFlags.GetString2(4604), EcuScanUtilities.ByteToHex(b7), FeatureFlags.GetString2(4608)));
+										throw new Exception(string.Concat(FeatureFlags.GetString2(4604), EcuScanUtilities.ByteToHex(echo), FeatureFlags.GetString2(4608)));
 									}
 								}
 
-								flag2 = true;
+								found = true;
 
 								TraceLogger.AppendLog(FeatureFlags.GetString2(4316), 0);
 							}
 						}
-						catch (Exception ex36)
+						catch (Exception ex)
 						{
-							TraceLogger.AppendLog(ex36.Message, 0);
+							TraceLogger.AppendLog(ex.Message, 0);
 
 							TraceLogger.AppendLog(FeatureFlags.GetString2(4320), 0);
 						}
@@ -2346,9 +2346,9 @@ namespace Scanning
 										}
 									}
 								}
-								catch (Exception ex37)
+								catch (Exception ex)
 								{
-									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex37.Message), 0);
+									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex.Message), 0);
 								}
 							}
 
@@ -2358,15 +2358,15 @@ namespace Scanning
 								{
 									tcpClient.Close();
 								}
-								catch (Exception ex38)
+								catch (Exception ex)
 								{
-									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex38.Message), 1);
+									TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex.Message), 1);
 								}
 							}
 						}
 
 						// Slot 1 is tried only when slot 0 failed.
-						if (flag2)
+						if (found)
 						{
 							break;
 						}
@@ -2380,7 +2380,7 @@ namespace Scanning
 
 			// The summary logs the mode, port and speed that were finally selected, or a single
 			// failure line.
-			if (flag2)
+			if (found)
 			{
 				TraceLogger.AppendLog(string.Concat(new string[]
 				{
@@ -2399,7 +2399,7 @@ namespace Scanning
 
 			TraceLogger.AppendLog(FeatureFlags.GetString2(4612), 0);
 
-			return flag2;
+			return found;
 		}
 
 		public static bool ConnectPrimary()
@@ -2419,12 +2419,12 @@ namespace Scanning
 
 		private static void ScanGatewaySubnets()
 		{
-			string text = "";
+			string gatewayAddress = "";
 
 			// Reset so that the batch waits count only probes launched by this scan.
 			probesCompleted = 0;
 
-			int num = 0;
+			int probesLaunched = 0;
 
 			foreach (NetworkInterface networkInterface in NetworkInterface.GetAllNetworkInterfaces())
 			{
@@ -2436,21 +2436,21 @@ namespace Scanning
 						// are skipped. Probes already running still finish.
 						if (!(targetHost != ""))
 						{
-							text = gatewayIPAddressInformation.Address.ToString();
+							gatewayAddress = gatewayIPAddressInformation.Address.ToString();
 
-							TraceLogger.AppendLog(FeatureFlags.GetString2(4624) + text, 0);
+							TraceLogger.AppendLog(FeatureFlags.GetString2(4624) + gatewayAddress, 0);
 
 							// Only gateways whose address starts with one of these three prefixes
 							// are scanned. Any other gateway is logged and passed over.
-							if (text.StartsWith(FeatureFlags.GetString2(4628)) || text.StartsWith(FeatureFlags.GetString2(4632)) || text.StartsWith(FeatureFlags.GetString2(4636)))
+							if (gatewayAddress.StartsWith(FeatureFlags.GetString2(4628)) || gatewayAddress.StartsWith(FeatureFlags.GetString2(4632)) || gatewayAddress.StartsWith(FeatureFlags.GetString2(4636)))
 							{
-								string[] array = text.Split(new char[1] { '.' });
+								string[] octets = gatewayAddress.Split(new char[1] { '.' });
 
 								// Covers host numbers 1 to 254 of the gateway's first three
 								// octets, never .0 or .255.
 								for (int i = 1; i < 255; i++)
 								{
-									string ip2 = array[0] + FeatureFlags.GetString2(92) + array[1] + FeatureFlags.GetString2(92) + array[2] + FeatureFlags.GetString2(92) + i.ToString();
+									string ip2 = octets[0] + FeatureFlags.GetString2(92) + octets[1] + FeatureFlags.GetString2(92) + octets[2] + FeatureFlags.GetString2(92) + i.ToString();
 
 									if (TraceLogger.IsDirty)
 									{
@@ -2459,7 +2459,7 @@ namespace Scanning
 
 									if (!(targetHost != ""))
 									{
-										num += 2;
+										probesLaunched += 2;
 
 										new Thread(() => ProbeHost(ip2, 23)).Start();
 
@@ -2471,9 +2471,9 @@ namespace Scanning
 											// a wait at every 50th host, each batch is 100 probes
 											// (two ports per host), and the final wait at 254
 											// covers 8.
-											long num4 = TraceLogger.ElapsedMillis() + 2800;
+											long deadline = TraceLogger.ElapsedMillis() + 2800;
 
-											while (probesCompleted < num && num4 > TraceLogger.ElapsedMillis())
+											while (probesCompleted < probesLaunched && deadline > TraceLogger.ElapsedMillis())
 											{
 												Thread.Sleep(50);
 
@@ -2483,15 +2483,15 @@ namespace Scanning
 												}
 											}
 
-											if (num4 <= TraceLogger.ElapsedMillis())
+											if (deadline <= TraceLogger.ElapsedMillis())
 											{
-												TraceLogger.AppendLog(FeatureFlags.GetString2(4640) + probesCompleted.ToString() + FeatureFlags.GetString2(32) + num.ToString(), 0);
+												TraceLogger.AppendLog(FeatureFlags.GetString2(4640) + probesCompleted.ToString() + FeatureFlags.GetString2(32) + probesLaunched.ToString(), 0);
 											}
 
 											// The counter is forced up to the number launched, so
 											// the next batch's wait counts only its own probes
 											// even when some probes in this batch timed out.
-											probesCompleted = num;
+											probesCompleted = probesLaunched;
 										}
 									}
 								}
@@ -2536,15 +2536,15 @@ namespace Scanning
 					{
 						tcpClient.Close();
 					}
-					catch (Exception ex2)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(FeatureFlags.GetString2(1392) + ex2.Message, 1);
+						TraceLogger.AppendLog(FeatureFlags.GetString2(1392) + ex.Message, 1);
 					}
 				}
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
-				TraceLogger.AppendLog(FeatureFlags.GetString2(4656) + testIPAddress + FeatureFlags.GetString2(2852) + testTCPPort.ToString() + FeatureFlags.GetString2(4660) + ex3.Message, 1);
+				TraceLogger.AppendLog(FeatureFlags.GetString2(4656) + testIPAddress + FeatureFlags.GetString2(2852) + testTCPPort.ToString() + FeatureFlags.GetString2(4660) + ex.Message, 1);
 			}
 
 			// The increment sits outside the try block, so it happens for every probe, even one
@@ -2562,18 +2562,18 @@ namespace Scanning
 
 			GattDeviceService gattDeviceService = null;
 
-			GattCharacteristic gattCharacteristic = null;
+			GattCharacteristic receiveCharacteristic = null;
 
-			GattCharacteristic gattCharacteristic2 = null;
+			GattCharacteristic sendCharacteristic = null;
 
-			string text = "";
+			string reply = "";
 
 			string empty = "";
 
 			// Read once, before any connection attempt. It is the first input to the seed hash.
 			string receiveCommand = AppSettings.RegistrationCode();
 
-			bool flag = false;
+			bool failed = false;
 
 			try
 			{
@@ -2618,33 +2618,33 @@ namespace Scanning
 
 					TraceLogger.AppendLog(FeatureFlags.GetString2(4396), 0);
 
-					GattDeviceServicesResult result = bluetoothLEDevice.GetGattServicesForUuidAsync(Guid.Parse(AppSettings.SecondaryName), BluetoothCacheMode.Uncached).AsTask().GetAwaiter().GetResult();
+					GattDeviceServicesResult servicesResult = bluetoothLEDevice.GetGattServicesForUuidAsync(Guid.Parse(AppSettings.SecondaryName), BluetoothCacheMode.Uncached).AsTask().GetAwaiter().GetResult();
 
-					if (result.Status == GattCommunicationStatus.Success)
+					if (servicesResult.Status == GattCommunicationStatus.Success)
 					{
 						TraceLogger.AppendLog(FeatureFlags.GetString2(4400), 0);
 
-						gattDeviceService = result.Services[0];
+						gattDeviceService = servicesResult.Services[0];
 
-						GattCharacteristicsResult result2 = gattDeviceService.GetCharacteristicsAsync().AsTask().GetAwaiter().GetResult();
+						GattCharacteristicsResult characteristicsResult = gattDeviceService.GetCharacteristicsAsync().AsTask().GetAwaiter().GetResult();
 
-						if (result2.Status == GattCommunicationStatus.Success)
+						if (characteristicsResult.Status == GattCommunicationStatus.Success)
 						{
-							foreach (GattCharacteristic gattCharacteristic3 in result2.Characteristics)
+							foreach (GattCharacteristic characteristic in characteristicsResult.Characteristics)
 							{
-								if (gattCharacteristic3.Uuid == Guid.Parse(AppSettings.TertiaryName))
+								if (characteristic.Uuid == Guid.Parse(AppSettings.TertiaryName))
 								{
-									gattCharacteristic = gattCharacteristic3;
+									receiveCharacteristic = characteristic;
 								}
 
-								if (gattCharacteristic3.Uuid == Guid.Parse(AppSettings.QuaternaryName))
+								if (characteristic.Uuid == Guid.Parse(AppSettings.QuaternaryName))
 								{
-									gattCharacteristic2 = gattCharacteristic3;
+									sendCharacteristic = characteristic;
 								}
 							}
 						}
 
-						if (gattCharacteristic2 == null || gattCharacteristic == null)
+						if (sendCharacteristic == null || receiveCharacteristic == null)
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(4404), 0);
 						}
@@ -2653,9 +2653,9 @@ namespace Scanning
 							TraceLogger.AppendLog(FeatureFlags.GetString2(4408), 0);
 						}
 
-						gattCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask();
+						receiveCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask();
 
-						gattCharacteristic.ValueChanged += (sender, args) => { lock (notifyBuffer) { notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
+						receiveCharacteristic.ValueChanged += (sender, args) => { lock (notifyBuffer) { notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
 
 						for (int i = 0; i < 5; i++)
 						{
@@ -2710,26 +2710,26 @@ namespace Scanning
 				// query.
 				if (testDeviceStr == SecondaryProbe || testDeviceStr == TertiaryProbe)
 				{
-					SendLine(serialPort, tcpClient, gattCharacteristic2, string.Concat(FeatureFlags.GetString2(4668), testDeviceStr));
+					SendLine(serialPort, tcpClient, sendCharacteristic, string.Concat(FeatureFlags.GetString2(4668), testDeviceStr));
 
-					text = ReadPromptResponse(serialPort, tcpClient);
+					reply = ReadPromptResponse(serialPort, tcpClient);
 				}
 				else
 				{
-					SendLine(serialPort, tcpClient, gattCharacteristic2, string.Concat(FeatureFlags.GetString2(4668), testDeviceStr));
+					SendLine(serialPort, tcpClient, sendCharacteristic, string.Concat(FeatureFlags.GetString2(4668), testDeviceStr));
 
-					text = ReadResponse(serialPort, tcpClient, gattCharacteristic);
+					reply = ReadResponse(serialPort, tcpClient, receiveCharacteristic);
 
-					empty = SendAndReceive(serialPort, tcpClient, gattCharacteristic2, gattCharacteristic, FeatureFlags.GetString2(4376));
+					empty = SendAndReceive(serialPort, tcpClient, sendCharacteristic, receiveCharacteristic, FeatureFlags.GetString2(4376));
 				}
 			}
-			catch (Exception ex4)
+			catch (Exception ex)
 			{
-				TraceLogger.AppendLog(ex4.Message, 1);
+				TraceLogger.AppendLog(ex.Message, 1);
 
 				TraceLogger.AppendLog(FeatureFlags.GetString2(4320), 1);
 
-				flag = true;
+				failed = true;
 			}
 			finally
 			{
@@ -2739,9 +2739,9 @@ namespace Scanning
 					{
 						tcpClient.Close();
 					}
-					catch (Exception ex5)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex5.Message), 1);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex.Message), 1);
 					}
 				}
 
@@ -2753,9 +2753,9 @@ namespace Scanning
 
 						TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
 					}
-					catch (Exception ex6)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex6.Message), 1);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex.Message), 1);
 					}
 				}
 
@@ -2771,9 +2771,9 @@ namespace Scanning
 
 							TraceLogger.AppendLog(FeatureFlags.GetString2(1396), 0);
 						}
-						catch (Exception ex7)
+						catch (Exception ex)
 						{
-							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1400), ex7.Message), 1);
+							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1400), ex.Message), 1);
 						}
 					}
 
@@ -2783,20 +2783,20 @@ namespace Scanning
 
 						TraceLogger.AppendLog(FeatureFlags.GetString2(1404), 0);
 					}
-					catch (Exception ex8)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1408), ex8.Message), 1);
+						TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1408), ex.Message), 1);
 					}
 				}
 			}
 
 			// If the first attempt threw, the whole connect sequence runs once more after 2.8
 			// seconds. The method returns false only when both attempts fail.
-			if (flag)
+			if (failed)
 			{
 				Thread.Sleep(2800);
 
-				flag = false;
+				failed = false;
 
 				try
 				{
@@ -2837,33 +2837,33 @@ namespace Scanning
 
 						TraceLogger.AppendLog(FeatureFlags.GetString2(4396), 0);
 
-						GattDeviceServicesResult result4 = bluetoothLEDevice.GetGattServicesForUuidAsync(Guid.Parse(AppSettings.SecondaryName), BluetoothCacheMode.Uncached).AsTask().GetAwaiter().GetResult();
+						GattDeviceServicesResult servicesResult = bluetoothLEDevice.GetGattServicesForUuidAsync(Guid.Parse(AppSettings.SecondaryName), BluetoothCacheMode.Uncached).AsTask().GetAwaiter().GetResult();
 
-						if (result4.Status == GattCommunicationStatus.Success)
+						if (servicesResult.Status == GattCommunicationStatus.Success)
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(4400), 0);
 
-							gattDeviceService = result4.Services[0];
+							gattDeviceService = servicesResult.Services[0];
 
-							GattCharacteristicsResult result5 = gattDeviceService.GetCharacteristicsAsync().AsTask().GetAwaiter().GetResult();
+							GattCharacteristicsResult characteristicsResult = gattDeviceService.GetCharacteristicsAsync().AsTask().GetAwaiter().GetResult();
 
-							if (result5.Status == GattCommunicationStatus.Success)
+							if (characteristicsResult.Status == GattCommunicationStatus.Success)
 							{
-								foreach (GattCharacteristic gattCharacteristic3 in result5.Characteristics)
+								foreach (GattCharacteristic characteristic in characteristicsResult.Characteristics)
 								{
-									if (gattCharacteristic3.Uuid == Guid.Parse(AppSettings.TertiaryName))
+									if (characteristic.Uuid == Guid.Parse(AppSettings.TertiaryName))
 									{
-										gattCharacteristic = gattCharacteristic3;
+										receiveCharacteristic = characteristic;
 									}
 
-									if (gattCharacteristic3.Uuid == Guid.Parse(AppSettings.QuaternaryName))
+									if (characteristic.Uuid == Guid.Parse(AppSettings.QuaternaryName))
 									{
-										gattCharacteristic2 = gattCharacteristic3;
+										sendCharacteristic = characteristic;
 									}
 								}
 							}
 
-							if (gattCharacteristic2 == null || gattCharacteristic == null)
+							if (sendCharacteristic == null || receiveCharacteristic == null)
 							{
 								TraceLogger.AppendLog(FeatureFlags.GetString2(4404), 0);
 							}
@@ -2872,9 +2872,9 @@ namespace Scanning
 								TraceLogger.AppendLog(FeatureFlags.GetString2(4408), 0);
 							}
 
-							gattCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask();
+							receiveCharacteristic.WriteClientCharacteristicConfigurationDescriptorWithResultAsync(GattClientCharacteristicConfigurationDescriptorValue.Notify).AsTask();
 
-							gattCharacteristic.ValueChanged += (sender, args) => { lock (notifyBuffer) { notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
+							receiveCharacteristic.ValueChanged += (sender, args) => { lock (notifyBuffer) { notifyBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray())); } };
 
 							for (int j = 0; j < 5; j++)
 							{
@@ -2920,26 +2920,26 @@ namespace Scanning
 
 					if (testDeviceStr == SecondaryProbe || testDeviceStr == TertiaryProbe)
 					{
-						SendLine(serialPort, tcpClient, gattCharacteristic2, string.Concat(FeatureFlags.GetString2(4668), testDeviceStr));
+						SendLine(serialPort, tcpClient, sendCharacteristic, string.Concat(FeatureFlags.GetString2(4668), testDeviceStr));
 
-						text = ReadPromptResponse(serialPort, tcpClient);
+						reply = ReadPromptResponse(serialPort, tcpClient);
 					}
 					else
 					{
-						SendLine(serialPort, tcpClient, gattCharacteristic2, string.Concat(FeatureFlags.GetString2(4668), testDeviceStr));
+						SendLine(serialPort, tcpClient, sendCharacteristic, string.Concat(FeatureFlags.GetString2(4668), testDeviceStr));
 
-						text = ReadResponse(serialPort, tcpClient, gattCharacteristic);
+						reply = ReadResponse(serialPort, tcpClient, receiveCharacteristic);
 
-						empty = SendAndReceive(serialPort, tcpClient, gattCharacteristic2, gattCharacteristic, FeatureFlags.GetString2(4376));
+						empty = SendAndReceive(serialPort, tcpClient, sendCharacteristic, receiveCharacteristic, FeatureFlags.GetString2(4376));
 					}
 				}
-				catch (Exception ex10)
+				catch (Exception ex)
 				{
-					TraceLogger.AppendLog(ex10.Message, 1);
+					TraceLogger.AppendLog(ex.Message, 1);
 
 					TraceLogger.AppendLog(FeatureFlags.GetString2(4320), 1);
 
-					flag = true;
+					failed = true;
 				}
 				finally
 				{
@@ -2949,9 +2949,9 @@ namespace Scanning
 						{
 							tcpClient.Close();
 						}
-						catch (Exception ex11)
+						catch (Exception ex)
 						{
-							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex11.Message), 1);
+							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1392), ex.Message), 1);
 						}
 					}
 
@@ -2963,9 +2963,9 @@ namespace Scanning
 
 							TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
 						}
-						catch (Exception ex12)
+						catch (Exception ex)
 						{
-							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex12.Message), 1);
+							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(132), ex.Message), 1);
 						}
 					}
 
@@ -2981,9 +2981,9 @@ namespace Scanning
 
 								TraceLogger.AppendLog(FeatureFlags.GetString2(1396), 0);
 							}
-							catch (Exception ex13)
+							catch (Exception ex)
 							{
-								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1400), ex13.Message), 1);
+								TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1400), ex.Message), 1);
 							}
 						}
 
@@ -2993,26 +2993,26 @@ namespace Scanning
 
 							TraceLogger.AppendLog(FeatureFlags.GetString2(1404), 0);
 						}
-						catch (Exception ex14)
+						catch (Exception ex)
 						{
-							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1408), ex14.Message), 1);
+							TraceLogger.AppendLog(string.Concat(FeatureFlags.GetString2(1408), ex.Message), 1);
 						}
 					}
 				}
 			}
 
-			if (flag)
+			if (failed)
 			{
 				return false;
 			}
 
-			int num = 0;
+			int lineStart = 0;
 
-			int num2 = 0;
+			int lineEnd = 0;
 
-			string text2 = "";
+			string line = "";
 
-			string[] array = new string[7]
+			string[] fields = new string[7]
 			{
 				FeatureFlags.GetString2(4676),
 				FeatureFlags.GetString2(4680),
@@ -3025,44 +3025,44 @@ namespace Scanning
 
 			// The reply is split at '\r'. Text after the last '\r' is ignored, and a reply of 5
 			// characters or fewer leaves all seven slots holding their prefixes.
-			if (text.Length > 5)
+			if (reply.Length > 5)
 			{
-				while (text.IndexOf('\r', num) > -1)
+				while (reply.IndexOf('\r', lineStart) > -1)
 				{
-					num2 = text.IndexOf('\r', num);
+					lineEnd = reply.IndexOf('\r', lineStart);
 
 					// A '\r' at index 0 produces no line. The reply's first segment is parsed only
 					// when it is not empty.
-					if (num2 > 0)
+					if (lineEnd > 0)
 					{
-						text2 = text.Substring(num, num2 - num).Trim(trimChars);
+						line = reply.Substring(lineStart, lineEnd - lineStart).Trim(trimChars);
 
-						for (int i = 0; i < array.Length; i++)
+						for (int i = 0; i < fields.Length; i++)
 						{
 							// A line fills the first slot whose current value it starts with. Once
 							// filled, a slot compares against its new value rather than the
 							// original prefix.
-							if (text2.StartsWith(array[i]))
+							if (line.StartsWith(fields[i]))
 							{
-								array[i] = text2.Substring(array[i].Length);
+								fields[i] = line.Substring(fields[i].Length);
 
 								break;
 							}
 						}
 					}
 
-					num = num2 + 1;
+					lineStart = lineEnd + 1;
 				}
 
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < fields.Length; i++)
 				{
-					TraceLogger.AppendLog(array[i], 1);
+					TraceLogger.AppendLog(fields[i], 1);
 				}
 			}
 
 			// When no line matched slot 2, the product name is the prefix string itself, not an
 			// empty string.
-			TraceLogger.ProductName = array[2];
+			TraceLogger.ProductName = fields[2];
 
 			// Removes the echoed query and the reply terminator, so that only the adapter's
 			// identity text goes into the hashes and into ShortName.
@@ -3108,7 +3108,7 @@ namespace Scanning
 
 			// The 2-second pause is skipped only when the seventh parsed field contains the probe
 			// string.
-			if (!array[6].Contains(testDeviceStr))
+			if (!fields[6].Contains(testDeviceStr))
 			{
 				Thread.Sleep(2000);
 			}
@@ -3141,20 +3141,20 @@ namespace Scanning
 
 				foreach (ManagementBaseObject mo in managementObjectCollection)
 				{
-					string text = (string)mo.GetPropertyValue(FeatureFlags.GetString2(4712));
+					string idText = (string)mo.GetPropertyValue(FeatureFlags.GetString2(4712));
 
-					string text2 = (string)mo.GetPropertyValue(FeatureFlags.GetString2(4716));
+					string infoText = (string)mo.GetPropertyValue(FeatureFlags.GetString2(4716));
 
 					// A device matches when either property contains both strings. Checking one
 					// string alone is not enough.
-					if (text.Contains(FeatureFlags.GetString2(4720)) && text.Contains(FeatureFlags.GetString2(4724)))
+					if (idText.Contains(FeatureFlags.GetString2(4720)) && idText.Contains(FeatureFlags.GetString2(4724)))
 					{
 						result = true;
 
 						break;
 					}
 
-					if (text2.Contains(FeatureFlags.GetString2(4720)) && text2.Contains(FeatureFlags.GetString2(4724)))
+					if (infoText.Contains(FeatureFlags.GetString2(4720)) && infoText.Contains(FeatureFlags.GetString2(4724)))
 					{
 						result = true;
 
@@ -3191,18 +3191,18 @@ namespace Scanning
 				{
 					while (managementObjectEnumerator.MoveNext())
 					{
-						string text = (string)managementObjectEnumerator.Current.GetPropertyValue(FeatureFlags.GetString2(4732));
+						string deviceText = (string)managementObjectEnumerator.Current.GetPropertyValue(FeatureFlags.GetString2(4732));
 
-						string text3 = text.Substring(text.LastIndexOf(FeatureFlags.GetString2(4736))).Replace(FeatureFlags.GetString2(4740), string.Empty).Replace(FeatureFlags.GetString2(4588), string.Empty);
+						string portText = deviceText.Substring(deviceText.LastIndexOf(FeatureFlags.GetString2(4736))).Replace(FeatureFlags.GetString2(4740), string.Empty).Replace(FeatureFlags.GetString2(4588), string.Empty);
 
 						// Searches downward from 500, so the highest number present wins. A name
 						// ending in the prefix followed by 12 also contains the prefix followed by
 						// 1, and 12 is found first. Numbers above 500 are never found.
-						for (int num = 500; num > 0; num--)
+						for (int portNumber = 500; portNumber > 0; portNumber--)
 						{
-							if (text3.Contains(FeatureFlags.GetString2(4744) + num.ToString()))
+							if (portText.Contains(FeatureFlags.GetString2(4744) + portNumber.ToString()))
 							{
-								result = FeatureFlags.GetString2(4744) + num.ToString();
+								result = FeatureFlags.GetString2(4744) + portNumber.ToString();
 
 								break;
 							}
@@ -3225,63 +3225,63 @@ namespace Scanning
 
 		private static string[] FindLinkedPortNames()
 		{
-			List<string> list = new List<string>();
+			List<string> portNames = new List<string>();
 
 			try
 			{
 				ManagementObjectCollection managementObjectCollection;
 
-				ManagementObjectCollection managementObjectCollection2;
+				ManagementObjectCollection portCollection;
 
 				using (ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher(FeatureFlags.GetString2(4748)))
 				{
 					managementObjectCollection = managementObjectSearcher.Get();
 				}
 
-				using (ManagementObjectSearcher managementObjectSearcher2 = new ManagementObjectSearcher(FeatureFlags.GetString2(4752)))
+				using (ManagementObjectSearcher portSearcher = new ManagementObjectSearcher(FeatureFlags.GetString2(4752)))
 				{
-					managementObjectCollection2 = managementObjectSearcher2.Get();
+					portCollection = portSearcher.Get();
 				}
 
 				foreach (ManagementBaseObject managementBaseObject in managementObjectCollection)
 				{
-					string text = (string)managementBaseObject.GetPropertyValue(FeatureFlags.GetString2(4712));
+					string idText = (string)managementBaseObject.GetPropertyValue(FeatureFlags.GetString2(4712));
 
 					// Takes the text that starts 16 characters after the start of this marker. An
 					// id shorter than 6 characters is skipped.
-					string text2 = text.Substring(text.IndexOf(FeatureFlags.GetString2(4756)) + 16);
+					string id = idText.Substring(idText.IndexOf(FeatureFlags.GetString2(4756)) + 16);
 
-					TraceLogger.AppendLog(FeatureFlags.GetString2(4760) + text, 0);
+					TraceLogger.AppendLog(FeatureFlags.GetString2(4760) + idText, 0);
 
-					TraceLogger.AppendLog(FeatureFlags.GetString2(4760) + text2, 0);
+					TraceLogger.AppendLog(FeatureFlags.GetString2(4760) + id, 0);
 
-					if (text2.Length >= 6)
+					if (id.Length >= 6)
 					{
-						using (ManagementObjectCollection.ManagementObjectEnumerator managementObjectEnumerator2 = managementObjectCollection2.GetEnumerator())
+						using (ManagementObjectCollection.ManagementObjectEnumerator portEnumerator = portCollection.GetEnumerator())
 						{
-							while (managementObjectEnumerator2.MoveNext())
+							while (portEnumerator.MoveNext())
 							{
-								ManagementBaseObject managementBaseObject2 = managementObjectEnumerator2.Current;
+								ManagementBaseObject portObject = portEnumerator.Current;
 
-								string text3 = (string)managementBaseObject2.GetPropertyValue(FeatureFlags.GetString2(4712));
+								string portIdText = (string)portObject.GetPropertyValue(FeatureFlags.GetString2(4712));
 
-								TraceLogger.AppendLog(FeatureFlags.GetString2(4764) + text3, 0);
+								TraceLogger.AppendLog(FeatureFlags.GetString2(4764) + portIdText, 0);
 
 								// Only the first device whose property contains the id is used,
 								// and it adds at most one port name.
-								if (text3.Contains(text2))
+								if (portIdText.Contains(id))
 								{
-									string text4 = (string)managementBaseObject2.GetPropertyValue(FeatureFlags.GetString2(4732));
+									string deviceText = (string)portObject.GetPropertyValue(FeatureFlags.GetString2(4732));
 
-									string text5 = text4.Substring(text4.LastIndexOf(FeatureFlags.GetString2(4736))).Replace(FeatureFlags.GetString2(4740), string.Empty).Replace(FeatureFlags.GetString2(4588), string.Empty);
+									string portText = deviceText.Substring(deviceText.LastIndexOf(FeatureFlags.GetString2(4736))).Replace(FeatureFlags.GetString2(4740), string.Empty).Replace(FeatureFlags.GetString2(4588), string.Empty);
 
-									TraceLogger.AppendLog(FeatureFlags.GetString2(4768) + text5, 0);
+									TraceLogger.AppendLog(FeatureFlags.GetString2(4768) + portText, 0);
 
-									for (int num = 500; num > 0; num--)
+									for (int portNumber = 500; portNumber > 0; portNumber--)
 									{
-										if (text5.Contains(FeatureFlags.GetString2(4744) + num.ToString()))
+										if (portText.Contains(FeatureFlags.GetString2(4744) + portNumber.ToString()))
 										{
-											list.Add(FeatureFlags.GetString2(4744) + num.ToString());
+											portNames.Add(FeatureFlags.GetString2(4744) + portNumber.ToString());
 
 											break;
 										}
@@ -3296,22 +3296,22 @@ namespace Scanning
 
 				managementObjectCollection.Dispose();
 
-				managementObjectCollection2.Dispose();
+				portCollection.Dispose();
 			}
 			catch (Exception)
 			{
 			}
 
-			return list.ToArray();
+			return portNames.ToArray();
 		}
 
 		public static string SelectFirstPort()
 		{
-			string text = FindDevicePortName();
+			string portName = FindDevicePortName();
 
 			// Slots 0 to 3 are reset only when a port was found. With no port, the saved slots are
 			// left as they were.
-			if (text.Length > 0)
+			if (portName.Length > 0)
 			{
 				AppSettings.SetChannelNumber(0, 16);
 
@@ -3321,80 +3321,80 @@ namespace Scanning
 
 				AppSettings.SetChannelNumber(3, 0);
 
-				AppSettings.SetChannelLabel(0, text);
+				AppSettings.SetChannelLabel(0, portName);
 
 				AppSettings.SetChannelBaudRate(0, 115200);
 
 				AppSettings.SetChannelLabel(1, FeatureFlags.GetString2(4772));
 			}
 
-			return text;
+			return portName;
 		}
 
 		public static List<byte> BuildFramedPacket(List<string> teleg)
 		{
 			// A new random key is made for every packet, so two packets with the same commands
 			// never produce the same bytes.
-			byte[] array = CreateRandomKey();
+			byte[] key = CreateRandomKey();
 
-			List<byte> list = new List<byte>();
+			List<byte> packet = new List<byte>();
 
 			// This placeholder byte is replaced by the checksum later. It must be zero while the
 			// sum is taken, or it would count toward its own value.
-			list.Add(0);
+			packet.Add(0);
 
-			list.Add(205);
+			packet.Add(205);
 
-			list.Add(2);
+			packet.Add(2);
 
-			list.Add(0);
+			packet.Add(0);
 
 			// Each string is written as ASCII followed by a single zero byte. A string that itself
 			// contains a zero character would split into two fields on the receiving side.
 			for (int i = 0; i < teleg.Count; i++)
 			{
-				list.AddRange(Encoding.ASCII.GetBytes(teleg[i]));
+				packet.AddRange(Encoding.ASCII.GetBytes(teleg[i]));
 
-				list.Add(0);
+				packet.Add(0);
 			}
 
-			TraceLogger.AppendLog(FeatureFlags.GetString2(4776) + list.Count.ToString(), 0);
+			TraceLogger.AppendLog(FeatureFlags.GetString2(4776) + packet.Count.ToString(), 0);
 
 			// Pads with zeros to exactly 1984 bytes when the content is shorter. A longer packet
 			// is left at its own length, so the output is 64 + 1984 = 2048 bytes only in the usual
 			// case.
-			while (list.Count < 1984)
+			while (packet.Count < 1984)
 			{
-				list.Add(0);
+				packet.Add(0);
 			}
 
 			// The first byte was left as 0, so this wrapping 8-bit sum covers only the header and
 			// body. For example, header 0,205,2,0 plus the string "A" and its terminator sums to
 			// 0+205+2+0+65+0 = 272, which is stored as 272 - 256 = 16.
-			byte b = 0;
+			byte checksum = 0;
 
-			for (int j = 0; j < list.Count; j++)
+			for (int j = 0; j < packet.Count; j++)
 			{
-				b = (byte)(b + list[j]);
+				checksum = (byte)(checksum + packet[j]);
 			}
 
 			// The checksum is written over the placeholder before encryption, so it is encrypted
 			// along with the rest of the frame.
-			list[0] = b;
+			packet[0] = checksum;
 
-			byte[] buf = list.ToArray();
+			byte[] buf = packet.ToArray();
 
-			EcuScanUtilities.ApplyRc4Cipher(ref buf, array);
+			EcuScanUtilities.ApplyRc4Cipher(ref buf, key);
 
-			list.Clear();
+			packet.Clear();
 
 			// The output is the 64-byte key in the clear followed by the encrypted frame. Whoever
 			// reads it must take the first 64 bytes as the key.
-			list.AddRange(array);
+			packet.AddRange(key);
 
-			list.AddRange(buf);
+			packet.AddRange(buf);
 
-			return list;
+			return packet;
 		}
 
 		public static List<string> BuildCommandList(string cmd)
@@ -3421,21 +3421,21 @@ namespace Scanning
 
 		private static byte[] CreateRandomKey()
 		{
-			byte[] array = new byte[64];
+			byte[] key = new byte[64];
 
 			using (RandomNumberGenerator random = RandomNumberGenerator.Create())
 			{
-				random.GetBytes(array);
+				random.GetBytes(key);
 			}
 
-			return array;
+			return key;
 		}
 
 		private static string[] ListCandidatePorts()
 		{
-			List<string> list = new List<string>();
+			List<string> ports = new List<string>();
 
-			List<string> list2 = new List<string>();
+			List<string> lastPorts = new List<string>();
 
 			try
 			{
@@ -3448,44 +3448,44 @@ namespace Scanning
 
 				foreach (ManagementBaseObject mo in managementObjectCollection)
 				{
-					string text = (string)mo.GetPropertyValue(FeatureFlags.GetString2(4732));
+					string deviceText = (string)mo.GetPropertyValue(FeatureFlags.GetString2(4732));
 
-					string text2 = text.Substring(text.LastIndexOf(FeatureFlags.GetString2(4736))).Replace(FeatureFlags.GetString2(4740), string.Empty).Replace(FeatureFlags.GetString2(4588), string.Empty);
+					string portText = deviceText.Substring(deviceText.LastIndexOf(FeatureFlags.GetString2(4736))).Replace(FeatureFlags.GetString2(4740), string.Empty).Replace(FeatureFlags.GetString2(4588), string.Empty);
 
-					string text3 = (string)mo.GetPropertyValue(FeatureFlags.GetString2(4716));
+					string infoText = (string)mo.GetPropertyValue(FeatureFlags.GetString2(4716));
 
-					TraceLogger.AppendLog(FeatureFlags.GetString2(4812) + text + FeatureFlags.GetString2(4368) + text3, 0);
+					TraceLogger.AppendLog(FeatureFlags.GetString2(4812) + deviceText + FeatureFlags.GetString2(4368) + infoText, 0);
 
 					// Devices that match on the first test go into a separate list, which is
 					// appended after all the others. They are therefore always tried last.
-					bool flag = text.Contains(FeatureFlags.GetString2(4816)) || text3.Contains(FeatureFlags.GetString2(4820));
+					bool firstMatch = deviceText.Contains(FeatureFlags.GetString2(4816)) || infoText.Contains(FeatureFlags.GetString2(4820));
 
-					bool flag2 = text3.Contains(FeatureFlags.GetString2(4824)) && text3.Contains(FeatureFlags.GetString2(4828));
+					bool secondMatch = infoText.Contains(FeatureFlags.GetString2(4824)) && infoText.Contains(FeatureFlags.GetString2(4828));
 
-					bool flag3 = text3.Contains(FeatureFlags.GetString2(4832)) && text3.Contains(FeatureFlags.GetString2(4836));
+					bool thirdMatch = infoText.Contains(FeatureFlags.GetString2(4832)) && infoText.Contains(FeatureFlags.GetString2(4836));
 
-					bool flag4 = text3.Contains(FeatureFlags.GetString2(4840)) && text3.Contains(FeatureFlags.GetString2(4844));
+					bool fourthMatch = infoText.Contains(FeatureFlags.GetString2(4840)) && infoText.Contains(FeatureFlags.GetString2(4844));
 
-					bool flag5 = text3.Contains(FeatureFlags.GetString2(4848)) && text3.Contains(FeatureFlags.GetString2(4852));
+					bool fifthMatch = infoText.Contains(FeatureFlags.GetString2(4848)) && infoText.Contains(FeatureFlags.GetString2(4852));
 
-					bool flag6 = text3.Contains(FeatureFlags.GetString2(4856)) && text3.Contains(FeatureFlags.GetString2(4860));
+					bool sixthMatch = infoText.Contains(FeatureFlags.GetString2(4856)) && infoText.Contains(FeatureFlags.GetString2(4860));
 
-					if (flag || flag2 || flag3 || flag4 || flag5 || flag6)
+					if (firstMatch || secondMatch || thirdMatch || fourthMatch || fifthMatch || sixthMatch)
 					{
-						for (int num = 500; num > 0; num--)
+						for (int portNumber = 500; portNumber > 0; portNumber--)
 						{
-							if (text2.Contains(FeatureFlags.GetString2(4744) + num.ToString()))
+							if (portText.Contains(FeatureFlags.GetString2(4744) + portNumber.ToString()))
 							{
 								TraceLogger.AppendLog(FeatureFlags.GetString2(4864), 0);
 
-								if (flag)
+								if (firstMatch)
 								{
-									list2.Add(FeatureFlags.GetString2(4868) + num.ToString());
+									lastPorts.Add(FeatureFlags.GetString2(4868) + portNumber.ToString());
 
 									break;
 								}
 
-								list.Add(FeatureFlags.GetString2(4872) + num.ToString());
+								ports.Add(FeatureFlags.GetString2(4872) + portNumber.ToString());
 
 								break;
 							}
@@ -3500,9 +3500,9 @@ namespace Scanning
 				TraceLogger.AppendLog(FeatureFlags.GetString2(4876) + ex.Message, 0);
 			}
 
-			list.AddRange(list2);
+			ports.AddRange(lastPorts);
 
-			return list.ToArray();
+			return ports.ToArray();
 		}
 
 		private static void SendLine(SerialPort sp, TcpClient tcp, GattCharacteristic gattC_send, string s)
@@ -3537,16 +3537,16 @@ namespace Scanning
 		{
 			SendLine(sp, tcp, gattC_send, s);
 
-			string text = ReadResponse(sp, tcp, gattC_receive);
+			string reply = ReadResponse(sp, tcp, gattC_receive);
 
 			// A reply without this marker is only logged. The caller still receives it and decides
 			// for itself.
-			if (!text.Contains(FeatureFlags.GetString2(484)))
+			if (!reply.Contains(FeatureFlags.GetString2(484)))
 			{
 				TraceLogger.AppendLog(FeatureFlags.GetString2(488) + s + FeatureFlags.GetString2(492), 0);
 			}
 
-			return text;
+			return reply;
 		}
 
 		private static string ReadResponse(SerialPort sp, TcpClient tcp, GattCharacteristic gattC_receive)
@@ -3561,20 +3561,20 @@ namespace Scanning
 				return ReadGattResponse(gattC_receive);
 			}
 
-			string text = "";
+			string reply = "";
 
 			// Loops until the terminator arrives. The only limit is the port's ReadTimeout, which
 			// throws, so a silent device never returns a partial reply from here.
-			while (!text.EndsWith(FeatureFlags.GetString2(496)))
+			while (!reply.EndsWith(FeatureFlags.GetString2(496)))
 			{
 				// Each byte becomes a char with the same code, so non-ASCII bytes pass through
 				// unchanged rather than being decoded.
-				text += ((char)sp.ReadByte()).ToString();
+				reply += ((char)sp.ReadByte()).ToString();
 			}
 
-			TraceLogger.AppendLog(FeatureFlags.GetString2(500) + text, 0);
+			TraceLogger.AppendLog(FeatureFlags.GetString2(500) + reply, 0);
 
-			return text;
+			return reply;
 		}
 
 		private static string ReadPromptResponse(SerialPort sp, TcpClient tcp)
@@ -3584,16 +3584,16 @@ namespace Scanning
 				return ReadTcpPromptResponse(tcp);
 			}
 
-			string text = "";
+			string reply = "";
 
-			while (!text.EndsWith(FeatureFlags.GetString2(496)) && !text.EndsWith(FeatureFlags.GetString2(4880)))
+			while (!reply.EndsWith(FeatureFlags.GetString2(496)) && !reply.EndsWith(FeatureFlags.GetString2(4880)))
 			{
-				text += ((char)sp.ReadByte()).ToString();
+				reply += ((char)sp.ReadByte()).ToString();
 			}
 
-			TraceLogger.AppendLog(FeatureFlags.GetString2(500) + text, 0);
+			TraceLogger.AppendLog(FeatureFlags.GetString2(500) + reply, 0);
 
-			return text;
+			return reply;
 		}
 
 		private static void SendTcp(TcpClient tcp, string sendbuf)
@@ -3634,26 +3634,26 @@ namespace Scanning
 
 		private static string ReadTcpResponse(TcpClient tcp)
 		{
-			string text = "";
+			string reply = "";
 
-			int num = 0;
+			int nextByte = 0;
 
 			// Waits 3.5 seconds for the first byte. After that, each byte restarts a 2.5-second
 			// idle limit. On timeout the partial text is returned, with no exception.
-			long num2 = TraceLogger.ElapsedMillis() + 3500;
+			long deadline = TraceLogger.ElapsedMillis() + 3500;
 
-			while (!text.EndsWith(FeatureFlags.GetString2(496)) && num2 > TraceLogger.ElapsedMillis())
+			while (!reply.EndsWith(FeatureFlags.GetString2(496)) && deadline > TraceLogger.ElapsedMillis())
 			{
 				if (tcp.Client.Available > 0)
 				{
-					num = tcp.GetStream().ReadByte();
+					nextByte = tcp.GetStream().ReadByte();
 
-					if (num != -1)
+					if (nextByte != -1)
 					{
-						text += ((char)num).ToString();
+						reply += ((char)nextByte).ToString();
 					}
 
-					num2 = TraceLogger.ElapsedMillis() + 2500;
+					deadline = TraceLogger.ElapsedMillis() + 2500;
 				}
 				else
 				{
@@ -3661,20 +3661,20 @@ namespace Scanning
 				}
 			}
 
-			TraceLogger.AppendLog(FeatureFlags.GetString2(4900) + text, 0);
+			TraceLogger.AppendLog(FeatureFlags.GetString2(4900) + reply, 0);
 
-			return text;
+			return reply;
 		}
 
 		private static string ReadGattResponse(GattCharacteristic gattC)
 		{
-			string text = "";
+			string reply = "";
 
-			long num = TraceLogger.ElapsedMillis() + 3500;
+			long deadline = TraceLogger.ElapsedMillis() + 3500;
 
 			// Same timing as the TCP reader. The reply is also capped at 6000 characters, so a
 			// stream of notifications without the terminator cannot grow it without limit.
-			while (!text.EndsWith(FeatureFlags.GetString2(496)) && num > TraceLogger.ElapsedMillis() && text.Length < 6000)
+			while (!reply.EndsWith(FeatureFlags.GetString2(496)) && deadline > TraceLogger.ElapsedMillis() && reply.Length < 6000)
 			{
 				if (notifyBuffer.Length > 0)
 				{
@@ -3682,12 +3682,12 @@ namespace Scanning
 					// handlers fill on another thread.
 					lock (notifyBuffer)
 					{
-						text += notifyBuffer[0].ToString();
+						reply += notifyBuffer[0].ToString();
 
 						notifyBuffer.Remove(0, 1);
 					}
 
-					num = TraceLogger.ElapsedMillis() + 2500;
+					deadline = TraceLogger.ElapsedMillis() + 2500;
 				}
 				else
 				{
@@ -3695,32 +3695,32 @@ namespace Scanning
 				}
 			}
 
-			TraceLogger.AppendLog(FeatureFlags.GetString2(4904) + text, 0);
+			TraceLogger.AppendLog(FeatureFlags.GetString2(4904) + reply, 0);
 
-			return text;
+			return reply;
 		}
 
 		private static string ReadTcpPromptResponse(TcpClient tcp)
 		{
-			string text = "";
+			string reply = "";
 
-			int num = 0;
+			int nextByte = 0;
 
-			long num2 = TraceLogger.ElapsedMillis() + 3500;
+			long deadline = TraceLogger.ElapsedMillis() + 3500;
 
 			// Stops at either terminator, matching ReadPromptResponse for serial.
-			while (!text.EndsWith(FeatureFlags.GetString2(496)) && !text.EndsWith(FeatureFlags.GetString2(4880)) && num2 > TraceLogger.ElapsedMillis())
+			while (!reply.EndsWith(FeatureFlags.GetString2(496)) && !reply.EndsWith(FeatureFlags.GetString2(4880)) && deadline > TraceLogger.ElapsedMillis())
 			{
 				if (tcp.Client.Available > 0)
 				{
-					num = tcp.GetStream().ReadByte();
+					nextByte = tcp.GetStream().ReadByte();
 
-					if (num != -1)
+					if (nextByte != -1)
 					{
-						text += ((char)num).ToString();
+						reply += ((char)nextByte).ToString();
 					}
 
-					num2 = TraceLogger.ElapsedMillis() + 2500;
+					deadline = TraceLogger.ElapsedMillis() + 2500;
 				}
 				else
 				{
@@ -3728,9 +3728,9 @@ namespace Scanning
 				}
 			}
 
-			TraceLogger.AppendLog(FeatureFlags.GetString2(4900) + text, 0);
+			TraceLogger.AppendLog(FeatureFlags.GetString2(4900) + reply, 0);
 
-			return text;
+			return reply;
 		}
 	}
 }
