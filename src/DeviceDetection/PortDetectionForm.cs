@@ -100,11 +100,11 @@ namespace DeviceDetection
             // The command gets the same line ending as the serial NewLine, and each byte goes out
             // in its own Send call.
             byte[] bytes = System.Text.Encoding.ASCII.GetBytes(command + FeatureFlags.GetString2(1000));
-            byte[] array = new byte[1];
+            byte[] buffer = new byte[1];
             for (int i = 0; i < bytes.Length; i++)
             {
-                array[0] = bytes[i];
-                this.tcpClient.Client.Send(array);
+                buffer[0] = bytes[i];
+                this.tcpClient.Client.Send(buffer);
             }
         }
         private void SendSerialCommand(string command)
@@ -487,39 +487,39 @@ namespace DeviceDetection
                                                     this.serialPort.ReadTimeout = 50;
                                                     int probeStart = TraceLogger.ElapsedMillis();
                                                     this.serialPort.Write(new byte[1], 0, 1);
-                                                    byte b = (byte)this.serialPort.ReadByte();
+                                                    byte firstEcho = (byte)this.serialPort.ReadByte();
                                                     this.serialPort.Write(new byte[]
                                                     {
                                                         165
                                                     }, 0, 1);
-                                                    byte b2 = (byte)this.serialPort.ReadByte();
+                                                    byte secondEcho = (byte)this.serialPort.ReadByte();
                                                     int probeEnd = TraceLogger.ElapsedMillis();
-                                                    byte b3 = 55;
+                                                    byte breakReply = 55;
                                                     this.serialPort.BreakState = true;
                                                     this.serialPort.RtsEnable = true;
                                                     for (int k = 1; k < 10; k++)
                                                     {
-                                                        b3 += 1;
+                                                        breakReply += 1;
                                                     }
                                                     this.serialPort.BreakState = false;
                                                     this.serialPort.RtsEnable = false;
-                                                    b3 = 55;
+                                                    breakReply = 55;
                                                     try
                                                     {
-                                                        b3 = (byte)this.serialPort.ReadByte();
+                                                        breakReply = (byte)this.serialPort.ReadByte();
                                                     }
                                                     catch (Exception)
                                                     {
                                                     }
-                                                    TraceLogger.AppendLog(StringTable.GetString(106531) + EcuScanUtilities.ByteToHex(b3), 0);
+                                                    TraceLogger.AppendLog(StringTable.GetString(106531) + EcuScanUtilities.ByteToHex(breakReply), 0);
                                                     this.serialPort.BreakState = false;
                                                     this.serialPort.RtsEnable = false;
                                                     // The byte 55 is a sentinel: if the read after the
-                                                    // break pulse times out, b3 keeps 55 and the probe
+                                                    // break pulse times out, breakReply keeps 55 and the probe
                                                     // fails. A genuine reply byte of 55 is also treated
                                                     // as failure. All three conditions must hold: echo
                                                     // 0, echo 165, then any byte other than 55.
-                                                    if (b != 0 || b2 != 165 || b3 == 55)
+                                                    if (firstEcho != 0 || secondEcho != 165 || breakReply == 55)
                                                     {
                                                         throw new Exception(StringTable.GetString(106554));
                                                     }
@@ -954,34 +954,34 @@ namespace DeviceDetection
                                                     this.serialPort.ReadTimeout = 50;
                                                     int probeStart = TraceLogger.ElapsedMillis();
                                                     this.serialPort.Write(new byte[1], 0, 1);
-                                                    byte b = (byte)this.serialPort.ReadByte();
+                                                    byte firstEcho = (byte)this.serialPort.ReadByte();
                                                     this.serialPort.Write(new byte[]
                                                     {
                                                         165
                                                     }, 0, 1);
-                                                    byte b2 = (byte)this.serialPort.ReadByte();
+                                                    byte secondEcho = (byte)this.serialPort.ReadByte();
                                                     int probeEnd = TraceLogger.ElapsedMillis();
-                                                    byte b3 = 55;
+                                                    byte breakReply = 55;
                                                     this.serialPort.BreakState = true;
                                                     this.serialPort.RtsEnable = true;
                                                     for (int k = 1; k < 10; k++)
                                                     {
-                                                        b3 += 1;
+                                                        breakReply += 1;
                                                     }
                                                     this.serialPort.BreakState = false;
                                                     this.serialPort.RtsEnable = false;
-                                                    b3 = 55;
+                                                    breakReply = 55;
                                                     try
                                                     {
-                                                        b3 = (byte)this.serialPort.ReadByte();
+                                                        breakReply = (byte)this.serialPort.ReadByte();
                                                     }
                                                     catch (Exception)
                                                     {
                                                     }
-                                                    TraceLogger.AppendLog(StringTable.GetString(105102) + EcuScanUtilities.ByteToHex(b3), 0);
+                                                    TraceLogger.AppendLog(StringTable.GetString(105102) + EcuScanUtilities.ByteToHex(breakReply), 0);
                                                     this.serialPort.BreakState = false;
                                                     this.serialPort.RtsEnable = false;
-                                                    if (b != 0 || b2 != 165 || b3 == 55)
+                                                    if (firstEcho != 0 || secondEcho != 165 || breakReply == 55)
                                                     {
                                                         throw new Exception(StringTable.GetString(105151));
                                                     }
@@ -1212,30 +1212,30 @@ namespace DeviceDetection
         }
         private string ReadSerialResponse()
         {
-            string text = "";
-            byte b = 32;
+            string response = "";
+            byte value = 32;
             // Reading stops at byte 62 (which is kept in the text), at byte 0 (which is dropped),
             // or after 200 characters. If nothing arrives, ReadByte throws TimeoutException after
             // ReadTimeout; every caller catches it.
-            while (b != 62 && b != 0 && text.Length < 200)
+            while (value != 62 && value != 0 && response.Length < 200)
             {
-                b = (byte)this.serialPort.ReadByte();
-                if (b != 0)
+                value = (byte)this.serialPort.ReadByte();
+                if (value != 0)
                 {
-                    text += ((char)b).ToString();
+                    response += ((char)value).ToString();
                 }
             }
-            TraceLogger.AppendLog(StringTable.GetString(107415) + text, 0);
-            return text;
+            TraceLogger.AppendLog(StringTable.GetString(107415) + response, 0);
+            return response;
         }
         private string ReadTcpResponse()
         {
-            string text = null;
+            string response = null;
             int value = 0;
             long deadline = 0L;
             if (!FeatureFlags.IsEnabled(1872))
             {
-                text = "";
+                response = "";
                 // The first byte may take up to 2.5 s; after that, each byte received extends the
                 // wait by 2 s. On timeout the partial text is returned rather than an exception
                 // thrown.
@@ -1243,14 +1243,14 @@ namespace DeviceDetection
             }
             // Reading ends at the terminator string, at 200 characters, or at the deadline. The
             // loop sleeps 5 ms between polls when nothing is waiting.
-            while (!text.EndsWith(FeatureFlags.GetString2(496)) && text.Length < 200 && deadline > TraceLogger.ElapsedMillis())
+            while (!response.EndsWith(FeatureFlags.GetString2(496)) && response.Length < 200 && deadline > TraceLogger.ElapsedMillis())
             {
                 if (this.tcpClient.Client.Available > 0)
                 {
                     value = this.tcpClient.GetStream().ReadByte();
                     if (value != -1)
                     {
-                        text += ((char)value).ToString();
+                        response += ((char)value).ToString();
                     }
                     deadline = TraceLogger.ElapsedMillis() + 2000L;
                 }
@@ -1259,8 +1259,8 @@ namespace DeviceDetection
                     Thread.Sleep(5);
                 }
             }
-            TraceLogger.AppendLog(StringTable.GetString(107418) + text, 0);
-            return text;
+            TraceLogger.AppendLog(StringTable.GetString(107418) + response, 0);
+            return response;
         }
         protected override void Dispose(bool disposing)
         {

@@ -129,12 +129,12 @@ namespace DeviceProbe
                     logText = logText + "(*) Opening NET port : " + Environment.NewLine;
                     logDisplayed = false;
                     tcpClient = new TcpClient();
-                    int num = portName.IndexOf(':');
-                    if (num < 10 || num > 18)
+                    int colon = portName.IndexOf(':');
+                    if (colon < 10 || colon > 18)
                     {
                         throw new Exception("Unauthorised IP adress, example: //1.2.3.4:56 or 1.2.3.4:56");
                     }
-                    tcpClient.Connect(portName.Substring(2, num - 2), EcuScanUtilities.ToIntOrZero(portName.Substring(num + 1)));
+                    tcpClient.Connect(portName.Substring(2, colon - 2), EcuScanUtilities.ToIntOrZero(portName.Substring(colon + 1)));
                     if (!tcpClient.Connected)
                     {
                         throw new Exception("TCP connect error");
@@ -161,8 +161,8 @@ namespace DeviceProbe
                     watcher.Start();
                     // The scan lasts at most 10 s. It polls every 50 ms and ends early as soon as
                     // the watcher callback fills foundBLEDeviceID.
-                    long num2 = TraceLogger.ElapsedMillis() + 10000;
-                    while (scanner.foundBLEDeviceID == "" && num2 > TraceLogger.ElapsedMillis())
+                    long deadline = TraceLogger.ElapsedMillis() + 10000;
+                    while (scanner.foundBLEDeviceID == "" && deadline > TraceLogger.ElapsedMillis())
                     {
                         System.Threading.Thread.Sleep(50);
                     }
@@ -262,11 +262,11 @@ namespace DeviceProbe
                 {
                     serialPort.ReadTimeout = 100;
                     SendRaw("ATPPS");
-                    string text2;
+                    string reply;
                     // The reply is read byte by byte rather than through ExecuteCommand. The loop
                     // stops at '>' or '?' or after 20 characters, so it does not depend on a full
                     // prompt. A missing byte throws after 100 ms.
-                    for (text2 = ((char)serialPort.ReadByte()).ToString() ?? ""; !text2.Contains(">") && !text2.Contains("?") && text2.Length < 20; text2 += ((char)serialPort.ReadByte()).ToString())
+                    for (reply = ((char)serialPort.ReadByte()).ToString() ?? ""; !reply.Contains(">") && !reply.Contains("?") && reply.Length < 20; reply += ((char)serialPort.ReadByte()).ToString())
                     {
                     }
                     // The local baud rate changes only after the reply to ATPPS has been read, so
@@ -274,7 +274,7 @@ namespace DeviceProbe
                     // characters, then runs at 250000.
                     serialPort.BaudRate = 250000;
                     serialPort.ReadTimeout = 100;
-                    for (text2 = ((char)serialPort.ReadByte()).ToString() ?? ""; !text2.Contains("\r") && text2.Length < 20; text2 += ((char)serialPort.ReadByte()).ToString())
+                    for (reply = ((char)serialPort.ReadByte()).ToString() ?? ""; !reply.Contains("\r") && reply.Length < 20; reply += ((char)serialPort.ReadByte()).ToString())
                     {
                     }
                     // An empty command sends only NewLine and reads up to the next prompt at the
@@ -287,15 +287,15 @@ namespace DeviceProbe
                     logDisplayed = false;
                     serialPort.ReadTimeout = 100;
                     SendRaw("ATSI");
-                    string text2;
-                    for (text2 = ((char)serialPort.ReadByte()).ToString() ?? ""; !text2.Contains(">") && !text2.Contains("?") && text2.Length < 20; text2 += ((char)serialPort.ReadByte()).ToString())
+                    string reply;
+                    for (reply = ((char)serialPort.ReadByte()).ToString() ?? ""; !reply.Contains(">") && !reply.Contains("?") && reply.Length < 20; reply += ((char)serialPort.ReadByte()).ToString())
                     {
                     }
                     // This is the same sequence as interface type 4, but with ATSI and a port rate
                     // of 230400.
                     serialPort.BaudRate = 230400;
                     serialPort.ReadTimeout = 100;
-                    for (text2 = ((char)serialPort.ReadByte()).ToString() ?? ""; !text2.Contains("\r") && text2.Length < 20; text2 += ((char)serialPort.ReadByte()).ToString())
+                    for (reply = ((char)serialPort.ReadByte()).ToString() ?? ""; !reply.Contains("\r") && reply.Length < 20; reply += ((char)serialPort.ReadByte()).ToString())
                     {
                     }
                     ExecuteCommand("", false);
@@ -305,73 +305,73 @@ namespace DeviceProbe
                 {
                     serialPort.ReadTimeout = 1000;
                 }
-                // flag means every logged setup command below answered with text containing "OK".
-                // flag2 means ATL0 and ATS0 did too. flag3 means the ATDP reply contains " TRC "
+                // setupOk means every logged setup command below answered with text containing "OK".
+                // formatOk means ATL0 and ATS0 did too. hasTrc means the ATDP reply contains " TRC "
                 // as a separate word.
-                bool flag = true;
-                bool flag2 = true;
-                bool flag3 = false;
+                bool setupOk = true;
+                bool formatOk = true;
+                bool hasTrc = false;
                 if (ExecuteCommand("ATDP", true).Contains(" TRC "))
                 {
-                    flag3 = true;
+                    hasTrc = true;
                 }
                 // Every command runs even after an earlier one fails, so the log always shows the
                 // full set of replies. A reply counts as success if "OK" appears anywhere in it.
                 if (!ExecuteCommand("ATRA 18DAF2A3", true).Contains("OK"))
                 {
-                    flag = false;
+                    setupOk = false;
                 }
                 if (!ExecuteCommand("ATMA", true).Contains("OK"))
                 {
-                    flag = false;
+                    setupOk = false;
                 }
                 if (!ExecuteCommand("ATE1", true).Contains("OK"))
                 {
-                    flag = false;
+                    setupOk = false;
                 }
                 if (!ExecuteCommand("ATCFC0", true).Contains("OK"))
                 {
-                    flag = false;
+                    setupOk = false;
                 }
                 if (!ExecuteCommand("ATAL", true).Contains("OK"))
                 {
-                    flag = false;
+                    setupOk = false;
                 }
                 if (!ExecuteCommand("ATSA3", true).Contains("OK"))
                 {
-                    flag = false;
+                    setupOk = false;
                 }
                 if (!ExecuteCommand("ATCAF0", true).Contains("OK"))
                 {
-                    flag = false;
+                    setupOk = false;
                 }
                 if (!ExecuteCommand("ATFCSH18DA17F1", true).Contains("OK"))
                 {
-                    flag = false;
+                    setupOk = false;
                 }
                 if (!ExecuteCommand("ATFCSD300000", true).Contains("OK"))
                 {
-                    flag = false;
+                    setupOk = false;
                 }
                 if (!ExecuteCommand("ATFCSM0", true).Contains("OK"))
                 {
-                    flag = false;
+                    setupOk = false;
                 }
                 if (!ExecuteCommand("ATH1", true).Contains("OK"))
                 {
-                    flag = false;
+                    setupOk = false;
                 }
                 if (!ExecuteCommand("ATCF18DA", true).Contains("OK"))
                 {
-                    flag = false;
+                    setupOk = false;
                 }
                 if (!ExecuteCommand("ATL0", false).Contains("OK"))
                 {
-                    flag2 = false;
+                    formatOk = false;
                 }
                 if (!ExecuteCommand("ATS0", false).Contains("OK"))
                 {
-                    flag2 = false;
+                    formatOk = false;
                 }
                 // The final ATZ is read with a 100 ms timeout and any error is ignored, because
                 // the classification is already decided.
@@ -386,21 +386,21 @@ namespace DeviceProbe
                 catch (Exception)
                 {
                 }
-                // flag3 takes precedence: no verdict line is added. Otherwise both flags give the
-                // J2534 text, flag alone gives the ELM text, and anything else, including flag2
+                // hasTrc takes precedence: no verdict line is added. Otherwise both flags give the
+                // J2534 text, setupOk alone gives the ELM text, and anything else, including formatOk
                 // alone, gives the non-ELM text.
-                if (flag3)
+                if (hasTrc)
                 {
                     if (logText == null)
                     {
                         logText = "";
                     }
                 }
-                else if (flag && flag2)
+                else if (setupOk && formatOk)
                 {
                     logText = logText + LocalizedTextLoader.GetTextTableValue("(+) J2534 interface is fully compatible with DalmeLia") + Environment.NewLine;
                 }
-                else if (flag)
+                else if (setupOk)
                 {
                     logText = logText + LocalizedTextLoader.GetTextTableValue("(+) ELM interface is fully compatible with DalmeLia") + Environment.NewLine;
                 }
@@ -410,13 +410,13 @@ namespace DeviceProbe
                 }
                 logDisplayed = false;
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
                 // Every failure, including timeouts and "CANCELLED", ends up as one log line. The
                 // method itself never throws.
                 try
                 {
-                    logText = logText + ex2.Message + Environment.NewLine;
+                    logText = logText + ex.Message + Environment.NewLine;
                     logDisplayed = false;
                 }
                 catch (Exception)
@@ -433,9 +433,9 @@ namespace DeviceProbe
                     {
                         tcpClient.Close();
                     }
-                    catch (Exception ex3)
+                    catch (Exception ex)
                     {
-                        TraceLogger.AppendLog("TCP disconnect error: " + ex3.Message, 1);
+                        TraceLogger.AppendLog("TCP disconnect error: " + ex.Message, 1);
                     }
                 }
                 if (serialPort != null && serialPort.IsOpen)
@@ -445,9 +445,9 @@ namespace DeviceProbe
                         serialPort.Close();
                         TraceLogger.AppendLog("USB serial port disconnected", 1);
                     }
-                    catch (Exception ex4)
+                    catch (Exception ex)
                     {
-                        TraceLogger.AppendLog("USB serial port disconnect error: " + ex4.Message, 1);
+                        TraceLogger.AppendLog("USB serial port disconnect error: " + ex.Message, 1);
                     }
                 }
                 if (bleDevice != null)
@@ -462,9 +462,9 @@ namespace DeviceProbe
                             gattService.Dispose();
                             TraceLogger.AppendLog("BLE service disconnected", 0);
                         }
-                        catch (Exception ex5)
+                        catch (Exception ex)
                         {
-                            TraceLogger.AppendLog("BLE service disconnect error: " + ex5.Message, 1);
+                            TraceLogger.AppendLog("BLE service disconnect error: " + ex.Message, 1);
                         }
                     }
                     try
@@ -472,9 +472,9 @@ namespace DeviceProbe
                         bleDevice.Dispose();
                         TraceLogger.AppendLog("BLE device disconnected", 0);
                     }
-                    catch (Exception ex6)
+                    catch (Exception ex)
                     {
-                        TraceLogger.AppendLog("BLE device disconnect error: " + ex6.Message, 1);
+                        TraceLogger.AppendLog("BLE device disconnect error: " + ex.Message, 1);
                     }
                 }
             }
@@ -492,15 +492,15 @@ namespace DeviceProbe
                 if (interfaceType == 13)
                 {
                     tcpClient = new TcpClient();
-                    int num = portName.IndexOf(':');
-                    if (num < 10 || num > 18)
+                    int colon = portName.IndexOf(':');
+                    if (colon < 10 || colon > 18)
                     {
                         throw new Exception("Unauthorised IP adress, example: //1.2.3.4:56 or 1.2.3.4:56");
                     }
                     // Waits at most 2 s for the connection. WaitOne returns false on timeout, and
                     // that is reported as a connect error.
-                    bool flag2 = tcpClient.BeginConnect(portName.Substring(2, num - 2), EcuScanUtilities.ToIntOrZero(portName.Substring(num + 1)), null, null).AsyncWaitHandle.WaitOne(2000);
-                    if (!flag2 || !tcpClient.Connected)
+                    bool completed = tcpClient.BeginConnect(portName.Substring(2, colon - 2), EcuScanUtilities.ToIntOrZero(portName.Substring(colon + 1)), null, null).AsyncWaitHandle.WaitOne(2000);
+                    if (!completed || !tcpClient.Connected)
                     {
                         throw new Exception("TCP connect error");
                     }
@@ -520,8 +520,8 @@ namespace DeviceProbe
                     watcher.ScanningMode = BluetoothLEScanningMode.Active;
                     watcher.Received += handler;
                     watcher.Start();
-                    long num2 = TraceLogger.ElapsedMillis() + 10000;
-                    while (scanner.foundBLEDeviceID == "" && num2 > TraceLogger.ElapsedMillis())
+                    long deadline = TraceLogger.ElapsedMillis() + 10000;
+                    while (scanner.foundBLEDeviceID == "" && deadline > TraceLogger.ElapsedMillis())
                     {
                         System.Threading.Thread.Sleep(50);
                     }
@@ -596,14 +596,14 @@ namespace DeviceProbe
                 {
                     serialPort.ReadTimeout = 1000;
                 }
-                string text2 = "";
+                string output = "";
                 // ATMA is sent raw, and its output is collected line by line by ReadMonitor. Each
                 // complete line is also added to the log with "ATMA" removed.
                 SendRaw("ATMA");
-                text2 = ReadMonitor();
+                output = ReadMonitor();
                 // Without "OBDLink" the device is reported as a generic STN adaptor. The
                 // identification text itself is already in the log from ReadMonitor.
-                if (!text2.Contains("OBDLink"))
+                if (!output.Contains("OBDLink"))
                 {
                     logText = logText + Environment.NewLine + Environment.NewLine + "(*) STNxx Adaptor detected, device identification : ";
                 }
@@ -611,18 +611,18 @@ namespace DeviceProbe
                 {
                     logText = logText + Environment.NewLine + Environment.NewLine + "(*)  ";
                     // "OBDLink MX" also matches any "OBDLink MX+" text.
-                    if (text2.Contains("OBDLink LX") || text2.Contains("OBDLink HX") || text2.Contains("OBDLink SX") || text2.Contains("OBDLink CX") || text2.Contains("OBDLink MX+") || text2.Contains("OBDLink MX+") || text2.Contains("OBDLink EX") || text2.Contains("OBDLink MX") || text2.Contains("OBDLink SJEYC-N"))
+                    if (output.Contains("OBDLink LX") || output.Contains("OBDLink HX") || output.Contains("OBDLink SX") || output.Contains("OBDLink CX") || output.Contains("OBDLink MX+") || output.Contains("OBDLink MX+") || output.Contains("OBDLink EX") || output.Contains("OBDLink MX") || output.Contains("OBDLink SJEYC-N"))
                     {
                         logText = logText + Environment.NewLine + "(*) J2534 Adaptor detected" + Environment.NewLine;
                     }
                 }
                 logDisplayed = false;
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
                 try
                 {
-                    logText = logText + ex2.Message + Environment.NewLine;
+                    logText = logText + ex.Message + Environment.NewLine;
                     logDisplayed = false;
                 }
                 catch (Exception)
@@ -637,9 +637,9 @@ namespace DeviceProbe
                     {
                         tcpClient.Close();
                     }
-                    catch (Exception ex3)
+                    catch (Exception ex)
                     {
-                        TraceLogger.AppendLog("TCP disconnect error: " + ex3.Message, 1);
+                        TraceLogger.AppendLog("TCP disconnect error: " + ex.Message, 1);
                     }
                 }
                 if (serialPort != null && serialPort.IsOpen)
@@ -649,9 +649,9 @@ namespace DeviceProbe
                         serialPort.Close();
                         TraceLogger.AppendLog("USB serial port disconnected", 1);
                     }
-                    catch (Exception ex4)
+                    catch (Exception ex)
                     {
-                        TraceLogger.AppendLog("USB serial port disconnect error: " + ex4.Message, 1);
+                        TraceLogger.AppendLog("USB serial port disconnect error: " + ex.Message, 1);
                     }
                 }
                 if (bleDevice != null)
@@ -664,9 +664,9 @@ namespace DeviceProbe
                             gattService.Dispose();
                             TraceLogger.AppendLog("BLE service disconnected", 0);
                         }
-                        catch (Exception ex5)
+                        catch (Exception ex)
                         {
-                            TraceLogger.AppendLog("BLE service disconnect error: " + ex5.Message, 1);
+                            TraceLogger.AppendLog("BLE service disconnect error: " + ex.Message, 1);
                         }
                     }
                     try
@@ -674,9 +674,9 @@ namespace DeviceProbe
                         bleDevice.Dispose();
                         TraceLogger.AppendLog("BLE device disconnected", 0);
                     }
-                    catch (Exception ex6)
+                    catch (Exception ex)
                     {
-                        TraceLogger.AppendLog("BLE device disconnect error: " + ex6.Message, 1);
+                        TraceLogger.AppendLog("BLE device disconnect error: " + ex.Message, 1);
                     }
                 }
             }
@@ -706,26 +706,26 @@ namespace DeviceProbe
                 WriteEcho(170);
                 // 1000 and 0 are the starting min and max in milliseconds. Any completed round
                 // trip replaces both.
-                int num = 1000;
-                int num2 = 0;
+                int minLatency = 1000;
+                int maxLatency = 0;
                 // 200 one-byte round trips of 0xAA. Each ReadByte has a 100 ms timeout, so a round
                 // trip over 100 ms throws instead of being counted.
                 for (int i = 0; i < 200; i++)
                 {
                     int start = TraceLogger.ElapsedMillis();
                     WriteEcho(170);
-                    int num3 = TraceLogger.ElapsedMillis() - start;
-                    if (num3 < num)
+                    int latency = TraceLogger.ElapsedMillis() - start;
+                    if (latency < minLatency)
                     {
-                        num = num3;
+                        minLatency = latency;
                     }
-                    if (num3 > num2)
+                    if (latency > maxLatency)
                     {
-                        num2 = num3;
+                        maxLatency = latency;
                     }
                 }
-                logText = logText + "   Minimum interface latency " + num.ToString() + Environment.NewLine;
-                logText = logText + "   Maximum interface latency " + num2.ToString() + Environment.NewLine;
+                logText = logText + "   Minimum interface latency " + minLatency.ToString() + Environment.NewLine;
+                logText = logText + "   Maximum interface latency " + maxLatency.ToString() + Environment.NewLine;
                 logText += Environment.NewLine;
                 logText += Environment.NewLine;
                 logDisplayed = false;
@@ -743,17 +743,17 @@ namespace DeviceProbe
                 }
                 logText += Environment.NewLine;
                 logDisplayed = false;
-                int num4 = 0;
-                int num5 = 0;
+                int startTime = 0;
+                int elapsed = 0;
                 logText = logText + "* Low speed flush test - reference receive [4K]  buffer time (250ms max): " + Environment.NewLine;
                 logDisplayed = false;
                 // The reference measures a 1000 ms sleep, so the printed value is 1000 plus the
                 // overshoot of Sleep and of the clock, for example 1015.
                 System.Threading.Thread.Sleep(50);
-                num4 = TraceLogger.ElapsedMillis();
+                startTime = TraceLogger.ElapsedMillis();
                 System.Threading.Thread.Sleep(1000);
-                num5 = TraceLogger.ElapsedMillis() - num4;
-                logText = logText + "      " + num5.ToString() + " ms" + Environment.NewLine;
+                elapsed = TraceLogger.ElapsedMillis() - startTime;
+                logText = logText + "      " + elapsed.ToString() + " ms" + Environment.NewLine;
                 logText += Environment.NewLine;
                 logDisplayed = false;
                 serialPort.Close();
@@ -770,7 +770,7 @@ namespace DeviceProbe
                 // Each byte may wait 250 ms. A missing byte throws and skips the remaining
                 // measurements.
                 serialPort.ReadTimeout = 250;
-                num4 = TraceLogger.ElapsedMillis();
+                startTime = TraceLogger.ElapsedMillis();
                 // Four characters are written and 30 bytes read: about 250 ms of line time at 1200
                 // baud.
                 serialPort.Write("ATZP");
@@ -779,40 +779,40 @@ namespace DeviceProbe
                     serialPort.ReadByte();
                 }
                 // A fixed 2 ms is subtracted from every measurement, so 312 elapsed prints as 310.
-                num5 = TraceLogger.ElapsedMillis() - num4 - 2;
-                logText = logText + "      " + num5.ToString() + " ms" + Environment.NewLine;
+                elapsed = TraceLogger.ElapsedMillis() - startTime - 2;
+                logText = logText + "      " + elapsed.ToString() + " ms" + Environment.NewLine;
                 logText += Environment.NewLine;
                 logDisplayed = false;
                 logText = logText + "* SERIAL 9600 BAUD : Sync1200 " + Environment.NewLine;
                 logDisplayed = false;
-                num4 = TraceLogger.ElapsedMillis();
+                startTime = TraceLogger.ElapsedMillis();
                 serialPort.Write("ATZZ");
                 // 90 bytes at 1200 baud take about 750 ms of line time.
                 for (int k = 0; k < 90; k++)
                 {
                     serialPort.ReadByte();
                 }
-                num5 = TraceLogger.ElapsedMillis() - num4 - 2;
-                logText = logText + "      " + num5.ToString() + " ms" + Environment.NewLine;
+                elapsed = TraceLogger.ElapsedMillis() - startTime - 2;
+                logText = logText + "      " + elapsed.ToString() + " ms" + Environment.NewLine;
                 logText += Environment.NewLine;
                 logDisplayed = false;
                 logText = logText + "* SERIAL 115200 BAUD : Ted1300 " + Environment.NewLine;
                 logDisplayed = false;
-                num4 = TraceLogger.ElapsedMillis();
+                startTime = TraceLogger.ElapsedMillis();
                 serialPort.Write("AT@1");
                 // 12 bytes at 1200 baud take about 100 ms of line time.
                 for (int l = 0; l < 12; l++)
                 {
                     serialPort.ReadByte();
                 }
-                num5 = TraceLogger.ElapsedMillis() - num4 - 2;
-                logText = logText + "      " + num5.ToString() + " ms" + Environment.NewLine;
+                elapsed = TraceLogger.ElapsedMillis() - startTime - 2;
+                logText = logText + "      " + elapsed.ToString() + " ms" + Environment.NewLine;
                 logText += Environment.NewLine;
                 logDisplayed = false;
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                logText = logText + ex2.Message + Environment.NewLine;
+                logText = logText + ex.Message + Environment.NewLine;
                 logDisplayed = false;
             }
             finally
@@ -834,11 +834,11 @@ namespace DeviceProbe
         private void SendTcp(string command)
         {
             TraceLogger.AppendLog("Send request..." + command, 0);
-            byte[] array = Encoding.ASCII.GetBytes(command + "\r");
+            byte[] bytes = Encoding.ASCII.GetBytes(command + "\r");
             byte[] buffer = new byte[1];
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < bytes.Length; i++)
             {
-                buffer[0] = array[i];
+                buffer[0] = bytes[i];
                 tcpClient.Client.Send(buffer);
             }
         }
@@ -870,8 +870,8 @@ namespace DeviceProbe
         private void WriteEcho(byte value)
         {
             serialPort.Write(new byte[1] { value }, 0, 1);
-            byte b = (byte)serialPort.ReadByte();
-            if (value != b)
+            byte echo = (byte)serialPort.ReadByte();
+            if (value != echo)
             {
                 logText = logText + "INTERFACE ERROR. Echo not received" + Environment.NewLine;
                 logDisplayed = false;
@@ -938,18 +938,18 @@ namespace DeviceProbe
             {
                 return ReadBleResponse();
             }
-            string r = "";
+            string result = "";
             // 32 is only a starting value that lets the loop run at least once.
-            byte b = 32;
-            while (b != 62 && b != 0 && r.Length < 1500)
+            byte value = 32;
+            while (value != 62 && value != 0 && result.Length < 1500)
             {
-                b = (byte)serialPort.ReadByte();
-                if (b != 0)
+                value = (byte)serialPort.ReadByte();
+                if (value != 0)
                 {
-                    r += ((char)b).ToString();
+                    result += ((char)value).ToString();
                 }
             }
-            return r;
+            return result;
         }
 
         /// <summary>
@@ -966,27 +966,27 @@ namespace DeviceProbe
             {
                 return ReadBleMonitor();
             }
-            string r = "";
-            string text2 = "";
-            while (!r.EndsWith("STOPPED") && r.Length < 8000)
+            string result = "";
+            string line = "";
+            while (!result.EndsWith("STOPPED") && result.Length < 8000)
             {
                 try
                 {
-                    text2 += ((char)serialPort.ReadByte()).ToString();
+                    line += ((char)serialPort.ReadByte()).ToString();
                 }
                 catch (Exception)
                 {
                     break;
                 }
-                if (text2.EndsWith("\r"))
+                if (line.EndsWith("\r"))
                 {
-                    r += text2;
-                    logText += text2.Replace("ATMA", "");
-                    text2 = "";
+                    result += line;
+                    logText += line.Replace("ATMA", "");
+                    line = "";
                     logDisplayed = false;
                 }
             }
-            return r;
+            return result;
         }
 
         /// <summary>
@@ -996,29 +996,29 @@ namespace DeviceProbe
         private string ReadTcpMonitor()
         {
             string result = "";
-            string text2 = "";
-            int num = 0;
-            long num2 = TraceLogger.ElapsedMillis() + 2500;
-            while (!result.EndsWith("STOPPED") && result.Length < 8000 && num2 > TraceLogger.ElapsedMillis())
+            string line = "";
+            int value = 0;
+            long deadline = TraceLogger.ElapsedMillis() + 2500;
+            while (!result.EndsWith("STOPPED") && result.Length < 8000 && deadline > TraceLogger.ElapsedMillis())
             {
                 if (tcpClient.Client.Available > 0)
                 {
-                    num = tcpClient.GetStream().ReadByte();
-                    if (num != -1)
+                    value = tcpClient.GetStream().ReadByte();
+                    if (value != -1)
                     {
-                        text2 += ((char)num).ToString();
+                        line += ((char)value).ToString();
                     }
-                    num2 = TraceLogger.ElapsedMillis() + 2000;
+                    deadline = TraceLogger.ElapsedMillis() + 2000;
                 }
                 else
                 {
                     System.Threading.Thread.Sleep(5);
                 }
-                if (text2.EndsWith("\r"))
+                if (line.EndsWith("\r"))
                 {
-                    result += text2;
-                    logText += text2.Replace("ATMA", "");
-                    text2 = "";
+                    result += line;
+                    logText += line.Replace("ATMA", "");
+                    line = "";
                     logDisplayed = false;
                 }
             }
@@ -1031,27 +1031,27 @@ namespace DeviceProbe
         /// </summary>
         private string ReadTcpResponse()
         {
-            string text2 = "";
-            int num = 0;
-            long num2 = TraceLogger.ElapsedMillis() + 2500;
-            while (!text2.EndsWith(">") && num2 > TraceLogger.ElapsedMillis())
+            string result = "";
+            int value = 0;
+            long deadline = TraceLogger.ElapsedMillis() + 2500;
+            while (!result.EndsWith(">") && deadline > TraceLogger.ElapsedMillis())
             {
                 if (tcpClient.Client.Available > 0)
                 {
-                    num = tcpClient.GetStream().ReadByte();
-                    if (num != -1)
+                    value = tcpClient.GetStream().ReadByte();
+                    if (value != -1)
                     {
-                        text2 += ((char)num).ToString();
+                        result += ((char)value).ToString();
                     }
-                    num2 = TraceLogger.ElapsedMillis() + 2000;
+                    deadline = TraceLogger.ElapsedMillis() + 2000;
                 }
                 else
                 {
                     System.Threading.Thread.Sleep(5);
                 }
             }
-            TraceLogger.AppendLog("Read value..." + text2, 0);
-            return text2;
+            TraceLogger.AppendLog("Read value..." + result, 0);
+            return result;
         }
 
         /// <summary>
@@ -1065,13 +1065,13 @@ namespace DeviceProbe
             {
                 throw new Exception("BLE read error");
             }
-            long num = TraceLogger.ElapsedMillis() + 3500;
-            while (!result.EndsWith(">") && num > TraceLogger.ElapsedMillis() && result.Length < 6000)
+            long deadline = TraceLogger.ElapsedMillis() + 3500;
+            while (!result.EndsWith(">") && deadline > TraceLogger.ElapsedMillis() && result.Length < 6000)
             {
                 if (TryTakeReceivedChar(out char c))
                 {
                     result += c.ToString();
-                    num = TraceLogger.ElapsedMillis() + 2500;
+                    deadline = TraceLogger.ElapsedMillis() + 2500;
                 }
                 else
                 {
@@ -1089,28 +1089,28 @@ namespace DeviceProbe
         private string ReadBleMonitor()
         {
             string result = "";
-            string text2 = "";
+            string line = "";
             if (gattService == null)
             {
                 throw new Exception("BLE read error");
             }
-            long num = TraceLogger.ElapsedMillis() + 3500;
-            while (!result.EndsWith("STOPPED") && num > TraceLogger.ElapsedMillis() && result.Length < 8000)
+            long deadline = TraceLogger.ElapsedMillis() + 3500;
+            while (!result.EndsWith("STOPPED") && deadline > TraceLogger.ElapsedMillis() && result.Length < 8000)
             {
                 if (TryTakeReceivedChar(out char c))
                 {
-                    text2 += c.ToString();
-                    num = TraceLogger.ElapsedMillis() + 2500;
+                    line += c.ToString();
+                    deadline = TraceLogger.ElapsedMillis() + 2500;
                 }
                 else
                 {
                     System.Threading.Thread.Sleep(5);
                 }
-                if (text2.EndsWith("\r"))
+                if (line.EndsWith("\r"))
                 {
-                    result += text2;
-                    logText += text2.Replace("ATMA", "");
-                    text2 = "";
+                    result += line;
+                    logText += line.Replace("ATMA", "");
+                    line = "";
                     logDisplayed = false;
                 }
             }
@@ -1201,10 +1201,10 @@ namespace DeviceProbe
         /// </summary>
         private void OnElmValueChanged(GattCharacteristic sender, GattValueChangedEventArgs args)
         {
-            string text = Encoding.ASCII.GetString(args.CharacteristicValue.ToArray());
+            string chunk = Encoding.ASCII.GetString(args.CharacteristicValue.ToArray());
             lock (receivedBufferLock)
             {
-                receivedBuffer.Append(text);
+                receivedBuffer.Append(chunk);
             }
         }
 
@@ -1225,10 +1225,10 @@ namespace DeviceProbe
 
         private void OnStnValueChanged(GattCharacteristic sender, GattValueChangedEventArgs args)
         {
-            string text = Encoding.ASCII.GetString(args.CharacteristicValue.ToArray());
+            string chunk = Encoding.ASCII.GetString(args.CharacteristicValue.ToArray());
             lock (receivedBufferLock)
             {
-                receivedBuffer.Append(text);
+                receivedBuffer.Append(chunk);
             }
         }
 

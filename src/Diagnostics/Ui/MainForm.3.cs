@@ -34,59 +34,59 @@ namespace Diagnostics.Ui
 				// directly because RemoveOptionalTabs can detach them, and a detached page is not
 				// reached from the form. A control reached twice is just reassigned the same
 				// values.
-				List<Control> list = MainForm.CollectControls(this, 1);
-				list.AddRange(MainForm.CollectControlsRecursive(this.infoTab));
-				list.AddRange(MainForm.CollectControlsRecursive(this.pendingTab));
-				list.AddRange(MainForm.CollectControlsRecursive(this.extendedTab));
-				list.AddRange(MainForm.CollectControlsRecursive(this.dataTab));
-				list.AddRange(MainForm.CollectControlsRecursive(this.auxTab));
-				list.AddRange(MainForm.CollectControlsRecursive(this.hookTab));
-				list.AddRange(MainForm.CollectControlsRecursive(this.homeTab));
-				foreach (Control control in list)
+				List<Control> controls = MainForm.CollectControls(this, 1);
+				controls.AddRange(MainForm.CollectControlsRecursive(this.infoTab));
+				controls.AddRange(MainForm.CollectControlsRecursive(this.pendingTab));
+				controls.AddRange(MainForm.CollectControlsRecursive(this.extendedTab));
+				controls.AddRange(MainForm.CollectControlsRecursive(this.dataTab));
+				controls.AddRange(MainForm.CollectControlsRecursive(this.auxTab));
+				controls.AddRange(MainForm.CollectControlsRecursive(this.hookTab));
+				controls.AddRange(MainForm.CollectControlsRecursive(this.homeTab));
+				foreach (Control control in controls)
 				{
 					if (control.Tag != null)
 					{
-						string text = LocalizedTextLoader.GetTextTableValue(control.Tag.ToString());
+						string controlText = LocalizedTextLoader.GetTextTableValue(control.Tag.ToString());
 						// A non-empty tooltip entry is used only for buttons, check boxes and
 						// combo boxes, and each literal marker in it becomes a line break.
-						string text2 = LocalizedTextLoader.GetTextTableValue(control.Tag.ToString() + FeatureFlags.GetString2(66664));
-						if (text2 != null && text2 != "")
+						string tooltipText = LocalizedTextLoader.GetTextTableValue(control.Tag.ToString() + FeatureFlags.GetString2(66664));
+						if (tooltipText != null && tooltipText != "")
 						{
 							if (control is Button || control is CheckBox || control is ComboBox)
 							{
-								this.tooltip.SetToolTip(control, text2.Replace(FeatureFlags.GetString2(66668), Environment.NewLine));
+								this.tooltip.SetToolTip(control, tooltipText.Replace(FeatureFlags.GetString2(66668), Environment.NewLine));
 							}
 						}
 						// A missing entry keeps the designer text, while an empty one blanks it.
 						// Combo boxes take a tooltip here but never text.
-						if (text != null)
+						if (controlText != null)
 						{
 							if (control is Label)
 							{
-								((Label)control).Text = text;
+								((Label)control).Text = controlText;
 							}
 							else
 							{
 								if (control is Button)
 								{
-									((Button)control).Text = text;
+									((Button)control).Text = controlText;
 								}
 								else
 								{
 									if (control is CheckBox)
 									{
-										((CheckBox)control).Text = text;
+										((CheckBox)control).Text = controlText;
 									}
 								}
 							}
 						}
 					}
 				}
-				foreach (Control control2 in list)
+				foreach (Control control in controls)
 				{
-					if (control2 is Button)
+					if (control is Button)
 					{
-						Button button = (Button)control2;
+						Button button = (Button)control;
 						// These two buttons keep their own font.
 						if (button.Name != this.loadButton.Name && button.Name != this.browseButton.Name)
 						{
@@ -95,15 +95,15 @@ namespace Diagnostics.Ui
 					}
 					else
 					{
-						if (control2 is CheckBox)
+						if (control is CheckBox)
 						{
-							((CheckBox)control2).Font = AppSettings.SubHeaderFont();
+							((CheckBox)control).Font = AppSettings.SubHeaderFont();
 						}
 						else
 						{
-							if (control2 is DataGridView)
+							if (control is DataGridView)
 							{
-								DataGridView dataGridView = (DataGridView)control2;
+								DataGridView dataGridView = (DataGridView)control;
 								if (dataGridView.Tag == null || dataGridView.Tag.ToString() != FeatureFlags.GetString2(66672))
 								{
 									dataGridView.RowTemplate.DefaultCellStyle.Font = AppSettings.HeaderFont();
@@ -115,9 +115,9 @@ namespace Diagnostics.Ui
 							}
 							else
 							{
-								if (control2 is ComboBox)
+								if (control is ComboBox)
 								{
-									ComboBox comboBox = (ComboBox)control2;
+									ComboBox comboBox = (ComboBox)control;
 									if ((comboBox.Tag == null || comboBox.Tag.ToString() != FeatureFlags.GetString2(66672)) && (comboBox.Tag == null || comboBox.Tag.ToString() != FeatureFlags.GetString2(66676)) && (comboBox.Tag == null || !comboBox.Tag.ToString().StartsWith(FeatureFlags.GetString2(5060))))
 									{
 										comboBox.Font = AppSettings.SubHeaderFont();
@@ -125,18 +125,18 @@ namespace Diagnostics.Ui
 								}
 								else
 								{
-									if (control2 is Label)
+									if (control is Label)
 									{
-										Label label = (Label)control2;
+										Label label = (Label)control;
 										// Labels and text boxes take only the font family, keeping
 										// their own size and style.
 										label.Font = new Font(AppSettings.SubHeaderFont().FontFamily, label.Font.Size, label.Font.Style);
 									}
 									else
 									{
-										if (control2 is TextBox)
+										if (control is TextBox)
 										{
-											TextBox textBox = (TextBox)control2;
+											TextBox textBox = (TextBox)control;
 											textBox.Font = new Font(AppSettings.SubHeaderFont().FontFamily, textBox.Font.Size, textBox.Font.Style);
 										}
 									}
@@ -146,24 +146,24 @@ namespace Diagnostics.Ui
 					}
 				}
 				this.mainTabs.Font = AppSettings.SubHeaderFont();
-				List<TabPage> list2 = new List<TabPage>();
-				list2.Add(this.diagTab);
-				list2.Add(this.infoTab);
-				list2.Add(this.pendingTab);
-				list2.Add(this.extendedTab);
-				list2.Add(this.dataTab);
-				list2.Add(this.auxTab);
-				list2.Add(this.hookTab);
-				list2.Add(this.homeTab);
-				// Tab text keys are the 1-based position in list2, so reordering list2 changes
+				List<TabPage> tabs = new List<TabPage>();
+				tabs.Add(this.diagTab);
+				tabs.Add(this.infoTab);
+				tabs.Add(this.pendingTab);
+				tabs.Add(this.extendedTab);
+				tabs.Add(this.dataTab);
+				tabs.Add(this.auxTab);
+				tabs.Add(this.hookTab);
+				tabs.Add(this.homeTab);
+				// Tab text keys are the 1-based position in tabs, so reordering tabs changes
 				// which text each tab gets.
-				for (int i = 0; i < list2.Count; i++)
+				for (int i = 0; i < tabs.Count; i++)
 				{
-					TabPage tabPage = list2[i];
-					string text3 = LocalizedTextLoader.GetTextTableValue((i + 1).ToString() + FeatureFlags.GetString2(66680));
-					if (text3 != null)
+					TabPage tabPage = tabs[i];
+					string tabText = LocalizedTextLoader.GetTextTableValue((i + 1).ToString() + FeatureFlags.GetString2(66680));
+					if (tabText != null)
 					{
-						tabPage.Text = text3;
+						tabPage.Text = tabText;
 					}
 				}
 				this.dateLabel.Text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66116));
@@ -204,26 +204,26 @@ namespace Diagnostics.Ui
 			{
 				// Two passes list changed entries (IsSelected set) first, each group keeping its original
 				// order.
-				List<TableDataRowP> list = new List<TableDataRowP>();
+				List<TableDataRowP> rows = new List<TableDataRowP>();
 				foreach (CommandEntry entry in this.GroupTwoRows)
 				{
 					bool isChanged = entry.IsSelected;
 					if (isChanged)
 					{
-						list.Add(new TableDataRowP(entry));
+						rows.Add(new TableDataRowP(entry));
 					}
 				}
-				foreach (CommandEntry entry2 in this.GroupTwoRows)
+				foreach (CommandEntry entry in this.GroupTwoRows)
 				{
-					if (!entry2.IsSelected)
+					if (!entry.IsSelected)
 					{
-						list.Add(new TableDataRowP(entry2));
+						rows.Add(new TableDataRowP(entry));
 					}
 				}
 				// Sizing is off during the rebind and stays off: Mono sizes every row to its
 				// default height, too low for the grid's font to be drawn.
 				this.GridTwo.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.None;
-				this.GridTwo.DataSource = list;
+				this.GridTwo.DataSource = rows;
 				this.GridTwo.Invalidate();
 				this.GridTwo.Focus();
 			}
@@ -255,7 +255,7 @@ namespace Diagnostics.Ui
 		{
 			if (FeatureFlags.IsEnabled(1984))
 			{
-				int num = TraceLogger.ElapsedMillis();
+				int startTime = TraceLogger.ElapsedMillis();
 				// Calls into the form go through Invoke and the waits below sleep the calling
 				// thread, so this is meant to run off the UI thread. Any exception ends in the
 				// outer catch, which logs it and stops the scan.
@@ -265,10 +265,10 @@ namespace Diagnostics.Ui
 					{
 						this.UploadReportToFtp();
 					}
-					bool flag3 = false;
+					bool detected = false;
 					try
 					{
-						flag3 = DeviceLink2.DetectDevice(protocolId);
+						detected = DeviceLink2.DetectDevice(protocolId);
 					}
 					catch (Exception)
 					{
@@ -277,7 +277,7 @@ namespace Diagnostics.Ui
 						base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
 						return;
 					}
-					if (!flag3)
+					if (!detected)
 					{
 						this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66692));
 						if (protocolId.Contains(FeatureFlags.GetString2(4352)))
@@ -294,7 +294,7 @@ namespace Diagnostics.Ui
 						// Waits until at least 2000 ms after this method started before stopping,
 						// so a failed detection is not torn down at once; a set IsDirty ends the
 						// wait early.
-						while (2000 + num > TraceLogger.ElapsedMillis() && !TraceLogger.IsDirty)
+						while (2000 + startTime > TraceLogger.ElapsedMillis() && !TraceLogger.IsDirty)
 						{
 							Thread.Sleep(100);
 						}
@@ -302,159 +302,159 @@ namespace Diagnostics.Ui
 					}
 					else
 					{
-						string text = "";
+						string optionText = "";
 						// The bounds check keeps Mode() a valid index into Options; Mode() 0 or
 						// out of range leaves the text empty.
 						if (AppSettings.PortIndex() > 0 && AppSettings.PortIndex() < AppSettings.Options.Length)
 						{
-							text = AppSettings.Options[AppSettings.PortIndex()];
+							optionText = AppSettings.Options[AppSettings.PortIndex()];
 						}
 						TraceLogger.IsCollecting = false;
-						this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), text, false, 0);
+						this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), optionText, false, 0);
 						if (!TraceLogger.IsReady)
 						{
 							base.Invoke(new MainForm.PlainHandler(this.UpdateStatusLabel));
 						}
-						int num2 = TraceLogger.ElapsedMillis();
-						while (1000 + num2 > TraceLogger.ElapsedMillis() && !TraceLogger.IsDirty)
+						int waitStart = TraceLogger.ElapsedMillis();
+						while (1000 + waitStart > TraceLogger.ElapsedMillis() && !TraceLogger.IsDirty)
 						{
 							Thread.Sleep(100);
 						}
 						// First match wins, so the order of these tests decides the timing; 3960
 						// is the fallback when nothing matches. The result goes to every session
 						// built below, and the frozen path compares it against 3960 and 452.
-						string text2 = FeatureFlags.GetString2(3960);
+						string initSequence = FeatureFlags.GetString2(3960);
 						if (protocolId == StringTable.GetString(127085) && variant == 3)
 						{
-							text2 = FeatureFlags.GetString2(3776);
+							initSequence = FeatureFlags.GetString2(3776);
 						}
 						else if (protocolId == StringTable.GetString(127127))
 						{
-							text2 = FeatureFlags.GetString2(3756);
+							initSequence = FeatureFlags.GetString2(3756);
 						}
 						else if (moduleId == StringTable.GetString(127167) && protocolId == StringTable.GetString(127172) && variant == 0)
 						{
-							text2 = FeatureFlags.GetString2(3756);
+							initSequence = FeatureFlags.GetString2(3756);
 						}
 						else if (moduleId == StringTable.GetString(127195) && protocolId == StringTable.GetString(127202) && variant == 0)
 						{
-							text2 = FeatureFlags.GetString2(3756);
+							initSequence = FeatureFlags.GetString2(3756);
 						}
 						else if (protocolId == StringTable.GetString(127244))
 						{
-							text2 = FeatureFlags.GetString2(3776);
+							initSequence = FeatureFlags.GetString2(3776);
 						}
 						else if (variant == 5)
 						{
-							text2 = FeatureFlags.GetString2(5072);
+							initSequence = FeatureFlags.GetString2(5072);
 						}
 						else if (variant == 6)
 						{
-							text2 = FeatureFlags.GetString2(3936);
+							initSequence = FeatureFlags.GetString2(3936);
 						}
 						else if (protocolId == StringTable.GetString(127250))
 						{
-							text2 = FeatureFlags.GetString2(3756);
+							initSequence = FeatureFlags.GetString2(3756);
 						}
 						else if (protocolId == StringTable.GetString(127294))
 						{
-							text2 = FeatureFlags.GetString2(3756);
+							initSequence = FeatureFlags.GetString2(3756);
 						}
 						else if (protocolId == StringTable.GetString(127312))
 						{
-							text2 = FeatureFlags.GetString2(3756);
+							initSequence = FeatureFlags.GetString2(3756);
 						}
 						else if (protocolId == StringTable.GetString(127342))
 						{
-							text2 = FeatureFlags.GetString2(66292);
+							initSequence = FeatureFlags.GetString2(66292);
 						}
 						else if (variant == 0)
 						{
-							text2 = FeatureFlags.GetString2(3960);
+							initSequence = FeatureFlags.GetString2(3960);
 						}
 						else if (variant == 9)
 						{
-							text2 = FeatureFlags.GetString2(3960);
+							initSequence = FeatureFlags.GetString2(3960);
 						}
 						else if (timing == 0)
 						{
-							text2 = FeatureFlags.GetString2(3960);
+							initSequence = FeatureFlags.GetString2(3960);
 						}
 						else if (timing == 1)
 						{
-							text2 = FeatureFlags.GetString2(3964);
+							initSequence = FeatureFlags.GetString2(3964);
 						}
 						else if (timing == 3)
 						{
-							text2 = FeatureFlags.GetString2(452);
+							initSequence = FeatureFlags.GetString2(452);
 						}
 						else if (timing == 7)
 						{
-							text2 = FeatureFlags.GetString2(3960);
+							initSequence = FeatureFlags.GetString2(3960);
 						}
 						else if (timing == 9)
 						{
-							text2 = FeatureFlags.GetString2(3968);
+							initSequence = FeatureFlags.GetString2(3968);
 						}
 						else if (timing == 11)
 						{
-							text2 = FeatureFlags.GetString2(3976);
+							initSequence = FeatureFlags.GetString2(3976);
 						}
 						else if (timing == 12)
 						{
-							text2 = FeatureFlags.GetString2(3972);
+							initSequence = FeatureFlags.GetString2(3972);
 						}
 						else if (timing == 13)
 						{
-							text2 = FeatureFlags.GetString2(66252);
+							initSequence = FeatureFlags.GetString2(66252);
 						}
 						if (AppSettings.AutoConnect())
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(66708), 0);
-							bool dxs = TraceLogger.IsSuspended;
-							bool flag31 = AppSettings.PortIndex() == 15;
-							string text3 = "";
+							bool suspended = TraceLogger.IsSuspended;
+							bool isPort15 = AppSettings.PortIndex() == 15;
+							string title = "";
 							// Under IsSuspended only variant 9 still prompts; variants 3, 5 and 6
 							// also skip the prompt when Mode() is 15.
-							if (variant == 1 && !dxs)
+							if (variant == 1 && !suspended)
 							{
-								text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66712)), timing);
+								title = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66712)), timing);
 							}
 							else
 							{
-								if (variant == 2 && !dxs)
+								if (variant == 2 && !suspended)
 								{
-									text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66716)), timing);
+									title = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66716)), timing);
 								}
 								else
 								{
-									if (variant == 3 && !dxs && !flag31)
+									if (variant == 3 && !suspended && !isPort15)
 									{
-										text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5084)), timing);
+										title = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5084)), timing);
 									}
 									else
 									{
-										if (variant == 4 && !dxs)
+										if (variant == 4 && !suspended)
 										{
-											text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66720)), timing);
+											title = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66720)), timing);
 										}
 										else
 										{
-											if (variant == 5 && !dxs && !flag31)
+											if (variant == 5 && !suspended && !isPort15)
 											{
-												text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5092)), timing);
+												title = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(5092)), timing);
 											}
 											else
 											{
-												if (variant == 6 && !dxs && !flag31)
+												if (variant == 6 && !suspended && !isPort15)
 												{
-													text3 = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(3940)), timing);
+													title = string.Format(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(3940)), timing);
 												}
 												else
 												{
 													if (variant == 9)
 													{
-														text3 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66724));
+														title = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66724));
 													}
 												}
 											}
@@ -462,20 +462,20 @@ namespace Diagnostics.Ui
 									}
 								}
 							}
-							string text4 = "";
-							if (text3 != "")
+							string subtitle = "";
+							if (title != "")
 							{
 								TraceLogger.IsCollecting = false;
 								TraceLogger.IsDirty = false;
-								this.confirmDialog.ShowPrompt(text3, text4, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
+								this.confirmDialog.ShowPrompt(title, subtitle, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
 								// Shared confirm pattern: clear both flags, show the prompt, then
 								// poll every 100 ms for up to 1200 rounds (about 120 s). Only
 								// IsCollecting counts as confirmation; IsDirty or a timeout both
 								// stop the scan.
-								int num3 = 1200;
-								while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && num3 > 0)
+								int roundsLeft = 1200;
+								while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && roundsLeft > 0)
 								{
-									num3--;
+									roundsLeft--;
 									Thread.Sleep(100);
 								}
 								if (!TraceLogger.IsCollecting)
@@ -491,10 +491,10 @@ namespace Diagnostics.Ui
 							TraceLogger.IsCollecting = false;
 							TraceLogger.IsDirty = false;
 							this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66728)), "", LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
-							int num4 = 1200;
-							while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && num4 > 0)
+							int roundsLeft = 1200;
+							while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && roundsLeft > 0)
 							{
-								num4--;
+								roundsLeft--;
 								Thread.Sleep(100);
 							}
 							if (!TraceLogger.IsCollecting)
@@ -509,10 +509,10 @@ namespace Diagnostics.Ui
 							TraceLogger.IsCollecting = false;
 							TraceLogger.IsDirty = false;
 							this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66732)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
-							int num5 = 1200;
-							while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && num5 > 0)
+							int roundsLeft = 1200;
+							while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && roundsLeft > 0)
 							{
-								num5--;
+								roundsLeft--;
 								Thread.Sleep(100);
 							}
 							if (!TraceLogger.IsCollecting)
@@ -525,10 +525,10 @@ namespace Diagnostics.Ui
 							TraceLogger.IsCollecting = false;
 							TraceLogger.IsDirty = false;
 							this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66736)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66620)), false, 0);
-							num5 = 1200;
-							while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && num5 > 0)
+							roundsLeft = 1200;
+							while (!TraceLogger.IsCollecting && !TraceLogger.IsDirty && roundsLeft > 0)
 							{
-								num5--;
+								roundsLeft--;
 								Thread.Sleep(100);
 							}
 							if (!TraceLogger.IsCollecting)
@@ -542,23 +542,23 @@ namespace Diagnostics.Ui
 						this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66704)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66660)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66740)), false, 0);
 						if (moduleId.StartsWith(StringTable.GetString(127445)) && protocolId == StringTable.GetString(127448))
 						{
-							this.activeSession = new ModuleSyncSession(protocolId, deviceType, address, this.GroupOneRows, this.GroupTwoRows, text2);
+							this.activeSession = new ModuleSyncSession(protocolId, deviceType, address, this.GroupOneRows, this.GroupTwoRows, initSequence);
 						}
 						else
 						{
 							if (moduleId.StartsWith(StringTable.GetString(127462)) && protocolId == StringTable.GetString(127503))
 							{
-								this.activeSession = new ModuleSyncSession(protocolId, deviceType, address, this.GroupOneRows, this.GroupTwoRows, text2);
+								this.activeSession = new ModuleSyncSession(protocolId, deviceType, address, this.GroupOneRows, this.GroupTwoRows, initSequence);
 							}
 							else
 							{
 								if (moduleId.StartsWith(StringTable.GetString(127541)) && protocolId == StringTable.GetString(127584))
 								{
-									this.activeSession = new ModuleSyncSession(protocolId, deviceType, address, this.GroupOneRows, this.GroupTwoRows, text2);
+									this.activeSession = new ModuleSyncSession(protocolId, deviceType, address, this.GroupOneRows, this.GroupTwoRows, initSequence);
 								}
 								else
 								{
-									this.activeSession = SessionBase.Create(protocolId, address, deviceType, this.GroupOneRows, this.GroupTwoRows, text2, this.GroupFourRows);
+									this.activeSession = SessionBase.Create(protocolId, address, deviceType, this.GroupOneRows, this.GroupTwoRows, initSequence, this.GroupFourRows);
 								}
 							}
 						}
@@ -593,16 +593,16 @@ namespace Diagnostics.Ui
 								{
 									TraceLogger.IsCollecting = false;
 									this.confirmDialog.ShowPrompt(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66576)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66580)), LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66584)), false, 0);
-									int num6 = 1200;
+									int roundsLeft = 1200;
 									// Unlike the other confirm waits, IsDirty is neither cleared
 									// nor checked here, so only confirmation or the full 1200
 									// rounds end the wait; reaching zero counts as a timeout.
-									while (!TraceLogger.IsCollecting && num6 > 0)
+									while (!TraceLogger.IsCollecting && roundsLeft > 0)
 									{
-										num6--;
+										roundsLeft--;
 										Thread.Sleep(100);
 									}
-									if (num6 == 0)
+									if (roundsLeft == 0)
 									{
 										base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
 										this.lastProtocol = StringTable.GetString(127590);
@@ -613,12 +613,12 @@ namespace Diagnostics.Ui
 									DeviceLink2.ConnectDefaultSerial(true);
 									// Cancel window after connecting: 10 rounds (about 1 s), or 40
 									// (about 4 s) when Mode() is 5 or 10.
-									int num7 = 10;
+									int cancelRounds = 10;
 									if (AppSettings.PortIndex() == 5 || AppSettings.PortIndex() == 10)
 									{
-										num7 = 40;
+										cancelRounds = 40;
 									}
-									for (int j = 0; j < num7; j++)
+									for (int j = 0; j < cancelRounds; j++)
 									{
 										if (this.confirmDialog == null || this.confirmDialog.EscapePressed)
 										{
@@ -644,28 +644,28 @@ namespace Diagnostics.Ui
 								}
 								Thread.Sleep(100);
 							}
-							bool flag59 = false;
+							bool connected = false;
 							bool sessionReplaced = false;
-							bool dyj = TraceLogger.IsFrozen;
-							if (dyj)
+							bool frozen = TraceLogger.IsFrozen;
+							if (frozen)
 							{
 								if (protocolId == StringTable.GetString(127630) || protocolId == StringTable.GetString(127631) || protocolId == StringTable.GetString(127660))
 								{
 									// Only these two timing values take the frozen path: 452
 									// connects through ConnectTertiary, 3960 through
 									// ConnectSecondary.
-									if (text2 == FeatureFlags.GetString2(3960) || text2 == FeatureFlags.GetString2(452))
+									if (initSequence == FeatureFlags.GetString2(3960) || initSequence == FeatureFlags.GetString2(452))
 									{
-										if (text2 == FeatureFlags.GetString2(452))
+										if (initSequence == FeatureFlags.GetString2(452))
 										{
-											flag59 = DeviceLink2.ConnectTertiary();
+											connected = DeviceLink2.ConnectTertiary();
 										}
 										else
 										{
-											flag59 = DeviceLink2.ConnectSecondary();
+											connected = DeviceLink2.ConnectSecondary();
 										}
 										AppSettings.SetPortIndex(1);
-										this.activeSession = SessionBase.Create(protocolId, address, deviceType, this.GroupOneRows, this.GroupTwoRows, text2, this.GroupFourRows);
+										this.activeSession = SessionBase.Create(protocolId, address, deviceType, this.GroupOneRows, this.GroupTwoRows, initSequence, this.GroupFourRows);
 										if (protocolId == StringTable.GetString(127685))
 										{
 											this.activeSession = new Devices.Serial.SerialRelayBoard(deviceType, this.GroupOneRows, this.GroupTwoRows);
@@ -698,25 +698,25 @@ namespace Diagnostics.Ui
 							// connect.
 							if (!sessionReplaced)
 							{
-								flag59 = DeviceLink2.ConnectPrimary();
+								connected = DeviceLink2.ConnectPrimary();
 							}
-							if (!flag59)
+							if (!connected)
 							{
 								this.lastProtocol = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(66744));
-								while (2000 + num > TraceLogger.ElapsedMillis() && !TraceLogger.IsDirty)
+								while (2000 + startTime > TraceLogger.ElapsedMillis() && !TraceLogger.IsDirty)
 								{
 									Thread.Sleep(100);
 								}
 								base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
 								return;
 							}
-							bool flag66 = EcuScanUtilities.CheckIntegrityCounters();
-							TraceLogger.AppendLog(FeatureFlags.GetString2(66748) + (flag66 ? FeatureFlags.GetString2(5540) : FeatureFlags.GetString2(66752)), 0);
+							bool integrityOk = EcuScanUtilities.CheckIntegrityCounters();
+							TraceLogger.AppendLog(FeatureFlags.GetString2(66748) + (integrityOk ? FeatureFlags.GetString2(5540) : FeatureFlags.GetString2(66752)), 0);
 							// IsPaused is only set here when the check fails; nothing in this
 							// method clears it.
-							if (!flag66)
+							if (!integrityOk)
 							{
-								TraceLogger.IsPaused = !flag66;
+								TraceLogger.IsPaused = !integrityOk;
 							}
 						}
 						// Starts the session only after every prompt and connection step above has
@@ -724,9 +724,9 @@ namespace Diagnostics.Ui
 						this.activeSession.Start();
 					}
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					TraceLogger.AppendLog(StringTable.GetString(127732) + ex2.Message, 0);
+					TraceLogger.AppendLog(StringTable.GetString(127732) + ex.Message, 0);
 					base.Invoke(new MainForm.InvokeHandler(this.StopScan), new object[] { true });
 					this.lastProtocol = StringTable.GetString(127744);
 				}
@@ -757,8 +757,8 @@ namespace Diagnostics.Ui
 						// skips the raw-code suffix.
 						if (AppSettings.IsPlainMode())
 						{
-							Label label2 = this.userLabel;
-							label2.Text = label2.Text + FeatureFlags.GetString2(66756) + AppSettings.PortName();
+							Label label = this.userLabel;
+							label.Text = label.Text + FeatureFlags.GetString2(66756) + AppSettings.PortName();
 						}
 						else
 						{
@@ -800,16 +800,16 @@ namespace Diagnostics.Ui
 		{
 			if (FeatureFlags.IsEnabled(1992))
 			{
-				bool flag = false;
+				bool moduleMatches = false;
 				// Rows turn red only for sessions whose module ID has this prefix and whose item
 				// matches the marker; every other row is reset to navy. Setting the selection
 				// color too keeps the color unchanged when the row is selected.
 				if (this.activeSession != null && this.activeSession.ModuleID.StartsWith(StringTable.GetString(130210)))
 				{
-					flag = true;
+					moduleMatches = true;
 				}
 				// Every bound row must be a TableDataRowP, or the cast throws during painting.
-				if (flag && ((TableDataRowP)this.GridFour.Rows[e.RowIndex].DataBoundItem).getDataItem().Format.Contains(StringTable.GetString(130212)))
+				if (moduleMatches && ((TableDataRowP)this.GridFour.Rows[e.RowIndex].DataBoundItem).getDataItem().Format.Contains(StringTable.GetString(130212)))
 				{
 					this.GridFour.Rows[e.RowIndex].DefaultCellStyle.ForeColor = Color.Red;
 					this.GridFour.Rows[e.RowIndex].DefaultCellStyle.SelectionForeColor = Color.Red;
@@ -830,21 +830,21 @@ namespace Diagnostics.Ui
 				{
 					// Each open dialog keeps its current title and subtitle; only the message
 					// changes, with buttons off and progress 0.
-					string text = this.confirmDialog.PrimaryText;
-					string text2 = this.confirmDialog.SecondaryText;
-					this.confirmDialog.ShowPrompt(text, text2, message, false, 0);
+					string title = this.confirmDialog.PrimaryText;
+					string subtitle = this.confirmDialog.SecondaryText;
+					this.confirmDialog.ShowPrompt(title, subtitle, message, false, 0);
 				}
 				if (this.progressDialog != null)
 				{
-					string text3 = this.progressDialog.GetHeaderText();
-					string text4 = this.progressDialog.GetDetailText();
-					this.progressDialog.ShowMessage(text3, text4, message, false, 0);
+					string title = this.progressDialog.GetHeaderText();
+					string subtitle = this.progressDialog.GetDetailText();
+					this.progressDialog.ShowMessage(title, subtitle, message, false, 0);
 				}
 				if (this.detailDialog != null)
 				{
-					string text5 = this.detailDialog.GetHeadline();
-					string text6 = this.detailDialog.GetMessage();
-					this.detailDialog.ShowMessage(text5, text6, message, false, 0);
+					string title = this.detailDialog.GetHeadline();
+					string subtitle = this.detailDialog.GetMessage();
+					this.detailDialog.ShowMessage(title, subtitle, message, false, 0);
 				}
 			}
 		}
@@ -853,16 +853,16 @@ namespace Diagnostics.Ui
 		{
 			// Recursion stops at depth 10. Starting at 1, controls nested deeper than that are
 			// left out.
-			List<Control> list = new List<Control>();
+			List<Control> controls = new List<Control>();
 			if (depth < 10)
 			{
 				foreach (Control control in parent.Controls)
 				{
-					list.AddRange(MainForm.CollectControls(control, depth + 1));
-					list.Add(control);
+					controls.AddRange(MainForm.CollectControls(control, depth + 1));
+					controls.Add(control);
 				}
 			}
-			return list;
+			return controls;
 		}
 
 		private void FilterDataByRow(object sender, EventArgs e)
@@ -871,22 +871,22 @@ namespace Diagnostics.Ui
 			{
 				// With no selection the filter uses -1. 999 switches to the history filter only
 				// when History() is non-empty, and otherwise filters on 999 like any other id.
-				int num = -1;
+				int selectedId = -1;
 				if (this.SubGrid.SelectedRows.Count > 0)
 				{
 					// The selected id cell must hold a boxed int, or this cast throws.
-					num = (int)this.SubGrid.SelectedRows[0].Cells[this.SubIdColumn.Name].Value;
+					selectedId = (int)this.SubGrid.SelectedRows[0].Cells[this.SubIdColumn.Name].Value;
 				}
 				DataView dataView = (DataView)this.ParameterGrid.DataSource;
 				if (!(dataView == null))
 				{
-					if (num == 999 && AppSettings.RecentValues().Length > 0)
+					if (selectedId == 999 && AppSettings.RecentValues().Length > 0)
 					{
 						dataView.RowFilter = StringTable.GetString(125650) + AppSettings.RecentValues() + FeatureFlags.GetString2(4588);
 					}
 					else
 					{
-						dataView.RowFilter = StringTable.GetString(125657) + num.ToString();
+						dataView.RowFilter = StringTable.GetString(125657) + selectedId.ToString();
 					}
 					this.ParameterGrid.DataSource = dataView;
 					this.HighlightSelectedRows(null, null);
@@ -908,8 +908,8 @@ namespace Diagnostics.Ui
 
 		private void OnTimerTick(object sender, EventArgs e)
 		{
-			bool flag = !FeatureFlags.IsEnabled(2004);
-			if (!flag)
+			bool disabled = !FeatureFlags.IsEnabled(2004);
+			if (!disabled)
 			{
 				// The close threshold is above the warning threshold below, so the warning
 				// normally appears first; both are skipped while IsTraceEnabled is set.
@@ -947,8 +947,8 @@ namespace Diagnostics.Ui
 				if (TraceLogger.IsTraceEnabled && AppSettings.Indices[3] == 3 && TraceLogger.ElapsedMillis() > 50984)
 				{
 					AppSettings.Indices[3] = 5;
-					string text = EcuScanUtilities.GetProcessModuleName().ToLower();
-					if (text == StringTable.GetString(129711) || text == StringTable.GetString(129735))
+					string moduleName = EcuScanUtilities.GetProcessModuleName().ToLower();
+					if (moduleName == StringTable.GetString(129711) || moduleName == StringTable.GetString(129735))
 					{
 						AppSettings.Indices[3] = 9;
 					}
@@ -970,12 +970,12 @@ namespace Diagnostics.Ui
 						// Ping-pong panel cycle: EndTime / 600 gives a step, and |step % 6 - 3| yields
 						// 3,2,1,0,1,2 for steps 0..5, so exactly one of the four panels is visible
 						// at a time.
-						int num = TraceLogger.CurrentRecord().EndTime / 600;
-						num = Math.Abs(num % 6 - 3);
-						this.filterPanelD.Visible = num == 0;
-						this.filterPanelB.Visible = num == 1;
-						this.filterPanelC.Visible = num == 2;
-						this.dockPanel.Visible = num == 3;
+						int step = TraceLogger.CurrentRecord().EndTime / 600;
+						step = Math.Abs(step % 6 - 3);
+						this.filterPanelD.Visible = step == 0;
+						this.filterPanelB.Visible = step == 1;
+						this.filterPanelC.Visible = step == 2;
+						this.dockPanel.Visible = step == 3;
 						this.gaugeLayout.Invalidate();
 						this.gaugePanel.Invalidate();
 						TraceLogger.IsSealed = false;
@@ -987,8 +987,8 @@ namespace Diagnostics.Ui
 					}
 					// A sealed flag from elsewhere forces one more layout repaint and is then
 					// cleared.
-					bool dye = TraceLogger.IsSealed;
-					if (dye)
+					bool isSealed = TraceLogger.IsSealed;
+					if (isSealed)
 					{
 						TraceLogger.IsSealed = false;
 						this.gaugeLayout.Invalidate();
@@ -1068,15 +1068,15 @@ namespace Diagnostics.Ui
 				int revision = version.Revision;
 				int minor = version.Minor;
 				int major = version.Major;
-				string text = major.ToString() + FeatureFlags.GetString2(92) + minor.ToString() + FeatureFlags.GetString2(66772);
+				string versionText = major.ToString() + FeatureFlags.GetString2(92) + minor.ToString() + FeatureFlags.GetString2(66772);
 				if (revision > 0)
 				{
-					text = text + FeatureFlags.GetString2(66776) + revision.ToString();
+					versionText = versionText + FeatureFlags.GetString2(66776) + revision.ToString();
 				}
 				// Minor and revision are joined with no separator: minor 6 with revision 0 gives
 				// "60".
 				TraceLogger.Tag = FeatureFlags.GetString2(4328) + minor.ToString() + revision.ToString();
-				TraceLogger.Title = StringTable.GetString(124859) + text;
+				TraceLogger.Title = StringTable.GetString(124859) + versionText;
 				this.Text = TraceLogger.Title;
 				TraceLogger.AppendLog(StringTable.GetString(124894), 0);
 				AppSettings.SetBasePath(Application.StartupPath);
@@ -1089,9 +1089,9 @@ namespace Diagnostics.Ui
 				AppSettings.LoadChannelNotes();
 				// Cleared first so a repeat call does not duplicate the rows.
 				this.SimpleValues.Clear();
-				foreach (int num in this.attemptCounts)
+				foreach (int count in this.attemptCounts)
 				{
-					this.SimpleValues.Add(new SimpleValueData(num, AppSettings.GetChannelNote(num)));
+					this.SimpleValues.Add(new SimpleValueData(count, AppSettings.GetChannelNote(count)));
 				}
 				this.errorGrid.DataSource = this.SimpleValues;
 				AppSettings.LoadChannelData();
@@ -1105,7 +1105,7 @@ namespace Diagnostics.Ui
 				TraceLogger.IsTraceEnabled = this.SimpleValues.Count < 0;
 				this.ReportHostModule();
 				TraceLogger.AppendLog(StringTable.GetString(124983), 0);
-				this.AppendLog(text);
+				this.AppendLog(versionText);
 			}
 		}
 
@@ -1115,11 +1115,11 @@ namespace Diagnostics.Ui
 			{
 				// Both fields must be at least 6 characters: the first 6 are a numeric code and
 				// the rest is passed on. ToIntOrZero turns a non-numeric prefix into 0.
-				string text = entry.Name.Substring(0, 6);
-				entry.Name = LocalizedTextLoader.GetCodedText(EcuScanUtilities.ToIntOrZero(text), entry.Name.Substring(6));
-				text = entry.Key.Substring(0, 6);
+				string prefix = entry.Name.Substring(0, 6);
+				entry.Name = LocalizedTextLoader.GetCodedText(EcuScanUtilities.ToIntOrZero(prefix), entry.Name.Substring(6));
+				prefix = entry.Key.Substring(0, 6);
 				// Codes from Key are offset by 40000, so prefix "000012" looks up 40012.
-				entry.Key = LocalizedTextLoader.GetCodedText(40000 + EcuScanUtilities.ToIntOrZero(text), entry.Key.Substring(6));
+				entry.Key = LocalizedTextLoader.GetCodedText(40000 + EcuScanUtilities.ToIntOrZero(prefix), entry.Key.Substring(6));
 				entry.DisplayUnit = LocalizedTextLoader.GetTextOrDefault(entry.DisplayUnit, entry.DisplayUnit);
 				// Needs Labels to hold at least one element; only Labels[0] is split and the result
 				// replaces the whole array.

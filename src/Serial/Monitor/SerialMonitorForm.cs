@@ -32,13 +32,13 @@ namespace Serial.Monitor
             InitializeComponent();
             // The first of the two slots whose value is above 1 supplies port, speed and type. If
             // neither qualifies, the defaults above stay.
-            for (int num = 0; num < 2; num++)
+            for (int slot = 0; slot < 2; slot++)
             {
-                if (AppSettings.GetChannelNumber(num) > 1)
+                if (AppSettings.GetChannelNumber(slot) > 1)
                 {
-                    portName = AppSettings.GetChannelLabel(num);
-                    baudRate = AppSettings.GetChannelBaudRate(num);
-                    interfaceType = AppSettings.GetChannelNumber(num);
+                    portName = AppSettings.GetChannelLabel(slot);
+                    baudRate = AppSettings.GetChannelBaudRate(slot);
+                    interfaceType = AppSettings.GetChannelNumber(slot);
                     break;
                 }
             }
@@ -64,14 +64,14 @@ namespace Serial.Monitor
 
         private string ReadResponse()
         {
-            string text = "";
+            string reply = "";
             // Reads one byte per call until the reply ends with the terminator or reaches 250
             // characters. A read timeout throws instead of returning a partial reply.
-            while (!text.EndsWith(FeatureFlags.GetString2(496)) && text.Length < 250)
+            while (!reply.EndsWith(FeatureFlags.GetString2(496)) && reply.Length < 250)
             {
-                text += ((char)serialPort.ReadByte()).ToString();
+                reply += ((char)serialPort.ReadByte()).ToString();
             }
-            return text;
+            return reply;
         }
 
         private void buttonClose_Click(object e, EventArgs s)
@@ -83,9 +83,9 @@ namespace Serial.Monitor
         /// </summary>
         private void SendCommand(string e)
         {
-            for (int num = 0; num < e.Length; num++)
+            for (int i = 0; i < e.Length; i++)
             {
-                serialPort.Write(e.Substring(num, 1));
+                serialPort.Write(e.Substring(i, 1));
             }
             serialPort.Write(serialPort.NewLine);
         }
@@ -124,7 +124,7 @@ namespace Serial.Monitor
                     serialPort.NewLine = StringTable.GetString(162284);
                 }
                 serialPort.Open();
-                int num = TraceLogger.ElapsedMillis();
+                int openedAt = TraceLogger.ElapsedMillis();
                 serialPort.ReadTimeout = 2000;
                 SendAndReceive(FeatureFlags.GetString2(180), blnShowInLog: true);
                 if (interfaceType == 4)
@@ -133,20 +133,20 @@ namespace Serial.Monitor
                     // TimeoutException. The catch below then ends the run.
                     serialPort.ReadTimeout = 100;
                     SendCommand(StringTable.GetString(162333));
-                    string text = ((char)serialPort.ReadByte()).ToString();
-                    while (!text.Contains(StringTable.GetString(162356)) && !text.Contains(FeatureFlags.GetString2(448)) && text.Length < 20)
+                    string reply = ((char)serialPort.ReadByte()).ToString();
+                    while (!reply.Contains(StringTable.GetString(162356)) && !reply.Contains(FeatureFlags.GetString2(448)) && reply.Length < 20)
                     {
-                        text += ((char)serialPort.ReadByte()).ToString();
+                        reply += ((char)serialPort.ReadByte()).ToString();
                     }
                     // The switch command and its reply (until either marker or 20 characters) run
                     // at the configured speed. Only after that does the port move to 250000, and
                     // the next read waits for the line terminator at the new rate.
                     serialPort.BaudRate = 250000;
                     serialPort.ReadTimeout = 100;
-                    text = ((char)serialPort.ReadByte()).ToString();
-                    while (!text.Contains(FeatureFlags.GetString2(1000)) && text.Length < 20)
+                    reply = ((char)serialPort.ReadByte()).ToString();
+                    while (!reply.Contains(FeatureFlags.GetString2(1000)) && reply.Length < 20)
                     {
-                        text += ((char)serialPort.ReadByte()).ToString();
+                        reply += ((char)serialPort.ReadByte()).ToString();
                     }
                     // An empty command sends only NewLine, and its reply is read without logging.
                     SendAndReceive("", blnShowInLog: false);
@@ -157,36 +157,36 @@ namespace Serial.Monitor
                     logDisplayed = false;
                     serialPort.ReadTimeout = 100;
                     SendCommand(StringTable.GetString(162385));
-                    string text2 = ((char)serialPort.ReadByte()).ToString();
-                    while (!text2.Contains(StringTable.GetString(162390)) && !text2.Contains(FeatureFlags.GetString2(448)) && text2.Length < 20)
+                    string reply = ((char)serialPort.ReadByte()).ToString();
+                    while (!reply.Contains(StringTable.GetString(162390)) && !reply.Contains(FeatureFlags.GetString2(448)) && reply.Length < 20)
                     {
-                        text2 += ((char)serialPort.ReadByte()).ToString();
+                        reply += ((char)serialPort.ReadByte()).ToString();
                     }
                     serialPort.BaudRate = 115200;
                     serialPort.ReadTimeout = 100;
-                    text2 = ((char)serialPort.ReadByte()).ToString();
-                    while (!text2.Contains(FeatureFlags.GetString2(1000)) && text2.Length < 20)
+                    reply = ((char)serialPort.ReadByte()).ToString();
+                    while (!reply.Contains(FeatureFlags.GetString2(1000)) && reply.Length < 20)
                     {
-                        text2 += ((char)serialPort.ReadByte()).ToString();
+                        reply += ((char)serialPort.ReadByte()).ToString();
                     }
                     SendAndReceive("", blnShowInLog: false);
                 }
                 serialPort.ReadTimeout = 2000;
-                string text3 = "";
-                text3 = SendAndReceive(FeatureFlags.GetString2(4052), blnShowInLog: true);
-                text3 = SendAndReceive(StringTable.GetString(162439), blnShowInLog: true);
-                text3 = SendAndReceive(StringTable.GetString(162487), blnShowInLog: true);
-                text3 = SendAndReceive(StringTable.GetString(162503), blnShowInLog: true);
-                text3 = SendAndReceive(StringTable.GetString(162513), blnShowInLog: true);
+                string received = "";
+                received = SendAndReceive(FeatureFlags.GetString2(4052), blnShowInLog: true);
+                received = SendAndReceive(StringTable.GetString(162439), blnShowInLog: true);
+                received = SendAndReceive(StringTable.GetString(162487), blnShowInLog: true);
+                received = SendAndReceive(StringTable.GetString(162503), blnShowInLog: true);
+                received = SendAndReceive(StringTable.GetString(162513), blnShowInLog: true);
                 SendCommand(StringTable.GetString(162521));
                 // Polls without sleeping until Begin or closing sets stopRequested. Each non-empty
                 // chunk is stamped with milliseconds since the port opened.
                 while (!stopRequested)
                 {
-                    text3 = serialPort.ReadExisting();
-                    if (text3 != "")
+                    received = serialPort.ReadExisting();
+                    if (received != "")
                     {
-                        logText = logText + string.Format(StringTable.GetString(162551), TraceLogger.ElapsedMillis() - num) + text3;
+                        logText = logText + string.Format(StringTable.GetString(162551), TraceLogger.ElapsedMillis() - openedAt) + received;
                     }
                     logDisplayed = false;
                 }
@@ -215,20 +215,20 @@ namespace Serial.Monitor
 
         private string SendAndReceive(string e, bool blnShowInLog)
         {
-            string text = default;
+            string reply = default;
             SendCommand(e);
             if (blnShowInLog)
             {
                 logText = logText + StringTable.GetString(162569) + e + Environment.NewLine;
             }
             logDisplayed = false;
-            text = ReadResponse();
+            reply = ReadResponse();
             if (blnShowInLog)
             {
-                logText = logText + StringTable.GetString(162596) + text + Environment.NewLine + Environment.NewLine;
+                logText = logText + StringTable.GetString(162596) + reply + Environment.NewLine + Environment.NewLine;
             }
             logDisplayed = false;
-            return text;
+            return reply;
         }
 
         private void buttonBegin_Click(object e, EventArgs s)
@@ -261,7 +261,7 @@ namespace Serial.Monitor
             stopRequested = true;
             // Waits at most 100 × 100 ms = 10 s for the worker to clear operationInProgress after
             // asking it to stop. When the count runs out, the form closes anyway.
-            for (int num = 100; operationInProgress && num > 0; num--)
+            for (int roundsLeft = 100; operationInProgress && roundsLeft > 0; roundsLeft--)
             {
                 Thread.Sleep(100);
             }
