@@ -135,7 +135,7 @@ namespace App.Device
                 // or from the identifier set just below.
                 if (TraceLogger.IsReady)
                 {
-                    byte[][] array2 = new byte[][]
+                    byte[][] cannedReplies = new byte[][]
                     {
                         new byte[]
                         {
@@ -240,7 +240,7 @@ namespace App.Device
                         }
                         else
                         {
-                            entry.SetValue(this.ExtractField(array2[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            entry.SetValue(this.ExtractField(cannedReplies[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                     }
                     this.StopRequested = false;
@@ -334,14 +334,14 @@ namespace App.Device
                     this.keepAliveInterval = 320;
                     this.requestInterval = 80;
                 }
-                int num = 6;
-                int num2 = 130;
-                int num3 = 200;
-                while (num > 0)
+                int attemptsLeft = 6;
+                int coarseWait = 130;
+                int bitPeriod = 200;
+                while (attemptsLeft > 0)
                 {
                     try
                     {
-                        BitArray bitArray = new BitArray(new byte[]
+                        BitArray addressBits = new BitArray(new byte[]
                         {
                             this.Address
                         });
@@ -352,7 +352,7 @@ namespace App.Device
                         // break for the start bit, then BitArray yields the address least
                         // significant bit first; a 0 bit is sent as break. With the first-try
                         // period of 200 ms, the nine steps take about 9 × 200 = 1800 ms.
-                        for (int n = -1; n < bitArray.Length; n++)
+                        for (int n = -1; n < addressBits.Length; n++)
                         {
                             if (n == -1)
                             {
@@ -361,17 +361,17 @@ namespace App.Device
                             }
                             else
                             {
-                                this.Port.RtsEnable = !bitArray[n];
-                                this.Port.BreakState = !bitArray[n];
+                                this.Port.RtsEnable = !addressBits[n];
+                                this.Port.BreakState = !addressBits[n];
                             }
                             // Sleeps coarsely up to 130 ms into the bit, then spins until the full
                             // period so the edge lands close to the target. Sleep alone could
                             // overshoot by a scheduler tick.
-                            while (this.LastActivity + num2 > TraceLogger.ElapsedMillis())
+                            while (this.LastActivity + coarseWait > TraceLogger.ElapsedMillis())
                             {
                                 Thread.Sleep(10);
                             }
-                            while (this.LastActivity + num3 > TraceLogger.ElapsedMillis())
+                            while (this.LastActivity + bitPeriod > TraceLogger.ElapsedMillis())
                             {
                             }
                             // Each bit's start is taken from when the previous wait ended, so
@@ -392,92 +392,92 @@ namespace App.Device
                         this.Port.ReadTimeout = this.initReadTimeout;
                         this.LastActivity = TraceLogger.ElapsedMillis();
                         TraceLogger.AppendLog(FeatureFlags.GetString2(856), 1);
-                        byte b = 0;
+                        byte checksum = 0;
                         // Reply order is a lead byte, four identification bytes, then a check
                         // byte. Any ReadByte timeout lands in the retry catch below.
-                        byte b2 = (byte)this.Port.ReadByte();
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(4200) + EcuScanUtilities.ByteToHex(b2), 0);
-                        b += b2;
+                        byte leadByte = (byte)this.Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4200) + EcuScanUtilities.ByteToHex(leadByte), 0);
+                        checksum += leadByte;
                         // The lead byte must be 85; any other value fails this attempt.
-                        if (b2 != 85)
+                        if (leadByte != 85)
                         {
                             TraceLogger.AppendLog(FeatureFlags.GetString2(860), 1);
                             throw new Exception(FeatureFlags.GetString2(864));
                         }
-                        byte b3 = (byte)this.Port.ReadByte();
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(4204) + EcuScanUtilities.ByteToHex(b3), 0);
-                        b += b3;
-                        byte b4 = (byte)this.Port.ReadByte();
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(4208) + EcuScanUtilities.ByteToHex(b4), 0);
-                        b += b4;
-                        byte b5 = (byte)this.Port.ReadByte();
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(4212) + EcuScanUtilities.ByteToHex(b5), 0);
-                        b += b5;
-                        byte b6 = (byte)this.Port.ReadByte();
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(4216) + EcuScanUtilities.ByteToHex(b6), 0);
-                        b += b6;
-                        byte b7 = (byte)this.Port.ReadByte();
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(4220) + EcuScanUtilities.ByteToHex(b7), 0);
+                        byte id1 = (byte)this.Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4204) + EcuScanUtilities.ByteToHex(id1), 0);
+                        checksum += id1;
+                        byte id2 = (byte)this.Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4208) + EcuScanUtilities.ByteToHex(id2), 0);
+                        checksum += id2;
+                        byte id3 = (byte)this.Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4212) + EcuScanUtilities.ByteToHex(id3), 0);
+                        checksum += id3;
+                        byte id4 = (byte)this.Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4216) + EcuScanUtilities.ByteToHex(id4), 0);
+                        checksum += id4;
+                        byte checkByte = (byte)this.Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4220) + EcuScanUtilities.ByteToHex(checkByte), 0);
                         // The raw check byte is kept because the identifier stores it unmasked,
                         // while only its low seven bits are compared.
-                        byte b8 = b7;
-                        b7 &= 127;
+                        byte rawCheckByte = checkByte;
+                        checkByte &= 127;
                         // The check is the 8-bit sum of the lead byte and the four identification
                         // bytes, low seven bits only. Example: 85+1+2+3+4 = 95, and a check byte
                         // of 223 also gives 223 & 127 = 95, so it passes.
-                        b &= 127;
-                        if (b7 != b)
+                        checksum &= 127;
+                        if (checkByte != checksum)
                         {
                             TraceLogger.AppendLog(FeatureFlags.GetString2(868), 1);
                             throw new Exception(FeatureFlags.GetString2(872));
                         }
                         this.EcuIdentifier = EcuScanUtilities.BytesToHex(new byte[]
                         {
-                            b3,
-                            b4,
-                            b5,
-                            b6,
-                            b8
+                            id1,
+                            id2,
+                            id3,
+                            id4,
+                            rawCheckByte
                         });
                         TraceLogger.AppendLog(FeatureFlags.GetString2(276) + this.EcuIdentifier, 0);
-                        byte b9 = b4;
+                        byte complement = id2;
                         // The complement of the second identification byte is written back to the
                         // unit. Example: 0x8F becomes 0x70.
-                        b9 ^= byte.MaxValue;
+                        complement ^= byte.MaxValue;
                         this.LastActivity = TraceLogger.ElapsedMillis();
                         if (this.ModuleID == FeatureFlags.GetString2(4196))
                         {
                             this.byteInterval = 20;
                         }
-                        // On the last try (num == 1) the complement is not sent. The protocol
+                        // On the last try (attemptsLeft == 1) the complement is not sent. The protocol
                         // named by string 2560 never sends it.
-                        if (this.ModuleID != FeatureFlags.GetString2(2560) && num > 1)
+                        if (this.ModuleID != FeatureFlags.GetString2(2560) && attemptsLeft > 1)
                         {
-                            TraceLogger.AppendLog(this.WriteEchoedByte(b9), 0);
+                            TraceLogger.AppendLog(this.WriteEchoedByte(complement), 0);
                         }
                         if (this.ModuleID == FeatureFlags.GetString2(4196))
                         {
                             this.byteInterval = 5;
                         }
-                        if (this.ModuleID != FeatureFlags.GetString2(2560) && num > 0)
+                        if (this.ModuleID != FeatureFlags.GetString2(2560) && attemptsLeft > 0)
                         {
                             // How the first reply after the complement is read depends on which
                             // attempt this is. Attempt 3 reads one raw byte. Attempts 2 and 1 use
                             // shorter timeouts of 180 and 60 ms. Earlier attempts keep
                             // initReadTimeout. A failure here is only logged and does not cost an
                             // attempt.
-                            if (num == 3)
+                            if (attemptsLeft == 3)
                             {
-                                byte b10 = (byte)this.Port.ReadByte();
-                                TraceLogger.AppendLog(FeatureFlags.GetString2(500) + EcuScanUtilities.ByteToHex(b10), 0);
+                                byte replyByte = (byte)this.Port.ReadByte();
+                                TraceLogger.AppendLog(FeatureFlags.GetString2(500) + EcuScanUtilities.ByteToHex(replyByte), 0);
                             }
                             else
                             {
-                                if (num == 2)
+                                if (attemptsLeft == 2)
                                 {
                                     this.Port.ReadTimeout = 180;
                                 }
-                                else if (num == 1)
+                                else if (attemptsLeft == 1)
                                 {
                                     this.Port.ReadTimeout = 60;
                                 }
@@ -494,20 +494,20 @@ namespace App.Device
                         // From here on a reply must arrive within the keep-alive period minus 20
                         // ms. Example: 320 gives 300 ms, 150 gives 130 ms.
                         this.Port.ReadTimeout = this.keepAliveInterval - 20;
-                        num = 0;
+                        attemptsLeft = 0;
                     }
                     catch (Exception)
                     {
                         this.Port.BreakState = false;
                         // Only live-data sessions retry the wake-up. Fault reading and clearing
-                        // force num to 1, so the decrement reaches 0 and the first failure ends
+                        // force attemptsLeft to 1, so the decrement reaches 0 and the first failure ends
                         // Run.
                         if (this.State != ConnectionState.Live)
                         {
-                            num = 1;
+                            attemptsLeft = 1;
                         }
-                        num--;
-                        if (num == 0)
+                        attemptsLeft--;
+                        if (attemptsLeft == 0)
                         {
                             throw new Exception(FeatureFlags.GetString2(164));
                         }
@@ -526,26 +526,26 @@ namespace App.Device
                         // Each live-data retry waits 2.5 s and then uses a slightly different bit
                         // period: 198, 196, 202, 198, then 199 ms. Counting the first try, that
                         // gives six attempts in all.
-                        if (num == 5)
+                        if (attemptsLeft == 5)
                         {
-                            num3 = 198;
+                            bitPeriod = 198;
                         }
-                        else if (num == 4)
+                        else if (attemptsLeft == 4)
                         {
-                            num3 = 196;
+                            bitPeriod = 196;
                         }
-                        else if (num == 3)
+                        else if (attemptsLeft == 3)
                         {
-                            num3 = 202;
+                            bitPeriod = 202;
                         }
-                        else if (num == 2)
+                        else if (attemptsLeft == 2)
                         {
-                            num3 = 198;
+                            bitPeriod = 198;
                         }
-                        else if (num == 1)
+                        else if (attemptsLeft == 1)
                         {
-                            num2 = 130;
-                            num3 = 199;
+                            coarseWait = 130;
+                            bitPeriod = 199;
                         }
                     }
                 }
@@ -596,12 +596,12 @@ namespace App.Device
                     {
                         throw new Exception(FeatureFlags.GetString2(144));
                     }
-                    Thread thread = new Thread(new ThreadStart(this.KeepAliveLoop));
-                    thread.Priority = ThreadPriority.Highest;
+                    Thread keepAliveThread = new Thread(new ThreadStart(this.KeepAliveLoop));
+                    keepAliveThread.Priority = ThreadPriority.Highest;
                     // StopRequested must be false before either loop starts, or both would exit on
                     // their first pass.
                     this.StopRequested = false;
-                    thread.Start();
+                    keepAliveThread.Start();
                     new Thread(new ThreadStart(this.PollLoop))
                     {
                         Priority = ThreadPriority.Highest
@@ -610,36 +610,36 @@ namespace App.Device
                     // keep-alive and poll threads that are already running.
                     for (int num5 = 0; num5 < this.ReplyCommands.Count; num5++)
                     {
-                        CommandEntry entry2 = this.ReplyCommands[num5];
-                        if (entry2.Frames[0][0] == 0)
+                        CommandEntry entry = this.ReplyCommands[num5];
+                        if (entry.Frames[0][0] == 0)
                         {
-                            entry2.SetValue(this.ExtractField(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + this.EcuIdentifier), entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
+                            entry.SetValue(this.ExtractField(EcuScanUtilities.HexToBytes(FeatureFlags.GetString2(2544) + this.EcuIdentifier), entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                         else
                         {
-                            entry2.SetValue(this.ParseResponse(entry2.Frames[0], entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
+                            entry.SetValue(this.ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                     }
                     this.IsConnected = true;
                     this.OnConnected();
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
                 // Failures are told apart only by message text. String 144 is a cancellation, 164
                 // a failed wake-up and 268 a port that would not open; none of these three reaches
                 // Disconnect flagged as an error.
-                if (ex2.Message == FeatureFlags.GetString2(144))
+                if (ex.Message == FeatureFlags.GetString2(144))
                 {
                     this.LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
                 }
-                if (ex2.Message == FeatureFlags.GetString2(164))
+                if (ex.Message == FeatureFlags.GetString2(164))
                 {
                     this.LastError = FeatureFlags.GetString2(876);
                 }
-                TraceLogger.AppendLog(ex2.Message, 2);
+                TraceLogger.AppendLog(ex.Message, 2);
                 TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
-                this.Disconnect(ex2.Message != FeatureFlags.GetString2(164) && ex2.Message != FeatureFlags.GetString2(268) && ex2.Message != FeatureFlags.GetString2(144), ex2.Message == FeatureFlags.GetString2(144));
+                this.Disconnect(ex.Message != FeatureFlags.GetString2(164) && ex.Message != FeatureFlags.GetString2(268) && ex.Message != FeatureFlags.GetString2(144), ex.Message == FeatureFlags.GetString2(144));
             }
         }
 
@@ -683,14 +683,14 @@ namespace App.Device
             }
             try
             {
-                BitArray bitArray = new BitArray(new byte[]
+                BitArray addressBits = new BitArray(new byte[]
                 {
                     this.Address
                 });
                 this.LastActivity = TraceLogger.ElapsedMillis();
                 this.Port.ReadTimeout = 1;
                 TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(this.Address) + FeatureFlags.GetString2(852), 1);
-                for (int j = -1; j < bitArray.Length; j++)
+                for (int j = -1; j < addressBits.Length; j++)
                 {
                     if (j == -1)
                     {
@@ -699,8 +699,8 @@ namespace App.Device
                     }
                     else
                     {
-                        this.Port.RtsEnable = !bitArray[j];
-                        this.Port.BreakState = !bitArray[j];
+                        this.Port.RtsEnable = !addressBits[j];
+                        this.Port.BreakState = !addressBits[j];
                     }
                     // Unlike Run, re-initialisation always uses the 200 ms bit period.
                     while (this.LastActivity + 130 > TraceLogger.ElapsedMillis())
@@ -724,41 +724,41 @@ namespace App.Device
                 this.Port.ReadTimeout = this.initReadTimeout;
                 this.LastActivity = TraceLogger.ElapsedMillis();
                 TraceLogger.AppendLog(FeatureFlags.GetString2(856), 1);
-                byte b = 0;
-                byte b2 = (byte)this.Port.ReadByte();
-                b += b2;
-                if (b2 != 85)
+                byte checksum = 0;
+                byte leadByte = (byte)this.Port.ReadByte();
+                checksum += leadByte;
+                if (leadByte != 85)
                 {
                     TraceLogger.AppendLog(FeatureFlags.GetString2(860), 1);
                     throw new Exception(FeatureFlags.GetString2(864));
                 }
-                byte b3 = (byte)this.Port.ReadByte();
-                b += b3;
-                byte b4 = (byte)this.Port.ReadByte();
-                b += b4;
-                byte b5 = (byte)this.Port.ReadByte();
-                b += b5;
-                byte b6 = (byte)this.Port.ReadByte();
-                b += b6;
+                byte id1 = (byte)this.Port.ReadByte();
+                checksum += id1;
+                byte id2 = (byte)this.Port.ReadByte();
+                checksum += id2;
+                byte id3 = (byte)this.Port.ReadByte();
+                checksum += id3;
+                byte id4 = (byte)this.Port.ReadByte();
+                checksum += id4;
                 byte checksumByte = (byte)this.Port.ReadByte();
-                byte b7 = (byte)(checksumByte & 127);
-                b &= 127;
-                if (b7 != b)
+                byte checkByte = (byte)(checksumByte & 127);
+                checksum &= 127;
+                if (checkByte != checksum)
                 {
                     TraceLogger.AppendLog(FeatureFlags.GetString2(868), 1);
                     throw new Exception(FeatureFlags.GetString2(872));
                 }
                 this.EcuIdentifier = EcuScanUtilities.BytesToHex(new byte[]
                 {
-                    b3,
-                    b4,
-                    b5,
-                    b6,
+                    id1,
+                    id2,
+                    id3,
+                    id4,
                     checksumByte
                 });
                 TraceLogger.AppendLog(FeatureFlags.GetString2(276) + this.EcuIdentifier, 0);
-                byte b8 = b4;
-                b8 ^= byte.MaxValue;
+                byte complement = id2;
+                complement ^= byte.MaxValue;
                 this.LastActivity = TraceLogger.ElapsedMillis();
                 if (this.ModuleID == FeatureFlags.GetString2(4196))
                 {
@@ -768,7 +768,7 @@ namespace App.Device
                 // after it is also skipped for 2548.
                 if (this.ModuleID != FeatureFlags.GetString2(2560))
                 {
-                    TraceLogger.AppendLog(this.WriteEchoedByte(b8), 0);
+                    TraceLogger.AppendLog(this.WriteEchoedByte(complement), 0);
                 }
                 if (this.ModuleID == FeatureFlags.GetString2(4196))
                 {
@@ -854,19 +854,19 @@ namespace App.Device
 
         public List<Reading> ReadDigitalInputs()
         {
-            List<Reading> list = new List<Reading>();
-            byte[] array;
+            List<Reading> readings = new List<Reading>();
+            byte[] reply;
             if (TraceLogger.IsReady)
             {
-                array = this.digitalResponse;
+                reply = this.digitalResponse;
             }
             else
             {
-                array = this.Exchange(this.readFaultsCommand);
+                reply = this.Exchange(this.readFaultsCommand);
             }
             // The reply must be at least 18 bytes with 252 as its second byte. Bytes 2–9 and 10–17
             // are two 64-bit maps, and a bit in either map yields a reading.
-            if (array.Length < 18 || array[1] != 252)
+            if (reply.Length < 18 || reply[1] != 252)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
                 return null;
@@ -875,53 +875,53 @@ namespace App.Device
             {
                 for (int j = 0; j < 8; j++)
                 {
-                    if ((array[2 + i] & this.bitMasks[j]) != 0 || (array[10 + i] & this.bitMasks[j]) != 0)
+                    if ((reply[2 + i] & this.bitMasks[j]) != 0 || (reply[10 + i] & this.bitMasks[j]) != 0)
                     {
                         try
                         {
                             Reading reading = new Reading();
                             // Codes run from 1 to 64. Example: i = 1, j = 2 gives 11, shown as
                             // hex.
-                            byte b = (byte)(i * 8 + (j + 1));
-                            reading.Code = EcuScanUtilities.ByteToHex(b);
+                            byte code = (byte)(i * 8 + (j + 1));
+                            reading.Code = EcuScanUtilities.ByteToHex(code);
                             // Status is 1 for the second map only, 10 for the first map only, and
                             // 11 for both; the texts below key on these three values.
-                            reading.Status = (byte)(((array[10 + i] & this.bitMasks[j]) != 0) ? 1 : 0);
-                            reading.Status += (byte)(((array[2 + i] & this.bitMasks[j]) != 0) ? 10 : 0);
+                            reading.Status = (byte)(((reply[10 + i] & this.bitMasks[j]) != 0) ? 1 : 0);
+                            reading.Status += (byte)(((reply[2 + i] & this.bitMasks[j]) != 0) ? 10 : 0);
                             reading.Count = 32;
                             reading.Category = "";
                             reading.StatusText = "";
                             reading.CountText = "";
                             reading.DisplayCode = "";
-                            string text = "";
+                            string statusText = "";
                             if (reading.Status == 1)
                             {
-                                text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                                statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
                             }
                             else if (reading.Status == 10)
                             {
-                                text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
+                                statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
                             }
                             else if (reading.Status == 11)
                             {
-                                text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) + FeatureFlags.GetString2(32) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
+                                statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) + FeatureFlags.GetString2(32) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
                             }
-                            string text2 = "";
+                            string detailText = "";
                             if (reading.Status == 1)
                             {
-                                text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320));
+                                detailText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320));
                             }
                             else if (reading.Status == 10)
                             {
-                                text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
+                                detailText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
                             }
                             else if (reading.Status == 11)
                             {
-                                text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
+                                detailText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
                             }
-                            reading.StatusText = text;
-                            reading.Details = reading.Details + text2 + FeatureFlags.GetString2(772);
-                            list.Add(reading);
+                            reading.StatusText = statusText;
+                            reading.Details = reading.Details + detailText + FeatureFlags.GetString2(772);
+                            readings.Add(reading);
                         }
                         catch (Exception)
                         {
@@ -930,49 +930,49 @@ namespace App.Device
                     }
                 }
             }
-            return list;
+            return readings;
         }
 
         public List<Reading> ReadSwitchStates()
         {
-            List<Reading> list = new List<Reading>();
-            byte[] array;
+            List<Reading> readings = new List<Reading>();
+            byte[] reply;
             if (TraceLogger.IsReady)
             {
-                array = this.switchResponse;
+                reply = this.switchResponse;
             }
             else
             {
-                array = this.Exchange(this.readFaultsCommand);
+                reply = this.Exchange(this.readFaultsCommand);
             }
-            if (array.Length < 2)
+            if (reply.Length < 2)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
                 return null;
             }
             // Every nonzero byte from index 2 on becomes a reading, with code i - 1. Codes below
             // 10 get the string 268 prefix.
-            for (int i = 2; i < array.Length; i++)
+            for (int i = 2; i < reply.Length; i++)
             {
-                if (array[i] != 0)
+                if (reply[i] != 0)
                 {
                     try
                     {
                         Reading reading = new Reading();
                         reading.Code = ((i - 1 < 10) ? FeatureFlags.GetString2(268) : "") + (i - 1).ToString();
-                        reading.Status = array[i];
+                        reading.Status = reply[i];
                         reading.Count = 32;
                         reading.Category = "";
                         reading.StatusText = "";
                         reading.CountText = "";
                         reading.DisplayCode = "";
-                        string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                        string statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
                         if (reading.Status == 1)
                         {
-                            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
+                            statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
                         }
-                        reading.StatusText = text;
-                        list.Add(reading);
+                        reading.StatusText = statusText;
+                        readings.Add(reading);
                     }
                     catch (Exception)
                     {
@@ -980,37 +980,37 @@ namespace App.Device
                     }
                 }
             }
-            return list;
+            return readings;
         }
 
         public List<Reading> ReadBitChannels()
         {
-            List<Reading> list = new List<Reading>();
-            byte[] array;
+            List<Reading> readings = new List<Reading>();
+            byte[] reply;
             if (TraceLogger.IsReady)
             {
-                array = this.bitResponse;
+                reply = this.bitResponse;
             }
             else
             {
-                array = this.Exchange(this.readFaultsCommand);
+                reply = this.Exchange(this.readFaultsCommand);
             }
             // The reply must be at least 20 bytes with 175 as its second byte. Each channel is
             // only read if the reply reaches the last entry of thirdOffsets.
-            if (array.Length < 20 || array[1] != 175)
+            if (reply.Length < 20 || reply[1] != 175)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
                 return null;
             }
             for (int i = 0; i < this.secondOffsets.Length; i++)
             {
-                if (array.Length > 2 + this.thirdOffsets[this.thirdOffsets.Length - 1])
+                if (reply.Length > 2 + this.thirdOffsets[this.thirdOffsets.Length - 1])
                 {
                     for (int j = 0; j < 8; j++)
                     {
                         // A channel is listed only when its second or third table bit is set. A
                         // first-table bit alone does not list it.
-                        if ((array[2 + this.secondOffsets[i]] & this.bitMasks[j]) != 0 || (array[2 + this.thirdOffsets[i]] & this.bitMasks[j]) != 0)
+                        if ((reply[2 + this.secondOffsets[i]] & this.bitMasks[j]) != 0 || (reply[2 + this.thirdOffsets[i]] & this.bitMasks[j]) != 0)
                         {
                             try
                             {
@@ -1020,43 +1020,43 @@ namespace App.Device
                                 reading.Code = i.ToString() + (j + 1).ToString();
                                 // Status bits 1, 2 and 4 come from the first, second and third
                                 // tables. For the texts, bit 1 outranks 4, and 4 outranks 2.
-                                reading.Status = (byte)(((array[2 + this.firstOffsets[i]] & this.bitMasks[j]) != 0) ? 1 : 0);
-                                reading.Status += (byte)(((array[2 + this.secondOffsets[i]] & this.bitMasks[j]) != 0) ? 2 : 0);
-                                reading.Status += (byte)(((array[2 + this.thirdOffsets[i]] & this.bitMasks[j]) != 0) ? 4 : 0);
+                                reading.Status = (byte)(((reply[2 + this.firstOffsets[i]] & this.bitMasks[j]) != 0) ? 1 : 0);
+                                reading.Status += (byte)(((reply[2 + this.secondOffsets[i]] & this.bitMasks[j]) != 0) ? 2 : 0);
+                                reading.Status += (byte)(((reply[2 + this.thirdOffsets[i]] & this.bitMasks[j]) != 0) ? 4 : 0);
                                 reading.Count = 32;
                                 reading.Category = "";
                                 reading.StatusText = "";
                                 reading.CountText = "";
                                 reading.DisplayCode = "";
-                                string text = "";
+                                string statusText = "";
                                 if ((reading.Status & 1) == 1)
                                 {
-                                    text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                                    statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
                                 }
                                 else if ((reading.Status & 4) == 4)
                                 {
-                                    text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
+                                    statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
                                 }
                                 else if ((reading.Status & 2) == 2)
                                 {
-                                    text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
+                                    statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
                                 }
-                                string text2 = "";
+                                string detailText = "";
                                 if ((reading.Status & 1) == 1)
                                 {
-                                    text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
+                                    detailText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
                                 }
                                 else if ((reading.Status & 4) == 4)
                                 {
-                                    text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
+                                    detailText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
                                 }
                                 else if ((reading.Status & 2) == 2)
                                 {
-                                    text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(628));
+                                    detailText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(628));
                                 }
-                                reading.StatusText = text;
-                                reading.Details = reading.Details + text2 + FeatureFlags.GetString2(772);
-                                list.Add(reading);
+                                reading.StatusText = statusText;
+                                reading.Details = reading.Details + detailText + FeatureFlags.GetString2(772);
+                                readings.Add(reading);
                             }
                             catch (Exception)
                             {
@@ -1066,29 +1066,29 @@ namespace App.Device
                     }
                 }
             }
-            return list;
+            return readings;
         }
 
         public List<Reading> ReadFrameItems()
         {
-            List<Reading> list = new List<Reading>();
-            byte[] array = this.frameResponse;
-            int num = 10;
+            List<Reading> readings = new List<Reading>();
+            byte[] reply = this.frameResponse;
+            int readsLeft = 10;
             // Reads up to 10 times while the last reply is longer than 3 bytes. Only an empty
             // first reply returns null.
-            while (array.Length > 3 && num > 0)
+            while (reply.Length > 3 && readsLeft > 0)
             {
                 if (TraceLogger.IsReady)
                 {
-                    array = this.frameResponse;
+                    reply = this.frameResponse;
                 }
                 else
                 {
-                    array = this.Exchange(this.readFaultsCommand);
+                    reply = this.Exchange(this.readFaultsCommand);
                 }
-                if (array.Length < 2)
+                if (reply.Length < 2)
                 {
-                    if (num == 10)
+                    if (readsLeft == 10)
                     {
                         TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
                         return null;
@@ -1098,66 +1098,66 @@ namespace App.Device
                 {
                     // Records are 5 bytes: code, status, two unused bytes, then count. A code
                     // already listed is skipped.
-                    for (int i = 2; i <= array.Length - 5; i += 5)
+                    for (int i = 2; i <= reply.Length - 5; i += 5)
                     {
                         try
                         {
                             Reading reading = new Reading();
                             reading.Code = EcuScanUtilities.BytesToHex(new byte[]
                             {
-                                array[i]
+                                reply[i]
                             }).Replace(FeatureFlags.GetString2(44), "");
-                            reading.Status = array[i + 1];
-                            reading.Count = array[i + 4];
+                            reading.Status = reply[i + 1];
+                            reading.Count = reply[i + 4];
                             reading.Category = "";
                             reading.StatusText = "";
                             reading.CountText = "";
                             reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[]
                             {
-                                array[i]
+                                reply[i]
                             }).Replace(FeatureFlags.GetString2(44), "");
-                            string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
+                            string category = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
                             // The low five status bits index faultTypeNames, with text 764 as the
                             // fallback. Bits 128, 64 and 32 each add a text. Example: status 163
                             // is type 3 with bits 128 and 32.
                             if ((int)(reading.Status & 31) < this.faultTypeNames.Length)
                             {
-                                text = this.faultTypeNames[(int)(reading.Status & 31)];
+                                category = this.faultTypeNames[(int)(reading.Status & 31)];
                             }
-                            reading.Category = text;
-                            Reading reading2 = reading;
-                            reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
-                            string text2 = "";
+                            reading.Category = category;
+                            Reading target = reading;
+                            target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + category + FeatureFlags.GetString2(772);
+                            string statusText = "";
                             if ((reading.Status & 128) != 0)
                             {
-                                text2 += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
+                                statusText += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
                             }
                             if ((reading.Status & 64) != 0)
                             {
-                                text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
+                                statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
                             }
                             if ((reading.Status & 32) != 0)
                             {
-                                text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                                statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
                             }
-                            reading.StatusText = text2;
-                            reading2 = reading;
-                            reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
-                            reading2 = reading;
-                            reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                            reading.StatusText = statusText;
+                            target = reading;
+                            target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + statusText + FeatureFlags.GetString2(772);
+                            target = reading;
+                            target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
                             reading.CountText = (reading.Count.ToString() ?? "");
-                            bool flag = false;
-                            foreach (Reading existing in list)
+                            bool alreadyListed = false;
+                            foreach (Reading existing in readings)
                             {
                                 if (existing.Code == reading.Code)
                                 {
-                                    flag = true;
+                                    alreadyListed = true;
                                     break;
                                 }
                             }
-                            if (!flag)
+                            if (!alreadyListed)
                             {
-                                list.Add(reading);
+                                readings.Add(reading);
                             }
                         }
                         catch (Exception)
@@ -1166,82 +1166,82 @@ namespace App.Device
                         }
                     }
                 }
-                num--;
+                readsLeft--;
             }
-            return list;
+            return readings;
         }
 
         public List<Reading> ReadTripleItems()
         {
-            List<Reading> list = new List<Reading>();
-            byte[] array;
+            List<Reading> readings = new List<Reading>();
+            byte[] reply;
             if (TraceLogger.IsReady)
             {
-                array = this.tripleResponse;
+                reply = this.tripleResponse;
             }
             else
             {
-                array = this.Exchange(this.readFaultsCommand);
+                reply = this.Exchange(this.readFaultsCommand);
             }
-            if (array.Length < 2 || array[1] != 252)
+            if (reply.Length < 2 || reply[1] != 252)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
                 return null;
             }
             // Records here are 3 bytes: code, status, count.
-            for (int i = 2; i < array.Length - 2; i += 3)
+            for (int i = 2; i < reply.Length - 2; i += 3)
             {
                 try
                 {
                     Reading reading = new Reading();
                     reading.Code = EcuScanUtilities.BytesToHex(new byte[]
                     {
-                        array[i]
+                        reply[i]
                     }).Replace(FeatureFlags.GetString2(44), "");
-                    reading.Status = array[i + 1];
-                    reading.Count = array[i + 2];
+                    reading.Status = reply[i + 1];
+                    reading.Count = reply[i + 2];
                     reading.Category = "";
                     reading.StatusText = "";
                     reading.CountText = "";
                     reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[]
                     {
-                        array[i]
+                        reply[i]
                     }).Replace(FeatureFlags.GetString2(44), "");
-                    string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
+                    string category = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
                     if ((int)(reading.Status & 31) < this.faultTypeNames.Length)
                     {
-                        text = this.faultTypeNames[(int)(reading.Status & 31)];
+                        category = this.faultTypeNames[(int)(reading.Status & 31)];
                     }
-                    reading.Category = text;
-                    Reading reading2 = reading;
-                    reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
-                    string text2 = "";
+                    reading.Category = category;
+                    Reading target = reading;
+                    target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + category + FeatureFlags.GetString2(772);
+                    string statusText = "";
                     if ((reading.Status & 128) != 0)
                     {
-                        text2 += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
+                        statusText += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
                     }
                     if ((reading.Status & 64) != 0)
                     {
-                        text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
+                        statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
                     }
                     if ((reading.Status & 32) != 0)
                     {
-                        text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                        statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
                     }
-                    reading.StatusText = text2;
-                    reading2 = reading;
-                    reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
-                    reading2 = reading;
-                    reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                    reading.StatusText = statusText;
+                    target = reading;
+                    target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + statusText + FeatureFlags.GetString2(772);
+                    target = reading;
+                    target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
                     reading.CountText = (reading.Count.ToString() ?? "");
-                    list.Add(reading);
+                    readings.Add(reading);
                 }
                 catch (Exception)
                 {
                     TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
                 }
             }
-            return list;
+            return readings;
         }
 
         /// <summary>
@@ -1274,71 +1274,71 @@ namespace App.Device
             {
                 return this.ReadTripleItems();
             }
-            List<Reading> list = new List<Reading>();
-            byte[] array;
+            List<Reading> readings = new List<Reading>();
+            byte[] reply;
             if (TraceLogger.IsReady && this.ModuleID == FeatureFlags.GetString2(892))
             {
-                array = this.extendedResponse;
+                reply = this.extendedResponse;
             }
             else if (TraceLogger.IsReady)
             {
-                array = this.frameResponse;
+                reply = this.frameResponse;
             }
             else
             {
-                array = this.Exchange(this.readFaultsCommand);
+                reply = this.Exchange(this.readFaultsCommand);
             }
-            if (array.Length < 2 || array[1] != 252)
+            if (reply.Length < 2 || reply[1] != 252)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
                 return null;
             }
-            for (int i = 2; i < array.Length - 4;)
+            for (int i = 2; i < reply.Length - 4;)
             {
                 try
                 {
                     Reading reading = new Reading();
                     reading.Code = EcuScanUtilities.BytesToHex(new byte[]
                     {
-                        array[i]
+                        reply[i]
                     }).Replace(FeatureFlags.GetString2(44), "");
-                    reading.Status = array[i + 1];
-                    reading.Count = array[i + 4];
+                    reading.Status = reply[i + 1];
+                    reading.Count = reply[i + 4];
                     reading.Category = "";
                     reading.StatusText = "";
                     reading.CountText = "";
                     reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[]
                     {
-                        array[i]
+                        reply[i]
                     }).Replace(FeatureFlags.GetString2(44), "");
-                    string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
+                    string category = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
                     if ((int)(reading.Status & 31) < this.faultTypeNames.Length)
                     {
-                        text = this.faultTypeNames[(int)(reading.Status & 31)];
+                        category = this.faultTypeNames[(int)(reading.Status & 31)];
                     }
-                    reading.Category = text;
-                    Reading reading2 = reading;
-                    reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
-                    string text2 = "";
+                    reading.Category = category;
+                    Reading target = reading;
+                    target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + category + FeatureFlags.GetString2(772);
+                    string statusText = "";
                     if ((reading.Status & 128) != 0)
                     {
-                        text2 += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
+                        statusText += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
                     }
                     if ((reading.Status & 64) != 0)
                     {
-                        text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
+                        statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
                     }
                     if ((reading.Status & 32) != 0)
                     {
-                        text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                        statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
                     }
-                    reading.StatusText = text2;
-                    reading2 = reading;
-                    reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
-                    reading2 = reading;
-                    reading2.Details = reading2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                    reading.StatusText = statusText;
+                    target = reading;
+                    target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + statusText + FeatureFlags.GetString2(772);
+                    target = reading;
+                    target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
                     reading.CountText = (reading.Count.ToString() ?? "");
-                    list.Add(reading);
+                    readings.Add(reading);
                 }
                 catch (Exception)
                 {
@@ -1352,7 +1352,7 @@ namespace App.Device
                     i++;
                 }
             }
-            return list;
+            return readings;
         }
 
         /// <summary>
@@ -1395,10 +1395,10 @@ namespace App.Device
             }
             else
             {
-                byte[] array = this.Exchange(this.clearFaultsCommand);
+                byte[] reply = this.Exchange(this.clearFaultsCommand);
                 // The clear is acknowledged by 9 as the second byte. Any other reply is only
                 // logged.
-                if (array.Length < 2 || array[1] != 9)
+                if (reply.Length < 2 || reply[1] != 9)
                 {
                     TraceLogger.AppendLog(FeatureFlags.GetString2(372), 1);
                 }
@@ -1432,31 +1432,31 @@ namespace App.Device
 
         private void ExecuteCommand(CommandEntry entry)
         {
-            byte[] array = this.Exchange(entry.Frames[0]);
-            bool flag = false;
+            byte[] reply = this.Exchange(entry.Frames[0]);
+            bool failed = false;
             // An empty reply fails the test, and so does a second byte other than 9 or 13. The
             // listed exact replies count as success.
-            if (array.Length == 0)
+            if (reply.Length == 0)
             {
-                flag = true;
+                failed = true;
             }
-            else if (this.ModuleID == FeatureFlags.GetString2(4188) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(4236))
+            else if (this.ModuleID == FeatureFlags.GetString2(4188) && EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(4236))
             {
-                flag = false;
+                failed = false;
             }
-            else if (this.ModuleID == FeatureFlags.GetString2(4188) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(4240))
+            else if (this.ModuleID == FeatureFlags.GetString2(4188) && EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(4240))
             {
-                flag = false;
+                failed = false;
             }
-            else if (array.Length > 1 && array[1] != 9 && array[1] != 13)
+            else if (reply.Length > 1 && reply[1] != 9 && reply[1] != 13)
             {
-                flag = true;
+                failed = true;
             }
-            if (EcuScanUtilities.BytesToHex(entry.Frames[0]) == FeatureFlags.GetString2(2592) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(2596))
+            if (EcuScanUtilities.BytesToHex(entry.Frames[0]) == FeatureFlags.GetString2(2592) && EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2596))
             {
-                flag = false;
+                failed = false;
             }
-            if (flag)
+            if (failed)
             {
                 this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), "");
                 for (int i = 0; i < 18; i++)
@@ -1515,89 +1515,89 @@ namespace App.Device
 
         public override string ParseResponse(byte[] command, string format, int offset, int length, string[] labels, string unit)
         {
-            byte[] array = this.Exchange(command);
+            byte[] reply = this.Exchange(command);
             // One retry on an empty reply. Format 1104 returns the raw reply as hex.
-            if (array.Length == 0)
+            if (reply.Length == 0)
             {
-                array = this.Exchange(command);
+                reply = this.Exchange(command);
             }
             if (format == FeatureFlags.GetString2(1104))
             {
-                return EcuScanUtilities.BytesToHex(array);
+                return EcuScanUtilities.BytesToHex(reply);
             }
-            return this.ExtractField(array, format, offset, length, labels, unit);
+            return this.ExtractField(reply, format, offset, length, labels, unit);
         }
 
         private byte[] Exchange(byte[] request)
         {
-            List<byte> list = new List<byte>();
+            List<byte> collected = new List<byte>();
             byte[] result;
             try
             {
                 // IsBusy is the only gate between the poll thread, the keep-alive thread and
                 // startup reads, so that their requests do not interleave on the port.
                 this.ClaimBusy();
-                byte[] array = this.SendRequest(request);
-                int num = array.Length;
+                byte[] block = this.SendRequest(request);
+                int count = block.Length;
                 // For protocol 2560 the last byte of each block is dropped before it is collected.
                 if (this.ModuleID == FeatureFlags.GetString2(2560))
                 {
-                    num--;
+                    count--;
                 }
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < count; i++)
                 {
-                    list.Add(array[i]);
+                    collected.Add(block[i]);
                 }
-                int num3 = 10;
+                int blocksLeft = 10;
                 if (this.ModuleID == FeatureFlags.GetString2(2548))
                 {
-                    num3 = 0;
+                    blocksLeft = 0;
                 }
                 // A reply whose second byte is not 9 is treated as one block of a longer answer.
                 // The keep-alive request fetches the next block, up to 10 more, or none for
                 // protocol 2548. The first block is kept whole; later blocks lose their first two
                 // bytes. Example: [5,252,a,b,c] then [4,252,d,e] then [2,9] returns
                 // 5,252,a,b,c,d,e.
-                while (array.Length != 0 && array[1] != 9 && num3 > 0)
+                while (block.Length != 0 && block[1] != 9 && blocksLeft > 0)
                 {
-                    array = this.SendRequest(this.keepAliveCommand);
-                    num = array.Length;
+                    block = this.SendRequest(this.keepAliveCommand);
+                    count = block.Length;
                     if (this.ModuleID == FeatureFlags.GetString2(2560))
                     {
-                        num--;
+                        count--;
                     }
-                    if (num > 2)
+                    if (count > 2)
                     {
-                        for (int j = 2; j < num; j++)
+                        for (int j = 2; j < count; j++)
                         {
-                            list.Add(array[j]);
+                            collected.Add(block[j]);
                         }
                     }
-                    num3--;
+                    blocksLeft--;
                 }
                 // An empty final reply discards everything gathered so far, so callers see an
                 // empty array. The extra keep-alive is sent first.
-                if (array.Length == 0)
+                if (block.Length == 0)
                 {
-                    array = this.SendRequest(this.keepAliveCommand);
-                    list.Clear();
+                    block = this.SendRequest(this.keepAliveCommand);
+                    collected.Clear();
                 }
             }
             finally
             {
                 this.IsBusy = false;
             }
-            result = list.ToArray();
+            result = collected.ToArray();
             return result;
         }
 
         private byte[] SendRequest(byte[] request)
         {
-            string text = "";
+            string log = "";
             byte[] result;
             try
             {
-                byte b = 0;
+                byte checksum = 0;
                 // Holds each request until requestInterval ms after the last byte seen on the
                 // line. Example: 80 ms for protocol 4192 against 10 ms for 4188.
                 while (TraceLogger.ElapsedMillis() < this.LastActivity + this.requestInterval)
@@ -1608,43 +1608,43 @@ namespace App.Device
                 // ReadExisting waits ReadTimeout and throws when nothing is buffered, so the buffer
                 // is discarded instead.
                 this.Port.DiscardInBuffer();
-                byte b2 = request[0];
-                text = this.WriteRequestByte(b2);
-                b += b2;
-                byte[] array = new byte[request.Length + 1];
-                array[0] = request[0];
+                byte firstByte = request[0];
+                log = this.WriteRequestByte(firstByte);
+                checksum += firstByte;
+                byte[] sentBytes = new byte[request.Length + 1];
+                sentBytes[0] = request[0];
                 for (int i = 1; i < request.Length; i++)
                 {
-                    text += this.WriteRequestByte(request[i]);
-                    b += request[i];
-                    array[i] = request[i];
+                    log += this.WriteRequestByte(request[i]);
+                    checksum += request[i];
+                    sentBytes[i] = request[i];
                 }
                 // Every protocol except 2548 and 2560 appends an 8-bit sum of the request bytes.
                 // Example: bytes 200 and 100 add 44.
                 if (this.ModuleID != FeatureFlags.GetString2(2548) && this.ModuleID != FeatureFlags.GetString2(2560))
                 {
-                    text += this.WriteRequestByte(b);
-                    array[request.Length] = b;
+                    log += this.WriteRequestByte(checksum);
+                    sentBytes[request.Length] = checksum;
                 }
                 else
                 {
                     // No check byte went out, so VerifyEcho waits for no echo of it.
-                    Array.Resize(ref array, request.Length);
+                    Array.Resize(ref sentBytes, request.Length);
                 }
-                TraceLogger.AppendLog(text, 0);
-                text = "";
-                this.VerifyEcho(array);
-                byte[] array2 = this.ReadResponse();
+                TraceLogger.AppendLog(log, 0);
+                log = "";
+                this.VerifyEcho(sentBytes);
+                byte[] reply = this.ReadResponse();
                 this.ErrorCount = 0;
-                result = array2;
+                result = reply;
             }
             catch (Exception ex)
             {
                 if (!this.StopRequested)
                 {
-                    if (text != "")
+                    if (log != "")
                     {
-                        TraceLogger.AppendLog(text, 0);
+                        TraceLogger.AppendLog(log, 0);
                     }
                     TraceLogger.AppendLog(ex.Message + FeatureFlags.GetString2(472), 1);
                     // The first two consecutive failures (ErrorCount 0 and 1) only drain up to 20
@@ -1700,42 +1700,42 @@ namespace App.Device
         /// </summary>
         private byte Checksum(byte[] data)
         {
-            byte b = 0;
+            byte sum = 0;
             for (int i = 0; i < data.Length; i++)
             {
-                b += data[i];
+                sum += data[i];
             }
-            return b;
+            return sum;
         }
 
         public override string ExtractField(byte[] response, string format, int offset, int length, string[] labels, string unit)
         {
-            string text = "";
+            string fieldText = "";
             // Byte 0 of a response is its length, so offset counts from byte 1. Example: a 6-byte
             // response with offset 2 and length 2 converts bytes 3 and 4. Too short a response
             // gives an empty string; a length past the end is clipped.
             offset++;
             if (response.Length <= offset)
             {
-                return text;
+                return fieldText;
             }
-            int num = response.Length - offset;
-            if (length < num)
+            int count = response.Length - offset;
+            if (length < count)
             {
-                num = length;
+                count = length;
             }
-            byte[] array = new byte[num];
-            for (int i = 0; i < array.Length; i++)
+            byte[] fieldBytes = new byte[count];
+            for (int i = 0; i < fieldBytes.Length; i++)
             {
-                array[i] = response[i + offset];
+                fieldBytes[i] = response[i + offset];
             }
-            string result = this.FormatValue(array, format, labels, unit);
+            string result = this.FormatValue(fieldBytes, format, labels, unit);
             return result;
         }
 
         private string WriteEchoedByte(byte value)
         {
-            string text = "";
+            string log = "";
             // Busy-waits, not sleeps, so bytes leave at least byteInterval ms apart with
             // millisecond precision.
             while (TraceLogger.ElapsedMillis() < this.LastActivity + (long)this.byteInterval)
@@ -1746,32 +1746,32 @@ namespace App.Device
                 value
             }, 0, 1);
             this.LastActivity = TraceLogger.ElapsedMillis();
-            text = this.sendLogPrefix + this.LastActivity.ToString() + this.sendLogSeparator + EcuScanUtilities.ByteToHex(value);
+            log = this.sendLogPrefix + this.LastActivity.ToString() + this.sendLogSeparator + EcuScanUtilities.ByteToHex(value);
             // The written byte is expected to come back on the read side. A missing echo surfaces
             // as a ReadByte timeout.
-            byte b = (byte)this.Port.ReadByte();
-            int num = (int)(TraceLogger.ElapsedMillis() - this.LastActivity);
+            byte echo = (byte)this.Port.ReadByte();
+            int roundTrip = (int)(TraceLogger.ElapsedMillis() - this.LastActivity);
             // Only a third of the echo round trip is counted as elapsed line time. Example: an
             // echo after 12 ms moves LastActivity forward by 4. A round trip over 15 ms sets
             // LatencyPadding to 25.
-            this.LastActivity += num / 3;
-            if (num > 15)
+            this.LastActivity += roundTrip / 3;
+            if (roundTrip > 15)
             {
                 this.LatencyPadding = 25;
             }
-            if (value != b)
+            if (value != echo)
             {
-                text = string.Concat(new string[]
+                log = string.Concat(new string[]
                 {
-                    text,
+                    log,
                     this.sendLogPrefix,
                     this.LastActivity.ToString(),
                     this.echoLogSeparator,
-                    EcuScanUtilities.ByteToHex(b)
+                    EcuScanUtilities.ByteToHex(echo)
                 });
                 throw new Exception(this.echoErrorMessage);
             }
-            return text;
+            return log;
         }
 
         private string WriteRequestByte(byte value)
@@ -1798,17 +1798,17 @@ namespace App.Device
         {
             if (AppSettings.LoggingEnabled())
             {
-                bool flag = true;
+                bool allMatched = true;
                 // Reads one echo per byte sent, the check byte included. It keeps reading
                 // after a mismatch so that no echo bytes are left in the buffer, and throws only
                 // at the end.
                 for (int i = 0; i < sent.Length; i++)
                 {
-                    byte b = (byte)this.Port.ReadByte();
-                    if (sent[i] != b)
+                    byte echo = (byte)this.Port.ReadByte();
+                    if (sent[i] != echo)
                     {
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(896) + EcuScanUtilities.ByteToHex(sent[i]) + FeatureFlags.GetString2(900) + EcuScanUtilities.ByteToHex(b), 0);
-                        flag = false;
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(896) + EcuScanUtilities.ByteToHex(sent[i]) + FeatureFlags.GetString2(900) + EcuScanUtilities.ByteToHex(echo), 0);
+                        allMatched = false;
                     }
                 }
                 // More than 25 ms since the last write means the echoes came back late; this sets
@@ -1817,7 +1817,7 @@ namespace App.Device
                 {
                     this.LatencyPadding = 25;
                 }
-                if (!flag)
+                if (!allMatched)
                 {
                     throw new Exception(FeatureFlags.GetString2(840));
                 }
@@ -1826,45 +1826,45 @@ namespace App.Device
 
         private byte[] ReadResponse()
         {
-            byte b = 0;
-            byte b2 = (byte)this.Port.ReadByte();
-            b += b2;
+            byte checksum = 0;
+            byte length = (byte)this.Port.ReadByte();
+            checksum += length;
             // The first byte is a length that counts itself but not the trailing check byte.
             // Example: length 4 means three more bytes plus one check byte, five bytes on the wire
             // in all. A length of 1 returns at once and reads no check byte.
-            byte[] array = new byte[(int)b2];
-            array[0] = b2;
-            b2 -= 1;
-            if (b2 == 0)
+            byte[] block = new byte[(int)length];
+            block[0] = length;
+            length -= 1;
+            if (length == 0)
             {
-                return array;
+                return block;
             }
-            for (int i = 0; i < (int)b2; i++)
+            for (int i = 0; i < (int)length; i++)
             {
-                array[i + 1] = (byte)this.Port.ReadByte();
+                block[i + 1] = (byte)this.Port.ReadByte();
                 // With skipLastChecksumByte set, the final payload byte is left out of the 8-bit
                 // sum.
-                if (!this.skipLastChecksumByte || i < (int)(b2 - 1))
+                if (!this.skipLastChecksumByte || i < (int)(length - 1))
                 {
-                    b += array[i + 1];
+                    checksum += block[i + 1];
                 }
             }
-            byte b3 = (byte)this.Port.ReadByte();
+            byte checkByte = (byte)this.Port.ReadByte();
             this.LastActivity = TraceLogger.ElapsedMillis();
-            TraceLogger.AppendLog(this.receiveLogPrefix + EcuScanUtilities.BytesToHex(array), 0);
+            TraceLogger.AppendLog(this.receiveLogPrefix + EcuScanUtilities.BytesToHex(block), 0);
             // A check-byte mismatch is only logged; the block is still returned as valid.
-            if (b != b3)
+            if (checksum != checkByte)
             {
-                TraceLogger.AppendLog(FeatureFlags.GetString2(904) + EcuScanUtilities.ByteToHex(b3) + FeatureFlags.GetString2(908), 0);
+                TraceLogger.AppendLog(FeatureFlags.GetString2(904) + EcuScanUtilities.ByteToHex(checkByte) + FeatureFlags.GetString2(908), 0);
             }
-            return array;
+            return block;
         }
 
         private void PollLoop()
         {
             TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
             TraceLogger.Retries = 0;
-            int num = 0;
+            int cycle = 0;
             while (!this.StopRequested)
             {
                 Thread.Sleep(60);
@@ -1880,10 +1880,10 @@ namespace App.Device
                     if (!this.IsBusy)
                     {
                         TraceLogger.Retries = TraceLogger.ElapsedMillis();
-                        num++;
+                        cycle++;
                         if (!TraceLogger.IsRunning)
                         {
-                            num = 0;
+                            cycle = 0;
                             Thread.Sleep(100);
                         }
                         else
@@ -1894,13 +1894,13 @@ namespace App.Device
                                 if (entry.IsSelected)
                                 {
                                     // While TraceLogger.IsEnabled, an item is read only on cycles
-                                    // where num is a multiple of its Interval. Otherwise every
+                                    // where cycle is a multiple of its Interval. Otherwise every
                                     // enabled item is read each cycle.
-                                    if (!TraceLogger.IsEnabled || num % entry.Interval == 0)
+                                    if (!TraceLogger.IsEnabled || cycle % entry.Interval == 0)
                                     {
                                         if (TraceLogger.IsReady)
                                         {
-                                            byte[][] array = new byte[][]
+                                            byte[][] cannedReplies = new byte[][]
                                             {
                                                 new byte[]
                                                 {
@@ -1964,36 +1964,36 @@ namespace App.Device
                                             {
                                                 if (entry.Frames[0][2] == 1)
                                                 {
-                                                    entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(cannedReplies[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else if (entry.Frames[0][2] == 2)
                                                 {
-                                                    entry.SetValue(this.ExtractField(array[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(cannedReplies[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else if (entry.Frames[0][2] == 3)
                                                 {
-                                                    entry.SetValue(this.ExtractField(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(cannedReplies[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else if (entry.Frames[0][2] == 4)
                                                 {
-                                                    entry.SetValue(this.ExtractField(array[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(cannedReplies[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else if (entry.Frames[0][2] == 5)
                                                 {
-                                                    entry.SetValue(this.ExtractField(array[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(cannedReplies[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else if (entry.Frames[0][2] == 6)
                                                 {
-                                                    entry.SetValue(this.ExtractField(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(cannedReplies[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else
                                                 {
-                                                    entry.SetValue(this.ExtractField(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(cannedReplies[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                             }
                                             else if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
                                             {
-                                                entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(this.ExtractField(cannedReplies[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             Thread.Sleep(this.simulationDelay);
                                         }
@@ -2011,15 +2011,15 @@ namespace App.Device
                             }
                             if (TraceLogger.IsLocked)
                             {
-                                List<Reading> list = this.ReadRecords();
-                                if (list != null)
+                                List<Reading> faults = this.ReadRecords();
+                                if (faults != null)
                                 {
-                                    string text = "";
-                                    for (int j = 0; j < list.Count; j++)
+                                    string summary = "";
+                                    for (int j = 0; j < faults.Count; j++)
                                     {
-                                        text = text + list[j].ToDisplayString() + FeatureFlags.GetString2(44);
+                                        summary = summary + faults[j].ToDisplayString() + FeatureFlags.GetString2(44);
                                     }
-                                    this.FaultSummary = text;
+                                    this.FaultSummary = summary;
                                 }
                             }
                             else
@@ -2034,16 +2034,16 @@ namespace App.Device
                             // Mode only grows while TraceLogger.IsEnabled. Otherwise it follows
                             // the latest cycle time and becomes the next Threshold. Example: a 180
                             // ms cycle spaces the next start at least 180 ms out.
-                            int num2 = TraceLogger.ElapsedMillis() - TraceLogger.Retries;
-                            if (num2 > TraceLogger.Mode)
+                            int cycleTime = TraceLogger.ElapsedMillis() - TraceLogger.Retries;
+                            if (cycleTime > TraceLogger.Mode)
                             {
-                                TraceLogger.Mode = num2;
+                                TraceLogger.Mode = cycleTime;
                             }
                             if (!TraceLogger.IsEnabled)
                             {
-                                if (num2 < TraceLogger.Mode)
+                                if (cycleTime < TraceLogger.Mode)
                                 {
-                                    TraceLogger.Mode = num2;
+                                    TraceLogger.Mode = cycleTime;
                                 }
                                 TraceLogger.Threshold = TraceLogger.Mode;
                             }
@@ -2069,16 +2069,16 @@ namespace App.Device
                 // while another exchange holds the port.
                 if (TraceLogger.ElapsedMillis() > this.LastActivity + (long)this.keepAliveInterval && !this.IsBusy)
                 {
-                    byte[] array = this.Exchange(this.keepAliveCommand);
+                    byte[] reply = this.Exchange(this.keepAliveCommand);
                     // The reply must have second byte 9. One immediate retry follows. The session
                     // ends only if that retry is also empty and ErrorCount exceeds 2.
-                    if (array.Length < 2 || array[1] != 9)
+                    if (reply.Length < 2 || reply[1] != 9)
                     {
-                        array = this.Exchange(this.keepAliveCommand);
-                        if (array.Length < 2 || array[1] != 9)
+                        reply = this.Exchange(this.keepAliveCommand);
+                        if (reply.Length < 2 || reply[1] != 9)
                         {
                             TraceLogger.AppendLog(FeatureFlags.GetString2(536), 1);
-                            if (array.Length == 0 && this.ErrorCount > 2)
+                            if (reply.Length == 0 && this.ErrorCount > 2)
                             {
                                 TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
                                 this.Disconnect(true);

@@ -72,7 +72,7 @@ namespace App.Protocol
 			}
 			if (TraceLogger.IsReady)
 			{
-				byte[][] array = new byte[][]
+				byte[][] cannedReplies = new byte[][]
 				{
                     new byte[] { 0x1A, 0xF6, 0x5F, 0x44, 0x35, 0x68, 0x5F, 0x5F,  0x41, 0x38, 0x5F, 0x5F, 0x41, 0x30, 0x34, 0x36, 0x34, 0x37, 0x33, 0x39, 0x38, 0x34, 0x33, 0x32, 0x39, 0x36 },
                     new byte[] { 0x1A, 0xF6, 0x5F, 0x44, 0x35, 0x6D, 0x5F, 0x5F, 0x41, 0x44, 0x5F, 0x5F, 0x42, 0x30, 0x34, 0x36, 0x35, 0x33, 0x34, 0x37, 0x30, 0x34, 0x33, 0x39, 0x39, 0x37, 0x45 },
@@ -107,7 +107,7 @@ namespace App.Protocol
 						}
 						else
 						{
-							 entry.SetValue(this.ExtractField(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+							 entry.SetValue(this.ExtractField(cannedReplies[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 						}
 					}
 				}
@@ -179,12 +179,12 @@ namespace App.Protocol
 				}
 				if (State == ConnectionState.Live)
 				{
-					Thread thread = new Thread(new ThreadStart(this.KeepAliveLoop));
-					thread.Priority = ThreadPriority.Highest;
+					Thread keepAliveThread = new Thread(new ThreadStart(this.KeepAliveLoop));
+					keepAliveThread.Priority = ThreadPriority.Highest;
 					// StopRequested is cleared before the threads start. Otherwise both loops would exit on
 					// their first check.
 					this.StopRequested = false;
-					thread.Start();
+					keepAliveThread.Start();
 					new Thread(new ThreadStart(MonitorLoop))
 					{
 						Priority = ThreadPriority.Highest
@@ -245,19 +245,19 @@ namespace App.Protocol
 
 		public List<Reading> ParseDigitalInputs()
 		{
-			List<Reading> list = new List<Reading>();
-			byte[] array;
+			List<Reading> readings = new List<Reading>();
+			byte[] reply;
 			if (TraceLogger.IsReady)
 			{
-				array = this.simulatedInputs;
+				reply = this.simulatedInputs;
 			}
 			else
 			{
-				array = this.Transmit(this.readFaultsRequest);
+				reply = this.Transmit(this.readFaultsRequest);
 			}
 			// Bytes 2 to 9 and bytes 10 to 17 are two parallel 64-bit maps, so the reply needs at
 			// least 18 bytes.
-			if (array.Length < 18 || array[1] != 0xFC)
+			if (reply.Length < 18 || reply[1] != 0xFC)
 			{
 				TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
 				return null;
@@ -266,64 +266,64 @@ namespace App.Protocol
 			{
 				for (int j = 0; j < 8; j++)
 				{
-					if ((array[2 + i] & this.bitMasks[j]) != 0 || (array[10 + i] & this.bitMasks[j]) != 0)
+					if ((reply[2 + i] & this.bitMasks[j]) != 0 || (reply[10 + i] & this.bitMasks[j]) != 0)
 					{
 						try
 						{
 							Reading reading = new Reading();
 							// The code is the bit position counted from 1. Byte 2 bit 0 gives 1,
 							// and byte 3 bit 2 gives 11, which is shown as hex 0B.
-							byte num = (byte)(i * 8 + (j + 1));
-							reading.Code = EcuScanUtilities.ByteToHex(num);
+							byte code = (byte)(i * 8 + (j + 1));
+							reading.Code = EcuScanUtilities.ByteToHex(code);
 							// The value is 10 when the bit is set in the first map, 1 when it is
 							// set in the second, and 11 when it is set in both.
-							reading.Status = (byte)((((array[10 + i] & this.bitMasks[j]) != 0) ? 1 : 0) + (((array[2 + i] & this.bitMasks[j]) != 0) ? 10 : 0));
+							reading.Status = (byte)((((reply[10 + i] & this.bitMasks[j]) != 0) ? 1 : 0) + (((reply[2 + i] & this.bitMasks[j]) != 0) ? 10 : 0));
 							reading.Count = 32;
 							reading.Category = "";
 							reading.StatusText = "";
 							reading.CountText = "";
 							reading.DisplayCode = "";
-							string text = "";
+							string statusText = "";
 							if (reading.Status == 1)
 							{
-								text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+								statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
 							}
 							else
 							{
 								if (reading.Status == 10)
 								{
-									text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
+									statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
 								}
 								else
 								{
 									if (reading.Status == 11)
 									{
-										text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) + FeatureFlags.GetString2(32) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
+										statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) + FeatureFlags.GetString2(32) + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
 									}
 								}
 							}
-							string text2 = "";
+							string detailText = "";
 							if (reading.Status == 1)
 							{
-								text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320));
+								detailText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320));
 							}
 							else
 							{
 								if (reading.Status == 10)
 								{
-									text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
+									detailText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
 								}
 								else
 								{
 									if (reading.Status == 11)
 									{
-										text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
+										detailText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
 									}
 								}
 							}
-							reading.StatusText = text;
-							reading.Details = reading.Details + text2 + FeatureFlags.GetString2(772);
-							list.Add(reading);
+							reading.StatusText = statusText;
+							reading.Details = reading.Details + detailText + FeatureFlags.GetString2(772);
+							readings.Add(reading);
 						}
 						catch (Exception)
 						{
@@ -332,49 +332,49 @@ namespace App.Protocol
 					}
 				}
 			}
-			return list;
+			return readings;
 		}
 
 		public List<Reading> ParseStatusBytes()
 		{
-			List<Reading> list = new List<Reading>();
-			byte[] array;
+			List<Reading> readings = new List<Reading>();
+			byte[] reply;
 			if (TraceLogger.IsReady)
 			{
-				array = this.simulatedStatusBytes;
+				reply = this.simulatedStatusBytes;
 			}
 			else
 			{
-				array = this.Transmit(this.readFaultsRequest);
+				reply = this.Transmit(this.readFaultsRequest);
 			}
-			if (array.Length < 2)
+			if (reply.Length < 2)
 			{
 				TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
 				return null;
 			}
 			// Every nonzero byte from index 2 onward is reported, except the last byte. The label
 			// is the index minus 1, so index 2 gives 1.
-			for (int i = 2; i < array.Length - 1; i++)
+			for (int i = 2; i < reply.Length - 1; i++)
 			{
-				if (array[i] != 0)
+				if (reply[i] != 0)
 				{
 					try
 					{
 						Reading reading = new Reading();
 						reading.Code = ((i - 1 < 10) ? FeatureFlags.GetString2(268) : "") + (i - 1).ToString();
-						reading.Status = array[i];
+						reading.Status = reply[i];
 						reading.Count = 32;
 						reading.Category = "";
 						reading.StatusText = "";
 						reading.CountText = "";
 						reading.DisplayCode = "";
-						string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+						string statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
 						if (reading.Status == 1)
 						{
-							text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
+							statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
 						}
-						reading.StatusText = text;
-						list.Add(reading);
+						reading.StatusText = statusText;
+						readings.Add(reading);
 					}
 					catch (Exception)
 					{
@@ -382,22 +382,22 @@ namespace App.Protocol
 					}
 				}
 			}
-			return list;
+			return readings;
 		}
 
 		public List<Reading> ParseIndexedInputs()
 		{
-			List<Reading> list = new List<Reading>();
-			byte[] array;
+			List<Reading> readings = new List<Reading>();
+			byte[] reply;
 			if (TraceLogger.IsReady)
 			{
-				array = this.simulatedIndexedInputs;
+				reply = this.simulatedIndexedInputs;
 			}
 			else
 			{
-				array = this.Transmit(this.readFaultsRequest);
+				reply = this.Transmit(this.readFaultsRequest);
 			}
-			if (array.Length < 20 || array[1] != 0xAF)
+			if (reply.Length < 20 || reply[1] != 0xAF)
 			{
 				TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
 				return null;
@@ -407,13 +407,13 @@ namespace App.Protocol
 			// yields no readings at all, and the list comes back empty.
 			for (int i = 0; i < this.storedOffsets.Length; i++)
 			{
-				if (array.Length >= this.pendingOffsets[this.pendingOffsets.Length - 1])
+				if (reply.Length >= this.pendingOffsets[this.pendingOffsets.Length - 1])
 				{
 					for (int j = 0; j < 8; j++)
 					{
 						// A reading is created only when the stored or pending bit is set. An
 						// active bit alone produces nothing.
-						if ((array[2 + this.storedOffsets[i]] & this.bitMasks[j]) != 0 || (array[2 + this.pendingOffsets[i]] & this.bitMasks[j]) != 0)
+						if ((reply[2 + this.storedOffsets[i]] & this.bitMasks[j]) != 0 || (reply[2 + this.pendingOffsets[i]] & this.bitMasks[j]) != 0)
 						{
 							try
 							{
@@ -424,53 +424,53 @@ namespace App.Protocol
 								// Status packs the three states into flags: active is 1, stored is 2,
 								// pending is 4. The texts below give active priority over pending,
 								// and pending over stored.
-								reading.Status = (byte)((((array[2 + this.activeOffsets[i]] & this.bitMasks[j]) != 0) ? 1 : 0) + (((array[2 + this.storedOffsets[i]] & this.bitMasks[j]) != 0) ? 2 : 0) + (((array[2 + this.pendingOffsets[i]] & this.bitMasks[j]) != 0) ? 4 : 0));
+								reading.Status = (byte)((((reply[2 + this.activeOffsets[i]] & this.bitMasks[j]) != 0) ? 1 : 0) + (((reply[2 + this.storedOffsets[i]] & this.bitMasks[j]) != 0) ? 2 : 0) + (((reply[2 + this.pendingOffsets[i]] & this.bitMasks[j]) != 0) ? 4 : 0));
 								reading.Count = 32;
 								reading.Category = "";
 								reading.StatusText = "";
 								reading.CountText = "";
 								reading.DisplayCode = "";
-								string text = "";
+								string statusText = "";
 								if ((reading.Status & 1) == 1)
 								{
-									text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+									statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
 								}
 								else
 								{
 									if ((reading.Status & 4) == 4)
 									{
-										text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
+										statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656));
 									}
 									else
 									{
 										if ((reading.Status & 2) == 2)
 										{
-											text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
+											statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
 										}
 									}
 								}
-								string text2 = "";
+								string detailText = "";
 								if ((reading.Status & 1) == 1)
 								{
-									text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
+									detailText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324));
 								}
 								else
 								{
 									if ((reading.Status & 4) == 4)
 									{
-										text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
+										detailText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632));
 									}
 									else
 									{
 										if ((reading.Status & 2) == 2)
 										{
-											text2 = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(628));
+											detailText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(628));
 										}
 									}
 								}
-								reading.StatusText = text;
-								reading.Details = reading.Details + text2 + FeatureFlags.GetString2(772);
-								list.Add(reading);
+								reading.StatusText = statusText;
+								reading.Details = reading.Details + detailText + FeatureFlags.GetString2(772);
+								readings.Add(reading);
 							}
 							catch (Exception)
 							{
@@ -480,86 +480,86 @@ namespace App.Protocol
 					}
 				}
 			}
-			return list;
+			return readings;
 		}
 
 		public List<Reading> ParseDeviceTags()
 		{
-			List<Reading> list = new List<Reading>();
-			byte[] array = this.simulatedTags;
+			List<Reading> readings = new List<Reading>();
+			byte[] reply = this.simulatedTags;
 			// Up to 10 reads are made, and reading stops once a reply has 3 bytes or fewer. Only a
 			// short first reply counts as a failure.
-			for (int i = 10; array.Length > 3 && i > 0; i--)
+			for (int i = 10; reply.Length > 3 && i > 0; i--)
 			{
 				if (TraceLogger.IsReady)
 				{
-					array = this.simulatedTags;
+					reply = this.simulatedTags;
 				}
 				else
 				{
-					array = this.Transmit(this.readFaultsRequest);
+					reply = this.Transmit(this.readFaultsRequest);
 				}
-				if (array.Length < 2 && i == 10)
+				if (reply.Length < 2 && i == 10)
 				{
 					TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
 					return null;
 				}
 				// Records are 5 bytes long and start at index 2. Each holds the code at +0, the
 				// status at +1 and the value at +4.
-				for (int j = 2; j <= array.Length - 5; j += 5)
+				for (int j = 2; j <= reply.Length - 5; j += 5)
 				{
 					try
 					{
 						Reading reading = new Reading();
-						reading.Code = EcuScanUtilities.BytesToHex(new byte[] { array[j] }).Replace(FeatureFlags.GetString2(44), "");
-						reading.Status = array[j + 1];
-						reading.Count = array[j + 4];
+						reading.Code = EcuScanUtilities.BytesToHex(new byte[] { reply[j] }).Replace(FeatureFlags.GetString2(44), "");
+						reading.Status = reply[j + 1];
+						reading.Count = reply[j + 4];
 						reading.Category = "";
 						reading.StatusText = "";
 						reading.CountText = "";
-						reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[] { array[j] }).Replace(FeatureFlags.GetString2(44), "");
-						string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
+						reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[] { reply[j] }).Replace(FeatureFlags.GetString2(44), "");
+						string category = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
 						// The low 5 bits of the status select the unit. Values 10 to 31 fall back
 						// to the localized text.
 						if ((int)(reading.Status & 31) < this.unitNames.Length)
 						{
-							text = this.unitNames[(int)(reading.Status & 31)];
+							category = this.unitNames[(int)(reading.Status & 31)];
 						}
-						reading.Category = text;
-						reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
-						string text2 = "";
+						reading.Category = category;
+						reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + category + FeatureFlags.GetString2(772);
+						string statusText = "";
 						if ((reading.Status & 0x80) != 0)
 						{
-							text2 += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
+							statusText += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
 						}
 						if ((reading.Status & 0x40) != 0)
 						{
-							text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
+							statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
 						}
 						if ((reading.Status & 0x20) != 0)
 						{
-							text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+							statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
 						}
-						reading.StatusText = text2;
+						reading.StatusText = statusText;
 						Reading target = reading;
-						target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
+						target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + statusText + FeatureFlags.GetString2(772);
 						Reading target2 = reading;
 						target2.Details = target2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
 						reading.CountText = reading.Count.ToString() ?? "";
-						bool flag = false;
+						bool alreadyListed = false;
 						// A code already in the list is skipped, so repeated reads do not produce
 						// duplicates.
-						foreach (Reading existing in list)
+						foreach (Reading existing in readings)
 						{
 							if (existing.Code == reading.Code)
 							{
-								flag = true;
+								alreadyListed = true;
 								break;
 							}
 						}
-						if (!flag)
+						if (!alreadyListed)
 						{
-							list.Add(reading);
+							readings.Add(reading);
 						}
 					}
 					catch (Exception)
@@ -568,7 +568,7 @@ namespace App.Protocol
 					}
 				}
 			}
-			return list;
+			return readings;
 		}
 
 		public override List<Reading> ReadRecords()
@@ -591,67 +591,67 @@ namespace App.Protocol
             }
             else
             {
-				List<Reading> list = new List<Reading>();
-				byte[] array;
+				List<Reading> readings = new List<Reading>();
+				byte[] reply;
 				if (TraceLogger.IsReady && this.ModuleID == FeatureFlags.GetString2(892))
 				{
-					array = this.simulatedContinentalRecords;
+					reply = this.simulatedContinentalRecords;
 				}
 				else
 				{
 					if (TraceLogger.IsReady)
 					{
-						array = this.simulatedTags;
+						reply = this.simulatedTags;
 					}
 					else
 					{
-						array = this.Transmit(this.readFaultsRequest);
+						reply = this.Transmit(this.readFaultsRequest);
 					}
 				}
-				if (array.Length < 2 || array[1] != 0xFC)
+				if (reply.Length < 2 || reply[1] != 0xFC)
 				{
 					TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
 					return null;
 				}
-				for (int i = 2; i < array.Length - 4; i += 5)
+				for (int i = 2; i < reply.Length - 4; i += 5)
 				{
 					try
 					{
 						Reading reading = new Reading();
-						reading.Code = EcuScanUtilities.BytesToHex(new byte[] { array[i] }).Replace(FeatureFlags.GetString2(44), "");
-						reading.Status = array[i + 1];
-						reading.Count = array[i + 4];
+						reading.Code = EcuScanUtilities.BytesToHex(new byte[] { reply[i] }).Replace(FeatureFlags.GetString2(44), "");
+						reading.Status = reply[i + 1];
+						reading.Count = reply[i + 4];
 						reading.Category = "";
 						reading.StatusText = "";
 						reading.CountText = "";
-						reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[] { array[i] }).Replace(FeatureFlags.GetString2(44), "");
-						string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
+						reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[] { reply[i] }).Replace(FeatureFlags.GetString2(44), "");
+						string category = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(764));
 						if ((int)(reading.Status & 31) < this.unitNames.Length)
 						{
-							text = this.unitNames[(int)(reading.Status & 31)];
+							category = this.unitNames[(int)(reading.Status & 31)];
 						}
-						reading.Category = text;
-						reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + text + FeatureFlags.GetString2(772);
-						string text2 = "";
+						reading.Category = category;
+						reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + category + FeatureFlags.GetString2(772);
+						string statusText = "";
 						if ((reading.Status & 0x80) != 0)
 						{
-							text2 += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
+							statusText += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(776));
 						}
 						if ((reading.Status & 0x40) != 0)
 						{
-							text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
+							statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784));
 						}
 						if ((reading.Status & 0x20) != 0)
 						{
-							text2 = text2 + ((text2.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+							statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
 						}
-						reading.StatusText = text2;
+						reading.StatusText = statusText;
 						Reading target = reading;
-						target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + text2 + FeatureFlags.GetString2(772);
+						target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + statusText + FeatureFlags.GetString2(772);
 						Reading target2 = reading;
 						target2.Details = target2.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
 						reading.CountText = reading.Count.ToString() ?? "";
-						list.Add(reading);
+						readings.Add(reading);
 					}
 					catch (Exception ex)
 					{
@@ -663,7 +663,7 @@ namespace App.Protocol
 						i++;
 					}
 				}
-				return list;
+				return readings;
             }
 		}
 
@@ -712,9 +712,9 @@ namespace App.Protocol
 				};
 				return;
 			}
-			byte[] return_bytes = this.Transmit(this.clearFaultsRequest);
+			byte[] reply = this.Transmit(this.clearFaultsRequest);
 			// A second byte of 9 means the clear was accepted. Any other reply is only logged.
-			if (return_bytes.Length < 2 || return_bytes[1] != 9)
+			if (reply.Length < 2 || reply[1] != 9)
 			{
 				TraceLogger.AppendLog(FeatureFlags.GetString2(372), 1);
 			}
@@ -748,30 +748,30 @@ namespace App.Protocol
 			{
 				return;
 			}
-			byte[] array = this.Transmit(entry.Frames[0]);
-			bool flag = false;
+			byte[] reply = this.Transmit(entry.Frames[0]);
+			bool failed = false;
 			// A reply counts as failed when it is empty, or when it has more than one byte and the
 			// second byte is neither 9 nor 13. A one-byte reply counts as success.
-			if (array == null || array.Length == 0)
+			if (reply == null || reply.Length == 0)
 			{
-				flag = true;
+				failed = true;
 			}
 			else
 			{
-				if (array.Length > 1 && array[1] != 9 && array[1] != 13)
+				if (reply.Length > 1 && reply[1] != 9 && reply[1] != 13)
 				{
-					flag = true;
+					failed = true;
 				}
 			}
             // This one request and reply pair is accepted even though the check above rejected it.
-            if (EcuScanUtilities.BytesToHex(entry.Frames[0]) == FeatureFlags.GetString2(2592) && EcuScanUtilities.BytesToHex(array) == FeatureFlags.GetString2(2596))
+            if (EcuScanUtilities.BytesToHex(entry.Frames[0]) == FeatureFlags.GetString2(2592) && EcuScanUtilities.BytesToHex(reply) == FeatureFlags.GetString2(2596))
             {
-                flag = false;
+                failed = false;
             }
-			if (flag)
+			if (failed)
 			{
-				string text = "";
-				this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), text);
+				string detail = "";
+				this.ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), detail);
 				// Each wait below is made of 100 ms steps that are skipped once IsDirty is set. On
 				// failure the wait is 1.8 s.
 				for (int i = 0; i < 18; i++)
@@ -830,46 +830,46 @@ namespace App.Protocol
 		public override string ParseResponse(byte[] request, string format, int offset, int length, string[] options, string defaultValue)
 		{
 			// Format 1104 returns the whole reply as hex, and the offset and length are ignored.
-			byte[] param = Transmit(request);
+			byte[] reply = Transmit(request);
 			if (format == FeatureFlags.GetString2(1104))
 			{
-				return EcuScanUtilities.BytesToHex(param);
+				return EcuScanUtilities.BytesToHex(reply);
 			}
-			return this.ExtractField(param, format, offset, length, options, defaultValue);
+			return this.ExtractField(reply, format, offset, length, options, defaultValue);
 		}
 
 		private byte[] SendChecksummed(byte[] s)
 		{
-			string text = null;
+			string reply = null;
 			if (!FeatureFlags.IsEnabled(884))
 			{
 				// A one-byte additive checksum, wrapping modulo 256, is appended. For example, 02
 				// 09 gives 0B, and FF 02 gives 01.
-				byte[] array = new byte[s.Length + 1];
-				byte b = 0;
+				byte[] frame = new byte[s.Length + 1];
+				byte checksum = 0;
 				for (int i = 0; i < s.Length; i++)
 				{
-					array[i] = s[i];
-					b += s[i];
+					frame[i] = s[i];
+					checksum += s[i];
 				}
-				array[array.Length - 1] = b;
-				WriteLine(EcuScanUtilities.BytesToHex(array));
-				text = ReceiveAdapterResponse();
+				frame[frame.Length - 1] = checksum;
+				WriteLine(EcuScanUtilities.BytesToHex(frame));
+				reply = ReceiveAdapterResponse();
 			}
-			if (text.Contains(FeatureFlags.GetString2(440)) || text.Contains(FeatureFlags.GetString2(444)))
+			if (reply.Contains(FeatureFlags.GetString2(440)) || reply.Contains(FeatureFlags.GetString2(444)))
 			{
 				return new byte[0];
 			}
 			int j = 0;
-			for (; j < text.Length; j++)
+			for (; j < reply.Length; j++)
 			{
 				// The reply hex ends at the first CR, LF or prompt character.
-				if (text[j] == '\r' || text[j] == '\n' || text[j] == '>')
+				if (reply[j] == '\r' || reply[j] == '\n' || reply[j] == '>')
 				{
 					break;
 				}
 			}
-			return EcuScanUtilities.HexToBytes(text.Substring(0, j));
+			return EcuScanUtilities.HexToBytes(reply.Substring(0, j));
 		}
 
 		private byte[] SendStripped(byte[] s)
@@ -884,47 +884,47 @@ namespace App.Protocol
 				byte checksum = 0;
 				// The first request byte is not sent but is still counted in the checksum. For
 				// example, 02 21 01 is sent as 21 01 followed by 24. An empty request throws here.
-				byte[] array = new byte[s.Length - 1];
+				byte[] payload = new byte[s.Length - 1];
 				for (int i = 0; i < s.Length; i++)
 				{
 					if (i > 0)
 					{
-						array[i - 1] = s[i];
+						payload[i - 1] = s[i];
 					}
 					checksum += s[i];
 				}
 				// Variants 2548 and 2560 are sent without a checksum.
 				if (!(ModuleID == FeatureFlags.GetString2(2548) || ModuleID == FeatureFlags.GetString2(2560)))
 				{
-					WriteLine(EcuScanUtilities.BytesToHex(array) + EcuScanUtilities.ByteToHex(checksum));
+					WriteLine(EcuScanUtilities.BytesToHex(payload) + EcuScanUtilities.ByteToHex(checksum));
 				}
 				else
 				{
-					WriteLine(EcuScanUtilities.BytesToHex(array));
+					WriteLine(EcuScanUtilities.BytesToHex(payload));
 				}
 			}
-			string text = ReceiveAdapterResponse();
-			if (text.Contains(FeatureFlags.GetString2(440)) || text.Contains(FeatureFlags.GetString2(444)))
+			string reply = ReceiveAdapterResponse();
+			if (reply.Contains(FeatureFlags.GetString2(440)) || reply.Contains(FeatureFlags.GetString2(444)))
 			{
 				return new byte[0];
 			}
-			text = text.Replace(FeatureFlags.GetString2(1000), "").Replace(FeatureFlags.GetString2(1268), "");
+			reply = reply.Replace(FeatureFlags.GetString2(1000), "").Replace(FeatureFlags.GetString2(1268), "");
 			int i2 = 0;
-			for (; i2 < text.Length; i2++)
+			for (; i2 < reply.Length; i2++)
 			{
-				if (text[i2] == '\r' || text[i2] == '\n' || text[i2] == '>')
+				if (reply[i2] == '\r' || reply[i2] == '\n' || reply[i2] == '>')
 				{
 					break;
 				}
 			}
-			string text2 = text.Substring(0, i2);
+			string replyHex = reply.Substring(0, i2);
 			this.LastActivity = TraceLogger.ElapsedMillis();
-			return EcuScanUtilities.HexToBytes(text2);
+			return EcuScanUtilities.HexToBytes(replyHex);
 		}
 
 		private byte[] SendFrame(byte[] s)
 		{
-			byte b = 0;
+			byte checksum = 0;
 			bool checksumOnly = FeatureFlags.IsEnabled(892);
 			if (!checksumOnly)
 			{
@@ -961,7 +961,7 @@ namespace App.Protocol
 					{
 						for (int j = 0; j < s.Length; j++)
 						{
-							b += s[j];
+							checksum += s[j];
 						}
 						if (ModuleID == FeatureFlags.GetString2(2548) || ModuleID == FeatureFlags.GetString2(2560))
 						{
@@ -969,7 +969,7 @@ namespace App.Protocol
 						}
 						else
 						{
-							WriteLine(EcuScanUtilities.BytesToHex(s) + EcuScanUtilities.ByteToHex(b) + FeatureFlags.GetString2(164));
+							WriteLine(EcuScanUtilities.BytesToHex(s) + EcuScanUtilities.ByteToHex(checksum) + FeatureFlags.GetString2(164));
 						}
 					}
 					else
@@ -978,22 +978,22 @@ namespace App.Protocol
 					}
 				}
 			}
-			string text = ReceiveAdapterResponse();
-			if (text.Contains(FeatureFlags.GetString2(440)) || text.Contains(FeatureFlags.GetString2(444)))
+			string reply = ReceiveAdapterResponse();
+			if (reply.Contains(FeatureFlags.GetString2(440)) || reply.Contains(FeatureFlags.GetString2(444)))
 			{
 				return new byte[0];
 			}
 			int i = 0;
-			for (; i < text.Length; i++)
+			for (; i < reply.Length; i++)
 			{
-				if (text[i] == '\r' || text[i] == '\n' || text[i] == '>')
+				if (reply[i] == '\r' || reply[i] == '\n' || reply[i] == '>')
 				{
 					break;
 				}
 			}
-			string text2 = text.Substring(0, i);
+			string replyHex = reply.Substring(0, i);
 			this.LastActivity = TraceLogger.ElapsedMillis();
-			return EcuScanUtilities.HexToBytes(text2);
+			return EcuScanUtilities.HexToBytes(replyHex);
 		}
 
 		/// <summary>
@@ -1004,68 +1004,68 @@ namespace App.Protocol
 		/// </summary>
 		private byte[] Transmit(byte[] s)
 		{
-			List<byte> list = new List<byte>();
+			List<byte> collected = new List<byte>();
 			try
 			{
 				this.ClaimBusy();
-				byte[] array = this.SendFrame(s);
+				byte[] block = this.SendFrame(s);
 				// The reply's trailing byte(s) are dropped before the data is kept: two for
 				// variant 2560 and one otherwise. For example, an 8-byte reply keeps its first 7
 				// bytes.
-				int num = array.Length;
+				int count = block.Length;
 				if (ModuleID == FeatureFlags.GetString2(2560))
 				{
-					num -= 2;
+					count -= 2;
 				}
 				else
 				{
-					num--;
+					count--;
 				}
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < count; i++)
 				{
-					list.Add(array[i]);
+					collected.Add(block[i]);
 				}
-				int num2 = 10;
+				int blocksLeft = 10;
 				if (ModuleID == FeatureFlags.GetString2(2548))
 				{
-					num2 = 0;
+					blocksLeft = 0;
 				}
 				// A reply of at least 6 bytes whose second byte is not 9 is treated as continued.
 				// The keep-alive request is sent up to 10 times to fetch the rest, and variant
 				// 2548 never continues. Each continuation skips its 2 header bytes and its
 				// trailer; a 6-byte continuation frame adds bytes 2 to 4.
-				if (array.Length < 6)
+				if (block.Length < 6)
 				{
-					num2 = 0;
+					blocksLeft = 0;
 				}
 				else
 				{
-					while (array.Length != 0 && array[1] != 9 && num2 > 0)
+					while (block.Length != 0 && block[1] != 9 && blocksLeft > 0)
 					{
-						array = this.SendFrame(this.keepAliveRequest);
-						num = array.Length;
+						block = this.SendFrame(this.keepAliveRequest);
+						count = block.Length;
 						if (ModuleID == FeatureFlags.GetString2(2560))
 						{
-							num -= 2;
+							count -= 2;
 						}
 						else
 						{
-							num--;
+							count--;
 						}
-						if (num > 2)
+						if (count > 2)
 						{
-							for (int j = 2; j < num; j++)
+							for (int j = 2; j < count; j++)
 							{
-								list.Add(array[j]);
+								collected.Add(block[j]);
 							}
 						}
-						num2--;
+						blocksLeft--;
 					}
 				}
 				this.LastActivity = TraceLogger.ElapsedMillis();
 				this.IsBusy = false;
-				TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(list.ToArray()), 0);
-				return list.ToArray();
+				TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(collected.ToArray()), 0);
+				return collected.ToArray();
 			}
 			catch (Exception ex)
 			{
@@ -1084,7 +1084,7 @@ namespace App.Protocol
 		public override string ExtractField(byte[] data, string format, int offset, int length, string[] options, string defaultValue)
 		{
 			string ret = "";
-			byte[] array = null;
+			byte[] fieldBytes = null;
 			if (!FeatureFlags.IsEnabled(896))
 			{
 				// The offset is counted from after the first byte. For example, with 6 data bytes,
@@ -1096,18 +1096,18 @@ namespace App.Protocol
 				{
 					return ret;
 				}
-				int num = data.Length - offset;
-				if (length < num)
+				int count = data.Length - offset;
+				if (length < count)
 				{
-					num = length;
+					count = length;
 				}
-				array = new byte[num];
+				fieldBytes = new byte[count];
 			}
-			for (int j = 0; j < array.Length; j++)
+			for (int j = 0; j < fieldBytes.Length; j++)
 			{
-				array[j] = data[j + offset];
+				fieldBytes[j] = data[j + offset];
 			}
-			ret = this.FormatValue(array, format, options, defaultValue);
+			ret = this.FormatValue(fieldBytes, format, options, defaultValue);
 			return ret;
 		}
 
@@ -1119,8 +1119,8 @@ namespace App.Protocol
 			}
 			TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
 			TraceLogger.Retries = 0;
-			int num = 0;
-			SortedList<string, byte[]> sortedList = new SortedList<string, byte[]>();
+			int cycle = 0;
+			SortedList<string, byte[]> replyCache = new SortedList<string, byte[]>();
             while (!this.StopRequested)
             {
                 Thread.Sleep(40);
@@ -1136,10 +1136,10 @@ namespace App.Protocol
                 if (TraceLogger.ElapsedMillis() > TraceLogger.Retries + TraceLogger.Threshold && !this.IsBusy)
                 {
                     TraceLogger.Retries = TraceLogger.ElapsedMillis();
-                    num++;
+                    cycle++;
                     if (!TraceLogger.IsRunning)
                     {
-                        num = 0;
+                        cycle = 0;
                         Thread.Sleep(100);
                     }
                     else
@@ -1150,11 +1150,11 @@ namespace App.Protocol
                             // With IsEnabled set, an entry is polled only on cycles whose count is
                             // a multiple of its Interval. Otherwise every flagged entry is polled on
                             // each cycle.
-                            if (entry.IsSelected && (!TraceLogger.IsEnabled || num % entry.Interval == 0))
+                            if (entry.IsSelected && (!TraceLogger.IsEnabled || cycle % entry.Interval == 0))
                             {
                                 if (TraceLogger.IsReady)
                                 {
-                                    byte[][] array = new byte[][]
+                                    byte[][] cannedReplies = new byte[][]
                                     {
                                         new byte[]
                                         {
@@ -1216,41 +1216,41 @@ namespace App.Protocol
                                     {
                                         if (entry.Frames[0][2] == 1)
                                         {
-                                            entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                            entry.SetValue(this.ExtractField(cannedReplies[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         }
                                         else
                                         {
                                             if (entry.Frames[0][2] == 2)
                                             {
-                                                entry.SetValue(this.ExtractField(array[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                entry.SetValue(this.ExtractField(cannedReplies[1], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                             }
                                             else
                                             {
                                                 if (entry.Frames[0][2] == 3)
                                                 {
-                                                    entry.SetValue(this.ExtractField(array[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                    entry.SetValue(this.ExtractField(cannedReplies[2], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                 }
                                                 else
                                                 {
                                                     if (entry.Frames[0][2] == 4)
                                                     {
-                                                        entry.SetValue(this.ExtractField(array[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                        entry.SetValue(this.ExtractField(cannedReplies[3], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                     }
                                                     else
                                                     {
                                                         if (entry.Frames[0][2] == 5)
                                                         {
-                                                            entry.SetValue(this.ExtractField(array[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                            entry.SetValue(this.ExtractField(cannedReplies[4], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                         }
                                                         else
                                                         {
                                                             if (entry.Frames[0][2] == 6)
                                                             {
-                                                                entry.SetValue(this.ExtractField(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                                entry.SetValue(this.ExtractField(cannedReplies[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                             }
                                                             else
                                                             {
-                                                                entry.SetValue(this.ExtractField(array[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                                                entry.SetValue(this.ExtractField(cannedReplies[5], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                                             }
                                                         }
                                                     }
@@ -1262,7 +1262,7 @@ namespace App.Protocol
                                     {
                                         if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
                                         {
-                                            entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                            entry.SetValue(this.ExtractField(cannedReplies[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         }
                                     }
                                     Thread.Sleep(requestInterval);
@@ -1272,16 +1272,16 @@ namespace App.Protocol
                                     // Responses are cached by request hex for the length of one
                                     // cycle. Entries that share a request cause only one exchange,
                                     // and the cache is cleared at the end of the cycle.
-                                    if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
+                                    if (replyCache.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
                                     {
-                                        byte[] array2 = sortedList[EcuScanUtilities.BytesToHex(entry.Frames[0])];
-                                        entry.SetValue(this.ExtractField(array2, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                        byte[] reply = replyCache[EcuScanUtilities.BytesToHex(entry.Frames[0])];
+                                        entry.SetValue(this.ExtractField(reply, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                     }
                                     else
                                     {
-                                        byte[] array2 = this.Transmit(entry.Frames[0]);
-                                        entry.SetValue(this.ExtractField(array2, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
-                                        sortedList.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), array2);
+                                        byte[] reply = this.Transmit(entry.Frames[0]);
+                                        entry.SetValue(this.ExtractField(reply, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                                        replyCache.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), reply);
                                     }
                                     if (this.StopRequested)
                                     {
@@ -1293,15 +1293,15 @@ namespace App.Protocol
                         }
                         if (TraceLogger.IsLocked)
                         {
-                            List<Reading> list = this.ReadRecords();
-                            if (list != null)
+                            List<Reading> faults = this.ReadRecords();
+                            if (faults != null)
                             {
-                                string text = "";
-                                for (int k = 0; k < list.Count; k++)
+                                string summary = "";
+                                for (int k = 0; k < faults.Count; k++)
                                 {
-                                    text = text + list[k].ToDisplayString() + FeatureFlags.GetString2(44);
+                                    summary = summary + faults[k].ToDisplayString() + FeatureFlags.GetString2(44);
                                 }
-                                this.FaultSummary = text;
+                                this.FaultSummary = summary;
                             }
                         }
                         else
@@ -1313,24 +1313,24 @@ namespace App.Protocol
                             TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, this.FaultSummary);
                         }
                         this.HasNewData = true;
-                        // val is how long this cycle took, and Mode only grows while IsEnabled is
+                        // cycleTime is how long this cycle took, and Mode only grows while IsEnabled is
                         // set. When it is not set, Mode and Threshold follow the last cycle's
                         // duration. For example, a 180 ms cycle makes the next one wait at least
                         // 180 ms.
-                        int val = TraceLogger.ElapsedMillis() - TraceLogger.Retries;
-                        if (val > TraceLogger.Mode)
+                        int cycleTime = TraceLogger.ElapsedMillis() - TraceLogger.Retries;
+                        if (cycleTime > TraceLogger.Mode)
                         {
-                            TraceLogger.Mode = val;
+                            TraceLogger.Mode = cycleTime;
                         }
                         if (!TraceLogger.IsEnabled)
                         {
-                            if (val < TraceLogger.Mode)
+                            if (cycleTime < TraceLogger.Mode)
                             {
-                                TraceLogger.Mode = val;
+                                TraceLogger.Mode = cycleTime;
                             }
                             TraceLogger.Threshold = TraceLogger.Mode;
                         }
-                        sortedList.Clear();
+                        replyCache.Clear();
                     }
                 }
             }
@@ -1354,12 +1354,12 @@ namespace App.Protocol
 					// keep-alive. A reply whose second byte is 9 counts as acknowledged.
 					if (TraceLogger.ElapsedMillis() > this.LastActivity + this.keepAliveInterval && !this.IsBusy)
 					{
-                        byte[] array = this.Transmit(this.keepAliveRequest);
-						if (array.Length < 2 || array[1] != 9)
+                        byte[] reply = this.Transmit(this.keepAliveRequest);
+						if (reply.Length < 2 || reply[1] != 9)
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(536), 1);
 							// The link is dropped only when nothing came back and ErrorCount is above 1.
-							if (array.Length == 0 && this.ErrorCount > 1)
+							if (reply.Length == 0 && this.ErrorCount > 1)
 							{
                                 TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
 								this.Disconnect(true);

@@ -86,7 +86,7 @@ namespace App.SerialDevice
                 {
                     // Canned simulation frames; only the first is used here, for every info
                     // command with a real request.
-                    byte[][] array = new byte[3][]
+                    byte[][] cannedReplies = new byte[3][]
                     {
                         new byte[12] { 1, 2, 151, 50, 48, 9, 37, 0, 96, 101, 103, 103 },
                         new byte[4] { 11, 244, 170, 80 },
@@ -110,7 +110,7 @@ namespace App.SerialDevice
                             entry.SetValue(EcuIdentifier);
                             continue;
                         }
-                        entry.SetValue(ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                        entry.SetValue(ExtractField(cannedReplies[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                     }
                     StopRequested = false;
                     IsConnected = true;
@@ -174,29 +174,29 @@ namespace App.SerialDevice
                 {
                     throw new Exception(FeatureFlags.GetString2(144));
                 }
-                // value is the number of wake-up attempts: six in Monitor, one otherwise. value2
-                // is the point in each bit step where sleeping switches to spinning, and num is
+                // attemptsLeft is the number of wake-up attempts: six in Monitor, one otherwise. coarseWait
+                // is the point in each bit step where sleeping switches to spinning, and bitPeriod is
                 // the bit period, both in ms.
-                int value = 6;
-                int value2 = 130;
-                int num = 200;
+                int attemptsLeft = 6;
+                int coarseWait = 130;
+                int bitPeriod = 200;
                 if (State != ConnectionState.Live)
                 {
-                    value = 1;
+                    attemptsLeft = 1;
                 }
-                while (value > 0)
+                while (attemptsLeft > 0)
                 {
                     try
                     {
-                        BitArray bitArray = new BitArray(new byte[1] { Address });
+                        BitArray addressBits = new BitArray(new byte[1] { Address });
                         LastActivity = TraceLogger.ElapsedMillis();
                         Port.ReadTimeout = 1;
                         TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(Address) + FeatureFlags.GetString2(852), 1);
                         // The address byte is clocked out by hand. Step -1 holds break (line low)
                         // as the start bit. The eight bits then go out least significant first,
-                        // with break set for each 0 bit. Each step lasts num ms, 200 by default,
+                        // with break set for each 0 bit. Each step lasts bitPeriod ms, 200 by default,
                         // so the byte takes 9 × 200 = 1.8 s, i.e. 5 bit/s.
-                        for (int m = -1; m < bitArray.Length; m++)
+                        for (int m = -1; m < addressBits.Length; m++)
                         {
                             if (m == -1)
                             {
@@ -205,18 +205,18 @@ namespace App.SerialDevice
                             }
                             else
                             {
-                                Port.RtsEnable = !bitArray[m];
-                                Port.BreakState = !bitArray[m];
+                                Port.RtsEnable = !addressBits[m];
+                                Port.BreakState = !addressBits[m];
                             }
-                            // Sleeping in 10 ms steps until value2 ms, then spinning to num ms,
+                            // Sleeping in 10 ms steps until coarseWait ms, then spinning to bitPeriod ms,
                             // keeps the thread off the CPU for most of each bit. The edge still
                             // lands close to the target, which Thread.Sleep alone can overshoot by
                             // a scheduler tick.
-                            while (LastActivity + value2 > TraceLogger.ElapsedMillis())
+                            while (LastActivity + coarseWait > TraceLogger.ElapsedMillis())
                             {
                                 Thread.Sleep(10);
                             }
-                            while (LastActivity + num > TraceLogger.ElapsedMillis())
+                            while (LastActivity + bitPeriod > TraceLogger.ElapsedMillis())
                             {
                                 // Espera activa para cumplir los tiempos
                             }
@@ -237,50 +237,50 @@ namespace App.SerialDevice
                         Port.ReadTimeout = readTimeout;
                         LastActivity = TraceLogger.ElapsedMillis();
                         TraceLogger.AppendLog(FeatureFlags.GetString2(856), 1);
-                        byte b = 0;
-                        byte b2 = (byte)Port.ReadByte();
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(4200) + EcuScanUtilities.ByteToHex(b2), 0);
-                        b += b2;
+                        byte checksum = 0;
+                        byte syncByte = (byte)Port.ReadByte();
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(4200) + EcuScanUtilities.ByteToHex(syncByte), 0);
+                        checksum += syncByte;
                         // The first byte after the wake-up must be 85; anything else, or a
                         // ReadByte timeout, fails this attempt.
-                        if (b2 != 85)
+                        if (syncByte != 85)
                         {
                             TraceLogger.AppendLog(FeatureFlags.GetString2(860), 1);
                             throw new Exception(FeatureFlags.GetString2(864));
                         }
-                        byte b3 = (byte)Port.ReadByte();
-                        b += b3;
-                        byte b4 = (byte)Port.ReadByte();
-                        b += b4;
-                        byte b5 = (byte)Port.ReadByte();
-                        b += b5;
-                        byte b6 = (byte)Port.ReadByte();
-                        b += b6;
-                        byte b7 = (byte)Port.ReadByte();
+                        byte key1 = (byte)Port.ReadByte();
+                        checksum += key1;
+                        byte key2 = (byte)Port.ReadByte();
+                        checksum += key2;
+                        byte key3 = (byte)Port.ReadByte();
+                        checksum += key3;
+                        byte key4 = (byte)Port.ReadByte();
+                        checksum += key4;
+                        byte checkByte = (byte)Port.ReadByte();
                         // Worked example: sync 85 plus key bytes 1, 2, 3, 4 sum to 95. Byte
                         // addition wraps at 256 and only the low 7 bits are compared, so a final
                         // byte of 95 or 223 passes.
-                        b &= 127;
-                        if ((b7 & 127) != b)
+                        checksum &= 127;
+                        if ((checkByte & 127) != checksum)
                         {
                             TraceLogger.AppendLog(FeatureFlags.GetString2(868), 1);
                             throw new Exception(FeatureFlags.GetString2(872));
                         }
-                        // The identifier string includes the check byte b7 as well as the four key
+                        // The identifier string includes the check byte checkByte as well as the four key
                         // bytes.
-                        EcuIdentifier = EcuScanUtilities.BytesToHex(new byte[5] { b3, b4, b5, b6, b7 });
+                        EcuIdentifier = EcuScanUtilities.BytesToHex(new byte[5] { key1, key2, key3, key4, checkByte });
                         TraceLogger.AppendLog(FeatureFlags.GetString2(276) + EcuIdentifier, 0);
                         LastActivity = TraceLogger.ElapsedMillis();
                         // From here on, reads wait up to 400 ms; readTimeout applies only to the
                         // sync and key bytes.
                         Port.ReadTimeout = 400;
-                        value = 0;
+                        attemptsLeft = 0;
                     }
                     catch (Exception)
                     {
                         Port.BreakState = false;
-                        value--;
-                        if (value == 0)
+                        attemptsLeft--;
+                        if (attemptsLeft == 0)
                         {
                             throw new Exception(FeatureFlags.GetString2(164));
                         }
@@ -298,26 +298,26 @@ namespace App.SerialDevice
                             Thread.Sleep(100);
                         }
                         // Ajustar parámetros según el intento fallido
-                        if (value == 5)
+                        if (attemptsLeft == 5)
                         {
-                            num = 198;
+                            bitPeriod = 198;
                         }
-                        else if (value == 4)
+                        else if (attemptsLeft == 4)
                         {
-                            num = 196;
+                            bitPeriod = 196;
                         }
-                        else if (value == 3)
+                        else if (attemptsLeft == 3)
                         {
-                            num = 204;
+                            bitPeriod = 204;
                         }
-                        else if (value == 2)
+                        else if (attemptsLeft == 2)
                         {
-                            num = 194;
+                            bitPeriod = 194;
                         }
-                        else if (value == 1)
+                        else if (attemptsLeft == 1)
                         {
-                            value2 = 100;
-                            num = 192;
+                            coarseWait = 100;
+                            bitPeriod = 192;
                         }
                     }
                 }
@@ -351,9 +351,9 @@ namespace App.SerialDevice
                 }
                 // StopRequested must be cleared before either thread starts, because both loops
                 // exit as soon as they see it set.
-                Thread thread = new Thread(KeepAliveLoop) { Priority = ThreadPriority.Highest };
+                Thread keepAliveThread = new Thread(KeepAliveLoop) { Priority = ThreadPriority.Highest };
                 StopRequested = false;
-                thread.Start();
+                keepAliveThread.Start();
                 new Thread(PollLoop) { Priority = ThreadPriority.Highest }.Start();
                 // Info commands are read after the poll and keep-alive threads start, and
                 // Exchange's IsBusy flag keeps their requests from interleaving. A command whose
@@ -371,21 +371,21 @@ namespace App.SerialDevice
                 IsConnected = true;
                 OnConnected();
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                if (ex2.Message == FeatureFlags.GetString2(144))
+                if (ex.Message == FeatureFlags.GetString2(144))
                 {
                     LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320));
                 }
-                if (ex2.Message == FeatureFlags.GetString2(164))
+                if (ex.Message == FeatureFlags.GetString2(164))
                 {
                     LastError = FeatureFlags.GetString2(876);
                 }
-                TraceLogger.AppendLog(ex2.Message, 2);
+                TraceLogger.AppendLog(ex.Message, 2);
                 TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
                 // Messages 164, 268 and 144 reach Disconnect without the error flag; any other
                 // message is passed with it.
-                Disconnect(ex2.Message != FeatureFlags.GetString2(164) && ex2.Message != FeatureFlags.GetString2(268) && ex2.Message != FeatureFlags.GetString2(144), ex2.Message == FeatureFlags.GetString2(144));
+                Disconnect(ex.Message != FeatureFlags.GetString2(164) && ex.Message != FeatureFlags.GetString2(268) && ex.Message != FeatureFlags.GetString2(144), ex.Message == FeatureFlags.GetString2(144));
             }
         }
 
@@ -418,13 +418,13 @@ namespace App.SerialDevice
             }
             try
             {
-                BitArray bitArray = new BitArray(new byte[1] { Address });
+                BitArray addressBits = new BitArray(new byte[1] { Address });
                 LastActivity = TraceLogger.ElapsedMillis();
                 Port.ReadTimeout = 1;
                 TraceLogger.AppendLog(FeatureFlags.GetString2(848) + EcuScanUtilities.ByteToHex(Address) + FeatureFlags.GetString2(852), 1);
                 // Same wake-up as in Run, but always a single attempt with the default 130/200 ms
                 // timing.
-                for (int j = -1; j < bitArray.Length; j++)
+                for (int j = -1; j < addressBits.Length; j++)
                 {
                     if (j == -1)
                     {
@@ -433,8 +433,8 @@ namespace App.SerialDevice
                     }
                     else
                     {
-                        Port.RtsEnable = !bitArray[j];
-                        Port.BreakState = !bitArray[j];
+                        Port.RtsEnable = !addressBits[j];
+                        Port.BreakState = !addressBits[j];
                     }
                     while (LastActivity + 130 > TraceLogger.ElapsedMillis())
                     {
@@ -459,30 +459,30 @@ namespace App.SerialDevice
                 Port.ReadTimeout = readTimeout;
                 LastActivity = TraceLogger.ElapsedMillis();
                 TraceLogger.AppendLog(FeatureFlags.GetString2(856), 1);
-                byte b = 0;
-                byte b2 = (byte)Port.ReadByte();
-                b += b2;
-                if (b2 != 85)
+                byte checksum = 0;
+                byte syncByte = (byte)Port.ReadByte();
+                checksum += syncByte;
+                if (syncByte != 85)
                 {
                     TraceLogger.AppendLog(FeatureFlags.GetString2(860), 1);
                     throw new Exception(FeatureFlags.GetString2(864));
                 }
-                byte b3 = (byte)Port.ReadByte();
-                b += b3;
-                byte b4 = (byte)Port.ReadByte();
-                b += b4;
-                byte b5 = (byte)Port.ReadByte();
-                b += b5;
-                byte b6 = (byte)Port.ReadByte();
-                b += b6;
-                byte b7 = (byte)Port.ReadByte();
-                b &= 127;
-                if ((b7 & 127) != b)
+                byte key1 = (byte)Port.ReadByte();
+                checksum += key1;
+                byte key2 = (byte)Port.ReadByte();
+                checksum += key2;
+                byte key3 = (byte)Port.ReadByte();
+                checksum += key3;
+                byte key4 = (byte)Port.ReadByte();
+                checksum += key4;
+                byte checkByte = (byte)Port.ReadByte();
+                checksum &= 127;
+                if ((checkByte & 127) != checksum)
                 {
                     TraceLogger.AppendLog(FeatureFlags.GetString2(868), 1);
                     throw new Exception(FeatureFlags.GetString2(872));
                 }
-                EcuIdentifier = EcuScanUtilities.BytesToHex(new byte[5] { b3, b4, b5, b6, b7 });
+                EcuIdentifier = EcuScanUtilities.BytesToHex(new byte[5] { key1, key2, key3, key4, checkByte });
                 Port.ReadTimeout = 400;
             }
             catch (Exception)
@@ -540,33 +540,33 @@ namespace App.SerialDevice
 
         public List<Reading> BuildChannelListLegacy()
         {
-            var list = new List<Reading>();
-            var list2 = new List<byte>();
+            var readings = new List<Reading>();
+            var codes = new List<byte>();
             for (int i = 0; i < faultRequestsLegacy.Length; i++)
             {
-                byte[] array;
+                byte[] reply;
                 if (TraceLogger.IsReady)
                 {
-                    array = EcuScanUtilities.HexToBytes(simulatedFaultResponses[i]);
+                    reply = EcuScanUtilities.HexToBytes(simulatedFaultResponses[i]);
                 }
                 else
                 {
-                    array = Exchange(EcuScanUtilities.HexToBytes(faultRequestsLegacy[i]));
+                    reply = Exchange(EcuScanUtilities.HexToBytes(faultRequestsLegacy[i]));
                     // Legacy requests get one retry when the reply is not 4 bytes.
-                    if (array.Length != 4)
+                    if (reply.Length != 4)
                     {
-                        array = Exchange(EcuScanUtilities.HexToBytes(faultRequestsLegacy[i]));
+                        reply = Exchange(EcuScanUtilities.HexToBytes(faultRequestsLegacy[i]));
                     }
                 }
-                if (array.Length == 4)
+                if (reply.Length == 4)
                 {
                     for (int j = 0; j < 8; j++)
                     {
-                        if ((array[2] & bitMasks[j]) != 0)
+                        if ((reply[2] & bitMasks[j]) != 0)
                         {
-                            byte b = faultCodeBases[i];
-                            b += (byte)(j + 1);
-                            list2.Add(b);
+                            byte code = faultCodeBases[i];
+                            code += (byte)(j + 1);
+                            codes.Add(code);
                         }
                     }
                 }
@@ -575,26 +575,26 @@ namespace App.SerialDevice
                     TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
                 }
             }
-            for (int k = 0; k < list2.Count; k++)
+            for (int k = 0; k < codes.Count; k++)
             {
                 try
                 {
-                    if (list2[k] > 0)
+                    if (codes[k] > 0)
                     {
                         Reading reading = new Reading();
-                        byte b2 = list2[k];
+                        byte maskedCode = codes[k];
                         // Unlike the other lists, every legacy code is reported active regardless
                         // of the top bit.
-                        b2 &= 127;
-                        reading.Code = EcuScanUtilities.BytesToHex(new byte[1] { b2 }).Replace(FeatureFlags.GetString2(44), "");
+                        maskedCode &= 127;
+                        reading.Code = EcuScanUtilities.BytesToHex(new byte[1] { maskedCode }).Replace(FeatureFlags.GetString2(44), "");
                         reading.Status = 1;
                         reading.Count = 0;
                         reading.StatusText = "";
                         reading.Details = "";
                         reading.CountText = "";
-                        reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[1] { b2 }).Replace(FeatureFlags.GetString2(44), "");
+                        reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[1] { maskedCode }).Replace(FeatureFlags.GetString2(44), "");
                         reading.StatusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
-                        list.Add(reading);
+                        readings.Add(reading);
                     }
                 }
                 catch (Exception)
@@ -602,25 +602,25 @@ namespace App.SerialDevice
                     TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
                 }
             }
-            return list;
+            return readings;
         }
 
         public List<Reading> BuildChannelListAlt()
         {
-            var list = new List<Reading>();
-            var list2 = new List<byte>();
+            var readings = new List<Reading>();
+            var codes = new List<byte>();
             for (int i = 0; i < faultRequestsAlt.Length; i++)
             {
-                var array = TraceLogger.IsReady ? EcuScanUtilities.HexToBytes(simulatedFaultResponses[i]) : Exchange(EcuScanUtilities.HexToBytes(faultRequestsAlt[i]));
-                if (array.Length == 4)
+                var reply = TraceLogger.IsReady ? EcuScanUtilities.HexToBytes(simulatedFaultResponses[i]) : Exchange(EcuScanUtilities.HexToBytes(faultRequestsAlt[i]));
+                if (reply.Length == 4)
                 {
                     for (int j = 0; j < 8; j++)
                     {
-                        if ((array[2] & bitMasks[j]) != 0)
+                        if ((reply[2] & bitMasks[j]) != 0)
                         {
-                            var num = faultCodeBases[i];
-                            num += (byte)(j + 1);
-                            list2.Add(num);
+                            var code = faultCodeBases[i];
+                            code += (byte)(j + 1);
+                            codes.Add(code);
                         }
                     }
                 }
@@ -629,25 +629,25 @@ namespace App.SerialDevice
                     TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
                 }
             }
-            for (int k = 0; k < list2.Count; k++)
+            for (int k = 0; k < codes.Count; k++)
             {
                 try
                 {
-                    if (list2[k] > 0)
+                    if (codes[k] > 0)
                     {
                         var reading = new Reading();
-                        var num2 = list2[k];
-                        num2 &= 127;
-                        var flag = (num2 != list2[k]);
-                        reading.Code = EcuScanUtilities.BytesToHex(new byte[1] { num2 }).Replace(FeatureFlags.GetString2(44), "");
-                        reading.Status = (flag ? (byte)1 : (byte)0);
+                        var maskedCode = codes[k];
+                        maskedCode &= 127;
+                        var highBitSet = (maskedCode != codes[k]);
+                        reading.Code = EcuScanUtilities.BytesToHex(new byte[1] { maskedCode }).Replace(FeatureFlags.GetString2(44), "");
+                        reading.Status = (highBitSet ? (byte)1 : (byte)0);
                         reading.Count = 0;
                         reading.StatusText = "";
                         reading.Details = "";
                         reading.CountText = "";
-                        reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[1] { num2 }).Replace(FeatureFlags.GetString2(44), "");
-                        reading.StatusText = (flag ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
-                        list.Add(reading);
+                        reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[1] { maskedCode }).Replace(FeatureFlags.GetString2(44), "");
+                        reading.StatusText = (highBitSet ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
+                        readings.Add(reading);
                     }
                 }
                 catch (Exception)
@@ -655,7 +655,7 @@ namespace App.SerialDevice
                     TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
                 }
             }
-            return list;
+            return readings;
         }
 
         public override List<Reading> ReadRecords()
@@ -670,25 +670,25 @@ namespace App.SerialDevice
             {
                 return BuildChannelListLegacy();
             }
-            var list = new List<Reading>();
-            var list2 = new List<byte>();
+            var readings = new List<Reading>();
+            var codes = new List<byte>();
             for (int i = 0; i < faultRequests.Length; i++)
             {
                 // In simulation, simulatedFaultResponses, filled by Reset, must have at
                 // least as many entries as faultRequests, since it is indexed by request.
-                var array = (TraceLogger.IsReady ? EcuScanUtilities.HexToBytes(simulatedFaultResponses[i]) : Exchange(EcuScanUtilities.HexToBytes(faultRequests[i])));
+                var reply = (TraceLogger.IsReady ? EcuScanUtilities.HexToBytes(simulatedFaultResponses[i]) : Exchange(EcuScanUtilities.HexToBytes(faultRequests[i])));
                 // Each reply must be exactly 4 bytes. Byte 2 is a bitmap: each bit selected by
                 // bitMasks[j] adds code faultCodeBases[i] + j + 1, wrapping at 256. A reply of any
                 // other length is logged and its codes are skipped.
-                if (array.Length == 4)
+                if (reply.Length == 4)
                 {
                     for (int j = 0; j < 8; j++)
                     {
-                        if ((array[2] & bitMasks[j]) != 0)
+                        if ((reply[2] & bitMasks[j]) != 0)
                         {
-                            var num = faultCodeBases[i];
-                            num += (byte)(j + 1);
-                            list2.Add(num);
+                            var code = faultCodeBases[i];
+                            code += (byte)(j + 1);
+                            codes.Add(code);
                         }
                     }
                 }
@@ -697,29 +697,29 @@ namespace App.SerialDevice
                     TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
                 }
             }
-            for (int k = 0; k < list2.Count; k++)
+            for (int k = 0; k < codes.Count; k++)
             {
                 try
                 {
-                    if (list2[k] > 0)
+                    if (codes[k] > 0)
                     {
                         var reading = new Reading();
-                        var num2 = list2[k];
+                        var maskedCode = codes[k];
                         // The low 7 bits form the code, and a set top bit marks it active.
                         // Example: base 128 with bit 2 gives 131, code 3, active; base 16 with bit
                         // 0 gives 17, code 17, inactive. A sum of 128 passes the > 0 check and
                         // shows as code 0.
-                        num2 &= 127;
-                        var flag = (num2 != list2[k]);
-                        reading.Code = EcuScanUtilities.BytesToHex(new byte[1] { num2 }).Replace(FeatureFlags.GetString2(44), "");
-                        reading.Status = (flag ? (byte)1 : (byte)0);
+                        maskedCode &= 127;
+                        var highBitSet = (maskedCode != codes[k]);
+                        reading.Code = EcuScanUtilities.BytesToHex(new byte[1] { maskedCode }).Replace(FeatureFlags.GetString2(44), "");
+                        reading.Status = (highBitSet ? (byte)1 : (byte)0);
                         reading.Count = 0;
                         reading.StatusText = "";
                         reading.Details = "";
                         reading.CountText = "";
-                        reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[1] { num2 }).Replace(FeatureFlags.GetString2(44), "");
-                        reading.StatusText = (flag ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
-                        list.Add(reading);
+                        reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[1] { maskedCode }).Replace(FeatureFlags.GetString2(44), "");
+                        reading.StatusText = (highBitSet ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
+                        readings.Add(reading);
                     }
                 }
                 catch (Exception)
@@ -727,7 +727,7 @@ namespace App.SerialDevice
                     TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
                 }
             }
-            return list;
+            return readings;
         }
 
         public override void Reset()
@@ -778,10 +778,10 @@ namespace App.SerialDevice
             }
             else
             {
-                var array = Exchange(probeRequest);
+                var reply = Exchange(probeRequest);
                 // The probe reply must have at least 4 bytes with byte 3 equal to 170; otherwise
                 // it is only logged and the session continues.
-                if (array.Length < 4 || array[3] != 170)
+                if (reply.Length < 4 || reply[3] != 170)
                 {
                     TraceLogger.AppendLog(FeatureFlags.GetString2(372), 1);
                 }
@@ -819,36 +819,36 @@ namespace App.SerialDevice
 
         public override string ParseResponse(byte[] request, string name, int offset, int length, string[] options, string formula)
         {
-            var array = Exchange(request);
+            var reply = Exchange(request);
             // Retries once only on an empty reply; partial replies come back zero-padded and are
             // not retried.
-            if (array.Length == 0)
+            if (reply.Length == 0)
             {
-                array = Exchange(request);
+                reply = Exchange(request);
             }
-            return ExtractField(array, name, offset, length, options, formula);
+            return ExtractField(reply, name, offset, length, options, formula);
         }
 
         private byte[] Exchange(byte[] request)
         {
-            byte[] array = new byte[0];
+            byte[] reply = new byte[0];
             try
             {
                 // IsBusy serialises port use between the caller, PollLoop and KeepAliveLoop. The
                 // finally clears it even when SendAndReceive throws.
                 ClaimBusy();
-                array = SendAndReceive(request);
+                reply = SendAndReceive(request);
             }
             finally
             {
                 IsBusy = false;
             }
-            return array;
+            return reply;
         }
 
         private byte[] SendAndReceive(byte[] request)
         {
-            string text = "";
+            string log = "";
             try
             {
                 while (TraceLogger.ElapsedMillis() < LastActivity + frameDelay)
@@ -861,24 +861,24 @@ namespace App.SerialDevice
                 // request[0] is the number of reply bytes to read, not a byte to send; only
                 // request[1..] go on the wire. Example: {4, 0x10, 0x20} sends two bytes and reads
                 // four.
-                byte b = request[0];
+                byte replyLength = request[0];
                 for (int i = 1; i < request.Length; i++)
                 {
-                    text += SendByte(request[i]);
+                    log += SendByte(request[i]);
                 }
-                TraceLogger.AppendLog(text, 0);
-                text = "";
-                var array2 = ReadBytes(b);
+                TraceLogger.AppendLog(log, 0);
+                log = "";
+                var reply = ReadBytes(replyLength);
                 ErrorCount = 0;
-                return array2;
+                return reply;
             }
             catch (Exception ex)
             {
                 if (!StopRequested)
                 {
-                    if (text != "")
+                    if (log != "")
                     {
-                        TraceLogger.AppendLog(text, 0);
+                        TraceLogger.AppendLog(log, 0);
                     }
                     TraceLogger.AppendLog(ex.Message + FeatureFlags.GetString2(472), 1);
                     // The first two consecutive failures only drain up to 10 stale bytes at a 100
@@ -933,12 +933,12 @@ namespace App.SerialDevice
         /// </summary>
         private byte Checksum(byte[] data)
         {
-            byte b = 0;
+            byte sum = 0;
             for (int i = 0; i < data.Length; i++)
             {
-                b += data[i];
+                sum += data[i];
             }
-            return b;
+            return sum;
         }
 
         public override string ExtractField(byte[] data, string name, int offset, int length, string[] options, string formula)
@@ -947,37 +947,37 @@ namespace App.SerialDevice
             {
                 return "";
             }
-            var text = "";
+            var fieldText = "";
             // offset counts from after the first reply byte. Example: data {4, 251, 69, 145} with
             // offset 1 and length 1 gives {69}. length is clamped to what remains, and an offset
             // at or past the end yields "".
             offset++;
             if (data.Length <= offset)
             {
-                return text;
+                return fieldText;
             }
-            int num = data.Length - offset;
-            if (length < num)
+            int count = data.Length - offset;
+            if (length < count)
             {
-                num = length;
+                count = length;
             }
-            byte[] array = new byte[num];
-            for (int i = 0; i < array.Length; i++)
+            byte[] fieldBytes = new byte[count];
+            for (int i = 0; i < fieldBytes.Length; i++)
             {
-                array[i] = data[i + offset];
+                fieldBytes[i] = data[i + offset];
             }
-            text = FormatValue(array, name, options, formula);
-            return text;
+            fieldText = FormatValue(fieldBytes, name, options, formula);
+            return fieldText;
         }
 
         private string SendByte(byte value)
         {
-            string text = "";
+            string log = "";
             if (FeatureFlags.IsEnabled(1352))
             {
                 return "";
             }
-            text = "";
+            log = "";
             // Busy-waits rather than sleeping, so the gap between bytes stays close to byteDelay
             // ms.
             do
@@ -986,25 +986,25 @@ namespace App.SerialDevice
             while (TraceLogger.ElapsedMillis() < LastActivity + byteDelay);
             Port.Write(new byte[1] { value }, 0, 1);
             LastActivity = TraceLogger.ElapsedMillis();
-            text = logTimePrefix + LastActivity + logSentPrefix + EcuScanUtilities.ByteToHex(value);
+            log = logTimePrefix + LastActivity + logSentPrefix + EcuScanUtilities.ByteToHex(value);
             // Every byte sent is read back; a different byte aborts the whole request with
             // echoMismatchMessage.
-            byte b = (byte)Port.ReadByte();
-            int num = TraceLogger.ElapsedMillis() - LastActivity;
+            byte echo = (byte)Port.ReadByte();
+            int echoDelay = TraceLogger.ElapsedMillis() - LastActivity;
             // LastActivity moves forward by a third of the echo delay, and the next byteDelay gap
-            // counts from there. Example: written at 1000 and echo read at 1012 gives num 12, so
+            // counts from there. Example: written at 1000 and echo read at 1012 gives echoDelay 12, so
             // LastActivity becomes 1004. An echo slower than 15 ms sets LatencyPadding to 25.
-            LastActivity += num / 3;
-            if (num > 15)
+            LastActivity += echoDelay / 3;
+            if (echoDelay > 15)
             {
                 LatencyPadding = 25;
             }
-            if (value != b)
+            if (value != echo)
             {
-                text = text + logTimePrefix + LastActivity + logEchoPrefix + EcuScanUtilities.ByteToHex(b);
+                log = log + logTimePrefix + LastActivity + logEchoPrefix + EcuScanUtilities.ByteToHex(echo);
                 throw new Exception(echoMismatchMessage);
             }
-            return text;
+            return log;
         }
 
         /// <summary>
@@ -1012,34 +1012,34 @@ namespace App.SerialDevice
         /// </summary>
         private byte[] ReadBytes(int count)
         {
-            byte[] array = new byte[count];
+            byte[] reply = new byte[count];
             if (count == 0)
             {
-                return array;
+                return reply;
             }
-            int num = 0;
+            int bytesRead = 0;
             try
             {
                 for (int i = 0; i < count; i++)
                 {
-                    array[i] = (byte)Port.ReadByte();
-                    num++;
+                    reply[i] = (byte)Port.ReadByte();
+                    bytesRead++;
                 }
             }
             catch (Exception ex)
             {
-                TraceLogger.AppendLog(FeatureFlags.GetString2(4244) + num + FeatureFlags.GetString2(908), 0);
+                TraceLogger.AppendLog(FeatureFlags.GetString2(4244) + bytesRead + FeatureFlags.GetString2(908), 0);
                 // A partial reply is still returned at full length, with zeros in the unread
                 // slots; only a reply with no byte at all throws. Callers checking Length cannot
                 // tell a short reply from a complete one.
-                if (num == 0)
+                if (bytesRead == 0)
                 {
                     throw ex;
                 }
             }
             LastActivity = TraceLogger.ElapsedMillis();
-            TraceLogger.AppendLog(logReceivedPrefix + EcuScanUtilities.BytesToHex(array), 0);
-            return array;
+            TraceLogger.AppendLog(logReceivedPrefix + EcuScanUtilities.BytesToHex(reply), 0);
+            return reply;
         }
 
         private void PollLoop()
@@ -1050,7 +1050,7 @@ namespace App.SerialDevice
             }
             TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
             TraceLogger.Retries = 0;
-            int num = 0;
+            int cycle = 0;
             while (!StopRequested)
             {
                 Thread.Sleep(60);
@@ -1070,10 +1070,10 @@ namespace App.SerialDevice
                     continue;
                 }
                 TraceLogger.Retries = TraceLogger.ElapsedMillis();
-                num++;
+                cycle++;
                 if (!TraceLogger.IsRunning)
                 {
-                    num = 0;
+                    cycle = 0;
                     Thread.Sleep(100);
                     continue;
                 }
@@ -1083,13 +1083,13 @@ namespace App.SerialDevice
                     // While TraceLogger.IsEnabled, an entry runs only on cycles where the counter
                     // is a multiple of its Interval, so Interval must not be 0 then. Example:
                     // Interval 3 runs on cycles 3, 6, 9.
-                    if (!entry.IsSelected || (TraceLogger.IsEnabled && num % entry.Interval != 0))
+                    if (!entry.IsSelected || (TraceLogger.IsEnabled && cycle % entry.Interval != 0))
                     {
                         continue;
                     }
                     if (TraceLogger.IsReady)
                     {
-                        byte[][] array = new byte[7][]
+                        byte[][] cannedReplies = new byte[7][]
                         {
             new byte[4] { 4, 251, 69, 145 },
             new byte[4] { 4, 251, 0, 198 },
@@ -1102,7 +1102,7 @@ namespace App.SerialDevice
                         entry.SetValue("" + Random.Next(0, 100));
                         if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
                         {
-                            entry.SetValue(ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            entry.SetValue(ExtractField(cannedReplies[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                         Thread.Sleep(simulationDelay);
                     }
@@ -1120,15 +1120,15 @@ namespace App.SerialDevice
                 // the summary is cleared.
                 if (TraceLogger.IsLocked)
                 {
-                    var list = ReadRecords();
-                    if (list != null)
+                    var faults = ReadRecords();
+                    if (faults != null)
                     {
-                        string text = "";
-                        for (int j = 0; j < list.Count; j++)
+                        string summary = "";
+                        for (int j = 0; j < faults.Count; j++)
                         {
-                            text = text + list[j].ToDisplayString() + FeatureFlags.GetString2(44);
+                            summary = summary + faults[j].ToDisplayString() + FeatureFlags.GetString2(44);
                         }
-                        FaultSummary = text;
+                        FaultSummary = summary;
                     }
                 }
                 else
@@ -1140,20 +1140,20 @@ namespace App.SerialDevice
                     TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, FaultSummary);
                 }
                 HasNewData = true;
-                // num2 is this cycle's duration, and Mode keeps the largest seen. When not
+                // cycleTime is this cycle's duration, and Mode keeps the largest seen. When not
                 // IsEnabled, Mode is forced to the latest duration and becomes the next Threshold.
                 // Example: a 180 ms cycle makes the next one start no earlier than 180 ms after
                 // this one began. While IsEnabled, Threshold is left unchanged.
-                int num2 = TraceLogger.ElapsedMillis() - TraceLogger.Retries;
-                if (num2 > TraceLogger.Mode)
+                int cycleTime = TraceLogger.ElapsedMillis() - TraceLogger.Retries;
+                if (cycleTime > TraceLogger.Mode)
                 {
-                    TraceLogger.Mode = num2;
+                    TraceLogger.Mode = cycleTime;
                 }
                 if (!TraceLogger.IsEnabled)
                 {
-                    if (num2 < TraceLogger.Mode)
+                    if (cycleTime < TraceLogger.Mode)
                     {
-                        TraceLogger.Mode = num2;
+                        TraceLogger.Mode = cycleTime;
                     }
                     TraceLogger.Threshold = TraceLogger.Mode;
                 }
@@ -1182,14 +1182,14 @@ namespace App.SerialDevice
                     // only when the retry comes back empty with ErrorCount above 2.
                     if (TraceLogger.ElapsedMillis() > LastActivity + keepAliveInterval && !IsBusy)
                     {
-                        byte[] array = Exchange(keepAliveRequest);
-                        if (array.Length < 4 || array[0] != 0)
+                        byte[] reply = Exchange(keepAliveRequest);
+                        if (reply.Length < 4 || reply[0] != 0)
                         {
-                            array = Exchange(keepAliveRequest);
-                            if (array.Length < 4 || array[0] != 0)
+                            reply = Exchange(keepAliveRequest);
+                            if (reply.Length < 4 || reply[0] != 0)
                             {
                                 TraceLogger.AppendLog(FeatureFlags.GetString2(536), 1);
-                                if (array.Length == 0 && ErrorCount > 2)
+                                if (reply.Length == 0 && ErrorCount > 2)
                                 {
                                     TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
                                     Disconnect(true);

@@ -22,7 +22,7 @@ namespace App.Device.Session
 			if (FeatureFlags.IsEnabled(912)) { }
 			else if (TraceLogger.IsReady)
 			{
-				byte[][] array = new byte[][]
+				byte[][] cannedReplies = new byte[][]
 				{
 					new byte[]
 					{
@@ -76,7 +76,7 @@ namespace App.Device.Session
 					{
 						// Demo identification values are cut from the first canned reply in the
 						// table above.
-						entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+						entry.SetValue(this.ExtractField(cannedReplies[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 					}
 				}
 				this.StopRequested = false;
@@ -138,10 +138,10 @@ namespace App.Device.Session
 					}
 					if (this.State == 0)
 					{
-						Thread thread = new Thread(new ThreadStart(this.KeepAliveLoop));
-						thread.Priority = ThreadPriority.Highest;
+						Thread keepAliveThread = new Thread(new ThreadStart(this.KeepAliveLoop));
+						keepAliveThread.Priority = ThreadPriority.Highest;
 						this.StopRequested = false;
-						thread.Start();
+						keepAliveThread.Start();
 						new Thread(new ThreadStart(this.PollLoop))
 						{
 							Priority = ThreadPriority.AboveNormal
@@ -228,36 +228,36 @@ namespace App.Device.Session
 				}
 				Thread.Sleep(100);
 			}
-			string text = this.SendCommand(FeatureFlags.GetString2(2612));
-			return text.Contains(FeatureFlags.GetString2(2616));
+			string reply = this.SendCommand(FeatureFlags.GetString2(2612));
+			return reply.Contains(FeatureFlags.GetString2(2616));
 		}
 
 		public List<Reading> BuildHexReadings()
 		{
-			List<Reading> list = new List<Reading>();
-			List<byte> list2 = new List<byte>();
+			List<Reading> readings = new List<Reading>();
+			List<byte> codes = new List<byte>();
 			for (int i = 0; i < this.hexFaultQueryCommands.Length; i++)
 			{
-				byte[] array;
+				byte[] reply;
 				if (TraceLogger.IsReady)
 				{
-					array = EcuScanUtilities.HexToBytes(this.simulatedFaultReplies[i]);
+					reply = EcuScanUtilities.HexToBytes(this.simulatedFaultReplies[i]);
 				}
 				else
 				{
-					array = this.SendCommand(EcuScanUtilities.HexToBytes(this.hexFaultQueryCommands[i]));
+					reply = this.SendCommand(EcuScanUtilities.HexToBytes(this.hexFaultQueryCommands[i]));
 				}
 				// This variant also requires the first reply byte to echo byte 3 of its query
 				// command.
-				if (array.Length == 4 && array[0] == EcuScanUtilities.HexToBytes(this.hexFaultQueryCommands[i])[3])
+				if (reply.Length == 4 && reply[0] == EcuScanUtilities.HexToBytes(this.hexFaultQueryCommands[i])[3])
 				{
 					for (int j = 0; j < 8; j++)
 					{
-						if ((array[2] & this.bitMasks[j]) != 0)
+						if ((reply[2] & this.bitMasks[j]) != 0)
 						{
-							byte b = this.faultCodeBases[i];
-							b += (byte)(j + 1);
-							list2.Add(b);
+							byte code = this.faultCodeBases[i];
+							code += (byte)(j + 1);
+							codes.Add(code);
 						}
 					}
 				}
@@ -266,18 +266,18 @@ namespace App.Device.Session
 					TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
 				}
 			}
-			for (int k = 0; k < list2.Count; k++)
+			for (int k = 0; k < codes.Count; k++)
 			{
 				try
 				{
-					if (list2[k] > 0)
+					if (codes[k] > 0)
 					{
 						Reading reading = new Reading();
-						byte b2 = list2[k];
-						b2 &= 127;
+						byte maskedCode = codes[k];
+						maskedCode &= 127;
 						reading.Code = EcuScanUtilities.BytesToHex(new byte[]
 						{
-							b2
+							maskedCode
 						}).Replace(FeatureFlags.GetString2(44), "");
 						// Status is always 1 here, whatever the high bit was.
 						reading.Status = 1;
@@ -287,10 +287,10 @@ namespace App.Device.Session
 						reading.Details = "";
 						reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[]
 						{
-							b2
+							maskedCode
 						}).Replace(FeatureFlags.GetString2(44), "");
 						reading.StatusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
-						list.Add(reading);
+						readings.Add(reading);
 					}
 				}
 				catch (Exception)
@@ -298,33 +298,33 @@ namespace App.Device.Session
 					TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
 				}
 			}
-			return list;
+			return readings;
 		}
 
 		public List<Reading> BuildAltReadings()
 		{
-			List<Reading> list = new List<Reading>();
-			List<byte> list2 = new List<byte>();
+			List<Reading> readings = new List<Reading>();
+			List<byte> codes = new List<byte>();
 			for (int i = 0; i < this.altFaultQueryCommands.Length; i++)
 			{
-				byte[] array;
+				byte[] reply;
 				if (TraceLogger.IsReady)
 				{
-					array = EcuScanUtilities.HexToBytes(this.simulatedFaultReplies[i]);
+					reply = EcuScanUtilities.HexToBytes(this.simulatedFaultReplies[i]);
 				}
 				else
 				{
-					array = this.SendCommand(EcuScanUtilities.HexToBytes(this.altFaultQueryCommands[i]));
+					reply = this.SendCommand(EcuScanUtilities.HexToBytes(this.altFaultQueryCommands[i]));
 				}
-				if (array.Length == 4)
+				if (reply.Length == 4)
 				{
 					for (int j = 0; j < 8; j++)
 					{
-						if ((array[2] & this.bitMasks[j]) != 0)
+						if ((reply[2] & this.bitMasks[j]) != 0)
 						{
-							byte b = this.faultCodeBases[i];
-							b += (byte)(j + 1);
-							list2.Add(b);
+							byte code = this.faultCodeBases[i];
+							code += (byte)(j + 1);
+							codes.Add(code);
 						}
 					}
 				}
@@ -333,31 +333,31 @@ namespace App.Device.Session
 					TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
 				}
 			}
-			for (int k = 0; k < list2.Count; k++)
+			for (int k = 0; k < codes.Count; k++)
 			{
 				try
 				{
-					if (list2[k] > 0)
+					if (codes[k] > 0)
 					{
 						Reading reading = new Reading();
-						byte b2 = list2[k];
-						b2 &= 127;
-						bool flag = b2 != list2[k];
+						byte maskedCode = codes[k];
+						maskedCode &= 127;
+						bool highBitSet = maskedCode != codes[k];
 						reading.Code = EcuScanUtilities.BytesToHex(new byte[]
 						{
-							b2
+							maskedCode
 						}).Replace(FeatureFlags.GetString2(44), "");
-						reading.Status = (byte)(flag ? 1 : 0);
+						reading.Status = (byte)(highBitSet ? 1 : 0);
 						reading.Count = 0;
 						reading.StatusText = "";
 						reading.Category = "";
 						reading.Details = "";
 						reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[]
 						{
-							b2
+							maskedCode
 						}).Replace(FeatureFlags.GetString2(44), "");
-						reading.StatusText = (flag ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
-						list.Add(reading);
+						reading.StatusText = (highBitSet ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
+						readings.Add(reading);
 					}
 				}
 				catch (Exception)
@@ -365,7 +365,7 @@ namespace App.Device.Session
 					TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
 				}
 			}
-			return list;
+			return readings;
 		}
 
 		/// <summary>
@@ -381,34 +381,34 @@ namespace App.Device.Session
 			{
 				return this.BuildHexReadings();
 			}
-			List<Reading> list = new List<Reading>();
-			List<byte> list2 = new List<byte>();
+			List<Reading> readings = new List<Reading>();
+			List<byte> codes = new List<byte>();
 			// simulatedFaultReplies is indexed with the same i, so in demo mode it must hold at
 			// least as many entries as the query array.
 			for (int i = 0; i < this.faultQueryCommands.Length; i++)
 			{
-				byte[] array;
+				byte[] reply;
 				if (TraceLogger.IsReady)
 				{
-					array = EcuScanUtilities.HexToBytes(this.simulatedFaultReplies[i]);
+					reply = EcuScanUtilities.HexToBytes(this.simulatedFaultReplies[i]);
 				}
 				else
 				{
-					array = this.SendCommand(EcuScanUtilities.HexToBytes(this.faultQueryCommands[i]));
+					reply = this.SendCommand(EcuScanUtilities.HexToBytes(this.faultQueryCommands[i]));
 				}
 				// Only 4-byte replies are decoded; byte 2 is a bit field, and each set bit j
 				// yields code faultCodeBases[i] + j + 1. With base 0x10 and bit 3 set this gives
 				// 0x14. The byte addition wraps, so base 0xFF with bit 0 gives 0 and is dropped
 				// below.
-				if (array.Length == 4)
+				if (reply.Length == 4)
 				{
 					for (int j = 0; j < 8; j++)
 					{
-						if ((array[2] & this.bitMasks[j]) != 0)
+						if ((reply[2] & this.bitMasks[j]) != 0)
 						{
-							byte b = this.faultCodeBases[i];
-							b += (byte)(j + 1);
-							list2.Add(b);
+							byte code = this.faultCodeBases[i];
+							code += (byte)(j + 1);
+							codes.Add(code);
 						}
 					}
 				}
@@ -417,33 +417,33 @@ namespace App.Device.Session
 					TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
 				}
 			}
-			for (int k = 0; k < list2.Count; k++)
+			for (int k = 0; k < codes.Count; k++)
 			{
 				try
 				{
-					if (list2[k] > 0)
+					if (codes[k] > 0)
 					{
 						Reading reading = new Reading();
-						byte b2 = list2[k];
+						byte maskedCode = codes[k];
 						// The high bit is split off as the status: 0x94 becomes code "14" with
 						// Status 1, and 0x14 gives Status 0.
-						b2 &= 127;
-						bool flag = b2 != list2[k];
+						maskedCode &= 127;
+						bool highBitSet = maskedCode != codes[k];
 						reading.Code = EcuScanUtilities.BytesToHex(new byte[]
 						{
-							b2
+							maskedCode
 						}).Replace(FeatureFlags.GetString2(44), "");
-						reading.Status = (byte)(flag ? 1 : 0);
+						reading.Status = (byte)(highBitSet ? 1 : 0);
 						reading.Count = 0;
 						reading.StatusText = "";
 						reading.Category = "";
 						reading.Details = "";
 						reading.DisplayCode = EcuScanUtilities.BytesToHex(new byte[]
 						{
-							b2
+							maskedCode
 						}).Replace(FeatureFlags.GetString2(44), "");
-						reading.StatusText = (flag ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
-						list.Add(reading);
+						reading.StatusText = (highBitSet ? LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)) : LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(784)));
+						readings.Add(reading);
 					}
 				}
 				catch (Exception)
@@ -451,7 +451,7 @@ namespace App.Device.Session
 					TraceLogger.AppendLog(FeatureFlags.GetString2(880), 0);
 				}
 			}
-			return list;
+			return readings;
 		}
 
 		public override void Reset()
@@ -501,10 +501,10 @@ namespace App.Device.Session
 					Thread.Sleep(1000);
 					return;
 				}
-				byte[] array = this.SendCommand(this.clearFaultsCommand);
+				byte[] reply = this.SendCommand(this.clearFaultsCommand);
 				// A clear is taken as accepted only when reply byte 3 is 170; other replies are
 				// logged but not retried.
-				if (array.Length < 4 || array[3] != 170)
+				if (reply.Length < 4 || reply[3] != 170)
 				{
 					TraceLogger.AppendLog(FeatureFlags.GetString2(372), 1);
 				}
@@ -550,13 +550,13 @@ namespace App.Device.Session
 
 		public override string ParseResponse(byte[] command, string format, int offset, int length, string[] labels, string unit)
 		{
-			byte[] array = this.SendCommand(command);
+			byte[] reply = this.SendCommand(command);
 			// This format skips field extraction and returns the whole reply as hex.
 			if (format == FeatureFlags.GetString2(1104))
 			{
-				return EcuScanUtilities.BytesToHex(array);
+				return EcuScanUtilities.BytesToHex(reply);
 			}
-			return this.ExtractField(array, format, offset, length, labels, unit);
+			return this.ExtractField(reply, format, offset, length, labels, unit);
 		}
 
 		/// <summary>
@@ -565,9 +565,9 @@ namespace App.Device.Session
 		/// </summary>
 		private byte[] Transmit(byte[] packet)
 		{
-			byte[] array = null;
-			string text;
-			int num;
+			byte[] payload = null;
+			string reply;
+			int end;
 			bool skipPreparation = FeatureFlags.IsEnabled(924);
 			if (!skipPreparation)
 			{
@@ -575,10 +575,10 @@ namespace App.Device.Session
 				{
 					return new byte[0];
 				}
-				array = new byte[packet.Length - 1];
+				payload = new byte[packet.Length - 1];
 				for (int i = 1; i < packet.Length; i++)
 				{
-					array[i - 1] = packet[i];
+					payload[i - 1] = packet[i];
 				}
 				// Keeps at least commandDelay ms between the end of one exchange and the next
 				// send.
@@ -599,28 +599,28 @@ namespace App.Device.Session
 			}
 			else if (AppSettings.IsSpecialModeB())
 			{
-				this.WriteLine(EcuScanUtilities.BytesToHex(array) + FeatureFlags.GetString2(164));
+				this.WriteLine(EcuScanUtilities.BytesToHex(payload) + FeatureFlags.GetString2(164));
 			}
 			else
 			{
-				this.WriteLine(EcuScanUtilities.BytesToHex(array));
+				this.WriteLine(EcuScanUtilities.BytesToHex(payload));
 			}
-			text = this.ReceiveAdapterResponse();
+			reply = this.ReceiveAdapterResponse();
 			// Either marker in the reply becomes an exception, which SendCommand catches and turns
 			// into a recovery attempt.
-			if (text.Contains(FeatureFlags.GetString2(440)) | text.Contains(FeatureFlags.GetString2(444)))
+			if (reply.Contains(FeatureFlags.GetString2(440)) | reply.Contains(FeatureFlags.GetString2(444)))
 			{
 				throw new Exception(FeatureFlags.GetString2(2664));
 			}
 			// The reply is cut at the first CR, LF or '>' and only that part is parsed as hex.
-			for (num = 0; num < text.Length && text[num] != '\r' && text[num] != '\n' && text[num] != '>'; num++)
+			for (end = 0; end < reply.Length && reply[end] != '\r' && reply[end] != '\n' && reply[end] != '>'; end++)
 			{
 			}
-			string text2 = text.Substring(0, num);
+			string replyHex = reply.Substring(0, end);
 			// LastActivity moves only after a reply was parsed; the keep-alive timer depends on
 			// it.
 			this.LastActivity = TraceLogger.ElapsedMillis();
-			return EcuScanUtilities.HexToBytes(text2);
+			return EcuScanUtilities.HexToBytes(replyHex);
 		}
 
 		/// <summary>
@@ -634,10 +634,10 @@ namespace App.Device.Session
 			try
 			{
 				this.ClaimBusy();
-				byte[] array = this.Transmit(command);
+				byte[] reply = this.Transmit(command);
 				this.IsBusy = false;
-				TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(array), 0);
-				result = array;
+				TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(reply), 0);
+				result = reply;
 			}
 			catch (Exception ex)
 			{
@@ -666,31 +666,31 @@ namespace App.Device.Session
 		/// </summary>
 		public override string ExtractField(byte[] reply, string format, int offset, int length, string[] labels, string unit)
 		{
-			string text;
-			int num;
-			byte[] array = default(byte[]);
+			string fieldText;
+			int count;
+			byte[] fieldBytes = default(byte[]);
 			if (FeatureFlags.IsEnabled(928)) { }
 			else
 			{
-				text = "";
+				fieldText = "";
 				offset++;
 				if (reply.Length <= offset)
 				{
-					return text;
+					return fieldText;
 				}
-				num = reply.Length - offset;
-				if (length < num)
+				count = reply.Length - offset;
+				if (length < count)
 				{
-					num = length;
+					count = length;
 				}
-				array = new byte[num];
+				fieldBytes = new byte[count];
 			}
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < fieldBytes.Length; i++)
 			{
-				array[i] = reply[i + offset];
+				fieldBytes[i] = reply[i + offset];
 			}
-			text = this.FormatValue(array, format, labels, unit);
-			return text;
+			fieldText = this.FormatValue(fieldBytes, format, labels, unit);
+			return fieldText;
 		}
 
 		private void PollLoop()
@@ -702,7 +702,7 @@ namespace App.Device.Session
 				// Retries holds the time of the last poll tick; starting it at 0 lets the first
 				// tick fire immediately.
 				TraceLogger.Retries = 0;
-				int num = 0;
+				int tick = 0;
 				while (!this.StopRequested)
 				{
 					Thread.Sleep(50);
@@ -735,10 +735,10 @@ namespace App.Device.Session
 					// other exchange holds IsBusy.
 					if (TraceLogger.ElapsedMillis() <= TraceLogger.Retries + TraceLogger.Threshold || this.IsBusy) continue;
 					TraceLogger.Retries = TraceLogger.ElapsedMillis();
-					num++;
+					tick++;
 					if (!TraceLogger.IsRunning)
 					{
-						num = 0;
+						tick = 0;
 						Thread.Sleep(100);
 					}
 					else
@@ -752,11 +752,11 @@ namespace App.Device.Session
 								// Interval-th tick, so Interval must be non-zero for
 								// selected entries. Otherwise every selected entry is read on each
 								// tick.
-								if (!TraceLogger.IsEnabled || num % entry.Interval == 0)
+								if (!TraceLogger.IsEnabled || tick % entry.Interval == 0)
 								{
 									if (TraceLogger.IsReady)
 									{
-										byte[][] array = new byte[][]
+										byte[][] cannedReplies = new byte[][]
 										{
 											new byte[]
 											{
@@ -814,7 +814,7 @@ namespace App.Device.Session
 										entry.SetValue(this.Random.Next(0, 100).ToString() ?? "");
 										if (entry.Format.StartsWith(FeatureFlags.GetString2(800)))
 										{
-											entry.SetValue(this.ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+											entry.SetValue(this.ExtractField(cannedReplies[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 										}
 										Thread.Sleep(this.commandDelay);
 									}
@@ -832,15 +832,15 @@ namespace App.Device.Session
 						}
 						if (TraceLogger.IsLocked)
 						{
-							List<Reading> list = this.ReadRecords();
-							if (list != null)
+							List<Reading> faults = this.ReadRecords();
+							if (faults != null)
 							{
-								string text = "";
-								for (int j = 0; j < list.Count; j++)
+								string summary = "";
+								for (int j = 0; j < faults.Count; j++)
 								{
-									text = text + list[j].ToDisplayString() + FeatureFlags.GetString2(44);
+									summary = summary + faults[j].ToDisplayString() + FeatureFlags.GetString2(44);
 								}
-								this.FaultSummary = text;
+								this.FaultSummary = summary;
 							}
 						}
 						else
@@ -852,19 +852,19 @@ namespace App.Device.Session
 							TraceLogger.CurrentRecord().AddSample(TraceLogger.Retries, this.FaultSummary);
 						}
 						this.HasNewData = true;
-						// num2 is this cycle's duration. Mode keeps the largest value while
+						// cycleTime is this cycle's duration. Mode keeps the largest value while
 						// IsEnabled is set. When it is not, Mode and Threshold follow the last
 						// cycle: cycles of 120 ms then 80 ms leave Threshold at 80.
-						int num2 = TraceLogger.ElapsedMillis() - TraceLogger.Retries;
-						if (num2 > TraceLogger.Mode)
+						int cycleTime = TraceLogger.ElapsedMillis() - TraceLogger.Retries;
+						if (cycleTime > TraceLogger.Mode)
 						{
-							TraceLogger.Mode = num2;
+							TraceLogger.Mode = cycleTime;
 						}
 						if (!TraceLogger.IsEnabled)
 						{
-							if (num2 < TraceLogger.Mode)
+							if (cycleTime < TraceLogger.Mode)
 							{
-								TraceLogger.Mode = num2;
+								TraceLogger.Mode = cycleTime;
 							}
 							TraceLogger.Threshold = TraceLogger.Mode;
 						}
@@ -907,13 +907,13 @@ namespace App.Device.Session
 					// while the link is idle.
 					if (TraceLogger.ElapsedMillis() > this.LastActivity + this.keepAliveInterval && !this.IsBusy)
 					{
-						byte[] array = this.SendCommand(this.keepAliveCommand);
+						byte[] reply = this.SendCommand(this.keepAliveCommand);
 						// A valid keep-alive reply has at least 4 bytes and a zero first byte.
 						// Only an empty reply with ErrorCount above 1 disconnects.
-						if (array.Length < 4 || array[0] != 0)
+						if (reply.Length < 4 || reply[0] != 0)
 						{
 							TraceLogger.AppendLog(FeatureFlags.GetString2(536), 1);
-							if (array.Length == 0 && this.ErrorCount > 1)
+							if (reply.Length == 0 && this.ErrorCount > 1)
 							{
 								TraceLogger.AppendLog(FeatureFlags.GetString2(540), 1);
 								this.Disconnect(true);
