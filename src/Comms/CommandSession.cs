@@ -124,28 +124,28 @@ namespace Comms
 				}
 				if ((int)State == 0)
 				{
-					Thread thread = new Thread(WatchdogLoop);
+					Thread watchdogThread = new Thread(WatchdogLoop);
 					StopRequested = false;
-					thread.Start();
-					Thread thread2 = new Thread(ReadLoop);
-					thread2.Start();
+					watchdogThread.Start();
+					Thread readerThread = new Thread(ReadLoop);
+					readerThread.Start();
 				}
 				// Keyed by the request's hex, so each distinct request is looked up once and
 				// entries sharing it reuse the same bytes.
-				SortedList<string, byte[]> sortedList = new SortedList<string, byte[]>();
+				SortedList<string, byte[]> cache = new SortedList<string, byte[]>();
 				for (int i = 0; i < ReplyCommands.Count; i++)
 				{
 					CommandEntry entry = ReplyCommands[i];
-					if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
+					if (cache.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
 					{
-						byte[] value = sortedList[EcuScanUtilities.BytesToHex(entry.Frames[0])];
+						byte[] value = cache[EcuScanUtilities.BytesToHex(entry.Frames[0])];
 						entry.SetValue(ExtractField(value, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 					}
 					else
 					{
-						byte[] array = FindMatchingEntry(entry.Frames[0]);
-						entry.SetValue(ExtractField(array, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
-						sortedList.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), array);
+						byte[] data = FindMatchingEntry(entry.Frames[0]);
+						entry.SetValue(ExtractField(data, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+						cache.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), data);
 					}
 					if (entry.Id == 10455)
 					{
@@ -168,7 +168,7 @@ namespace Comms
 					{
 						if (TraceState.IsEnabled && TraceLogger.IsTraceEnabled && TraceState.Score == 0)
 						{
-							bool flag = true;
+							bool traceDisabled = true;
 							if (AppSettings.RegistrationCode().StartsWith(AppSettings.SerialNumber()))
 							{
 								TraceLogger.IsTraceEnabled = false;
@@ -181,10 +181,10 @@ namespace Comms
 								}
 								else
 								{
-									flag = false;
+									traceDisabled = false;
 								}
 							}
-							if (flag)
+							if (traceDisabled)
 							{
 								TraceLogger.AppendLog(FeatureFlags.GetString2(1312), 0);
 							}
@@ -271,9 +271,9 @@ namespace Comms
 							BleService = null;
 							TraceLogger.AppendLog(FeatureFlags.GetString2(1396), 0);
 						}
-						catch (Exception ex2)
+						catch (Exception ex)
 						{
-							TraceLogger.AppendLog(FeatureFlags.GetString2(1400) + ex2.Message, 1);
+							TraceLogger.AppendLog(FeatureFlags.GetString2(1400) + ex.Message, 1);
 						}
 					}
 					try
@@ -282,9 +282,9 @@ namespace Comms
 						BleDevice = null;
 						TraceLogger.AppendLog(FeatureFlags.GetString2(1404), 0);
 					}
-					catch (Exception ex3)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(FeatureFlags.GetString2(1408) + ex3.Message, 1);
+						TraceLogger.AppendLog(FeatureFlags.GetString2(1408) + ex.Message, 1);
 					}
 				}
 				if (Port != null && Port.IsOpen)
@@ -319,9 +319,9 @@ namespace Comms
 						TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
 						Port = null;
 					}
-					catch (Exception ex4)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(FeatureFlags.GetString2(132) + ex4.Message, 1);
+						TraceLogger.AppendLog(FeatureFlags.GetString2(132) + ex.Message, 1);
 					}
 				}
 				TraceLogger.AppendLog(FeatureFlags.GetString2(136), 1);
@@ -388,8 +388,8 @@ namespace Comms
 			// below.
 			if (current.Length < 4)
 			{
-				string text = "";
-				ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), text);
+				string detail = "";
+				ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), detail);
 				return;
 			}
 			// Rebuilds Frames[1] from the latest values in Frames[0]. Byte j is in the field
@@ -427,11 +427,11 @@ namespace Comms
 			if (IsBusy)
 			{
 				isWriting = false;
-				string text2 = "";
-				ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), text2);
+				string detail = "";
+				ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), detail);
 				return;
 			}
-			string text3 = "";
+			string reply = "";
 			try
 			{
 				WriteLine("");
@@ -443,42 +443,42 @@ namespace Comms
 				catch (Exception)
 				{
 				}
-				string text4 = EcuScanUtilities.BytesToHex(entry.Frames[1]).Replace(FeatureFlags.GetString2(44), "");
+				string hex = EcuScanUtilities.BytesToHex(entry.Frames[1]).Replace(FeatureFlags.GetString2(44), "");
 				// Characters 1–3 of the hex go with command 1416, and the rest follows as the data
 				// line. A hex string shorter than 4 characters throws here and ends in the failure
 				// report.
-				string text5 = text4.Substring(1, 3);
-				string text6 = text4.Substring(4);
-				text3 = SendCommand(FeatureFlags.GetString2(1416) + text5);
-			WriteLine(text6);
-			string text7 = ReadLine();
+				string header = hex.Substring(1, 3);
+				string data = hex.Substring(4);
+				reply = SendCommand(FeatureFlags.GetString2(1416) + header);
+			WriteLine(data);
+			string line = ReadLine();
 			// Reads up to six lines, stopping at the first that ends with marker 496, the same
 			// prompt ReadLoop reacts to.
-			if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-				text7 = ReadLine();
-			if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-				text7 = ReadLine();
-			if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-				text7 = ReadLine();
-			if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-				text7 = ReadLine();
-			if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-				text7 = ReadLine();
+			if (!line.EndsWith(FeatureFlags.GetString2(496)))
+				line = ReadLine();
+			if (!line.EndsWith(FeatureFlags.GetString2(496)))
+				line = ReadLine();
+			if (!line.EndsWith(FeatureFlags.GetString2(496)))
+				line = ReadLine();
+			if (!line.EndsWith(FeatureFlags.GetString2(496)))
+				line = ReadLine();
+			if (!line.EndsWith(FeatureFlags.GetString2(496)))
+				line = ReadLine();
 			// A third request array means the value is written a second time as its own frame.
 			if (entry.Frames.Length > 2)
 			{
 				WriteLine(FeatureFlags.GetString2(1420));
-				text7 = ReadLine();
-				if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-					text7 = ReadLine();
-				if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-					text7 = ReadLine();
-				if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-					text7 = ReadLine();
-				if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-					text7 = ReadLine();
-				if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-					text7 = ReadLine();
+				line = ReadLine();
+				if (!line.EndsWith(FeatureFlags.GetString2(496)))
+					line = ReadLine();
+				if (!line.EndsWith(FeatureFlags.GetString2(496)))
+					line = ReadLine();
+				if (!line.EndsWith(FeatureFlags.GetString2(496)))
+					line = ReadLine();
+				if (!line.EndsWith(FeatureFlags.GetString2(496)))
+					line = ReadLine();
+				if (!line.EndsWith(FeatureFlags.GetString2(496)))
+					line = ReadLine();
 				WriteLine("");
 				try
 				{
@@ -488,27 +488,27 @@ namespace Comms
 				catch (Exception)
 				{
 				}
-				string text8 = EcuScanUtilities.BytesToHex(entry.Frames[2]).Replace(FeatureFlags.GetString2(44), "");
-				text5 = text8.Substring(1, 3);
-				text6 = text8.Substring(4);
-				text3 = SendCommand(FeatureFlags.GetString2(1416) + text5);
-				WriteLine(text6);
-				text7 = ReadLine();
-				if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-					text7 = ReadLine();
-				if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-					text7 = ReadLine();
-				if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-					text7 = ReadLine();
-				if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-					text7 = ReadLine();
-				if (!text7.EndsWith(FeatureFlags.GetString2(496)))
-					text7 = ReadLine();
+				string secondHex = EcuScanUtilities.BytesToHex(entry.Frames[2]).Replace(FeatureFlags.GetString2(44), "");
+				header = secondHex.Substring(1, 3);
+				data = secondHex.Substring(4);
+				reply = SendCommand(FeatureFlags.GetString2(1416) + header);
+				WriteLine(data);
+				line = ReadLine();
+				if (!line.EndsWith(FeatureFlags.GetString2(496)))
+					line = ReadLine();
+				if (!line.EndsWith(FeatureFlags.GetString2(496)))
+					line = ReadLine();
+				if (!line.EndsWith(FeatureFlags.GetString2(496)))
+					line = ReadLine();
+				if (!line.EndsWith(FeatureFlags.GetString2(496)))
+					line = ReadLine();
+				if (!line.EndsWith(FeatureFlags.GetString2(496)))
+					line = ReadLine();
 			}
 			}
 			catch (Exception)
 			{
-				text3 = "";
+				reply = "";
 			}
 			// Always sent, even after a failure, so the adapter resumes the live stream ReadLoop
 			// expects.
@@ -516,10 +516,10 @@ namespace Comms
 			isWriting = false;
 			// Judged only by the reply to the last header command sent, or an empty string if any
 			// step threw.
-			if (!text3.Contains(FeatureFlags.GetString2(484)))
+			if (!reply.Contains(FeatureFlags.GetString2(484)))
 			{
-				string text9 = FeatureFlags.GetString2(1424);
-				ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), text9);
+				string detail = FeatureFlags.GetString2(1424);
+				ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), detail);
 			}
 			else
 			{
@@ -530,21 +530,21 @@ namespace Comms
 
 		public override string ParseResponse(byte[] request, string format, int start, int length, string[] factors, string unit)
 		{
-			byte[] array = FindMatchingEntry(request);
+			byte[] data = FindMatchingEntry(request);
 			if (format == FeatureFlags.GetString2(1104))
 			{
-				return EcuScanUtilities.BytesToHex(array);
+				return EcuScanUtilities.BytesToHex(data);
 			}
 			// Start is 1-based and offset past the first two request bytes, so start 1 reads index
 			// 2.
-			return ExtractField(array, format, start + 2, length, factors, unit);
+			return ExtractField(data, format, start + 2, length, factors, unit);
 		}
 
 		protected byte[] FindMatchingEntry(byte[] request)
 		{
 			try
 			{
-				byte[] array = new byte[0];
+				byte[] match = new byte[0];
 				// The array returned is the stored Frames[0] of the last matching entry.
 				// ParseResponseLine keeps it refreshed. It is empty when none match.
 				foreach (CommandEntry item in ActuatorCommands)
@@ -553,14 +553,14 @@ namespace Comms
 					{
 						try
 						{
-							array = item.Frames[0];
+							match = item.Frames[0];
 						}
 						catch (Exception)
 						{
 						}
 					}
 				}
-				return array;
+				return match;
 			}
 			catch (Exception)
 			{
@@ -570,8 +570,8 @@ namespace Comms
 
 		public override string ExtractField(byte[] data, string format, int start, int length, string[] factors, string unit)
 		{
-			string text = "";
-			byte[] array = null;
+			string result = "";
+			byte[] field = null;
 			if (!FeatureFlags.IsEnabled(548))
 			{
 				// Start is 1-based. For data of 6 bytes, start 3 and length 8, bytes 2..5 (4
@@ -579,21 +579,21 @@ namespace Comms
 				start--;
 				if (data.Length <= start)
 				{
-					return text;
+					return result;
 				}
-				int num = data.Length - start;
-				if (length < num)
+				int count = data.Length - start;
+				if (length < count)
 				{
-					num = length;
+					count = length;
 				}
-				array = new byte[num];
+				field = new byte[count];
 			}
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < field.Length; i++)
 			{
-				array[i] = data[i + start];
+				field[i] = data[i + start];
 			}
-			text = FormatValue(array, format, factors, unit);
-			return text;
+			result = FormatValue(field, format, factors, unit);
+			return result;
 		}
 
 		private void ParseResponseLine(string line)
@@ -619,12 +619,12 @@ namespace Comms
 				{
 					continue;
 				}
-				byte[] array = EcuScanUtilities.HexToBytes(line.Substring(item.ResponsePrefix.Length));
-				string text = ExtractField(array, item.Format, item.Offset, item.Length, item.Labels, item.Unit);
+				byte[] reply = EcuScanUtilities.HexToBytes(line.Substring(item.ResponsePrefix.Length));
+				string value = ExtractField(reply, item.Format, item.Offset, item.Length, item.Labels, item.Unit);
 				// Entries named with prefix 1428 are decoded but their value is not stored.
 				if (!item.Name.StartsWith(FeatureFlags.GetString2(1428)))
 				{
-					item.SetValue(text);
+					item.SetValue(value);
 				}
 				// Once the interval passes, the current record gets its end time, the interval
 				// restarts, and the threshold is raised to at least 50 ms.
@@ -657,14 +657,14 @@ namespace Comms
 				{
 					continue;
 				}
-				byte[] array2 = EcuScanUtilities.HexToBytes(line.Substring(entry.ResponsePrefix.Length));
+				byte[] reply = EcuScanUtilities.HexToBytes(line.Substring(entry.ResponsePrefix.Length));
 				// Copies the reply into Frames[0] from index 2, capped by its length, so a later
 				// WriteEntry merges with the latest values.
-				for (int k = 0; k < array2.Length && k + 2 < entry.Frames[0].Length; k++)
+				for (int k = 0; k < reply.Length && k + 2 < entry.Frames[0].Length; k++)
 				{
-					entry.Frames[0][k + 2] = array2[k];
+					entry.Frames[0][k + 2] = reply[k];
 				}
-				entry.SetValue(ExtractField(array2, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+				entry.SetValue(ExtractField(reply, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 			}
 		}
 
@@ -676,7 +676,7 @@ namespace Comms
 			}
 			TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
 			TraceLogger.Retries = TraceLogger.ElapsedMillis();
-			int num = 0;
+			int demoIndex = 0;
 			string line;
 			while (!StopRequested)
 			{
@@ -710,13 +710,13 @@ namespace Comms
 					if (TraceLogger.IsReady)
 					{
 						Thread.Sleep(2);
-						line = demoLines[num];
+						line = demoLines[demoIndex];
 						line = line.Trim(lineTrimChars);
-						num++;
+						demoIndex++;
 						// Wraps so the demo lines repeat indefinitely.
-						if (num >= demoLines.Length)
+						if (demoIndex >= demoLines.Length)
 						{
-							num = 0;
+							demoIndex = 0;
 						}
 						ParseResponseLine(line);
 						continue;

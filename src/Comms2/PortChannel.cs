@@ -95,30 +95,30 @@ namespace Comms2
                     }
                     if (State == 0)
                     {
-                        Thread thread = new Thread(IdleLoop);
+                        Thread idleThread = new Thread(IdleLoop);
                         // StopRequested must be cleared before the threads start, or both loops exit on
                         // their first check.
                         StopRequested = false;
-                        thread.Start();
-                        Thread thread2 = new Thread(ReadLoop);
-                        thread2.Start();
+                        idleThread.Start();
+                        Thread readerThread = new Thread(ReadLoop);
+                        readerThread.Start();
                     }
                     // Buffers are cached by hex address, so entries sharing an address do one
                     // FindBuffer lookup and decode from the same bytes.
-                    SortedList<string, byte[]> sortedList = new SortedList<string, byte[]>();
+                    SortedList<string, byte[]> cache = new SortedList<string, byte[]>();
                     for (int j = 0; j < ReplyCommands.Count; j++)
                     {
                         CommandEntry entry = ReplyCommands[j];
-                        if (sortedList.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
+                        if (cache.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
                         {
-                            byte[] value = sortedList[EcuScanUtilities.BytesToHex(entry.Frames[0])];
+                            byte[] value = cache[EcuScanUtilities.BytesToHex(entry.Frames[0])];
                             entry.SetValue(ExtractField(value, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                         }
                         else
                         {
-                            byte[] array = FindBuffer(entry.Frames[0]);
-                            entry.SetValue(ExtractField(array, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
-                            sortedList.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), array);
+                            byte[] data = FindBuffer(entry.Frames[0]);
+                            entry.SetValue(ExtractField(data, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            cache.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), data);
                         }
                         if (entry.Id == 10455)
                         {
@@ -139,7 +139,7 @@ namespace Comms2
                     }
                     if (TraceState.IsEnabled && TraceLogger.IsTraceEnabled && TraceState.Score == 0)
                     {
-                        bool flag = true;
+                        bool traceDisabled = true;
                         if (AppSettings.RegistrationCode().StartsWith(AppSettings.SerialNumber()))
                         {
                             TraceLogger.IsTraceEnabled = false;
@@ -150,9 +150,9 @@ namespace Comms2
                         }
                         else
                         {
-                            flag = false;
+                            traceDisabled = false;
                         }
-                        if (flag)
+                        if (traceDisabled)
                         {
                             TraceLogger.AppendLog(FeatureFlags.GetString2(1312), 0);
                         }
@@ -240,9 +240,9 @@ namespace Comms2
                             BleService = null;
                             TraceLogger.AppendLog(FeatureFlags.GetString2(1396), 0);
                         }
-                        catch (Exception ex2)
+                        catch (Exception ex)
                         {
-                            TraceLogger.AppendLog(FeatureFlags.GetString2(1400) + ex2.Message, 1);
+                            TraceLogger.AppendLog(FeatureFlags.GetString2(1400) + ex.Message, 1);
                         }
                     }
                     try
@@ -251,9 +251,9 @@ namespace Comms2
                         BleDevice = null;
                         TraceLogger.AppendLog(FeatureFlags.GetString2(1404), 0);
                     }
-                    catch (Exception ex3)
+                    catch (Exception ex)
                     {
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(1408) + ex3.Message, 1);
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(1408) + ex.Message, 1);
                     }
                 }
                 if (Port != null && Port.IsOpen)
@@ -288,9 +288,9 @@ namespace Comms2
                         TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
                         Port = null;
                     }
-                    catch (Exception ex4)
+                    catch (Exception ex)
                     {
-                        TraceLogger.AppendLog(FeatureFlags.GetString2(132) + ex4.Message, 1);
+                        TraceLogger.AppendLog(FeatureFlags.GetString2(132) + ex.Message, 1);
                     }
                 }
                 TraceLogger.AppendLog(FeatureFlags.GetString2(136), 1);
@@ -354,10 +354,10 @@ namespace Comms2
         {
             if (FeatureFlags.IsEnabled(640))
             {
-                byte[] array = entry.Frames[0];
+                byte[] current = entry.Frames[0];
                 // Requests whose Frames[0] holds fewer than 6 bytes are rejected before anything is
                 // sent.
-                if (array.Length < 6)
+                if (current.Length < 6)
                 {
                     string message = "";
                     ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), message);
@@ -365,36 +365,36 @@ namespace Comms2
                 }
                 for (int i = 4; i < entry.Frames[1].Length; i++)
                 {
-                    byte b = 0;
+                    byte value = 0;
                     // The value starts from the bytes last read into Frames[0], so bits outside the
                     // mask keep what the unit reported. Past the end of Frames[0], the byte already
                     // in Frames[1] is kept.
-                    if (array.Length > i)
+                    if (current.Length > i)
                     {
-                        b = array[i];
+                        value = current[i];
                     }
                     else if (entry.Frames[1].Length > i)
                     {
-                        b = entry.Frames[1][i];
+                        value = entry.Frames[1][i];
                     }
                     // Bytes from offset 4 hold positions 1 and up (i - 3), matching the 1-based
                     // start ExtractField takes. Only positions Offset to Offset + Length - 1 are merged:
                     // bits in the Labels[0] mask are cleared, then the Frames[1] bits are ORed in.
-                    // Example: b = A5, mask 0F, b2 = 03 gives (A5 & F0) | 03 = A3.
+                    // Example: value = A5, mask 0F, newBits = 03 gives (A5 & F0) | 03 = A3.
                     if (entry.Offset <= i - 3 && entry.Offset + entry.Length > i - 3)
                     {
-                        byte b2 = entry.Frames[1][i];
-                        byte b3 = byte.Parse(entry.Labels[0].Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-                        b3 ^= byte.MaxValue;
-                        b &= b3;
-                        b |= b2;
+                        byte newBits = entry.Frames[1][i];
+                        byte mask = byte.Parse(entry.Labels[0].Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
+                        mask ^= byte.MaxValue;
+                        value &= mask;
+                        value |= newBits;
                     }
-                    entry.Frames[1][i] = b;
+                    entry.Frames[1][i] = value;
                     if (entry.Frames.Length > 2)
                     {
                         // The second frame gets the same bytes from offset 4 on and keeps its own
                         // first four.
-                        entry.Frames[2][i] = b;
+                        entry.Frames[2][i] = value;
                     }
                 }
                 // Must be cleared on every path below, or ReadLoop stops reading for the rest of
@@ -409,11 +409,11 @@ namespace Comms2
                 if (IsBusy)
                 {
                     writeInProgress = false;
-                    string message2 = "";
-                    ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), message2);
+                    string message = "";
+                    ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), message);
                     return;
                 }
-                string text = "";
+                string reply = "";
                 try
                 {
                     WriteLine("");
@@ -425,61 +425,61 @@ namespace Comms2
                     catch (Exception)
                     {
                     }
-                    string text2 = EcuScanUtilities.BytesToHex(entry.Frames[1]).Replace(FeatureFlags.GetString2(44), "");
+                    string hex = EcuScanUtilities.BytesToHex(entry.Frames[1]).Replace(FeatureFlags.GetString2(44), "");
                     // The first 8 hex digits (4 bytes) are sent as two commands, 1 byte then 3
                     // bytes, and the rest goes through rd. A frame shorter than 4 bytes makes
                     // Substring throw, which the catch turns into a failed write.
-                    string request = text2.Substring(0, 8);
-                    string request2 = text2.Substring(8);
-                    text = SendCommand(FeatureFlags.GetString2(2200) + request.Substring(0, 2));
-                    text = SendCommand(FeatureFlags.GetString2(1416) + request.Substring(2));
-                    WriteLine(request2);
+                    string request = hex.Substring(0, 8);
+                    string rest = hex.Substring(8);
+                    reply = SendCommand(FeatureFlags.GetString2(2200) + request.Substring(0, 2));
+                    reply = SendCommand(FeatureFlags.GetString2(1416) + request.Substring(2));
+                    WriteLine(rest);
                     // One read plus up to five more, stopping once a reply ends with the
                     // GetString2(496) marker.
-                    string text3 = ReadLine();
-                    if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                    string line = ReadLine();
+                    if (!line.EndsWith(FeatureFlags.GetString2(496)))
                     {
-                        text3 = ReadLine();
+                        line = ReadLine();
                     }
-                    if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                    if (!line.EndsWith(FeatureFlags.GetString2(496)))
                     {
-                        text3 = ReadLine();
+                        line = ReadLine();
                     }
-                    if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                    if (!line.EndsWith(FeatureFlags.GetString2(496)))
                     {
-                        text3 = ReadLine();
+                        line = ReadLine();
                     }
-                    if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                    if (!line.EndsWith(FeatureFlags.GetString2(496)))
                     {
-                        text3 = ReadLine();
+                        line = ReadLine();
                     }
-                    if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                    if (!line.EndsWith(FeatureFlags.GetString2(496)))
                     {
-                        text3 = ReadLine();
+                        line = ReadLine();
                     }
                     if (entry.Frames.Length > 2)
                     {
                         WriteLine(FeatureFlags.GetString2(1420));
-                        text3 = ReadLine();
-                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        line = ReadLine();
+                        if (!line.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = ReadLine();
+                            line = ReadLine();
                         }
-                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        if (!line.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = ReadLine();
+                            line = ReadLine();
                         }
-                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        if (!line.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = ReadLine();
+                            line = ReadLine();
                         }
-                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        if (!line.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = ReadLine();
+                            line = ReadLine();
                         }
-                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        if (!line.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = ReadLine();
+                            line = ReadLine();
                         }
                         WriteLine("");
                         try
@@ -490,49 +490,49 @@ namespace Comms2
                         catch (Exception)
                         {
                         }
-                        string text4 = EcuScanUtilities.BytesToHex(entry.Frames[2]).Replace(FeatureFlags.GetString2(44), "");
-                        request = text4.Substring(0, 8);
-                        request2 = text4.Substring(8);
-                        text = SendCommand(FeatureFlags.GetString2(2200) + request.Substring(0, 2));
-                        text = SendCommand(FeatureFlags.GetString2(1416) + request.Substring(2));
-                        WriteLine(request2);
-                        text3 = ReadLine();
-                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        string secondHex = EcuScanUtilities.BytesToHex(entry.Frames[2]).Replace(FeatureFlags.GetString2(44), "");
+                        request = secondHex.Substring(0, 8);
+                        rest = secondHex.Substring(8);
+                        reply = SendCommand(FeatureFlags.GetString2(2200) + request.Substring(0, 2));
+                        reply = SendCommand(FeatureFlags.GetString2(1416) + request.Substring(2));
+                        WriteLine(rest);
+                        line = ReadLine();
+                        if (!line.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = ReadLine();
+                            line = ReadLine();
                         }
-                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        if (!line.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = ReadLine();
+                            line = ReadLine();
                         }
-                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        if (!line.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = ReadLine();
+                            line = ReadLine();
                         }
-                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        if (!line.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = ReadLine();
+                            line = ReadLine();
                         }
-                        if (!text3.EndsWith(FeatureFlags.GetString2(496)))
+                        if (!line.EndsWith(FeatureFlags.GetString2(496)))
                         {
-                            text3 = ReadLine();
+                            line = ReadLine();
                         }
                     }
                 }
                 catch (Exception)
                 {
-                    text = "";
+                    reply = "";
                 }
                 // Runs on both the success and the failure path, after the try block.
                 WriteLine(FeatureFlags.GetString2(1420));
                 writeInProgress = false;
-                // Success is judged only from the reply kept in text; any exception above has
+                // Success is judged only from the reply kept in reply; any exception above has
                 // emptied it, so it reports failure.
-                if (!text.Contains(FeatureFlags.GetString2(484)))
+                if (!reply.Contains(FeatureFlags.GetString2(484)))
                 {
-                    string uzmanLicence;
-                    uzmanLicence = FeatureFlags.GetString2(1424);
-                    ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), uzmanLicence);
+                    string message;
+                    message = FeatureFlags.GetString2(1424);
+                    ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), message);
                     return;
                 }
                 Thread.Sleep(500);
@@ -585,35 +585,35 @@ namespace Comms2
 
         override public string ExtractField(byte[] bytes, string form, int nextip, int size, string[] dictionary, string delimiter)
         {
-            string text;
-            byte[] array = null;
+            string result;
+            byte[] field = null;
             if (FeatureFlags.IsEnabled(644))
             {
             }
             else
             {
-                text = "";
+                result = "";
                 // nextip arrives 1-based. A start beyond the data yields an empty string; the
                 // length is clamped to what remains. Example: 10 bytes, nextip 5, size 8 gives the
                 // 6 bytes at indices 4 to 9.
                 nextip--;
                 if (bytes.Length <= nextip)
                 {
-                    return text;
+                    return result;
                 }
-                int num = bytes.Length - nextip;
-                if (size < num)
+                int count = bytes.Length - nextip;
+                if (size < count)
                 {
-                    num = size;
+                    count = size;
                 }
-                array = new byte[num];
+                field = new byte[count];
             }
-            for (int num2 = 0; num2 != array.Length; num2++)
+            for (int num2 = 0; num2 != field.Length; num2++)
             {
-                array[num2] = bytes[num2 + nextip];
+                field[num2] = bytes[num2 + nextip];
             }
-            text = FormatValue(array, form, dictionary, delimiter);
-            return text;
+            result = FormatValue(field, form, dictionary, delimiter);
+            return result;
         }
 
         private void ParseResponse(string msg)
@@ -635,13 +635,13 @@ namespace Comms2
                     }
                     if (msg.StartsWith(entry.ResponsePrefix))
                     {
-                        byte[] buyuk = EcuScanUtilities.HexToBytes(msg.Substring(entry.ResponsePrefix.Length));
-                        string uzmanLicence = ExtractField(buyuk, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit);
+                        byte[] reply = EcuScanUtilities.HexToBytes(msg.Substring(entry.ResponsePrefix.Length));
+                        string value = ExtractField(reply, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit);
                         // Entries whose Name starts with the GetString2(1428) text are decoded but
                         // keep their old value.
                         if (!entry.Name.StartsWith(FeatureFlags.GetString2(1428)))
                         {
-                            entry.SetValue(uzmanLicence);
+                            entry.SetValue(value);
                         }
                         // Once ElapsedMillis passes Retries + Threshold, the current record is
                         // stamped and Retries restarts from now; Threshold is raised to at least
@@ -666,25 +666,25 @@ namespace Comms2
                         }
                     }
                 }
-                foreach (CommandEntry entry2 in ActuatorCommands)
+                foreach (CommandEntry entry in ActuatorCommands)
                 {
                     if (StopRequested)
                     {
                         return;
                     }
-                    if (!msg.StartsWith(entry2.ResponsePrefix) || entry2.Frames.Length < 2 || entry2.Frames[0].Length < 3)
+                    if (!msg.StartsWith(entry.ResponsePrefix) || entry.Frames.Length < 2 || entry.Frames[0].Length < 3)
                     {
                         continue;
                     }
-                    byte[] array = EcuScanUtilities.HexToBytes(msg.Substring(entry2.ResponsePrefix.Length));
+                    byte[] reply = EcuScanUtilities.HexToBytes(msg.Substring(entry.ResponsePrefix.Length));
                     // Reply bytes are copied into Frames[0] from offset 4, so FindBuffer and
                     // ParseResponse later see the latest values. Bytes past the buffer end are
                     // dropped: an 8-byte buffer keeps only the first 4 reply bytes.
-                    for (int num = 0; num < array.Length && num + 4 < entry2.Frames[0].Length; num++)
+                    for (int num = 0; num < reply.Length && num + 4 < entry.Frames[0].Length; num++)
                     {
-                        entry2.Frames[0][num + 4] = array[num];
+                        entry.Frames[0][num + 4] = reply[num];
                     }
-                    entry2.SetValue(ExtractField(array, entry2.Format, entry2.Offset, entry2.Length, entry2.Labels, entry2.Unit));
+                    entry.SetValue(ExtractField(reply, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                 }
             }
         }
@@ -695,7 +695,7 @@ namespace Comms2
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(504), 1);
                 TraceLogger.Retries = TraceLogger.ElapsedMillis();
-                int num = 0;
+                int responseIndex = 0;
                 while (!StopRequested)
                 {
                     // The handle this mode needs must still exist; Disconnect nulls them, so the
@@ -740,24 +740,24 @@ namespace Comms2
                             Thread.Sleep(2);
                             // simulatedResponses needs at least one entry; the index wraps to 0
                             // after the last one, replaying the list forever.
-                            string text = simulatedResponses[num];
-                            text = text.Trim(trimChars);
-                            num++;
-                            if (num >= simulatedResponses.Length)
+                            string response = simulatedResponses[responseIndex];
+                            response = response.Trim(trimChars);
+                            responseIndex++;
+                            if (responseIndex >= simulatedResponses.Length)
                             {
-                                num = 0;
+                                responseIndex = 0;
                             }
-                            ParseResponse(text);
+                            ParseResponse(response);
                             continue;
                         }
                         // Starting from the GetString2(496) marker means a read that throws is
                         // treated like a reply starting with it, so the rd/re sequence below still
                         // runs.
-                        string text2 = FeatureFlags.GetString2(496);
+                        string line = FeatureFlags.GetString2(496);
                         try
                         {
-                            text2 = ReadLine();
-                            if (!text2.Contains(FeatureFlags.GetString2(1432)) && text2.Length > 1)
+                            line = ReadLine();
+                            if (!line.Contains(FeatureFlags.GetString2(1432)) && line.Length > 1)
                             {
                                 ErrorCount = 0;
                             }
@@ -773,8 +773,8 @@ namespace Comms2
                                 Disconnect(false);
                             }
                         }
-                        text2 = text2.Trim(trimChars);
-                        if (text2.StartsWith(FeatureFlags.GetString2(496)))
+                        line = line.Trim(trimChars);
+                        if (line.StartsWith(FeatureFlags.GetString2(496)))
                         {
                             // StopRequested is checked before and after the exchange so a disconnect started
                             // meanwhile stops the loop without more traffic.
@@ -799,7 +799,7 @@ namespace Comms2
                         }
                         try
                         {
-                            ParseResponse(text2);
+                            ParseResponse(line);
                         }
                         catch (Exception)
                         {

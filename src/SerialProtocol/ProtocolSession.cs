@@ -758,10 +758,10 @@ namespace SerialProtocol
                 return;
             }
 
-            byte[] bytes = ExchangeFrame(ProbeRequest);
+            byte[] reply = ExchangeFrame(ProbeRequest);
 
             // A reply whose byte 1 is not 68 is only logged; no retry or disconnect follows.
-            if (bytes.Length < 2 || bytes[1] != 68)
+            if (reply.Length < 2 || reply[1] != 68)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(372), 1);
             }
@@ -864,18 +864,18 @@ namespace SerialProtocol
 
         private string GetStatusText(byte status)
         {
-            string text = "";
+            string statusText = "";
             // Bit 3 set with bit 0 clear gives the first text; bit 0 set gives the second whatever
             // bit 3 is. Example: 0x08 gives the first, 0x09 the second, 0x00 "".
             if ((status & 0b00001001) == 0b00001000)
             {
-                text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
+                statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360));
             }
             else if ((status & 0b00000001) == 0b00000001)
             {
-                text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
+                statusText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
             }
-            return text;
+            return statusText;
         }
 
         protected override void ProcessItem(CommandEntry entry)
@@ -912,84 +912,84 @@ namespace SerialProtocol
         /// </summary>
         public override List<Reading> ReadRecords()
         {
-            List<Reading> bufferedData = null;
-            byte[] bytes;
+            List<Reading> readings = null;
+            byte[] reply;
 
             if (FeatureFlags.IsEnabled(852))
             {
-                return bufferedData;
+                return readings;
             }
 
-            bufferedData = new List<Reading>();
+            readings = new List<Reading>();
 
             if (TraceLogger.IsReady)
             {
-                bytes = FastStatusReply;
+                reply = FastStatusReply;
             }
             else
             {
-                bytes = ExchangeFrame(StatusRequest);
+                reply = ExchangeFrame(StatusRequest);
             }
             // A reply whose byte 1 is not 67 is requested once more before giving up.
-            if (bytes.Length < 3 || bytes[1] != 67)
+            if (reply.Length < 3 || reply[1] != 67)
             {
-                bytes = ExchangeFrame(StatusRequest);
+                reply = ExchangeFrame(StatusRequest);
             }
-            if (bytes.Length < 3 || bytes[1] != 67)
+            if (reply.Length < 3 || reply[1] != 67)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
                 return null;
             }
 
             int index = 2;
-            while (index < bytes.Length - 2)
+            while (index < reply.Length - 2)
             {
                 Reading reading = new Reading();
-                reading.Code = EcuScanUtilities.BytesToHex(new byte[] { bytes[index], bytes[index + 1] }).Replace(FeatureFlags.GetString2(44), "");
-                string status = "";
+                reading.Code = EcuScanUtilities.BytesToHex(new byte[] { reply[index], reply[index + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                string prefix = "";
 
                 // The top two bits of the first byte pick one of four prefixes; the other six bits
                 // and the second byte form the shown digits. Example: 41 23 shows the 0x40 prefix
                 // followed by the hex of 01 23.
-                if ((bytes[index] & 0xC0) == 0x00)
+                if ((reply[index] & 0xC0) == 0x00)
                 {
-                    status = FeatureFlags.GetString2(304);
+                    prefix = FeatureFlags.GetString2(304);
                 }
-                else if ((bytes[index] & 0xC0) == 0x40)
+                else if ((reply[index] & 0xC0) == 0x40)
                 {
-                    status = FeatureFlags.GetString2(308);
+                    prefix = FeatureFlags.GetString2(308);
                 }
-                else if ((bytes[index] & 0xC0) == 0x80)
+                else if ((reply[index] & 0xC0) == 0x80)
                 {
-                    status = FeatureFlags.GetString2(312);
+                    prefix = FeatureFlags.GetString2(312);
                 }
-                else if ((bytes[index] & 0xC0) == 0xC0)
+                else if ((reply[index] & 0xC0) == 0xC0)
                 {
-                    status = FeatureFlags.GetString2(316);
+                    prefix = FeatureFlags.GetString2(316);
                 }
 
-                reading.DisplayCode = status + EcuScanUtilities.BytesToHex(new byte[] { (byte)(bytes[index] & 0b00111111), bytes[index + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                reading.DisplayCode = prefix + EcuScanUtilities.BytesToHex(new byte[] { (byte)(reply[index] & 0b00111111), reply[index + 1] }).Replace(FeatureFlags.GetString2(44), "");
                 // Codes equal to this value are not returned.
                 if (reading.Code != FeatureFlags.GetString2(2540))
                 {
-                    bufferedData.Add(reading);
+                    readings.Add(reading);
                 }
 
                 index += 2;
             }
 
-            return bufferedData;
+            return readings;
         }
 
         private string GetWarningText(byte status)
         {
-            string text = "";
+            string warningText = "";
             // Only bit 7 is tested: 0x80 gives the text, 0x7F gives "".
             if ((status & 0b10000000) == 0b10000000)
             {
-                text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(368));
+                warningText = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(368));
             }
-            return text;
+            return warningText;
         }
 
         public override void ProcessResults(List<Reading> readings, List<CommandEntry> updateData)
@@ -1010,34 +1010,34 @@ namespace SerialProtocol
             // Waits are counted in 100 ms ticks. Default 20 (2 s); format markers set 5, 10, 200,
             // 500 or 0 ticks. Otherwise a one-frame command waits 80 ticks (8 s) and a two-frame
             // one 60 (6 s), while three or more frames keep 20.
-            int num = 20;
+            int waitTicks = 20;
             if (entry.Format.Contains(FeatureFlags.GetString2(396)))
             {
-                num = 5;
+                waitTicks = 5;
             }
             else if (entry.Format.Contains(FeatureFlags.GetString2(400)))
             {
-                num = 10;
+                waitTicks = 10;
             }
             else if (entry.Format.Contains(FeatureFlags.GetString2(1060)))
             {
-                num = 200;
+                waitTicks = 200;
             }
             else if (entry.Format.Contains(FeatureFlags.GetString2(1064)))
             {
-                num = 500;
+                waitTicks = 500;
             }
             else if (entry.Format.Contains(FeatureFlags.GetString2(1068)))
             {
-                num = 0;
+                waitTicks = 0;
             }
             else if (entry.Frames.Length == 2)
             {
-                num = 3 * num;
+                waitTicks = 3 * waitTicks;
             }
             else if (entry.Frames.Length == 1)
             {
-                num = 4 * num;
+                waitTicks = 4 * waitTicks;
             }
 
             bool ignoreErrors = entry.Format.Contains(FeatureFlags.GetString2(404));
@@ -1046,129 +1046,129 @@ namespace SerialProtocol
 
             for (int index = 0; index < entry.Frames.Length; index++)
             {
-                byte[] bytes = ExchangeFrame(entry.Frames[index]);
+                byte[] reply = ExchangeFrame(entry.Frames[index]);
 
                 if (!ignoreErrors)
                 {
                     // Byte 3 of a negative reply holds the reason code mapped to text below; an
                     // empty or shorter reply gives an empty reason. Unknown codes show a generic
                     // text with the code in hex.
-                    if (bytes.Length == 0 || bytes.Length > 1 && bytes[1] == 127)
+                    if (reply.Length == 0 || reply.Length > 1 && reply[1] == 127)
                     {
-                        string text = "";
-                        if (bytes.Length < 4)
+                        string reason = "";
+                        if (reply.Length < 4)
                         {
-                            text = "";
+                            reason = "";
                         }
-                        else if (bytes[3] == 0x22)
+                        else if (reply[3] == 0x22)
                         {
-                            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(408));
+                            reason = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(408));
                         }
-                        else if (bytes[3] == 0x11)
+                        else if (reply[3] == 0x11)
                         {
-                            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(412));
+                            reason = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(412));
                         }
-                        else if (bytes[3] == 0x31)
+                        else if (reply[3] == 0x31)
                         {
-                            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1112));
+                            reason = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1112));
                         }
-                        else if (bytes[3] == 0x78)
+                        else if (reply[3] == 0x78)
                         {
-                            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1160));
+                            reason = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1160));
                         }
-                        else if (bytes[3] == 0x10)
+                        else if (reply[3] == 0x10)
                         {
-                            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1164));
+                            reason = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1164));
                         }
-                        else if (bytes[3] == 0x12)
+                        else if (reply[3] == 0x12)
                         {
-                            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1108));
+                            reason = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1108));
                         }
-                        else if (bytes[3] == 0x21)
+                        else if (reply[3] == 0x21)
                         {
-                            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1116));
+                            reason = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1116));
                         }
-                        else if (bytes[3] == 0x24)
+                        else if (reply[3] == 0x24)
                         {
-                            text = FeatureFlags.GetString2(1168);
+                            reason = FeatureFlags.GetString2(1168);
                         }
-                        else if (bytes[3] == 0x81)
+                        else if (reply[3] == 0x81)
                         {
-                            text = FeatureFlags.GetString2(1172);
+                            reason = FeatureFlags.GetString2(1172);
                         }
-                        else if (bytes[3] == 0x82)
+                        else if (reply[3] == 0x82)
                         {
-                            text = FeatureFlags.GetString2(1176);
+                            reason = FeatureFlags.GetString2(1176);
                         }
-                        else if (bytes[3] == 0x83)
+                        else if (reply[3] == 0x83)
                         {
-                            text = FeatureFlags.GetString2(1180);
+                            reason = FeatureFlags.GetString2(1180);
                         }
-                        else if (bytes[3] == 0x84)
+                        else if (reply[3] == 0x84)
                         {
-                            text = FeatureFlags.GetString2(1184);
+                            reason = FeatureFlags.GetString2(1184);
                         }
-                        else if (bytes[3] == 0x85)
+                        else if (reply[3] == 0x85)
                         {
-                            text = FeatureFlags.GetString2(1188);
+                            reason = FeatureFlags.GetString2(1188);
                         }
-                        else if (bytes[3] == 0x86)
+                        else if (reply[3] == 0x86)
                         {
-                            text = FeatureFlags.GetString2(1192);
+                            reason = FeatureFlags.GetString2(1192);
                         }
-                        else if (bytes[3] == 0x87)
+                        else if (reply[3] == 0x87)
                         {
-                            text = FeatureFlags.GetString2(1196);
+                            reason = FeatureFlags.GetString2(1196);
                         }
-                        else if (bytes[3] == 0x88)
+                        else if (reply[3] == 0x88)
                         {
-                            text = FeatureFlags.GetString2(1200);
+                            reason = FeatureFlags.GetString2(1200);
                         }
-                        else if (bytes[3] == 0x89)
+                        else if (reply[3] == 0x89)
                         {
-                            text = FeatureFlags.GetString2(1204);
+                            reason = FeatureFlags.GetString2(1204);
                         }
-                        else if (bytes[3] == 0x8a)
+                        else if (reply[3] == 0x8a)
                         {
-                            text = FeatureFlags.GetString2(1208);
+                            reason = FeatureFlags.GetString2(1208);
                         }
-                        else if (bytes[3] == 0x8b)
+                        else if (reply[3] == 0x8b)
                         {
-                            text = FeatureFlags.GetString2(1212);
+                            reason = FeatureFlags.GetString2(1212);
                         }
-                        else if (bytes[3] == 0x8c)
+                        else if (reply[3] == 0x8c)
                         {
-                            text = FeatureFlags.GetString2(1216);
+                            reason = FeatureFlags.GetString2(1216);
                         }
-                        else if (bytes[3] == 0x8d)
+                        else if (reply[3] == 0x8d)
                         {
-                            text = FeatureFlags.GetString2(1220);
+                            reason = FeatureFlags.GetString2(1220);
                         }
-                        else if (bytes[3] == 0x8f)
+                        else if (reply[3] == 0x8f)
                         {
-                            text = FeatureFlags.GetString2(1224);
+                            reason = FeatureFlags.GetString2(1224);
                         }
-                        else if (bytes[3] == 0x90)
+                        else if (reply[3] == 0x90)
                         {
-                            text = FeatureFlags.GetString2(1228);
+                            reason = FeatureFlags.GetString2(1228);
                         }
-                        else if (bytes[3] == 0x91)
+                        else if (reply[3] == 0x91)
                         {
-                            text = FeatureFlags.GetString2(1232);
+                            reason = FeatureFlags.GetString2(1232);
                         }
-                        else if (bytes[3] == 0x92)
+                        else if (reply[3] == 0x92)
                         {
-                            text = FeatureFlags.GetString2(1236);
+                            reason = FeatureFlags.GetString2(1236);
                         }
-                        else if (bytes[3] == 0x93)
+                        else if (reply[3] == 0x93)
                         {
-                            text = FeatureFlags.GetString2(1240);
+                            reason = FeatureFlags.GetString2(1240);
                         }
                         else
                         {
-                            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(44) + EcuScanUtilities.ByteToHex(bytes[3]);
+                            reason = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(384)) + FeatureFlags.GetString2(44) + EcuScanUtilities.ByteToHex(reply[3]);
                         }
-                        ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), text);
+                        ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(416)), reason);
                         return;
                     }
                 }
@@ -1176,8 +1176,8 @@ namespace SerialProtocol
                 // command.
                 if (index < entry.Frames.Length - 1 || entry.Frames.Length == 1)
                 {
-                    int num2 = 0;
-                    while (num2 < num)
+                    int waited = 0;
+                    while (waited < waitTicks)
                     {
                         // When TraceLogger.IsDirty is set during a wait, the last frame is sent at
                         // once before reporting the stop.
@@ -1185,11 +1185,11 @@ namespace SerialProtocol
                         {
                             TraceLogger.AppendLog(LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1152)), 2);
 
-                            bytes = ExchangeFrame(entry.Frames[entry.Frames.Length - 1]);
+                            reply = ExchangeFrame(entry.Frames[entry.Frames.Length - 1]);
                             ReportResult(false, LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1156)), FeatureFlags.GetString2(44));
                             return;
                         }
-                        num2++;
+                        waited++;
                         Thread.Sleep(100);
                     }
                 }

@@ -121,9 +121,9 @@ namespace App.Modem
 					{
 						TcpSocket.Close();
 					}
-					catch (Exception ex3)
+					catch (Exception ex)
 					{
-						TraceLogger.AppendLog(FeatureFlags.GetString2(1392) + ex3.Message, 1);
+						TraceLogger.AppendLog(FeatureFlags.GetString2(1392) + ex.Message, 1);
 					}
 					TraceLogger.AppendLog(FeatureFlags.GetString2(136), 1);
 					TraceLogger.AppendLog(FeatureFlags.GetString2(44), 1);
@@ -192,7 +192,7 @@ namespace App.Modem
 		public override string ExtractField(byte[] data, string command, int offset, int length, string[] commandBytes, string frame_id)
 		{
 			string result;
-			byte[] array = null;
+			byte[] field = null;
 			if (!FeatureFlags.IsEnabled(692))
 			{
 				result = "";
@@ -203,18 +203,18 @@ namespace App.Modem
 				{
 					return result;
 				}
-				int num = data.Length - offset;
-				if (length < num)
+				int count = data.Length - offset;
+				if (length < count)
 				{
-					num = length;
+					count = length;
 				}
-				array = new byte[num];
+				field = new byte[count];
 			}
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < field.Length; i++)
 			{
-				array[i] = data[i + offset];
+				field[i] = data[i + offset];
 			}
-			result = FormatValue(array, command, commandBytes, frame_id);
+			result = FormatValue(field, command, commandBytes, frame_id);
 			return result;
 		}
 
@@ -228,39 +228,39 @@ namespace App.Modem
 			{
 				return "";
 			}
-			string text = "";
+			string reply = "";
 			// Stops at any of the three terminators or at 100 chars, so a reply with no terminator
 			// still ends.
-			while (!text.EndsWith(FeatureFlags.GetString2(496)) && !text.EndsWith(FeatureFlags.GetString2(1000)) && !text.EndsWith(FeatureFlags.GetString2(1268)) && text.Length < 100)
+			while (!reply.EndsWith(FeatureFlags.GetString2(496)) && !reply.EndsWith(FeatureFlags.GetString2(1000)) && !reply.EndsWith(FeatureFlags.GetString2(1268)) && reply.Length < 100)
 			{
 				// Each byte becomes one char, so non-ASCII bytes are not decoded as multi-byte
 				// text.
-				text += ((char)Port.ReadByte()).ToString();
+				reply += ((char)Port.ReadByte()).ToString();
 			}
-			TraceLogger.AppendLog(FeatureFlags.GetString2(2368) + text, 0);
-			return text;
+			TraceLogger.AppendLog(FeatureFlags.GetString2(2368) + reply, 0);
+			return reply;
 		}
 
 		private string ReadNetworkResponse()
 		{
-			string text = null;
-			int num = 0;
-			long num2 = 0;
+			string reply = null;
+			int nextByte = 0;
+			long deadline = 0;
 			if (!FeatureFlags.IsEnabled(696))
 			{
-				text = "";
-				num2 = TraceLogger.ElapsedMillis() + 3500;
+				reply = "";
+				deadline = TraceLogger.ElapsedMillis() + 3500;
 			}
-			while (!text.EndsWith(FeatureFlags.GetString2(496)) && !text.EndsWith(FeatureFlags.GetString2(1000)) && !text.EndsWith(FeatureFlags.GetString2(1268)) && text.Length < 250 && num2 > TraceLogger.ElapsedMillis())
+			while (!reply.EndsWith(FeatureFlags.GetString2(496)) && !reply.EndsWith(FeatureFlags.GetString2(1000)) && !reply.EndsWith(FeatureFlags.GetString2(1268)) && reply.Length < 250 && deadline > TraceLogger.ElapsedMillis())
 			{
 				if (TcpSocket.Client.Available > 0)
 				{
-					num = TcpSocket.GetStream().ReadByte();
-					if (num != -1)
+					nextByte = TcpSocket.GetStream().ReadByte();
+					if (nextByte != -1)
 					{
-						text += ((char)num).ToString();
+						reply += ((char)nextByte).ToString();
 					}
-					num2 = TraceLogger.ElapsedMillis() + 2500;
+					deadline = TraceLogger.ElapsedMillis() + 2500;
 				}
 				else
 				{
@@ -268,8 +268,8 @@ namespace App.Modem
 					Thread.Sleep(1);
 				}
 			}
-			TraceLogger.AppendLog(FeatureFlags.GetString2(500) + text, 0);
-			return text;
+			TraceLogger.AppendLog(FeatureFlags.GetString2(500) + reply, 0);
+			return reply;
 		}
 	}
 }

@@ -59,7 +59,7 @@ namespace App.Serial
 			{
 				// Canned replies for the IsReady path; only the first is used, as the source for
 				// every init entry.
-				byte[][] array = new byte[3][]
+				byte[][] cannedReplies = new byte[3][]
 				{
 					new byte[12]
 					{
@@ -102,7 +102,7 @@ namespace App.Serial
 						entry.SetValue(EcuIdentifier);
 						continue;
 					}
-					entry.SetValue(ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+					entry.SetValue(ExtractField(cannedReplies[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 				}
 				StopRequested = false;
 				IsConnected = true;
@@ -152,10 +152,10 @@ namespace App.Serial
 				// clear runs disconnect below without starting them.
 				if (State == af.ConnectionState.Live)
 				{
-					System.Threading.Thread thread = new System.Threading.Thread(KeepAliveLoop);
-					thread.Priority = System.Threading.ThreadPriority.Highest;
+					System.Threading.Thread keepAliveThread = new System.Threading.Thread(KeepAliveLoop);
+					keepAliveThread.Priority = System.Threading.ThreadPriority.Highest;
 					StopRequested = false;
-					thread.Start();
+					keepAliveThread.Start();
 					new System.Threading.Thread(PollLoop)
 					{
 						Priority = System.Threading.ThreadPriority.Highest
@@ -218,30 +218,30 @@ namespace App.Serial
 		/// </summary>
 		private System.Collections.Generic.List<Protocol2.Reading> ReadFaultBits()
 		{
-			System.Collections.Generic.List<Protocol2.Reading> list = new System.Collections.Generic.List<Protocol2.Reading>();
-			byte[] array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(singleFaultRequestHex);
-			byte[] array2;
+			System.Collections.Generic.List<Protocol2.Reading> readings = new System.Collections.Generic.List<Protocol2.Reading>();
+			byte[] request = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(singleFaultRequestHex);
+			byte[] reply;
 			if (App.Diagnostics2.TraceLogger.IsReady)
 			{
-				array2 = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
+				reply = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
 			}
 			else
 			{
-				array2 = Transact(array);
+				reply = Transact(request);
 				// Returns null, not an empty list, when the reply length differs from the request.
 				// Callers must check for null.
-				if (array2.Length != array.Length)
+				if (reply.Length != request.Length)
 				{
 					App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(300), 1);
 					return null;
 				}
 			}
-			App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2740) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(array2), 0);
-			for (int i = 0; i < array.Length; i++)
+			App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2740) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(reply), 0);
+			for (int i = 0; i < request.Length; i++)
 			{
 				for (int j = 0; j < 8; j++)
 				{
-					if ((array2[i] & bitMasks[j]) == 0)
+					if ((reply[i] & bitMasks[j]) == 0)
 					{
 						continue;
 					}
@@ -249,25 +249,25 @@ namespace App.Serial
 					{
 						Protocol2.Reading reading = new Protocol2.Reading();
 						reading.Code = i.ToString() + (j + 1).ToString();
-						reading.Status = (byte)(((array2[i] & bitMasks[j]) != 0) ? 1u : 0u);
+						reading.Status = (byte)(((reply[i] & bitMasks[j]) != 0) ? 1u : 0u);
 						reading.Count = 0;
 						reading.Category = "";
 						reading.StatusText = "";
 						reading.CountText = "";
 						reading.DisplayCode = "";
-						string text = "";
+						string statusText = "";
 						if ((reading.Status & 1) == 1)
 						{
-							text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
+							statusText = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
 						}
-						string text2 = "";
+						string detail = "";
 						if ((reading.Status & 1) == 1)
 						{
-							text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
+							detail = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
 						}
-						reading.StatusText = text;
-						reading.Details = reading.Details + text2 + Resources2.FeatureFlags.GetString2(772);
-						list.Add(reading);
+						reading.StatusText = statusText;
+						reading.Details = reading.Details + detail + Resources2.FeatureFlags.GetString2(772);
+						readings.Add(reading);
 					}
 					catch (Exception)
 					{
@@ -275,7 +275,7 @@ namespace App.Serial
 					}
 				}
 			}
-			return list;
+			return readings;
 		}
 
 		/// <summary>
@@ -288,48 +288,48 @@ namespace App.Serial
 			{
 				return ReadFaultBits();
 			}
-			System.Collections.Generic.List<Protocol2.Reading> list = new System.Collections.Generic.List<Protocol2.Reading>();
-			byte[] array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex);
+			System.Collections.Generic.List<Protocol2.Reading> readings = new System.Collections.Generic.List<Protocol2.Reading>();
+			byte[] request = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex);
 			if (ModuleID == Resources2.FeatureFlags.GetString2(2748))
 			{
-				array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex2);
+				request = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex2);
 			}
 			if (ModuleID == Resources2.FeatureFlags.GetString2(2752))
 			{
-				array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex3);
+				request = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex3);
 			}
 			if (ModuleID == Resources2.FeatureFlags.GetString2(2756))
 			{
-				array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex3);
+				request = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex3);
 			}
 			if (ModuleID == Resources2.FeatureFlags.GetString2(2760))
 			{
-				array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex4);
+				request = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestHex4);
 			}
-			byte[] array2;
+			byte[] reply;
 			if (App.Diagnostics2.TraceLogger.IsReady)
 			{
-				array2 = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
+				reply = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
 			}
 			else
 			{
-				array2 = Transact(array);
-				if (array2.Length != array.Length)
+				reply = Transact(request);
+				if (reply.Length != request.Length)
 				{
 					App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(300), 1);
 					return null;
 				}
 			}
-			App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2740) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(array2), 0);
-			// The reply is read as two halves of num bytes. A bit in the first half sets status 1,
+			App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2740) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(reply), 0);
+			// The reply is read as two halves of halfLength bytes. A bit in the first half sets status 1,
 			// the same bit in the second half adds 2. With a 4-byte request, code "03" comes from
 			// byte 0 and byte 2 under bitMasks[2]. With an odd length the last byte is ignored.
-			int num = array.Length / 2;
-			for (int i = 0; i < num; i++)
+			int halfLength = request.Length / 2;
+			for (int i = 0; i < halfLength; i++)
 			{
 				for (int j = 0; j < 8; j++)
 				{
-					if ((array2[i] & bitMasks[j]) == 0 && (array2[i + num] & bitMasks[j]) == 0)
+					if ((reply[i] & bitMasks[j]) == 0 && (reply[i + halfLength] & bitMasks[j]) == 0)
 					{
 						continue;
 					}
@@ -337,35 +337,35 @@ namespace App.Serial
 					{
 						Protocol2.Reading reading = new Protocol2.Reading();
 						reading.Code = i.ToString() + (j + 1).ToString();
-						reading.Status = (byte)(((array2[i] & bitMasks[j]) != 0) ? 1u : 0u);
-						reading.Status += (byte)(((array2[i + num] & bitMasks[j]) != 0) ? 2u : 0u);
+						reading.Status = (byte)(((reply[i] & bitMasks[j]) != 0) ? 1u : 0u);
+						reading.Status += (byte)(((reply[i + halfLength] & bitMasks[j]) != 0) ? 2u : 0u);
 						reading.Count = 0;
 						reading.Category = "";
 						reading.StatusText = "";
 						reading.CountText = "";
 						reading.DisplayCode = "";
-						string text = "";
+						string statusText = "";
 						// When both bits are set (status 3), the texts for bit 1 win.
 						if ((reading.Status & 1) == 1)
 						{
-							text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
+							statusText = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
 						}
 						else if ((reading.Status & 2) == 2)
 						{
-							text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(360));
+							statusText = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(360));
 						}
-						string text2 = "";
+						string detail = "";
 						if ((reading.Status & 1) == 1)
 						{
-							text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
+							detail = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
 						}
 						else if ((reading.Status & 2) == 2)
 						{
-							text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(628));
+							detail = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(628));
 						}
-						reading.StatusText = text;
-						reading.Details = reading.Details + text2 + Resources2.FeatureFlags.GetString2(772);
-						list.Add(reading);
+						reading.StatusText = statusText;
+						reading.Details = reading.Details + detail + Resources2.FeatureFlags.GetString2(772);
+						readings.Add(reading);
 					}
 					catch (Exception)
 					{
@@ -373,7 +373,7 @@ namespace App.Serial
 					}
 				}
 			}
-			return list;
+			return readings;
 		}
 
 		public override void Reset()
@@ -396,10 +396,10 @@ namespace App.Serial
 				// Resets the command clock. This defers keep-alive and starts the 32 s reply
 				// deadline.
 				LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
-				string s = "";
+				string reply = "";
 				// Collects the reply one character at a time until it ends with terminator 2768,
 				// the 32 s deadline passes, or the user cancels.
-				while (!s.EndsWith(Resources2.FeatureFlags.GetString2(2768)) && App.Diagnostics2.TraceLogger.ElapsedMillis() < LastActivity + 32000)
+				while (!reply.EndsWith(Resources2.FeatureFlags.GetString2(2768)) && App.Diagnostics2.TraceLogger.ElapsedMillis() < LastActivity + 32000)
 				{
 					if (App.Diagnostics2.TraceLogger.IsDirty)
 					{
@@ -411,10 +411,10 @@ namespace App.Serial
 						{
 							if (TcpSocket.Client.Available > 0)
 							{
-								int b = TcpSocket.GetStream().ReadByte();
-								if (b != -1)
+								int nextByte = TcpSocket.GetStream().ReadByte();
+								if (nextByte != -1)
 								{
-									s += ((char)b).ToString();
+									reply += ((char)nextByte).ToString();
 								}
 							}
 						}
@@ -424,16 +424,16 @@ namespace App.Serial
 							{
 								lock (ReceiveBuffer)
 								{
-									s += ReceiveBuffer[0].ToString();
+									reply += ReceiveBuffer[0].ToString();
 									ReceiveBuffer.Remove(0, 1);
 								}
 							}
 						}
 						else
 						{
-							s += ((char)Port.ReadByte()).ToString();
+							reply += ((char)Port.ReadByte()).ToString();
 						}
-						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(844) + s[s.Length - 1], 0);
+						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(844) + reply[reply.Length - 1], 0);
 					}
 					catch (Exception)
 					{
@@ -445,7 +445,7 @@ namespace App.Serial
 				SendCommand(new byte[1] { clearSequence[2] });
 				// A missing terminator is only logged. The method does not report failure to its
 				// caller.
-				if (!s.EndsWith(Resources2.FeatureFlags.GetString2(2768)))
+				if (!reply.EndsWith(Resources2.FeatureFlags.GetString2(2768)))
 				{
 					App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(372), 1);
 				}
@@ -486,15 +486,15 @@ namespace App.Serial
 
 		private void RunActuatorCommand(Sessions2.CommandEntry command)
 		{
-			bool flag = false;
-			string text = "";
+			bool cancelled = false;
+			string reply = "";
 			try
 			{
 				ClaimBusy();
 				// The command needs three requests: a start request whose reply must begin with
 				// byte 170, the request that runs the action, and a closing one.
-				byte[] array = SendCommand(command.Frames[0]);
-				if (array.Length < 1 || array[0] != 170)
+				byte[] startReply = SendCommand(command.Frames[0]);
+				if (startReply.Length < 1 || startReply[0] != 170)
 				{
 					IsBusy = false;
 					ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(408)));
@@ -504,11 +504,11 @@ namespace App.Serial
 				WriteLine(Resources2.FeatureFlags.GetString2(1420));
 				LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
 				// Waits up to 35 s for either terminator. Only 2768 counts as success below.
-				while (!text.EndsWith(Resources2.FeatureFlags.GetString2(2768)) && !text.EndsWith(Resources2.FeatureFlags.GetString2(2776)) && App.Diagnostics2.TraceLogger.ElapsedMillis() < LastActivity + 35000)
+				while (!reply.EndsWith(Resources2.FeatureFlags.GetString2(2768)) && !reply.EndsWith(Resources2.FeatureFlags.GetString2(2776)) && App.Diagnostics2.TraceLogger.ElapsedMillis() < LastActivity + 35000)
 				{
 					if (App.Diagnostics2.TraceLogger.IsDirty)
 					{
-						flag = true;
+						cancelled = true;
 						break;
 					}
 					try
@@ -517,10 +517,10 @@ namespace App.Serial
 						{
 							if (TcpSocket.Client.Available > 0)
 							{
-								int b = TcpSocket.GetStream().ReadByte();
-								if (b != -1)
+								int nextByte = TcpSocket.GetStream().ReadByte();
+								if (nextByte != -1)
 								{
-									text += ((char)b).ToString();
+									reply += ((char)nextByte).ToString();
 								}
 							}
 						}
@@ -530,16 +530,16 @@ namespace App.Serial
 							{
 								lock (ReceiveBuffer)
 								{
-									text += ReceiveBuffer[0].ToString();
+									reply += ReceiveBuffer[0].ToString();
 									ReceiveBuffer.Remove(0, 1);
 								}
 							}
 						}
 						else
 						{
-							text += ((char)Port.ReadByte()).ToString();
+							reply += ((char)Port.ReadByte()).ToString();
 						}
-						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(844) + text[text.Length - 1], 0);
+						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(844) + reply[reply.Length - 1], 0);
 					}
 					catch (Exception)
 					{
@@ -555,11 +555,11 @@ namespace App.Serial
 				IsBusy = false;
 			}
 			// Results are shown only after the finally block has released the port.
-			if (flag)
+			if (cancelled)
 			{
 				ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1156)), Resources2.FeatureFlags.GetString2(44));
 			}
-			else if (text.EndsWith(Resources2.FeatureFlags.GetString2(2768)))
+			else if (reply.EndsWith(Resources2.FeatureFlags.GetString2(2768)))
 			{
 				ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
 			}
@@ -571,13 +571,13 @@ namespace App.Serial
 
 		public override string ParseResponse(byte[] getReply, string formatType, int offset, int length, string[] arrayData, string dtcformatPos0bit)
 		{
-			byte[] getReply2 = Transact(getReply);
+			byte[] reply = Transact(getReply);
 			// Format 1104 returns the whole reply as hex and ignores offset and length.
 			if (formatType == Resources2.FeatureFlags.GetString2(1104))
 			{
-				return EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(getReply2);
+				return EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(reply);
 			}
-			return ExtractField(getReply2, formatType, offset, length, arrayData, dtcformatPos0bit);
+			return ExtractField(reply, formatType, offset, length, arrayData, dtcformatPos0bit);
 		}
 
 		private byte[] SendCommand(byte[] send)
@@ -600,44 +600,44 @@ namespace App.Serial
 			{
 				// Sends and reads back one byte at a time. The result has the same length as the
 				// request, holding the first hex byte of each reply.
-				byte[] array = new byte[send.Length];
+				byte[] result = new byte[send.Length];
 				for (int i = 0; i < send.Length; i++)
 				{
 					WriteLine(EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(send[i]) + Resources2.FeatureFlags.GetString2(164));
-					string text = ReceiveAdapterResponse();
-					if (text.Contains(Resources2.FeatureFlags.GetString2(440)) || text.Contains(Resources2.FeatureFlags.GetString2(444)))
+					string byteReply = ReceiveAdapterResponse();
+					if (byteReply.Contains(Resources2.FeatureFlags.GetString2(440)) || byteReply.Contains(Resources2.FeatureFlags.GetString2(444)))
 					{
 						// Error replies 440 and 444 give an empty array. Callers treat that as
 						// failure.
 						return new byte[0];
 					}
-					int num;
+					int byteEnd;
 					// The reply is cut at the first CR, LF or '>' before it is decoded as hex.
-					for (num = 0; num < text.Length && text[num] != '\r' && text[num] != '\n' && text[num] != '>'; num++)
+					for (byteEnd = 0; byteEnd < byteReply.Length && byteReply[byteEnd] != '\r' && byteReply[byteEnd] != '\n' && byteReply[byteEnd] != '>'; byteEnd++)
 					{
 					}
-					string text2 = text.Substring(0, num);
+					string byteHex = byteReply.Substring(0, byteEnd);
 					LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
-					array[i] = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(text2)[0];
+					result[i] = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(byteHex)[0];
 				}
-				return array;
+				return result;
 			}
 			else
 			{
 				WriteLine(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(send));
 			}
-			string text3 = ReceiveAdapterResponse();
-			if (text3.Contains(Resources2.FeatureFlags.GetString2(440)) || text3.Contains(Resources2.FeatureFlags.GetString2(444)))
+			string reply = ReceiveAdapterResponse();
+			if (reply.Contains(Resources2.FeatureFlags.GetString2(440)) || reply.Contains(Resources2.FeatureFlags.GetString2(444)))
 			{
 				return new byte[0];
 			}
-			int num2;
-			for (num2 = 0; num2 < text3.Length && text3[num2] != '\r' && text3[num2] != '\n' && text3[num2] != '>'; num2++)
+			int end;
+			for (end = 0; end < reply.Length && reply[end] != '\r' && reply[end] != '\n' && reply[end] != '>'; end++)
 			{
 			}
-			string text4 = text3.Substring(0, num2);
+			string hex = reply.Substring(0, end);
 			LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
-			return EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(text4);
+			return EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(hex);
 		}
 
 		/// <summary>
@@ -649,10 +649,10 @@ namespace App.Serial
 			try
 			{
 				ClaimBusy();
-				byte[] array = SendCommand(indata);
+				byte[] reply = SendCommand(indata);
 				IsBusy = false;
-				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(468) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(array), 0);
-				return array;
+				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(468) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(reply), 0);
+				return reply;
 			}
 			catch (Exception ex)
 			{
@@ -680,17 +680,17 @@ namespace App.Serial
 			{
 				return result;
 			}
-			int num = getReply.Length - offset;
-			if (length < num)
+			int count = getReply.Length - offset;
+			if (length < count)
 			{
-				num = length;
+				count = length;
 			}
-			byte[] array = new byte[num];
-			for (int i = 0; i < array.Length; i++)
+			byte[] field = new byte[count];
+			for (int i = 0; i < field.Length; i++)
 			{
-				array[i] = getReply[i + offset];
+				field[i] = getReply[i + offset];
 			}
-			result = FormatValue(array, formatType, arrayData, dtcformatPos0bit);
+			result = FormatValue(field, formatType, arrayData, dtcformatPos0bit);
 			return result;
 		}
 
@@ -700,7 +700,7 @@ namespace App.Serial
 			// Retries holds the start time of the current cycle. A new cycle starts only when
 			// Threshold ms have passed since then and the port is free.
 			App.Diagnostics2.TraceLogger.Retries = 0;
-			int num = 0;
+			int cycle = 0;
 			while (!StopRequested)
 			{
 				System.Threading.Thread.Sleep(50);
@@ -733,12 +733,12 @@ namespace App.Serial
 					continue;
 				}
 				App.Diagnostics2.TraceLogger.Retries = App.Diagnostics2.TraceLogger.ElapsedMillis();
-				num++;
+				cycle++;
 				// While IsRunning is off, the cycle counter is reset so the per-entry intervals
 				// start over.
 				if (!App.Diagnostics2.TraceLogger.IsRunning)
 				{
-					num = 0;
+					cycle = 0;
 					System.Threading.Thread.Sleep(100);
 					continue;
 				}
@@ -747,13 +747,13 @@ namespace App.Serial
 					Sessions2.CommandEntry entry = Parameters[i];
 					// When IsEnabled, an entry is polled only on cycles that are a multiple of its
 					// Interval. Otherwise it is polled every cycle.
-					if (!entry.IsSelected || (App.Diagnostics2.TraceLogger.IsEnabled && num % entry.Interval != 0))
+					if (!entry.IsSelected || (App.Diagnostics2.TraceLogger.IsEnabled && cycle % entry.Interval != 0))
 					{
 						continue;
 					}
 					if (App.Diagnostics2.TraceLogger.IsReady)
 					{
-						byte[][] array = new byte[7][]
+						byte[][] cannedReplies = new byte[7][]
 						{
 							new byte[4] { 4, 251, 69, 145 },
 							new byte[4] { 4, 251, 0, 198 },
@@ -768,7 +768,7 @@ namespace App.Serial
 						entry.SetValue(Random.Next(0, 100).ToString() ?? "");
 						if (entry.Format.StartsWith(Resources2.FeatureFlags.GetString2(800)))
 						{
-							entry.SetValue(ExtractField(array[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+							entry.SetValue(ExtractField(cannedReplies[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 						}
 						System.Threading.Thread.Sleep(commandDelay);
 						continue;
@@ -782,16 +782,16 @@ namespace App.Serial
 				}
 				if (App.Diagnostics2.TraceLogger.IsLocked)
 				{
-					System.Collections.Generic.List<Protocol2.Reading> list = ReadRecords();
+					System.Collections.Generic.List<Protocol2.Reading> readings = ReadRecords();
 					// A null result (bad reply) keeps the previous fault text.
-					if (list != null)
+					if (readings != null)
 					{
-						string text = "";
-						for (int j = 0; j < list.Count; j++)
+						string summary = "";
+						for (int j = 0; j < readings.Count; j++)
 						{
-							text = text + list[j].ToDisplayString() + Resources2.FeatureFlags.GetString2(44);
+							summary = summary + readings[j].ToDisplayString() + Resources2.FeatureFlags.GetString2(44);
 						}
-						FaultSummary = text;
+						FaultSummary = summary;
 					}
 				}
 				else
@@ -803,19 +803,19 @@ namespace App.Serial
 					App.Diagnostics2.TraceLogger.CurrentRecord().AddSample(App.Diagnostics2.TraceLogger.Retries, FaultSummary);
 				}
 				HasNewData = true;
-				// num2 is this cycle's duration. When IsEnabled, Mode keeps the longest cycle
+				// elapsed is this cycle's duration. When IsEnabled, Mode keeps the longest cycle
 				// seen. When not, Mode and Threshold follow the latest cycle: a 120 ms cycle makes
 				// the next one wait 120 ms after this one's start.
-				int num2 = App.Diagnostics2.TraceLogger.ElapsedMillis() - App.Diagnostics2.TraceLogger.Retries;
-				if (num2 > App.Diagnostics2.TraceLogger.Mode)
+				int elapsed = App.Diagnostics2.TraceLogger.ElapsedMillis() - App.Diagnostics2.TraceLogger.Retries;
+				if (elapsed > App.Diagnostics2.TraceLogger.Mode)
 				{
-					App.Diagnostics2.TraceLogger.Mode = num2;
+					App.Diagnostics2.TraceLogger.Mode = elapsed;
 				}
 				if (!App.Diagnostics2.TraceLogger.IsEnabled)
 				{
-					if (num2 < App.Diagnostics2.TraceLogger.Mode)
+					if (elapsed < App.Diagnostics2.TraceLogger.Mode)
 					{
-						App.Diagnostics2.TraceLogger.Mode = num2;
+						App.Diagnostics2.TraceLogger.Mode = elapsed;
 					}
 					App.Diagnostics2.TraceLogger.Threshold = App.Diagnostics2.TraceLogger.Mode;
 				}
@@ -853,13 +853,13 @@ namespace App.Serial
 				// SendCommand updates LastActivity, so any traffic postpones the keep-alive.
 				if (App.Diagnostics2.TraceLogger.ElapsedMillis() > LastActivity + keepAliveInterval && !IsBusy)
 				{
-					byte[] array = Transact(keepAliveRequest);
-					if (array.Length < 1)
+					byte[] reply = Transact(keepAliveRequest);
+					if (reply.Length < 1)
 					{
 						App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(536), 1);
 						// One empty reply is only logged. The disconnect waits until ErrorCount
 						// exceeds 1.
-						if (array.Length == 0 && ErrorCount > 1)
+						if (reply.Length == 0 && ErrorCount > 1)
 						{
 							App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(540), 1);
 							Disconnect(true);

@@ -76,18 +76,18 @@ namespace Connection.LegacyHandshake
 				{
 					Port.ReadTimeout = 100;
 					WriteLine(FeatureFlags.GetString2(1020));
-					string text = ((char)Port.ReadByte()).ToString();
+					string reply = ((char)Port.ReadByte()).ToString();
 					// The 20-character cap stops a reply without either marker from looping
 					// forever. Each ReadByte throws after the 100 ms timeout.
-					while (!text.Contains(FeatureFlags.GetString2(1024)) && !text.Contains(FeatureFlags.GetString2(448)) && text.Length < 20)
+					while (!reply.Contains(FeatureFlags.GetString2(1024)) && !reply.Contains(FeatureFlags.GetString2(448)) && reply.Length < 20)
 					{
-						text += ((char)Port.ReadByte()).ToString();
+						reply += ((char)Port.ReadByte()).ToString();
 					}
 					// The baud rate goes up only after the reply above. The following read waits
 					// just 80 ms.
 					Port.BaudRate = 250000;
 					Port.ReadTimeout = 80;
-					for (text = ((char)Port.ReadByte()).ToString(); !text.Contains(FeatureFlags.GetString2(1000)) && text.Length < 20; text += ((char)Port.ReadByte()).ToString())
+					for (reply = ((char)Port.ReadByte()).ToString(); !reply.Contains(FeatureFlags.GetString2(1000)) && reply.Length < 20; reply += ((char)Port.ReadByte()).ToString())
 					{
 					}
 					SendCommand("");
@@ -121,10 +121,10 @@ namespace Connection.LegacyHandshake
 				SendCommand(FeatureFlags.GetString2(2320));
 				SendCommand(FeatureFlags.GetString2(4272));
 				SendCommand(FeatureFlags.GetString2(456));
-				byte[] array2 = IdentifyECU(IdentifyRequest);
+				byte[] ecuReply = IdentifyECU(IdentifyRequest);
 				// Success needs at least three bytes, with 80 (0x50) at index 1 and 146 (0x92) at
 				// index 2.
-				if (array2.Length < 3 || array2[1] != 80 || array2[2] != 146)
+				if (ecuReply.Length < 3 || ecuReply[1] != 80 || ecuReply[2] != 146)
 				{
 					throw new Exception(FeatureFlags.GetString2(264));
 				}

@@ -288,14 +288,14 @@ namespace Devices.Serial
 
                 // StopRequested is cleared before either loop starts, since both exit as soon as
                 // it is true.
-                Thread thread = new Thread(KeepAliveLoop);
-                thread.Priority = ThreadPriority.Highest;
+                Thread keepAliveThread = new Thread(KeepAliveLoop);
+                keepAliveThread.Priority = ThreadPriority.Highest;
                 StopRequested = false;
-                thread.Start();
+                keepAliveThread.Start();
 
-                Thread thread2 = new Thread(PollLoop);
-                thread2.Priority = ThreadPriority.Highest;
-                thread2.Start();
+                Thread pollThread = new Thread(PollLoop);
+                pollThread.Priority = ThreadPriority.Highest;
+                pollThread.Start();
 
                 // These reads run after both loops started, so they compete with them for IsBusy.
                 for (int n = 0; n < ReplyCommands.Count; n++)
@@ -382,56 +382,56 @@ namespace Devices.Serial
         /// </summary>
         List<Protocol2.Reading> ReadSingleBankStates()
         {
-            var ids = new List<Protocol2.Reading>();
-            byte[] bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(singleBankRequest);
-            byte[] array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
+            var readings = new List<Protocol2.Reading>();
+            byte[] request = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(singleBankRequest);
+            byte[] reply = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
 
             if (App.Diagnostics2.TraceLogger.IsReady)
-                array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
+                reply = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
             else
-                array = ExchangeLocked(bytes);
+                reply = ExchangeLocked(request);
 
-            if (array.Length != bytes.Length && !App.Diagnostics2.TraceLogger.IsReady)
+            if (reply.Length != request.Length && !App.Diagnostics2.TraceLogger.IsReady)
             {
                 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(300), 1);
                 return null;
             }
 
-            int length = bytes.Length;
-            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2740) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(array), 0);
+            int length = request.Length;
+            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2740) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(reply), 0);
 
             for (int n = 0; n < length; n++)
             {
                 for (int n1 = 0; n1 < 8; n1++)
                 {
-                    if ((array[n] & bitMasks[n1]) != 0)
+                    if ((reply[n] & bitMasks[n1]) != 0)
                     {
                         try
                         {
-                            var k = new Protocol2.Reading();
-                            k.Code = (n).ToString() + (n1 + 1).ToString();
-                            k.Status = (byte)(((array[n] & bitMasks[n1]) != 0) ? 1 : 0);
-                            k.Count = 0;
-                            k.Category = "";
-                            k.StatusText = "";
-                            k.CountText = "";
-                            k.DisplayCode = "";
+                            var reading = new Protocol2.Reading();
+                            reading.Code = (n).ToString() + (n1 + 1).ToString();
+                            reading.Status = (byte)(((reply[n] & bitMasks[n1]) != 0) ? 1 : 0);
+                            reading.Count = 0;
+                            reading.Category = "";
+                            reading.StatusText = "";
+                            reading.CountText = "";
+                            reading.DisplayCode = "";
 
-                            string text = "";
-                            if ((k.Status & 1) == 1)
+                            string statusText = "";
+                            if ((reading.Status & 1) == 1)
                             {
-                                text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
+                                statusText = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
                             }
 
-                            string text2 = "";
-                            if ((k.Status & 1) == 1)
+                            string detail = "";
+                            if ((reading.Status & 1) == 1)
                             {
-                                text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
+                                detail = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
                             }
 
-                            k.StatusText = text;
-                            k.Details = k.Details + text2 + Resources2.FeatureFlags.GetString2(772);
-                            ids.Add(k);
+                            reading.StatusText = statusText;
+                            reading.Details = reading.Details + detail + Resources2.FeatureFlags.GetString2(772);
+                            readings.Add(reading);
                         }
                         catch (Exception)
                         {
@@ -441,7 +441,7 @@ namespace Devices.Serial
                 }
             }
 
-            return ids;
+            return readings;
         }
 
         /// <summary>
@@ -455,77 +455,77 @@ namespace Devices.Serial
             if (ModuleID == Resources2.FeatureFlags.GetString2(2744))
                 return ReadSingleBankStates();
 
-            var ids = new List<Protocol2.Reading>();
-            byte[] bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestDefault);
+            var readings = new List<Protocol2.Reading>();
+            byte[] request = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestDefault);
 
             if (ModuleID == Resources2.FeatureFlags.GetString2(2748))
-                bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant1);
+                request = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant1);
             if (ModuleID == Resources2.FeatureFlags.GetString2(2752))
-                bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant2);
+                request = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant2);
             if (ModuleID == Resources2.FeatureFlags.GetString2(2756))
-                bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant2);
+                request = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant2);
             if (ModuleID == Resources2.FeatureFlags.GetString2(2760))
-                bytes = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant3);
+                request = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(faultRequestVariant3);
 
-            byte[] array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
+            byte[] reply = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
 
             if (App.Diagnostics2.TraceLogger.IsReady)
-                array = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
+                reply = EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(demoFaultData);
             else
-                array = ExchangeLocked(bytes);
+                reply = ExchangeLocked(request);
 
             // Exchange returns one byte per byte sent or an empty array, so this check also turns
             // a failed exchange into null.
-            if (array.Length != bytes.Length && !App.Diagnostics2.TraceLogger.IsReady)
+            if (reply.Length != request.Length && !App.Diagnostics2.TraceLogger.IsReady)
             {
                 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(300), 1);
                 return null;
             }
 
-            int length = bytes.Length / 2;
-            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2740) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(array), 0);
+            int length = request.Length / 2;
+            App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2740) + EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(reply), 0);
 
             for (int n = 0; n < length; n++)
             {
                 for (int n1 = 0; n1 < 8; n1++)
                 {
-                    if ( ((array[n] & bitMasks[n1]) != 0)||((array[n+length] & bitMasks[n1]) != 0) )
+                    if ( ((reply[n] & bitMasks[n1]) != 0)||((reply[n+length] & bitMasks[n1]) != 0) )
                     {
                         try
                         {
-                            var k = new Protocol2.Reading();
-                            k.Code = (n).ToString() + (n1 + 1).ToString();
-                            k.Status = (byte)(((array[n] & bitMasks[n1]) != 0) ? 1 : 0);
-                            k.Status+= (byte)(((array[n+length] & bitMasks[n1]) != 0) ? 2: 0);
-                            k.Count = 0;
-                            k.Category = "";
-                            k.StatusText = "";
-                            k.CountText = "";
-                            k.DisplayCode = "";
+                            var reading = new Protocol2.Reading();
+                            reading.Code = (n).ToString() + (n1 + 1).ToString();
+                            reading.Status = (byte)(((reply[n] & bitMasks[n1]) != 0) ? 1 : 0);
+                            reading.Status+= (byte)(((reply[n+length] & bitMasks[n1]) != 0) ? 2: 0);
+                            reading.Count = 0;
+                            reading.Category = "";
+                            reading.StatusText = "";
+                            reading.CountText = "";
+                            reading.DisplayCode = "";
 
-                            string text = "";
-                            if ((k.Status & 1) == 1)
+                            string statusText = "";
+                            if ((reading.Status & 1) == 1)
                             {
-                                text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
+                                statusText = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(364));
                             }
-                            else if ((k.Status & 2) == 2)
+                            else if ((reading.Status & 2) == 2)
                             {
-                                text = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(360));
-                            }
-
-                            string text2 = "";
-                            if ((k.Status & 1) == 1)
-                            {
-                                text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
-                            }
-                            else if ((k.Status & 2) == 2)
-                            {
-                                text2 = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(628));
+                                statusText = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(360));
                             }
 
-                            k.StatusText = text;
-                            k.Details = k.Details + text2 + Resources2.FeatureFlags.GetString2(772);
-                            ids.Add(k);
+                            string detail = "";
+                            if ((reading.Status & 1) == 1)
+                            {
+                                detail = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(324));
+                            }
+                            else if ((reading.Status & 2) == 2)
+                            {
+                                detail = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(628));
+                            }
+
+                            reading.StatusText = statusText;
+                            reading.Details = reading.Details + detail + Resources2.FeatureFlags.GetString2(772);
+                            readings.Add(reading);
                         }
                         catch (Exception)
                         {
@@ -535,7 +535,7 @@ namespace Devices.Serial
                 }
             }
 
-            return ids;
+            return readings;
         }
 
         /// <summary>
@@ -558,7 +558,7 @@ namespace Devices.Serial
                 Exchange(new byte[] { resetSequence[0] });
                 Exchange(new byte[] { resetSequence[1] });
 
-                byte b = 0;
+                byte replyByte = 0;
                 for (int n = 0; n < 120; n++)
                 {
                     if (App.Diagnostics2.TraceLogger.IsDirty)
@@ -569,7 +569,7 @@ namespace Devices.Serial
                     LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
                     try
                     {
-                        b = ReadResponseByte();
+                        replyByte = ReadResponseByte();
                         break;
                     }
                     catch (Exception)
@@ -579,7 +579,7 @@ namespace Devices.Serial
 
                 Exchange(new byte[] { resetSequence[2] });
 
-                if (b != 255)
+                if (replyByte != 255)
                 {
                     App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(372), 1);
                 }
@@ -616,17 +616,17 @@ namespace Devices.Serial
         /// </summary>
         void ExecuteCommand(Sessions2.CommandEntry entry)
         {
-            byte b = 0;
-            bool flag = false;
+            byte replyByte = 0;
+            bool cancelled = false;
 
             try
             {
                 ClaimBusy();
 
-                byte[] array = Exchange(entry.Frames[0]);
+                byte[] startReply = Exchange(entry.Frames[0]);
                 // A failed exchange returns an empty array, so this one test covers both a lost
                 // link and a wrong reply.
-                if (array.Length < 1 || array[0] != 0xAA)
+                if (startReply.Length < 1 || startReply[0] != 0xAA)
                 {
                     IsBusy = false;
                     ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(408)));
@@ -639,14 +639,14 @@ namespace Devices.Serial
                 {
                     if (App.Diagnostics2.TraceLogger.IsDirty)
                     {
-                        flag = true;
+                        cancelled = true;
                         break;
                     }
 
                     LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
                     try
                     {
-                        b = ReadResponseByte();
+                        replyByte = ReadResponseByte();
                         break;
                     }
                     catch (Exception)
@@ -663,20 +663,20 @@ namespace Devices.Serial
                 IsBusy = false;
             }
 
-            if (flag)
+            if (cancelled)
             {
                 ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(1156)), Resources2.FeatureFlags.GetString2(44));
                 return;
             }
 
-            if (b == 255)
+            if (replyByte == 255)
             {
                 ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(380)), "");
                 return;
             }
 
-            string text = "";
-            ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), text);
+            string detail = "";
+            ReportResult(false, Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(416)), detail);
         }
 
         /// <summary>
@@ -685,13 +685,13 @@ namespace Devices.Serial
         /// </summary>
         public override string ParseResponse(byte[] bytes, string format, int offset, int length, string[] options, string requestKey)
         {
-            byte[] byteArr = ExchangeLocked(bytes);
-            if (byteArr.Length == 0)
+            byte[] reply = ExchangeLocked(bytes);
+            if (reply.Length == 0)
             {
-                byteArr = ExchangeLocked(bytes);
+                reply = ExchangeLocked(bytes);
             }
 
-            return ExtractField(byteArr, format, offset, length, options, requestKey);
+            return ExtractField(reply, format, offset, length, options, requestKey);
         }
 
         /// <summary>
@@ -723,7 +723,7 @@ namespace Devices.Serial
         {
             try
             {
-                byte[] b = new byte[data.Length];
+                byte[] reply = new byte[data.Length];
                 while (App.Diagnostics2.TraceLogger.ElapsedMillis() < LastActivity + requestDelay)
                 {
                     Thread.Sleep(1);
@@ -733,11 +733,11 @@ namespace Devices.Serial
                 for (int i = 0; i < data.Length; i++)
                 {
                     WriteEchoed(data[i]);
-                    b[i] = ReadResponseByte();
+                    reply[i] = ReadResponseByte();
                 }
 
                 ErrorCount = 0;
-                return b;
+                return reply;
             }
             catch (Exception e)
             {
@@ -782,13 +782,13 @@ namespace Devices.Serial
 
         byte ComputeChecksum(byte[] bytes)
         {
-            byte b = 0;
+            byte sum = 0;
 
             for (int n = 0; n < bytes.Length; n++)
             {
-                b += bytes[n]; 
+                sum += bytes[n]; 
             }
-            return b;
+            return sum;
         }
 
         /// <summary>
@@ -805,19 +805,19 @@ namespace Devices.Serial
                 return result;
             }
 
-            int num = data.Length - offset;
-            if (length < num)
+            int count = data.Length - offset;
+            if (length < count)
             {
-                num = length;
+                count = length;
             }
 
-            byte[] array = new byte[num];
-            for (int n = 0; n < array.Length; n++)
+            byte[] field = new byte[count];
+            for (int n = 0; n < field.Length; n++)
             {
-                array[n] = data[n + offset];
+                field[n] = data[n + offset];
             }
 
-            result = FormatValue(array, format, options, requestKey);
+            result = FormatValue(field, format, options, requestKey);
             return result;
         }
 
@@ -836,22 +836,22 @@ namespace Devices.Serial
             LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
             App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(924) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(b), 0);
 
-            byte ret = (byte)Port.ReadByte();
+            byte echo = (byte)Port.ReadByte();
 
             // The echo round trip is measured, and LastActivity moves to a third of the way
             // through it. For example, if the echo arrives after 30 ms, LastActivity becomes
             // write time + 10 ms, and LatencyPadding is set to 25 because 30 > 15. This
             // method only ever raises it to 25.
-            int num = App.Diagnostics2.TraceLogger.ElapsedMillis() - LastActivity;
-            LastActivity += num / 3;
-            if (num > 15)
+            int roundTrip = App.Diagnostics2.TraceLogger.ElapsedMillis() - LastActivity;
+            LastActivity += roundTrip / 3;
+            if (roundTrip > 15)
             {
                 LatencyPadding = 25;
             }
 
-            if (b != ret)
+            if (b != echo)
             {
-                App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(896) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(ret), 0);
+                App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(896) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(echo), 0);
                 throw new Exception(echoMismatchMessage);
             }
         }
@@ -862,17 +862,17 @@ namespace Devices.Serial
         /// </summary>
         byte ReadResponseByte()
         {
-            byte b = 0;
-            b = (byte)Port.ReadByte();
+            byte value = 0;
+            value = (byte)Port.ReadByte();
 
             LastActivity = App.Diagnostics2.TraceLogger.ElapsedMillis();
-            App.Diagnostics2.TraceLogger.AppendLog(receivedByteLogPrefix + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(b), 0);
-            return b;
+            App.Diagnostics2.TraceLogger.AppendLog(receivedByteLogPrefix + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(value), 0);
+            return value;
         }
 
         /// <summary>
         /// A cycle starts once Threshold ms have passed since the last cycle start and no exchange
-        /// holds IsBusy. num counts cycles. While IsEnabled, an entry is read only when num is a
+        /// holds IsBusy. cycle counts cycles. While IsEnabled, an entry is read only when cycle is a
         /// multiple of its Interval, so Interval must not be 0. Example: a Interval of 3
         /// reads on cycles 3, 6 and 9.
         /// </summary>
@@ -880,7 +880,7 @@ namespace Devices.Serial
         {
             App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(504), 1);
             App.Diagnostics2.TraceLogger.Retries = 0;
-            int num = 0;
+            int cycle = 0;
 
             while (!StopRequested)
             {
@@ -898,43 +898,43 @@ namespace Devices.Serial
                 if (App.Diagnostics2.TraceLogger.ElapsedMillis() > App.Diagnostics2.TraceLogger.Retries + App.Diagnostics2.TraceLogger.Threshold && !IsBusy)
                 {
                     App.Diagnostics2.TraceLogger.Retries = App.Diagnostics2.TraceLogger.ElapsedMillis();
-                    num++;
+                    cycle++;
                     if (!App.Diagnostics2.TraceLogger.IsRunning)
                     {
-                        num = 0;
+                        cycle = 0;
                         Thread.Sleep(100);
                     }
                     else
                     {
                         for (int n = 0; n < Parameters.Count; n++)
                         {
-                            Sessions2.CommandEntry oq = Parameters[n];
-                            if (oq.IsSelected)
+                            Sessions2.CommandEntry entry = Parameters[n];
+                            if (entry.IsSelected)
                             {
-                                if (!App.Diagnostics2.TraceLogger.IsEnabled || num % oq.Interval == 0)
+                                if (!App.Diagnostics2.TraceLogger.IsEnabled || cycle % entry.Interval == 0)
                                 {
                                     if (App.Diagnostics2.TraceLogger.IsReady)
                                     {
-                                        List<byte[]> list = new List<byte[]>();
-                                        list.Add(new byte[] { 0x04, 0xfb, 0x45, 0x91 });
-                                        list.Add(new byte[] { 0x04, 0xfb, 0x00, 0xc6 });
-                                        list.Add(new byte[] { 0x04, 0xfb, 0x00, 0x0f });
-                                        list.Add(new byte[] { 0x04, 0xfb, 0x00, 0x5c });
-                                        list.Add(new byte[] { 0x04, 0xfb, 0x00, 0xe5 });
-                                        list.Add(new byte[] { 0x04, 0xfb, 0x00, 0x80 });
-                                        list.Add(new byte[] { 0x06, 0x5a, 0x99, 0x20, 0x03, 0x07, 0x13 });
+                                        List<byte[]> cannedReplies = new List<byte[]>();
+                                        cannedReplies.Add(new byte[] { 0x04, 0xfb, 0x45, 0x91 });
+                                        cannedReplies.Add(new byte[] { 0x04, 0xfb, 0x00, 0xc6 });
+                                        cannedReplies.Add(new byte[] { 0x04, 0xfb, 0x00, 0x0f });
+                                        cannedReplies.Add(new byte[] { 0x04, 0xfb, 0x00, 0x5c });
+                                        cannedReplies.Add(new byte[] { 0x04, 0xfb, 0x00, 0xe5 });
+                                        cannedReplies.Add(new byte[] { 0x04, 0xfb, 0x00, 0x80 });
+                                        cannedReplies.Add(new byte[] { 0x06, 0x5a, 0x99, 0x20, 0x03, 0x07, 0x13 });
                                         // Values are random 0..99; formats starting with string
                                         // 800 are parsed from the first fixed reply instead.
-                                        oq.SetValue(Random.Next(0, 100).ToString() ?? "");
-                                        if (oq.Format.StartsWith(Resources2.FeatureFlags.GetString2(800)))
+                                        entry.SetValue(Random.Next(0, 100).ToString() ?? "");
+                                        if (entry.Format.StartsWith(Resources2.FeatureFlags.GetString2(800)))
                                         {
-                                            oq.SetValue(ExtractField(list[0], oq.Format, oq.Offset, oq.Length, oq.Labels, oq.Unit));
+                                            entry.SetValue(ExtractField(cannedReplies[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         }
                                         Thread.Sleep(demoDelay);
                                     }
                                     else
                                     {
-                                        oq.SetValue(ParseResponse(oq.Frames[0], oq.Format, oq.Offset, oq.Length, oq.Labels, oq.Unit));
+                                        entry.SetValue(ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
                                         // A failed Exchange inside ParseResponse can request a
                                         // disconnect, so StopRequested is checked after every
                                         // read.
@@ -950,15 +950,15 @@ namespace Devices.Serial
 
                         if (App.Diagnostics2.TraceLogger.IsLocked)
                         {
-                            List<Protocol2.Reading> list2 = ReadRecords();
-                            if (list2 != null)
+                            List<Protocol2.Reading> readings = ReadRecords();
+                            if (readings != null)
                             {
-                                string text = "";
-                                for (int num2 = 0; num2 < list2.Count; num2++)
+                                string summary = "";
+                                for (int num2 = 0; num2 < readings.Count; num2++)
                                 {
-                                    text = text + list2[num2].ToDisplayString() + Resources2.FeatureFlags.GetString2(44);
+                                    summary = summary + readings[num2].ToDisplayString() + Resources2.FeatureFlags.GetString2(44);
                                 }
-                                FaultSummary = text;
+                                FaultSummary = summary;
                             }
                         }
                         else
@@ -972,22 +972,22 @@ namespace Devices.Serial
                         }
 
                         HasNewData = true;
-                        // num3 is this cycle's duration, measured from its start in Retries. While
+                        // elapsed is this cycle's duration, measured from its start in Retries. While
                         // IsEnabled, Mode only grows and Threshold is left alone. Otherwise Mode
-                        // becomes exactly num3 and is copied to Threshold. For example, a 180 ms
+                        // becomes exactly elapsed and is copied to Threshold. For example, a 180 ms
                         // cycle gives Threshold 180, so the next cycle begins at the first 60 ms
                         // check.
-                        int num3 = App.Diagnostics2.TraceLogger.ElapsedMillis() - App.Diagnostics2.TraceLogger.Retries;
-                        if (num3 > App.Diagnostics2.TraceLogger.Mode)
+                        int elapsed = App.Diagnostics2.TraceLogger.ElapsedMillis() - App.Diagnostics2.TraceLogger.Retries;
+                        if (elapsed > App.Diagnostics2.TraceLogger.Mode)
                         {
-                            App.Diagnostics2.TraceLogger.Mode = num3;
+                            App.Diagnostics2.TraceLogger.Mode = elapsed;
                         }
 
                         if (!App.Diagnostics2.TraceLogger.IsEnabled)
                         {
-                            if (num3 < App.Diagnostics2.TraceLogger.Mode)
+                            if (elapsed < App.Diagnostics2.TraceLogger.Mode)
                             {
-                                App.Diagnostics2.TraceLogger.Mode = num3;
+                                App.Diagnostics2.TraceLogger.Mode = elapsed;
                             }
                             App.Diagnostics2.TraceLogger.Threshold = App.Diagnostics2.TraceLogger.Mode;
                         }
@@ -1017,15 +1017,15 @@ namespace Devices.Serial
 
                 if (App.Diagnostics2.TraceLogger.ElapsedMillis() > LastActivity + handshakeReadTimeout && !IsBusy)
                 {
-                    byte[] array = ExchangeLocked(keepAliveRequest);
+                    byte[] reply = ExchangeLocked(keepAliveRequest);
 
-                    if (array.Length < 1)
+                    if (reply.Length < 1)
                     {
-                        array = ExchangeLocked(keepAliveRequest);
-                        if (array.Length < 1)
+                        reply = ExchangeLocked(keepAliveRequest);
+                        if (reply.Length < 1)
                         {
                             App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(536), 1);
-                            if (array.Length == 0 && ErrorCount > 2)
+                            if (reply.Length == 0 && ErrorCount > 2)
                             {
                                 App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(540), 1);
                                 Disconnect(true);

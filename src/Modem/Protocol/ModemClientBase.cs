@@ -177,12 +177,12 @@ namespace Modem.Protocol
                     }
                 }
             }
-            catch (Exception em)
+            catch (Exception ex)
             {
                 // GetString2(144) is used as the abort message, and only that message sets LastError.
                 // Disconnect(false) runs after both success and a caught failure.
-                if (em.Message == FeatureFlags.GetString2(144)) { LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320)); }
-                TraceLogger.AppendLog(em.Message, 2);
+                if (ex.Message == FeatureFlags.GetString2(144)) { LastError = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(1320)); }
+                TraceLogger.AppendLog(ex.Message, 2);
                 TraceLogger.AppendLog(FeatureFlags.GetString2(284), 1);
             }
             Disconnect(false);
@@ -190,136 +190,136 @@ namespace Modem.Protocol
         public override List<Reading> ReadRecords()
         {
             if (UseCompactFormat) { return ParseCompactEntries(); }
-            List<Reading> z = new List<Reading>();
+            List<Reading> readings = new List<Reading>();
             // When IsReady is set, the bytes of PrimaryInitCommand are parsed instead of sending a
             // request.
-            byte[] s = TraceLogger.IsReady ? PrimaryInitCommand : SendPduWithRetry(StoredListCommand);
-            if (s.Length < 3)
+            byte[] reply = TraceLogger.IsReady ? PrimaryInitCommand : SendPduWithRetry(StoredListCommand);
+            if (reply.Length < 3)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
                 // Fewer than 3 bytes returns null, not an empty list. Callers see null when the
                 // unit gave no usable reply.
                 return null;
             }
-            int count = s[2];
-            // Records are 4 bytes starting at index 4, and a count of 0 in s[2] yields an empty
+            int count = reply[2];
+            // Records are 4 bytes starting at index 4, and a count of 0 in reply[2] yields an empty
             // list. Byte j+2 is the status and j+3 holds the flags.
-            for (int j = 4; count > 0 && j < s.Length - 3; j += 4)
+            for (int j = 4; count > 0 && j < reply.Length - 3; j += 4)
             {
-                Reading b = new Reading();
-                b.Code = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
-                b.FullCode = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1], s[j + 2] }).Replace(FeatureFlags.GetString2(44), "");
-                b.Status = s[j + 3];
-                byte statusByte = s[j + 2];
-                b.Category = DescribeStatus(statusByte);
-                b.StatusText = DescribeFaultState(b.Status);
-                b.CountText = DescribeLampState(b.Status);
-                b.IsActive = (b.Status & 1) == 1;
+                Reading reading = new Reading();
+                reading.Code = EcuScanUtilities.BytesToHex(new byte[] { reply[j], reply[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                reading.FullCode = EcuScanUtilities.BytesToHex(new byte[] { reply[j], reply[j + 1], reply[j + 2] }).Replace(FeatureFlags.GetString2(44), "");
+                reading.Status = reply[j + 3];
+                byte statusByte = reply[j + 2];
+                reading.Category = DescribeStatus(statusByte);
+                reading.StatusText = DescribeFaultState(reading.Status);
+                reading.CountText = DescribeLampState(reading.Status);
+                reading.IsActive = (reading.Status & 1) == 1;
                 string prefix = "";
                 // The top two bits of the first byte choose one of four prefixes, and the low 6
                 // bits plus the next byte form the code. Example: 0x41 0x23 gives prefix 308
                 // followed by the hex of 01 23.
-                if ((s[j] & 192) == 0) { prefix = FeatureFlags.GetString2(304); }
-                else if ((s[j] & 192) == 64) { prefix = FeatureFlags.GetString2(308); }
-                else if ((s[j] & 192) == 128) { prefix = FeatureFlags.GetString2(312); }
-                else if ((s[j] & 192) == 192) { prefix = FeatureFlags.GetString2(316); }
-                b.DisplayCode = prefix + EcuScanUtilities.BytesToHex(new byte[] { (byte)(s[j] & 63), s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                if ((reply[j] & 192) == 0) { prefix = FeatureFlags.GetString2(304); }
+                else if ((reply[j] & 192) == 64) { prefix = FeatureFlags.GetString2(308); }
+                else if ((reply[j] & 192) == 128) { prefix = FeatureFlags.GetString2(312); }
+                else if ((reply[j] & 192) == 192) { prefix = FeatureFlags.GetString2(316); }
+                reading.DisplayCode = prefix + EcuScanUtilities.BytesToHex(new byte[] { (byte)(reply[j] & 63), reply[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
                 // A flags value with 8 set and 1 clear gives text 320. Otherwise bit 1 gives 324,
                 // and bit 128 chooses 332 over 328.
-                if ((b.Status & 9) == 8) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)) + FeatureFlags.GetString2(44); }
-                else if ((b.Status & 1) == 1) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)) + FeatureFlags.GetString2(44); }
-                if ((b.Status & 128) == 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(328)) + FeatureFlags.GetString2(44); }
-                else { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(332)) + FeatureFlags.GetString2(44); }
-                z.Add(b);
+                if ((reading.Status & 9) == 8) { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)) + FeatureFlags.GetString2(44); }
+                else if ((reading.Status & 1) == 1) { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)) + FeatureFlags.GetString2(44); }
+                if ((reading.Status & 128) == 0) { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(328)) + FeatureFlags.GetString2(44); }
+                else { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(332)) + FeatureFlags.GetString2(44); }
+                readings.Add(reading);
             }
-            return z;
+            return readings;
         }
         string DescribeStatus(byte r)
         {
-            string s = "";
-            if (r == 17) { s = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(336)); }
-            else if (r == 18) { s = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(340)); }
-            else if (r == 19) { s = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(344)); }
-            else if (r == 20) { s = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(348)); }
-            else if (r == 21) { s = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(352)); }
-            else if (r == 22) { s = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(356)); }
-            return s;
+            string description = "";
+            if (r == 17) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(336)); }
+            else if (r == 18) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(340)); }
+            else if (r == 19) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(344)); }
+            else if (r == 20) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(348)); }
+            else if (r == 21) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(352)); }
+            else if (r == 22) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(356)); }
+            return description;
         }
         string DescribeFaultState(byte B)
         {
-            string c = "";
+            string description = "";
             // Bit 8 counts only when bit 1 is clear, so 9 gives text 364 and not 360.
-            if ((B & 9) == 8) { c = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360)); }
-            else if ((B & 1) == 1) { c = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)); }
-            return c;
+            if ((B & 9) == 8) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360)); }
+            else if ((B & 1) == 1) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364)); }
+            return description;
         }
         string DescribeLampState(byte p)
         {
-            string c = "";
-            if ((p & 128) != 0) { c = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(368)); }
-            return c;
+            string description = "";
+            if ((p & 128) != 0) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(368)); }
+            return description;
         }
         public List<Reading> ParseCompactEntries()
         {
-            List<Reading> c = new List<Reading>();
-            byte[] s = TraceLogger.IsReady ? PrimaryInitCommand : SendPduWithRetry(CompactListCommand);
-            if (s.Length < 3)
+            List<Reading> readings = new List<Reading>();
+            byte[] reply = TraceLogger.IsReady ? PrimaryInitCommand : SendPduWithRetry(CompactListCommand);
+            if (reply.Length < 3)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(300), 1);
                 return null;
             }
-            int count = s[2];
+            int count = reply[2];
             // Compact records are 3 bytes starting at index 3, with no separate status byte. The
             // flags byte j+2 supplies every description.
-            for (int j = 3; count > 0 && j < s.Length - 2; j += 3)
+            for (int j = 3; count > 0 && j < reply.Length - 2; j += 3)
             {
-                Reading b = new Reading();
-                b.Code = EcuScanUtilities.BytesToHex(new byte[] { s[j], s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
-                b.Status = s[j + 2];
-                b.Category = DescribeCompactStatus(b.Status);
-                b.StatusText = DescribeCompactOrigin(b.Status);
-                b.CountText = DescribeLampState(b.Status);
-                b.IsActive = (b.Status & 1) == 1;
+                Reading reading = new Reading();
+                reading.Code = EcuScanUtilities.BytesToHex(new byte[] { reply[j], reply[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                reading.Status = reply[j + 2];
+                reading.Category = DescribeCompactStatus(reading.Status);
+                reading.StatusText = DescribeCompactOrigin(reading.Status);
+                reading.CountText = DescribeLampState(reading.Status);
+                reading.IsActive = (reading.Status & 1) == 1;
                 string prefix = "";
-                if ((s[j] & 192) == 0) { prefix = FeatureFlags.GetString2(304); }
-                else if ((s[j] & 192) == 64) { prefix = FeatureFlags.GetString2(308); }
-                else if ((s[j] & 192) == 128) { prefix = FeatureFlags.GetString2(312); }
-                else if ((s[j] & 192) == 192) { prefix = FeatureFlags.GetString2(316); }
-                b.DisplayCode = prefix + EcuScanUtilities.BytesToHex(new byte[] { (byte)(s[j] & 63), s[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
+                if ((reply[j] & 192) == 0) { prefix = FeatureFlags.GetString2(304); }
+                else if ((reply[j] & 192) == 64) { prefix = FeatureFlags.GetString2(308); }
+                else if ((reply[j] & 192) == 128) { prefix = FeatureFlags.GetString2(312); }
+                else if ((reply[j] & 192) == 192) { prefix = FeatureFlags.GetString2(316); }
+                reading.DisplayCode = prefix + EcuScanUtilities.BytesToHex(new byte[] { (byte)(reply[j] & 63), reply[j + 1] }).Replace(FeatureFlags.GetString2(44), "");
                 // Bits are checked in the order 8, 4, 2, 1, and only the highest set bit adds
                 // text.
-                if ((b.Status & 8) != 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(612)) + FeatureFlags.GetString2(44); }
-                else if ((b.Status & 4) != 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(616)) + FeatureFlags.GetString2(44); }
-                else if ((b.Status & 2) != 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(620)) + FeatureFlags.GetString2(44); }
-                else if ((b.Status & 1) != 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(624)) + FeatureFlags.GetString2(44); }
+                if ((reading.Status & 8) != 0) { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(612)) + FeatureFlags.GetString2(44); }
+                else if ((reading.Status & 4) != 0) { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(616)) + FeatureFlags.GetString2(44); }
+                else if ((reading.Status & 2) != 0) { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(620)) + FeatureFlags.GetString2(44); }
+                else if ((reading.Status & 1) != 0) { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(624)) + FeatureFlags.GetString2(44); }
                 // Bits 5 and 6 (mask 96) together pick one of four texts.
-                if ((b.Status & 96) == 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(628)) + FeatureFlags.GetString2(44); }
-                else if ((b.Status & 96) == 32) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632)) + FeatureFlags.GetString2(44); }
-                else if ((b.Status & 96) == 64) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)) + FeatureFlags.GetString2(44); }
-                else if ((b.Status & 96) == 96) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)) + FeatureFlags.GetString2(44); }
-                if ((b.Status & 128) == 0) { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(328)) + FeatureFlags.GetString2(44); }
-                else { b.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(332)) + FeatureFlags.GetString2(44); }
-                c.Add(b);
+                if ((reading.Status & 96) == 0) { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(628)) + FeatureFlags.GetString2(44); }
+                else if ((reading.Status & 96) == 32) { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(632)) + FeatureFlags.GetString2(44); }
+                else if ((reading.Status & 96) == 64) { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(320)) + FeatureFlags.GetString2(44); }
+                else if ((reading.Status & 96) == 96) { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(324)) + FeatureFlags.GetString2(44); }
+                if ((reading.Status & 128) == 0) { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(328)) + FeatureFlags.GetString2(44); }
+                else { reading.Details += LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(332)) + FeatureFlags.GetString2(44); }
+                readings.Add(reading);
             }
-            return c;
+            return readings;
         }
         string DescribeCompactStatus(byte s)
         {
-            string z = "";
-            if ((s & 8) != 0) { z = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(636)); }
-            else if ((s & 4) != 0) { z = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(640)); }
-            else if ((s & 2) != 0) { z = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(644)); }
-            else if ((s & 1) != 0) { z = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(648)); }
-            return z;
+            string description = "";
+            if ((s & 8) != 0) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(636)); }
+            else if ((s & 4) != 0) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(640)); }
+            else if ((s & 2) != 0) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(644)); }
+            else if ((s & 1) != 0) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(648)); }
+            return description;
         }
         string DescribeCompactOrigin(byte o)
         {
-            string h = "";
-            if ((o & 96) == 0) { h = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(652)); }
-            else if ((o & 96) == 32) { h = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656)); }
-            else if ((o & 96) == 64) { h = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360)); }
-            else if ((o & 96) == 96) { h = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(660)); }
-            return h;
+            string description = "";
+            if ((o & 96) == 0) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(652)); }
+            else if ((o & 96) == 32) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(656)); }
+            else if ((o & 96) == 64) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(360)); }
+            else if ((o & 96) == 96) { description = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(660)); }
+            return description;
         }
         public override void Reset() { }
         public override void ProcessResults(List<Reading> er, List<CommandEntry> ex) { }
@@ -336,16 +336,16 @@ namespace Modem.Protocol
             if (UseCompactFormat) { return ExchangeFramesCompact(m); }
             // Discards bytes already waiting on Port so that they are not parsed as this reply.
             if (Port != null && Port.BytesToRead > 0) { Port.ReadExisting(); }
-            List<byte> s = new List<byte>();
+            List<byte> received = new List<byte>();
             if (m.Length < 2) { return new byte[0]; }
-            List<byte[]> p = new List<byte[]>();
+            List<byte[]> frames = new List<byte[]>();
             // m[0] is a length prefix and is never sent. Each constructor command has it equal to
             // the count of bytes after it. Short messages (up to 7 payload bytes) go out as one
             // frame without it: { 3, 0x19, 2, 8 } is sent as 19 02 08.
             if (m.Length < 9)
             {
-                p.Add(new byte[m.Length - 1]);
-                for (int i = 0; i < m.Length - 1; i++) { p[0][i] = m[i + 1]; }
+                frames.Add(new byte[m.Length - 1]);
+                for (int i = 0; i < m.Length - 1; i++) { frames[0][i] = m[i + 1]; }
             }
             else
             {
@@ -353,32 +353,32 @@ namespace Modem.Protocol
                 // length byte included. Following frames are a sequence byte plus up to 7 bytes.
                 // Example: m.Length 20 gives frames of 8 bytes (0x10, m[0..6]), 8 bytes (0x21,
                 // m[7..13]) and 7 bytes (0x22, m[14..19]).
-                p.Add(new byte[8]);
-                p[0][0] = (byte)0x10;
-                int k = m.Length - 1;
-                if (k > 0xff)
+                frames.Add(new byte[8]);
+                frames[0][0] = (byte)0x10;
+                int payloadLength = m.Length - 1;
+                if (payloadLength > 0xff)
                 {
-                    k -= 0x100;
-                    p[0][0] = (byte)0x11;
+                    payloadLength -= 0x100;
+                    frames[0][0] = (byte)0x11;
                     // Payloads over 255 bytes are marked 0x11 and the low byte of the length goes
                     // into m[0], so the caller's array is changed. Example: 300 payload bytes
-                    // gives k = 44 and a first byte of 0x11.
-                    m[0] = (byte)k;
+                    // gives payloadLength = 44 and a first byte of 0x11.
+                    m[0] = (byte)payloadLength;
                 }
                 int x = 0;
-                for (int i = 1; i < p[0].Length && x < m.Length; x++, i++) { p[0][i] = m[x]; }
+                for (int i = 1; i < frames[0].Length && x < m.Length; x++, i++) { frames[0][i] = m[x]; }
                 byte sequence = 0x21;
                 while (x < m.Length)
                 {
-                    p.Add(new byte[m.Length - x > 7 ? 8 : m.Length - x + 1]);
-                    int j = p.Count - 1;
-                    p[j][0] = sequence++;
+                    frames.Add(new byte[m.Length - x > 7 ? 8 : m.Length - x + 1]);
+                    int last = frames.Count - 1;
+                    frames[last][0] = sequence++;
                     // The sequence byte runs 0x21..0x2F, then wraps to 0x20 and keeps counting.
                     if (sequence > 0x2f) { sequence = 0x20; }
-                    for (int index = 1; index < p[j].Length && x < m.Length; x++, index++) { p[j][index] = m[x]; }
+                    for (int index = 1; index < frames[last].Length && x < m.Length; x++, index++) { frames[last][index] = m[x]; }
                 }
             }
-            if (p.Count > 1)
+            if (frames.Count > 1)
             {
                 if (AppSettings.IsSpecialModeB()) { SendCommand(FeatureFlags.GetString2(1512)); }
                 else
@@ -387,13 +387,13 @@ namespace Modem.Protocol
                     SendCommand(FeatureFlags.GetString2(1244));
                     SendCommand(FeatureFlags.GetString2(432));
                 }
-                WriteLine(EcuScanUtilities.BytesToHex(p[0]));
+                WriteLine(EcuScanUtilities.BytesToHex(frames[0]));
             }
-            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0xff) { WriteLine(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(p[0][1])); }
-            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0x3e && p[0][1] == 0) { WriteLine(FeatureFlags.GetString2(1252)); }
-            else { WriteLine(EcuScanUtilities.BytesToHex(p[0])); }
+            else if (frames.Count == 1 && AppSettings.IsSpecialModeB() && frames[0].Length == 2 && frames[0][0] == 0xff) { WriteLine(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(frames[0][1])); }
+            else if (frames.Count == 1 && AppSettings.IsSpecialModeB() && frames[0].Length == 2 && frames[0][0] == 0x3e && frames[0][1] == 0) { WriteLine(FeatureFlags.GetString2(1252)); }
+            else { WriteLine(EcuScanUtilities.BytesToHex(frames[0])); }
             LastActivity = TraceLogger.ElapsedMillis();
-            if (p.Count > 1)
+            if (frames.Count > 1)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(436), 0);
                 string ack = ReceiveAdapterResponse();
@@ -405,7 +405,7 @@ namespace Modem.Protocol
                     Thread.Sleep(150);
                     SendCommand(FeatureFlags.GetString2(572));
                     Thread.Sleep(100);
-                    WriteLine(EcuScanUtilities.BytesToHex(p[0]));
+                    WriteLine(EcuScanUtilities.BytesToHex(frames[0]));
                     LastActivity = TraceLogger.ElapsedMillis();
                     TraceLogger.AppendLog(FeatureFlags.GetString2(2396), 0);
                     ack = ReceiveAdapterResponse();
@@ -421,16 +421,16 @@ namespace Modem.Protocol
                     }
                     return new byte[0];
                 }
-                for (int i = 1; i < p.Count; i++)
+                for (int i = 1; i < frames.Count; i++)
                 {
-                    if (i == p.Count - 1)
+                    if (i == frames.Count - 1)
                     {
                         SendCommand(FeatureFlags.GetString2(2400));
-                        WriteLine(EcuScanUtilities.BytesToHex(p[i]));
+                        WriteLine(EcuScanUtilities.BytesToHex(frames[i]));
                     }
-                    else { WriteLine(EcuScanUtilities.BytesToHex(p[i])); }
+                    else { WriteLine(EcuScanUtilities.BytesToHex(frames[i])); }
                     LastActivity = TraceLogger.ElapsedMillis();
-                    if (i < p.Count - 1) { ReceiveAdapterResponse(); }
+                    if (i < frames.Count - 1) { ReceiveAdapterResponse(); }
                 }
             }
             string reply = ReceiveAdapterResponse();
@@ -438,7 +438,7 @@ namespace Modem.Protocol
             // The multi-frame setup is undone before the reply is parsed. It is also undone on the
             // early failure return, so the adapter is put back on every multi-frame exit after
             // sending.
-            if (p.Count > 1)
+            if (frames.Count > 1)
             {
                 if (AppSettings.IsSpecialModeB()) { SendCommand(FeatureFlags.GetString2(1524)); }
                 else
@@ -472,7 +472,7 @@ namespace Modem.Protocol
                         if (line[0] != '0') { lengthByte = 0xff; }
                     }
                     catch (Exception) { }
-                    s.Add(lengthByte);
+                    received.Add(lengthByte);
                     // Continuation lines are collected only while the second character is ':'. The
                     // first two characters of each are dropped before hex parsing.
                     while (reply.Length > 2 && reply[1] == ':')
@@ -483,7 +483,7 @@ namespace Modem.Protocol
                         {
                             line = reply.Substring(2, end - 2);
                             byte[] bytes = EcuScanUtilities.HexToBytes(line);
-                            for (int x = 0; x < bytes.Length; x++) { s.Add(bytes[x]); }
+                            for (int x = 0; x < bytes.Length; x++) { received.Add(bytes[x]); }
                         }
                         reply = reply.Substring(end + 1);
                     }
@@ -491,25 +491,25 @@ namespace Modem.Protocol
                 else
                 {
                     byte[] bytes = EcuScanUtilities.HexToBytes(line);
-                    s.Add((byte)bytes.Length);
-                    for (int x = 0; x < bytes.Length; x++) { s.Add(bytes[x]); }
+                    received.Add((byte)bytes.Length);
+                    for (int x = 0; x < bytes.Length; x++) { received.Add(bytes[x]); }
                 }
             }
             else
             {
                 byte[] bytes = EcuScanUtilities.HexToBytes(line);
-                s.Add((byte)bytes.Length);
-                for (int x = 0; x < bytes.Length; x++) { s.Add(bytes[x]); }
+                received.Add((byte)bytes.Length);
+                for (int x = 0; x < bytes.Length; x++) { received.Add(bytes[x]); }
             }
-            TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(s.ToArray()), 0);
-            byte[] result = s.ToArray();
+            TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(received.ToArray()), 0);
+            byte[] result = received.ToArray();
             // Trims trailing bytes when the length byte is 1..254 and shorter than the data.
-            // Example: s[0] = 5 with 9 bytes in s gives a 6-byte result. A length byte of 0 or
-            // 0xff leaves s unchanged.
-            if (s.Count > 0 && s[0] > 0 && s[0] < 0xff && s[0] < s.Count - 1)
+            // Example: received[0] = 5 with 9 bytes in received gives a 6-byte result. A length byte of 0 or
+            // 0xff leaves received unchanged.
+            if (received.Count > 0 && received[0] > 0 && received[0] < 0xff && received[0] < received.Count - 1)
             {
-                result = new byte[s[0] + 1];
-                for (int x = 0; x <= s[0]; x++) { result[x] = s[x]; }
+                result = new byte[received[0] + 1];
+                for (int x = 0; x <= received[0]; x++) { result[x] = received[x]; }
                 TraceLogger.AppendLog(FeatureFlags.GetString2(1096) + EcuScanUtilities.BytesToHex(result), 0);
             }
             return result;
@@ -517,38 +517,38 @@ namespace Modem.Protocol
         byte[] ExchangeFramesCompact(byte[] m)
         {
             if (Port != null && Port.BytesToRead > 0) { Port.ReadExisting(); }
-            List<byte> s = new List<byte>();
+            List<byte> received = new List<byte>();
             if (m.Length < 2) { return new byte[0]; }
-            List<byte[]> p = new List<byte[]>();
+            List<byte[]> frames = new List<byte[]>();
             if (m.Length < 9)
             {
-                p.Add(new byte[m.Length - 1]);
-                for (int i = 0; i < m.Length - 1; i++) { p[0][i] = m[i + 1]; }
+                frames.Add(new byte[m.Length - 1]);
+                for (int i = 0; i < m.Length - 1; i++) { frames[0][i] = m[i + 1]; }
             }
             else
             {
-                p.Add(new byte[8]);
-                p[0][0] = (byte)0x10;
-                int k = m.Length - 1;
-                if (k > 0xff)
+                frames.Add(new byte[8]);
+                frames[0][0] = (byte)0x10;
+                int payloadLength = m.Length - 1;
+                if (payloadLength > 0xff)
                 {
-                    k -= 0x100;
-                    p[0][0] = (byte)0x11;
-                    m[0] = (byte)k;
+                    payloadLength -= 0x100;
+                    frames[0][0] = (byte)0x11;
+                    m[0] = (byte)payloadLength;
                 }
                 int x = 0;
-                for (int i = 1; i < p[0].Length && x < m.Length; x++, i++) { p[0][i] = m[x]; }
+                for (int i = 1; i < frames[0].Length && x < m.Length; x++, i++) { frames[0][i] = m[x]; }
                 byte sequence = 0x21;
                 while (x < m.Length)
                 {
-                    p.Add(new byte[m.Length - x > 7 ? 8 : m.Length - x + 1]);
-                    int j = p.Count - 1;
-                    p[j][0] = sequence++;
+                    frames.Add(new byte[m.Length - x > 7 ? 8 : m.Length - x + 1]);
+                    int last = frames.Count - 1;
+                    frames[last][0] = sequence++;
                     if (sequence > 0x2f) { sequence = 0x20; }
-                    for (int index = 1; index < p[j].Length && x < m.Length; x++, index++) { p[j][index] = m[x]; }
+                    for (int index = 1; index < frames[last].Length && x < m.Length; x++, index++) { frames[last][index] = m[x]; }
                 }
             }
-            if (p.Count > 1)
+            if (frames.Count > 1)
             {
                 if (AppSettings.IsSpecialModeB()) { SendCommand(FeatureFlags.GetString2(1512)); }
                 else
@@ -557,13 +557,13 @@ namespace Modem.Protocol
                     SendCommand(FeatureFlags.GetString2(1244));
                     SendCommand(FeatureFlags.GetString2(432));
                 }
-                WriteLine(EcuScanUtilities.BytesToHex(p[0]));
+                WriteLine(EcuScanUtilities.BytesToHex(frames[0]));
             }
-            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0xff) { WriteLine(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(p[0][1])); }
-            else if (p.Count == 1 && AppSettings.IsSpecialModeB() && p[0].Length == 2 && p[0][0] == 0x3e && p[0][1] == 0) { WriteLine(FeatureFlags.GetString2(1252)); }
-            else { WriteLine(EcuScanUtilities.BytesToHex(p[0])); }
+            else if (frames.Count == 1 && AppSettings.IsSpecialModeB() && frames[0].Length == 2 && frames[0][0] == 0xff) { WriteLine(FeatureFlags.GetString2(1248) + EcuScanUtilities.ByteToHex(frames[0][1])); }
+            else if (frames.Count == 1 && AppSettings.IsSpecialModeB() && frames[0].Length == 2 && frames[0][0] == 0x3e && frames[0][1] == 0) { WriteLine(FeatureFlags.GetString2(1252)); }
+            else { WriteLine(EcuScanUtilities.BytesToHex(frames[0])); }
             LastActivity = TraceLogger.ElapsedMillis();
-            if (p.Count > 1)
+            if (frames.Count > 1)
             {
                 TraceLogger.AppendLog(FeatureFlags.GetString2(436), 0);
                 string ack = ReceiveAdapterResponse();
@@ -578,21 +578,21 @@ namespace Modem.Protocol
                     }
                     return new byte[0];
                 }
-                for (int i = 1; i < p.Count; i++)
+                for (int i = 1; i < frames.Count; i++)
                 {
-                    if (i == p.Count - 1)
+                    if (i == frames.Count - 1)
                     {
                         SendCommand(FeatureFlags.GetString2(2400));
-                        WriteLine(EcuScanUtilities.BytesToHex(p[i]));
+                        WriteLine(EcuScanUtilities.BytesToHex(frames[i]));
                     }
-                    else { WriteLine(EcuScanUtilities.BytesToHex(p[i])); }
+                    else { WriteLine(EcuScanUtilities.BytesToHex(frames[i])); }
                     LastActivity = TraceLogger.ElapsedMillis() ;
-                    if (i < p.Count - 1) { ReceiveAdapterResponse(); }
+                    if (i < frames.Count - 1) { ReceiveAdapterResponse(); }
                 }
             }
             string reply = ReceiveAdapterResponse();
             reply = reply.TrimStart(trimChars);
-            if (p.Count > 1)
+            if (frames.Count > 1)
             {
                 if (AppSettings.IsSpecialModeB()) { SendCommand(FeatureFlags.GetString2(1524)); }
                 else
@@ -625,7 +625,7 @@ namespace Modem.Protocol
 
                     }
                     catch (Exception) { }
-                    s.Add(lengthByte);
+                    received.Add(lengthByte);
                     while (reply.Length > 2 && reply[1] == ':')
                     {
                         end = 0;
@@ -634,7 +634,7 @@ namespace Modem.Protocol
                         {
                             line = reply.Substring(2, end - 2);
                             byte[] bytes = EcuScanUtilities.HexToBytes(line);
-                            for (int x = 0; x < bytes.Length; x++) { s.Add(bytes[x]); }
+                            for (int x = 0; x < bytes.Length; x++) { received.Add(bytes[x]); }
                         }
                         reply = reply.Substring(end + 1);
                     }
@@ -642,22 +642,22 @@ namespace Modem.Protocol
                 else
                 {
                     byte[] bytes = EcuScanUtilities.HexToBytes(line);
-                    s.Add((byte)bytes.Length);
-                    for (int x = 0; x < bytes.Length; x++) { s.Add(bytes[x]); }
+                    received.Add((byte)bytes.Length);
+                    for (int x = 0; x < bytes.Length; x++) { received.Add(bytes[x]); }
                 }
             }
             else
             {
                 byte[] bytes = EcuScanUtilities.HexToBytes(line);
-                s.Add((byte)bytes.Length);
-                for (int x = 0; x < bytes.Length; x++) { s.Add(bytes[x]); }
+                received.Add((byte)bytes.Length);
+                for (int x = 0; x < bytes.Length; x++) { received.Add(bytes[x]); }
             }
-            TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(s.ToArray()), 0);
-            byte[] result = s.ToArray();
-            if (s.Count > 0 && s[0] > 0 && s[0] < 0xff && s[0] < s.Count - 1)
+            TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(received.ToArray()), 0);
+            byte[] result = received.ToArray();
+            if (received.Count > 0 && received[0] > 0 && received[0] < 0xff && received[0] < received.Count - 1)
             {
-                result = new byte[s[0] + 1];
-                for (int x = 0; x <= s[0]; x++) { result[x] = s[x]; }
+                result = new byte[received[0] + 1];
+                for (int x = 0; x <= received[0]; x++) { result[x] = received[x]; }
                 TraceLogger.AppendLog(FeatureFlags.GetString2(1096) + EcuScanUtilities.BytesToHex(result), 0);
             }
             return result;
@@ -671,21 +671,21 @@ namespace Modem.Protocol
                 // and on every exception path, so a stuck true value would block all later sends.
                 ClaimBusy();
                 LastActivity = TraceLogger.ElapsedMillis() ;
-                byte[] s = ExchangeFrames(m);
-                if (m.Length > 1 && (m[1] == 20 || m[1] == 25 || m[1] == 34) && s.Length == 0 || s.Length > 3 && s[1] == 127 && s[3] == 33)
+                byte[] reply = ExchangeFrames(m);
+                if (m.Length > 1 && (m[1] == 20 || m[1] == 25 || m[1] == 34) && reply.Length == 0 || reply.Length > 3 && reply[1] == 127 && reply[3] == 33)
                 {
                     Thread.Sleep(100);
-                    s = ExchangeFrames(m);
+                    reply = ExchangeFrames(m);
                 }
-                if (m.Length > 1 && (m[1] == 20 || m[1] == 25 || m[1] == 34) && s.Length == 0)
+                if (m.Length > 1 && (m[1] == 20 || m[1] == 25 || m[1] == 34) && reply.Length == 0)
                 {
                     Thread.Sleep(100);
-                    s = ExchangeFrames(m);
+                    reply = ExchangeFrames(m);
                 }
                 LastActivity = TraceLogger.ElapsedMillis();
                 ErrorCount = 0;
                 IsBusy = false;
-                return s;
+                return reply;
             }
             catch (Exception ex)
             {
@@ -710,19 +710,19 @@ namespace Modem.Protocol
             {
                 ClaimBusy();
                 LastActivity = TraceLogger.ElapsedMillis();
-                byte[] s = ExchangeFrames(m);
+                byte[] reply = ExchangeFrames(m);
                 // Unlike the main path, any empty reply is retried unless m[1] is 0x10. The first
                 // retry comes at once and the second after 100 ms.
-                if (s.Length == 0 && m[1] != 0x10 || s.Length > 3 && s[1] == 127 && s[3] == 33) { s = ExchangeFrames(m); }
-                if (s.Length == 0 && m[1] != 0x10 || s.Length > 3 && s[1] == 127 && s[3] == 33)
+                if (reply.Length == 0 && m[1] != 0x10 || reply.Length > 3 && reply[1] == 127 && reply[3] == 33) { reply = ExchangeFrames(m); }
+                if (reply.Length == 0 && m[1] != 0x10 || reply.Length > 3 && reply[1] == 127 && reply[3] == 33)
                 {
                     Thread.Sleep(100);
-                    s = ExchangeFrames(m);
+                    reply = ExchangeFrames(m);
                 }
                 LastActivity = TraceLogger.ElapsedMillis();
                 ErrorCount = 0;
                 IsBusy = false;
-                return s;
+                return reply;
             }
             catch (Exception ex)
             {
@@ -744,33 +744,33 @@ namespace Modem.Protocol
         public override string ExtractField(byte[] m, string l, int y, int z, string[] d, string extra)
         {
             if (UseCompactFormat) { return DecodeTextShort(m, l, y, z, d, extra); }
-            string s = "";
+            string result = "";
             // Offsets count from the third byte after the length byte. Example: y = 2 on a 10-byte
             // reply starts at m[5], and z = 3 takes m[5..7]. A reply with 0x7f at [1] decodes to
             // empty unless l is GetString2(48).
             y += 3;
-            if (m.Length <= y) { return s; }
-            if (m[1] == 0x7f && l != FeatureFlags.GetString2(48)) { return s; }
-            int j = m.Length - y;
-            if (z < j) { j = z; }
-            byte[] v = new byte[j];
-            for (int i = 0; i < v.Length; i++) { v[i] = m[i + y]; }
-            s = FormatValue(v, l, d, extra);
-            return s;
+            if (m.Length <= y) { return result; }
+            if (m[1] == 0x7f && l != FeatureFlags.GetString2(48)) { return result; }
+            int count = m.Length - y;
+            if (z < count) { count = z; }
+            byte[] field = new byte[count];
+            for (int i = 0; i < field.Length; i++) { field[i] = m[i + y]; }
+            result = FormatValue(field, l, d, extra);
+            return result;
         }
         public string DecodeTextShort(byte[] m, string l, int y, int z, string[] d, string extra)
         {
-            string s = "";
+            string result = "";
             // The compact format starts data one byte earlier than ExtractField.
             y += 2;
-            if (m.Length <= y) { return s; }
-            if (m[1] == 0x7f && l != FeatureFlags.GetString2(48)) { return s; }
-            int j = m.Length - y;
-            if (z < j) { j = z; }
-            byte[] v = new byte[j];
-            for (int i = 0; i < v.Length; i++) { v[i] = m[i + y]; }
-            s = FormatValue(v, l, d, extra);
-            return s;
+            if (m.Length <= y) { return result; }
+            if (m[1] == 0x7f && l != FeatureFlags.GetString2(48)) { return result; }
+            int count = m.Length - y;
+            if (z < count) { count = z; }
+            byte[] field = new byte[count];
+            for (int i = 0; i < field.Length; i++) { field[i] = m[i + y]; }
+            result = FormatValue(field, l, d, extra);
+            return result;
         }
         protected ModemClientBase()
         {
