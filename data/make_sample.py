@@ -47,7 +47,7 @@ ECUS = [
     (12, 301, 4, "Module patch", "#127445-PATCH", "#20", "1B", "7E37EB", 1, 600, 12, "SMPPAT0012", "sync"),
 ]
 
-# ECU codes as the scan window reads them (src/eh/ScanForm.cs: 22 F1 A5, 5 bytes in hex format),
+# ECU codes as the scan window reads them (src/ScanForms/ScanForm.cs: 22 F1 A5, 5 bytes in hex format),
 # mapped to the link ids of the ECU rows above: module id | ECU code | link id. Written from id
 # 60000 on, apart from the ECU rows' ids.
 SCAN_CODES = [

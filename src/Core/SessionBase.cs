@@ -8,10 +8,10 @@ using System.Text;
 using System.Threading;
 using Windows.Devices.Bluetooth;
 using Windows.Devices.Bluetooth.GenericAttributeProfile;
-using af;
+using Devices;
 using CommandEntry = Sessions2.CommandEntry;
 using Reading = Protocol2.Reading;
-using ListEntry = dh.ListEntry;
+using ListEntry = ScanForms.ListEntry;
 using AppSettings = Preferences.AppSettings;
 using FeatureFlags = Resources2.FeatureFlags;
 using TraceLogger = App.Diagnostics2.TraceLogger;
@@ -43,7 +43,7 @@ namespace Core
         protected bool _bReady;
         protected bool WriteSucceeded;
 
-        public event ae.ScanEventHandler EntryFound;
+        public event ScanEvents.ScanEventHandler EntryFound;
 
         protected SessionBase()
         {
@@ -401,7 +401,7 @@ namespace Core
         {
             if (this.EntryFound != null)
             {
-                this.EntryFound(this, new aa.ScanEventArgs(entry));
+                this.EntryFound(this, new ScanEvents.ScanEventArgs(entry));
             }
         }
 
@@ -466,7 +466,7 @@ namespace Core
         /// adapter (PortIndex 2 or 3): 0 -> CompressedSession, 8 and 4 -> null;
         /// 20 with init 3756 -> DefaultSession, or ModemInitializer in special mode B (it compares 3756);
         /// 16 with init 3776 -> FramedSession, or AlternateModemInitializer in special mode B (it
-        /// compares 3776; both derive from g.ArchiveStep);
+        /// compares 3776; both derive from Core.ArchiveStep);
         /// 20 with init 3936 -> ExtendedSession / ModemInitializerVariantC (UNSURE, by elimination);
         /// 2308 with init 5072 -> VariantSession / ModemInitializerVariantD (UNSURE, by elimination);
         /// anything else (protocol 12 included) -> null.

@@ -5,7 +5,7 @@ using System.IO.Ports;
 using System.Drawing;
 using System.Threading;
 using CommandEntry = Sessions2.CommandEntry;
-using ConnectionState = af.ConnectionState;
+using ConnectionState = Devices.ConnectionState;
 using AppSettings = Preferences.AppSettings;
 using FeatureFlags = Resources2.FeatureFlags;
 using TraceLogger = App.Diagnostics2.TraceLogger;
@@ -654,12 +654,12 @@ namespace Devices
             return result;
         }
 
-        public event ab.ModuleStateHandler StatusChanged;
-        public event ac.ErrorHandler Refreshed;
+        public event FlagEvents.ModuleStateHandler StatusChanged;
+        public event Notifications.ErrorHandler Refreshed;
 
-        public event ad.ProgressHandler ErrorRaised;
+        public event MessageEvents.ProgressHandler ErrorRaised;
 
-        public event ad.ProgressHandler MessageReceived;
+        public event MessageEvents.ProgressHandler MessageReceived;
 
         public bool IsPaused()
         {

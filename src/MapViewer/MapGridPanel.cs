@@ -215,7 +215,7 @@ namespace MapViewer
 
             // The snapshot is filled here with the same ';'-joined form UpdateMap compares
             // against, so the first paint does not rebuild the lists.
-            dn.ChannelSet scanCollection = TraceLogger.CurrentRecord();
+            App.Recording.ChannelSet scanCollection = TraceLogger.CurrentRecord();
             channelListSnapshot = "";
             if (scanCollection != null)
             {
@@ -333,7 +333,7 @@ namespace MapViewer
 
         private void UpdateMap(Graphics daMappaGraphics)
         {
-            dn.ChannelSet scanCollection = TraceLogger.CurrentRecord();
+            App.Recording.ChannelSet scanCollection = TraceLogger.CurrentRecord();
             string daMappaChannelList = "";
             if (scanCollection != null)
             {

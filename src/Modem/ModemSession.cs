@@ -93,7 +93,7 @@ SendCommand(Resources2.FeatureFlags.GetString2(228));
 } else if(HeaderId==Resources2.FeatureFlags.GetString2(2308)) {
 SendCommand(Resources2.FeatureFlags.GetString2(228));
 }
-foreach(dh.ListEntry entry in EcuList) {
+foreach(ScanForms.ListEntry entry in EcuList) {
 bool useAlternateFaults=false;
 if(entry.Protocol!=originalHeader)
 {
@@ -184,7 +184,7 @@ EcuIdentifier=command.GetValue();
 }
 }
 // Faults are read only while connected. The 100 ms pause comes before the fault request.
-if(State==af.ConnectionState.ReadFaults)
+if(State==Devices.ConnectionState.ReadFaults)
 {
 System.Threading.Thread.Sleep(100);
 if(useAlternateFaults) {

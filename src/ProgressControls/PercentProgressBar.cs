@@ -9,7 +9,7 @@ namespace ProgressControls
     public class PercentProgressBar : ProgressBar
     {
         private string overlayText;
-        private dt.ProgressStyle progressStyle;
+        private ProgressControls.ProgressStyle progressStyle;
 
         public PercentProgressBar()
         {
@@ -22,7 +22,7 @@ namespace ProgressControls
             this.Invalidate();
         }
 
-        public void SetProgressStyle(dt.ProgressStyle style)
+        public void SetProgressStyle(ProgressControls.ProgressStyle style)
         {
             this.progressStyle = style;
             this.Invalidate();
@@ -35,7 +35,7 @@ namespace ProgressControls
             int filled = range > 0 ? (int)((long)bounds.Width * (this.Value - this.Minimum) / range) : 0;
             e.Graphics.FillRectangle(SystemBrushes.Control, bounds);
             e.Graphics.FillRectangle(SystemBrushes.Highlight, 0, 0, filled, bounds.Height);
-            string text = this.progressStyle == dt.ProgressStyle.Text && this.overlayText != null
+            string text = this.progressStyle == ProgressControls.ProgressStyle.Text && this.overlayText != null
                 ? this.overlayText
                 : (range > 0 ? (100 * (this.Value - this.Minimum) / range) + "%" : "");
             TextRenderer.DrawText(e.Graphics, text, this.Font, bounds, SystemColors.ControlText,

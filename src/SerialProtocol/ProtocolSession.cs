@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using af;
+using Devices;
 using App.Diagnostics;
 using App.Diagnostics2;
 using Core;

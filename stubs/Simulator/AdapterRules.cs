@@ -187,7 +187,7 @@ namespace Simulator
 			{
 				// No ECU at the selected header: no reply at all; the sessions read nothing until their
 				// timeout and take the empty reply as no answer (Core/SessionBase.cs ReceiveAdapterResponse,
-				// i/FallbackStepBase.cs ReadReply).
+				// Core/FallbackStepBase.cs ReadReply).
 				if (Table.Entries != null)
 				{
 					return KLineAnswer(ParseHex(command));
@@ -278,7 +278,7 @@ namespace Simulator
 		/// <summary>
 		/// Reply bytes as the sessions parse them with headers and echo off: one line of hex, or for
 		/// more than 7 bytes (the simulated ECUs are on CAN) the ELM multi-frame form "0LL" then
-		/// "N: ..." lines (ModemSession.cs:816-838; i/FallbackStepBase.cs ReadReply).
+		/// "N: ..." lines (ModemSession.cs:816-838; Core/FallbackStepBase.cs ReadReply).
 		/// </summary>
 		string FormatReply(byte[] reply, bool elm)
 		{

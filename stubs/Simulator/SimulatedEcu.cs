@@ -59,7 +59,7 @@ namespace Simulator
 		};
 
 		/// <summary>
-		/// The K-line units the scan window reaches (src/eh/ScanForm.cs ScanAll): its table gives
+		/// The K-line units the scan window reaches (src/ScanForms/ScanForm.cs ScanAll): its table gives
 		/// them protocol 20 on bus 2316 with an address, and both the scanner (Modem/ModemSession.cs:106-107)
 		/// and their own DefaultSession (App/Sessions/Default/DefaultSession.cs:123-124) send 2312 + bus +
 		/// hex(address) and 244 + hex(address) + bus. The scan reads the identification of
@@ -114,8 +114,8 @@ namespace Simulator
 	/// <summary>
 	/// A running ECU: keeps its own fault codes, codings and actuator writes, and answers one
 	/// request (service byte first, no length byte) with its reply bytes: positive = service +
-	/// 0x40, negative = 7F service code. The requests are those of i.FallbackStepBase (session start
-	/// 10 xx, 19 02 08, 14 FF FF FF, 3E 00: src/i/FallbackStepBase.cs:26-31, o/ChecksumBase.cs:11)
+	/// 0x40, negative = 7F service code. The requests are those of Core.FallbackStepBase (session start
+	/// 10 xx, 19 02 08, 14 FF FF FF, 3E 00: src/Core/FallbackStepBase.cs:26-31, Core/ChecksumBase.cs:11)
 	/// and of the sample items (22, 2F, 2E).
 	/// </summary>
 	public sealed class SimulatedEcu

@@ -9,7 +9,7 @@ using App.Charts;
 using App.Details;
 using App.Diagnostics2;
 using Diagnostics.Ui;
-using dn;
+using App.Recording;
 using Preferences;
 using Resources2;
 using Sessions2;

@@ -18,13 +18,13 @@ namespace EcuDiagnostics.Tests
     [Collection("AppSettings")]
     public class ScanTests
     {
-        static object Field(eh.ScanForm form, string name)
+        static object Field(ScanForms.ScanForm form, string name)
         {
-            return typeof(eh.ScanForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            return typeof(ScanForms.ScanForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
         // Runs the UI until the window's worker has finished and handed its end to the form.
-        static void Pump(eh.ScanForm form, Func<bool> done)
+        static void Pump(ScanForms.ScanForm form, Func<bool> done)
         {
             DateTime limit = DateTime.Now.AddSeconds(120);
             while (!done() && DateTime.Now < limit)
@@ -39,7 +39,7 @@ namespace EcuDiagnostics.Tests
         // faults), over the TCP adapter of the settings against the simulated car: its K-line units
         // SMP-MRS (address 18) and SMP-VAR (28), each with a stored fault. The rest of the table's
         // units do not answer.
-        static string Scan(AdapterSimulator simulator, eh.ScanForm form)
+        static string Scan(AdapterSimulator simulator, ScanForms.ScanForm form)
         {
             AppSettings.SetBasePath(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
             AppSettings.SetChannelNumber(0, 9);
@@ -64,7 +64,7 @@ namespace EcuDiagnostics.Tests
             AdapterSimulator simulator = new AdapterSimulator(0).Start();
             try
             {
-                using (eh.ScanForm form = new eh.ScanForm(false))
+                using (ScanForms.ScanForm form = new ScanForms.ScanForm(false))
                 {
                     string text = Scan(simulator, form);
                     Assert.Equal(2, Count(text, LocalizedTextLoader.GetCodedText(10455, StringTable.GetString(122327))));
@@ -91,7 +91,7 @@ namespace EcuDiagnostics.Tests
             try
             {
                 simulator.Ecus.Single(ecu => ecu.Definition.Name.StartsWith("SMP-MRS")).Refused.Add(0x10);
-                using (eh.ScanForm form = new eh.ScanForm(false))
+                using (ScanForms.ScanForm form = new ScanForms.ScanForm(false))
                 {
                     string text = Scan(simulator, form);
                     Assert.DoesNotContain("Body (K-line scan)", text);

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using App.Controls;
 using App.Diagnostics2;
+using Diagnostics.Ui;
 using EcuDiagnostics.Support;
 using Localization;
 using PanelControls;
@@ -89,7 +90,7 @@ namespace App.Charts {
         channelSelector.FlatStyle = FlatStyle.Flat;
         channelSelector.Font = new Font(Resources2.FeatureFlags.GetString2(66032), 8f, FontStyle.Regular, GraphicsUnit.Point, 204);
         channelSelector.FormattingEnabled = true;
-        dn.ChannelSet channels = TraceLogger.CurrentRecord();
+        App.Recording.ChannelSet channels = TraceLogger.CurrentRecord();
         // Entry 0 is the time plot; each later entry is a channel name, in channel order.
         channelSelector.Items.Add(LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(66676)));
         channelSignature = "";
@@ -213,7 +214,7 @@ namespace App.Charts {
     //     The graphics handle
     private void DrawGraph(Graphics g) {
       if (Resources2.FeatureFlags.IsEnabled(2400)) {
-        dn.ChannelSet channels = TraceLogger.CurrentRecord();
+        App.Recording.ChannelSet channels = TraceLogger.CurrentRecord();
         string signature = "";
         if (channels != null) {
           for (int i = 0; i < channels.Names.Count; i++) {
@@ -598,7 +599,7 @@ namespace App.Charts {
       if (Resources2.FeatureFlags.IsEnabled(2404)) {
         float plotWidth = g.VisibleClipBounds.Width - LeftMargin - BorderX;
         float plotHeight = g.VisibleClipBounds.Height - BottomMargin - BorderY;
-        dn.ChannelSet channels = TraceLogger.CurrentRecord();
+        App.Recording.ChannelSet channels = TraceLogger.CurrentRecord();
         if (channels == null) {
           return;
         }
@@ -706,12 +707,12 @@ namespace App.Charts {
 
         // Each entry pairs a record index with that record's x-channel value. Lines join points in
         // the order of this list after the call below.
-        List<dj.IndexedValue> sorted = new List<dj.IndexedValue>();
+        List<App.Charts.IndexedValue> sorted = new List<App.Charts.IndexedValue>();
         for (int k = 0; k < channels.Records.Count; k++) {
-          sorted.Add(new dj.IndexedValue(k, channels.Records[k].Values[xChannel]));
+          sorted.Add(new App.Charts.IndexedValue(k, channels.Records[k].Values[xChannel]));
         }
 
-        di.GridFormatter.Sort(sorted);
+        GridFormatter.Sort(sorted);
         // This is x units per pixel, used for the axis labels. For example, a range of 4000 over
         // 400 px gives 10 per pixel, or 400 per 40 px label step.
         float xStep = decimal.ToSingle(xRange) / plotWidth;

@@ -6,7 +6,7 @@ using Resources2;
 using Preferences;
 using App.Diagnostics2;
 using Localization;
-using dn;
+using App.Recording;
 
 namespace App.Details
 {

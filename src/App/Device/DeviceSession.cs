@@ -11,7 +11,7 @@ using Scanning;
 using System.Threading;
 using Core;
 using System.Collections.Generic;
-using af;
+using Devices;
 using Resources2;
 
 namespace App.Device

@@ -5,7 +5,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using Sessions2;
-using dn;
+using App.Recording;
 using Preferences;
 using EcuDiagnostics.Support;
 using Resources2;

@@ -7,7 +7,7 @@ using Preferences;
 using App.Diagnostics2;
 using Localization;
 using Sessions2;
-using dn;
+using App.Recording;
 using CheckControls;
 using LabelControls;
 using LayoutControls;

@@ -1,4 +1,4 @@
-using af;
+using Devices;
 using App.Diagnostics2;
 using Core;
 using EcuDiagnostics.Support;

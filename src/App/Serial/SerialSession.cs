@@ -124,7 +124,7 @@ namespace App.Serial
 				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(1292), 0);
 				App.Diagnostics2.TraceLogger.AppendLog(Resources2.FeatureFlags.GetString2(2736) + EcuDiagnostics.Support.EcuScanUtilities.ByteToHex(Address), 0);
 				// The settle delay applies only to a normal connect, not to a fault read or clear.
-				if (State == af.ConnectionState.Live)
+				if (State == Devices.ConnectionState.Live)
 				{
 					for (int i = 0; i < 5; i++)
 					{
@@ -150,7 +150,7 @@ namespace App.Serial
 				}
 				// Keep-alive and polling threads start only for a normal session. Fault read and
 				// clear runs disconnect below without starting them.
-				if (State == af.ConnectionState.Live)
+				if (State == Devices.ConnectionState.Live)
 				{
 					System.Threading.Thread keepAliveThread = new System.Threading.Thread(KeepAliveLoop);
 					keepAliveThread.Priority = System.Threading.ThreadPriority.Highest;
@@ -172,12 +172,12 @@ namespace App.Serial
 					entry.SetValue(ParseResponse(entry.Frames[0], entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
 				}
 				// The short pauses before each fault exchange give the unit time between requests.
-				if (State == af.ConnectionState.ReadFaults)
+				if (State == Devices.ConnectionState.ReadFaults)
 				{
 					System.Threading.Thread.Sleep(200);
 					FaultCodes = ReadRecords();
 				}
-				if (State == af.ConnectionState.ClearFaults)
+				if (State == Devices.ConnectionState.ClearFaults)
 				{
 					System.Threading.Thread.Sleep(100);
 					// Clearing is followed by a fresh read so FaultCodes shows the state after the
@@ -186,7 +186,7 @@ namespace App.Serial
 					System.Threading.Thread.Sleep(100);
 					FaultCodes = ReadRecords();
 				}
-				if (State != af.ConnectionState.Live)
+				if (State != Devices.ConnectionState.Live)
 				{
 					Disconnect(false);
 					return;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.IO.Ports;
 using System.Threading;
 using System.Windows.Forms;
-using af;
+using Devices;
 using App.Diagnostics2;
 using Core;
 using EcuDiagnostics.Support;

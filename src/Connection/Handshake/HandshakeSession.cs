@@ -5,7 +5,7 @@ using System.Threading;
 using App.Diagnostics2;
 using EcuDiagnostics.Support;
 using Resources2;
-using m;
+using Core;
 using Preferences;
 
 namespace Connection.Handshake

@@ -4,7 +4,7 @@ using System.Net.Sockets;
 using System.Threading;
 using App.Diagnostics2;
 using Resources2;
-using o;
+using Core;
 using Preferences;
 
 namespace Connection.LegacyHandshake

@@ -8,7 +8,6 @@ using Devices;
 using EcuDiagnostics.Support;
 using Localization;
 using Preferences;
-using af;
 using Protocol2;
 using Resources2;
 using Scanning;

@@ -48,7 +48,7 @@ namespace Devices.Serial
             {
                 ErrorCount = 0;
 
-                if (State == af.ConnectionState.Live)
+                if (State == Devices.ConnectionState.Live)
                 {
                     // 0.5 s before a live connection, checking IsDirty every 100 ms so a cancel
                     // stops it early.
@@ -261,13 +261,13 @@ namespace Devices.Serial
 
                 // ReadFaults and ClearFaults read the faults once and disconnect without error;
                 // ClearFaults sends the reset sequence first. Only Live continues.
-                if (State == af.ConnectionState.ReadFaults)
+                if (State == Devices.ConnectionState.ReadFaults)
                 {
                     Thread.Sleep(200);
                     FaultCodes = ReadRecords();
                 }
 
-                if (State == af.ConnectionState.ClearFaults)
+                if (State == Devices.ConnectionState.ClearFaults)
                 {
                     Thread.Sleep(100);
                     Reset();
@@ -275,7 +275,7 @@ namespace Devices.Serial
                     FaultCodes = ReadRecords();
                 }
 
-                if (State != af.ConnectionState.Live)
+                if (State != Devices.ConnectionState.Live)
                 {
                     Disconnect(false);
                     return;

@@ -13,7 +13,7 @@ using Devices.Serial;
 using App.SerialDevice;
 using Core;
 using EcuDiagnostics.Support;
-using eh;
+using ScanForms;
 using Localization;
 using ValueDataViewer;
 using Preferences;

@@ -1,6 +1,6 @@
 using App.Diagnostics2;
 using App.Messages;
-using dn;
+using App.Recording;
 using EcuDiagnostics.Support;
 using Localization;
 using PdfSharp.Pdf;
@@ -595,7 +595,7 @@ namespace Diagnostics.Ui
             {
                 return;
             }
-            PdfDocument document = new fh.PdfExporter().CreateDocument(TraceLogger.TraceBuffer);
+            PdfDocument document = new Reports.PdfExporter().CreateDocument(TraceLogger.TraceBuffer);
             string fileName = AppSettings.BasePath() + TraceLogger.Session.Replace(FeatureFlags.GetString2(32), "") + StringTable.GetString(109519);
             try
             {

@@ -1,7 +1,7 @@
 using App.Charts;
 using App.Diagnostics2;
 using App.Messages;
-using dn;
+using App.Recording;
 using EcuDiagnostics.Support;
 using MapViewer;
 using Preferences;

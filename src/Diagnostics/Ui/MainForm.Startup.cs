@@ -444,7 +444,7 @@ namespace Diagnostics.Ui
 						TraceLogger.Records.RemoveAt(0);
 						SetSelector.Items.RemoveAt(0);
 					}
-					TraceLogger.Records.Add(new dn.ChannelSet(filterBox.Text,selected));
+					TraceLogger.Records.Add(new App.Recording.ChannelSet(filterBox.Text,selected));
 					TraceLogger.RecordIndex=TraceLogger.Records.Count-1;
 					SetSelector.Items.Add(StringTable.GetString(129827));
 					SetSelector.SelectedIndex=SetSelector.Items.Count-1;
@@ -458,7 +458,7 @@ namespace Diagnostics.Ui
 				else
 				{
 					bool changed=true;
-					dn.ChannelSet lastSet=TraceLogger.Records[TraceLogger.Records.Count-1];
+					App.Recording.ChannelSet lastSet=TraceLogger.Records[TraceLogger.Records.Count-1];
 					if(lastSet!=null&&lastSet.Entries!=null&&lastSet.Entries.Count==selected.Count)
 					{
 						changed=false;
@@ -473,7 +473,7 @@ namespace Diagnostics.Ui
 					}
 					if(changed)
 					{
-						TraceLogger.Records[TraceLogger.Records.Count-1]=new dn.ChannelSet(filterBox.Text,selected);
+						TraceLogger.Records[TraceLogger.Records.Count-1]=new App.Recording.ChannelSet(filterBox.Text,selected);
 					}
 					TraceLogger.RecordIndex=TraceLogger.Records.Count-1;
 					SetSelector.SelectedIndex=SetSelector.Items.Count-1;
@@ -771,11 +771,11 @@ namespace Diagnostics.Ui
 		{
 			if(TraceLogger.IsTraceEnabled)
 			{
-				new eh.ScanForm(true).ShowDialog();
+				new ScanForms.ScanForm(true).ShowDialog();
 			}
 			else
 			{
-				new eh.ScanForm(false).ShowDialog();
+				new ScanForms.ScanForm(false).ShowDialog();
 			}
 			// The browse button appears only when the log length is over 50.
 			browseButton.Visible=TraceLogger.GetLogLength()>50;
@@ -879,7 +879,7 @@ namespace Diagnostics.Ui
 		void ExportRows(object sender,EventArgs e)
 		{
 			List<TableDataRowP> rows=EcuScanUtilities.ToTableRowsP(GroupTwoRows);
-			di.GridFormatter.Sort(rows);
+			Diagnostics.Ui.GridFormatter.Sort(rows);
 			// Auto-sizing is turned off while the grid rebinds and stays off: Mono sizes every row
 			// to its default height, too low for the grid's font to be drawn.
 			GridTwo.AutoSizeRowsMode=DataGridViewAutoSizeRowsMode.None;

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using af;
+using Devices;
 using Core;
-using dh;
+using ScanForms;
 using Resources2;
 using Localization;
 using Preferences;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using Core;
-using af;
+using Devices;
 using Protocol2;
 using Sessions2;
 using Preferences;

@@ -16,7 +16,7 @@ namespace App.Modem.Profile1
     /// Initializes the adapter and uploads a command table. Runs only while feature 1120 is
     /// enabled; otherwise the method does nothing.
     /// </summary>
-    public sealed class ModemInitializer : i.FallbackStepBase
+    public sealed class ModemInitializer : Core.FallbackStepBase
     {
         /// <summary>
         /// Builds the table that is uploaded to the adapter. Indexes 0 to 7 hold fixed entries and

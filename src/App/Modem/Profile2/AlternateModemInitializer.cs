@@ -16,7 +16,7 @@ namespace App.Modem.Profile2
     /// Alternate initializer. Table entries carry the target address in hex, and rewritten payloads
     /// use two bytes instead of three.
     /// </summary>
-    public sealed class AlternateModemInitializer : g.ArchiveStep
+    public sealed class AlternateModemInitializer : Core.ArchiveStep
     {
         /// <summary>
         /// Builds the upload table. Indexes 0 to 7 are fixed and scan requests follow from 8. Each

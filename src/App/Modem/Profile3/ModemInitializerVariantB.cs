@@ -15,7 +15,7 @@ namespace App.Modem.Profile3
     /// <summary>
     /// Variant B initializer. Runs only while feature 1128 is disabled.
     /// </summary>
-    public sealed class ModemInitializerVariantB : i.FallbackStepBase
+    public sealed class ModemInitializerVariantB : Core.FallbackStepBase
     {
         /// <summary>
         /// Builds the upload table with eight fixed entries at indexes 0 to 7, then each distinct

@@ -15,7 +15,7 @@ namespace App.Modem.Profile4
     /// <summary>
     /// Variant C initializer. Runs only while feature 1132 is enabled.
     /// </summary>
-    public sealed class ModemInitializerVariantC : m.ExtendedSessionBase
+    public sealed class ModemInitializerVariantC : Core.ExtendedSessionBase
     {
         
         /// <summary>

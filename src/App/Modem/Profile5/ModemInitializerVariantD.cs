@@ -15,7 +15,7 @@ namespace App.Modem.Profile5
     /// <summary>
     /// Variant D initializer. Skipped while feature 1136 is enabled.
     /// </summary>
-    public sealed class ModemInitializerVariantD : o.ChecksumBase
+    public sealed class ModemInitializerVariantD : Core.ChecksumBase
     {
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace App.Sessions.Default
     /// Session variant whose setup succeeds only when the identification reply carries 0x50 and
     /// then 0x03.
     /// </summary>
-    public sealed class DefaultSession : i.FallbackStepBase
+    public sealed class DefaultSession : Core.FallbackStepBase
     {
         /// <summary>
         /// Opens a TCP link when IsTaggedCode is set, otherwise a serial port, then checks and

@@ -12,7 +12,7 @@ namespace App.Sessions.Extended
     /// Session variant whose adapter setup splits HeaderId into two 3-character halves. It accepts
     /// only an identification reply of 0x50 and then 0x03.
     /// </summary>
-    public sealed class ExtendedSession : m.ExtendedSessionBase
+    public sealed class ExtendedSession : Core.ExtendedSessionBase
     {
         /// <summary>
         /// Opens a TCP link when IsTaggedCode is set, Bluetooth LE when IsRawCode is, otherwise a

@@ -14,7 +14,7 @@ namespace App.Sessions.Framed
     /// Session that splits requests into 8-byte frames itself and reassembles multi-line replies.
     /// Setup succeeds only when identification answers 0x50 and then 0x81.
     /// </summary>
-    public sealed class FramedSession : g.ArchiveStep
+    public sealed class FramedSession : Core.ArchiveStep
     {
         #region private fields declarations
 

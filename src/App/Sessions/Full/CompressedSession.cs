@@ -86,7 +86,7 @@ namespace App.Sessions.Full
 
             // Commands are moved into the table only for inFlash uploads; otherwise only the fixed
             // entries are sent.
-            if (State == af.ConnectionState.Live)
+            if (State == Devices.ConnectionState.Live)
             {
                 foreach (CommandEntry cmd in Parameters)
                 {
@@ -247,33 +247,33 @@ namespace App.Sessions.Full
 
                 // For inFlash, up to four retries follow. Each runs only when the previous answer
                 // lacks its expected text and the switch name is not excluded for that step.
-                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(190841)))
+                if (State == Devices.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(190841)))
                 {
                     Thread.Sleep(300);
                     _sAnswer = SendCommand(StringTable.GetString(190873));
                 }
-                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(190890)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != "")
+                if (State == Devices.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(190890)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != "")
                 {
                     Thread.Sleep(200);
                     _sStr = SendCommand(StringTable.GetString(190909));
                     Thread.Sleep(100);
                     _sAnswer = SendCommand(StringTable.GetString(190940));
                 }
-                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(190946)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3964) && InitSequence != "")
+                if (State == Devices.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(190946)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3964) && InitSequence != "")
                 {
                     Thread.Sleep(200);
                     _sStr = SendCommand(StringTable.GetString(190980));
                     Thread.Sleep(100);
                     _sAnswer = SendCommand(StringTable.GetString(190996));
                 }
-                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(191008)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(452) && InitSequence != "")
+                if (State == Devices.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(191008)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(452) && InitSequence != "")
                 {
                     Thread.Sleep(200);
                     _sStr = SendCommand(StringTable.GetString(191021));
                     Thread.Sleep(100);
                     _sAnswer = SendCommand(StringTable.GetString(191027));
                 }
-                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(191063)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3972) && InitSequence != "")
+                if (State == Devices.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(191063)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3972) && InitSequence != "")
                 {
                     Thread.Sleep(200);
                     _sStr = SendCommand(StringTable.GetString(191066));

@@ -66,7 +66,7 @@ namespace App.Sessions.Minimal
             TableAchiv.Add(StringTable.GetString(197333));
             TableAchiv.Add(FeatureFlags.GetString2(3772));
 
-            if (State == af.ConnectionState.Live)
+            if (State == Devices.ConnectionState.Live)
             {
                 foreach (CommandEntry cmd in Parameters)
                 {
@@ -151,22 +151,22 @@ namespace App.Sessions.Minimal
                 string _sAnswer = SendCommand(StringTable.GetString(197554));
 
                 // Retries without pauses; each one checks only for the GetString2(484) marker.
-                if (State == af.ConnectionState.Live && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != "")
+                if (State == Devices.ConnectionState.Live && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != "")
                 {
                     _sStr = SendCommand(StringTable.GetString(197576));
                     _sAnswer = SendCommand(StringTable.GetString(197601));
                 }
-                if (State == af.ConnectionState.Live && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3964) && InitSequence != "")
+                if (State == Devices.ConnectionState.Live && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3964) && InitSequence != "")
                 {
                     _sStr = SendCommand(StringTable.GetString(197638));
                     _sAnswer = SendCommand(StringTable.GetString(197641));
                 }
-                if (State == af.ConnectionState.Live && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3972) && InitSequence != "")
+                if (State == Devices.ConnectionState.Live && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3972) && InitSequence != "")
                 {
                     _sStr = SendCommand(StringTable.GetString(197688));
                     _sAnswer = SendCommand(StringTable.GetString(197737));
                 }
-                if (State == af.ConnectionState.Live && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3968) && InitSequence != "")
+                if (State == Devices.ConnectionState.Live && !_sAnswer.Contains(FeatureFlags.GetString2(484)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(3968) && InitSequence != "")
                 {
                     _sStr = SendCommand(StringTable.GetString(197754));
                     _sAnswer = SendCommand(StringTable.GetString(197764));

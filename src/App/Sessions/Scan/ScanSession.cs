@@ -43,7 +43,7 @@ namespace App.Sessions.Scan
             TableAchiv.Add(FeatureFlags.GetString2(4028));
             TableAchiv.Add(StringTable.GetString(193891));
 
-            if (State == af.ConnectionState.Live)
+            if (State == Devices.ConnectionState.Live)
             {
                 foreach (CommandEntry cmd in Parameters)
                 {

@@ -45,7 +45,7 @@ namespace App.Sessions.Short
             TableAchiv.Add(StringTable.GetString(196519));
             TableAchiv.Add(StringTable.GetString(196547));
 
-            if (State == af.ConnectionState.Live)
+            if (State == Devices.ConnectionState.Live)
             {
                 foreach (CommandEntry cmd in Parameters)
                 {
@@ -145,14 +145,14 @@ namespace App.Sessions.Short
 
                 // Up to two inFlash retries, each only when the answer lacks its text and the name
                 // is not excluded.
-                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(196751)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != "")
+                if (State == Devices.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(196751)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != "")
                 {
                     Thread.Sleep(200);
                     _sStr = SendCommand(StringTable.GetString(196799));
                     Thread.Sleep(100);
                     _sAnswer = SendCommand(StringTable.GetString(196834));
                 }
-                if (State == af.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(196851)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(452) && InitSequence != "")
+                if (State == Devices.ConnectionState.Live && !_sAnswer.Contains(StringTable.GetString(196851)) && InitSequence != FeatureFlags.GetString2(3960) && InitSequence != FeatureFlags.GetString2(452) && InitSequence != "")
                 {
                     Thread.Sleep(200);
                     _sStr = SendCommand(StringTable.GetString(196873));

@@ -12,7 +12,7 @@ namespace App.Sessions.Variant
     /// Session variant that shares ExtendedSession's setup order. It accepts only an identification
     /// reply of 0x50 and then 0x92.
     /// </summary>
-    public sealed class VariantSession : o.ChecksumBase
+    public sealed class VariantSession : Core.ChecksumBase
     {
         /// <summary>
         /// Opens a TCP link when IsTaggedCode is set, Bluetooth LE when IsRawCode is, otherwise a

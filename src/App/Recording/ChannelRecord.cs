@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace dn
+namespace App.Recording
 {
     /// <summary>
     /// One sample of a recording: its time in milliseconds and the value of each channel.

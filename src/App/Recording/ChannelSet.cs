@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Sessions2;
 
-namespace dn
+namespace App.Recording
 {
     /// <summary>
     /// A recording of the chosen entries: one channel per entry, with the samples taken so far

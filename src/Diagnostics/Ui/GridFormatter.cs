@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using Diagnostics.Ui;
-using dj;
+using App.Charts;
 
-namespace di
+namespace Diagnostics.Ui
 {
     public static class GridFormatter
     {

@@ -1,4 +1,4 @@
-namespace ac
+namespace Notifications
 {
     public delegate void ErrorHandler(object sender, Notifications.StatusEventArgs e);
 }

@@ -4,7 +4,7 @@ using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 using PdfSharp.Snippets.Font;
 
-namespace fh
+namespace Reports
 {
     /// <summary>
     /// Turns a trace buffer into a PDF document, one line of the buffer per line of text, on as

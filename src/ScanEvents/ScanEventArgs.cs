@@ -1,20 +1,20 @@
 using System;
 
-namespace aa
+namespace ScanEvents
 {
     /// <summary>
     /// Carries the ECU a scan has found.
     /// </summary>
     public class ScanEventArgs : EventArgs
     {
-        private dh.ListEntry entry;
+        private ScanForms.ListEntry entry;
 
-        public ScanEventArgs(dh.ListEntry entry)
+        public ScanEventArgs(ScanForms.ListEntry entry)
         {
             this.entry = entry;
         }
 
-        public dh.ListEntry GetEntry()
+        public ScanForms.ListEntry GetEntry()
         {
             return this.entry;
         }

@@ -1,14 +1,14 @@
 using EcuDiagnostics.Support;
 using Resources2;
 
-namespace g
+namespace Core
 {
     /// <summary>
     /// Base of the sessions whose unit must accept the session start 10 81 (the children check
-    /// the reply for 50 81). The session itself is i.FallbackStepBase's; FramedSession replaces
+    /// the reply for 50 81). The session itself is Core.FallbackStepBase's; FramedSession replaces
     /// its SendRequest with its own framing.
     /// </summary>
-    public abstract class ArchiveStep : i.FallbackStepBase
+    public abstract class ArchiveStep : Core.FallbackStepBase
     {
         /// <summary>
         /// The header the unit's replies come from, set by AlternateModemInitializer before its

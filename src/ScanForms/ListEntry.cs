@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Protocol2;
 using Sessions2;
 
-namespace dh
+namespace ScanForms
 {
     /// <summary>
     /// One ECU of a vehicle scan: how to reach it, and what was read from it.

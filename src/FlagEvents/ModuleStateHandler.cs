@@ -1,4 +1,4 @@
-namespace ab
+namespace FlagEvents
 {
     public delegate void ModuleStateHandler(object sender, FlagEvents.FlagEventArgs e);
 }

@@ -1,4 +1,4 @@
-namespace dj
+namespace App.Charts
 {
     /// <summary>
     /// A record index paired with one of its values.

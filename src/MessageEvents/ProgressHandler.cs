@@ -1,4 +1,4 @@
-namespace ad
+namespace MessageEvents
 {
     public delegate void ProgressHandler(object sender, MessageEvents.MessageEventArgs e);
 }

@@ -1,4 +1,4 @@
-namespace af
+namespace Devices
 {
     /// <summary>
     /// What a session does once connected: stay on line for live values, read the fault codes

@@ -1,4 +1,4 @@
-namespace dt
+namespace ProgressControls
 {
     /// <summary>
     /// What a PercentProgressBar writes over its bar: the percentage, or the text it was given.

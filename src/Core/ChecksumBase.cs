@@ -1,10 +1,10 @@
-namespace o
+namespace Core
 {
     /// <summary>
     /// Base of the sessions whose unit must accept the session start 10 92 (the children check
-    /// the reply for 50 92). The session itself is i.FallbackStepBase's.
+    /// the reply for 50 92). The session itself is Core.FallbackStepBase's.
     /// </summary>
-    public abstract class ChecksumBase : i.FallbackStepBase
+    public abstract class ChecksumBase : Core.FallbackStepBase
     {
         protected ChecksumBase()
         {

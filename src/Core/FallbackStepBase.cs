@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using af;
+using Devices;
 using App.Diagnostics2;
 using EcuDiagnostics.Support;
 using Localization;
@@ -10,7 +10,7 @@ using Resources2;
 using CommandEntry = Sessions2.CommandEntry;
 using Reading = Protocol2.Reading;
 
-namespace i
+namespace Core
 {
     /// <summary>
     /// Base of the sessions that talk to one control unit through the adapter. The child's
@@ -23,7 +23,7 @@ namespace i
     {
         /// <summary>
         /// The session-start request the children's Initialize sends and checks for 50 03.
-        /// g.ArchiveStep and o.ChecksumBase set their own.
+        /// Core.ArchiveStep and Core.ChecksumBase set their own.
         /// </summary>
         protected byte[] IdentifyRequest = new byte[] { 2, 0x10, 0x03 };
 

@@ -1,0 +1,4 @@
+namespace ScanEvents
+{
+    public delegate void ScanEventHandler(object sender, ScanEvents.ScanEventArgs e);
+}

@@ -1,4 +1,0 @@
-namespace ae
-{
-    public delegate void ScanEventHandler(object sender, aa.ScanEventArgs e);
-}
