@@ -97,7 +97,7 @@ namespace MapViewer
             {
                 DataGridViewTextBoxColumn daMappaDataTableColumn1 = new DataGridViewTextBoxColumn();
                 // DataGridView binds column i to the property of this name on each bound row item.
-                daMappaDataTableColumn1.DataPropertyName = "dihames" + i.ToString();
+                daMappaDataTableColumn1.DataPropertyName = "Col" + i.ToString();
                 daMappaDataTableColumn1.Name = "dihame" + i.ToString();
                 daMappaDataTableColumn1.ReadOnly = true;
                 daMappaDataTableColumn1.Visible = true;
