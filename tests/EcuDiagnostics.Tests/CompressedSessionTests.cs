@@ -26,7 +26,7 @@ namespace EcuDiagnostics.Tests
         // which uploads its command table, inits the ECU through the adapter and reads it.
         internal static SessionBase CreateSample(AdapterSimulator simulator, string module, byte address, int init)
         {
-            string pty = Path.Combine(Path.GetTempPath(), "i20-obd-" + simulator.Port);
+            string pty = Path.Combine(Path.GetTempPath(), "obd-pty-" + simulator.Port);
             simulator.ServePty(pty);
             for (int i = 0; i < 50 && !File.Exists(pty); i++)
             {

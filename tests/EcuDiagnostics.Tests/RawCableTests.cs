@@ -22,7 +22,7 @@ namespace EcuDiagnostics.Tests
         // bytes, which the session keeps as the ECU code.
         static SessionBase CreateSample(KLineCable cable, out List<CommandEntry> identification, int protocol = 4, byte address = 0x19, string module = "SMP-RAW")
         {
-            string pty = Path.Combine(Path.GetTempPath(), "i20-kline-" + cable.Port);
+            string pty = Path.Combine(Path.GetTempPath(), "kline-pty-" + cable.Port);
             cable.ServePty(pty);
             for (int i = 0; i < 50 && !File.Exists(pty); i++)
             {
