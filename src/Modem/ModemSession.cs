@@ -612,26 +612,26 @@ ReceiveAdapterResponse();
 }
 }
 }
-string text=ReceiveAdapterResponse();
-text=text.TrimStart(trimChars);
+string response=ReceiveAdapterResponse();
+response=response.TrimStart(trimChars);
 if(frames.Count>1) {
 SendCommand(Resources2.FeatureFlags.GetString2(456));
 }
-if(text.Contains(Resources2.FeatureFlags.GetString2(440))||text.Contains(Resources2.FeatureFlags.GetString2(444))||text.Contains(Resources2.FeatureFlags.GetString2(448))) {
+if(response.Contains(Resources2.FeatureFlags.GetString2(440))||response.Contains(Resources2.FeatureFlags.GetString2(444))||response.Contains(Resources2.FeatureFlags.GetString2(448))) {
 return new byte[] {  };
 }
 int pos=0;
-while(text.StartsWith(Resources2.FeatureFlags.GetString2(460))||text.StartsWith(Resources2.FeatureFlags.GetString2(464))||text.StartsWith(Resources2.FeatureFlags.GetString2(1076))||text.StartsWith(Resources2.FeatureFlags.GetString2(1548))||text.StartsWith(Resources2.FeatureFlags.GetString2(1552))||text.StartsWith(Resources2.FeatureFlags.GetString2(1556))||text.StartsWith(Resources2.FeatureFlags.GetString2(1560))||text.StartsWith(Resources2.FeatureFlags.GetString2(1564))||text.StartsWith(Resources2.FeatureFlags.GetString2(1568))||text.StartsWith(Resources2.FeatureFlags.GetString2(1572))||text.StartsWith(Resources2.FeatureFlags.GetString2(1576))||text.StartsWith(Resources2.FeatureFlags.GetString2(1580))) {
+while(response.StartsWith(Resources2.FeatureFlags.GetString2(460))||response.StartsWith(Resources2.FeatureFlags.GetString2(464))||response.StartsWith(Resources2.FeatureFlags.GetString2(1076))||response.StartsWith(Resources2.FeatureFlags.GetString2(1548))||response.StartsWith(Resources2.FeatureFlags.GetString2(1552))||response.StartsWith(Resources2.FeatureFlags.GetString2(1556))||response.StartsWith(Resources2.FeatureFlags.GetString2(1560))||response.StartsWith(Resources2.FeatureFlags.GetString2(1564))||response.StartsWith(Resources2.FeatureFlags.GetString2(1568))||response.StartsWith(Resources2.FeatureFlags.GetString2(1572))||response.StartsWith(Resources2.FeatureFlags.GetString2(1576))||response.StartsWith(Resources2.FeatureFlags.GetString2(1580))) {
 pos=0;
-for(;pos<text.Length&&(text[pos]!='\r'&&(text[pos]!='\n'&&text[pos]!='>'));pos++) {
+for(;pos<response.Length&&(response[pos]!='\r'&&(response[pos]!='\n'&&response[pos]!='>'));pos++) {
 }
-text=text.Substring(pos+1);
+response=response.Substring(pos+1);
 }
 pos=0;
-for(;pos<text.Length&&(text[pos]!='\r'&&(text[pos]!='\n'&&text[pos]!='>'));pos++) {
+for(;pos<response.Length&&(response[pos]!='\r'&&(response[pos]!='\n'&&response[pos]!='>'));pos++) {
 }
-string line=text.Substring(0,pos).Trim();
-text=text.Substring(pos+1);
+string line=response.Substring(0,pos).Trim();
+response=response.Substring(pos+1);
 if(line.Length==3&&line[0]=='0') {
 byte length=0;
 try {
@@ -639,18 +639,18 @@ length=EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(line.Substring(1))[0];
 } catch(System.Exception) {
 }
 result.Add(length);
-while(text.Length>2&&text[1]==':') {
+while(response.Length>2&&response[1]==':') {
 pos=0;
-for(;pos<text.Length&&(text[pos]!='\r'&&(text[pos]!='\n'&&text[pos]!='>'));pos++) {
+for(;pos<response.Length&&(response[pos]!='\r'&&(response[pos]!='\n'&&response[pos]!='>'));pos++) {
 }
 if(pos>2) {
-line=text.Substring(2,pos-2);
+line=response.Substring(2,pos-2);
 byte[] bytes=EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(line);
 for(int k=0;k<bytes.Length;k++) {
 result.Add(bytes[k]);
 }
 }
-text=text.Substring(pos+1);
+response=response.Substring(pos+1);
 }
 } else {
 byte[] single=EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(line);
@@ -779,8 +779,8 @@ ReceiveAdapterResponse();
 }
 }
 }
-string text=ReceiveAdapterResponse();
-text=text.TrimStart(trimChars);
+string response=ReceiveAdapterResponse();
+response=response.TrimStart(trimChars);
 // The multi-frame setup is reset after the reply, so later single-frame requests go out normally.
 if(frames.Count>1) {
 if(Preferences.AppSettings.IsSpecialModeB()) {
@@ -792,12 +792,12 @@ SendCommand(Resources2.FeatureFlags.GetString2(252));
 }
 // Error markers in the reply give an empty array. Unless errors are suppressed, the text is kept
 // in LastError or LastErrorResponse.
-if(text.Contains(Resources2.FeatureFlags.GetString2(440))||text.Contains(Resources2.FeatureFlags.GetString2(444))||text.Contains(Resources2.FeatureFlags.GetString2(1532))||text.Contains(Resources2.FeatureFlags.GetString2(1536))||text.Contains(Resources2.FeatureFlags.GetString2(448))) {
+if(response.Contains(Resources2.FeatureFlags.GetString2(440))||response.Contains(Resources2.FeatureFlags.GetString2(444))||response.Contains(Resources2.FeatureFlags.GetString2(1532))||response.Contains(Resources2.FeatureFlags.GetString2(1536))||response.Contains(Resources2.FeatureFlags.GetString2(448))) {
 if(!suppressErrors) {
-if(text.Contains(Resources2.FeatureFlags.GetString2(1536))) {
+if(response.Contains(Resources2.FeatureFlags.GetString2(1536))) {
 LastError=Resources2.FeatureFlags.GetString2(1540);
 } else {
-LastErrorResponse=text.Replace(Resources2.FeatureFlags.GetString2(1000),Resources2.FeatureFlags.GetString2(58)).Replace(Resources2.FeatureFlags.GetString2(1268),Resources2.FeatureFlags.GetString2(58)).Replace(Resources2.FeatureFlags.GetString2(496),Resources2.FeatureFlags.GetString2(58));
+LastErrorResponse=response.Replace(Resources2.FeatureFlags.GetString2(1000),Resources2.FeatureFlags.GetString2(58)).Replace(Resources2.FeatureFlags.GetString2(1268),Resources2.FeatureFlags.GetString2(58)).Replace(Resources2.FeatureFlags.GetString2(496),Resources2.FeatureFlags.GetString2(58));
 }
 }
 return new byte[] {  };
@@ -805,17 +805,17 @@ return new byte[] {  };
 int pos=0;
 // Leading lines starting with any of these markers are dropped one at a time. Each Substring also
 // skips the terminator after the line.
-while(text.StartsWith(Resources2.FeatureFlags.GetString2(460))||text.StartsWith(Resources2.FeatureFlags.GetString2(464))||text.StartsWith(Resources2.FeatureFlags.GetString2(1076))||text.StartsWith(Resources2.FeatureFlags.GetString2(1548))||text.StartsWith(Resources2.FeatureFlags.GetString2(1552))||text.StartsWith(Resources2.FeatureFlags.GetString2(1556))||text.StartsWith(Resources2.FeatureFlags.GetString2(1560))||text.StartsWith(Resources2.FeatureFlags.GetString2(1564))||text.StartsWith(Resources2.FeatureFlags.GetString2(1568))||text.StartsWith(Resources2.FeatureFlags.GetString2(1572))||text.StartsWith(Resources2.FeatureFlags.GetString2(1576))||text.StartsWith(Resources2.FeatureFlags.GetString2(1580))) {
+while(response.StartsWith(Resources2.FeatureFlags.GetString2(460))||response.StartsWith(Resources2.FeatureFlags.GetString2(464))||response.StartsWith(Resources2.FeatureFlags.GetString2(1076))||response.StartsWith(Resources2.FeatureFlags.GetString2(1548))||response.StartsWith(Resources2.FeatureFlags.GetString2(1552))||response.StartsWith(Resources2.FeatureFlags.GetString2(1556))||response.StartsWith(Resources2.FeatureFlags.GetString2(1560))||response.StartsWith(Resources2.FeatureFlags.GetString2(1564))||response.StartsWith(Resources2.FeatureFlags.GetString2(1568))||response.StartsWith(Resources2.FeatureFlags.GetString2(1572))||response.StartsWith(Resources2.FeatureFlags.GetString2(1576))||response.StartsWith(Resources2.FeatureFlags.GetString2(1580))) {
 pos=0;
-for(;pos<text.Length&&(text[pos]!='\r'&&(text[pos]!='\n'&&text[pos]!='>'));pos++) {
+for(;pos<response.Length&&(response[pos]!='\r'&&(response[pos]!='\n'&&response[pos]!='>'));pos++) {
 }
-text=text.Substring(pos+1);
+response=response.Substring(pos+1);
 }
 pos=0;
-for(;pos<text.Length&&(text[pos]!='\r'&&(text[pos]!='\n'&&text[pos]!='>'));pos++) {
+for(;pos<response.Length&&(response[pos]!='\r'&&(response[pos]!='\n'&&response[pos]!='>'));pos++) {
 }
-string line=text.Substring(0,pos).Trim();
-text=text.Substring(pos+1);
+string line=response.Substring(0,pos).Trim();
+response=response.Substring(pos+1);
 // A three-character line starting with '0' or '1' is the length header of a multi-line reply. Each
 // following line carries an index and ':', and those two characters are stripped. A '1' header
 // stores 255, which skips the trimming below.
@@ -829,18 +829,18 @@ length=255;
 } catch(System.Exception) {
 }
 result.Add(length);
-while(text.Length>2&&text[1]==':') {
+while(response.Length>2&&response[1]==':') {
 pos=0;
-for(;pos<text.Length&&(text[pos]!='\r'&&(text[pos]!='\n'&&text[pos]!='>'));pos++) {
+for(;pos<response.Length&&(response[pos]!='\r'&&(response[pos]!='\n'&&response[pos]!='>'));pos++) {
 }
 if(pos>2) {
-line=text.Substring(2,pos-2);
+line=response.Substring(2,pos-2);
 byte[] bytes=EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(line);
 for(int k=0;k<bytes.Length;k++) {
 result.Add(bytes[k]);
 }
 }
-text=text.Substring(pos+1);
+response=response.Substring(pos+1);
 }
 } else {
 byte[] single=EcuDiagnostics.Support.EcuScanUtilities.HexToBytes(line);

@@ -235,13 +235,13 @@ namespace PortSettings {
             // Any failure in the WMI query is swallowed. ports keeps whatever was added before the
             // failure, and the merge below still lists every port reported by GetPortNames.
             try {
-                ManagementObjectCollection coll;
+                ManagementObjectCollection devices;
 
                 using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(StringTable.GetString(153719))) {
-                    coll = searcher.Get();
+                    devices = searcher.Get();
                 }
 
-                foreach (ManagementBaseObject device in coll) {
+                foreach (ManagementBaseObject device in devices) {
                     string caption = (string)device.GetPropertyValue(StringTable.GetString(153742));
                     // If the caption lacks the marker, LastIndexOf gives -1 and Substring throws.
                     // The catch then ends the whole WMI pass.
@@ -263,18 +263,18 @@ namespace PortSettings {
                     ports.Add(portName + FeatureFlags.GetString2(4740) + caption.Substring(0, caption.LastIndexOf(StringTable.GetString(153813))).Trim() + FeatureFlags.GetString2(4588));
                 }
 
-                coll.Dispose();
+                devices.Dispose();
             }
             catch (Exception) { }
 
-            List<string> retPorts = new List<string>();
+            List<string> portList = new List<string>();
             bool found = false;
             // Mono has no WMI (the query above throws) and its GetPortNames lists only /dev/tty*:
             // the ports this code names, GetString2(4744) + number, are the files of that name in
             // the working directory (the simulator's pseudo-terminal, README).
             string[] portNames = SerialPort.GetPortNames().Concat(Directory.GetFiles(".", FeatureFlags.GetString2(4744) + "*").Select(Path.GetFileName)).ToArray();
 
-            // Merge pass, also counting 250 down to 1, so retPorts ends up in descending port
+            // Merge pass, also counting 250 down to 1, so portList ends up in descending port
             // order. Ports numbered above 250 are never listed.
             for (int i = 250; i > 0; i--) {
                 found = false;
@@ -283,7 +283,7 @@ namespace PortSettings {
                 // again. found records that WMI already listed the port.
                 for (int j = 0; j < ports.Count; j++) {
                     if (ports[j].StartsWith(FeatureFlags.GetString2(4744) + i.ToString() + FeatureFlags.GetString2(44))) {
-                        retPorts.Add(ports[j]);
+                        portList.Add(ports[j]);
                         ports[j] = "";
                         found = true;
 
@@ -297,7 +297,7 @@ namespace PortSettings {
                 for (int j = 0; j < portNames.Length; j++) {
                     if (portNames[j].StartsWith(FeatureFlags.GetString2(4744) + i.ToString())) {
                         if (!found)
-                            retPorts.Add(FeatureFlags.GetString2(4744) + i.ToString() + FeatureFlags.GetString2(67528));
+                            portList.Add(FeatureFlags.GetString2(4744) + i.ToString() + FeatureFlags.GetString2(67528));
 
                         portNames[j] = "";
 
@@ -317,7 +317,7 @@ namespace PortSettings {
             }
 
             if (formShown)
-                Invoke(new PortListCallback(FillPortLists), retPorts);
+                Invoke(new PortListCallback(FillPortLists), portList);
         }
 
         /// <summary>
@@ -452,16 +452,16 @@ namespace PortSettings {
         /// reaches controls nested up to nine levels below the form.
         /// </summary>
         public static List<Control> CollectControls(Control parent, int depth) {
-            List<Control> l = new List<Control>();
+            List<Control> controls = new List<Control>();
 
             if (depth < 10) {
-                foreach (Control c in parent.Controls) {
-                    l.AddRange(CollectControls(c, depth + 1));
-                    l.Add(c);
+                foreach (Control child in parent.Controls) {
+                    controls.AddRange(CollectControls(child, depth + 1));
+                    controls.Add(child);
                 }
             }
 
-            return l;
+            return controls;
         }
 
         /// <summary>
@@ -497,55 +497,55 @@ namespace PortSettings {
 
             foreach (Control control in CollectControls(this, 1)) {
                 if (control.Tag != null) {
-                    string de = LocalizedTextLoader.GetTextTableValue(control.Tag.ToString());
-                    string tt = LocalizedTextLoader.GetTextTableValue(control.Tag.ToString() + FeatureFlags.GetString2(66664));
+                    string caption = LocalizedTextLoader.GetTextTableValue(control.Tag.ToString());
+                    string tip = LocalizedTextLoader.GetTextTableValue(control.Tag.ToString() + FeatureFlags.GetString2(66664));
 
-                    if (tt != null && tt != "") {
+                    if (tip != null && tip != "") {
                         if (control is Button || control is CheckBox || control is ComboBox || control is TextBox)
-                            toolTip.SetToolTip(control, tt.Replace(FeatureFlags.GetString2(66668), Environment.NewLine));
+                            toolTip.SetToolTip(control, tip.Replace(FeatureFlags.GetString2(66668), Environment.NewLine));
                     }
 
-                    if (de != null) {
+                    if (caption != null) {
                         if (control is Label)
-                            ((Label)control).Text = de;
+                            ((Label)control).Text = caption;
 
                         if (control is Button)
-                            ((Button)control).Text = de;
+                            ((Button)control).Text = caption;
 
                         if (control is CheckBox)
-                            ((CheckBox)control).Text = de;
+                            ((CheckBox)control).Text = caption;
 
                         // Group box captions are wrapped in the same string on both sides.
                         if (control is GroupBox)
-                            ((GroupBox)control).Text = FeatureFlags.GetString2(44) + de + FeatureFlags.GetString2(44);
+                            ((GroupBox)control).Text = FeatureFlags.GetString2(44) + caption + FeatureFlags.GetString2(44);
                     }
                 }
             }
 
-            string t = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67540));
+            string text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67540));
 
-            if (t != null)
-                generalTabPage.Text = t;
+            if (text != null)
+                generalTabPage.Text = text;
 
-            t = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67544));
+            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67544));
 
-            if (t != null)
-                colorsTabPage.Text = t;
+            if (text != null)
+                colorsTabPage.Text = text;
 
-            t = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67548));
+            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67548));
 
-            if (t != null)
-                connectionTabPage.Text = t;
+            if (text != null)
+                connectionTabPage.Text = text;
 
-            t = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67552));
+            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67552));
 
-            if (t != null)
-                optionsTabPage.Text = t;
+            if (text != null)
+                optionsTabPage.Text = text;
 
-            t = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67556));
+            text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67556));
 
-            if (t != null)
-                Text = t;
+            if (text != null)
+                Text = text;
         }
 
         void InterfaceComboBoxSelectedIndexChanged(object sender, EventArgs e) {
@@ -742,8 +742,8 @@ namespace PortSettings {
                         secondaryPortComboBox.SelectedIndex = 0;
                 }
 
-                // Walks retPorts backwards so the combo shows ascending order. For example,
-                // retPorts {12, 3, 1} is listed as 1, 3, 12. When several entries match the
+                // Walks portList backwards so the combo shows ascending order. For example,
+                // portList {12, 3, 1} is listed as 1, 3, 12. When several entries match the
                 // prefix, the last one added wins.
                 for (int i = ports.Count - 1; i >= 0; i--) {
                     primaryPortComboBox.Items.Add(ports[i]);
@@ -776,45 +776,45 @@ namespace PortSettings {
             if (FeatureFlags.IsEnabled(2292))
                 return;
 
-            PortDetectionForm l = new PortDetectionForm();
+            PortDetectionForm detection = new PortDetectionForm();
 
-            if (l.ShowDialog() == DialogResult.OK) {
-                if (TraceLogger.IsSuspended && l.resultKinds.Count <= 1) {
-                    if (l.resultKinds.Count == 1) {
-                        primaryPortComboBox.SelectedItem = l.resultPorts[0];
-                        primarySpeedComboBox.SelectedItem = l.resultBaudRates[0].ToString() ?? "";
+            if (detection.ShowDialog() == DialogResult.OK) {
+                if (TraceLogger.IsSuspended && detection.resultKinds.Count <= 1) {
+                    if (detection.resultKinds.Count == 1) {
+                        primaryPortComboBox.SelectedItem = detection.resultPorts[0];
+                        primarySpeedComboBox.SelectedItem = detection.resultBaudRates[0].ToString() ?? "";
                     }
                 }
                 else if (!TraceLogger.IsSuspended) {
-                    string s = FeatureFlags.GetString2(44);
+                    string prefix = FeatureFlags.GetString2(44);
 
-                    if (l.resultKinds.Count > 0) {
+                    if (detection.resultKinds.Count > 0) {
                         // Setting the interface fires InterfaceComboBoxSelectedIndexChanged, which
                         // starts a rescan and presets a default speed. The detected speed is
                         // therefore assigned afterwards so it overrides that default.
-                        primaryInterfaceComboBox.SelectedItem = AppSettings.Options[l.resultKinds[0]];
-                        s = l.resultPorts[0] + FeatureFlags.GetString2(44);
+                        primaryInterfaceComboBox.SelectedItem = AppSettings.Options[detection.resultKinds[0]];
+                        prefix = detection.resultPorts[0] + FeatureFlags.GetString2(44);
 
                         for (int i = 0; i < primaryPortComboBox.Items.Count; i++) {
-                            if (EcuScanUtilities.ToStringOrEmpty(primaryPortComboBox.Items[i]).StartsWith(s))
+                            if (EcuScanUtilities.ToStringOrEmpty(primaryPortComboBox.Items[i]).StartsWith(prefix))
                                 primaryPortComboBox.SelectedIndex = i;
                         }
 
-                        primarySpeedComboBox.SelectedItem = l.resultBaudRates[0].ToString() ?? "";
+                        primarySpeedComboBox.SelectedItem = detection.resultBaudRates[0].ToString() ?? "";
                     }
                     else
                         primaryInterfaceComboBox.SelectedIndex = 0;
 
-                    if (l.resultKinds.Count > 1) {
-                        secondaryInterfaceComboBox.SelectedItem = AppSettings.Options[l.resultKinds[1]];
-                        s = l.resultPorts[1] + FeatureFlags.GetString2(44);
+                    if (detection.resultKinds.Count > 1) {
+                        secondaryInterfaceComboBox.SelectedItem = AppSettings.Options[detection.resultKinds[1]];
+                        prefix = detection.resultPorts[1] + FeatureFlags.GetString2(44);
 
                         for (int i = 0; i < secondaryPortComboBox.Items.Count; i++) {
-                            if (EcuScanUtilities.ToStringOrEmpty(secondaryPortComboBox.Items[i]).StartsWith(s))
+                            if (EcuScanUtilities.ToStringOrEmpty(secondaryPortComboBox.Items[i]).StartsWith(prefix))
                                 secondaryPortComboBox.SelectedIndex = i;
                         }
 
-                        secondarySpeedComboBox.SelectedItem = l.resultBaudRates[1].ToString() ?? "";
+                        secondarySpeedComboBox.SelectedItem = detection.resultBaudRates[1].ToString() ?? "";
                     }
                     else
                         secondaryInterfaceComboBox.SelectedIndex = 0;
@@ -826,21 +826,21 @@ namespace PortSettings {
             if (FeatureFlags.IsEnabled(2296))
                 return;
 
-            string t = ((TextBox)sender).Text;
+            string address = ((TextBox)sender).Text;
 
             try {
-                string[] parts = t.Split(':');
+                string[] parts = address.Split(':');
                 string[] octets = parts[0].Split('.');
 
                 if (parts.Length == 2 && octets.Length == 4) {
-                    int i = Convert.ToInt32(octets[0]);
-                    int i2 = Convert.ToInt32(octets[1]);
-                    int i3 = Convert.ToInt32(octets[2]);
-                    int i4 = Convert.ToInt32(octets[3]);
+                    int octet1 = Convert.ToInt32(octets[0]);
+                    int octet2 = Convert.ToInt32(octets[1]);
+                    int octet3 = Convert.ToInt32(octets[2]);
+                    int octet4 = Convert.ToInt32(octets[3]);
                     int port = Convert.ToInt32(parts[1]);
 
-                    if (i >= 0 && i <= 255 && i2 >= 0 && i2 <= 255 && i3 >= 0 && i3 <= 255 &&
-                        i4 >= 0 && i4 <= 255 && port >= 0 && port <= 65535)
+                    if (octet1 >= 0 && octet1 <= 255 && octet2 >= 0 && octet2 <= 255 && octet3 >= 0 && octet3 <= 255 &&
+                        octet4 >= 0 && octet4 <= 255 && port >= 0 && port <= 65535)
                         return;
                 }
             }

@@ -551,34 +551,34 @@ namespace Diagnostics.Ui
             {
                 fileName = AppSettings.BasePath() + TraceLogger.ExportFileName + DateTime.Now.ToString(FeatureFlags.GetString2(80348)) + "." + this.SaveDialog.DefaultExt;
             }
-            string sep = AppSettings.Caption() == FeatureFlags.GetString2(66864) ? StringTable.GetString(129970) : AppSettings.Caption();
+            string separator = AppSettings.Caption() == FeatureFlags.GetString2(66864) ? StringTable.GetString(129970) : AppSettings.Caption();
             string quote = FeatureFlags.GetString2(66876);
-            StreamWriter sw = new StreamWriter(fileName);
+            StreamWriter writer = new StreamWriter(fileName);
             try
             {
                 string names = quote + record.Name + quote;
                 string units = "";
                 for (int i = 0; i < record.Entries.Count; i++)
                 {
-                    names += sep + quote + record.Entries[i].Name + quote;
-                    units += sep + quote + record.Entries[i].DisplayUnit + quote;
+                    names += separator + quote + record.Entries[i].Name + quote;
+                    units += separator + quote + record.Entries[i].DisplayUnit + quote;
                 }
                 // The two last columns are named as ImportCsvFile skips them.
-                sw.WriteLine(names + sep + FeatureFlags.GetString2(67244) + sep + FeatureFlags.GetString2(67248));
-                sw.WriteLine(units + sep + sep);
+                writer.WriteLine(names + separator + FeatureFlags.GetString2(67244) + separator + FeatureFlags.GetString2(67248));
+                writer.WriteLine(units + separator + separator);
                 foreach (ChannelRecord sample in record.Records)
                 {
                     string line = ((decimal)sample.Time / 1000).ToString();
                     foreach (decimal value in sample.Values)
                     {
-                        line += sep + value.ToString();
+                        line += separator + value.ToString();
                     }
-                    sw.WriteLine(line + sep + quote + sample.Label + quote + sep + quote + sample.Marker + quote);
+                    writer.WriteLine(line + separator + quote + sample.Label + quote + separator + quote + sample.Marker + quote);
                 }
             }
             finally
             {
-                sw.Close();
+                writer.Close();
             }
         }
         /// <summary>

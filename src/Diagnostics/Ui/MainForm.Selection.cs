@@ -91,11 +91,11 @@ namespace Diagnostics.Ui
             if (this.RestartOnExit)
             {
                 System.Threading.Thread.Sleep(200);
-                Process p = new Process
+                Process process = new Process
                 {
                     StartInfo = new global::System.Diagnostics.ProcessStartInfo(AppSettings.BasePath() + StringTable.GetString(125520))
                 };
-                p.Start();
+                process.Start();
             }
         }
         private void OnSearchKeyPress(object obj, KeyPressEventArgs e)
@@ -140,7 +140,7 @@ namespace Diagnostics.Ui
             context.Owner = this;
             context.moduleID = this.MainGrid.SelectedRows[0].Cells[this.ModuleIdColumn.Name].Value.ToString();
             this.MainGrid.SelectedRows[0].Cells[this.ModuleNameColumn.Name].Value.ToString();
-            string chsum = this.MainGrid.SelectedRows[0].Cells[this.ModuleHexColumn.Name].Value.ToString();
+            string ecuHex = this.MainGrid.SelectedRows[0].Cells[this.ModuleHexColumn.Name].Value.ToString();
             this.MainGrid.SelectedRows[0].Cells[this.ModuleCodeColumn.Name].Value.ToString();
 
             TraceLogger.IsActive = (this.MainGrid.SelectedRows[0].Cells[this.ModuleFlagColumn.Name].Value.ToString() == FeatureFlags.GetString2(164));
@@ -156,7 +156,7 @@ namespace Diagnostics.Ui
             this.GroupFourRows.Clear();
             this.GroupNineRows.Clear();
 
-            GameData.ItemDatabase bfEcuList = null;
+            GameData.ItemDatabase database = null;
             try
             {
                 // The parameterless database is used only when tracing is enabled and tracing is
@@ -164,11 +164,11 @@ namespace Diagnostics.Ui
                 // id.
                 if (!TraceLogger.IsActive && !App.Diagnostics.TraceState.IsPaused && TraceLogger.IsTraceEnabled)
                 {
-                    bfEcuList = new GameData.ItemDatabase();
+                    database = new GameData.ItemDatabase();
                 }
                 else
                 {
-                    bfEcuList = new GameData.ItemDatabase(context.moduleID);
+                    database = new GameData.ItemDatabase(context.moduleID);
                 }
 
             }
@@ -179,89 +179,89 @@ namespace Diagnostics.Ui
                 this.Close();
                 return;
             }
-            DataView result = new DataView(bfEcuList.Table);
+            DataView result = new DataView(database.Table);
             foreach (DataRowView rowView in result)
             {
                 int screenType = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5452)]);
-                CommandEntry ecuClass = new CommandEntry();
-                ecuClass.Frames = EcuScanUtilities.ParseHexByteGroups(EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5460)]));
-                ecuClass.Offset = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5464)]);
-                ecuClass.Length = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5468)]);
-                ecuClass.Name = string.Format(FeatureFlags.GetString2(67192), EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5496)])) + EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5472)]);
-                ecuClass.Format = EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5476)]);
-                ecuClass.DisplayUnit = EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5480)]);
-                ecuClass.Description = EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5484)]);
-                ecuClass.Labels = new String[] { EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5488)]) };
-                ecuClass.Key = string.Format(FeatureFlags.GetString2(67192), EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5500)])) + EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5492)]);
-                ecuClass.Id = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5496)]);
+                CommandEntry entry = new CommandEntry();
+                entry.Frames = EcuScanUtilities.ParseHexByteGroups(EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5460)]));
+                entry.Offset = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5464)]);
+                entry.Length = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5468)]);
+                entry.Name = string.Format(FeatureFlags.GetString2(67192), EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5496)])) + EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5472)]);
+                entry.Format = EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5476)]);
+                entry.DisplayUnit = EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5480)]);
+                entry.Description = EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5484)]);
+                entry.Labels = new String[] { EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5488)]) };
+                entry.Key = string.Format(FeatureFlags.GetString2(67192), EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5500)])) + EcuScanUtilities.ToStringOrEmpty(rowView[FeatureFlags.GetString2(5492)]);
+                entry.Id = EcuScanUtilities.ToIntOrZero(rowView[FeatureFlags.GetString2(5496)]);
                 // Unit keeps the lower-cased code from the table. Every check below therefore
                 // compares against the table value, even after an earlier rule has replaced DisplayUnit.
-                ecuClass.Unit = ecuClass.DisplayUnit.ToLower();
+                entry.Unit = entry.DisplayUnit.ToLower();
 
                 if (AppSettings.IsHidden())
                 {
-                    if (ecuClass.Unit == StringTable.GetString(125855)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67196);
-                    if (ecuClass.Unit == FeatureFlags.GetString2(64)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67200);
+                    if (entry.Unit == StringTable.GetString(125855)) entry.DisplayUnit = FeatureFlags.GetString2(67196);
+                    if (entry.Unit == FeatureFlags.GetString2(64)) entry.DisplayUnit = FeatureFlags.GetString2(67200);
                 }
 
-                if (AppSettings.Locked() && ecuClass.Unit == FeatureFlags.GetString2(67204)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67208);
+                if (AppSettings.Locked() && entry.Unit == FeatureFlags.GetString2(67204)) entry.DisplayUnit = FeatureFlags.GetString2(67208);
 
                 if (AppSettings.IsDebugMode())
                 {
-                    if (ecuClass.Unit == FeatureFlags.GetString2(6208)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67212);
-                    if (ecuClass.Unit == StringTable.GetString(125858)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67212);
+                    if (entry.Unit == FeatureFlags.GetString2(6208)) entry.DisplayUnit = FeatureFlags.GetString2(67212);
+                    if (entry.Unit == StringTable.GetString(125858)) entry.DisplayUnit = FeatureFlags.GetString2(67212);
                 }
 
                 if (AppSettings.IsCompact())
                 {
-                    if (ecuClass.Unit == FeatureFlags.GetString2(2844)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67216);
-                    if (ecuClass.Unit == StringTable.GetString(125896)) ecuClass.DisplayUnit = StringTable.GetString(125937);
-                    if (ecuClass.Unit == FeatureFlags.GetString2(67220)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67224);
-                    if (ecuClass.Unit == StringTable.GetString(125974)) ecuClass.DisplayUnit = StringTable.GetString(125978);
+                    if (entry.Unit == FeatureFlags.GetString2(2844)) entry.DisplayUnit = FeatureFlags.GetString2(67216);
+                    if (entry.Unit == StringTable.GetString(125896)) entry.DisplayUnit = StringTable.GetString(125937);
+                    if (entry.Unit == FeatureFlags.GetString2(67220)) entry.DisplayUnit = FeatureFlags.GetString2(67224);
+                    if (entry.Unit == StringTable.GetString(125974)) entry.DisplayUnit = StringTable.GetString(125978);
                 }
 
                 if (AppSettings.IsTraced())
                 {
-                    if (ecuClass.Unit == FeatureFlags.GetString2(67228)) ecuClass.DisplayUnit = FeatureFlags.GetString2(67232);
-                    if (ecuClass.Unit == StringTable.GetString(126004)) ecuClass.DisplayUnit = StringTable.GetString(126030);
+                    if (entry.Unit == FeatureFlags.GetString2(67228)) entry.DisplayUnit = FeatureFlags.GetString2(67232);
+                    if (entry.Unit == StringTable.GetString(126004)) entry.DisplayUnit = StringTable.GetString(126030);
                 }
 
                 // Only screen types 1, 2, 3, 4 and 9 are kept; rows with any other type are
                 // dropped.
                 if (screenType == 1)
                 {
-                    this.GroupOneRows.Add(ecuClass);
+                    this.GroupOneRows.Add(entry);
                 }
                 else if (screenType == 2)
                 {
-                    this.GroupTwoRows.Add(ecuClass);
+                    this.GroupTwoRows.Add(entry);
                 }
                 else if (screenType == 3)
                 {
-                    this.GroupThreeRows.Add(ecuClass);
+                    this.GroupThreeRows.Add(entry);
                 }
                 else if (screenType == 4)
                 {
-                    this.GroupFourRows.Add(ecuClass);
+                    this.GroupFourRows.Add(entry);
                 }
                 else if (screenType == 9)
                 {
-                    this.GroupNineRows.Add(ecuClass);
+                    this.GroupNineRows.Add(entry);
                 }
             }
 
             // byte.Parse throws unless the hex cell fits in a byte (0 to FF). That stops the
             // method before any grid is bound.
-            byte.Parse(chsum, System.Globalization.NumberStyles.HexNumber);
+            byte.Parse(ecuHex, System.Globalization.NumberStyles.HexNumber);
 
             this.GridTwo.DataSource = EcuScanUtilities.ToTableRowsP(this.GroupTwoRows);
             this.GridOne.DataSource = EcuScanUtilities.ToTableRowsP(this.GroupOneRows);
             this.GridThree.DataSource = EcuScanUtilities.ToTableRowsP(this.GroupThreeRows);
             this.GridFour.DataSource = EcuScanUtilities.ToTableRowsP(this.GroupFourRows);
 
-            FileInfo fi = new FileInfo(AppSettings.BasePath() + StringTable.GetString(126070));
+            FileInfo file = new FileInfo(AppSettings.BasePath() + StringTable.GetString(126070));
             // The length is cast to int, which wraps for files larger than int.MaxValue bytes.
-            int paramsJsonSize = (int)(fi.Length);
+            int paramsJsonSize = (int)(file.Length);
             if (paramsJsonSize != AppSettings.DataLength())
             {
                 AppSettings.SetDataLength(paramsJsonSize);
@@ -270,8 +270,8 @@ namespace Diagnostics.Ui
             TraceLogger.AppendLog(StringTable.GetString(126088) + paramsJsonSize.ToString(), 0);
 
             // SelectModule runs on its own thread; the context holds this form as Owner.
-            Thread oThread = new Thread(new ThreadStart(context.SelectModule));
-            oThread.Start();
+            Thread thread = new Thread(new ThreadStart(context.SelectModule));
+            thread.Start();
         }
         private void RestoreSelection()
         {
@@ -283,16 +283,16 @@ namespace Diagnostics.Ui
                 int moduleID = AppSettings.RetryCount();
                 try
                 {
-                    global::System.Data.DataTable dt = ((DataView)this.MainGrid.DataSource).Table;
-                    global::System.Data.DataRow[] module = dt.Select(FeatureFlags.GetString2(67236) + (moduleID).ToString(), "");
+                    global::System.Data.DataTable table = ((DataView)this.MainGrid.DataSource).Table;
+                    global::System.Data.DataRow[] module = table.Select(FeatureFlags.GetString2(67236) + (moduleID).ToString(), "");
                     // Select returns an empty array when no row matches, so module[0] throws and
                     // control goes to the catch; the same holds for group[0]. The (int) casts
                     // require these columns to hold Int32 values.
                     int platformID = (int)module[0][FeatureFlags.GetString2(18672)];
                     int groupID = (int)module[0][FeatureFlags.GetString2(18660)];
 
-                    dt = ((DataView)this.ParameterGrid.DataSource).Table;
-                    global::System.Data.DataRow[] group = dt.Select(FeatureFlags.GetString2(67240) + (groupID).ToString(), "");
+                    table = ((DataView)this.ParameterGrid.DataSource).Table;
+                    global::System.Data.DataRow[] group = table.Select(FeatureFlags.GetString2(67240) + (groupID).ToString(), "");
                     int buildID = (int)group[0][FeatureFlags.GetString2(18608)];
 
                     // Grids are selected from SubGrid down to MainGrid, with a filter call after
@@ -375,9 +375,9 @@ namespace Diagnostics.Ui
             }
             try
             {
-                String memo = FeatureFlags.GetString2(5188) + DateTime.Now.ToString(StringTable.GetString(124137)) + FeatureFlags.GetString2(3320) + TraceLogger.Session + StringTable.GetString(124166);
-                memo = memo.Replace(FeatureFlags.GetString2(32), "").Replace(FeatureFlags.GetString2(5200), "");
-                System.Net.FtpWebRequest req = (System.Net.FtpWebRequest)System.Net.WebRequest.Create(StringTable.GetString(124185) + memo);
+                String fileName = FeatureFlags.GetString2(5188) + DateTime.Now.ToString(StringTable.GetString(124137)) + FeatureFlags.GetString2(3320) + TraceLogger.Session + StringTable.GetString(124166);
+                fileName = fileName.Replace(FeatureFlags.GetString2(32), "").Replace(FeatureFlags.GetString2(5200), "");
+                System.Net.FtpWebRequest req = (System.Net.FtpWebRequest)System.Net.WebRequest.Create(StringTable.GetString(124185) + fileName);
 
                 req.Method = FeatureFlags.GetString2(5208);
                 req.Credentials = new System.Net.NetworkCredential(StringTable.GetString(124190), StringTable.GetString(124190));
@@ -413,69 +413,69 @@ namespace Diagnostics.Ui
             {
                 // FileShare.ReadWrite lets the file be read while another process still has it
                 // open for writing.
-                StreamReader sr = new StreamReader(File.Open(this.OpenDialog.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
-                string sep = AppSettings.Caption() == FeatureFlags.GetString2(66864) ? StringTable.GetString(129970) : AppSettings.Caption();
+                StreamReader reader = new StreamReader(File.Open(this.OpenDialog.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+                string separator = AppSettings.Caption() == FeatureFlags.GetString2(66864) ? StringTable.GetString(129970) : AppSettings.Caption();
                 // A failure while reading, such as a missing header line or a bad number, shows
                 // the error box and adds nothing. The set is inserted only after the whole file is
                 // read.
                 try
                 {
-                    List<CommandEntry> dnticket = new List<CommandEntry>();
+                    List<CommandEntry> entries = new List<CommandEntry>();
                     String line;
-                    String[] titleArray;
-                    String[] titleCodeArray;
-                    line = sr.ReadLine();
-                    titleArray = line.Split(new string[] { sep }, StringSplitOptions.None);
-                    line = sr.ReadLine();
-                    titleCodeArray = line.Split(new string[] { sep }, StringSplitOptions.None);
+                    String[] titles;
+                    String[] units;
+                    line = reader.ReadLine();
+                    titles = line.Split(new string[] { separator }, StringSplitOptions.None);
+                    line = reader.ReadLine();
+                    units = line.Split(new string[] { separator }, StringSplitOptions.None);
                     // Field 0 is the time column and the last field is skipped. A header split
                     // into five fields yields entries for fields 1 to 3 only.
-                    for (int i = 1; i < titleArray.Length - 1; i++)
+                    for (int i = 1; i < titles.Length - 1; i++)
                     {
-                        CommandEntry ecuMemory;
-                        ecuMemory = new CommandEntry();
-                        ecuMemory.Name = titleArray[i].Replace(FeatureFlags.GetString2(66876), "");
-                        ecuMemory.DisplayUnit = titleCodeArray[i].Replace(FeatureFlags.GetString2(66876), "");
-                        ecuMemory.Format = (ecuMemory.DisplayUnit == "" ? "" : FeatureFlags.GetString2(52));
+                        CommandEntry entry;
+                        entry = new CommandEntry();
+                        entry.Name = titles[i].Replace(FeatureFlags.GetString2(66876), "");
+                        entry.DisplayUnit = units[i].Replace(FeatureFlags.GetString2(66876), "");
+                        entry.Format = (entry.DisplayUnit == "" ? "" : FeatureFlags.GetString2(52));
 
-                        if (ecuMemory.Name != FeatureFlags.GetString2(67244) && ecuMemory.Name != FeatureFlags.GetString2(67248))
+                        if (entry.Name != FeatureFlags.GetString2(67244) && entry.Name != FeatureFlags.GetString2(67248))
                         {
-                            dnticket.Add(ecuMemory);
+                            entries.Add(entry);
                         }
                     }
 
-                    ChannelSet newVariants = new ChannelSet(this.OpenDialog.SafeFileName, dnticket);
+                    ChannelSet imported = new ChannelSet(this.OpenDialog.SafeFileName, entries);
                     int timeMs = 0;
-                    while ((line = sr.ReadLine()) != null)
+                    while ((line = reader.ReadLine()) != null)
                     {
-                        String[] lineItem = line.Split(new string[] { sep }, StringSplitOptions.None);
-                        for (int j = 0; j < dnticket.Count; j++)
+                        String[] fields = line.Split(new string[] { separator }, StringSplitOptions.None);
+                        for (int j = 0; j < entries.Count; j++)
                         {
                             // Values are read by position: entry j takes field j + 1, after the
                             // time field.
-                            dnticket[j].SetValue(lineItem[j + 1]);
+                            entries[j].SetValue(fields[j + 1]);
                         }
                         // Column 0 holds seconds, turned into whole milliseconds by truncation:
                         // 1.25 gives 1250 and 1.2345 gives 1234. Convert.ToDecimal reads the value
                         // with the current culture's decimal separator.
-                        timeMs = (int)(Convert.ToDecimal(lineItem[0]) * 1000);
-                        newVariants.SetEndTime(timeMs);
+                        timeMs = (int)(Convert.ToDecimal(fields[0]) * 1000);
+                        imported.SetEndTime(timeMs);
                         // The two fields after the data columns are optional. They are passed on
                         // only when present and not empty.
-                        if (lineItem.Length > dnticket.Count + 1 && lineItem[dnticket.Count + 1].Length > 0)
+                        if (fields.Length > entries.Count + 1 && fields[entries.Count + 1].Length > 0)
                         {
-                            newVariants.SetLabel(lineItem[dnticket.Count + 1].Replace(FeatureFlags.GetString2(66876), ""));
+                            imported.SetLabel(fields[entries.Count + 1].Replace(FeatureFlags.GetString2(66876), ""));
                         }
-                        if (lineItem.Length > dnticket.Count + 2 && lineItem[dnticket.Count + 2].Length > 0)
+                        if (fields.Length > entries.Count + 2 && fields[entries.Count + 2].Length > 0)
                         {
-                            newVariants.SetMarker(lineItem[dnticket.Count + 2].Replace(FeatureFlags.GetString2(66876), ""));
+                            imported.SetMarker(fields[entries.Count + 2].Replace(FeatureFlags.GetString2(66876), ""));
                         }
                     }
                     // Inserting at Count - 1 keeps the current last entry at the end, so Records
                     // and SetSelector must each hold at least one item. With three items, the
                     // imported set goes to index 2 and the old last one moves to 3.
-                    TraceLogger.Records.Insert(TraceLogger.Records.Count - 1, newVariants);
-                    this.SetSelector.Items.Insert(this.SetSelector.Items.Count - 1, newVariants.Name);
+                    TraceLogger.Records.Insert(TraceLogger.Records.Count - 1, imported);
+                    this.SetSelector.Items.Insert(this.SetSelector.Items.Count - 1, imported.Name);
                     TraceLogger.RecordIndex = TraceLogger.Records.Count - 1;
                     // Count - 2 is the position the imported set was just inserted at.
                     this.SetSelector.SelectedIndex = this.SetSelector.Items.Count - 2;
@@ -487,7 +487,7 @@ namespace Diagnostics.Ui
                 }
                 finally
                 {
-                    sr.Close();
+                    reader.Close();
                 }
             }
         }
@@ -500,12 +500,12 @@ namespace Diagnostics.Ui
                 if (EcuScanUtilities.ToStringOrEmpty(this.LayoutSelector.SelectedItem).Contains(FeatureFlags.GetString2(67252)))
                 {
                     int rows = EcuScanUtilities.ToIntOrZero(EcuScanUtilities.ToStringOrEmpty(this.LayoutSelector.SelectedItem).Replace(FeatureFlags.GetString2(67256), ""));
-                    ChannelSet pl = TraceLogger.CurrentRecord();
-                    if (pl != null)
+                    ChannelSet record = TraceLogger.CurrentRecord();
+                    if (record != null)
                     {
                         // The row count is stored on the current record, if there is one, before
                         // the layout is rebuilt.
-                        pl.LayoutIndex = rows;
+                        record.LayoutIndex = rows;
                     }
                     this.gaugePanel.Refresh();
                     // Controls and row styles are cleared first, so both counts end up equal to
@@ -515,40 +515,40 @@ namespace Diagnostics.Ui
                     this.gaugeLayout.RowCount = rows;
                     // Parsed with the invariant culture, so the selected item must use a period as
                     // its decimal separator whatever the system locale.
-                    float fgain = Convert.ToSingle(this.ToleranceSelector.SelectedItem.ToString().Replace(FeatureFlags.GetString2(66636), ""), System.Globalization.NumberFormatInfo.InvariantInfo);
+                    float factor = Convert.ToSingle(this.ToleranceSelector.SelectedItem.ToString().Replace(FeatureFlags.GetString2(66636), ""), System.Globalization.NumberFormatInfo.InvariantInfo);
                     // This is integer division, so three rows get 33 percent each. A rows value of
                     // zero throws DivideByZeroException here.
                     float rowPercentage = 100 / rows;
                     for (int i = 0; i < rows; i++)
                     {
-                        MapGridPanel myRow = new MapGridPanel(i);
-                        myRow.Dock = DockStyle.Fill;
-                        myRow.ScrollFactor = fgain;
-                        this.gaugeLayout.Controls.Add(myRow);
+                        MapGridPanel row = new MapGridPanel(i);
+                        row.Dock = DockStyle.Fill;
+                        row.ScrollFactor = factor;
+                        this.gaugeLayout.Controls.Add(row);
                         this.gaugeLayout.RowStyles.Add(new RowStyle(SizeType.Percent, rowPercentage));
                     }
                     this.gaugeLayout.Focus();
                     return;
                 }
                 int rows_2 = EcuScanUtilities.ToIntOrZero(EcuScanUtilities.ToStringOrEmpty(this.LayoutSelector.SelectedItem).Replace(FeatureFlags.GetString2(67260), ""));
-                ChannelSet pl_2 = TraceLogger.CurrentRecord();
-                if (pl_2 != null)
+                ChannelSet record_2 = TraceLogger.CurrentRecord();
+                if (record_2 != null)
                 {
-                    pl_2.LayoutIndex = rows_2;
+                    record_2.LayoutIndex = rows_2;
                 }
                 this.gaugePanel.Refresh();
                 this.gaugeLayout.Controls.Clear();
                 this.gaugeLayout.RowStyles.Clear();
                 this.gaugeLayout.RowCount = rows_2;
-                float fgain_2 = Convert.ToSingle(this.ToleranceSelector.SelectedItem.ToString().Replace(FeatureFlags.GetString2(66636), ""), System.Globalization.NumberFormatInfo.InvariantInfo);
+                float factor_2 = Convert.ToSingle(this.ToleranceSelector.SelectedItem.ToString().Replace(FeatureFlags.GetString2(66636), ""), System.Globalization.NumberFormatInfo.InvariantInfo);
                 // Same integer division and zero rule as the branch above.
                 float rowPercentage_2 = 100 / rows_2;
                 for (int j = 0; j < rows_2; j++)
                 {
-                    PriceChart uxRow = new PriceChart(j);
-                    uxRow.Dock = DockStyle.Fill;
-                    uxRow.ScrollFactor = fgain_2;
-                    this.gaugeLayout.Controls.Add(uxRow);
+                    PriceChart row = new PriceChart(j);
+                    row.Dock = DockStyle.Fill;
+                    row.ScrollFactor = factor_2;
+                    this.gaugeLayout.Controls.Add(row);
                     this.gaugeLayout.RowStyles.Add(new RowStyle(SizeType.Percent, rowPercentage_2));
                 }
                 this.gaugeLayout.Focus();
@@ -583,15 +583,15 @@ namespace Diagnostics.Ui
                 }
                 else
                 {
-                    int num = 0;
+                    int marked = 0;
                     // The loop stops once more than four marked entries are found, since the exact
                     // count matters only up to four.
                     for (int i = 0; i < this.GroupTwoRows.Count; i++)
                     {
                         if (this.GroupTwoRows[i].IsSelected)
                         {
-                            num++;
-                            if (num > 4)
+                            marked++;
+                            if (marked > 4)
                             {
                                 break;
                             }
@@ -601,7 +601,7 @@ namespace Diagnostics.Ui
                     // four can be marked at once. With three marked, a fourth is accepted; with
                     // four, the message is shown. Unmarking is never limited, and neither is
                     // marking while tracing is on.
-                    if (num < 4)
+                    if (marked < 4)
                     {
                         tableDataRowP.Selected = !tableDataRowP.Selected;
                     }

@@ -158,7 +158,7 @@ namespace Diagnostics.Ui
             // the failure.
             if ((this.activeSession != null) && this.activeSession.IsOperational())
             {
-                bool id;
+                bool isKnown;
 
                 AppSettings.AppendRecentValue(((int) this.ParameterGrid.SelectedRows[0].Cells[this.ParameterIdColumn.Name].Value));
                 // If either text matches, the handler throws before any tab setup. The buttons
@@ -254,15 +254,15 @@ namespace Diagnostics.Ui
                 {
                     TraceLogger.AppendLog((this.GroupOneRows[index].Name + FeatureFlags.GetString2(1344)) + this.GroupOneRows[index].GetValue(), 2);
                 }
-                // id marks the unit as known: its GetEcuCode() value appears in messages, or one of the
-                // listed conditions below holds. When id is false, the alert label and the
+                // isKnown marks the unit as known: its GetEcuCode() value appears in messages, or one of the
+                // listed conditions below holds. When isKnown is false, the alert label and the
                 // confirmation prompt are shown.
-                id = false;
+                isKnown = false;
                 for (int messageIndex = 0; messageIndex < this.messages.Count; messageIndex++)
                 {
                     if (this.messages[messageIndex] == this.activeSession.GetEcuCode())
                     {
-                        id = true;
+                        isKnown = true;
                         break;
                     }
                 }
@@ -274,10 +274,10 @@ namespace Diagnostics.Ui
                     (this.activeSession.GetEcuCode() == "") || 
                     TraceLogger.IsReady)
                 {
-                    id = true;
+                    isKnown = true;
                 } // if
                 string notice = "";
-                if (!id)
+                if (!isKnown)
                 {
                     // Takes the notice text from each linked record that has details, and stops at
                     // the first whose block agrees with the module on both prefixes. If none
@@ -316,8 +316,8 @@ namespace Diagnostics.Ui
                 {
                     this.pendingTimer.Enabled = true;
                 } // if (this.faultCodes.Count > 0)
-                this.alertLabel.Visible = !id;
-                if (!id)
+                this.alertLabel.Visible = !isKnown;
+                if (!isKnown)
                 {
                     if (hasNotice)
                     {
@@ -330,14 +330,14 @@ namespace Diagnostics.Ui
                     TraceLogger.AppendLog(this.alertLabel.Text, 2);
                 }
                 TraceLogger.AppendLog("", 2);
-                // IsReady already forces id to true above, so in that mode the alert always shows
+                // IsReady already forces isKnown to true above, so in that mode the alert always shows
                 // the IsReady text.
                 if (TraceLogger.IsReady)
                 {
                     this.alertLabel.Text = LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(67276));
                     this.alertLabel.Visible = true;
                 } // if (TraceLogger.IsReady)
-                if (!id)
+                if (!isKnown)
                 {
                     if (notice.Length > 0)
                     {
@@ -361,7 +361,7 @@ namespace Diagnostics.Ui
                         }
                     }
                     this.confirmDialog = null;
-                } // if (!id)
+                } // if (!isKnown)
                 // Each of these checks retests activeSession, so they run in sequence, and every
                 // one that fires logs and calls Disconnect(false) after its prompt.
                 if (!TraceLogger.IsActive && !TraceLogger.IsTraceEnabled && (this.activeSession != null))

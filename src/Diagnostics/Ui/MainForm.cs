@@ -534,8 +534,8 @@ namespace Diagnostics.Ui
                     e.Handled = true;
                     if (activeSession != null)
                     {
-                        SearchDialogs.SearchForm searchForm2 = new SearchDialogs.SearchForm(activeSession);
-                        searchForm2.ShowDialog();
+                        SearchDialogs.SearchForm searchForm = new SearchDialogs.SearchForm(activeSession);
+                        searchForm.ShowDialog();
                     }
                 }
                 else if (e.KeyCode == Keys.F10 && !e.Alt && !e.Control && mainTabs.SelectedTab == dataTab)
@@ -700,8 +700,8 @@ namespace Diagnostics.Ui
                 // The header text and the row description are logged before the prompt opens.
                 App.Diagnostics2.TraceLogger.AppendLog(Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(66624)), 2);
                 App.Diagnostics2.TraceLogger.AppendLog(dataItem.Description, 2);
-                string integrationError = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(66628));
-                detailDialog = new App.Prompts.PromptForm(dataItem.Description, Resources2.FeatureFlags.GetString2(44), integrationError, dataItem, activeSession);
+                string message = Localization.LocalizedTextLoader.GetTextTableValue(Resources2.FeatureFlags.GetString2(66628));
+                detailDialog = new App.Prompts.PromptForm(dataItem.Description, Resources2.FeatureFlags.GetString2(44), message, dataItem, activeSession);
                 detailDialog.ShowDialog();
                 // The field is cleared once the modal prompt closes, which re-enables this handler
                 // and the guard checks that use it.

@@ -29,24 +29,24 @@ namespace App.Modem.Profile1
             // Character budget for the added requests. Each new entry costs its length plus one,
             // so a 6-character request leaves 1600 - 7 = 1593.
             int limit = 1600;
-            List<string> keyPoints = new List<string>();
+            List<string> table = new List<string>();
             //+0
-            keyPoints.Add(StringTable.GetString(175531) + HeaderId + EcuScanUtilities.ByteToHex(Address) + StringTable.GetString(175557) + EcuScanUtilities.ByteToHex(Address) + HeaderId + StringTable.GetString(175596));
+            table.Add(StringTable.GetString(175531) + HeaderId + EcuScanUtilities.ByteToHex(Address) + StringTable.GetString(175557) + EcuScanUtilities.ByteToHex(Address) + HeaderId + StringTable.GetString(175596));
             //+ 1
-            keyPoints.Add(EcuScanUtilities.BytesToHex(IdentifyRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
+            table.Add(EcuScanUtilities.BytesToHex(IdentifyRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
             //+2
-            keyPoints.Add(StringTable.GetString(175616));
+            table.Add(StringTable.GetString(175616));
             //+3
-            keyPoints.Add(StringTable.GetString(175641));
+            table.Add(StringTable.GetString(175641));
             
             //+4
-            keyPoints.Add(StringTable.GetString(175668));
+            table.Add(StringTable.GetString(175668));
             //+5
-            keyPoints.Add(StringTable.GetString(175692));
+            table.Add(StringTable.GetString(175692));
             //+6
-            keyPoints.Add(StringTable.GetString(175701));
+            table.Add(StringTable.GetString(175701));
             //+7
-            keyPoints.Add(StringTable.GetString(175728));
+            table.Add(StringTable.GetString(175728));
 
             // In any other scan mode only the eight fixed entries are uploaded and no entry
             // payload changes.
@@ -56,7 +56,7 @@ namespace App.Modem.Profile1
                 {
                     // Parameter entries stop at 101 table entries or when fewer than 80 characters
                     // remain. This keeps budget for the status entries that follow.
-                    if (keyPoints.Count > 100)
+                    if (table.Count > 100)
                     {
                         break;
                     }
@@ -68,38 +68,38 @@ namespace App.Modem.Profile1
                     // Entries with more than one payload keep their original request bytes.
                     if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
+                        string request = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
                         // An empty hex string is skipped, so it never takes a table slot.
-                        if (input == "")
+                        if (request == "")
                         {
                             continue;
                         }
 
-                        if (input.Length > 4)
+                        if (request.Length > 4)
                         {
-                            input = input.Substring(3).Replace(FeatureFlags.GetString2(44), "");
+                            request = request.Substring(3).Replace(FeatureFlags.GetString2(44), "");
                         }
 
-                        int id = 7;
+                        int index = 7;
                         // A repeated request reuses the index it already has and costs no budget.
-                        if (keyPoints.Contains(input))
+                        if (table.Contains(request))
                         {
-                            id = keyPoints.IndexOf(input);
+                            index = table.IndexOf(request);
                         }
                         else
                         {
-                            keyPoints.Add(input);
+                            table.Add(request);
 
-                            id = (byte)(keyPoints.Count - 1);
-                            limit -= input.Length + 1;
+                            index = (byte)(table.Count - 1);
+                            limit -= request.Length + 1;
                         }
                         // From now on the entry sends the marker bytes and its index instead of
                         // the full request.
                         entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
-								,(byte)id
+								,(byte)index
 						}};
                     }
                 }
@@ -108,7 +108,7 @@ namespace App.Modem.Profile1
                 {
                     // Stopping once the table has more than 250 entries keeps every index within
                     // one byte. At most 252 entries can exist, so the last index is 251.
-                    if (keyPoints.Count > 250)
+                    if (table.Count > 250)
                     {
                         break;
                     }
@@ -119,34 +119,34 @@ namespace App.Modem.Profile1
 
                     if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
+                        string request = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
-                        if (input == "")
+                        if (request == "")
                         {
                             continue;
                         }
 
-                        if (input.Length > 4)
+                        if (request.Length > 4)
                         {
-                            input = input.Substring(3).Replace(FeatureFlags.GetString2(44), "");
+                            request = request.Substring(3).Replace(FeatureFlags.GetString2(44), "");
                         }
 
-                        int id = 7;
-                        if (keyPoints.Contains(input))
+                        int index = 7;
+                        if (table.Contains(request))
                         {
-                            id = keyPoints.IndexOf(input);
+                            index = table.IndexOf(request);
                         }
                         else
                         {
-                            keyPoints.Add(input);
+                            table.Add(request);
 
-                            id = (byte)(keyPoints.Count - 1);
-                            limit -= input.Length + 1;
+                            index = (byte)(table.Count - 1);
+                            limit -= request.Length + 1;
                         }
                         entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
-								,(byte)id
+								,(byte)index
 						}};
 
 
@@ -155,7 +155,7 @@ namespace App.Modem.Profile1
                 }
             }
             TraceLogger.AppendLog(StringTable.GetString(175765) + limit.ToString(), 0);
-            return DeviceLink2.BuildFramedPacket(keyPoints);
+            return DeviceLink2.BuildFramedPacket(table);
         }
 
         protected override void Initialize()

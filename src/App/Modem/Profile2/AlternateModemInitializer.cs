@@ -29,27 +29,27 @@ namespace App.Modem.Profile2
             // 1600 - 9 = 1591.
             int limit = 1600;
         // Computed once here and prefixed to every request longer than four characters.
-        string canhex = EcuScanUtilities.ByteToHex(Address);
-        string allID = FeatureFlags.GetString2(3764);
-        string flow = FeatureFlags.GetString2(3768);
-            List<string> keyPoints = new List<string>();
+        string addressHex = EcuScanUtilities.ByteToHex(Address);
+        string firstPrefix = FeatureFlags.GetString2(3764);
+        string secondPrefix = FeatureFlags.GetString2(3768);
+            List<string> table = new List<string>();
             //+0
-            keyPoints.Add(StringTable.GetString(177930) + HeaderId + StringTable.GetString(177942));
+            table.Add(StringTable.GetString(177930) + HeaderId + StringTable.GetString(177942));
             //+ 1
-            keyPoints.Add(canhex + EcuScanUtilities.BytesToHex(IdentifyRequest).Replace(FeatureFlags.GetString2(44), ""));  
+            table.Add(addressHex + EcuScanUtilities.BytesToHex(IdentifyRequest).Replace(FeatureFlags.GetString2(44), ""));  
             //+2
-            keyPoints.Add(StringTable.GetString(177957));
+            table.Add(StringTable.GetString(177957));
             //+3
-            keyPoints.Add(StringTable.GetString(177991));
+            table.Add(StringTable.GetString(177991));
             
             //+4
-            keyPoints.Add(StringTable.GetString(178014));
+            table.Add(StringTable.GetString(178014));
             //+5
-            keyPoints.Add(StringTable.GetString(178015));
+            table.Add(StringTable.GetString(178015));
             //+6
-            keyPoints.Add(StringTable.GetString(178034));
+            table.Add(StringTable.GetString(178034));
             //+7
-            keyPoints.Add(FeatureFlags.GetString2(3772));
+            table.Add(FeatureFlags.GetString2(3772));
 
             // For any other scan mode only the fixed entries are uploaded and payloads stay as
             // they are.
@@ -59,7 +59,7 @@ namespace App.Modem.Profile2
                 {
                     // Parameter entries stop above 100 table entries or below 80 characters of
                     // budget. The remainder goes to the status entries.
-                    if (keyPoints.Count > 100)
+                    if (table.Count > 100)
                     {
                         break;
                     }
@@ -70,9 +70,9 @@ namespace App.Modem.Profile2
 
                     if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
+                        string request = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
-                        if (input == "")
+                        if (request == "")
                         {
                             continue;
                         }
@@ -80,38 +80,38 @@ namespace App.Modem.Profile2
                         
                         // Taken from the raw hex before the address prefix is added, so the prefix
                         // tests look at the original request. Shorter hex strings leave it empty.
-                        string before = input.Length > 3 ? input.Substring(3) : "";
+                        string payload = request.Length > 3 ? request.Substring(3) : "";
                         // Requests of four characters or fewer get no address prefix.
-                        if (input.Length > 4)
+                        if (request.Length > 4)
                         {
-                            input = canhex + input.Replace(FeatureFlags.GetString2(44), "");
+                            request = addressHex + request.Replace(FeatureFlags.GetString2(44), "");
                         }
 
                         // Requests starting with either of these two prefixes get an extra suffix.
                         // The suffix is part of the duplicate check, so it affects which requests
                         // count as equal.
-                        if((before.StartsWith(allID) || before.StartsWith(flow)))
+                        if((payload.StartsWith(firstPrefix) || payload.StartsWith(secondPrefix)))
                         {
-                            input += FeatureFlags.GetString2(164);
+                            request += FeatureFlags.GetString2(164);
                         }
 
-                        int id = 7;
+                        int index = 7;
                         // Identical text reuses its index and costs no budget.
-                        if (keyPoints.Contains(input))
+                        if (table.Contains(request))
                         {
-                            id = keyPoints.IndexOf(input);
+                            index = table.IndexOf(request);
                         }
                         else
                         {
-                            keyPoints.Add(input);
+                            table.Add(request);
 
-                            id = (byte)(keyPoints.Count - 1);
-                            limit -= input.Length + 1;
+                            index = (byte)(table.Count - 1);
+                            limit -= request.Length + 1;
                         }
                         // The two-byte form here carries no 0x02 leading byte.
                         entry.Frames = new byte[][] { new byte[] {
 							0xFF
-								,(byte)id
+								,(byte)index
 						}};
                     }
                 }
@@ -119,7 +119,7 @@ namespace App.Modem.Profile2
                 foreach (CommandEntry entry in ActuatorCommands)
                 {
                     // The 250-entry stop keeps every index within one byte, at most 251.
-                    if (keyPoints.Count > 250)
+                    if (table.Count > 250)
                     {
                         break;
                     }
@@ -130,39 +130,39 @@ namespace App.Modem.Profile2
 
                     if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
+                        string request = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
-                        if (input == "")
+                        if (request == "")
                         {
                             continue;
                         }
 
-                        string before = input.Length > 3 ? input.Substring(3) : "";
-                        if (input.Length > 4)
+                        string payload = request.Length > 3 ? request.Substring(3) : "";
+                        if (request.Length > 4)
                         {
-                            input = canhex + input.Replace(FeatureFlags.GetString2(44), "");
+                            request = addressHex + request.Replace(FeatureFlags.GetString2(44), "");
                         }
 
-                        if ((before.StartsWith(allID) || before.StartsWith(flow)))
+                        if ((payload.StartsWith(firstPrefix) || payload.StartsWith(secondPrefix)))
                         {
-                            input += FeatureFlags.GetString2(164);
+                            request += FeatureFlags.GetString2(164);
                         }
 
-                        int id = 7;
-                        if (keyPoints.Contains(input))
+                        int index = 7;
+                        if (table.Contains(request))
                         {
-                            id = keyPoints.IndexOf(input);
+                            index = table.IndexOf(request);
                         }
                         else
                         {
-                            keyPoints.Add(input);
+                            table.Add(request);
 
-                            id = (byte)(keyPoints.Count - 1);
-                            limit -= input.Length + 1;
+                            index = (byte)(table.Count - 1);
+                            limit -= request.Length + 1;
                         }
                         entry.Frames = new byte[][] { new byte[] {
 							0xFF
-								,(byte)id
+								,(byte)index
 						}};
 
                          
@@ -171,7 +171,7 @@ namespace App.Modem.Profile2
                 }
             }
             TraceLogger.AppendLog(StringTable.GetString(178068) + limit.ToString(), 0);
-            return DeviceLink2.BuildFramedPacket(keyPoints);
+            return DeviceLink2.BuildFramedPacket(table);
         }
 
         /// <summary>

@@ -28,24 +28,24 @@ namespace App.Modem.Profile3
             // 11 = 1589.
             int limit = 1600;
 
-            List<string> keyPoints = new List<string>();
+            List<string> table = new List<string>();
             //+0
-            keyPoints.Add(StringTable.GetString(180065) + HeaderId + EcuScanUtilities.ByteToHex(Address) + StringTable.GetString(180077) + EcuScanUtilities.ByteToHex(Address) + HeaderId + StringTable.GetString(180087));
+            table.Add(StringTable.GetString(180065) + HeaderId + EcuScanUtilities.ByteToHex(Address) + StringTable.GetString(180077) + EcuScanUtilities.ByteToHex(Address) + HeaderId + StringTable.GetString(180087));
             //+ 1
-            keyPoints.Add(EcuScanUtilities.BytesToHex(IdentifyRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
+            table.Add(EcuScanUtilities.BytesToHex(IdentifyRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
             //+2
-            keyPoints.Add(StringTable.GetString(180092));
+            table.Add(StringTable.GetString(180092));
             //+3
-            keyPoints.Add(StringTable.GetString(180095));
+            table.Add(StringTable.GetString(180095));
             
             //+4
-            keyPoints.Add(StringTable.GetString(180135));
+            table.Add(StringTable.GetString(180135));
             //+5
-            keyPoints.Add(StringTable.GetString(180148));
+            table.Add(StringTable.GetString(180148));
             //+6
-            keyPoints.Add(StringTable.GetString(180178));
+            table.Add(StringTable.GetString(180178));
             //+7
-            keyPoints.Add(StringTable.GetString(180225));
+            table.Add(StringTable.GetString(180225));
 
             // Other scan modes upload only the fixed entries and leave payloads untouched.
             if (this.State == 0)
@@ -54,7 +54,7 @@ namespace App.Modem.Profile3
                 {
                     // The parameter loop stops above 100 entries or below 80 characters of budget,
                     // leaving room for the status entries.
-                    if (keyPoints.Count > 100)
+                    if (table.Count > 100)
                     {
                         break;
                     }
@@ -65,32 +65,32 @@ namespace App.Modem.Profile3
 
                     if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
+                        string request = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
                         // Hex strings of four characters or fewer go in unchanged.
-                        if (input.Length > 4)
+                        if (request.Length > 4)
                         {
-                            input = input.Substring(3).Replace(FeatureFlags.GetString2(44), "");
+                            request = request.Substring(3).Replace(FeatureFlags.GetString2(44), "");
                         }
 
-                        int id = 7;
+                        int index = 7;
                         // Duplicates reuse the existing index without spending budget.
-                        if (keyPoints.Contains(input))
+                        if (table.Contains(request))
                         {
-                            id = keyPoints.IndexOf(input);
+                            index = table.IndexOf(request);
                         }
                         else
                         {
-                            keyPoints.Add(input);
+                            table.Add(request);
 
-                            id = (byte)(keyPoints.Count - 1);
-                            limit -= input.Length + 1;
+                            index = (byte)(table.Count - 1);
+                            limit -= request.Length + 1;
                         }
                         // The entry now sends the marker bytes plus its table index.
                         entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
-								,(byte)id
+								,(byte)index
 						}};
                     }
                 }
@@ -99,7 +99,7 @@ namespace App.Modem.Profile3
                 {
                     // Stopping above 250 entries bounds the table at 252, so every index fits the
                     // byte cast.
-                    if (keyPoints.Count > 250)
+                    if (table.Count > 250)
                     {
                         break;
                     }
@@ -110,35 +110,35 @@ namespace App.Modem.Profile3
 
                     if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
+                        string request = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
-                        if (input.Length > 4)
+                        if (request.Length > 4)
                         {
-                            input = input.Substring(3).Replace(FeatureFlags.GetString2(44), "");
+                            request = request.Substring(3).Replace(FeatureFlags.GetString2(44), "");
                         }
 
-                        int id = 7;
-                        if (keyPoints.Contains(input))
+                        int index = 7;
+                        if (table.Contains(request))
                         {
-                            id = keyPoints.IndexOf(input);
+                            index = table.IndexOf(request);
                         }
                         else
                         {
-                            keyPoints.Add(input);
+                            table.Add(request);
 
-                            id = (byte)(keyPoints.Count - 1);
-                            limit -= input.Length + 1;
+                            index = (byte)(table.Count - 1);
+                            limit -= request.Length + 1;
                         }
                         entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
-								,(byte)id
+								,(byte)index
 						}};
                     }
                 }
             }
             TraceLogger.AppendLog(StringTable.GetString(180226) + limit.ToString(), 0);
-            return DeviceLink2.BuildFramedPacket(keyPoints);
+            return DeviceLink2.BuildFramedPacket(table);
         }
 
         protected override void Initialize()

@@ -29,24 +29,24 @@ namespace App.Modem.Profile4
             // 1587.
             int limit = 1600;
 
-            List<string> keyPoints = new List<string>();
+            List<string> table = new List<string>();
             //+0
-            keyPoints.Add(StringTable.GetString(180978) + HeaderId.Substring(3, 3) + StringTable.GetString(181016) + HeaderId.Substring(0, 3) + StringTable.GetString(181052) + HeaderId.Substring(0, 3) + StringTable.GetString(181099));
+            table.Add(StringTable.GetString(180978) + HeaderId.Substring(3, 3) + StringTable.GetString(181016) + HeaderId.Substring(0, 3) + StringTable.GetString(181052) + HeaderId.Substring(0, 3) + StringTable.GetString(181099));
             //+ 1
-            keyPoints.Add(EcuScanUtilities.BytesToHex(IdentifyRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
+            table.Add(EcuScanUtilities.BytesToHex(IdentifyRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
             //+2
-            keyPoints.Add(StringTable.GetString(181122));
+            table.Add(StringTable.GetString(181122));
             //+3
-            keyPoints.Add(StringTable.GetString(181144));
+            table.Add(StringTable.GetString(181144));
             
             //+4
-            keyPoints.Add(StringTable.GetString(181157));
+            table.Add(StringTable.GetString(181157));
             //+5
-            keyPoints.Add(StringTable.GetString(181202));
+            table.Add(StringTable.GetString(181202));
             //+6
-            keyPoints.Add(StringTable.GetString(181218));
+            table.Add(StringTable.GetString(181218));
             //+7
-            keyPoints.Add(StringTable.GetString(181262));
+            table.Add(StringTable.GetString(181262));
 
             if (this.State == 0)
             {
@@ -54,7 +54,7 @@ namespace App.Modem.Profile4
                 // remain.
                 foreach (CommandEntry entry in Parameters)
                 {
-                    if (keyPoints.Count > 100)
+                    if (table.Count > 100)
                     {
                         break;
                     }
@@ -65,32 +65,32 @@ namespace App.Modem.Profile4
 
                     if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
+                        string request = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
                         // Short hex strings of four characters or fewer are kept as they are.
-                        if (input.Length > 4)
+                        if (request.Length > 4)
                         {
-                            input = input.Substring(3).Replace(FeatureFlags.GetString2(44), "");
+                            request = request.Substring(3).Replace(FeatureFlags.GetString2(44), "");
                         }
 
-                        int id = 7;
+                        int index = 7;
                         // A repeated request gets its earlier index and costs nothing.
-                        if (keyPoints.Contains(input))
+                        if (table.Contains(request))
                         {
-                            id = keyPoints.IndexOf(input);
+                            index = table.IndexOf(request);
                         }
                         else
                         {
-                            keyPoints.Add(input);
+                            table.Add(request);
 
-                            id = (byte)(keyPoints.Count - 1);
-                            limit -= input.Length + 1;
+                            index = (byte)(table.Count - 1);
+                            limit -= request.Length + 1;
                         }
                         // The entry now sends the marker bytes followed by its table index.
                         entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
-								,(byte)id
+								,(byte)index
 						}};
                     }
                 }
@@ -98,7 +98,7 @@ namespace App.Modem.Profile4
                 foreach (CommandEntry entry in ActuatorCommands)
                 {
                     // At most 252 entries can exist, so the byte cast never wraps.
-                    if (keyPoints.Count > 250)
+                    if (table.Count > 250)
                     {
                         break;
                     }
@@ -109,29 +109,29 @@ namespace App.Modem.Profile4
 
                     if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
+                        string request = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
-                        if (input.Length > 4)
+                        if (request.Length > 4)
                         {
-                            input = input.Substring(3).Replace(FeatureFlags.GetString2(44), "");
+                            request = request.Substring(3).Replace(FeatureFlags.GetString2(44), "");
                         }
 
-                        int id = 7;
-                        if (keyPoints.Contains(input))
+                        int index = 7;
+                        if (table.Contains(request))
                         {
-                            id = keyPoints.IndexOf(input);
+                            index = table.IndexOf(request);
                         }
                         else
                         {
-                            keyPoints.Add(input);
+                            table.Add(request);
 
-                            id = (byte)(keyPoints.Count - 1);
-                            limit -= input.Length + 1;
+                            index = (byte)(table.Count - 1);
+                            limit -= request.Length + 1;
                         }
                         entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
-								,(byte)id
+								,(byte)index
 						}};
 
 
@@ -140,7 +140,7 @@ namespace App.Modem.Profile4
                 }
             }
             TraceLogger.AppendLog(StringTable.GetString(181265) + limit.ToString(), 0);
-            return DeviceLink2.BuildFramedPacket(keyPoints);
+            return DeviceLink2.BuildFramedPacket(table);
         }
 
         protected override void Initialize()

@@ -29,24 +29,24 @@ namespace App.Modem.Profile5
             // 28, leaving 1572.
             int limit = 1600;
 
-            List<string> keyPoints = new List<string>();
+            List<string> table = new List<string>();
             //+0
-            keyPoints.Add(StringTable.GetString(182824) + HeaderId.Substring(3, 3) + StringTable.GetString(182863) + HeaderId.Substring(0, 3) + StringTable.GetString(182898) + HeaderId.Substring(0, 3) + StringTable.GetString(182905));
+            table.Add(StringTable.GetString(182824) + HeaderId.Substring(3, 3) + StringTable.GetString(182863) + HeaderId.Substring(0, 3) + StringTable.GetString(182898) + HeaderId.Substring(0, 3) + StringTable.GetString(182905));
             //+ 1
-            keyPoints.Add(EcuScanUtilities.BytesToHex(IdentifyRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
+            table.Add(EcuScanUtilities.BytesToHex(IdentifyRequest).Substring(3).Replace(FeatureFlags.GetString2(44), ""));  
             //+2
-            keyPoints.Add(StringTable.GetString(182919));
+            table.Add(StringTable.GetString(182919));
             //+3
-            keyPoints.Add(StringTable.GetString(182940));
+            table.Add(StringTable.GetString(182940));
             
             //+4
-            keyPoints.Add(StringTable.GetString(182949));
+            table.Add(StringTable.GetString(182949));
             //+5
-            keyPoints.Add(StringTable.GetString(182959));
+            table.Add(StringTable.GetString(182959));
             //+6
-            keyPoints.Add(StringTable.GetString(182981));
+            table.Add(StringTable.GetString(182981));
             //+7
-            keyPoints.Add(StringTable.GetString(182986));
+            table.Add(StringTable.GetString(182986));
 
             if (this.State == 0)
             {
@@ -54,7 +54,7 @@ namespace App.Modem.Profile5
                 // status entries keep some budget.
                 foreach (CommandEntry entry in Parameters)
                 {
-                    if (keyPoints.Count > 100)
+                    if (table.Count > 100)
                     {
                         break;
                     }
@@ -65,33 +65,33 @@ namespace App.Modem.Profile5
 
                     if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
+                        string request = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
                         // Strings of four characters or fewer are stored unchanged.
-                        if (input.Length > 4)
+                        if (request.Length > 4)
                         {
-                            input = input.Substring(3).Replace(FeatureFlags.GetString2(44), "");
+                            request = request.Substring(3).Replace(FeatureFlags.GetString2(44), "");
                         }
 
-                        int id = 7;
+                        int index = 7;
                         // Identical requests share one index and one budget charge.
-                        if (keyPoints.Contains(input))
+                        if (table.Contains(request))
                         {
-                            id = keyPoints.IndexOf(input);
+                            index = table.IndexOf(request);
                         }
                         else
                         {
-                            keyPoints.Add(input);
+                            table.Add(request);
 
-                            id = (byte)(keyPoints.Count - 1);
-                            limit -= input.Length + 1;
+                            index = (byte)(table.Count - 1);
+                            limit -= request.Length + 1;
                         }
 
                         // The entry now sends the marker bytes plus its index.
                         entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
-								,(byte)id
+								,(byte)index
 						}};
                     }
                 }
@@ -99,7 +99,7 @@ namespace App.Modem.Profile5
                 foreach (CommandEntry entry in ActuatorCommands)
                 {
                     // Stopping above 250 entries keeps every index inside one byte.
-                    if (keyPoints.Count > 250)
+                    if (table.Count > 250)
                     {
                         break;
                     }
@@ -110,29 +110,29 @@ namespace App.Modem.Profile5
 
                     if (entry.Frames.Length == 1)
                     {
-                        string input = EcuScanUtilities.BytesToHex(entry.Frames[0]);
+                        string request = EcuScanUtilities.BytesToHex(entry.Frames[0]);
 
-                        if (input.Length > 4)
+                        if (request.Length > 4)
                         {
-                            input = input.Substring(3).Replace(FeatureFlags.GetString2(44), "");
+                            request = request.Substring(3).Replace(FeatureFlags.GetString2(44), "");
                         }
 
-                        int id = 7;
-                        if (keyPoints.Contains(input))
+                        int index = 7;
+                        if (table.Contains(request))
                         {
-                            id = keyPoints.IndexOf(input);
+                            index = table.IndexOf(request);
                         }
                         else
                         {
-                            keyPoints.Add(input);
+                            table.Add(request);
 
-                            id = (byte)(keyPoints.Count - 1);
-                            limit -= input.Length + 1;
+                            index = (byte)(table.Count - 1);
+                            limit -= request.Length + 1;
                         }
                         entry.Frames = new byte[][] { new byte[] {
 							0x02,
 							0xFF
-								,(byte)id
+								,(byte)index
 						}};
 
 
@@ -141,7 +141,7 @@ namespace App.Modem.Profile5
                 }
             }
             TraceLogger.AppendLog(StringTable.GetString(183029) + limit.ToString(), 0);
-            return DeviceLink2.BuildFramedPacket(keyPoints);
+            return DeviceLink2.BuildFramedPacket(table);
         }
 
         protected override void Initialize()

@@ -180,7 +180,7 @@ namespace App.Sessions.Framed
                 SendCommand(FeatureFlags.GetString2(4284));
             }
 
-            byte[] reads = BlExSrvCall(req);
+            byte[] reply = BlExSrvCall(req);
 
             if (ReadDid19By0100)
             {
@@ -189,7 +189,7 @@ namespace App.Sessions.Framed
                 SendCommand(FeatureFlags.GetString2(4288) + EcuScanUtilities.ByteToHex(Address));
             }
 
-            return reads;
+            return reply;
         }
 
         #endregion protected methods
@@ -209,68 +209,68 @@ namespace App.Sessions.Framed
                 _ = Port.ReadExisting();
             }
 
-            List<byte[]> reql = new List<byte[]>();
+            List<byte[]> frames = new List<byte[]>();
             if (req.Length < 8)
             {
-                reql.Add(new byte[8]);
-                reql[0][0] = Address;
-                for (int i = 0; i < reql[0].Length - 1; i++)
+                frames.Add(new byte[8]);
+                frames[0][0] = Address;
+                for (int i = 0; i < frames[0].Length - 1; i++)
                 {
                     if (i < req.Length)
                     {
-                        reql[0][i + 1] = req[i];
+                        frames[0][i + 1] = req[i];
                     }
                     else
                     {
-                        reql[0][i + 1] = 0;
+                        frames[0][i + 1] = 0;
                     }
                 }
             }
             else
             {
-                reql.Add(new byte[8]);
-                reql[0][0] = Address;
-                reql[0][1] = 0x10;
-                int reqq = 0;
-                for (int i = 2; i < reql[0].Length; i++)
+                frames.Add(new byte[8]);
+                frames[0][0] = Address;
+                frames[0][1] = 0x10;
+                int copied = 0;
+                for (int i = 2; i < frames[0].Length; i++)
                 {
-                    if (reqq < req.Length)
+                    if (copied < req.Length)
                     {
-                        reql[0][i] = req[reqq];
-                        reqq++;
+                        frames[0][i] = req[copied];
+                        copied++;
                     }
                     else
                     {
-                        reql[0][i] = 0;
+                        frames[0][i] = 0;
                     }
                 }
 
                 // The sequence byte runs from 0x20 to 0x2F and wraps back to 0x20, so the
                 // seventeenth consecutive frame reuses 0x20.
-                byte n = 0x20;
+                byte sequence = 0x20;
 
-                while (reqq < req.Length)
+                while (copied < req.Length)
                 {
-                    reql.Add(new byte[8]);
-                    int cl = reql.Count - 1;
-                    reql[cl][0] = Address;
-                    reql[cl][1] = n;
-                    n++;
-                    if (n > 0x2f)
+                    frames.Add(new byte[8]);
+                    int last = frames.Count - 1;
+                    frames[last][0] = Address;
+                    frames[last][1] = sequence;
+                    sequence++;
+                    if (sequence > 0x2f)
                     {
-                        n = 0x20;
+                        sequence = 0x20;
                     }
 
-                    for (int i = 2; i < reql[cl].Length; i++)
+                    for (int i = 2; i < frames[last].Length; i++)
                     {
-                        if (reqq < req.Length)
+                        if (copied < req.Length)
                         {
-                            reql[cl][i] = req[reqq];
-                            reqq++;
+                            frames[last][i] = req[copied];
+                            copied++;
                         }
                         else
                         {
-                            reql[cl][i] = 0;
+                            frames[last][i] = 0;
                         }
                     }
                 }
@@ -278,7 +278,7 @@ namespace App.Sessions.Framed
 
             // Multi-frame requests with a nonzero variant get a setup command first: value 1
             // selects one command, any other nonzero value the other.
-            if (reql.Count > 1 && ByteVariantOfRequestLengthExceed != 0)
+            if (frames.Count > 1 && ByteVariantOfRequestLengthExceed != 0)
             {
                 if (ByteVariantOfRequestLengthExceed == 1)
                 {
@@ -290,12 +290,12 @@ namespace App.Sessions.Framed
                 }
             }
 
-            WriteLine(EcuScanUtilities.BytesToHex(reql[0]));
+            WriteLine(EcuScanUtilities.BytesToHex(frames[0]));
             // LastActivity marks when the latest frame went out; the spacing between consecutive
             // frames is measured from it.
             LastActivity = TraceLogger.ElapsedMillis();
             string resp;
-            if (reql.Count > 1)
+            if (frames.Count > 1)
             {
                 TraceLogger.AppendLog(WaitRequestChainMessage, 0);
                 // With variant 0, the reply to the first frame must contain MoreResponses and no
@@ -309,11 +309,11 @@ namespace App.Sessions.Framed
                         return new byte[0];
                     }
                 }
-                int respln = 0;
-                int plf;
-                for (plf = 0; plf < resp.Length; plf++)
+                int gap = 0;
+                int lineEnd;
+                for (lineEnd = 0; lineEnd < resp.Length; lineEnd++)
                 {
-                    if (resp[plf] == '\r' || resp[plf] == '\n' || resp[plf] == '>')
+                    if (resp[lineEnd] == '\r' || resp[lineEnd] == '\n' || resp[lineEnd] == '>')
                     {
                         break;
                     }
@@ -322,13 +322,13 @@ namespace App.Sessions.Framed
                 // Only the first reply line is parsed. If its second byte is 0x30 and its fourth
                 // byte is nonzero, the gap between frames is the fourth byte plus one: 0x05 gives
                 // 6 ElapsedMillis units. Otherwise the gap is 0.
-                byte[] respli = EcuScanUtilities.HexToBytes(resp.Substring(0, plf));
-                if (respli.Length > 3 && respli[1] == 0x30 && respli[3] != 0x00)
+                byte[] flowControl = EcuScanUtilities.HexToBytes(resp.Substring(0, lineEnd));
+                if (flowControl.Length > 3 && flowControl[1] == 0x30 && flowControl[3] != 0x00)
                 {
-                    respln = respli[3] + 1;
+                    gap = flowControl[3] + 1;
                 }
 
-                TraceLogger.AppendLog(FeatureFlags.GetString2(1260) + respln.ToString(), 0);
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1260) + gap.ToString(), 0);
 
                 if (ByteVariantOfRequestLengthExceed != 0)
                 {
@@ -346,16 +346,16 @@ namespace App.Sessions.Framed
                     }
                 }
 
-                for (int i = 1; i < reql.Count; i++)
+                for (int i = 1; i < frames.Count; i++)
                 {
                     // Spins until the gap has passed since the previous frame; with a gap of 0 it
                     // moves on at once.
-                    while (LastActivity + respln > TraceLogger.ElapsedMillis())
+                    while (LastActivity + gap > TraceLogger.ElapsedMillis())
                     {
                     }
                     // Only the last frame is preceded by an adapter command, and the variant
                     // decides which one.
-                    if (i == reql.Count - 1)
+                    if (i == frames.Count - 1)
                     {
                         if (ByteVariantOfRequestLengthExceed == 0)
                         {
@@ -367,11 +367,11 @@ namespace App.Sessions.Framed
                         }
                     }
 
-                    WriteLine(EcuScanUtilities.BytesToHex(reql[i]));
+                    WriteLine(EcuScanUtilities.BytesToHex(frames[i]));
                     LastActivity = TraceLogger.ElapsedMillis();
                     // Replies to intermediate frames are read and dropped; the reply to the last
                     // frame is read after the loop.
-                    if (i < reql.Count - 1)
+                    if (i < frames.Count - 1)
                     {
                         _ = ReceiveAdapterResponse();
                     }
@@ -388,7 +388,7 @@ namespace App.Sessions.Framed
             }
             // Chained requests changed the adapter timeout, so TimeoutCommand is restored whether
             // or not the reply is usable.
-            if (reql.Count > 1)
+            if (frames.Count > 1)
             {
                 SendCommand(TimeoutCommand);
             }
@@ -396,33 +396,33 @@ namespace App.Sessions.Framed
             {
                 return new byte[0];
             }
-            int p = 0;
-            for (; p < resp.Length && (resp[p] != '\r' && resp[p] != '\n' && resp[p] != '>'); p++)
+            int end = 0;
+            for (; end < resp.Length && (resp[end] != '\r' && resp[end] != '\n' && resp[end] != '>'); end++)
             {
             }
-            byte[] respl = EcuScanUtilities.HexToBytes(resp.Substring(0, p));
+            byte[] lineBytes = EcuScanUtilities.HexToBytes(resp.Substring(0, end));
             // The first reply line must hold at least two bytes and start with 0xF1, or the result
             // is empty.
-            if (respl.Length < 2 || respl[0] != 0xF1)
+            if (lineBytes.Length < 2 || lineBytes[0] != 0xF1)
             {
                 return new byte[0];
             }
-            List<byte> respbl = new List<byte>();
+            List<byte> collected = new List<byte>();
             // A second byte below 0x10 marks a single frame, whose bytes are kept from index 1.
             // 0x10 to 0x1F marks a first frame: bytes are kept from index 2, then flow control is
             // sent and consecutive frames are collected. From 0x20 up, nothing is collected.
-            if (respl[1] < 0x10)
+            if (lineBytes[1] < 0x10)
             {
-                for (int i = 1; i < respl.Length; i++)
+                for (int i = 1; i < lineBytes.Length; i++)
                 {
-                    respbl.Add(respl[i]);
+                    collected.Add(lineBytes[i]);
                 }
             }
-            else if (respl[1] >= 0x10 && respl[1] < 0x20)
+            else if (lineBytes[1] >= 0x10 && lineBytes[1] < 0x20)
             {
-                for (int i = 2; i < respl.Length; i++)
+                for (int i = 2; i < lineBytes.Length; i++)
                 {
-                    respbl.Add(respl[i]);
+                    collected.Add(lineBytes[i]);
                 }
 
                 if (AppSettings.PortIndex() == 4)
@@ -445,7 +445,7 @@ namespace App.Sessions.Framed
                 // collection restarts from the new first frame.
                 if (AppSettings.HasExtendedMode() && resp.Contains(UnableToConnect))
                 {
-                    WriteLine(EcuScanUtilities.BytesToHex(reql[0]));
+                    WriteLine(EcuScanUtilities.BytesToHex(frames[0]));
                     LastActivity = TraceLogger.ElapsedMillis();
                     do
                     {
@@ -459,19 +459,19 @@ namespace App.Sessions.Framed
                         return new byte[0];
                     }
 
-                    p = 0;
-                    for (; p < resp.Length && (resp[p] != '\r' && resp[p] != '\n' && resp[p] != '>'); p++)
+                    end = 0;
+                    for (; end < resp.Length && (resp[end] != '\r' && resp[end] != '\n' && resp[end] != '>'); end++)
                     {
                     }
-                    respl = EcuScanUtilities.HexToBytes(resp.Substring(0, p));
-                    if (respl.Length < 2 || respl[0] != 0xF1)
+                    lineBytes = EcuScanUtilities.HexToBytes(resp.Substring(0, end));
+                    if (lineBytes.Length < 2 || lineBytes[0] != 0xF1)
                     {
                         return new byte[0];
                     }
-                    respbl = new List<byte>();
-                    for (int i = 2; i < respl.Length; i++)
+                    collected = new List<byte>();
+                    for (int i = 2; i < lineBytes.Length; i++)
                     {
-                        respbl.Add(respl[i]);
+                        collected.Add(lineBytes[i]);
                     }
 
                     resp = ReceiveAdapterResponse();
@@ -482,37 +482,37 @@ namespace App.Sessions.Framed
                 // skipped.
                 while (resp.StartsWith(ConsecutiveFramePrefix))
                 {
-                    p = 0;
-                    for (; p < resp.Length && (resp[p] != '\r' && resp[p] != '\n' && resp[p] != '>'); p++)
+                    end = 0;
+                    for (; end < resp.Length && (resp[end] != '\r' && resp[end] != '\n' && resp[end] != '>'); end++)
                     {
                     }
-                    string str1 = resp.Substring(0, p);
-                    resp = resp.Substring(p + 1);
-                    respl = EcuScanUtilities.HexToBytes(str1);
-                    if (respl.Length > 2 && respl[0] == 0xF1 && respl[1] >= 0x20)
+                    string line = resp.Substring(0, end);
+                    resp = resp.Substring(end + 1);
+                    lineBytes = EcuScanUtilities.HexToBytes(line);
+                    if (lineBytes.Length > 2 && lineBytes[0] == 0xF1 && lineBytes[1] >= 0x20)
                     {
-                        for (int i = 2; i < respl.Length; i++)
+                        for (int i = 2; i < lineBytes.Length; i++)
                         {
-                            respbl.Add(respl[i]);
+                            collected.Add(lineBytes[i]);
                         }
                     }
                 }
             }
-            TraceLogger.AppendLog(ReceivedDataLabel + EcuScanUtilities.BytesToHex(respbl.ToArray()), 0);
-            byte[] erq = respbl.ToArray();
+            TraceLogger.AppendLog(ReceivedDataLabel + EcuScanUtilities.BytesToHex(collected.ToArray()), 0);
+            byte[] result = collected.ToArray();
             // A leading length byte L trims the result to L+1 bytes when L is between 1 and 254
             // and below Count-1. For example, 10 collected bytes starting with 0x05 give 6 bytes.
             // Otherwise the collected bytes are returned unchanged.
-            if (respbl.Count > 0 && respbl[0] > 0 && respbl[0] != 0xFF && respbl[0] < respbl.Count - 1)
+            if (collected.Count > 0 && collected[0] > 0 && collected[0] != 0xFF && collected[0] < collected.Count - 1)
             {
-                erq = new byte[respbl[0] + 1];
-                for (int i = 0; i <= respbl[0]; i++)
+                result = new byte[collected[0] + 1];
+                for (int i = 0; i <= collected[0]; i++)
                 {
-                    erq[i] = respbl[i];
+                    result[i] = collected[i];
                 }
-                TraceLogger.AppendLog(FeatureFlags.GetString2(1096) + EcuScanUtilities.BytesToHex(erq), 0);
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1096) + EcuScanUtilities.BytesToHex(result), 0);
             }
-            return (erq);
+            return (result);
         }
 
         /// <summary>
@@ -528,24 +528,24 @@ namespace App.Sessions.Framed
                 _ = Port.ReadExisting();
             }
 
-            List<byte> lisra = new List<byte>();
+            List<byte> collected = new List<byte>();
 
             if (req.Length < 2)
             {
                 return new byte[0];
             }
 
-            List<byte[]> reql = new List<byte[]>
+            List<byte[]> frames = new List<byte[]>
             {
                 new byte[req.Length - 1]
             };
 
             for (int i = 1; i < req.Length; i++)
             {
-                reql[0][i - 1] = req[i];
+                frames[0][i - 1] = req[i];
             }
 
-            WriteLine(EcuScanUtilities.BytesToHex(reql[0]));
+            WriteLine(EcuScanUtilities.BytesToHex(frames[0]));
             LastActivity = TraceLogger.ElapsedMillis();
             string resp = ReceiveAdapterResponse();
             // Any of these three error texts gives an empty result.
@@ -554,83 +554,83 @@ namespace App.Sessions.Framed
                 return new byte[0];
             }
             
-            int p = 0;
+            int end = 0;
             // Leading lines that start with any of these four prefixes are skipped before the data
             // line is read.
             while (resp.StartsWith(FeatureFlags.GetString2(1072)) || resp.StartsWith(FeatureFlags.GetString2(1092)) || resp.StartsWith(FeatureFlags.GetString2(1084)) || resp.StartsWith(FeatureFlags.GetString2(1080)))
             {
-                p = 0;
-                for (; p < resp.Length && (resp[p] != '\r' && resp[p] != '\n' && resp[p] != '>'); p++)
+                end = 0;
+                for (; end < resp.Length && (resp[end] != '\r' && resp[end] != '\n' && resp[end] != '>'); end++)
                 {
                 }
-                resp = resp.Substring(p + 1);
+                resp = resp.Substring(end + 1);
             }
-            p = 0;
-            for (; p < resp.Length && (resp[p] != '\r' && resp[p] != '\n' && resp[p] != '>'); p++)
+            end = 0;
+            for (; end < resp.Length && (resp[end] != '\r' && resp[end] != '\n' && resp[end] != '>'); end++)
             {
             }
-            string respstr = resp.Substring(0, p).Trim();
-            resp = resp.Substring(p + 1);
+            string line = resp.Substring(0, end).Trim();
+            resp = resp.Substring(end + 1);
             // A three-character line starting with '0' is a length header; its last two hex digits
             // become the first result byte.
-            if (respstr.Length == 3 && respstr[0] == '0')
+            if (line.Length == 3 && line[0] == '0')
             {
-                byte b = 0;
+                byte length = 0;
                 try
                 {
                     // If the header does not decode, 0 is used as the length byte, and with 0 the
                     // trimming below keeps every byte.
-                    b = EcuScanUtilities.HexToBytes(respstr.Substring(1))[0];
+                    length = EcuScanUtilities.HexToBytes(line.Substring(1))[0];
                 }
                 catch (Exception)
                 {
                 }
 
-                lisra.Add(b);
+                collected.Add(length);
                 // Continuation lines have ':' as their second character, and the hex after it is
                 // appended. A line with two characters or fewer before its terminator adds
                 // nothing.
                 while (resp.Length > 2 && resp[1] == ':')
                 {
-                    p = 0;
-                    for (; p < resp.Length && (resp[p] != '\r' && resp[p] != '\n' && resp[p] != '>'); p++)
+                    end = 0;
+                    for (; end < resp.Length && (resp[end] != '\r' && resp[end] != '\n' && resp[end] != '>'); end++)
                     {
                     }
-                    if (p > 2)
+                    if (end > 2)
                     {
-                        respstr = resp.Substring(2, p - 2);
-                        byte[] w = EcuScanUtilities.HexToBytes(respstr);
-                        for (int i = 0; i < w.Length; i++)
+                        line = resp.Substring(2, end - 2);
+                        byte[] lineBytes = EcuScanUtilities.HexToBytes(line);
+                        for (int i = 0; i < lineBytes.Length; i++)
                         {
-                            lisra.Add(w[i]);
+                            collected.Add(lineBytes[i]);
                         }
                     }
-                    resp = resp.Substring(p + 1);
+                    resp = resp.Substring(end + 1);
                 }
             }
             else
             {
-                byte[] c = EcuScanUtilities.HexToBytes(respstr);
-                lisra.Add((byte)c.Length);
-                for (int i = 0; i < c.Length; i++)
+                byte[] lineBytes = EcuScanUtilities.HexToBytes(line);
+                collected.Add((byte)lineBytes.Length);
+                for (int i = 0; i < lineBytes.Length; i++)
                 {
-                    lisra.Add(c[i]);
+                    collected.Add(lineBytes[i]);
                 }
             }
-            TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(lisra.ToArray()), 0);
-            byte[] erq = lisra.ToArray();
+            TraceLogger.AppendLog(FeatureFlags.GetString2(468) + EcuScanUtilities.BytesToHex(collected.ToArray()), 0);
+            byte[] result = collected.ToArray();
             // Same trim rule as BlExSrvCall. A leading 0x0A with 14 further bytes gives 11 bytes;
             // 0xFF, 0, or a length at or above Count-1 keeps everything.
-            if (lisra.Count > 0 && lisra[0] > 0 && lisra[0] < 255 && lisra[0] < lisra.Count - 1)
+            if (collected.Count > 0 && collected[0] > 0 && collected[0] < 255 && collected[0] < collected.Count - 1)
             {
-                erq = new byte[lisra[0] + 1];
-                for (int i = 0; i <= lisra[0]; i++)
+                result = new byte[collected[0] + 1];
+                for (int i = 0; i <= collected[0]; i++)
                 {
-                    erq[i] = lisra[i];
+                    result[i] = collected[i];
                 }
-                TraceLogger.AppendLog(FeatureFlags.GetString2(1096) + EcuScanUtilities.BytesToHex(erq), 0);
+                TraceLogger.AppendLog(FeatureFlags.GetString2(1096) + EcuScanUtilities.BytesToHex(result), 0);
             }
-            return (erq);
+            return (result);
         }
         #endregion
 
