@@ -27,7 +27,7 @@ namespace Core
 
         /// <summary>
         /// Logged after the first frame of a chained request, as ModemClientBase.cs:398 and
-        /// FallbackStepBase.cs:256 log 436.
+        /// FallbackStepBase.cs:252 log 436.
         /// </summary>
         protected string WaitRequestChainMessage = FeatureFlags.GetString2(436);
 
@@ -39,12 +39,12 @@ namespace Core
 
         /// <summary>
         /// Sent after the first frame's acknowledgement, before the consecutive frames, as
-        /// FallbackStepBase.cs:261 sends 432.
+        /// FallbackStepBase.cs:257 sends 432.
         /// </summary>
         protected string SetModeBack = FeatureFlags.GetString2(432);
 
         /// <summary>
-        /// Sent before the last consecutive frame, as FallbackStepBase.cs:267 (the SendRequest
+        /// Sent before the last consecutive frame, as FallbackStepBase.cs:263 (the SendRequest
         /// FramedSession replaces) and ModemSession.cs:769 send 1528.
         /// </summary>
         protected string AtSpXParameter = FeatureFlags.GetString2(1528);

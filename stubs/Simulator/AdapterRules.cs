@@ -18,18 +18,18 @@ namespace Simulator
 	/// </summary>
 	public sealed class AdapterRules
 	{
-		/// <summary>Reply terminator: every reader reads until the text ends with it (DeviceLink2.cs:3568, :3619; SerialDevice2.cs:515; CommandSession.cs:457; PortChannel.cs:440).</summary>
+		/// <summary>Reply terminator: every reader reads until the text ends with it (DeviceLink2.cs:3568, :3619; SerialDevice2.cs:511; CommandSession.cs:457; PortChannel.cs:440).</summary>
 		public const string Terminator = "#496";
-		/// <summary>The success marker the code looks for in adapter replies (DeviceLink2.cs:3543; SerialDevice2.cs:503, :127; CommandSession.cs:519; PortChannel.cs:531).</summary>
+		/// <summary>The success marker the code looks for in adapter replies (DeviceLink2.cs:3543; SerialDevice2.cs:499, :127; CommandSession.cs:519; PortChannel.cs:531).</summary>
 		const string Ok = "#484";
 		/// <summary>
 		/// Line separator inside replies: the data parsers split reply lines on the literal chars
-		/// '\r', '\n' and '>' (Modem/ModemSession.cs:804, :825; Modem/Protocol/ModemClientBase.cs:783 trims '\r', '\n', ' ').
+		/// '\r', '\n' and '>' (Modem/ModemSession.cs:804, :825; Modem/Protocol/ModemClientBase.cs:781 trims '\r', '\n', ' ').
 		/// </summary>
 		const string Cr = "\r";
 		/// <summary>
 		/// PortDetectionForm's serial reader ends a reply at the byte '>' (the ELM prompt), not at
-		/// the terminator (PortDetectionForm.cs:1219-1233): the adapter's own replies carry it before
+		/// the terminator (PortDetectionForm.cs:1213-1227): the adapter's own replies carry it before
 		/// the line end, and SendSerialCommand discards the rest (:115).
 		/// </summary>
 		const string Prompt = ">";
@@ -403,7 +403,7 @@ namespace Simulator
 
 		// ---- plain ELM327 commands (ProbeForm.cs literals: ATZ, ATI, ATDP, ATRA, ATMA, ATE1, ATCFC0,
 		// ATAL, ATSA3, ATCAF0, ATFCSH, ATFCSD, ATFCSM0, ATH1, ATCF, ATL0, ATS0, ATPPS, ATSI, ATZP,
-		// ATZZ, AT@1; ProbeForm.cs:231-357, :567-575, :749-775); replies follow the public ELM327 command set, ending with the '>' prompt. ----
+		// ATZZ, AT@1; ProbeForm.cs:233-359, :567-575, :749-775); replies follow the public ELM327 command set, ending with the '>' prompt. ----
 
 		string AnswerElm(string command)
 		{
@@ -490,7 +490,7 @@ namespace Simulator
 		}
 
 		/// <summary>
-		/// ATMA: the compatibility check wants "OK" in its reply (ProbeForm.cs:322), the STN check
+		/// ATMA: the compatibility check wants "OK" in its reply (ProbeForm.cs:324), the STN check
 		/// reads bus frames until "STOPPED" (ProbeForm.cs ReadMonitor, ReadTcpMonitor): "OK", five
 		/// frames of the selected ECU, then "STOPPED" and the prompt; the monitor ends by itself.
 		/// </summary>

@@ -22,7 +22,7 @@ namespace Simulator
 		/// serial NewLine = GetString2(1000): V3HandshakeSession.cs:35, :54; DeviceLink2.cs:71;
 		/// TCP writes add GetString2(168): DeviceLink2.cs:3605; SerialDevice2 NewLine = 168:
 		/// SerialDevice2.cs:99; the serial monitor's NewLine for the other adapter types = S162284:
-		/// Serial/Monitor/SerialMonitorForm.cs:120), and '\r' as ProbeForm sends (ProbeForm.cs:220-225, :810, :826).
+		/// Serial/Monitor/SerialMonitorForm.cs:120), and '\r' as ProbeForm sends (ProbeForm.cs:222-227, :810, :826).
 		/// </summary>
 		static readonly string[] MarkerLineEnds = { "#1000", "#168", "#162284" };
 		/// <summary>A marker line end counts once no byte follows within this time (a longer id such as #10004 would).</summary>
@@ -187,7 +187,7 @@ namespace Simulator
 						}
 						if (buffer[i] >= 0x80 && text.Length == 0)
 						{
-							// K-line cable echo test: 0xAA bytes come back unchanged (ProbeForm.cs:678-689, WriteEcho).
+							// K-line cable echo test: 0xAA bytes come back unchanged (ProbeForm.cs:680-691, WriteEcho).
 							send(new[] { buffer[i] });
 							continue;
 						}

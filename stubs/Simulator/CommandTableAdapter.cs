@@ -113,7 +113,7 @@ namespace Simulator
 	/// the cable's two setup requests G4228, G4232. A reply is a block [n, title, data..., 03] and
 	/// a check byte, the sum of the block without its trailer 03; n counts the block
 	/// (App/Device/DeviceSession.cs ReadResponse, skipLastChecksumByte). The sessions drop the trailer
-	/// and check (Transmit, App/Protocol/DeviceSession.cs:1016-1030; Exchange) and read an item's data
+	/// and check (Transmit, App/Protocol/DeviceSession.cs:1012-1026; Exchange) and read an item's data
 	/// from its offset + 1 (ExtractField), so with the items' offset 2 the data starts after the
 	/// parameter. A block whose title is not 09 (acknowledge) is followed by keep-alives that fetch
 	/// the rest, each answered with an acknowledge (Transmit :1037-1065; Exchange).

@@ -34,7 +34,7 @@ namespace Simulator
 
 		/// <summary>
 		/// Replies by request (the bytes on the wire, after the reply length the session keeps,
-		/// SerialProtocolClient.cs:865-868), by the seconds since the unit started: the sample unit
+		/// SerialProtocolClient.cs:861-864), by the seconds since the unit started: the sample unit
 		/// SMP-RAW (data/make_sample.py, "raw" items: 1A 91 part number, 1A 94 software version,
 		/// 21 01 live values). A reply starts with the number of bytes after it, which the session's
 		/// offsets skip (:958) as in its own reply { 6, 0x5A, 0x99, ... } (:1104).

@@ -83,7 +83,7 @@ namespace Simulator
 			return ecu;
 		}
 
-		/// <summary>The bus marker of the scan table's K-line units (ScanForm.cs:819-828).</summary>
+		/// <summary>The bus marker of the scan table's K-line units (ScanForm.cs:822-831).</summary>
 		public const string KLineBus = "#2316";
 
 		static EcuDefinition Uds(string name, string requestId, string responseId, string code, byte[] fault) => new EcuDefinition

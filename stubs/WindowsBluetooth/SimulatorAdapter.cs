@@ -24,9 +24,9 @@ namespace WindowsBluetooth
 		public const ulong DeviceAddress = 0x1A2B3C4D5E6F;
 
 		/// <summary>
-		/// The advertised name: the marker of G67520, the prefix ProbeForm.cs:1237 and
+		/// The advertised name: the marker of G67520, the prefix ProbeForm.cs:1263 and
 		/// DeviceLink2.cs:771 look for; G80816, which DeviceLink2.cs:1355, :2080 and
-		/// ProbeForm.cs:1220 look for, has the same marker (data/marker-forms.tsv).
+		/// ProbeForm.cs:1246 look for, has the same marker (data/marker-forms.tsv).
 		/// </summary>
 		public const string DeviceName = "#67520";
 
@@ -34,8 +34,8 @@ namespace WindowsBluetooth
 		/// Each service's UUID, its notify characteristic's and its write characteristic's, as
 		/// the program's settings name them (AppSettings.SecondaryName to SeptenaryName, each the
 		/// UUID of its place in that list): SecondaryName, TertiaryName, QuaternaryName
-		/// (DeviceLink2.cs:433-459, :2621-2642, ProbeForm.cs:535-553) and QuinaryName, SenaryName,
-		/// SeptenaryName (DeviceLink2.cs:1093-1118, ProbeForm.cs:182-201).
+		/// (DeviceLink2.cs:433-459, :2621-2642, ProbeForm.cs:537-555) and QuinaryName, SenaryName,
+		/// SeptenaryName (DeviceLink2.cs:1093-1118, ProbeForm.cs:184-203).
 		/// </summary>
 		static readonly Guid[][] Services =
 		{

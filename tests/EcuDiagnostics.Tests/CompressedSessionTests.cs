@@ -38,7 +38,7 @@ namespace EcuDiagnostics.Tests
             AppSettings.SetChannelBaudRate(0, 38400);
             AppSettings.SetChannelNumber(1, 0);
             Assert.True(DeviceLink2.DetectDevice(FeatureFlags.GetString2(0)));
-            // The window sets ModuleID and ProtocolID after the factory (MainForm.Connect.cs:613-614).
+            // The window sets ModuleID and ProtocolID after the factory (MainForm.Connect.cs:565-566).
             SessionBase session = SessionBase.Create(FeatureFlags.GetString2(0), "", address, Items(module, 1), Items(module, 2), FeatureFlags.GetString2(init), Items(module, 4));
             session.ModuleID = module;
             session.ProtocolID = FeatureFlags.GetString2(0);
