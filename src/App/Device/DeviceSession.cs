@@ -1125,8 +1125,7 @@ namespace App.Device
                                 category = this.faultTypeNames[(int)(reading.Status & 31)];
                             }
                             reading.Category = category;
-                            Reading target = reading;
-                            target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + category + FeatureFlags.GetString2(772);
+                            reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + category + FeatureFlags.GetString2(772);
                             string statusText = "";
                             if ((reading.Status & 128) != 0)
                             {
@@ -1141,10 +1140,8 @@ namespace App.Device
                                 statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
                             }
                             reading.StatusText = statusText;
-                            target = reading;
-                            target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + statusText + FeatureFlags.GetString2(772);
-                            target = reading;
-                            target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                            reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + statusText + FeatureFlags.GetString2(772);
+                            reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
                             reading.CountText = (reading.Count.ToString() ?? "");
                             bool alreadyListed = false;
                             foreach (Reading existing in readings)
@@ -1213,8 +1210,7 @@ namespace App.Device
                         category = this.faultTypeNames[(int)(reading.Status & 31)];
                     }
                     reading.Category = category;
-                    Reading target = reading;
-                    target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + category + FeatureFlags.GetString2(772);
+                    reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + category + FeatureFlags.GetString2(772);
                     string statusText = "";
                     if ((reading.Status & 128) != 0)
                     {
@@ -1229,10 +1225,8 @@ namespace App.Device
                         statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
                     }
                     reading.StatusText = statusText;
-                    target = reading;
-                    target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + statusText + FeatureFlags.GetString2(772);
-                    target = reading;
-                    target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                    reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + statusText + FeatureFlags.GetString2(772);
+                    reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
                     reading.CountText = (reading.Count.ToString() ?? "");
                     readings.Add(reading);
                 }
@@ -1317,8 +1311,7 @@ namespace App.Device
                         category = this.faultTypeNames[(int)(reading.Status & 31)];
                     }
                     reading.Category = category;
-                    Reading target = reading;
-                    target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + category + FeatureFlags.GetString2(772);
+                    reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + category + FeatureFlags.GetString2(772);
                     string statusText = "";
                     if ((reading.Status & 128) != 0)
                     {
@@ -1333,10 +1326,8 @@ namespace App.Device
                         statusText = statusText + ((statusText.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
                     }
                     reading.StatusText = statusText;
-                    target = reading;
-                    target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + statusText + FeatureFlags.GetString2(772);
-                    target = reading;
-                    target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                    reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + statusText + FeatureFlags.GetString2(772);
+                    reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
                     reading.CountText = (reading.Count.ToString() ?? "");
                     readings.Add(reading);
                 }

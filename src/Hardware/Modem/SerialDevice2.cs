@@ -268,8 +268,7 @@ namespace Hardware.Modem
                     state = stateNames[reading.Status & 0x1F];
                 }
                 reading.Category = state;
-                Reading target = reading;
-                target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + state + FeatureFlags.GetString2(772);
+                reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(768)) + FeatureFlags.GetString2(44) + state + FeatureFlags.GetString2(772);
                 string flags = "";
                 if ((reading.Status & 0x80) != 0)
                 {
@@ -285,10 +284,8 @@ namespace Hardware.Modem
                     flags += ((flags.Length > 0) ? FeatureFlags.GetString2(780) : "") + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(364));
                 }
                 reading.StatusText = flags;
-                target = reading;
-                target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + flags + FeatureFlags.GetString2(772);
-                target = reading;
-                target.Details = target.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
+                reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(788)) + FeatureFlags.GetString2(44) + flags + FeatureFlags.GetString2(772);
+                reading.Details = reading.Details + LocalizedTextLoader.GetTextTableValue(FeatureFlags.GetString2(792)) + FeatureFlags.GetString2(44) + reading.Count.ToString() + FeatureFlags.GetString2(772);
                 reading.CountText = reading.Count.ToString() ?? "";
                 readings.Add(reading);
             }
