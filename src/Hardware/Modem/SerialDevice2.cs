@@ -250,7 +250,7 @@ namespace Hardware.Modem
             }
             // Records are 5 bytes long, starting at index 2. Byte 0 is the module id, byte 1 holds
             // state and flags, and byte 4 is a count.
-            for (int offset = 2; offset < response.Length - 1; offset += 5)
+            for (int offset = 2; offset <= response.Length - 5; offset += 5)
             {
                 Reading reading = new Reading();
                 reading.Code = EcuScanUtilities.BytesToHex(new byte[] { response[offset] }).Replace(FeatureFlags.GetString2(44), "");
