@@ -403,11 +403,11 @@ namespace App.Protocol
 				return null;
 			}
 			// storedOffsets[i] and pendingOffsets[i] describe the same group i. Offsets are
-			// counted from index 2 of the reply. A reply shorter than the last pending offset, 57,
-			// yields no readings at all, and the list comes back empty.
+			// counted from index 2 of the reply. A reply that does not reach the last pending
+			// offset, 57 (index 59), yields no readings at all, and the list comes back empty.
 			for (int i = 0; i < this.storedOffsets.Length; i++)
 			{
-				if (reply.Length >= this.pendingOffsets[this.pendingOffsets.Length - 1])
+				if (reply.Length > 2 + this.pendingOffsets[this.pendingOffsets.Length - 1])
 				{
 					for (int j = 0; j < 8; j++)
 					{
