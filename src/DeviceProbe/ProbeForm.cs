@@ -63,8 +63,6 @@ namespace DeviceProbe
         /// </summary>
         protected StringBuilder receivedBuffer;
 
-        private readonly object receivedBufferLock = new object();
-
         private IContainer components;
 
         private TextBox outputTextBox;
@@ -851,7 +849,7 @@ namespace DeviceProbe
         {
             TraceLogger.AppendLog("Send request..." + command, 0);
             byte[] bytes = Encoding.ASCII.GetBytes(command + "\r");
-            lock (receivedBufferLock)
+            lock (receivedBuffer)
             {
                 if (receivedBuffer.Length > 0)
                 {
@@ -1068,9 +1066,13 @@ namespace DeviceProbe
             long deadline = TraceLogger.ElapsedMillis() + 3500;
             while (!result.EndsWith(">") && deadline > TraceLogger.ElapsedMillis() && result.Length < 6000)
             {
-                if (TryTakeReceivedChar(out char c))
+                if (receivedBuffer.Length > 0)
                 {
-                    result += c.ToString();
+                    lock (receivedBuffer)
+                    {
+                        result += receivedBuffer[0].ToString();
+                        receivedBuffer.Remove(0, 1);
+                    }
                     deadline = TraceLogger.ElapsedMillis() + 2500;
                 }
                 else
@@ -1097,9 +1099,13 @@ namespace DeviceProbe
             long deadline = TraceLogger.ElapsedMillis() + 3500;
             while (!result.EndsWith("STOPPED") && deadline > TraceLogger.ElapsedMillis() && result.Length < 8000)
             {
-                if (TryTakeReceivedChar(out char c))
+                if (receivedBuffer.Length > 0)
                 {
-                    line += c.ToString();
+                    lock (receivedBuffer)
+                    {
+                        line += receivedBuffer[0].ToString();
+                        receivedBuffer.Remove(0, 1);
+                    }
                     deadline = TraceLogger.ElapsedMillis() + 2500;
                 }
                 else
@@ -1201,34 +1207,17 @@ namespace DeviceProbe
         /// </summary>
         private void OnElmValueChanged(GattCharacteristic sender, GattValueChangedEventArgs args)
         {
-            string chunk = Encoding.ASCII.GetString(args.CharacteristicValue.ToArray());
-            lock (receivedBufferLock)
+            lock (receivedBuffer)
             {
-                receivedBuffer.Append(chunk);
+                receivedBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray()));
             }
-        }
-
-        private bool TryTakeReceivedChar(out char c)
-        {
-            lock (receivedBufferLock)
-            {
-                if (receivedBuffer.Length > 0)
-                {
-                    c = receivedBuffer[0];
-                    receivedBuffer.Remove(0, 1);
-                    return true;
-                }
-            }
-            c = '\0';
-            return false;
         }
 
         private void OnStnValueChanged(GattCharacteristic sender, GattValueChangedEventArgs args)
         {
-            string chunk = Encoding.ASCII.GetString(args.CharacteristicValue.ToArray());
-            lock (receivedBufferLock)
+            lock (receivedBuffer)
             {
-                receivedBuffer.Append(chunk);
+                receivedBuffer.Append(Encoding.ASCII.GetString(args.CharacteristicValue.ToArray()));
             }
         }
 
