@@ -26,10 +26,10 @@ namespace EcuDiagnostics.Tests
         // The adapter is the TCP one of the settings dialog (interface 9, address host + 2852 +
         // port), which the main window's connect first looks for with DetectDevice. SMP-VAR:
         // protocol 2308, header 7E17E9, init 5072 (its items are those of SMP-EXT).
-        internal static SessionBase CreateSample(int port, string header, bool adapterFound, int protocol = 20, int init = 3936)
+        internal static SessionBase CreateSample(int port, string header, bool adapterFound, int protocol = 20, int init = 3936, int adapter = 9)
         {
             AppSettings.SetBasePath(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
-            AppSettings.SetChannelNumber(0, 9);
+            AppSettings.SetChannelNumber(0, adapter);
             AppSettings.SetChannelLabel(0, FeatureFlags.GetString2(4448) + "127.0.0.1" + FeatureFlags.GetString2(2852) + port);
             AppSettings.SetChannelNumber(1, 0);
             Assert.Equal(adapterFound, DeviceLink2.DetectDevice(FeatureFlags.GetString2(protocol)));
@@ -65,13 +65,16 @@ namespace EcuDiagnostics.Tests
         }
 
         // Connecting rests on the TCP setting, the adapter setup, the session start and the reads.
-        [Fact]
-        public void SampleEcuConnectsShowsItsIdentificationAndDisconnects()
+        // Adapter mode 4 with a network address has no serial port to switch to 250000 baud.
+        [Theory]
+        [InlineData(9)]
+        [InlineData(4)]
+        public void SampleEcuConnectsShowsItsIdentificationAndDisconnects(int adapter)
         {
             AdapterSimulator simulator = new AdapterSimulator(0).Start();
             try
             {
-                SessionBase session = CreateSample(simulator.Port, "7E07E8", true);
+                SessionBase session = CreateSample(simulator.Port, "7E07E8", true, adapter: adapter);
                 List<bool> ends = new List<bool>();
                 Assert.True(Connect(session, ends));
                 Assert.True(session.IsOperational());

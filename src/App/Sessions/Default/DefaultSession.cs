@@ -80,10 +80,10 @@ namespace App.Sessions.Default
                     throw new Exception(FeatureFlags.GetString2(1016));
                 }
 
-                // In mode 4 the adapter's reply is read one byte at a time, capped at 20
-                // characters. The port switches to 250000 baud only after that reply has been read
-                // at the old rate, and then drains the line that arrives at the new rate.
-                if (AppSettings.PortIndex() == 4)
+                // In mode 4 on a serial link the adapter's reply is read one byte at a time, capped
+                // at 20 characters. The port switches to 250000 baud only after that reply has been
+                // read at the old rate, and then drains the line that arrives at the new rate.
+                if (AppSettings.PortIndex() == 4 && Port != null)
                 {
                     Port.ReadTimeout = 100;
                     WriteLine(FeatureFlags.GetString2(1020));

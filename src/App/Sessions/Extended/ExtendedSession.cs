@@ -85,9 +85,10 @@ namespace App.Sessions.Extended
                     throw new Exception(FeatureFlags.GetString2(1016));
                 }
 
-                // In mode 4 the reply is read byte by byte, capped at 20 characters. The port
-                // moves to 250000 baud only after the old-rate reply has been read.
-                if (AppSettings.PortIndex() == 4)
+                // In mode 4 on a serial link the reply is read byte by byte, capped at 20
+                // characters. The port moves to 250000 baud only after the old-rate reply has been
+                // read.
+                if (AppSettings.PortIndex() == 4 && Port != null)
                 {
                     Port.ReadTimeout = 100;
                     WriteLine(FeatureFlags.GetString2(1020));
