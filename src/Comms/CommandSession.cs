@@ -131,7 +131,8 @@ namespace Comms
 					readerThread.Start();
 				}
 				// Keyed by the request's hex, so each distinct request is looked up once and
-				// entries sharing it reuse the same bytes.
+				// entries sharing it reuse the same bytes. The stored bytes hold the data from
+				// index 2, so the start is offset by 2 as in ParseResponse.
 				SortedList<string, byte[]> cache = new SortedList<string, byte[]>();
 				for (int i = 0; i < ReplyCommands.Count; i++)
 				{
@@ -139,12 +140,12 @@ namespace Comms
 					if (cache.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
 					{
 						byte[] value = cache[EcuScanUtilities.BytesToHex(entry.Frames[0])];
-						entry.SetValue(ExtractField(value, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+						entry.SetValue(ExtractField(value, entry.Format, entry.Offset + 2, entry.Length, entry.Labels, entry.Unit));
 					}
 					else
 					{
 						byte[] data = FindMatchingEntry(entry.Frames[0]);
-						entry.SetValue(ExtractField(data, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+						entry.SetValue(ExtractField(data, entry.Format, entry.Offset + 2, entry.Length, entry.Labels, entry.Unit));
 						cache.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), data);
 					}
 					if (entry.Id == 10455)

@@ -104,7 +104,8 @@ namespace Comms2
                         readerThread.Start();
                     }
                     // Buffers are cached by hex address, so entries sharing an address do one
-                    // FindBuffer lookup and decode from the same bytes.
+                    // FindBuffer lookup and decode from the same bytes, past their 4 header bytes
+                    // as in ParseResponse.
                     SortedList<string, byte[]> cache = new SortedList<string, byte[]>();
                     for (int j = 0; j < ReplyCommands.Count; j++)
                     {
@@ -112,12 +113,12 @@ namespace Comms2
                         if (cache.ContainsKey(EcuScanUtilities.BytesToHex(entry.Frames[0])))
                         {
                             byte[] value = cache[EcuScanUtilities.BytesToHex(entry.Frames[0])];
-                            entry.SetValue(ExtractField(value, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            entry.SetValue(ExtractField(value, entry.Format, entry.Offset + 4, entry.Length, entry.Labels, entry.Unit));
                         }
                         else
                         {
                             byte[] data = FindBuffer(entry.Frames[0]);
-                            entry.SetValue(ExtractField(data, entry.Format, entry.Offset, entry.Length, entry.Labels, entry.Unit));
+                            entry.SetValue(ExtractField(data, entry.Format, entry.Offset + 4, entry.Length, entry.Labels, entry.Unit));
                             cache.Add(EcuScanUtilities.BytesToHex(entry.Frames[0]), data);
                         }
                         if (entry.Id == 10455)
