@@ -162,6 +162,7 @@ command.SetValue(ExtractField(cached,command.Format,command.Offset,command.Lengt
 } else {
 byte[] data=SendCommand(command.Frames[0]);
 command.SetValue(ExtractField(data,command.Format,command.Offset,command.Length,command.Labels,command.Unit));
+cache.Add(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(command.Frames[0]),data);
 // For command 10455 in this format, a second identification request is sent when the first reply
 // matches one of these values. It is also sent for this header or for addresses 66 to 72 other
 // than 70. Its value, offset 2 and length 2, replaces the first one.
@@ -177,7 +178,6 @@ command.SetValue(ExtractField(data,Resources2.FeatureFlags.GetString2(2056),2,2,
 useAlternateFaults=true;
 }
 }
-cache.Add(EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(command.Frames[0]),data);
 }
 if(command.Id==10455) {
 EcuIdentifier=command.GetValue();
@@ -235,7 +235,7 @@ return null;
 // byte.
 int pos=4;
 byte code=0;
-while(pos<data.Length-2) {
+while(pos<data.Length-3) {
 Protocol2.Reading fault=new Protocol2.Reading();
 fault.Code=EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(new byte[] { data[pos],data[pos+1] }).Replace(Resources2.FeatureFlags.GetString2(44),Resources2.FeatureFlags.GetString2(58));
 fault.FullCode=EcuDiagnostics.Support.EcuScanUtilities.BytesToHex(new byte[] { data[pos],data[pos+1],data[pos+2] }).Replace(Resources2.FeatureFlags.GetString2(44),Resources2.FeatureFlags.GetString2(58));
@@ -483,6 +483,7 @@ fault.Details=fault.Details+Localization.LocalizedTextLoader.GetTextTableValue(R
 }
 faults.Add(fault);
 pos+=3;
+index++;
 }
 return faults;
 }

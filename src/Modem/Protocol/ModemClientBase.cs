@@ -131,6 +131,9 @@ namespace Modem.Protocol
                             {
                                 byte[] reply = SendPduWithRetry(command.Frames[0]);
                                 command.SetValue(ExtractField(reply, command.Format, command.Offset, command.Length, command.Labels, command.Unit));
+                                // The first reply is cached, so later commands with the same first
+                                // request decode it and not a fallback reply of command 10455.
+                                cache.Add(EcuScanUtilities.BytesToHex(command.Frames[0]), reply);
                                 // For command 10455 with format 2376, some exact replies trigger
                                 // up to three fallback requests. Each replaces reply and
                                 // re-decodes with fixed offsets and lengths. The checks run in
@@ -153,10 +156,6 @@ namespace Modem.Protocol
                                         command.SetValue(ExtractField(reply, FeatureFlags.GetString2(2376), 5, 1, command.Labels, command.Unit));
                                     }
                                 }
-                                // The reply stored here is the last one sent, so for command 10455
-                                // it may be a fallback reply. Later commands with the same first
-                                // request decode that fallback reply with their own parameters.
-                                cache.Add(EcuScanUtilities.BytesToHex(command.Frames[0]), reply);
                             }
                             // EcuIdentifier takes the decoded value of the last command 10455 that passed
                             // the filters.
