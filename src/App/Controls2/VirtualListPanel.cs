@@ -26,6 +26,7 @@ namespace App.Controls2
         private int selectedIndex;
         private int auxIndex;
         private int dragStartWidth;
+        private int dragStartX;
         private bool isDragging;
         private bool layoutDirty;
         private List<IndexedCheckBox> checkBoxes;
@@ -91,9 +92,16 @@ namespace App.Controls2
                     layoutDirty = false;
                 }
                 List<CommandEntry> entries = TraceLogger.Entries;
-                // ResumeLayout must still pair with the SuspendLayout above on this early exit.
+                // With no entries every slot is hidden or blanked. ResumeLayout must still pair
+                // with the SuspendLayout above on this early exit.
                 if (entries.Count == 0)
                 {
+                    for (int row = 0; row < checkBoxes.Count; row++)
+                    {
+                        checkBoxes[row].Visible = false;
+                        nameLabels[row].Text = "";
+                        valueLabels[row].Text = "";
+                    }
                     this.ResumeLayout();
                     return;
                 }
@@ -240,6 +248,8 @@ namespace App.Controls2
             // selection 15 give Value 6, showing entries 6 to 15.
             if (selectedIndex >= visibleRows + scrollBar.Value)
             {
+                // Entries added since the last resize are brought into the scroll range first.
+                OnPanelResize(this, System.EventArgs.Empty);
                 scrollBar.Value = selectedIndex - visibleRows + 1;
             }
             this.Invalidate();
@@ -367,9 +377,11 @@ namespace App.Controls2
 
         private void OnSplitterMouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            // The width at drag start is the base, and each move adds e.X, which is relative to
-            // the splitter panel.
+            // The width at drag start is the base, and each move adds how far the mouse has gone
+            // since. e.X is relative to the splitter, which moves on each paint, so its left is
+            // added.
             dragStartWidth = columnWidths[1];
+            dragStartX = secondSplitter.Left + e.X;
             isDragging = true;
         }
 
@@ -386,7 +398,7 @@ namespace App.Controls2
             }
             if (isDragging)
             {
-                columnWidths[1] = dragStartWidth + e.X;
+                columnWidths[1] = dragStartWidth + secondSplitter.Left + e.X - dragStartX;
                 // At least 10 px stay for the name column, and the check below leaves at least 10
                 // px for the value column.
                 if (columnWidths[1] < 10)

@@ -80,8 +80,15 @@ namespace App.Listing
             if (FeatureFlags.IsEnabled(2440))
                 return;
             List<CommandEntry> entries = TraceLogger.Entries;
+            // With no entries every slot is hidden or blanked before the early exit.
             if (entries.Count == 0)
             {
+                for (int i = 0; i < checkBoxes.Count; i++)
+                {
+                    this.checkBoxes[i].Visible = false;
+                    this.nameLabels[i].Text = "";
+                    this.titleLabels[i].Text = "";
+                }
                 return;
             }
 
@@ -242,6 +249,8 @@ namespace App.Listing
 
             if (this.selectedIndex >= this.table.RowCount + this.scrollBar.Value)
             {
+                // Entries added since the last resize are brought into the scroll range first.
+                OnPanelResize(this, EventArgs.Empty);
                 this.scrollBar.Value = this.selectedIndex - this.table.RowCount + 1;
             }
 
