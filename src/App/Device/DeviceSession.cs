@@ -1548,8 +1548,8 @@ namespace App.Device
                 // The keep-alive request fetches the next block, up to 10 more, or none for
                 // protocol 2548. The first block is kept whole; later blocks lose their first two
                 // bytes. Example: [5,252,a,b,c] then [4,252,d,e] then [2,9] returns
-                // 5,252,a,b,c,d,e.
-                while (block.Length != 0 && block[1] != 9 && blocksLeft > 0)
+                // 5,252,a,b,c,d,e. A one-byte block has no second byte and ends the chain.
+                while (block.Length > 1 && block[1] != 9 && blocksLeft > 0)
                 {
                     block = this.SendRequest(this.keepAliveCommand);
                     count = block.Length;

@@ -802,8 +802,9 @@ namespace Device.Serial
 
                 // While the last frame's type byte is not 0x09, the keep-alive request fetches the
                 // next frame, up to ten more. Each follow-up frame loses its first two bytes
-                // (length and type), so the result keeps one header followed by all payloads.
-                for (int tries = 10; frame.Length != 0 && frame[1] != 0x09 && tries > 0; tries--)
+                // (length and type), so the result keeps one header followed by all payloads. A
+                // one-byte frame has no type byte and ends the chain.
+                for (int tries = 10; frame.Length > 1 && frame[1] != 0x09 && tries > 0; tries--)
                 {
                     frame = SendFrame(keepAliveRequest);
                     if (frame.Length > 2)
