@@ -942,7 +942,7 @@ namespace SerialProtocol
             }
 
             int index = 2;
-            while (index < reply.Length - 2)
+            while (index < reply.Length - 1)
             {
                 Reading reading = new Reading();
                 reading.Code = EcuScanUtilities.BytesToHex(new byte[] { reply[index], reply[index + 1] }).Replace(FeatureFlags.GetString2(44), "");

@@ -207,9 +207,16 @@ namespace Hardware.Modem
             Thread.Sleep(500);
             if (Port != null && Port.IsOpen)
             {
+                // An adapter that does not answer the closing line still has its port closed.
                 try
                 {
                     SendLine(FeatureFlags.GetString2(296));
+                }
+                catch (Exception)
+                {
+                }
+                try
+                {
                     Port.Close();
                     TraceLogger.AppendLog(FeatureFlags.GetString2(128), 1);
                 }
